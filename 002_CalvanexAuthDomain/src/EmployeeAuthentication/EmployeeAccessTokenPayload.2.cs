@@ -1,0 +1,8 @@
+using System;
+
+namespace Calvanex.Auth.Domain.EmployeeAuthentication;
+
+public class EmployeeAccessTokenPayload
+{
+	public Guid EmployeeId { get; init; }
+}

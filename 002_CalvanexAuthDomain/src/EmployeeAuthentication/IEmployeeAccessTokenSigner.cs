@@ -1,0 +1,7 @@
+namespace Calvanex.Auth.Domain.EmployeeAuthentication
+{
+	public interface IEmployeeAccessTokenSigner
+	{
+		EmployeeAccessTokenSignResult Sign(EmployeeAccessTokenPayload payload);
+	}
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Auth.Domain;
+
+public interface IIdentityKeyPairProvider
+{
+  (byte[] Public, byte[] Private) FetchIdentityKeyPair();
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Auth.Domain.Ldap.Entities;
+
+public enum AuthProvider
+{
+  AD,
+  FreeIPA,
+}

@@ -1,0 +1,8 @@
+using Calvanex.Auth.Domain.Ldap.Services.Searchers;
+
+namespace Calvanex.Auth.Domain.Ldap.Factories.Filters;
+
+public interface ILdapUsersFilterFactory
+{
+	(string Filter, bool InverseResult) Make(LdapUsersVirtualSearchRequest request);
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Calvanex.Auth.Domain.Ldap.Entities;
+
+namespace Calvanex.Auth.Domain.Ldap.Services.Searchers;
+
+public interface ILdapGroupsByLoginSearcher
+{
+  Task<IReadOnlyDictionary<string, LdapClaim>> SearchAsync(string login, CalvanexScope scope, Guid calvanexNodeId);
+}

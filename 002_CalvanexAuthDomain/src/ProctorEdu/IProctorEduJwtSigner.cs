@@ -1,0 +1,6 @@
+namespace Calvanex.Auth.Domain.ProctorEdu;
+
+public interface IProctorEduJwtSigner
+{
+  string Sign(ProctorEduJwtPayload payload);
+}

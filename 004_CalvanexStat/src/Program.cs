@@ -1,0 +1,125 @@
+using System.Text;
+using System.Text.Json;
+using Log4NetExtensions = Microsoft.Extensions.Logging.Log4NetExtensions;
+using Microsoft.AspNetCore.Diagnostics;
+using Microsoft.EntityFrameworkCore;
+using Calvanex.Stat;
+using Calvanex.Stat.BackgroundServices;
+using Calvanex.Stat.Configuration;
+using Calvanex.Stat.Dal.Ef;
+using Calvanex.Stat.Dal.Ef.Repositories;
+using Calvanex.Stat.Domain;
+using Calvanex.Stat.Domain.Repositories;
+using Calvanex.Stat.Domain.Services;
+using Calvanex.Stat.Domain.Services.Implementations;
+using Calvanex.Stat.Domain.Services.Implementations.Aggregation;
+using Calvanex.Stat.Logging;
+using Calvanex.Stat.Services;
+
+// Registers the legacy code pages so Encoding.GetEncoding can resolve encodings that .NET does not
+// include by default.
+System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+// This must run before the first Npgsql connection is opened. It keeps Npgsql's older
+// DateTime-to-timestamp mapping instead of the stricter UTC rules.
+AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+
+var builder = WebApplication.CreateBuilder(args);
+// This factory is separate from the host's logging. Its logger is registered as a singleton below
+// and is also used by the exception handler.
+var loggerFactory = new LoggerFactory();
+loggerFactory.AddLog4Net();
+var log = loggerFactory.CreateLogger("calvanex-stat");
+
+// A setting missing from configuration falls back to its literal default. The argument order must
+// match the DefaultStatConfiguration constructor.
+var defaultStatConfiguration = new DefaultStatConfiguration(
+        builder.Configuration.GetValue("EmployeeActivityMaxDiffInMinutes", 30d),
+        builder.Configuration.GetValue("AggregationBatchSize", 100),
+        builder.Configuration.GetValue("AggregationDelayInMilliseconds", 5000), 
+        builder.Configuration.GetValue("IncludeDemoMouseMovementsHeatmapsBySourceAggregationStrategy", false),
+        builder.Configuration.GetValue("AggregationEventDelayInMilliseconds", 50), 
+        builder.Configuration.GetValue("AllowAggregation", true),
+        builder.Configuration.GetValue("RemoveAggregatedRecordsBatchSize", 100), 
+        builder.Configuration.GetValue("RemoveAggregatedRecordsDelayInMilliseconds", 100), 
+        builder.Configuration.GetValue("RemoveAggregatedRecordsIfWereMadeMoreThanDays", 30), 
+        builder.Configuration.GetValue("AllowRemoveAggregatedRecords", true),
+        builder.Configuration.GetValue("RemoveAggregatedRecordsDelayInMinutes", 60));
+
+// A null naming policy keeps property names as declared (PascalCase) in JSON responses instead of
+// camelCase.
+builder.Services.AddControllers().AddJsonOptions(options =>
+        options.JsonSerializerOptions.PropertyNamingPolicy = null);
+
+builder.Services.Configure<Microsoft.AspNetCore.Server.Kestrel.Core.KestrelServerOptions>(builder.Configuration.GetSection("Kestrel"));
+
+var connectionString = builder.Configuration.GetConnectionString("DefaultConnection");
+// The password may be overridden from the environment before the context pool is configured.
+var calvanexConnection = PostgreSQLConnectionService.GetModifiedConnectionString(connectionString);
+
+// 1024 is the maximum number of context instances the pool keeps for reuse.
+builder.Services.AddDbContextPool<CalvanexStatLocalDbContext>(options =>
+    options.UseNpgsql(calvanexConnection), 1024);
+
+// This is registered as the non-generic ILogger, which is what the controllers and LoggerBatch ask
+// for.
+builder.Services.AddSingleton(log);
+builder.Services.AddSingleton<ILoggerBatch, LoggerBatch>();
+builder.Services.AddSingleton<IStatConfiguration>(defaultStatConfiguration);
+builder.Services.AddTransient<IAddUserActivityTrackRecordRepository, DefaultAddUserActivityTrackRecordRepository>();
+builder.Services.AddTransient<IRemoveUserActivityTrackRecordRepository, DefaultRemoveUserActivityTrackRecordRepository>();
+builder.Services.AddTransient<IDemoMouseMovementsHeatmapsBySourceRepository, DefaultDemoMouseMovementsHeatmapsBySourceRepository>();
+builder.Services.AddTransient<IUserActivityTrackRecordAggregationRepository, DefaultUserActivityTrackRecordAggregationRepository>();
+builder.Services.AddTransient<IUserActivityTrackRecordAggregator, DefaultUserActivityTrackRecordAggregator>();
+builder.Services.AddTransient<IAggregationStrategyFactory, DefaultAggregationStrategyFactory>();
+builder.Services.AddTransient<IFetchEmployeeActivityByCoursesRepository, DefaultFetchEmployeeActivityByCoursesRepository>();
+builder.Services.AddTransient<IFetchEmployeeActivityByCoursesWithIntervalRepository, DefaultFetchEmployeeActivityByCoursesWithIntervalRepository>();
+builder.Services.AddTransient<IFetchEmployeeActivityByTopicsRepository, DefaultFetchEmployeeActivityByTopicsRepository>();
+builder.Services.AddTransient<IRemoveAggregatedUserActivityRecordsService, DefaultRemoveAggregatedUserActivityRecordsService>();
+builder.Services.AddTransient<IAggregatedUserActivityRecordRepository, DefaultAggregatedUserActivityRecordRepository>();
+builder.Services.AddTransient<CalvanexStatLocalDbInitializer>();
+builder.Services.AddTransient<IFetchLastVersionCoursesRepository, DefaultFetchLastVersionCoursesRepository>();
+builder.Services.AddTransient<IFetchEmployeeAggregatedActivityByCoursesRepository, DefaultFetchEmployeeAggregatedActivityByCoursesRepository>();
+builder.Services.AddHostedService<UserActivityTrackRecordAggregationBackgroundService>();
+builder.Services.AddHostedService<RemoveAggregatedUserActivityRecordsBackgroundService>();
+
+var app = builder.Build();
+
+// The scope lets the transient initializer resolve the pooled DbContext. Initialization completes
+// before app.Run starts the hosted services and request handling.
+using (var scope = app.Services.GetRequiredService<IServiceScopeFactory>().CreateScope())
+{
+    var initializer = scope.ServiceProvider.GetRequiredService<CalvanexStatLocalDbInitializer>();
+    await initializer.InitializeIfNeededAsync();
+}
+
+if (app.Environment.IsDevelopment())
+{
+    app.UseDeveloperExceptionPage();
+}
+else
+{
+    app.UseExceptionHandler(b =>
+    {
+        b.Run(async context =>
+        {
+            var exceptionFeature = context.Features.Get<IExceptionHandlerFeature>();
+            // Without the feature there is nothing to report, so the response keeps the 500 status
+            // and an empty body.
+            if (exceptionFeature == null)
+            {
+                return;
+            }
+
+            var exceptionMessage = exceptionFeature.Error.ToString();
+            log.LogError(
+                $"Unhandled exception while processing {context.Request.Method} {context.Request.Path}{context.Request.QueryString}: [{exceptionMessage}].");
+
+            // The full exception text, including the stack trace, becomes the response body.
+            await context.Response.WriteAsync(exceptionMessage);
+        });
+    });
+}
+
+app.UseRouting();
+app.UseEndpoints(endpoints => { endpoints.MapDefaultControllerRoute(); });
+app.Run();

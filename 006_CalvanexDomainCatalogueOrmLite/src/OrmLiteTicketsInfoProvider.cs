@@ -1,0 +1,68 @@
+using System;
+using Calvanex.Core.Model.Repositories;
+using Calvanex.Courses.Facades.Course;
+using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Domain.Catalogue.Entities.Pseudo;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
+using Calvanex.Domain.Catalogue.Tickets;
+using JALNOTIX.Core;
+
+namespace Calvanex.Domain.Catalogue.OrmLite
+{
+    public class OrmLiteTicketsInfoProvider : ITicketsInfoProvider
+    {
+        private readonly IMaterialRepository<ICourseFacade> _coursesRepository;
+        private readonly ITicketRepositoryFactory _ticketRepositoryFactory;
+
+        public OrmLiteTicketsInfoProvider(IMaterialRepository<ICourseFacade> coursesRepository,
+            ITicketRepositoryFactory ticketRepositoryFactory)
+        {
+            if (coursesRepository == null)
+                throw new ArgumentNullException("coursesRepository");
+
+            if (ticketRepositoryFactory == null)
+                throw new ArgumentNullException("ticketRepositoryFactory");
+
+            _coursesRepository = coursesRepository;
+            _ticketRepositoryFactory = ticketRepositoryFactory;
+        }
+
+        /// <summary>
+        /// Returns null when the course file cannot be loaded into a facade.
+        /// </summary>
+        public TicketsInfo GetTicketsInfo(Course course)
+        {
+            if (course == null)
+                throw new ArgumentNullException("course");
+
+            // The current node decides whether tickets may be deleted: only the node that created
+            // the user course may, and never for Shop courses.
+            var nodeId = PContext.ExecutingModule.Context.NodeData.Id;
+
+            var courseFacade = _coursesRepository.Load(course.FileName);
+            if (courseFacade == null)
+                return null;
+
+            // Missing QuestionsInTicket or MaxErrors parameters default to 0; a present value must
+            // be an integer, or int.Parse throws.
+            string questionsInTicketVal;
+            if (!courseFacade.TicketsInfo.Params.TryGetValue("QuestionsInTicket", out questionsInTicketVal))
+                questionsInTicketVal = "0";
+
+            string allowedMistakesCount;
+            if (!courseFacade.TicketsInfo.Params.TryGetValue("MaxErrors", out allowedMistakesCount))
+                allowedMistakesCount = "0";
+
+            // Tickets come from a repository created for this course; only the settings are filled
+            // in here.
+            var lazyTicketsInfo = new LazyTicketsInfo(_ticketRepositoryFactory.Create(course))
+            {
+                AllowDeleteTickets = courseFacade.CourseInfo.Source != CourseSource.Shop &&
+                                     nodeId == course.UserCourseCreatorNodeId,
+                QuestionsInTicket = int.Parse(questionsInTicketVal),
+                AllowedMistakesCount = int.Parse(allowedMistakesCount)
+            };
+            return lazyTicketsInfo;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using Calvanex.Core.Model.Repositories;
+using Calvanex.Courses.Facades.Course;
+using Calvanex.Domain.Catalogue.Entities;
+
+namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
+{
+	public class OrmLiteTopicProviderFactory : ITopicsProviderFactory
+	{
+		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+
+		public OrmLiteTopicProviderFactory(IMaterialRepository<ICourseFacade> facadeRepository)
+		{
+			if (facadeRepository == null)
+				throw new ArgumentNullException("coursesRepository");
+
+			_facadeRepository = facadeRepository;
+		}
+
+		/// <summary>
+		/// A null course is rejected by the provider constructor, so Create throws
+		/// ArgumentNullException.
+		/// </summary>
+		public ITopicsProvider Create(Course course)
+		{
+			var provider = new OrmLiteTopicProvider(course, _facadeRepository);
+
+			return provider;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Calvanex.Reporting
+{
+    public interface IReportEngine
+    {
+        IReportProvider GetReportProvider(Guid guid);
+    }
+}

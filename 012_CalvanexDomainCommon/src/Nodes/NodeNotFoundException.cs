@@ -1,0 +1,9 @@
+using System;
+
+namespace Calvanex.Domain.Common.Nodes
+{
+	public class NodeNotFoundException : Exception
+	{
+		public Guid NodeId { get; private set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Domain.Common.Sites
+{
+	public class CurrentNodeSite : Site
+	{
+		public override SiteType SiteType => SiteType.CurrentNode;
+	}
+}

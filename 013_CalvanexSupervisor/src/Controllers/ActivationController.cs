@@ -1,0 +1,41 @@
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Logging;
+using System.Threading.Tasks;
+using System.Net.Http;
+
+namespace Calvanex.Supervisor.Controllers
+{
+    [Route("api/[controller]")]
+    public class ActivationController : Controller
+    {
+        private readonly ILogger _log;
+
+        public ActivationController(ILogger log)
+        {
+            _log = log;
+        }
+
+        [HttpPost]
+        [Route("activate")]
+        public async Task<IActionResult> ActivateByInternet([FromBody] string content)
+        {
+            const string url = "https://activation.vendor.example/ACTIVATION_PATH_PLACEHOLDER";
+
+            try
+            {
+                using (HttpClient client = new HttpClient())
+                using (var response = await client.PostAsync(url, new StringContent(content)))
+                {
+                    string result = await response.Content.ReadAsStringAsync();
+
+                    return Ok(result);
+                }
+            }
+            catch (System.Exception e)
+            {
+                _log.LogError($"{e}");
+                return Ok(new { Code = -1, Message = e.ToString() });
+            }
+        }
+    }
+}

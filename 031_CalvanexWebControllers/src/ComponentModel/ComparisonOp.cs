@@ -1,0 +1,8 @@
+namespace Calvanex.Web.Controllers.ComponentModel
+{
+    public enum ComparisonOp
+    {
+        Greater,
+        Less,
+    }
+}

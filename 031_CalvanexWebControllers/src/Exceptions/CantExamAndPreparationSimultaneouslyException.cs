@@ -1,0 +1,12 @@
+using System.Web;
+
+namespace Calvanex.Web.Controllers.Exceptions
+{
+    public class CantExamAndPreparationSimultaneouslyException : HttpExceptionWithImageLink
+    {
+        public CantExamAndPreparationSimultaneouslyException(string text, string imageReference)
+            : base(418, text, imageReference)
+        {
+        }
+    }
+}

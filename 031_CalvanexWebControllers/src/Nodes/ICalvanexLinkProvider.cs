@@ -1,0 +1,7 @@
+namespace Calvanex.Web.Controllers.Nodes
+{
+    public interface ICalvanexLinkProvider
+    {
+        string Get(string hostName);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvanex.Web.Controllers.Reporting
+{
+    public enum AttemptTypeFilter
+    {
+        All,
+        PreliminaryExam,
+        Exam
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Calvanex.Web.Controllers.Security
+{
+    public class AllowAnonymousAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using System.Web.Mvc;
+using System.Web.Routing;
+using JALNOTIX.Core;
+using Calvanex.I18N;
+
+namespace Calvanex.Web.Controllers.Security
+{
+    public class DefaultNodeAuthorizeAttribute : AuthorizeForAdminAttribute
+    {
+        public override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            if (!PContext.ExecutingModule.Context.NodeData.IsDefaultNode())
+            {
+                var resultDictionary = new RouteValueDictionary(
+                    new
+                    {
+                        action = "Index",
+                        controller = "Splash",
+                        area = "",
+                        ReturnUrl = Calvanex.I18N.Calvanex.Error.NotAvailableOnCurrentNode
+                    }
+                );
+                filterContext.Result = new RedirectToRouteResult(resultDictionary);
+            }
+
+            base.OnAuthorization(filterContext);
+        }
+    }
+}

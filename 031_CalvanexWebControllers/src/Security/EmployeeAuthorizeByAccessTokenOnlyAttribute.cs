@@ -1,0 +1,73 @@
+#region Usings
+
+using System;
+using System.Web.Mvc;
+
+using Calvanex.Core;
+using Calvanex.Core.Exceptions;
+using Calvanex.Core.Mvc.Security;
+using Calvanex.Domain.Catalogue;
+using Calvanex.Domain.Common.Filters;
+using Calvanex.Domain.Common.NotPersisted;
+using Calvanex.Domain.Exam.Assets;
+using Calvanex.Domain.Exam.NHibernate;
+using Calvanex.Domain.Exam.NotPersisted;
+using Calvanex.Domain.LearningCenter;
+using Calvanex.Domain.LearningCenter.Assets;
+using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Domain.LearningCenter.NotPersisted;
+using Calvanex.Domain.LearningCenter.Repositories;
+using Calvanex.UI.Security;
+using Calvanex.UI.Security.Session;
+
+using JALNOTIX.Core;
+using JALNOTIX.Core.Exceptions;
+
+using Calvanex.Core.Security;
+using Calvanex.Domain.Exam.NHibernate.Auth;
+using Calvanex.Web.Controllers.Base;
+using Calvanex.Configuration;
+
+#endregion
+
+namespace Calvanex.Web.Controllers.Security
+{
+    [AttributeUsage(
+        AttributeTargets.Method | AttributeTargets.Class,
+        Inherited = true,
+        AllowMultiple = false)]
+    public class EmployeeAuthorizeByAccessTokenOnlyAttribute : ActionFilterAttribute
+    {
+        public override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            if (filterContext.HttpContext.FetchIntegrationContext().IsIntegration())
+            {
+                return;
+            }
+            if (IsAnonymousRegistrationType(filterContext))
+            {
+                return;
+            }
+            var authResult = EmployeeAccessTokenAuthorization.Authorize(filterContext.HttpContext.Request);
+            if (authResult.IsAuthorized)
+            {
+                return;
+            }
+            
+            filterContext.Result = new StatusCodeResultWithText(
+                403, 
+                "Unauthorized: " + authResult.ErrorMessage
+            );
+        }
+
+        private static bool IsAnonymousRegistrationType(ControllerContext filterContext)
+        {
+            using ((filterContext.Controller as PController)?.UnitOfWork.Create())
+            {
+                var config = Calvanex.Configuration.Config.Get<CalvanexConfiguration>();
+
+                return config.RegistrationType is RegistrationType.Anonymous;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Web.Controllers.Security
+{
+    public class LimitedAccessTokenExamTestClaims : LimitedAccessTokenBaseClaims
+    {
+        public int M { get; set; }
+    }
+}

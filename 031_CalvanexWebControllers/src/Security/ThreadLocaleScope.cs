@@ -1,0 +1,13 @@
+namespace Calvanex.Web.Controllers.Security
+{
+    public enum ThreadLocaleScope
+    {
+        Unknown,
+        ExamAndPreparation,
+        Administration,
+        Splash,
+        Auth,
+        Briefing,
+        Competition,
+    }
+}

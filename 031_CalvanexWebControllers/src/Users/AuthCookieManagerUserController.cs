@@ -1,0 +1,18 @@
+using Calvanex.Domain.Exam.Auth;
+
+namespace Calvanex.Web.Controllers.Users
+{
+    public class AuthCookieManagerUserController : UserController
+    {
+        protected override string UserCookieName
+        {
+            get { return AuthCookieManager.GetNameByUrl(Request["returnUrl"] ?? (string) ViewData["returnUrl"] ?? "userCookie"); }
+        }
+
+        protected override string UserCookiePath
+        {
+            get { return AuthCookieManager.GetPathByUrl(Request["returnUrl"] ?? (string) ViewData["returnUrl"] ?? "/"); }
+        }
+    }
+
+}

@@ -1,0 +1,14 @@
+using System;
+using Calvanex.Core.Exceptions;
+using Calvanex.Domain.LearningCenter.Entities;
+using JALNOTIX.Core.Data;
+
+namespace Calvanex.Web.Controllers.Users
+{
+    public class CannotDeleteUserException : Exception
+    {
+        public CannotDeleteUserException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Calvanex.Domain.Exam.NHibernate.Schema;
+using Calvanex.Domain.LearningCenter.Entities;
+
+namespace Calvanex.Domain.Exam.NHibernate.Factories
+{
+    /// <summary>
+    /// Returns the cached copy of the placement, creating it when absent.
+    /// </summary>
+    public interface IDisconnectedCachedPlacementFactory
+    {
+        CachedPlacementSchema GetOrCreateCachedPlacement(Placement placement);
+    }
+}

@@ -1,0 +1,9 @@
+using Calvanex.Domain.Exam.NHibernate.Schema;
+
+namespace Calvanex.Domain.Exam.NHibernate.Repositories
+{
+	public interface IOptimisticLockDisconnectedCachedPlacementSchemaRepository
+	{
+		void Insert(CachedPlacementSchema entity);
+	}
+}

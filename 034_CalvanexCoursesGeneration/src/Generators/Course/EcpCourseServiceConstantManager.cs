@@ -1,0 +1,21 @@
+using System.Collections.Concurrent;
+using Calvanex.Courses.Model.Dto;
+using Calvanex.Courses.Model.Signed;
+using Calvanex.Courses.Test.Storage;
+using Calvanex.Domain.Common.Caching;
+
+using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses.Generation.Tickets.Format;
+
+namespace Calvanex.Courses.Generation.Generators.Course
+{
+    public static class EcpCourseServiceConstantManager
+    {
+        /// <summary>
+        /// Example: formatting with 12 gives &lt;a id="a12"&gt;&lt;/a&gt;; NextAnchorSignature
+        /// matches the start of any such anchor.
+        /// </summary>
+        public const string Anchor = "<a id=\"a{0}\"></a>";
+        public const string NextAnchorSignature = "<a id=\"";
+    }
+}

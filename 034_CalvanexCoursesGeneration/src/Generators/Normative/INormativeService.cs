@@ -1,0 +1,17 @@
+using Calvanex.Courses.Generation.Packaging;
+using Calvanex.Courses.Model;
+using Calvanex.Domain.Catalogue;
+using MySql.Data.MySqlClient;
+using Calvanex.Courses.Generation.Generators.Normative.Storage;
+using Calvanex.Courses.Model.Dto;
+
+namespace Calvanex.Courses.Generation.Generators.Normative
+{
+    public interface INormativeService
+    {
+        /// <summary>
+        /// The caller supplies the MySQL connection rather than a connection string.
+        /// </summary>
+        void GenerateNormative(MySqlConnection conn, string urlPrefix, CourseInfo info, string output);
+    }
+}

@@ -1,0 +1,13 @@
+using Calvanex.Courses.Generation.InfoPath;
+using Calvanex.Courses.Model;
+
+namespace Calvanex.Courses.Generation.Storage
+{
+    public interface ISelfContainedCourseSourcesInfo : ICourseSourcesInfo
+    {
+        /// <summary>
+        /// Takes an already parsed dom, so the course XML must be parsed before calling this.
+        /// </summary>
+        CourseInfo CreateCourseInfo(InfoPathCourseDom dom);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Briefings
+{
+    public interface IBriefingService
+    {
+        MaterialInfo Create(string briefingFileName, string questionsFileName, string profession, int questionsCount, int period, string destination);
+    }
+}

@@ -1,0 +1,58 @@
+namespace Calvanex.Courses.Ghostscript
+{
+    class GhostscriptPages
+    {
+        /// <summary>
+        /// Конвертировать все доступные страницы
+        /// </summary>
+        public bool AllPages 
+        { 
+            get
+            {
+                return this._allPages;
+            }
+            set 
+            {
+                this._start = -1;
+                this._end = -1;
+                this._allPages = true;
+            } 
+        }
+
+        /// <summary>
+        /// Первая страница
+        /// </summary>
+        public int Start
+        {
+            get
+            {
+                return this._start;
+            }
+            set
+            {
+                this._allPages = false;
+                this._start = value;
+            }      
+        }
+
+        /// <summary>
+        /// Последняя страница
+        /// </summary>
+        public int End
+        {
+            get
+            {
+                return this._end;
+            }
+            set
+            {
+                this._allPages = false;
+                this._end = value;
+            }
+        }
+
+        private bool _allPages = true;
+        private int _start;
+        private int _end;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Domain.DataServices
+{
+    public interface IEntityValidator<T>
+    {
+        bool Validate(T entity);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Calvanex.Briefing.Domain.DataServices.PreshiftBriefingScheduler
+{
+    public enum MonitoringStatus
+    {
+        PassedToday,
+        RequiredToPass,
+        NotRequiredToPass,
+        Expired
+    }
+}

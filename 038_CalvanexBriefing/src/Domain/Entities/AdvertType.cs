@@ -1,0 +1,8 @@
+namespace Calvanex.Briefing.Domain.Entities
+{
+    public enum AdvertType
+    {
+        Document = 1,
+        Incident = 2
+    }
+}

@@ -1,0 +1,13 @@
+using Calvanex.Briefing.Domain.NotPersisted;
+using Calvanex.Courses.Statistics;
+
+namespace Calvanex.Briefing.Domain.Entities
+{
+    public interface IMaterialResult : IResult, IWorkerContainingEntity
+    {
+        /// <summary>
+        /// Данные статистики об авторизации работника
+        /// </summary>
+        LoginResult Login { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Calvanex.Briefing.Domain {
+    internal interface ICode {
+        string Code { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Domain
+{
+    public interface IRandomBriefingTestGenerator
+    {
+        CreateRandomBriefingTestResult CreateRandomTest();
+    }
+}

@@ -1,0 +1,7 @@
+using System.IO;
+
+namespace Calvanex.Briefing.Domain {
+    public interface ITemplateManager<T> {
+        T AddNewTemplate(Stream stream, string name);
+    }
+}

@@ -1,0 +1,11 @@
+using JALNOTIX.Core.Data;
+
+namespace Calvanex.Briefing.Domain.NotPersisted
+{
+    public enum CustomizableBriefingType
+    {
+        None,
+        Period,
+        Schedule
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Domain.NotPersisted
+{
+    public class InstructionProfession
+    {
+        public int ProfessionId { get; set; }
+    }
+}

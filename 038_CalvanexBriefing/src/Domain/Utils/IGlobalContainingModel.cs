@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Domain.Utils
+{
+    public interface IGlobalContainingModel
+    {
+        bool IsGlobal { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Briefing.Domain.Views
+{
+    public interface IPassable
+    {
+        bool IsPassed { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvanex.Briefing
+{
+    public enum FileExtension
+    {
+        Docx,
+        Pdf,
+        Zip
+    }
+}

@@ -1,0 +1,11 @@
+namespace Calvanex.Briefing
+{
+    public interface ITerminalsActivationInformer
+    {
+        int GetAvailableTerminals();
+
+        int GetFullAmountOfTerminals();
+
+        int GetEngagedTerminals();
+    }
+}

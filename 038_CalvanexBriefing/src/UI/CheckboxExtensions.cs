@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Web.Mvc;
+
+namespace Calvanex.Briefing.UI
+{
+	public static class CheckboxExtensions
+	{
+		public static void BriefingCheckbox(
+			this HtmlHelper htmlHelper,
+			string text,
+			object attributes)
+		{
+			BriefingCheckbox(htmlHelper, text, false, HtmlHelper.AnonymousObjectToHtmlAttributes(attributes));
+		}
+
+		public static void BriefingCheckbox(
+			this HtmlHelper htmlHelper,
+			string text,
+			bool value,
+			IDictionary<string, object> attributes)
+		{
+			Action<Stream> renderer = s =>
+			{
+				var writer = new StreamWriter(s);
+				writer.Write(text);
+				writer.Flush();
+			};
+
+			BriefingCheckbox(htmlHelper, renderer, value, attributes);
+		}
+
+		public static void BriefingCheckbox(
+			this HtmlHelper htmlHelper,
+			Action<Stream> renderer)
+		{
+			BriefingCheckbox(htmlHelper, renderer, false, null);
+		}
+
+		public static void BriefingCheckbox(
+			this HtmlHelper htmlHelper,
+			Action<Stream> renderer,
+			bool value,
+			IDictionary<string, object> attributes)
+		{
+			var writer = htmlHelper.ViewContext.Writer;
+			var response = htmlHelper.ViewContext.HttpContext.Response;
+			var stream = response.OutputStream;
+
+			var tag = new TagBuilder("button");
+			tag.MergeAttributes(attributes);
+			tag.MergeAttribute("type", "button");
+
+			var newClass = "briefing-checkbox";
+			if (!value)
+			{
+				newClass += " briefing-checkbox-unchecked";
+			}
+
+			object @class;
+			if (attributes != null && attributes.TryGetValue("class", out @class))
+			{
+				@class = string.Join(" ", newClass, @class);
+			}
+			else
+			{
+				@class = newClass;
+			}
+			tag.MergeAttribute("class", (string)@class);
+
+			writer.Write(tag.ToString(TagRenderMode.StartTag));
+			writer.Write("<div class=\"briefing-checkbox-main\">");
+			writer.Write("<div class=\"briefing-checkbox-splitter\">");
+
+			writer.Write("<div class=\"briefing-checkbox-checker\"></div>");
+
+
+			writer.Write("<div class=\"briefing-checkbox-text\">");
+			renderer(stream);
+			writer.Write("</div>");
+			writer.Write("</div>");
+			writer.Write("</div>");
+
+			writer.Write(tag.ToString(TagRenderMode.EndTag));
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Web.Mvc;
+using System.Linq;
+
+namespace Calvanex.Briefing.UI
+{
+    public static class QuestionExtensions
+    {
+        static Random _rand = new Random();
+
+        public static void RenderQuestion(this HtmlHelper html, BriefingQuestion question)
+        {
+            var writer = html.ViewContext.Writer;
+            var output = html.ViewContext.HttpContext.Response.OutputStream;
+
+            var divId = string.Format("Question-{0}", question.Id);
+            var divQuestion = new TagBuilder("div");
+            divQuestion.MergeAttribute("id", divId);
+            divQuestion.AddCssClass("question");
+            if (question.AnswerType == Courses.CourseAnswerType.MultipleChoice)
+                divQuestion.AddCssClass("multiple-choice");
+
+            writer.Write(divQuestion.ToString(TagRenderMode.StartTag));
+            {
+                #region question
+
+                writer.Write("<div class=\"question-text\">");
+                {
+                    writer.Write("<div class=\"question-text-wrapper\">");
+                    question.RenderText(output);
+                    writer.Write("</div>");
+                }
+                writer.Write("</div>");
+
+                #endregion
+
+                #region answers
+                writer.Write("<div class=\"question-answers\">");
+                {
+                    writer.Write("<div class=\"question-answers-wrapper\">");
+                    foreach (var answerEntry in question.Answers.OrderBy(o => _rand.Next()))
+                    {
+                        var isCorrect = Calvanex.Core.CalvanexApplication.GodMode && !answerEntry.IsCorrect;
+                        var answerClass = isCorrect ? "answer answer-incorrect" : "answer";
+
+                        writer.Write("<div class=\"{1}\" data-number=\"{0}\">", answerEntry.Number, answerClass);
+
+                        html.BriefingCheckbox(s =>
+                        {
+                            answerEntry.RenderText(s);
+                        });
+
+                        writer.Write("</div>");
+                    }
+                    writer.Write("</div>");
+                }
+                writer.Write("</div>");
+                #endregion
+            }
+            writer.Write(divQuestion.ToString(TagRenderMode.EndTag));
+
+            writer.Write("<script type=\"text/javascript\">");
+            writer.Write("$('#{0}').question({{questionId:'{1}'}});", divId, question.Id);
+            writer.Write("</script>");
+        }
+    }
+}

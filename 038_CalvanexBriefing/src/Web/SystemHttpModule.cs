@@ -1,0 +1,44 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace Calvanex.Briefing.Web
+{
+	public class SystemHttpModule<THandler> : IHttpModule where THandler : IHttpHandler
+	{
+		private readonly Regex _scormModuleUrl;
+		private readonly THandler _handler;
+
+		protected SystemHttpModule(string prefix)
+		{
+			_handler = CreateHandler();
+			_scormModuleUrl = new Regex($"^/?!/{prefix}/.+");
+		}
+
+		protected virtual THandler CreateHandler()
+		{
+			return Activator.CreateInstance<THandler>();
+		}
+
+		public void Dispose()
+		{
+		}
+
+		public void Init(HttpApplication context)
+		{
+			context.PostResolveRequestCache += HandlePostResolveRequestCache;
+		}
+
+		private void HandlePostResolveRequestCache(object sender, EventArgs e)
+		{
+			var app = (HttpApplication)sender;
+			var ctx = app.Context;
+
+			if (ctx == null) throw new InvalidOperationException();
+
+
+			if (_scormModuleUrl.IsMatch(ctx.Request.RawUrl))
+				ctx.RemapHandler(_handler);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Web.UI;
+using System.Web.Mvc;
+using AttemptStrings = Calvanex.I18N.Domain.Attempt;
+
+namespace Calvanex.Archive.Views.Shared
+{
+    public class AnswerResultExamTemplate_doTUserControl : ViewUserControl
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<script id=\"answer-result\" type=\"text/html\">\n\t{{? ko.utils.unwrapObservable(it.$data.Correct) }}\t\t\n\t");
+            writer.Write(AttemptStrings.CorrectAnswer);
+            writer.Write("\n\t{{??}}\n    {{? ko.utils.unwrapObservable(it.$data.IsAnswered) }}\t\t\n\t");
+            writer.Write(AttemptStrings.IncorrectAnswer);
+            writer.Write("\n\t{{??}}\t\n\t");
+            writer.Write(AttemptStrings.NotAnswered);
+            writer.Write("\n\t{{?}}\n\t{{?}}\t\t\n</script>");
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Calvanex.ProxyServer.Contracts
+{
+    public interface IProxyServerConfigBuilder
+    {
+        string ConfigFilePath { get; }
+        void BuildConfigFile(ProxyServerConfig psConfig);
+    }
+}

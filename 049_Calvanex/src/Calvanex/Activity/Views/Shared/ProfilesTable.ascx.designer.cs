@@ -1,0 +1,12 @@
+namespace Calvanex.Activity.Views.Shared {
+    
+    
+    /// <summary>
+    /// ProfilesTableUserControl class.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated class.
+    /// </remarks>
+    public partial class ProfilesTableUserControl {
+    }
+}

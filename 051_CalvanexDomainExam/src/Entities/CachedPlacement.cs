@@ -1,0 +1,13 @@
+namespace Calvanex.Domain.Exam.Entities
+{
+    /// <summary>
+    /// ToString returns an empty string, never null, when Name is unset.
+    /// </summary>
+    public class CachedPlacement
+    {
+        public virtual string Name { get; set; }
+
+        public override string ToString() => Name ?? string.Empty;
+    }
+
+}

@@ -1,0 +1,20 @@
+using Calvanex.Exam.Domain.Entities;
+
+namespace Calvanex.Exam.Domain;
+
+public interface IProfileFinalizer
+{
+    Task<ProfileState> TryFinalizeAsync(int profileId, int questionsCount, string calvanexNodeName,
+        Guid calvanexNodeId, Attempt attempt, bool disableOneAttemptPerExamСheck);
+}
+
+/// <summary>
+/// None is zero and so is the default. Members have implicit values.
+/// </summary>
+public enum ProfileStatus
+{
+    None,
+    Completed,
+    Failed,
+    InComplete
+}

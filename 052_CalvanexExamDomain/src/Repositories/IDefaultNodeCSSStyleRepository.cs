@@ -1,0 +1,11 @@
+using Calvanex.Exam.Domain.ValueObjects;
+
+namespace Calvanex.Exam.Domain.Repositories;
+
+public interface IDefaultNodeCSSStyleRepository
+{
+    /// <summary>
+    /// Loads the current default node style.
+    /// </summary>
+    Task<DefaultNodeCSSStyle> GetAsync();
+}

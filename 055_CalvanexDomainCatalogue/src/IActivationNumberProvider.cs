@@ -1,0 +1,8 @@
+namespace Calvanex.Domain.Catalogue
+{
+    public interface IActivationNumberProvider
+    {
+        int ActivationNumber { get; } 
+        int SubscriptionCountCourses { get; } 
+    }
+}

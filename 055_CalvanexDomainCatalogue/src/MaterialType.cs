@@ -1,0 +1,19 @@
+using System;
+
+namespace Calvanex.Domain.Catalogue
+{
+    /// <summary>
+    /// Flags enum: Both is Course|Normative (3) and All adds Training (7). A new member needs its
+    /// own bit.
+    /// </summary>
+    [Flags]
+    public enum MaterialType
+    {
+        None = 0,
+        Course = 1 << 0,
+        Normative = 1 << 1,
+        Training = 1 << 2,
+        Both = Course | Normative,
+        All = Course | Normative | Training
+    }
+}

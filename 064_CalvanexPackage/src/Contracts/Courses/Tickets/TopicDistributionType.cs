@@ -1,0 +1,13 @@
+using JetBrains.Annotations;
+
+namespace Calvanex.Package.Contracts.Courses.Tickets;
+
+[PublicAPI]
+public enum TopicDistributionType
+{
+    /// <summary>
+    /// PercentageRatio is zero, so it is the value of any unset field.
+    /// </summary>
+    PercentageRatio,
+    TicketsCountRatio
+}

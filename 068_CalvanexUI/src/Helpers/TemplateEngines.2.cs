@@ -1,0 +1,8 @@
+namespace Calvanex.UI.Helpers
+{
+    public enum TemplateEngines
+    {
+        Native,
+        DoT
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Linq.Expressions;
+using Calvanex.Domain.LearningCenter.Entities;
+
+namespace Calvanex.UI.LearningCenter
+{
+    public class SortEmployeesByFullNameBuilder : ViewModels.IExpressionBuilder
+    {
+        public LambdaExpression Build()
+        {
+            // Builds the sort key Surname + " " + Name, adding " " + GivenName only when GivenName
+            // is non-null and not blank.
+            Expression<Func<Employee, string>> fullNameFieldName = e => e.GivenName == null || e.GivenName.Trim() == string.Empty ? e.Surname + " " + e.Name : e.Surname + " " + e.Name + " " + e.GivenName;
+            return fullNameFieldName;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvanex.UI.ViewModels
+{
+    using System.Linq.Expressions;
+
+    public interface IExpressionBuilder
+    {
+        LambdaExpression Build();
+    }
+}

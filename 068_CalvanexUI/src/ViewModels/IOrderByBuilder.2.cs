@@ -1,0 +1,6 @@
+using System.Linq.Expressions;
+using JALNOTIX.Core.Data;
+
+namespace Calvanex.UI.ViewModels
+{
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Sub.Domain;
+
+public interface ICatalogUpdaterViaInternet
+{
+    Task UpdateViaInternetAsync(CancellationToken cancellationToken);
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Sub.Domain;
+
+public interface ICourseOutFilePathTransformer
+{
+    string Transform(string coursePath);
+}

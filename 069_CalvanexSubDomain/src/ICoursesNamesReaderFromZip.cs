@@ -1,0 +1,6 @@
+namespace Calvanex.Sub.Domain;
+
+public interface ICoursesNamesReaderFromZip
+{
+    ICollection<string> FetchCourses();
+}

@@ -1,0 +1,8 @@
+namespace Calvanex.Notification.Email.Scheduler.EmailBuilders.Components.Header
+{
+    public enum HeaderTheme
+    {
+        Blue,
+        Red
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Notification.Email.Scheduler
+{
+    internal interface IDeserializer
+    {
+        bool TryDeserialize<T>(string str, out T @object) where T : class;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Notification.Email.Scheduler
+{
+    internal interface IHttpClient
+    {
+        string Get(string url);
+    }
+}

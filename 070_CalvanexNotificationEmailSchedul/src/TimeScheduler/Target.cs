@@ -1,0 +1,7 @@
+namespace Calvanex.Notification.Email.Scheduler.TimeScheduler
+{
+    public enum Target
+    {
+        Notification
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Calvanex.Configuration
+{
+  [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
+  public class SettingsContainerAttribute : Attribute
+  {
+  }
+}

@@ -1,0 +1,8 @@
+namespace JALNOTIX.Core.Data
+{
+	public enum DesiredAccess
+	{
+		Read,
+		Write
+	}
+}

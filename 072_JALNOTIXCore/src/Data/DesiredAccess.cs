@@ -1,0 +1,11 @@
+namespace JALNOTIX.Core.Data
+{
+    /// <summary>
+    /// Whether a caller needs read-only or writable database access.
+    /// </summary>
+    public enum DesiredAccess
+    {
+        Read, 
+        Write
+    }
+}

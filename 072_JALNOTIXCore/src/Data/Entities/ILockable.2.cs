@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data.Entities
+{
+	public interface ILockable
+	{
+		bool IsLocked { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data.Entities
+{
+	public interface IPermanent
+	{
+		bool IsActive { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IConnectionStringProvider
+	{
+		string ConnectionString { get; }
+		bool DatabaseExists { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IConnectionStringProviderFactory
+	{
+		IConnectionStringProvider CreateProvider(string nodeName);
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IDisconnectedEntityRepositoryWithInsert<TEntity>
+	{
+		void Insert(params TEntity[] entities);
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IDisconnectedEntityRepositoryWithRemove<TEntity>
+	{
+		void Remove(params TEntity[] entities);
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IDisconnectedEntityRepositoryWithUpdate<TEntity>
+	{
+		void Update(params TEntity[] entities);
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IReadOnlySyncEntityRepositoryWithParams<TEntity, TParams>
+	{
+		TEntity GetAll(TParams @params);
+	}
+}

@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data
+{
+	public interface IRepositoryFactory
+	{
+		IRepository<TEntity, TId> CreateFor<TEntity, TId>() where TEntity : class, IEntity<TId>;
+	}
+}

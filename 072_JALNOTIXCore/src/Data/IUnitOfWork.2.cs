@@ -1,0 +1,9 @@
+using System;
+
+namespace JALNOTIX.Core.Data
+{
+	public interface IUnitOfWork : IDisposable
+	{
+		void Commit();
+	}
+}

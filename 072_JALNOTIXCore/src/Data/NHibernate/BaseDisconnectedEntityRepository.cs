@@ -1,0 +1,78 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace JALNOTIX.Core.Data.NHibernate
+{
+    /// <summary>
+    /// Base for repositories that read and write through raw SQL strings rather than mapped
+    /// sessions.
+    /// </summary>
+    public abstract class BaseDisconnectedEntityRepository<TEntity>
+    {
+        protected readonly INativeDbConnection _nativeDbConnection;
+        protected readonly string _table;
+
+        protected const string True = "true"; 
+        protected const string False = "false"; 
+        protected const string Null = "NULL";
+        protected const string EmptyTag = "empty";
+        protected const string SplitSeparator = "#*#";
+        protected const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
+
+        protected BaseDisconnectedEntityRepository(INativeDbConnection nativeDbConnection, string table)
+        {
+            _nativeDbConnection = nativeDbConnection;
+            _table = table;
+        }
+
+        /// <summary>
+        /// Each row from GetList is one string with values joined by SplitSeparator; map receives
+        /// the parts in that order.
+        /// </summary>
+        protected ICollection<TEntity> GetAll(string sql, Func<string[], TEntity> map)
+        {
+            return _nativeDbConnection
+                .GetList(sql)
+                .Select(e => map(SplitEntityOnProperties(e)))
+                .ToList();
+        }
+
+        protected static string[] SplitEntityOnProperties(string entity)
+        {
+            // StringSplitOptions.None keeps empty parts so positions stay stable: "a#*##*#c" gives
+            // three parts, the middle one empty.
+            return entity.Split(new[] { SplitSeparator }, StringSplitOptions.None);
+        }
+
+        protected virtual int GetBatchSize()
+        {
+            return 10;
+        }
+        /// <summary>
+        /// Statements are joined with ";" and sent in groups of GetBatchSize: 25 entities with size
+        /// 10 give calls of 10, 10 and 5. An empty array sends nothing.
+        /// </summary>
+        protected void ExecuteWithBatch(TEntity[] entities, Func<TEntity, string> getSql)
+        {
+            var sqlQuieries = new Collection<string>();
+            var batchSize = GetBatchSize();
+            foreach (var entity in entities)
+            {
+                sqlQuieries.Add(getSql(entity));
+                if (sqlQuieries.Count == batchSize)
+                {
+                    _nativeDbConnection.ExecuteUpdate(string.Join(";", sqlQuieries));
+                    sqlQuieries.Clear();
+                }
+            }
+            // Sends the last, partly filled group.
+            if (sqlQuieries.Count > 0)
+            {
+                _nativeDbConnection.ExecuteUpdate(string.Join(";", sqlQuieries));    
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using NHibernate;
+
+namespace JALNOTIX.Core.Data.NHibernate
+{
+	public interface ISessionManager
+	{
+		ISession Get();
+		void Release();
+	}
+}

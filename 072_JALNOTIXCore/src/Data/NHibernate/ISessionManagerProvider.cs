@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core.Data.NHibernate
+{
+	public interface ISessionManagerProvider
+	{
+		ISessionManager GetSessionManager();
+	}
+}

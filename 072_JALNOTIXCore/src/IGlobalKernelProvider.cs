@@ -1,0 +1,10 @@
+namespace JALNOTIX.Core
+{
+	/// <summary>
+	/// Do not use this IF u can !
+	/// </summary>
+	public interface IGlobalKernelProvider
+	{
+		Initialization.IInitializer GlobalKernel { get; }
+	}
+}

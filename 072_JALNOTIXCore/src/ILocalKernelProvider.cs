@@ -1,0 +1,7 @@
+namespace JALNOTIX.Core
+{
+	public interface ILocalKernelProvider
+	{
+		Initialization.IInitializer LocalKernel { get; }
+	}
+}

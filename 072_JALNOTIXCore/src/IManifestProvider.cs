@@ -1,0 +1,11 @@
+using System.Xml.Linq;
+
+namespace JALNOTIX.Core
+{
+	public interface IManifestProvider
+	{
+		bool HasManifest { get; }
+
+		XDocument GetManifest();
+	}
+}

@@ -1,0 +1,13 @@
+#region
+
+using System.Reflection;
+
+#endregion
+
+namespace JALNOTIX.Core
+{
+	public interface IModuleKernelFactory
+	{
+		IModuleKernel CreateKernel(Assembly assembly);
+	}
+}

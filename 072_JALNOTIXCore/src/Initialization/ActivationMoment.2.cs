@@ -1,0 +1,11 @@
+namespace JALNOTIX.Core.Initialization
+{
+	public enum ActivationMoment
+	{
+		Demand,
+		ModuleRun,
+		HttpApplicationStart,
+		HttpApplicationBeginRequest,
+		HttpApplicationEndRequest
+	}
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Xml.Linq;
+
+namespace JALNOTIX.Core.Initialization
+{
+	public class DefaultSeekerFactory : ISeekerFactory
+	{
+		#region ISeekerFactory implementation
+
+		public ISeeker CreateAssemblySeeker(XDocument doc, IAssembyNameResolver resolver)
+		{
+			IEnumerable<XElement> elements = doc.Root.Elements("assembly");
+			AssemblySeeker seeker = new AssemblySeeker(resolver);
+
+			foreach(var el in elements)
+			{
+				var name = el.Attribute("name");
+
+				if(name != null && !string.IsNullOrEmpty(name.Value))
+				{
+					try
+					{
+						Assembly ass = resolver.Resolve(name.Value, false);
+
+						if(ass != null)
+						{
+							var id = el.Attribute("id");
+
+							if(id != null && !string.IsNullOrEmpty(id.Value))
+							{
+								resolver.RegisterAlias(id.Value, ass);
+							}
+							else
+							{
+								resolver.RegisterAlias(name.Value, ass);
+							}
+						}
+					}
+					catch
+					{}
+				}
+			}
+
+			return seeker;
+		}
+
+		#endregion
+	}
+}

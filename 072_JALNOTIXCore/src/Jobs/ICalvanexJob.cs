@@ -1,0 +1,10 @@
+namespace JALNOTIX.Core.Jobs
+{
+    public interface ICalvanexJob<TResult>
+    {
+        /// <summary>
+        /// Runs the job and returns its result.
+        /// </summary>
+        TResult Execute();
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Hosting;
+using System.Security.Permissions;
+using JALNOTIX.Core.Packing;
+
+namespace JALNOTIX.Core.Web.Hosting
+{
+	[AspNetHostingPermission(SecurityAction.Demand, Level = AspNetHostingPermissionLevel.Minimal)]
+	[AspNetHostingPermission(SecurityAction.InheritanceDemand, Level = AspNetHostingPermissionLevel.Minimal)]
+	public class PVirtualDirectory : VirtualDirectory, IEquatable<PVirtualDirectory>
+	{
+		IPackageReader _reader;
+
+		IEnumerable<PVirtualDirectory> _directories;
+		IEnumerable<PVirtualFile> _files;
+		IEnumerable<object> _children;
+
+		public PVirtualDirectory(string virtualPath, IPackageReader reader)
+			: base(virtualPath)
+		{
+			_reader = reader;
+			Initialize();
+		}
+
+		private object GetChild(string fullPath)
+		{
+			var absolutePath = VirtualPath.EndsWith(@"\") ? VirtualPath : string.Format(@"{0}\", VirtualPath);
+
+			if (VirtualPath == fullPath)
+			{
+				return new PVirtualFile(fullPath, _reader);
+			}
+
+			var c = fullPath.Substring(absolutePath.Length);
+
+			var n = c.IndexOf('\\');
+
+			if (n != -1)
+			{
+				return new PVirtualDirectory(absolutePath + c.Substring(0, n), _reader);
+			}
+
+			return new PVirtualFile(fullPath, _reader);
+		}
+
+		protected void Initialize()
+		{
+			var kids = _reader.FileNames
+				.Where(f => f.StartsWith(VirtualPath))
+				.Select(f => GetChild(f));
+
+			_directories = kids
+				.OfType<PVirtualDirectory>()
+				.Distinct();
+			
+			_files = kids
+				.OfType<PVirtualFile>()
+				.Distinct();
+
+			_children = _directories.Cast<object>().Concat(_files.Cast<object>());
+		}
+		
+		#region IEquatable<PVirtualDirectory> Members
+
+		public override int  GetHashCode()
+		{
+			return VirtualPath.GetHashCode();
+		}
+
+		public bool Equals(PVirtualDirectory other)
+		{
+			if (other == null) 
+				return false;
+			
+			return VirtualPath == other.VirtualPath;
+		}
+		#endregion
+
+		#region Overriden members
+
+		public override IEnumerable Children
+		{
+			get
+			{
+				return _children;
+			}
+		}
+		public override IEnumerable Directories
+		{
+			get
+			{
+				return _directories;
+			}
+		}
+		public override IEnumerable Files
+		{
+			get
+			{
+				return _files;
+			}
+		}
+		#endregion
+	}
+}

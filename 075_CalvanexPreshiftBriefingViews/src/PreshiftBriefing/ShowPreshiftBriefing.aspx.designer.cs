@@ -1,0 +1,7 @@
+namespace Calvanex.PreshiftBriefing.Views.PreshiftBriefing {
+    
+    
+    public partial class ShowPreshiftBriefingPage {
+        
+    }
+}

@@ -1,0 +1,12 @@
+using Calvanex.Core.Mvc;
+using Calvanex.Exam.ViewModels;
+
+namespace Calvanex.Exam.Views.Home
+{
+    /// <summary>
+    /// Страница, отображающая список курсов
+    /// </summary>
+    public class CoursesListUserControl : CalvanexViewUserControl<HomeIndexViewModel>
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Web.SessionState;
+using Calvanex.Exam.ViewModels;
+using Calvanex.I18N;
+using Calvanex.UI.Helpers;
+using Calvanex.Web.Controllers.Learning;
+
+namespace Calvanex.Exam.Views.Test
+{
+    /// <summary>
+    /// IRequiresSessionState is a marker that gives this page read-write session state access.
+    /// </summary>
+    public class ResultPage: IntegratableViewPage<TestResultsViewModel>,  IRequiresSessionState
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Calvanex.Utils.Export.Dto
+{
+    using System;
+    using System.Xml.Serialization;
+
+    [XmlType(IncludeInSchema = true, Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x/types")]
+    [XmlRoot(Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x")]
+    public class EmployeIdentifierMap
+    {
+        public int Id { get; set; }
+
+        public Guid UniqueId { get; set; }
+    }
+}

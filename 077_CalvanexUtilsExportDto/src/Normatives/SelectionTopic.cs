@@ -1,0 +1,17 @@
+namespace Calvanex.Utils.Export.Dto.Normatives
+{
+    using System.Xml.Serialization;
+
+    [XmlType(IncludeInSchema = true, Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x/types")]
+    [XmlRoot(Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x")]
+    public class SelectionTopic
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        [XmlArray("QuestionsItems")]
+        [XmlArrayItem("Questions")]
+        public QuestionInSelection[] Questions { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Calvanex.Utils.Export.Dto
+{
+    using System;
+    using System.Xml.Serialization;
+
+    [XmlType(IncludeInSchema = true, Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x/types")]
+    [XmlRoot(Namespace = "http://schemas.rendarel.ru/calvanex/export/v3x")]
+    public class TestTemplatePercent
+    {
+        public int Id { get; set; }
+
+        public Guid MaterialMaterialId { get; set; }
+
+        public int TestTemplateId { get; set; }
+
+        public double Percent { get; set; }
+    }
+}

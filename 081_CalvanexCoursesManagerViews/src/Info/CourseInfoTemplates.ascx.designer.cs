@@ -1,0 +1,6 @@
+namespace Calvanex.CoursesManager.Views.Info {
+    
+    
+    public partial class CourseInfoTemplatesUserControl {
+    }
+}

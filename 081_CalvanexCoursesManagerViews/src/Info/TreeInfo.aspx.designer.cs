@@ -1,0 +1,5 @@
+namespace Calvanex.CoursesManager.Views.Info
+{
+    public partial class TreeInfoPage {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.CoursesManager.Views.SubscriptionPage {
+    
+    
+    public partial class CatalogueSubscriptionTemplatesUserControl {
+    }
+}

@@ -1,0 +1,23 @@
+namespace Calvanex.MaterialsManagement.Views.Private
+{
+    using System.Web.Mvc;
+    using System.Web.UI;
+
+    public class PathNoWrapTemplateUserControl : ViewUserControl
+    {
+        /// <summary>
+        /// A table column uses this template by naming path-no-wrap as its TemplateId. Nowrap keeps
+        /// a long path on one line.
+        /// </summary>
+        private const string Template =
+            "<script type=\"text/html\" id=\"path-no-wrap\">\n" +
+            "\t<span style=\"white-space: nowrap; color:#585A5E;\">{{= ko.utils.unwrapObservable(it.$data.Path) }}</span>\n" +
+            "</script>\n";
+
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            Controls.Add(new LiteralControl(Template));
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Calvanex.Core {
+	public abstract class CalvanexMaterialsModule : CalvanexModule, IUpdatableModule {
+		IModuleMaterialsContext _materialsContext;
+
+		public CalvanexMaterialsModule(JALNOTIX.Core.IModuleContext context,
+			JALNOTIX.Core.IModuleKernel kernel) : base(context, kernel) { }
+
+		protected virtual IModuleMaterialsContext CreateMaterialsContext() {
+			return new CalvanexModuleMaterialsContext(this);
+		}
+
+		public IModuleMaterialsContext Materials {
+			get {
+				if (_materialsContext == null)
+					_materialsContext = CreateMaterialsContext();
+
+				return _materialsContext;
+			}
+		}
+
+		public abstract IModuleUpdater GetUpdater();
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+
+using Calvanex.Courses;
+using Calvanex.Courses.Caching;
+using Calvanex.Courses.Security;
+
+namespace Calvanex.Core {
+	public class CalvanexModuleMaterialsContext : IModuleMaterialsContext {
+		CalvanexModule _module;
+		
+		Lazy<ICryptoService> _cryptoService;
+
+		Lazy<IMaterialRepository<ICourseFacade>> _courseRepository;
+		Lazy<IMaterialRepository<INormativeFacade>> _normativeRepository;
+		Lazy<ICourseService> _courseService;
+		Lazy<ICatalogueLoader> _catalogueLoader;
+
+		public CalvanexModuleMaterialsContext(CalvanexModule module) {
+			_module = module;
+
+			_cryptoService = new Lazy<ICryptoService>(CreateCryptoService);
+
+			_courseRepository = new Lazy<IMaterialRepository<ICourseFacade>>(
+				CreateCourseRepository);
+			_normativeRepository = new Lazy<IMaterialRepository<INormativeFacade>>(
+				CreateNormativeRepository);
+
+			_courseService = new Lazy<ICourseService>(CreateCourseService);
+			_catalogueLoader = new Lazy<ICatalogueLoader>(CreateCatalogueLoader);
+		}
+
+		protected virtual ICryptoService CreateCryptoService() {
+			var distInfo = _module.Context.DistributionInfo;
+			if (distInfo == null)
+				throw new FileNotFoundException("Distribution info file wasn't found");
+
+			return new CryptoService(_module.Context.DistributionInfo.
+				GetDistributionIdBytes());
+		}
+
+		protected virtual ICourseService CreateCourseService() {
+			return new EcpCourseService(_cryptoService.Value, CourseRepository);
+		}
+
+		protected virtual IMaterialRepository<INormativeFacade> CreateNormativeRepository() {
+			var folderName = CalvanexPaths.Default.Normatives;
+			var loader = new EnpNormativeLoader(_cryptoService.Value, folderName);
+			return new FileNormativesRepository(loader, folderName);
+		}
+
+		protected virtual IMaterialRepository<ICourseFacade> CreateCourseRepository() {
+			var folderName = CalvanexPaths.Default.Courses;
+			var loader = new EcpCourseLoader(_cryptoService.Value, folderName);
+
+			return new FileCoursesRepository(loader, folderName);
+		}
+
+		protected virtual ICatalogueLoader CreateCatalogueLoader() {
+			return new EccCatalogueLoader(_cryptoService.Value);
+		}
+
+		public IMaterialRepository<ICourseFacade> CourseRepository {
+			get {
+				return _courseRepository.Value;
+			}
+		}
+
+		public IMaterialRepository<INormativeFacade> NormativeRepository {
+			get {
+				return _normativeRepository.Value;
+			}
+		}
+
+		public ICourseService GetCourseService() {
+			return _courseService.Value;
+		}
+
+		public ICatalogueLoader GetCatalogueLoader() {
+			return _catalogueLoader.Value;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Calvanex.Core {
+	public class FallbackMaterialRepository<T> : IMaterialRepository<T> {
+		IMaterialRepository<T>[] _repos;
+
+		public FallbackMaterialRepository(params IMaterialRepository<T>[] repos) {
+			_repos = repos;
+		}
+
+		public T Load(string name) {
+			foreach (var repo in _repos) {
+				T loaded = repo.Load(name);
+				if (loaded != null)
+					return loaded;
+			}
+			return default(T);
+		}
+
+		public IEnumerable<string> GetAllNames() {
+			return _repos.SelectMany(r => r.GetAllNames()).Distinct();
+		}
+	}
+}

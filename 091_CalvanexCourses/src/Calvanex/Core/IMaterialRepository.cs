@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Calvanex.Core {
+	public interface IMaterialRepository<T> {
+		T Load(string name);
+		IEnumerable<string> GetAllNames();
+	}
+}

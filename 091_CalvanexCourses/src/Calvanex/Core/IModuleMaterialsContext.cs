@@ -1,0 +1,18 @@
+using Calvanex.Courses;
+
+namespace Calvanex.Core {
+	public interface IModuleMaterialsContext {
+		IMaterialRepository<ICourseFacade> CourseRepository {
+			get;
+		}
+
+		IMaterialRepository<INormativeFacade> NormativeRepository {
+			get;
+		}
+
+		ICourseService GetCourseService();
+
+		[System.Obsolete]
+		ICatalogueLoader GetCatalogueLoader();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Calvanex.Courses {
+	public enum CourseAnswerType {
+		Single,
+		Multiple,
+		Sorted,
+		Matched,
+		HandWritten
+	}
+}

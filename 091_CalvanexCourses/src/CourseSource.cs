@@ -1,0 +1,8 @@
+namespace Calvanex.Courses {
+	public enum CourseSource {
+		Commercial,
+		CreatedByUser,
+		GeneratedByUser,
+		GeneratedFromNormatives
+	}
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Courses {
+	public enum CourseType {
+		Course,
+		Normative
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Calvanex.Courses.Exam {
+	public interface IExamAssessor {
+		bool Assess(Guid ticketId, IEnumerable<AnswerAttempt> attempts,
+			out int errorsCount);
+	}
+}

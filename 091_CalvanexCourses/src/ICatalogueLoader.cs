@@ -1,0 +1,5 @@
+namespace Calvanex.Courses {
+	public interface ICatalogueLoader {
+		ICatalogueFacade Load(string path);
+	}
+}

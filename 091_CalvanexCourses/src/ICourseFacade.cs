@@ -1,0 +1,58 @@
+using System;
+using MySql.Data.MySqlClient;
+
+namespace Calvanex.Courses {
+	using Caching;
+	using Package;
+	using Exam;
+
+	public interface ICourseFacade : IHashedUnique, IReference, IDisposable {
+		PackageDirectory CourseDirectory {
+			get;
+		}
+
+		PackageDirectory TicketsDirectory {
+			get;
+		}
+
+		CourseInfo CourseInfo {
+			get;
+		}
+
+		TicketsInfo TicketsInfo {
+			get;
+		}
+
+		DateTime LastModified {
+			get;
+		}
+
+		string FileName {
+			get;
+		}
+
+		IExamAssessor Assessor {
+			get;
+		}
+
+		ICourseMemberProvider<CourseQuestion> Questions {
+			get;
+		}
+
+		ICourseMemberProvider<CourseTopic> Topics {
+			get;
+		}
+
+		ICourseMemberProvider<CourseScormReference> Scorms {
+			get;
+		}
+
+		ICourseMemberProvider<CourseDocumentReference> Documents {
+			get;
+		}
+
+		ICourseMemberProvider<CourseTicket> Tickets {
+			get;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace Calvanex.Courses {
+	public interface INormativeLoader {
+		INormativeFacade Load(string path);
+	}
+}

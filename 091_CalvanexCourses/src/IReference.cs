@@ -1,0 +1,7 @@
+using System.IO;
+
+namespace Calvanex.Courses {
+  public interface IReference {
+    Stream OpenStream();
+  }
+}

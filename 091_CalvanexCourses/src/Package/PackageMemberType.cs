@@ -1,0 +1,6 @@
+namespace Calvanex.Courses.Package {
+	public enum PackageMemberType {
+		File,
+		Directory
+	}
+}

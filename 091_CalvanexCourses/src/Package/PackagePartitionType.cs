@@ -1,0 +1,6 @@
+namespace Calvanex.Courses.Package {
+	public enum PackagePartitionType {
+		Course,
+		Tickets
+	}
+}

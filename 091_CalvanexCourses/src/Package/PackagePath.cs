@@ -1,0 +1,5 @@
+namespace Calvanex.Courses.Package {
+	public static class PackagePath {
+		public const string Root = "/";
+	}
+}

@@ -1,0 +1,5 @@
+namespace Calvanex.Courses.Scorm {
+	public interface IScormLoader {
+		IScormFacade Load(string path);
+	}
+}

@@ -1,0 +1,5 @@
+namespace Calvanex.Courses.Scorm {
+	public interface IScormService {
+		void Pack(string sourceFolder, string destination);
+	}
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Courses.Stubs {
+	public interface IStub<TFacade, TMember>
+		where TMember : class, IUnique {
+		TMember ToMember(TFacade facade);
+	}
+}

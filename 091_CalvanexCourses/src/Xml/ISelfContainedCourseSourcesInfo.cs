@@ -1,0 +1,5 @@
+namespace Calvanex.Courses.Xml {
+	public interface ISelfContainedCourseSourcesInfo : ICourseSourcesInfo {
+		CourseInfo CreateCourseInfo(XmlCourseDom dom);
+	}
+}

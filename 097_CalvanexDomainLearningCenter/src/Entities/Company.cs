@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using Calvanex.Core.ComponentModel;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.Entities;
+
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+    public class Company : Entity<int>, IPermanent, INamedEntity
+    {
+        public Company()
+        {
+            IsActive = true;
+        }
+
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Company), DisplayNameResourceName = "Name")]
+        [Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+        [StringLength(500, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+        public virtual String Name { get; set; }
+
+        #region IPermanent Members
+
+        public virtual Boolean IsActive { get; set; }
+
+        #endregion
+
+        public override string ToString() {
+            return Name;
+        }
+    }
+}

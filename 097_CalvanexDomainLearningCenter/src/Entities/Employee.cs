@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using Calvanex.Core.ComponentModel;
+using Calvanex.Courses.Exam;
+using Calvanex.Domain.LearningCenter.NotPersisted;
+using JALNOTIX.Core;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.Entities;
+
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+	public class Employee : Entity<int>, IPermanent, IComparable<Employee>
+	{
+		#region Ctor
+
+		public Employee()
+		{
+			IsActive = true;
+			Attempts = new List<Attempt>();
+			this.DateCreated = DateTime.Now;
+		}
+
+		#endregion
+
+		#region ID Generation
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Login")]
+		public virtual String Login { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Password")]
+		public virtual String Password { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Number")]
+		public virtual String Number { get; set; }
+
+		#endregion
+
+		#region Profile Fields
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "FirstName")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[StringLength(50, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Name { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "LastName")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[StringLength(50, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Surname { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "GivenName")]
+		[StringLength(50, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String GivenName { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Email")]
+		[StringLength(50, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Email { get; set; }
+
+		#endregion
+
+		#region Relationships
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Profile")]
+		public virtual Profile Profile { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Company")]
+		public virtual Company Company { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Appointment")]
+		public virtual Appointment Appointment { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "KnowledgeControlReason")]
+		public virtual KnowledgeControlReason KnowledgeControlReason { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Employee), DisplayNameResourceName = "Group")]
+		public virtual Group Group { get; set; }
+
+		public virtual IList<Attempt> Attempts { get; protected set; }
+
+		public virtual DateTime DateCreated { get; protected set; }
+
+		#endregion
+
+		#region Methods
+
+		public virtual void SetGroup(Group group)
+		{
+            // Перегенерация логина, если он не построен по префиксу текущей группы или префикс группы меняется
+            if (!(!String.IsNullOrEmpty(Login) && Group != null && !string.IsNullOrEmpty(Group.Prefix) && Login.StartsWith(Group.Prefix)) 
+                || Group.Prefix != group.Prefix)
+            {
+                this.Login = string.Join("-", new object[] { group.Prefix, group.Employees.Count + 1 });
+            }
+
+			this.Group = group;
+			group.Employees.Add(this);
+		}
+
+		public override string ToString()
+		{
+			return string.Join(" ", new[] { Surname, Name, GivenName });
+		}
+
+		public virtual string ToString(bool withCompany)
+		{
+			if (Company == null)
+				return this.ToString();
+			return string.Format("{0} ({1})", this, Company);
+		}
+
+		#endregion
+
+		#region IPermanent Members
+
+		public virtual bool IsActive { get; set; }
+
+		#endregion
+
+		#region Attempts
+
+		public virtual Attempt AddAttempt(Course material, AttemptType type) {
+			var attempt = new Attempt {
+				Employee = this,
+				Material = material,
+				AttemptType = type,
+				StartTime = DateTime.Now
+			};
+			material.Attempts.Add(attempt);
+			Attempts.Add(attempt);
+			return attempt;
+		}
+
+
+		#endregion
+
+		#region IComparable<Employee> Members
+
+		int IComparable<Employee>.CompareTo(Employee other) {
+			int c = string.Compare(this.Surname, other.Surname);
+			if (c != 0) return c;
+			c = string.Compare(this.Name, other.Name);
+			if (c != 0) return c;
+			return string.Compare(this.GivenName, other.GivenName);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using Calvanex.Core.ComponentModel;
+using Calvanex.Domain.LearningCenter.NotPersisted;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.Entities;
+
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+	public class Group : Entity<int>, INamedEntity, IPermanent {
+		#region Ctor
+
+		public Group()
+		{
+			IsActive = true;
+			Employees = new List<Employee>();
+		}
+
+		private Int32 _employeesCount;
+
+		#endregion
+
+		#region Fields
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "Name")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[StringLength(300, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Name { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "Prefix")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[StringLength(30, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Prefix { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "Description")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[DataType(DataType.MultilineText)]
+		public virtual String Description { get; set; }
+
+		#endregion
+
+		#region Relationships
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "Profile")]
+		public virtual Profile Profile { get; protected set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "LoginType")]
+		public virtual LoginType LoginType { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "ExamBeginDate")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		public virtual DateTime ExamBeginDate { get; set; }
+
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Group), DisplayNameResourceName = "ExamEndDate")]
+		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		public virtual DateTime ExamEndDate { get; set; }
+
+		public virtual IList<Employee> Employees { get; protected set; }
+
+		public virtual int EmployeesCount 
+		{
+			get { return _employeesCount; }
+		}
+		#endregion
+
+		#region Methods
+
+		public virtual void SetProfile(Profile profile)
+		{
+			if (Profile != null && Profile.Id != profile.Id)
+				foreach (var employee in Employees) {
+					if (employee.Profile.Id == profile.Id)
+						continue;
+					employee.Profile.Employees.Remove(employee);
+					employee.Profile = profile;
+					profile.Employees.Add(employee);
+				}
+			this.Profile = profile;
+			profile.Groups.Add(this);
+		}
+
+		#endregion
+
+		#region IPermanent Members
+
+		public virtual Boolean IsActive { get; set; }
+
+		#endregion
+
+		public override string ToString() {
+			return Name;
+		}
+	}
+}

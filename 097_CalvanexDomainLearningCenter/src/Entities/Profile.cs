@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using Calvanex.Courses;
+using Calvanex.Core.ComponentModel;
+using Calvanex.Domain.LearningCenter.NotPersisted;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.Entities;
+
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+	public class Profile : Entity<int>, ILockable, IPermanent, INamedEntity, Interfaces.IProfile {
+		#region Ctor
+		public Profile() {
+			this.IsActive = true;
+			this.IsLocked = false;
+			this.Groups = new List<Group>();
+			this.Employees = new List<Employee>();
+			this.Courses = new HashSet<Course>();
+			this.TestTemplates = new List<TestTemplate>();
+		}
+		#endregion
+
+		#region Permission fields
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "AccessGroup")]
+		public virtual SystemGroup AccessGroup { get; set; }
+		#endregion
+
+		#region Exam settings
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "Name")]
+        [Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
+		[StringLength(70, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
+		public virtual String Name { get; set; }
+
+  [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "ExamTimeRestriction")]
+  public virtual ExamTimeLimit ExamTimeRestriction { get; set; }
+
+  [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "ExamTimeLimit")]
+        [Range(1, 240, ErrorMessageResourceType = typeof(I18N.Domain.Profile), ErrorMessageResourceName = "ExamTimeLimitInvalid")]
+		public virtual Int32? ExamTimeLimit { get; set; }
+
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "AllowNavigateQuestions")]
+		public virtual Boolean AllowNavigateQuestions { get; set; }
+
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "RandomAnswersOrder")]
+		public virtual Boolean RandomAnswersOrder { get; set; }
+		#endregion
+
+		#region Intarface settings
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "UILocale")]
+		public virtual String UILocale { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "AllowExamPreparation")]
+		public virtual Boolean AllowExamPreparation { get; set; }
+
+		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "AllowExam")]
+		public virtual Boolean AllowExam { get; set; }
+		#endregion
+
+		#region Relationships
+		public virtual IList<Group> Groups { get; protected set; }
+		public virtual IList<Employee> Employees { get; protected set; }
+		public virtual Boolean IsSelected { get; set; }
+		public virtual ICollection<Course> Courses { get; protected set; }
+		public virtual IList<TestTemplate> TestTemplates { get; protected set; }
+		#endregion
+
+		#region Methods
+		public override String ToString()
+		{
+			return this.Name;
+		}
+
+		public virtual void AddMaterial(Course material)
+		{
+			this.Courses.Add(material);
+		}
+		#endregion
+
+		public virtual Boolean IsLocked {
+			get;
+			set;
+		}
+
+		public virtual Boolean IsActive {
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Calvanex.Domain.LearningCenter.NotPersisted
+{
+    using Calvanex.Domain.I18N;
+    public enum ExamTimeLimit : int
+    {
+        [Display(Name = "NoLimit", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]
+        NoLimit = 1,
+        [Display(Name = "TimeForTicket", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]
+        TimeForTicket,
+        [Display(Name = "TimeForQuestion", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]
+        TimeForQuestion
+    }
+}

@@ -1,0 +1,16 @@
+using FluentNHibernate.Automapping;
+using FluentNHibernate.Automapping.Alterations;
+using Calvanex.Domain.LearningCenter.Entities;
+
+namespace Calvanex.Domain.LearningCenter.Overrides
+{
+    public class ProfileAutoMappingOverride : IAutoMappingOverride<Profile>
+    {
+        public void Override(AutoMapping<Profile> mapping)
+        {
+			mapping.References(p => p.AccessGroup).Column("AccessGroupId");
+
+		    mapping.HasManyToMany(p => p.Courses).AsSet();
+		}
+    }
+}

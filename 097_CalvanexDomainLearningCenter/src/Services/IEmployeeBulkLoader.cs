@@ -1,0 +1,12 @@
+using System.IO;
+
+namespace Calvanex.Domain.LearningCenter.Services
+{
+    using JALNOTIX.Core.Services.WcfFramework;
+    using Calvanex.Domain.LearningCenter.Entities;
+
+    public interface IEmployeeBulkLoader
+    {
+        void Load(Stream source, Profile targetProfile, Group targetGroup);
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Calvanex.Domain.LearningCenter.Services
+{
+    using JALNOTIX.Core.Services.WcfFramework;
+    using Calvanex.Courses;
+
+    public interface ITrainingExamNavigator
+    {
+        void Initialize(Int32 attemptId, Double questionsByTopicPercentage, Double errorTreshold);
+        CourseQuestion Next();
+    }
+}

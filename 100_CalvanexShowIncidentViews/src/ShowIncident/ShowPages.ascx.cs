@@ -1,0 +1,9 @@
+using Calvanex.Core.Mvc;
+using Calvanex.ShowIncident.ViewModels;
+
+namespace Calvanex.ShowIncident.Views.ShowIncident
+{
+    public class ShowPagesUserControl : CalvanexViewUserControl<ShowPagesViewModel>
+    {
+    }
+}
