@@ -39,13 +39,9 @@ WHERE ""IsAggregated"" = True;
     {
         await using var context = new CalvanexStatLocalDbContext(_dbContextOptions);
 
-        // This is true only when EF created the database here, and false when it already existed.
+        // This is true when EF created the database or its tables here, and false when the
+        // database already held tables. The view and the indexes are made in both cases.
         var isCreated = await context.Database.EnsureCreatedAsync();
-
-        if (isCreated)
-        {
-            return;
-        }
 
         // The connection is opened through the context so the raw commands below share it.
         await context.Database.OpenConnectionAsync().ConfigureAwait(false);
@@ -54,7 +50,7 @@ WHERE ""IsAggregated"" = True;
 
         // The database can exist without this schema; in that case the model's tables are created
         // from the generated script.
-        var checkSchemaExists = await CheckSchemaExistsAsync(command);
+        var checkSchemaExists = !isCreated && await CheckSchemaExistsAsync(command);
         
         if (checkSchemaExists)
         {
@@ -62,15 +58,21 @@ WHERE ""IsAggregated"" = True;
             return;
         }
 
-        command.CommandText = context.Database.GenerateCreateScript();
-        await command.ExecuteNonQueryAsync().ConfigureAwait(false);
+        if (!isCreated)
+        {
+            command.CommandText = context.Database.GenerateCreateScript();
+            await command.ExecuteNonQueryAsync().ConfigureAwait(false);
+        }
         // This must follow the create script, because the view reads from Materials.
         await MakeLatestVersionMaterialsViewIfNeededAsync(command).ConfigureAwait(false);
 
-        // PostgreSQL rejects CREATE INDEX CONCURRENTLY inside a transaction block, so this must
-        // not run under one.
-        command.CommandText = MakeIndexesSql;
-        await command.ExecuteNonQueryAsync().ConfigureAwait(false);
+        // PostgreSQL rejects CREATE INDEX CONCURRENTLY inside a transaction block or a pipeline of
+        // several statements, so each statement runs as a command of its own.
+        foreach (var sql in MakeIndexesSql.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+        {
+            command.CommandText = sql;
+            await command.ExecuteNonQueryAsync().ConfigureAwait(false);
+        }
     }
 
     private static async Task<bool> CheckSchemaExistsAsync(DbCommand command)

@@ -19,7 +19,7 @@ namespace Calvanex.Stat.Dal.Ef.Repositories
             // Only entries logged against course material count.
             var query = _dbContext.Set<EmployeeActivityByCourses>()
                 .AsQueryable()
-                .Where(e => e.Type == Domain.LogObjectType.Material)
+                .Where(e => (Domain.LogObjectType)e.Type == Domain.LogObjectType.Material)
                 .Join(_dbContext.Set<Material>(), q => q.MaterialId, m => m.Id, (q, m) => new
                 {
                     MaterialName = m.Name,

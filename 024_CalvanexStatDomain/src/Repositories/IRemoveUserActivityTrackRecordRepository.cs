@@ -1,0 +1,6 @@
+namespace Calvanex.Stat.Domain.Repositories;
+
+public interface IRemoveUserActivityTrackRecordRepository {
+
+    Task RemoveAsync(DateTime from, DateTime to, Guid nodeId, CancellationToken cancellationToken);
+}

@@ -1,0 +1,6 @@
+namespace Calvanex.Stat.Domain.Services;
+
+public interface IRemoveAggregatedUserActivityRecordsService {
+
+    Task RemoveAggregatedAsync(CancellationToken cancellationToken);
+}

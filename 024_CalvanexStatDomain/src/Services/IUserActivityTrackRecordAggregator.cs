@@ -1,0 +1,6 @@
+namespace Calvanex.Stat.Domain.Services;
+
+public interface IUserActivityTrackRecordAggregator {
+
+    Task AggregateAsync(CancellationToken cancellationToken);
+}
