@@ -196,7 +196,7 @@ namespace Calvanex.Auth
                 var distributionInfoProvider = scope.ServiceProvider.GetRequiredService<IDistributionInfoProvider>();
                 // The identity key pair is loaded before any endpoint is mapped, so signing
                 // requests never see it unloaded.
-                distributionInfoProvider.LoadIdentityKeyPairAsync().Wait();
+                Security.LoadIdentityKeyPairAsync(distributionInfoProvider, CancellationToken.None).Wait();
             }
 
             if (env.IsDevelopment()) app.UseDeveloperExceptionPage();

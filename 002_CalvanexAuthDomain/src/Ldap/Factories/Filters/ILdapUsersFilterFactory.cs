@@ -4,5 +4,5 @@ namespace Calvanex.Auth.Domain.Ldap.Factories.Filters;
 
 public interface ILdapUsersFilterFactory
 {
-	(string Filter, bool InverseResult) Make(LdapUsersVirtualSearchRequest request);
+	(string filter, bool useTake) Make(LdapUsersVirtualSearchRequest request);
 }
