@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
+using Calvanex.Package.Contracts.Packages;
 
 namespace Calvanex.Package;
 
@@ -11,4 +12,6 @@ public interface ICoursePackageReader : IAsyncDisposable
     /// T must be a reference type. Dispose the reader asynchronously when done.
     /// </summary>
     Task<T> FetchInfoAsync<T>() where T : class;
+
+    Task<PackageDirectory> OpenPartitionAsync(string fileName, PackagePartitionType partition);
 }

@@ -10,4 +10,6 @@ public interface IDistributionInfoProvider
     /// Fetches DistributionInfo asynchronously. The token allows cancelling the fetch.
     /// </summary>
     Task<DistributionInfo> FetchAsync(CancellationToken cancellationToken);
+
+    Task<DistributionInfo> GetAsync() => FetchAsync(CancellationToken.None);
 }

@@ -38,5 +38,11 @@ public enum MaterialType
     /// <summary>
     /// All scopes.
     /// </summary>
-    All = Both | Training
+    All = Both | Training,
+
+    /// <summary>
+    /// Names the catalogue generator uses: course material, and web training (a training).
+    /// </summary>
+    Courses = Course,
+    WebTest = Training
 }

@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using JetBrains.Annotations;
 using Calvanex.Package.Contracts.Courses.Tickets;
+using Calvanex.Courses.Generation.Tickets;
 
 namespace Calvanex.Package.Implementation;
 

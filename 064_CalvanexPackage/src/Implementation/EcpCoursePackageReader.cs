@@ -80,6 +80,25 @@ public class EcpCoursePackageReader : ICoursePackageReader, IAsyncDisposable
         _ticketsPartition = new Lazy<Task<PackageDirectory>>(() => ReadPartitionAsync(_ticketsCatalogueOffsetLong));
     }
 
+    /// <summary>
+    /// A reader bound to no file: each <see cref="OpenPartitionAsync"/> opens the package it names.
+    /// </summary>
+    public EcpCoursePackageReader(ICryptoTransformFactory cryptoTransformFactory)
+    {
+        _cryptoTransformFactory = cryptoTransformFactory;
+    }
+
+    /// <summary>
+    /// Reads one partition's directory of the package at fileName. Its files keep the package name
+    /// (and the crypto factory of an encrypted package), so they read their bodies on their own.
+    /// </summary>
+    public async Task<PackageDirectory> OpenPartitionAsync(string fileName, PackagePartitionType partition)
+    {
+        await using var reader = new EcpCoursePackageReader(fileName, _cryptoTransformFactory, 64 * 1024, _cancellationToken);
+        return await (partition == PackagePartitionType.Course ? reader._coursesPartition : reader._ticketsPartition).Value
+            .ConfigureAwait(false);
+    }
+
     public async Task<T> FetchInfoAsync<T>() where T : class
     {
         // Package information lives in the courses directory under /.info.
@@ -138,8 +157,8 @@ public class EcpCoursePackageReader : ICoursePackageReader, IAsyncDisposable
 
     public ValueTask DisposeAsync()
     {
-        _reader.Dispose();
-        return _in.DisposeAsync();
+        _reader?.Dispose();
+        return _in?.DisposeAsync() ?? ValueTask.CompletedTask;
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace Calvanex.Package.Implementation;
 
 internal static class StreamExtensions
 {
-    public static Task CopyToWithLengthPrefixAsync(this Stream src, Stream dest, long srcOffset, int bufferSize)
+    public static Task CopyToWithLengthPrefixAsync(this Stream src, Stream dest, long srcOffset, int bufferSize = 64 * 1024)
     {
         // The length argument 0 is a placeholder. The real length is read from the 4-byte prefix
         // at srcOffset, and the prefix itself is not copied.

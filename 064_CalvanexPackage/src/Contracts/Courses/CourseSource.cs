@@ -31,6 +31,12 @@ public enum CourseSource
     GeneratedFromNormatives = 8,
 
     /// <summary>
+    /// Catalogue built by the cross-platform services. Its own bit, above the legacy catalogue
+    /// bits (16 is taken there by courses generated from tags).
+    /// </summary>
+    CrossPlatform = 32,
+
+    /// <summary>
     /// Material was created manually by user &amp; materials was generated manually by user from normative.
     /// </summary>
     Personal = CreatedByUser | GeneratedByUser,

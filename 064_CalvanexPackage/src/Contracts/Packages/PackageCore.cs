@@ -9,7 +9,12 @@ public enum PackagePartitionType
     /// Course is zero, so it is the partition when none is set.
     /// </summary>
     Course,
-    Tickets
+    Tickets,
+    /// <summary>
+    /// Names the services use for the same two partitions.
+    /// </summary>
+    Common = Course,
+    Exam = Tickets
 }
 
 [PublicAPI]

@@ -40,6 +40,15 @@ public class PackageDirectory : PackageMember
     }
 
     /// <summary>
+    /// The files held directly in this directory, without subdirectories and without the package's
+    /// own service entries (".info", ".bgen"), i.e. the questions or the tickets.
+    /// </summary>
+    public PackageFile[] GetOnlyFiles()
+    {
+        return _children.Values.OfType<PackageFile>().Where(f => !f.Name.StartsWith('.')).ToArray();
+    }
+
+    /// <summary>
     /// Возвращает поддиректорию заданного пути.
     /// </summary>
     public PackageDirectory GetDirectory(string path)

@@ -1,5 +1,7 @@
 using System.Runtime.Serialization;
 using ProtoBuf;
+using System.Security.Cryptography;
+using Calvanex.Package.Implementation;
 
 namespace Calvanex.Package.Contracts.Packages;
 
@@ -67,6 +69,23 @@ public class PackageFile : PackageMember
 
         _cryptoTransformFactory = dc.CryptoTransformFactory;
         _packageName = dc.FileName;
+    }
+
+    /// <summary>
+    /// Reads the file's body from its package and deserializes it. A file of an encrypted package
+    /// is decrypted through the package's crypto factory on the way.
+    /// </summary>
+    public async Task<T> AsObjectAsync<T>()
+    {
+        await using var package = new FileStream(_packageName, FileMode.Open, FileAccess.Read, FileShare.Read);
+        await using var body = new ChildCryptoStream(package, GetOffset(), GetLength());
+        await using var source = _cryptoTransformFactory == null
+            ? (Stream)body
+            : new CryptoStream(body, _cryptoTransformFactory.MakeDecryption(), CryptoStreamMode.Read, true);
+        using var ms = new MemoryStream();
+        await source.CopyToAsync(ms).ConfigureAwait(false);
+        ms.Seek(0, SeekOrigin.Begin);
+        return Serializer.Deserialize<T>(ms);
     }
 
     /// <summary>

@@ -9,5 +9,9 @@ public enum TopicDistributionType
     /// PercentageRatio is zero, so it is the value of any unset field.
     /// </summary>
     PercentageRatio,
-    TicketsCountRatio
+    TicketsCountRatio,
+    /// <summary>
+    /// The name the generators test for the percentage distribution.
+    /// </summary>
+    Default = PercentageRatio
 }
