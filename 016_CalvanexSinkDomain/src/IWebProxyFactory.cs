@@ -1,0 +1,9 @@
+using System.Net;
+
+namespace Calvanex.Sink.Domain
+{
+    public interface IWebProxyFactory
+    {
+        WebProxy Make();
+    }
+}
