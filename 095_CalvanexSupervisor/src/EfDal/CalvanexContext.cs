@@ -67,7 +67,7 @@ namespace Calvanex.Supervisor.EfDal
                     break;
 
                 case IMutableIndex index:
-                    index.SetName(index.GetName().ToLower());
+                    index.SetDatabaseName(index.GetDatabaseName().ToLower());
                     break;
 
                 // Only the five metadata kinds passed by FixLowerCaseNames are expected; anything

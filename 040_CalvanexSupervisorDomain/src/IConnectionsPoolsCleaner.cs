@@ -1,0 +1,7 @@
+namespace Calvanex.Supervisor.Domain
+{
+    public interface IConnectionsPoolsCleaner
+    {
+        void ClearAllPools();
+    }
+}

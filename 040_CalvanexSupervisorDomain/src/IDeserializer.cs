@@ -1,0 +1,7 @@
+namespace Calvanex.Supervisor.Domain
+{
+    public interface IDeserializer
+    {
+        T Deserialize<T>(string str);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calvanex.Supervisor.Domain
+{
+    public interface IExclusiveActivationChecker
+    {
+        bool IsExclusive();
+    }
+}

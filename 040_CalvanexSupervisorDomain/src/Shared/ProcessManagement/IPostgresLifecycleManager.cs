@@ -1,0 +1,8 @@
+namespace Calvanex.Supervisor.Shared.ProcessManagement
+{
+    public interface IPostgresLifecycleManager
+    {
+        void StartIfNeededAndEnsureIsStarted();
+        void Stop();
+    }
+}
