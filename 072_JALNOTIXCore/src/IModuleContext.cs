@@ -12,6 +12,8 @@ namespace JALNOTIX.Core
         string Name { get; }
         string Location { get; }
         NodeData NodeData { get; }
+        string NodeName { get; }
+        DistributionInfo DistributionInfo { get; }
         string ConfigFile { get; }
         Assembly Assembly { get; }
         IExclusiveActivationChecker ExclusiveActivationChecker { get; }

@@ -14,8 +14,11 @@ namespace JALNOTIX.Core
 
         private const string SyncRootKey = ForbiddenPrefix + "SyncRoot";
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        static public extern AppDomain GetRootAppDomain();
+        // Served by the native launcher before: the store lives in the current domain.
+        public static AppDomain GetRootAppDomain()
+        {
+            return AppDomain.CurrentDomain;
+        }
 
         private static readonly Lazy<AppDomain> _rootAppDomain = new Lazy<AppDomain>(() =>
         {

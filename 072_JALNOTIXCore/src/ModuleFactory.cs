@@ -50,20 +50,31 @@ namespace JALNOTIX.Core
             return nodeName;
         }
 
-        protected virtual IModuleContext CreateContext(Assembly moduleAssembly, ModuleLoadFlags flags, ModuleDatabaseProvider databaseProvider)
+        protected virtual IModuleContext CreateContext(NodeData node, Assembly moduleAssembly, ModuleLoadFlags flags, ModuleDatabaseProvider databaseProvider)
         {
-            var nodeName = GetNodeName();
+            return ContextFactory.CreateContext(node, moduleAssembly, flags, databaseProvider);
+        }
 
-            return ContextFactory.CreateContext(nodeName, moduleAssembly, flags, databaseProvider);
+        /// <summary>
+        /// The node named by /node:, or the default node when none (or the default's name) is given.
+        /// </summary>
+        public static NodeData GetNodeDataOrDefault(IDictionary<string, string> args)
+        {
+            string nodeName;
+            if (args == null || !args.TryGetValue("node", out nodeName) || string.IsNullOrWhiteSpace(nodeName) || Platform.IsDefaultNodeName(nodeName))
+            {
+                return Platform.DefaultNode;
+            }
+            return new NodeData(Guid.NewGuid(), nodeName, nodeName);
         }
 
         protected virtual IModule CreateModule(IModuleContext context, IModuleKernel kernel)
         {
             return (IModule)AssemblyLevelBindingResolver.ResolveFor<ModuleFactory>(
                 context.Assembly,
-                key: "Module",
-                factory: () => { return new PModule(context, kernel); },
-                activationParameters: new object[] { context, kernel });
+                "Module",
+                () => { return new PModule(context, kernel); },
+                new object[] { context, kernel });
         }
 
         public static Assembly LoadModuleAssembly(string moduleName)
@@ -75,16 +86,25 @@ namespace JALNOTIX.Core
                 return null;
             }
 
-            return PModule.LoadEclAssembly(filename, shadow: true);
+            return PModule.LoadEclAssembly(filename, true);
         }
 
         public IModule CreateModule(
             Assembly moduleAssembly,
             ModuleLoadFlags flags,
+            ModuleDatabaseProvider databaseProvider = ModuleDatabaseProvider.PostgreSql)
+        {
+            return CreateModule(GetNodeDataOrDefault(PContext.ExecutingModuleParams), moduleAssembly, flags, databaseProvider);
+        }
+
+        public IModule CreateModule(
+            NodeData node,
+            Assembly moduleAssembly,
+            ModuleLoadFlags flags,
             ModuleDatabaseProvider databaseProvider)
         {
             var kernel = CreateKernel(moduleAssembly);
-            var context = CreateContext(moduleAssembly, flags, databaseProvider);
+            var context = CreateContext(node, moduleAssembly, flags, databaseProvider);
 
             lock (_sync)
             {
@@ -124,13 +144,13 @@ namespace JALNOTIX.Core
         {
             return (IModuleRunner)AssemblyLevelBindingResolver.ResolveFor<ModuleFactory>(
                 moduleAssembly,
-                key: "Runner",
-                factory: () =>
+                "Runner",
+                () =>
                 {
                     return Activator.CreateInstance(moduleAssembly.GetExportedTypes().Where(
                         t => typeof(IModuleRunner).IsAssignableFrom(t)).FirstOrDefault() ?? typeof(PModuleRunner));
                 },
-                activationParameters: new object[] { });
+                new object[] { });
 
         }
     }

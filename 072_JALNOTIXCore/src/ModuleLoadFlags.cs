@@ -11,6 +11,13 @@ namespace JALNOTIX.Core
         None = 1,
         ExecutingModule = 2,
         LoadForDatabaseInitialization = 4,
-        LoadInDebugMode = 8
+        LoadInDebugMode = 8,
+        Debug = LoadInDebugMode,
+        Local = 16,
+        Eclm = 32,
+        EclxView = 64,
+        Eclproj = 128,
+        LoadDatabase = 256,
+        FullLoad = 512
     }
 }

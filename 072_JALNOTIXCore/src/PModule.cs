@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Diagnostics;
 using JALNOTIX.Core.Initialization;
 
 namespace JALNOTIX.Core
@@ -21,17 +20,29 @@ namespace JALNOTIX.Core
 
         #region server-side module loading
 
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        internal static extern Assembly LoadEclAssembly(string name);
+        // These four were served by the native launcher; module assemblies now load as plain
+        // assemblies.
+        private static Assembly _executingAssembly;
 
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        internal static extern Assembly LoadEclAssemblyReflectionOnly(string name);
+        internal static Assembly LoadEclAssembly(string name)
+        {
+            return File.Exists(name) ? Assembly.LoadFrom(name) : null;
+        }
 
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        internal static extern void SetExecutingAssembly(Assembly assembly);
+        internal static Assembly LoadEclAssemblyReflectionOnly(string name)
+        {
+            return File.Exists(name) ? Assembly.ReflectionOnlyLoadFrom(name) : null;
+        }
 
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        internal static extern Assembly GetExecutingAssembly();
+        internal static void SetExecutingAssembly(Assembly assembly)
+        {
+            _executingAssembly = assembly;
+        }
+
+        internal static Assembly GetExecutingAssembly()
+        {
+            return _executingAssembly;
+        }
 
         public PModule(IModuleContext context, IModuleKernel kernel)
         {
@@ -182,6 +193,16 @@ namespace JALNOTIX.Core
         /// <summary>
         /// A missing key and a stored null both return null.
         /// </summary>
+        public static IModule Load(string name, ModuleLoadFlags flags, ModuleDatabaseProvider databaseProvider)
+        {
+            var assembly = ModuleFactory.LoadModuleAssembly(name);
+            if (assembly == null)
+            {
+                return null;
+            }
+            return GetFactoryFor(assembly).CreateModule(assembly, flags, databaseProvider);
+        }
+
         public object GetData(string key)
         {
             object result;

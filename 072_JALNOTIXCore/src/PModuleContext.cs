@@ -40,6 +40,10 @@ namespace JALNOTIX.Core
         }
 
         public virtual NodeData NodeData { get; private set; }
+
+        public virtual string NodeName { get { return NodeData == null ? null : NodeData.Name; } }
+
+        public virtual DistributionInfo DistributionInfo { get { return DistributionInfoProvider.Get(); } }
         public virtual string Location { get { return _location.Value; } }
         public virtual string Name { get { return _name.Value; } }
         public virtual string ConfigFile { get { return _configFile.Value; } }

@@ -16,9 +16,15 @@ namespace JALNOTIX.Core
         public const bool DefaultDenyAccessApi = true;
         public const bool DefaultLimitingAuthenticationAttempts = false;
         public static readonly NodeData DefaultNode = new NodeData();
+        public static string DefaultNodeName { get { return DefaultNode.Name; } }
+        public static readonly string DefaultServerHost = Properties.Settings.Default.JALNOTIXCorePlatformDefaultServerHost;
 
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        private extern static bool IsConsoleSupported();
+        // Served by the native launcher before; a managed start has a console when its input or
+        // output is one.
+        private static bool IsConsoleSupported()
+        {
+            return !Console.IsOutputRedirected || !Console.IsInputRedirected;
+        }
 
         public static bool ConsoleSupported
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using NHibernate;
-using ServiceStack.OrmLite;
 using System.Data;
 using JALNOTIX.Core.Logging;
 using log4net;
@@ -135,6 +134,17 @@ namespace JALNOTIX.Core.Data
         /// The scalar must be a boxed int. A PostgreSQL count(*) returns bigint, which needs
         /// UniqueResultLong; a null result throws.
         /// </summary>
+        public IEnumerable<string> GetEnumerable(string sql)
+        {
+            CheckTransaction();
+            using (IDbCommand cmd = CreateDbCommand(sql))
+            using (IDataReader reader = cmd.ExecuteReader())
+            {
+                while (reader.Read())
+                    yield return (string)reader.GetValue(0);
+            }
+        }
+
         public int UniqueResult(string sql)
         {
             CheckTransaction();

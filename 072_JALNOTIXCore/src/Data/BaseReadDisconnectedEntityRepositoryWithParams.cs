@@ -1,3 +1,4 @@
+using JALNOTIX.Core.Data.NHibernate;
 using System.Collections.Generic;
 
 namespace JALNOTIX.Core.Data

@@ -25,6 +25,8 @@ namespace JALNOTIX.Core.Data
 
         ICollection<string> GetList(string sql);
 
+        IEnumerable<string> GetEnumerable(string sql);
+
         int UniqueResult(string sql);
 
         int UniqueResult(string sql, Dictionary<string, object> parameters);

@@ -15,8 +15,11 @@ namespace JALNOTIX.Core.Data
 			SetInternal(SyncRootKey, new Object());
 		}
 
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		extern public static AppDomain GetRootAppDomain();
+		// Served by the native launcher before: the store lives in the current domain.
+		public static AppDomain GetRootAppDomain()
+		{
+		    return AppDomain.CurrentDomain;
+		}
 
 		private static AppDomain RootAppDomain {
 			get { 

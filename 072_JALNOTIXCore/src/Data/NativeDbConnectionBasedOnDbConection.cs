@@ -1,4 +1,5 @@
 using System.Data;
+using NHibernate;
 
 namespace JALNOTIX.Core.Data
 {
@@ -11,11 +12,18 @@ namespace JALNOTIX.Core.Data
             _dbConnection = dbConnection;
         }
 
-        protected override IDbCommand CreateDbCommand(string sql)
+        public override IDbCommand CreateDbCommand(string sql)
         {
             IDbCommand dbCommand = _dbConnection.CreateCommand();
             dbCommand.CommandText = sql;
             return dbCommand;
+        }
+
+        public override IDbConnection Connection => _dbConnection;
+
+        public override ISession GetSession()
+        {
+            return null;
         }
     }
 }

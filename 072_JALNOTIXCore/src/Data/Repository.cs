@@ -11,7 +11,7 @@ namespace JALNOTIX.Core.Data
     /// Base for typed repositories. It also serves the untyped IRepository interfaces by casting
     /// arguments to TEntity and TId, and it acts as an IQueryable over the entity set.
     /// </summary>
-    public abstract class Repository<TEntity, TId> : IRepository<TEntity, TId> where TEntity : class, IEntity<TId>
+    public abstract class Repository<TEntity, TId> : IRepository<TEntity, TId>, IRepository<TId>, IRepository where TEntity : class, IEntity<TId>
     {
         private readonly ILinqProvider _linqProvider;
 

@@ -7,6 +7,6 @@ namespace JALNOTIX.Core.Initialization
         /// <summary>
         /// Returns the builder, so Bind calls can be chained.
         /// </summary>
-        IBindingBuilder Bind(object key, IActivatable binding, Behavior behavior, ActivationMoment moment);
+        IBindingBuilder Bind(object key, IActivatable binding, Behavior behavior = Behavior.Default, ActivationMoment moment = ActivationMoment.Demand);
     }
 }

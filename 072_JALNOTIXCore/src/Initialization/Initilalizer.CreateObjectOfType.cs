@@ -8,7 +8,7 @@ namespace JALNOTIX.Core.Initialization {
     /// <para xml:lang="ru">Представляет инициализатор</para>
     /// </summary>
     public class Initilalizer : MarshalByRefObject, IInitializer, IBindingBuilder {
-        public Initilalizer(ISeeker assemblies) : this(null, assemblies) { }
+        public Initilalizer(ISeeker assemblies) : this((IActivatorFactory)null, assemblies) { }
 
         public Initilalizer(IActivatorFactory activatorFactory, ISeeker assemblies) {
             if(assemblies == null)
@@ -23,7 +23,7 @@ namespace JALNOTIX.Core.Initialization {
         /// Base setup runs first, so Parse can replace the seeker, activator factory and root
         /// binding set there.
         /// </summary>
-        public Initilalizer(IManifestProvider provider, ISeeker assemblies) : this(null, assemblies) {
+        public Initilalizer(IManifestProvider provider, ISeeker assemblies) : this((IActivatorFactory)null, assemblies) {
             if(provider == null)
                 throw new ArgumentNullException("provider");
             if(provider.HasManifest)
@@ -106,9 +106,9 @@ namespace JALNOTIX.Core.Initialization {
                 n = s.ToLower();
             }
             _rootBinding.SetTopLevelBinding(n, a);
-            // Any moment other than AsIs also schedules one activation at the matching lifecycle
+            // Any moment other than Demand also schedules one activation at the matching lifecycle
             // moment.
-            if(moment != ActivationMoment.AsIs)
+            if(moment != ActivationMoment.Demand)
                 LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, key, m => a.Activate());
             return this;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JALNOTIX.Core.Initialization.HttpModules;
 
 namespace JALNOTIX.Core.Initialization
 {

@@ -132,7 +132,7 @@ namespace JALNOTIX.Core.Logging {
             log4net.GlobalContext.Properties[key] = value;
         }
 
-        public static void TryLogOperation<TId>(ILog log, TId id, RepositoryAction action) {
+        public static void TryLogOperation<TId>(this ILog log, TId id, RepositoryAction action) {
             // When this setting is off the action is never checked, so an unsupported value throws
             // only when it is on.
             if(!Settings.Default.IsDeleteAndUpdateLoggingAllowed) {

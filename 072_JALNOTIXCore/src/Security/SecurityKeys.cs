@@ -1,4 +1,3 @@
-using JALNOTIX.Core.Security.Dto;
 using Sodium;
 // ReSharper disable InconsistentNaming
 // ReSharper disable MemberCanBePrivate.Global

@@ -11,13 +11,13 @@ namespace JALNOTIX.Core.Data.NHibernate
         /// <summary>
         /// Disposes after the base close so the connection's own resources are freed as well.
         /// </summary>
-        public override void CloseConnection(IDbConnection conn)
+        public override void CloseConnection(System.Data.Common.DbConnection conn)
         {
             base.CloseConnection(conn);
             conn.Dispose();
         }
 
-        public override IDbConnection GetConnection()
+        public override System.Data.Common.DbConnection GetConnection()
         {
             // If Open fails, the unopened connection is disposed before the exception is rethrown
             // unchanged.

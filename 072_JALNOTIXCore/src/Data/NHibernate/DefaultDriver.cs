@@ -44,7 +44,7 @@ namespace JALNOTIX.Core.Data.NHibernate
         {
         }
 
-        public override IDbConnection CreateConnection()
+        public override DbConnection CreateConnection()
         {
             var cn = (SqliteConnection) base.CreateConnection();
             cn.StateChange += HandleStateChange;

@@ -5,6 +5,6 @@ namespace JALNOTIX.Core.Web.Hosting
         /// <summary>
         /// One server per application name and virtual path.
         /// </summary>
-        IHttpServer CreateServer(string applicationName, string virtualPath);
+        IHttpServer CreateServer(string applicationName, string virtualPath = "/");
     }
 }

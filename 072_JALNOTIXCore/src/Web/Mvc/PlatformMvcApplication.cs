@@ -18,11 +18,18 @@ namespace JALNOTIX.Core.Web.Mvc
   {
     private const string DisposablesName = "PlatformMvcApplication::HttpContext::Disposables";
 
-    public static void DisposeAtEndRequest(IDisposable disposable)
+    /// <summary>
+    /// True when the object will be disposed at the end of the current request; false outside a
+    /// request.
+    /// </summary>
+    public static bool DisposeAtEndRequest(IDisposable disposable)
     {
-      var disposables = (HashSet<IDisposable>) HttpContext.Current.Items[DisposablesName];
+      var disposables = HttpContext.Current == null ? null : (HashSet<IDisposable>) HttpContext.Current.Items[DisposablesName];
+      if (disposables == null)
+        return false;
       if (!disposables.Contains(disposable))
         disposables.Add(disposable);
+      return true;
     }
 
     protected virtual void RegisterVirtualPathProvider()
