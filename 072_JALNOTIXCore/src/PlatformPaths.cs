@@ -12,6 +12,11 @@ namespace JALNOTIX.Core
     /// </summary>
     public class PlatformPaths
     {
+        /// <summary>
+        /// Environment variable that sets the installation root.
+        /// </summary>
+        public const string RootVariable = "JALNOTIX_ROOT";
+
         public static PlatformPaths Default { get; private set; }
 
         private static ConcurrentDictionary<string, PlatformPaths> _ofNodes;
@@ -20,8 +25,12 @@ namespace JALNOTIX.Core
         static PlatformPaths()
         {
             var thisProcess = Process.GetCurrentProcess();
-            // The root is the folder of the running executable.
-            var mainDirPath = Path.GetDirectoryName(thisProcess.MainModule.FileName);
+            // The root is the folder of the running executable: the one named by JALNOTIX_ROOT if
+            // set, else the folder of the managed launcher (under mono the process is mono itself).
+            var entry = System.Reflection.Assembly.GetEntryAssembly();
+            var mainDirPath = Environment.GetEnvironmentVariable(RootVariable);
+            if (string.IsNullOrWhiteSpace(mainDirPath))
+                mainDirPath = Path.GetDirectoryName(entry != null ? entry.Location : thisProcess.MainModule.FileName);
             _processName = thisProcess.ProcessName;
             _ofNodes = new ConcurrentDictionary<string, PlatformPaths>();
 
