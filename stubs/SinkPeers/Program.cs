@@ -5,7 +5,8 @@
 //    <Response><Accepted>n</Accepted></Response>, or <Error> with StatusCode and Message;
 //    POST /rosmintrud/pull takes an EducatedPersonFilter XML part (ApiKey, PageSize,
 //    ProtocolNumber) and answers the kept records of that protocol as a RegistrySet;
-//  - an HTTP file receiver: POST /files/... saves each uploaded file under ReceivedFilesDir.
+//  - an HTTP file receiver: POST /files/... saves each uploaded file under the setting
+//    ReceivedFilesDir (default /tmp/sink-peers-received).
 // A request without an API key is refused. Records are kept in memory only.
 using System.IO.Compression;
 using System.Xml.Linq;
