@@ -28,7 +28,7 @@ public sealed class SinkFixture : IAsyncLifetime
     public const string MonolithJournal = "calvanex-enterprise-monolit-app-journal";
     public const string SinkJournal = "calvanex-sink-journal";
 
-    private static readonly string BaseConnection = Environment.GetEnvironmentVariable("CALVANEX_TEST_PG")
+    private static readonly string BaseConnection = Environment.GetEnvironmentVariable("CALVANEX_SINK_TEST_PG")
         ?? "Host=127.0.0.1;Port=5555;Database=Calvanex;Username=postgres;Password=postgres";
 
     public string Connection { get; } = new NpgsqlConnectionStringBuilder(BaseConnection) { Database = "calvanex_sink_tests" }.ConnectionString;
