@@ -16,5 +16,13 @@ public enum ProfileStatus
     None,
     Completed,
     Failed,
-    InComplete
+    InComplete,
+    /// <summary>
+    /// Every material of the profile is finished today, some failed: no further attempt today.
+    /// </summary>
+    AlreadyPassed,
+    /// <summary>
+    /// The name the exam answer uses for a completed (passed) profile.
+    /// </summary>
+    Pass = Completed
 }

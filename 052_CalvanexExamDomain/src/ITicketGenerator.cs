@@ -5,8 +5,8 @@ namespace Calvanex.Exam.Domain;
 public interface ITicketGenerator
 {
     /// <summary>
-    /// The question count is returned separately from the questions collection.
+    /// Returns the ticket number, the mistakes the ticket allows and its questions.
     /// </summary>
-    Task<(int TicketNumber, int QuestionsCount, ICollection<CourseQuestion> Questions)> GenerateAsync(string filename,
+    Task<(int number, int maxErrorsCount, ICollection<CourseQuestion> questions)> GenerateAsync(string filename,
         string serviceLink);
 }

@@ -28,5 +28,15 @@ public enum CourseAnswerType
     /// <summary>
     /// Изображения с рукописными ответами
     /// </summary>
-    HandWritten
+    HandWritten,
+
+    /// <summary>
+    /// Names the exam player uses for the same types: one choice, several choices, an order, a
+    /// sequence of matched pairs and a written text.
+    /// </summary>
+    RadioButton = Single,
+    CheckBox = Multiple,
+    Sorting = Sorted,
+    Sequence = Matched,
+    Text = HandWritten
 }

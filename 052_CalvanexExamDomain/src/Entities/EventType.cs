@@ -37,5 +37,9 @@ public enum EventType
     PullRosMinTrudPackageResult,
     FlushAbsenceOfEmployeeMark,
     FinishProfilesAfterProctoringResultHasBeenReceived,
-    FinishTimeOutAttemptsAndProfiles
+    FinishTimeOutAttemptsAndProfiles,
+    /// <summary>
+    /// The name the reducer uses; the journal carries the name above.
+    /// </summary>
+    ChangeDefaultNodeCSSStyle = ChangeDefaultNodeCSSStyleEvent
 }

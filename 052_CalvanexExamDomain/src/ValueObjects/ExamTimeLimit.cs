@@ -7,5 +7,9 @@ public enum ExamTimeLimit
 {
     NoLimit = 1,
     TimeForTicket,
-    TimeForQuestion
+    TimeForQuestion,
+    /// <summary>
+    /// One limit for the whole ticket.
+    /// </summary>
+    CommonTimeLimit = TimeForTicket
 }

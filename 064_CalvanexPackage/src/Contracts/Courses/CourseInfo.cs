@@ -188,6 +188,13 @@ public class CourseInfo
     public DateTime Timestamp { get; protected internal set; }
 
     /// <summary>
+    /// A questionnaire keeps its questions in order and has no wrong answers; null when the
+    /// package does not say.
+    /// </summary>
+    [ProtoMember(10)]
+    public bool? IsQuestionnaire { get; set; }
+
+    /// <summary>
     /// Marks the result as non-training, unlike TrainingInfo.ToMaterialInfo.
     /// </summary>
     public MaterialInfo ToMaterialInfo() => new MaterialInfo
