@@ -1,0 +1,1 @@
+/* runtime.js: stand-in, the exam player's scripts are not part of this repository. */

@@ -1,0 +1,1 @@
+/* Calvanex.js: stand-in, the exam player's scripts are not part of this repository. */

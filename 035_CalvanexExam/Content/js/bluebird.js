@@ -1,0 +1,1 @@
+/* bluebird.js: stand-in, the exam player's scripts are not part of this repository. */
