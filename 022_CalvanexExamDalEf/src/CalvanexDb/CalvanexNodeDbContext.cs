@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Calvanex.Exam.Dal.Ef.CalvanexDb.EntityConfigurations;
 using Calvanex.Exam.Domain.Entities;
 using Calvanex.Exam.Domain.Repositories;
@@ -16,6 +17,21 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexDb
             string calvanexNodeSchema) : base(options)
         {
             _calvanexNodeSchema = calvanexNodeSchema;
+        }
+
+        /// <summary>
+        /// The model holds the node's schema, so EF keeps one model per schema, not one per context
+        /// type.
+        /// </summary>
+        protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+        {
+            optionsBuilder.ReplaceService<IModelCacheKeyFactory, NodeSchemaModelCacheKeyFactory>();
+        }
+
+        private class NodeSchemaModelCacheKeyFactory : IModelCacheKeyFactory
+        {
+            public object Create(DbContext context, bool designTime)
+                => (context.GetType(), (context as CalvanexNodeDbContext)?._calvanexNodeSchema, designTime);
         }
 
         /// <inheritdoc />
