@@ -134,8 +134,8 @@ public class EcpCoursePackageReader : ICoursePackageReader, IAsyncDisposable
         finally
         {
             // Disposing the crypto stream flushes its final block, so this must finish before ms
-            // is read.
-            if (cs != null)
+            // is read. Unencrypted, cs is ms itself, which stays open to be read.
+            if (cs != null && cs != ms)
             {
                 await cs.DisposeAsync();
             }
