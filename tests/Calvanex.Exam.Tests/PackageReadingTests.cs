@@ -33,6 +33,8 @@ public class PackageReadingTests : IDisposable
         var single = await questions.Single(e => e.Name == CoursePackage.Single.Id.ToString()).AsObjectAsync<CourseQuestion>();
         Assert.Equal(("2+2?", CourseAnswerType.Single, "4"), (single.Text, single.AnswerType, single.Answers.Single(a => a.IsCorrect).Text));
         Assert.Equal("AQID", single.Images["pic.png"]);
+        var multiple = await questions.Single(e => e.Name == CoursePackage.Multiple.Id.ToString()).AsObjectAsync<CourseQuestion>();
+        Assert.Empty(multiple.Images);
 
         // The service entry .info is not a ticket.
         var ticketFile = Assert.Single(tickets.GetOnlyFiles());

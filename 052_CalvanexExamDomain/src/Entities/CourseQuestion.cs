@@ -29,8 +29,11 @@ public class CourseQuestion
     [ProtoMember(6)]
     public CourseQuestionAnswer[] Answers { get; set; }
 
+    /// <summary>
+    /// Starts empty: a package stores no entry for a question without images.
+    /// </summary>
     [ProtoMember(7)]
-    public IDictionary<string, string> Images { get; set; }
+    public IDictionary<string, string> Images { get; set; } = new Dictionary<string, string>();
 
     [ProtoMember(8)]
     public string QuestionMainImg { get; set; }
