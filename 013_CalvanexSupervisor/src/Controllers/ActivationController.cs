@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System.Threading.Tasks;
 using System.Net.Http;
@@ -9,17 +10,20 @@ namespace Calvanex.Supervisor.Controllers
     public class ActivationController : Controller
     {
         private readonly ILogger _log;
+        private readonly IConfiguration _config;
 
-        public ActivationController(ILogger log)
+        public ActivationController(ILogger log, IConfiguration config)
         {
             _log = log;
+            _config = config;
         }
 
         [HttpPost]
         [Route("activate")]
         public async Task<IActionResult> ActivateByInternet([FromBody] string content)
         {
-            const string url = "https://activation.vendor.example/ACTIVATION_PATH_PLACEHOLDER";
+            // The vendor's activation server; the setting points it elsewhere (e.g. the stand-in).
+            string url = _config.GetValue("activation-url", "https://activation.vendor.example/ACTIVATION_PATH_PLACEHOLDER");
 
             try
             {
