@@ -59,6 +59,9 @@ namespace Calvanex.Supervisor
                 .AddJsonFile("Config.json", optional: true)
                 .Build();
             
+            // The event store (003) writes local DateTime values, as in the other services.
+            System.AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+
             IHost host = new HostBuilder()
                 .ConfigureWebHostDefaults(builder => builder
                     .UseConfiguration(config)
