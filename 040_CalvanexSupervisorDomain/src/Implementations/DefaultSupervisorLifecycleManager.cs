@@ -106,16 +106,21 @@ namespace Calvanex.Supervisor.Domain.Implementations
             {
                 _log.LogError($"An error has occurred while starting supervisor: [{e}].");
 
-                // The consumer is cancelled only if it was created before the failure.
-                if (_eventStoreConsumerCancellationTokenSource != null)
+                // A start refused because supervision is running leaves that supervision, its
+                // consumer and Postgres alone.
+                if (!_isSupervising)
                 {
-                    _eventStoreConsumerCancellationTokenSource.Cancel();
-                    _eventStoreConsumerCancellationTokenSource = null;
-                }
-                
-                if (!_configuration.UseExternalDb)
-                {
-                    _postgresLifecycleManager.Stop();                    
+                    // The consumer is cancelled only if it was created before the failure.
+                    if (_eventStoreConsumerCancellationTokenSource != null)
+                    {
+                        _eventStoreConsumerCancellationTokenSource.Cancel();
+                        _eventStoreConsumerCancellationTokenSource = null;
+                    }
+
+                    if (!_configuration.UseExternalDb)
+                    {
+                        _postgresLifecycleManager.Stop();
+                    }
                 }
             }
             finally
