@@ -48,7 +48,7 @@ namespace Calvanex.Supervisor.Tests
         }
 
         [Fact]
-        public async Task Processes_start_refuses_a_started_an_unknown_and_an_unlicensed_node()
+        public async Task Processes_start_refuses_a_started_an_unknown_an_unstartable_and_an_unlicensed_node()
         {
             HttpResponseMessage again = await _f.PostAsync(Api + "/processes/start?process=" + SupervisorFixture.ServiceName);
             Assert.Equal(HttpStatusCode.InternalServerError, again.StatusCode);
@@ -57,6 +57,12 @@ namespace Calvanex.Supervisor.Tests
             HttpResponseMessage unknown = await _f.PostAsync(Api + "/processes/start?process=no-such-node");
             Assert.Equal(HttpStatusCode.InternalServerError, unknown.StatusCode);
             Assert.Contains("doesn't exist in cluster", await unknown.Content.ReadAsStringAsync());
+
+            // The default node's runner is not in this SDK folder: nothing starts, nothing is tracked.
+            HttpResponseMessage noRunner = await _f.PostAsync(Api + "/processes/start?process=(default)");
+            Assert.Equal(HttpStatusCode.InternalServerError, noRunner.StatusCode);
+            Assert.Contains("no process has been started", await noRunner.Content.ReadAsStringAsync());
+            Assert.Contains(SupervisorFixture.ServiceName, await _f.GetAsync(Api + "/info"));
 
             // A custom node needs quota from the root activation key; there is none, so the quota is 0.
             _f.Scalar($"INSERT INTO {SupervisorFixture.Schema}.nodes (id, name, port, nodetype, localnodequota, activatablenodeactivationkey) " +

@@ -199,6 +199,12 @@ namespace Calvanex.Supervisor.Domain.Implementations
             }
             
             newProcess.Start(_calvanexProcessLifecycleManager);
+
+            // As in Start, a node whose start produced no OS process is not supervised.
+            if (newProcess.Process == null)
+            {
+                throw new Exception($"Failed to start node [{newProcess.Id}, {newProcess.Name}, {newProcess.Port}]: no process has been started.");
+            }
             
             _processes.TryAdd(newProcess.Name, newProcess);
             
