@@ -125,32 +125,34 @@ namespace Novell.Directory.Ldap
                     : Protocols.ReferralChasingOptions.None;
 
                 Protocols.SearchResponse response;
+                LdapException resultError = null;
                 try
                 {
                     response = (Protocols.SearchResponse)connection.SendRequest(request);
                 }
                 catch (Protocols.DirectoryOperationException e)
-                    when (e.Response is Protocols.SearchResponse partial && e.Response.ResultCode == Protocols.ResultCode.SizeLimitExceeded)
                 {
-                    // The entries read before the size limit was reached are the result, as with
-                    // a client that stops reading there.
-                    response = partial;
-                }
-                catch (Protocols.DirectoryOperationException e)
-                {
-                    throw new LdapException(e.Message, (int)(e.Response?.ResultCode ?? Protocols.ResultCode.Other), e);
+                    // The server answered with an error result (no such base, size limit, ...):
+                    // the entries sent before it are read first, then reading raises the error,
+                    // as the result arrives after the entries.
+                    response = e.Response as Protocols.SearchResponse;
+                    resultError = new LdapException(e.Message, (int)(e.Response?.ResultCode ?? Protocols.ResultCode.Other), e);
                 }
                 catch (Protocols.LdapException e)
                 {
                     throw new LdapException(e.Message, e.ErrorCode, e);
                 }
 
-                var entries = response.Entries.Cast<Protocols.SearchResultEntry>().Select(LdapEntry.From).ToList();
-                var controls = response.Controls
-                    .OfType<Protocols.PageResultResponseControl>()
-                    .Select(c => (LdapControl)new SimplePagedResultsControl(c.TotalCount, c.Cookie))
-                    .ToArray();
-                return new LdapSearchResults(entries, controls);
+                var entries = response == null
+                    ? new List<LdapEntry>()
+                    : response.Entries.Cast<Protocols.SearchResultEntry>().Select(LdapEntry.From).ToList();
+                var controls = response == null
+                    ? Array.Empty<LdapControl>()
+                    : response.Controls
+                        .OfType<Protocols.PageResultResponseControl>()
+                        .Select(c => (LdapControl)new SimplePagedResultsControl(c.TotalCount, c.Cookie))
+                        .ToArray();
+                return new LdapSearchResults(entries, controls, resultError);
             });
         }
 
@@ -202,9 +204,10 @@ namespace Novell.Directory.Ldap
         public bool ReferralFollowing { get; set; }
 
         /// <summary>
-        /// The most entries the server is asked to return; 0 asks for no limit.
+        /// The most entries the server is asked to return; 0 asks for no limit. Unless set, 1000
+        /// (callers set 0 to lift it for paged searches).
         /// </summary>
-        public int MaxResults { get; set; }
+        public int MaxResults { get; set; } = 1000;
 
         public void SetControls(LdapControl control)
         {

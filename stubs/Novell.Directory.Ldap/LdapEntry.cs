@@ -19,11 +19,13 @@ namespace Novell.Directory.Ldap
     internal class LdapSearchResults : ILdapSearchResults
     {
         private readonly IReadOnlyList<LdapEntry> _entries;
+        private readonly LdapException _resultError;
 
-        public LdapSearchResults(IReadOnlyList<LdapEntry> entries, LdapControl[] responseControls)
+        public LdapSearchResults(IReadOnlyList<LdapEntry> entries, LdapControl[] responseControls, LdapException resultError)
         {
             _entries = entries;
             ResponseControls = responseControls;
+            _resultError = resultError;
         }
 
         public LdapControl[] ResponseControls { get; }
@@ -34,6 +36,11 @@ namespace Novell.Directory.Ldap
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 yield return entry;
+            }
+
+            if (_resultError != null)
+            {
+                throw _resultError;
             }
         }
     }
