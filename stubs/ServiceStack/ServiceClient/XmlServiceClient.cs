@@ -85,17 +85,16 @@ namespace ServiceStack.ServiceClient.Web
 
         private static WebServiceException ToWebServiceException(HttpWebResponse errorResponse, WebException inner)
         {
-            string body;
-            using (errorResponse)
-            using (var reader = new StreamReader(errorResponse.GetResponseStream()))
-                body = reader.ReadToEnd();
-
             var wse = new WebServiceException(errorResponse.StatusDescription, inner)
             {
                 StatusCode = (int)errorResponse.StatusCode,
                 StatusDescription = errorResponse.StatusDescription,
-                ResponseBody = body
             };
+            string body;
+            using (errorResponse)
+            using (var reader = new StreamReader(errorResponse.GetResponseStream()))
+                body = reader.ReadToEnd();
+            wse.ResponseBody = body;
             try
             {
                 var error = (ErrorResponse)XmlDtoSerializer.Deserialize(typeof(ErrorResponse), new MemoryStream(System.Text.Encoding.UTF8.GetBytes(body)));
@@ -106,8 +105,8 @@ namespace ServiceStack.ServiceClient.Web
             catch (Exception)
             {
                 // The body is not an error DTO (e.g. a proxy's page): the status stands alone.
-                wse.ErrorCode = errorResponse.StatusCode.ToString();
-                wse.ErrorMessage = errorResponse.StatusDescription;
+                wse.ErrorCode = ((HttpStatusCode)wse.StatusCode).ToString();
+                wse.ErrorMessage = wse.StatusDescription;
             }
             return wse;
         }

@@ -2,7 +2,7 @@
 // need (061: Service classes with Get/Post/Put/Delete/Any(RequestDto) methods, constructor
 // dependencies, AddHeader; 093/057: XML clients posting to <site>/api/<route>). The program's own
 // AppHost derives from it, registers its dependencies and routes in Configure and calls Init; the
-// handler factory below, mapped to the api path in Web.config, hands each request to it.
+// module below, registered in Web.config, hands each request under /api/ to it.
 // Requests and answers are XML (DataContractSerializer) or JSON (ServiceStack.Text).
 using System;
 using System.Collections.Generic;
@@ -73,6 +73,14 @@ namespace ServiceStack.WebHost.Endpoints
             Instance = this;
         }
 
+        /// <summary>Whether the request's path lies under PathPrefix.</summary>
+        public bool Handles(HttpRequest request)
+        {
+            string path = request.Path.Substring((request.ApplicationPath ?? "/").TrimEnd('/').Length);
+            string prefix = "/" + PathPrefix.Trim('/');
+            return path.Equals(prefix, StringComparison.OrdinalIgnoreCase) || path.StartsWith(prefix + "/", StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>Serves one request whose path lies under PathPrefix.</summary>
         public void ProcessRequest(HttpContext context)
         {
@@ -103,10 +111,6 @@ namespace ServiceStack.WebHost.Endpoints
                 {
                     result = method.Invoke(service, new[] { dto });
                 }
-                catch (TargetInvocationException ex)
-                {
-                    throw ex.InnerException;
-                }
                 finally
                 {
                     var disposable = service as IDisposable;
@@ -116,6 +120,8 @@ namespace ServiceStack.WebHost.Endpoints
             }
             catch (Exception ex)
             {
+                if (ex is TargetInvocationException && ex.InnerException != null)
+                    ex = ex.InnerException;
                 Log.Error("Error in " + request.HttpMethod + " " + request.Path, ex);
                 HttpStatusCode status = ex is ArgumentException ? HttpStatusCode.BadRequest
                     : ex is UnauthorizedAccessException ? HttpStatusCode.Unauthorized
@@ -314,28 +320,27 @@ namespace ServiceStack.WebHost.Endpoints
         }
     }
 
-    /// <summary>Hands requests under the api path to AppHostBase.Instance (map it in Web.config).</summary>
-    public class ServiceStackHttpHandlerFactory : IHttpHandlerFactory, IHttpHandler
+    /// <summary>
+    /// Serves requests under the api path through AppHostBase.Instance before the rest of the
+    /// pipeline (MVC routes, static files) sees them; register it in Web.config's httpModules.
+    /// </summary>
+    public class ServiceStackHttpModule : IHttpModule
     {
-        public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated)
+        public void Init(HttpApplication application)
         {
-            return this;
+            application.BeginRequest += (sender, e) =>
+            {
+                AppHostBase host = AppHostBase.Instance;
+                HttpContext context = ((HttpApplication)sender).Context;
+                if (host == null || !host.Handles(context.Request))
+                    return;
+                host.ProcessRequest(context);
+                ((HttpApplication)sender).CompleteRequest();
+            };
         }
 
-        public void ReleaseHandler(IHttpHandler handler)
+        public void Dispose()
         {
-        }
-
-        public bool IsReusable
-        {
-            get { return true; }
-        }
-
-        public void ProcessRequest(HttpContext context)
-        {
-            if (AppHostBase.Instance == null)
-                throw new InvalidOperationException("The AppHost has not been initialised (AppHostBase.Init).");
-            AppHostBase.Instance.ProcessRequest(context);
         }
     }
 }
