@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Threading;
 using System.Web.Hosting;
 
 namespace JALNOTIX.Core.Web.Hosting.PHttp
@@ -54,7 +55,8 @@ namespace JALNOTIX.Core.Web.Hosting.PHttp
 	}
 
 	/// <summary>
-	/// Lives in the ASP.NET application domain: listens and feeds ASP.NET.
+	/// Lives in the ASP.NET application domain: listens and feeds ASP.NET. The listening thread is
+	/// a foreground one, so the process keeps serving until the server is stopped.
 	/// </summary>
 	public class PHttpHost : MarshalByRefObject
 	{
@@ -71,10 +73,11 @@ namespace JALNOTIX.Core.Web.Hosting.PHttp
 		{
 			_virtualPath = virtualPath;
 			_physicalPath = physicalPath;
-			_listener = new HttpListener();
-			_listener.Prefixes.Add(string.Format("http://{0}:{1}{2}", host, port, virtualPath.EndsWith("/") ? virtualPath : virtualPath + "/"));
-			_listener.Start();
-			_listener.BeginGetContext(OnContext, _listener);
+			var listener = new HttpListener();
+			listener.Prefixes.Add(string.Format("http://{0}:{1}{2}", host, port, virtualPath.EndsWith("/") ? virtualPath : virtualPath + "/"));
+			listener.Start();
+			_listener = listener;
+			new Thread(() => Listen(listener)) { IsBackground = false, Name = "PHttpServer " + port }.Start();
 		}
 
 		public void Stop()
@@ -85,20 +88,25 @@ namespace JALNOTIX.Core.Web.Hosting.PHttp
 				listener.Close();
 		}
 
-		private void OnContext(IAsyncResult ar)
+		private void Listen(HttpListener listener)
 		{
-			var listener = (HttpListener)ar.AsyncState;
-			HttpListenerContext context;
-			try
+			while (listener.IsListening)
 			{
-				context = listener.EndGetContext(ar);
+				HttpListenerContext context;
+				try
+				{
+					context = listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				ThreadPool.QueueUserWorkItem(_ => Process(context));
 			}
-			catch (Exception)
-			{
-				return;
-			}
-			if (_listener != null)
-				listener.BeginGetContext(OnContext, listener);
+		}
+
+		private void Process(HttpListenerContext context)
+		{
 			try
 			{
 				System.Web.HttpRuntime.ProcessRequest(new PWorkerRequest(context, _virtualPath, _physicalPath));
