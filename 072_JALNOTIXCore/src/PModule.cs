@@ -189,10 +189,6 @@ namespace JALNOTIX.Core
             return m;
         }
 
-
-        /// <summary>
-        /// A missing key and a stored null both return null.
-        /// </summary>
         public static IModule Load(string name, ModuleLoadFlags flags, ModuleDatabaseProvider databaseProvider)
         {
             var assembly = ModuleFactory.LoadModuleAssembly(name);
@@ -203,6 +199,9 @@ namespace JALNOTIX.Core
             return GetFactoryFor(assembly).CreateModule(assembly, flags, databaseProvider);
         }
 
+        /// <summary>
+        /// A missing key and a stored null both return null.
+        /// </summary>
         public object GetData(string key)
         {
             object result;
