@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using NHibernate;
+using ServiceStack.OrmLite;
 using System.Data;
 using JALNOTIX.Core.Logging;
 using log4net;
@@ -130,10 +131,6 @@ namespace JALNOTIX.Core.Data
             return result;
         }
 
-        /// <summary>
-        /// The scalar must be a boxed int. A PostgreSQL count(*) returns bigint, which needs
-        /// UniqueResultLong; a null result throws.
-        /// </summary>
         public IEnumerable<string> GetEnumerable(string sql)
         {
             CheckTransaction();
@@ -145,6 +142,10 @@ namespace JALNOTIX.Core.Data
             }
         }
 
+        /// <summary>
+        /// The scalar must be a boxed int. A PostgreSQL count(*) returns bigint, which needs
+        /// UniqueResultLong; a null result throws.
+        /// </summary>
         public int UniqueResult(string sql)
         {
             CheckTransaction();
