@@ -6,7 +6,8 @@ namespace JALNOTIX.Core.Tests
 {
     /// <summary>
     /// One installation folder for the whole test run (the platform's root is fixed at its first
-    /// use), with the test assembly installed as module, and the database from CALVANEX_TEST_PG.
+    /// use, so every test class calls Ensure first), with the test assembly installed as module,
+    /// and the database from CALVANEX_TEST_PG.
     /// </summary>
     internal static class Installation
     {

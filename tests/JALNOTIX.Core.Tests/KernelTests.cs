@@ -7,6 +7,11 @@ namespace JALNOTIX.Core.Tests
 {
     public class KernelTests
     {
+        public KernelTests()
+        {
+            Installation.Ensure();
+        }
+
         private static IModuleKernel CreateKernel()
         {
             return new PModuleKernelFactory().CreateKernel(typeof(KernelTests).Assembly);

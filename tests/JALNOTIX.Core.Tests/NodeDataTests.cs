@@ -6,6 +6,11 @@ namespace JALNOTIX.Core.Tests
 {
     public class NodeDataTests
     {
+        public NodeDataTests()
+        {
+            Installation.Ensure();
+        }
+
         [Fact]
         public void NodeArgument_PicksTheDefaultNodeOrANamedOne_AndItsSchema()
         {
