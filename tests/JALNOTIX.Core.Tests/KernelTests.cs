@@ -18,7 +18,7 @@ namespace JALNOTIX.Core.Tests
         }
 
         [Fact]
-        public void ManifestBindings_ResolveByInterfaceAndByName_WithBehaviorAndPropertyBinding()
+        public void ManifestBindings_ResolveByInterfaceByGroupAndByName_WithBehaviorAndPropertyBinding()
         {
             var kernel = CreateKernel();
 
@@ -30,6 +30,9 @@ namespace JALNOTIX.Core.Tests
             Assert.NotSame(greeter, kernel.Resolver.Resolve(typeof(object), "GREETER"));
             Assert.IsType<FixedClock>(greeter.Clock);
             Assert.NotSame(clock, greeter.Clock);
+
+            // An interface group binds each I{1}Store of the module to its {1}Store.
+            Assert.IsType<NoteStore>(kernel.Resolver.Resolve(typeof(INoteStore)));
 
             Assert.Null(kernel.Resolver.Resolve(typeof(IDisposable)));
         }

@@ -31,6 +31,14 @@ namespace JALNOTIX.Core.Tests
         public IClock Clock { get; set; }
     }
 
+    public interface INoteStore
+    {
+    }
+
+    public class NoteStore : INoteStore
+    {
+    }
+
     public class TestNote
     {
         public virtual int Id { get; set; }
