@@ -7,18 +7,32 @@ namespace Calvanex.Sub.Domain.Entities;
 
 /// <summary>
 /// Success and Failed are the terminal states. IsInProcess treats every other value as running.
+/// Each step is named twice: by the work left to do (Start, Download, ...) and by the work
+/// done (Created, Started, ...), which is what the queue code sets and reads. A zip archive item
+/// (Offline) starts at Unzip; NothingToUpdate ends as Success.
 /// </summary>
 public enum CoursesUpdateQueueItemStatus
 {
     Start,
+    NotStarted = Start,
+    Created = Start,
     Download,
+    Started = Download,
     Unzip,
+    Downloaded = Unzip,
+    Offline = Unzip,
     GenerateCourses,
+    Unzipped = GenerateCourses,
     UpdateCatalog,
+    CoursesGenerated = UpdateCatalog,
     GenerateCcat,
+    CatalogUpdated = GenerateCcat,
     RunUpdate,
+    CcatGenerated = RunUpdate,
     AfterRunUpdate,
+    Updated = AfterRunUpdate,
     Success,
+    NothingToUpdate = Success,
     Failed
 }
 
