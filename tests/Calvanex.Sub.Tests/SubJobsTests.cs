@@ -151,7 +151,7 @@ public class SubJobsTests : IClassFixture<SubService>
     }
 
     [Fact]
-    public async Task Consumed_events_finish_the_running_update_and_failures_are_kept()
+    public async Task Consumed_events_finish_the_running_update_change_the_proxy_and_failures_are_kept()
     {
         var finished = InsertUpdatedItem();
         AddMonolithEvent("20event-type-separator{}");
@@ -161,6 +161,13 @@ public class SubJobsTests : IClassFixture<SubService>
         AddMonolithEvent("21event-type-separator7");
         await SubService.WaitForAsync(() => Status(failed) == 9);
         Assert.Equal(7, (int)SubService.Scalar("select \"Error\" from olimpsub.\"CoursesUpdateQueueItems\" where \"Id\" = @id", ("id", failed)));
+
+        // A new proxy setting is written to the settings file, and a restart is asked for.
+        AddMonolithEvent("24event-type-separator{\"ProxyAddress\":\"http://127.0.0.1:3128\",\"BypassProxyOnLocal\":true}");
+        var settings = Path.Combine(_service.WorkingDirectory, "appsettings.json");
+        await SubService.WaitForAsync(() => File.ReadAllText(settings).Contains("\"ProxyAddress\": \"http://127.0.0.1:3128\""));
+        await SubService.WaitForAsync(() => (long)SubService.Scalar(
+            "select count(*) from \"CalvanexEventStore\".events where journal = 'calvanex-sub-journal' and content like '25event-type-separator%'") == 1);
 
         AddMonolithEvent("24event-type-separator{");
         await SubService.WaitForAsync(() => (long)SubService.Scalar(
