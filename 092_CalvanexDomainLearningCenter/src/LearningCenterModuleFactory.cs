@@ -2,6 +2,9 @@ using Calvanex.Core;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Web.Hosting.PHttp;
 
+// The platform's start (PModule.Run) finds the module's factory through this attribute.
+[assembly: ModuleFactory(typeof(Calvanex.Domain.LearningCenter.LearningCenterModuleFactory))]
+
 namespace Calvanex.Domain.LearningCenter
 {
 	public class LearningCenterModuleFactory : CalvanexModuleFactory

@@ -11,6 +11,8 @@ using ProtoBuf.Meta;
 
 namespace Calvanex.Courses.Package
 {
+    using ICryptoService = Calvanex.Courses.Security.ICryptoService;
+
     public class EcpCoursePackageReader : ICoursePackageReader, IDisposable
     {
         private Stream _file;

@@ -16,6 +16,8 @@ using ProtoBuf;
 
 namespace Calvanex.Courses.Package
 {
+    using ICryptoService = Calvanex.Courses.Security.ICryptoService;
+
     public class EcpCoursePackageWriter : ICoursePackageWriter, IDisposable
     {
         protected Stream _file;

@@ -10,6 +10,8 @@ using System.Runtime.Serialization;
 
 namespace Calvanex.Courses.Package
 {
+    using ICryptoService = Calvanex.Courses.Security.ICryptoService;
+
     [ProtoContract]
     public class PackageFile : PackageMember
     {
