@@ -32,7 +32,7 @@ namespace Calvanex.Domain.LearningCenter
     public class DefaultStudyFlowPackageUploader : IStudyFlowPackageUploader
     {
         private readonly IUnitOfWorkFactory _unitOfWorkFactory;
-        private readonly IRepository<Group, int> _groupRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<Group, int> _groupRepository;
         private readonly IEmployeeBulkRepository _employeeBulkRepository;
         private readonly ILoginGenerator _loginGenerator;
         private readonly IReadOnlyDisconnectedEntityRepositoryWithParams<ProfileWithOnlyAlternativeName, int[]> _disconnectedProfileWithOnlyAlternativeNameRepository;
@@ -47,7 +47,7 @@ namespace Calvanex.Domain.LearningCenter
 
         public DefaultStudyFlowPackageUploader(
             IUnitOfWorkFactory unitOfWorkFactory,
-            IRepository<Group, int> groupRepository,
+            JALNOTIX.Core.Data.IRepository<Group, int> groupRepository,
             IEmployeeBulkRepository employeeBulkRepository,
             ILoginGenerator loginGenerator,
             IReadOnlyDisconnectedEntityRepositoryWithParams<ProfileWithOnlyAlternativeName, int[]> disconnectedProfileWithOnlyAlternativeNameRepository,

@@ -48,7 +48,7 @@ namespace Calvanex.Domain.LearningCenter
         private const string CatalogueUpdateResultFormat = "[{0}] {1}\n\t{2}\n";
 
         private readonly ICatalogueSerializer _catalogueSerializer;
-        private readonly IRepository<AdditionalEvent, int> _additionalEventsRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<AdditionalEvent, int> _additionalEventsRepository;
         /// <summary>
         /// Defaults to the platform update folder. The constructor replaces it only with a
         /// non-empty value.
@@ -67,7 +67,7 @@ namespace Calvanex.Domain.LearningCenter
         /// </summary>
         public LearningCenterModuleUpdaterBase(ICatalogueManager catalogueManager
             , ICatalogueSerializer catalogueSerializer 
-            , IRepository<AdditionalEvent, int> additionalEventsRepository
+            , JALNOTIX.Core.Data.IRepository<AdditionalEvent, int> additionalEventsRepository
             , IDisconnectedActualizeEventsService actualizeEventsService
             , IRepositoryFactory repositoryFactory
             , IModuleContext moduleContext, IEmptySlotsBySubscriptionService emptySlotsBySubscriptionService

@@ -9,6 +9,7 @@ using Funq;
 
 namespace Calvanex.Logic.Converters.Attempts
 {
+    using Attempt = Calvanex.Service.Contract.SyncService.Attempts.Attempt;
     public static class AttemptsMapper
     {
         /// <summary>

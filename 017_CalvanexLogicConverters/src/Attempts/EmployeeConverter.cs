@@ -11,6 +11,7 @@ using System.Linq.Expressions;
 
 namespace Calvanex.Logic.Converters.Attempts
 {
+    using Attempt = Calvanex.Service.Contract.SyncService.Attempts.Attempt;
     /// <summary>
     /// Converter from data contracts to cached company.
     /// </summary>

@@ -19,6 +19,7 @@ using ServiceStack.Text;
 
 namespace Calvanex.Domain.Exam.NHibernate.Attempts
 {
+    using Attempt = Calvanex.Domain.Exam.Entities.Attempt;
     /// <summary>
     /// Репозиторий для работы с попытками
     /// </summary>

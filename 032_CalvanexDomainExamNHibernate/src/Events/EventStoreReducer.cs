@@ -31,18 +31,18 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
         private readonly IUnitOfWorkFactory _uowFactory;
         private readonly ILmsIntegrationEmployeeService _lmsIntegrationEmployeeService;
         private readonly IFlattendAttemptFactory _flattendAttemptFactory;
-        private readonly IRepository<AttemptSchema, Guid> _attemptRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<AttemptSchema, Guid> _attemptRepository;
         private readonly IAttemptAnswerWriter _attemptAnswerWriter;
         private readonly IProfileResultService _profileResultService;
         private readonly IAttemptFinalizer<ExamAttempt> _examAttemptFinalizer;
-        private readonly IRepository<AsyncOperationSchema, Guid> _asyncOperationsRepository;
-        private readonly IRepository<Profile, int> _profilesRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<AsyncOperationSchema, Guid> _asyncOperationsRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<Profile, int> _profilesRepository;
         private readonly IBackupNotifier _backupNotifier;
         private readonly ILogicalCourseDeletationService _logicalCourseDeletationService;
         private readonly IGlobalConfigurationStorage _globalConfigurationStorage;
         private readonly INotificationExecutorFactory _notificationExecutorFactory;
-        private readonly IRepository<OnceSentNotification, int> _onceSentNotificationRepository;
-        private readonly IRepository<ProfileAttemptSchema, Guid> _profileAttemptRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<OnceSentNotification, int> _onceSentNotificationRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<ProfileAttemptSchema, Guid> _profileAttemptRepository;
         private readonly IDisconnectedFlushAbsenceExecutorProvider _flushAbsenceExecutorProvider;
         private readonly log4net.ILog _logger = Log.CreateLogger("event-store-reducer", "ALL");
         private readonly IFinishTimeOutAttemptsAndProfilesService _finishTimeOutAttemptsAndProfilesService;
@@ -50,18 +50,18 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
         public EventStoreReducer(IUnitOfWorkFactory uowFactory,
             ILmsIntegrationEmployeeService lmsIntegrationEmployeeService,
             IFlattendAttemptFactory flattendAttemptFactory,
-            IRepository<AttemptSchema, Guid> attemptRepository,
+            JALNOTIX.Core.Data.IRepository<AttemptSchema, Guid> attemptRepository,
             IAttemptAnswerWriter attemptAnswerWriter,
             IProfileResultService profileResultService,
             IAttemptFinalizer<ExamAttempt> examAttemptFinalizer,
-            IRepository<AsyncOperationSchema, Guid> asyncOperationsRepository,
-            IRepository<Profile, int> profilesRepository,
+            JALNOTIX.Core.Data.IRepository<AsyncOperationSchema, Guid> asyncOperationsRepository,
+            JALNOTIX.Core.Data.IRepository<Profile, int> profilesRepository,
             IBackupNotifier backupNotifier,
             ILogicalCourseDeletationService logicalCourseDeletationService,
             IGlobalConfigurationStorage globalConfigurationStorage,
             INotificationExecutorFactory notificationExecutorFactory,
-            IRepository<OnceSentNotification, int> onceSentNotificationRepository,
-            IRepository<ProfileAttemptSchema, Guid> profileAttemptRepository,
+            JALNOTIX.Core.Data.IRepository<OnceSentNotification, int> onceSentNotificationRepository,
+            JALNOTIX.Core.Data.IRepository<ProfileAttemptSchema, Guid> profileAttemptRepository,
             IDisconnectedFlushAbsenceExecutorProvider flushAbsenceExecutorProvider,
             IFinishTimeOutAttemptsAndProfilesService finishTimeOutAttemptsAndProfilesService)
         {

@@ -58,7 +58,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
             IProfileShiftingService profileShiftingService, 
             LearningCenter.Views.IFlattenedProfileResultRepository flattenedProfileResultRepository, 
             IPreparationAdditionalEventResultActualizer preparationAdditionalEventResultActualizer,
-            IReadOnlyDisconnectedEntityRepositoryWithParams<AppoinmentGroup, AppoinmentGroupFilter> appointmentGroupRepository, IProtocolsStore protocolsStore, IRepository<ProfileCourse, int> profileCourseRepository, INativeDbConnection nativeDbConnection, IActualMaterialForEventsService actualMaterialForEventsService, NodeData nodeData)
+            IReadOnlyDisconnectedEntityRepositoryWithParams<AppoinmentGroup, AppoinmentGroupFilter> appointmentGroupRepository, IProtocolsStore protocolsStore, JALNOTIX.Core.Data.IRepository<ProfileCourse, int> profileCourseRepository, INativeDbConnection nativeDbConnection, IActualMaterialForEventsService actualMaterialForEventsService, NodeData nodeData)
             : base (repoFactory, uowFactory, facadeRepository, 
                 courseRepository, profileShiftingService, flattenedProfileResultRepository, 
                 preparationAdditionalEventResultActualizer, appointmentGroupRepository, 

@@ -31,9 +31,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Profiles
     {
         private readonly IProfileResultsProvider _profileResultsProvider;
         private readonly IDisconnectedCourseByTagRepository _coursesForTagRepository;
-        private readonly IRepository<LearningCenter.Entities.Profile, int> _profileRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<LearningCenter.Entities.Profile, int> _profileRepository;
         private readonly ICourseRepository _courseRepository;
-        private readonly IRepository<ProfileCourse, int> _profileCourseRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<ProfileCourse, int> _profileCourseRepository;
         private readonly IPreparationAdditionalEventResultActualizer _preparationAdditionalEventResultActualizer;
         private readonly IActualMaterialForEventsService _actualMaterialForEventsService;
         private readonly IUnitOfWorkFactory _uowFactory;
@@ -41,9 +41,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Profiles
         public ProfileTableProvider(
             IProfileResultsProvider profileResultsProvider,
             IDisconnectedCourseByTagRepository coursesForTagRepository,
-            IRepository<LearningCenter.Entities.Profile, int> profileRepository,
+            JALNOTIX.Core.Data.IRepository<LearningCenter.Entities.Profile, int> profileRepository,
             ICourseRepository courseRepository,
-            IRepository<ProfileCourse, int> profileCourseRepository,
+            JALNOTIX.Core.Data.IRepository<ProfileCourse, int> profileCourseRepository,
             IPreparationAdditionalEventResultActualizer preparationAdditionalEventResultActualizer,
             IActualMaterialForEventsService actualMaterialForEventsService,
             IUnitOfWorkFactory uowFactory
@@ -88,7 +88,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Profiles
             }
 
             // результаты для выбранной страницы
-            IRepository<AdditionalEventResultSchema, int> eventsResultsRepository =
+            JALNOTIX.Core.Data.IRepository<AdditionalEventResultSchema, int> eventsResultsRepository =
                 Repository.Of<AdditionalEventResultSchema>();
 
             var aditionalEventResultsByProfileId =

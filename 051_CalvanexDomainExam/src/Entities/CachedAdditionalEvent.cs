@@ -1,4 +1,3 @@
-using Calvanex.Domain.Common.Courses;
 
 namespace Calvanex.Domain.Exam.Entities
 {

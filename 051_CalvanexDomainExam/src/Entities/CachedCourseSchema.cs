@@ -1,4 +1,3 @@
-using Calvanex.Domain.Common.Courses;
 using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Exam.Entities

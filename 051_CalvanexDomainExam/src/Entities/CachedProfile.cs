@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Domain.Common.Courses;
 
 namespace Calvanex.Domain.Exam.Entities
 {

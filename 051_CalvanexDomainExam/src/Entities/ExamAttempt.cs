@@ -1,7 +1,6 @@
 namespace Calvanex.Domain.Exam.Entities {
     using System;
     using System.Collections.Generic;
-    using RuntimeContext;
     using Calvanex.Domain.Common.Questions;
     using Entities.Pseudo;
     using Attempts;

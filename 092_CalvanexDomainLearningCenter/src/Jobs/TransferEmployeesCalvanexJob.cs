@@ -43,15 +43,15 @@ namespace Calvanex.Domain.LearningCenter.Jobs
         private readonly IUnitOfWorkFactory _uowFactory;
         private readonly INodesRepository _nodesRepository;
         private readonly ILocalNodeContextFactory _localNodeContextFactory;
-        private readonly IRepository<Employee, Guid> _employeeRepository;
-        private readonly IRepository<Profile, int> _profileRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<Employee, Guid> _employeeRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<Profile, int> _profileRepository;
         private readonly IDisconnectedProfileResultsRepository _disconnectedProfileResultsRepository;
 
         public TransferEmployeesCalvanexJob(Guid targetNodeId, int groupId, ICollection<Guid> employeeIds,
                                          IUnitOfWorkFactory uowFactory, INodesRepository nodesRepository,
                                          ILocalNodeContextFactory localNodeContextFactory,
-                                         IRepository<Employee, Guid> employeeRepository,
-                                         IRepository<Profile, int> profileRepository,
+                                         JALNOTIX.Core.Data.IRepository<Employee, Guid> employeeRepository,
+                                         JALNOTIX.Core.Data.IRepository<Profile, int> profileRepository,
                                          IDisconnectedProfileResultsRepository disconnectedProfileResultsRepository, ModuleDatabaseProvider moduleDatabaseProvider)
         {
             _moduleDatabaseProvider = moduleDatabaseProvider;

@@ -4,6 +4,7 @@ using System.Linq;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

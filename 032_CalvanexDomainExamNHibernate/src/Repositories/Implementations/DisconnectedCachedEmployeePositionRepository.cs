@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.Exam.NHibernate.Schema;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

@@ -8,6 +8,7 @@ using System.Security.Policy;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

@@ -6,6 +6,7 @@ using JALNOTIX.Core.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

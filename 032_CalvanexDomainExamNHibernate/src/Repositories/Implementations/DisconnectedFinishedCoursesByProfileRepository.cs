@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.LearningCenter.Views;
+using JALNOTIX.Core.Data.NHibernate;
 
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations

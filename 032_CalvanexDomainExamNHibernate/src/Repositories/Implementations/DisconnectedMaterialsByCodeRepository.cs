@@ -5,6 +5,7 @@ using System.Text;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
 using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

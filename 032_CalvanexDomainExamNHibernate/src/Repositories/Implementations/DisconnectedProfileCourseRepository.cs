@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

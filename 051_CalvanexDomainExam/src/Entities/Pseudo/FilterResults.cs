@@ -1,7 +1,6 @@
 namespace Calvanex.Domain.Exam.Entities.Pseudo {
     using System;
     using System.Collections.Generic;
-    using Learning.Entities;
     using Attempts;
 
     /// <summary>
