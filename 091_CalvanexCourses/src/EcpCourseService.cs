@@ -7,7 +7,8 @@ namespace Calvanex.Courses
     using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using Calvanex.Courses.Aggregation;
-    using Calvanex.Courses.Docx;
+    using Calvanex.Docx;
+    using Calvanex.Docx.DocumentStructure;
     using Calvanex.Courses.Package;
     using Calvanex.Courses.Stubs;
     using Calvanex.Courses.Tickets;

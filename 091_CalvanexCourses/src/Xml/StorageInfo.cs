@@ -126,7 +126,7 @@ namespace Calvanex.Courses.Xml {
 
     protected virtual Docx.DocxDocument GetDocxDocument(string fileName) {
       if (!File.Exists(fileName)) return null;
-      var tempFile = Docx.ConvertToDocx.FromAny(fileName);
+      var tempFile = Calvanex.Courses.Generation.DocumentConversion.ConvertToDocx.FromAny(fileName);
       if (tempFile == null) return null;
       var stream = new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Read, 128 * 1024, FileOptions.DeleteOnClose);
       return Docx.DocxDocument.ParseTemporary(stream);

@@ -1,6 +1,6 @@
 using System.IO;
 using System.Xml;
-using Calvanex.Courses.Docx;
+using Calvanex.Docx;
 using System;
 
 namespace Calvanex.Courses.Xml {

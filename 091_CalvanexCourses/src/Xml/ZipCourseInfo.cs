@@ -1,5 +1,5 @@
 using ICSharpCode.SharpZipLib.Zip;
-using Calvanex.Courses.Docx;
+using Calvanex.Docx;
 using System;
 using System.Collections;
 using System.Collections.Generic;
