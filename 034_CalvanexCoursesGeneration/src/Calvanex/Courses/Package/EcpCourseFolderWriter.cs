@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 
 using ProtoBuf;
-using Calvanex.Courses.Packages;
 
 namespace Calvanex.Courses.Package
 {
