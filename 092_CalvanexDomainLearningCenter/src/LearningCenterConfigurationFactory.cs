@@ -4,7 +4,6 @@ using System.Linq;
 using Calvanex.Configuration;
 using Calvanex.Core.Data;
 using Calvanex.Domain.Exam.NHibernate.Attempts;
-using Calvanex.Domain.LearningCenter.Views.Mapping;
 using Calvanex.Reporting.Entities;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;

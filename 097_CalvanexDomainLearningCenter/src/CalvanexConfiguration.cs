@@ -6,7 +6,6 @@ using Calvanex.Configuration;
 using Calvanex.Core.ComponentModel;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.I18N;
-using Calvanex.I18N.Domain;
 
 namespace Calvanex.Domain.LearningCenter
 {

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Courses;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Core.Files;
 using JALNOTIX.Core;
 using System.IO;
 using Calvanex.Domain.LearningCenter.Caching;
 using log4net;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.LearningCenter.DbCaching;
-using JALNOTIX.Core.Config;
 using Calvanex.Core;
 
 namespace Calvanex.Domain.LearningCenter

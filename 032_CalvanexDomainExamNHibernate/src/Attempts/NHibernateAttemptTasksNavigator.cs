@@ -1,11 +1,8 @@
-using Calvanex.Core.Unique;
-using Calvanex.Domain.Exam.Attempts.Wrappers;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Dto;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers;
 using Calvanex.Domain.Exam.NHibernate.Schema;
-using Calvanex.Domain.Exam.Questions;
 using JALNOTIX.Core.Data;
 using System;
 using System.Linq.Expressions;

@@ -2,7 +2,6 @@ using Calvanex.Domain.Common;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Attempts;
-using Calvanex.Domain.Exam.NHibernate.Extensions;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter;
@@ -15,7 +14,6 @@ using NHibernate.Linq;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.Catalogue;
 using JALNOTIX.Core.Extensions;
-using Calvanex.Domain.LearningCenter.Extension;
 using ExamAttempt = Calvanex.Domain.Exam.Entities.ExamAttempt;
 using ProfileResult = Calvanex.Domain.Exam.Entities.ProfileResult;
 

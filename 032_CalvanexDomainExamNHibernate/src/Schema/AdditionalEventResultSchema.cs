@@ -1,10 +1,7 @@
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.Exam.Entities;
-using Calvanex.Domain.Common.Tasks;
-using Calvanex.Domain.Exam.Services;
 using ServiceStack.Text;
 using Calvanex.Domain.Exam.Entities.Pseudo;
-using Calvanex.Domain.Exam.Entities.Kind;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema
 {

@@ -1,7 +1,5 @@
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using Calvanex.Courses.Schema;
-using Calvanex.Domain.Exam.Services;
 using ServiceStack.Text;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema

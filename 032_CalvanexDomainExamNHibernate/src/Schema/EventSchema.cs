@@ -1,7 +1,6 @@
 using System;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using Calvanex.Courses.Schema;
 using ServiceStack.Text;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema

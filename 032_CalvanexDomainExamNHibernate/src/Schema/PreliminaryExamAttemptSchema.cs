@@ -1,4 +1,3 @@
-using Calvanex.Domain.Common.Exam.Entities;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema
 {

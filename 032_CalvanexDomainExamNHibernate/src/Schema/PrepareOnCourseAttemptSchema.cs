@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Domain.Common.Exam.Entities;
 using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core.Data;
 

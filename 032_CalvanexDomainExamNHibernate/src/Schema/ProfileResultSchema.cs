@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calvanex.Domain.Common.Exam.Entities;
 using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core.Data;
 

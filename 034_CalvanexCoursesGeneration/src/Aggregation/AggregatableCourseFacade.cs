@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.InfoPath
 {

@@ -1,5 +1,4 @@
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Unique;
 using Calvanex.Domain.Catalogue;
 using System.IO;
 

@@ -1,5 +1,4 @@
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.Storage
 {

@@ -9,7 +9,6 @@ namespace Calvanex.Domain.LearningCenter.DataServices
     using Calvanex.Domain.LearningCenter.Entities;
     using JALNOTIX.Core.Services;
     using System.Collections.Generic;
-    using JALNOTIX.Core.Services.WcfFramework;
 
     public interface IMaterialService
     {

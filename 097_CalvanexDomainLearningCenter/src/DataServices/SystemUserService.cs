@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Calvanex.Core;
-using Calvanex.DataAccess.Data;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using JALNOTIX.Core.Data;

@@ -11,7 +11,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
     using Calvanex.Courses;
     using Calvanex.Courses.Exam;
     using Calvanex.Courses.Package;
-    using Calvanex.Domain.I18N;
     using Calvanex.Domain.LearningCenter.Caching;
     using Calvanex.Core.ComponentModel;
     using Calvanex.Core;

@@ -3,12 +3,10 @@ using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Calvanex.Courses;
-using Calvanex.Courses.DataUnits;
 using System.IO;
 using Calvanex.Domain.LearningCenter.Caching;
 using Calvanex.Courses.Exam;
 using Calvanex.Courses.Package;
-using Calvanex.Domain.I18N;
 using Calvanex.Core.ComponentModel;
 using Calvanex.Core;
 

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Text.RegularExpressions;
 using System.Web.UI;
-using Calvanex.Domain.LearningCenter.DataAccess;
 using Calvanex.Core;
 using Calvanex.Domain.LearningCenter;
 using JALNOTIX.Core;

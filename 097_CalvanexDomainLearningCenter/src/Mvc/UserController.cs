@@ -3,7 +3,6 @@ using System.Threading;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using Calvanex.DataAccess.Data;
 using Calvanex.Domain.LearningCenter.Caching;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.Interfaces;

@@ -1,6 +1,5 @@
 namespace Calvanex.Domain.LearningCenter.NotPersisted
 {
-    using Calvanex.Domain.I18N;
     using System.ComponentModel.DataAnnotations;
 
     public enum AttemptType : int

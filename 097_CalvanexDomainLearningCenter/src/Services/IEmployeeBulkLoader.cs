@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Calvanex.Domain.LearningCenter.Services
 {
-    using JALNOTIX.Core.Services.WcfFramework;
     using Calvanex.Domain.LearningCenter.Entities;
 
     public interface IEmployeeBulkLoader

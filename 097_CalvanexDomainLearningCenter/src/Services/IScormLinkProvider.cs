@@ -1,4 +1,3 @@
-using JALNOTIX.Core.Services.WcfFramework;
 using Calvanex.Courses;
 using Calvanex.Domain.LearningCenter.Entities;
 

@@ -2,7 +2,6 @@ using System;
 
 namespace Calvanex.Domain.LearningCenter.Services
 {
-    using JALNOTIX.Core.Services.WcfFramework;
     using Calvanex.Courses;
 
     public interface ITrainingExamNavigator

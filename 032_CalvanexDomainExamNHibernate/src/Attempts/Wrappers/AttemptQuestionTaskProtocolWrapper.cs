@@ -1,5 +1,4 @@
 using System;
-using Calvanex.Domain.Common.Entities;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.I18N;
 

@@ -1,4 +1,3 @@
-using Calvanex.Domain.Exam.Repositories.DataQueries;
 using JALNOTIX.Core.Data;
 using System;
 using System.Collections.Generic;

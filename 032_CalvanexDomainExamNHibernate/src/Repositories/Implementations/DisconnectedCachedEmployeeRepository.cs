@@ -5,7 +5,6 @@ using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Extensions;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

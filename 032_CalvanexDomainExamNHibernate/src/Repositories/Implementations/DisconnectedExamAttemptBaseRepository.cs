@@ -9,7 +9,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
     using Calvanex.Domain.Common;
     using Calvanex.Domain.Exam.Attempts;
     using JALNOTIX.Core.Extensions;
-    using Calvanex.I18N.Domain;
 
     #endregion
 

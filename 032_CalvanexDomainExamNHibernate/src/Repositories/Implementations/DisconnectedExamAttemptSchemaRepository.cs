@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Calvanex.Core.Domain;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Exam.Attempts;
 using Calvanex.Domain.Exam.Entities;

@@ -1,6 +1,5 @@
 using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Dto;
-using Calvanex.Domain.Exam.NHibernate.Repositories.Interfaces;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
 using System;

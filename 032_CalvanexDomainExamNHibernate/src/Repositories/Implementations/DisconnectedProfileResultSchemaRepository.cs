@@ -8,9 +8,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
     using System.Text;
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.Extensions;
-    using JALNOTIX.Core.Extensions.Collections.Generic;
-    using JALNOTIX.Core.Mapping;
-    using Primitives.Values.Query.Filtering;
     using Schema;
 
     /// <summary>

@@ -6,13 +6,9 @@ using System.Data;
 using System.Data.Common;
 using NHibernate;
 using NHibernate.Linq;
-using Calvanex.Domain.Common.Exceptions;
-using Calvanex.Domain.Common.Helpers;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using ServiceStack.Text;
-using Calvanex.Domain.Exam.Extensions;
-using Calvanex.Domain.Exam.NHibernate.Extensions;
 using JALNOTIX.Core;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations

@@ -2,7 +2,6 @@ using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Linq;
 using Calvanex.Domain.Exam.Entities;
-using Calvanex.Domain.Exam.NHibernate.Extensions;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
 using ServiceStack;

@@ -1,7 +1,5 @@
-using Calvanex.Domain.Exam.NHibernate.Mapping;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Mapping;
 using System.Collections.Generic;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations

@@ -1,7 +1,5 @@
-using Calvanex.Domain.Exam.NHibernate.Mapping;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Mapping;
 using System;
 using System.Collections.Generic;
 

@@ -1,9 +1,6 @@
 using FluentNHibernate.Mapping;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Common;
-using Calvanex.Domain.Catalogue.Api;
-using Calvanex.Domain.Exam.Api;
-using Calvanex.Domain.Catalogue.OrmLite.Entities;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping
 {

@@ -1,4 +1,3 @@
-using Calvanex.Domain.Database.Entities;
 using FluentNHibernate.Mapping;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping

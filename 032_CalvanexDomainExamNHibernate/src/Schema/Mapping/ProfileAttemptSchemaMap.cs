@@ -1,6 +1,4 @@
 using FluentNHibernate.Mapping;
-using Calvanex.Domain.Catalogue.Api.ApiSchema;
-using Calvanex.Domain.Catalogue.OrmLite.Entities;
 using Rendarel.Notifications.Email.Contracts;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping

@@ -1,7 +1,4 @@
 using System;
-using Calvanex.Domain.Common.Catalogue.Entities;
-using Calvanex.Domain.Common.Exam.Entities;
-using Calvanex.Domain.Common.Users.Entities;
 using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema.Views

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue
 {

@@ -6,8 +6,6 @@ using System.Linq;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Courses.Generation.Storage;
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
 using Calvanex.Domain.Catalogue;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue
 {

@@ -1,11 +1,8 @@
 using System;
 using System.IO;
-using Calvanex.Courses.Facades.Training;
 using Calvanex.Courses.Generation.Storage.FileSystem;
 using Calvanex.Courses.Generation.Tickets;
-using Calvanex.Courses.Generation.Tickets.DataContracts;
 using Calvanex.Courses.Generation.Tickets.Format;
-using Calvanex.Courses.Model;
 using ProtoBuf;
 
 namespace Calvanex.Courses.Generation.Generators.Course

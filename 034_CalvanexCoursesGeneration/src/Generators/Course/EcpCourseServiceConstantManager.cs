@@ -1,10 +1,5 @@
 using System.Collections.Concurrent;
-using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Model.Signed;
-using Calvanex.Courses.Test.Storage;
-using Calvanex.Domain.Common.Caching;
 
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Courses.Generation.Tickets.Format;
 
 namespace Calvanex.Courses.Generation.Generators.Course

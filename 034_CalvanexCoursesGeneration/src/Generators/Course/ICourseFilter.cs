@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Generation.Tickets.Format;
 using Topic = Calvanex.Courses.Generation.Tickets.Format.GeneratorDocument.Topic;
 

@@ -1,4 +1,3 @@
-using Calvanex.Courses.Model;
 
 namespace Calvanex.Courses.Generation.Generators.Course
 {

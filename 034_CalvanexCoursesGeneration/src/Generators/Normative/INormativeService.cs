@@ -1,9 +1,5 @@
-using Calvanex.Courses.Generation.Packaging;
-using Calvanex.Courses.Model;
 using Calvanex.Domain.Catalogue;
 using MySql.Data.MySqlClient;
-using Calvanex.Courses.Generation.Generators.Normative.Storage;
-using Calvanex.Courses.Model.Dto;
 
 namespace Calvanex.Courses.Generation.Generators.Normative
 {

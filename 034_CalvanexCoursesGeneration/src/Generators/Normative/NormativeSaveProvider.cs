@@ -1,6 +1,5 @@
 using Calvanex.Courses.Generation.Generators.Catalogue;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
 using Calvanex.Domain.Catalogue;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Generation.Generators.Catalogue;
 using Calvanex.Courses.Generation.InfoPath;
 

@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using Calvanex.Courses.Generation.Generators.Course;
-using Calvanex.Courses.Generation.Generators.Scorm.Builders;
 using Topic = Calvanex.Courses.Generation.Tickets.Format.GeneratorDocument.Topic;
 
 namespace Calvanex.Courses.Generation.Generators.Scorm

@@ -1,5 +1,4 @@
 using FluentNHibernate.Mapping;
-using Calvanex.Domain.Common.Exam.Entities;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema.Views.Mapping
 {
