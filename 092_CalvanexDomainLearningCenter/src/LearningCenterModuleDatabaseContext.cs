@@ -41,7 +41,7 @@ namespace Calvanex.Domain.LearningCenter
 		/// <summary>
 		/// Builds a fresh set of OrmLite repositories over one connection factory for each call.
 		/// </summary>
-		public override ISchemaInitializer GetSchemaInitializer()
+		public override JALNOTIX.Core.Data.ISchemaInitializer GetSchemaInitializer()
 		{
 			var factoryFactory = DbConnectionFactoryFactoryResolver.ResolveBy(_moduleContext.DatabaseProvider);
 			var vistaDbConnectionFactory = factoryFactory.Create();

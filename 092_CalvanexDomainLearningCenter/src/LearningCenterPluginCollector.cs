@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Core;
 using JALNOTIX.Core;
-using JALNOTIX.Core.Platform;
+using static JALNOTIX.Core.Platform;
 
 namespace Calvanex.Domain.LearningCenter
 {

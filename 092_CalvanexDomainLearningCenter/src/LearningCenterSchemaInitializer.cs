@@ -19,6 +19,7 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Nodes;
 
 namespace Calvanex.Domain.LearningCenter {
+    using ISchemaInitializer = Calvanex.Domain.Catalogue.OrmLite.ISchemaInitializer;
 	/// <summary>
 	/// Cоздает схему БД и производит первоначальную инициализацию: загружает справочники, метаданные
 	/// </summary>

@@ -27,6 +27,7 @@ using IOrmLiteSchemaInitializer = Calvanex.Domain.Catalogue.OrmLite.ISchemaIniti
 
 namespace Calvanex.Domain.LearningCenter
 {
+    using Course = Calvanex.Domain.Catalogue.Entities.Course;
     /// <summary>
     /// Sets up a fresh database for the module. Steps that can be customized are virtual;
     /// InitializeBeforeNodeCreated and InitializeAfterNodeCreated are the entry points.

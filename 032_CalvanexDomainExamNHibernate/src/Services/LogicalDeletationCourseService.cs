@@ -22,10 +22,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
         readonly JALNOTIX.Core.Data.IRepository<Profile, int> _profilesRepository;
         private readonly JALNOTIX.Core.Data.IRepository<AdditionalEvent, int> _additionalEventRepo;
         private readonly JALNOTIX.Core.Data.IUnitOfWorkFactory _uowFactory;
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
         private readonly ICourseRepository _courseRepository;
 
-        public LogicalDeletationCourseService(IMaterialRepository<ICourseFacade> materialRepository,IRepository<ProfileCourse, int> profileCourse, IRepository<Profile,int> profilesRepository, IRepository<AdditionalEvent, int> additionalEventRepo, IUnitOfWorkFactory uowFactory, ICourseRepository courseRepository)
+        public LogicalDeletationCourseService(Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository,IRepository<ProfileCourse, int> profileCourse, IRepository<Profile,int> profilesRepository, IRepository<AdditionalEvent, int> additionalEventRepo, IUnitOfWorkFactory uowFactory, ICourseRepository courseRepository)
         {
             this._materialRepository = materialRepository;
             this._profileCourse = profileCourse;

@@ -15,15 +15,15 @@ namespace Calvanex.Courses.Generation.Storage
         /// <summary>
         /// Stream is IDisposable, so the caller that opens one is responsible for disposing it.
         /// </summary>
-        Stream OpenCourseXml();
-        Stream OpenSourceStream();
+        System.IO.Stream OpenCourseXml();
+        System.IO.Stream OpenSourceStream();
         InfoPathCourseDom ParseCourseXml();
         DocxDocument ParseDocument(string reference);
         DocxDocument ParseDescription();
         IScormSourcesInfo GetScormInfo(string code);
         ITrainingSourcesInfo GetTrainingInfoFromStorage(string courseCode, string trainingCode);
         ITrainingSourcesInfo GetTrainingInfoFromCourse(string courseCode, string trainingCode);
-        Stream FetchPdfStream(string filename);
+        System.IO.Stream FetchPdfStream(string filename);
         IEnumerable<string> GetContentCourseZipFile();
     }
 }

@@ -9,6 +9,6 @@ namespace Calvanex.Courses.Generation.Storage
         /// returned stream.
         /// </summary>
         string RelativePath { get; }
-        Stream OpenStream();
+        System.IO.Stream OpenStream();
     }
 }

@@ -8,6 +8,8 @@ namespace Calvanex.Domain.Exam.Entities
     /// </summary>
     public class CachedTicket
     {
+        public virtual int Id { get; set; }
+
         /// <summary>
         /// Номер билета
         /// </summary>

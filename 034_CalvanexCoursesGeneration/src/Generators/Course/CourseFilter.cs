@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Calvanex.Courses.Generation.Tickets.Format.GeneratorDocument;
+using static Calvanex.Courses.Generation.Tickets.Format.GeneratorDocument;
 using Calvanex.Courses.Model;
 using Calvanex.Courses.Providers;
 

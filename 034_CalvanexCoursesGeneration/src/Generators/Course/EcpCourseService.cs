@@ -34,7 +34,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
     public class EcpCourseService : ICourseService
     {
         private readonly ICryptoService _service;
-        private readonly IMaterialRepository<ICourseFacade> _courseRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _courseRepository;
         private readonly ICourseFilter _courseFilter;
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
         /// </summary>
         private static readonly Regex TopicNameRegex = new Regex(@"(\w*\s)(\d+)(\.\s.*)", RegexOptions.Compiled);
 
-        public EcpCourseService(ICryptoService service, IMaterialRepository<ICourseFacade> courseRepository)
+        public EcpCourseService(ICryptoService service, Calvanex.Core.IMaterialRepository<ICourseFacade> courseRepository)
         {
             _service = service;
             _courseRepository = courseRepository;

@@ -150,7 +150,7 @@ namespace Calvanex.Courses.Generation.Storage.FileSystem
 			return DocxDocument.ParseTemporary(fileStream);
 		}
 
-		public override Stream FetchPdfStream(string filename)
+		public override System.IO.Stream FetchPdfStream(string filename)
 		{
 			return File.OpenRead(Path.Combine(DocumentsDirectoryPath, filename) ?? "");
 		}
@@ -184,7 +184,7 @@ namespace Calvanex.Courses.Generation.Storage.FileSystem
 			return new TrainingInfoFromCourse(courseCode, trainingCode, Storage);
 		}
 
-		public override Stream OpenCourseXml()
+		public override System.IO.Stream OpenCourseXml()
 		{
 			return File.Open(XmlPath, FileMode.Open, FileAccess.Read, FileShare.Read);
 		}

@@ -14,7 +14,7 @@ namespace Calvanex.Courses.Generation.Storage.FileSystem
 		public string FileName { get; private set; }
 		public string RelativePath { get; private set; }
 
-		public Stream OpenStream()
+		public System.IO.Stream OpenStream()
 		{
 			return File.Open(FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 		}

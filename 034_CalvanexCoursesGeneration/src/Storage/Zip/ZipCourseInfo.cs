@@ -19,7 +19,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 	/// </summary>
 	public class ZipCourseInfo : BaseCourseSourcesInfo, ISelfContainedCourseSourcesInfo, ICourseSourcesInfoWithTempDirectory
 	{
-		private readonly Stream _zipStream;
+		private readonly System.IO.Stream _zipStream;
 		private readonly ZipFile _zipFile;
 		private readonly string _folderName;
 		private readonly string _courseName;
@@ -28,7 +28,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		private IList<string> _tempPaths;
 		private readonly Lazy<InfoPathCourseDom> _courseXml;
 
-		public ZipCourseInfo(Stream zipStream, Guid guid, int version)
+		public ZipCourseInfo(System.IO.Stream zipStream, Guid guid, int version)
 		{
 			ZipConstants.DefaultCodePage = 866; // In order to unzip Russian file names in all systems.
 			_zipStream = zipStream;
@@ -88,7 +88,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		/// Returns the very stream the ZipFile reads from, rewound rather than copied. Closing it
 		/// leaves this instance without its archive.
 		/// </summary>
-		public override Stream OpenSourceStream()
+		public override System.IO.Stream OpenSourceStream()
 		{
 			_zipStream.Seek(0, SeekOrigin.Begin);
 			return _zipStream;
@@ -119,7 +119,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		/// <summary>
 		/// The course XML must sit at "&lt;folder&gt;/&lt;folder&gt;.xml". Any other layout throws.
 		/// </summary>
-		public override Stream OpenCourseXml()
+		public override System.IO.Stream OpenCourseXml()
 		{
 			var entry = _zipFile.GetEntry(_courseName);
 			if (entry == null)
@@ -178,7 +178,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 			return new ZipTrainingInfo(courseCode, trainingCode, Path.Combine(path, prefix));
 		}
 
-		public override Stream FetchPdfStream(string filename)
+		public override System.IO.Stream FetchPdfStream(string filename)
 		{
 			var zipEntry = _zipFile.GetEntry(string.Join("/", _folderName, "docs", filename));
 			return _zipFile.GetInputStream(zipEntry);

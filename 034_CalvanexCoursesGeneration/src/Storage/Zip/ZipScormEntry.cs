@@ -20,7 +20,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		}
 
 		#region IScormEntry Implementation
-		public Stream OpenStream()
+		public System.IO.Stream OpenStream()
 		{
 			return _zipFile.GetInputStream(_zipEntry);
 		}
