@@ -220,6 +220,83 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             }
         }
 
+        /// <summary>
+        /// The same rows as Filter(filter, PagingValues), grouped by paging.GroupByColumn; the total
+        /// counts distinct attempt ids.
+        /// </summary>
+        public GroupedEntitiesPage<AttemptResult> Filter(AttemptsFilter filter, GroupingPagingValues paging)
+        {
+            using (_uowFactory.Create())
+            {
+                IQueryable<FlattenedResult> query = this.GetAttemptsFilterQuery(filter);
+                int totalSize = query
+                    .Select(fr => fr.Id)
+                    .Distinct()
+                    .Count();
+                var groupQuery = from fr in query
+                    group fr by new
+                    {
+                        fr.Id,
+                        fr.MaterialFullName,
+                        fr.TicketNumber,
+                        fr.AttemptType,
+                        fr.LastProtocolNumber,
+                        fr.RegistryNumber,
+                        fr.IsPassed,
+                        fr.IsFinished,
+                        fr.GroupName,
+                        fr.StartTime,
+                        fr.FinishTime,
+                        fr.EmployeeIdAsString,
+                        fr.EmployeeId,
+                        fr.EmployeeNumber,
+                        fr.EmployeeFullName,
+                        fr.EmployeeCompanyName,
+                        fr.EmployeePlacementName,
+                        fr.EmployeeFullNameAndCompany,
+                        fr.ExamAreas,
+                        fr.StudyFlows,
+                        fr.ProctoringStatus,
+                        fr.CourseId,
+                        Status = !fr.IsFinished ? "" : (fr.IsPassed ? Calvanex.I18N.Domain.Attempt.Passed : Calvanex.I18N.Domain.Attempt.NotPassed)
+                    }
+                    into g
+                    select g.Key;
+
+                return new GroupedEntitiesPage<AttemptResult>
+                {
+                    TotalCount = totalSize,
+                    Groups = paging.ApplyTo(groupQuery).ToList()
+                        .Select(g =>
+                        {
+                            var first = g.FirstOrDefault();
+                            return new EntitiesGroup<AttemptResult>
+                            {
+                                GroupName = Convert.ToString(g.Key),
+                                DisplayName = first?.EmployeeFullName,
+                                Company = WrapEmployeeCompanyName(first?.EmployeeCompanyName),
+                                Entities = g.Select(a => new AttemptResult
+                                {
+                                    AttemptId = a.Id,
+                                    AttemptType = a.AttemptType,
+                                    TicketNumber = a.TicketNumber,
+                                    MaterialFullName = a.MaterialFullName,
+                                    Status = a.Status,
+                                    StartTime = a.StartTime,
+                                    FinishTime = a.FinishTime ?? DateTime.MinValue,
+                                    ExamAreas = Profile.DeserializeExamAreas(a.ExamAreas).ToList(),
+                                    LastProtocolNumber = a.LastProtocolNumber,
+                                    RegistryNumber = a.RegistryNumber,
+                                    GroupName = a.GroupName,
+                                    StudyFlows = a.StudyFlows,
+                                    ProctoringStatus = a.ProctoringStatus
+                                }).ToList()
+                            };
+                        }).ToList()
+                };
+            }
+        }
+
         private static ICollection<PhotoResult> ConvertPhotoResultFromString(string examPhotoFixationUrl)
         {
             var result = JsonSerializer.DeserializeFromString<ICollection<PhotoResult>>(examPhotoFixationUrl);
