@@ -5,8 +5,7 @@ namespace Calvanex.Domain.Exam.NHibernate
     using System.Linq;
 
     using Calvanex.Domain.Exam.Entities;
-    using Calvanex.Courses.Model;
-    using Calvanex.Courses.Facades.Course;
+    using Calvanex.Courses;
 
     using JALNOTIX.Core.Properties;
 

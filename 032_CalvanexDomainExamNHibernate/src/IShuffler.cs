@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Exam.Entities;
 
 namespace Calvanex.Domain.Exam.NHibernate

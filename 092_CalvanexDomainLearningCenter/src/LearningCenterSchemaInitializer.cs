@@ -14,7 +14,6 @@ using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Core;
-using Calvanex.I18N.Domain;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Nodes;
 

@@ -37,8 +37,8 @@ namespace Calvanex.Domain.LearningCenter
 
 		public CatalogueUpdateContext(
 			CalvanexModule module,
-			IMaterialRepository<ICourseFacade> courseLoader,
-			IMaterialRepository<INormativeFacade> normativeLoader,
+			Calvanex.Core.IMaterialRepository<ICourseFacade> courseLoader,
+			Calvanex.Core.IMaterialRepository<INormativeFacade> normativeLoader,
 			ISessionManager sessionManager,
 			IRepositoryFactory repoFactory)
 		{
@@ -153,13 +153,13 @@ namespace Calvanex.Domain.LearningCenter
 
 		#region Loaders
 
-		public IMaterialRepository<ICourseFacade> CourseLoader
+		public Calvanex.Core.IMaterialRepository<ICourseFacade> CourseLoader
 		{
 			get;
 			private set;
 		}
 
-		public IMaterialRepository<INormativeFacade> NormativeLoader
+		public Calvanex.Core.IMaterialRepository<INormativeFacade> NormativeLoader
 		{
 			get;
 			private set;

@@ -5,12 +5,10 @@ using System.Linq.Expressions;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.I18N;
-using Calvanex.Domain.Common.Extensions;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Repositories;
 using Calvanex.Domain.Exam.NHibernate.Schema;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Exam.NHibernate.Attempts
@@ -22,12 +20,12 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
     public class CachedCourseFactory
     {
         private readonly IRepositoryFactory _repoFactory;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
         private readonly IOptimisticLockDisconnectedCachedCourseSchemaRepository
             _optimisticLockDisconnectedCachedCourseSchemaRepository;
 
-        public CachedCourseFactory(IRepositoryFactory repoFactory, IMaterialRepository<ICourseFacade> facadeRepository,
+        public CachedCourseFactory(IRepositoryFactory repoFactory, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository,
             IOptimisticLockDisconnectedCachedCourseSchemaRepository
                 optimisticLockDisconnectedCachedCourseSchemaRepository)
         {

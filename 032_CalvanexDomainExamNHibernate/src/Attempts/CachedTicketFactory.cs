@@ -1,6 +1,6 @@
 namespace Calvanex.Domain.Exam.NHibernate.Attempts
 {
-    using Calvanex.Courses.Model;
+    using Calvanex.Courses;
     using Calvanex.Domain.Exam.NHibernate.Repositories;
     using Calvanex.Domain.Exam.NHibernate.Schema;
     using JALNOTIX.Core;

@@ -4,8 +4,7 @@ using System.Linq;
 using NHibernate.Linq;
 using Calvanex.Configuration;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Exam.Attempts;
 using Calvanex.Domain.Exam.Entities;
@@ -41,7 +40,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         private readonly IMaterialCodesWithExamAreasProvider _materialCodesWithExamAreasProvider;
         private readonly IProfileExamAreaProvider _profileExamAreaProvider;
         private readonly IExistingAttemptProvider _existingAttemptProvider;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly INativeDbConnection _nativeDbConnection;
         private readonly IFlattenedProfileResultRepository _flattenedProfileResultRepository;
         private readonly IDisconnectedCourseByTagRepository _disconnectedCourseByTagRepository;
@@ -55,7 +54,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         private readonly CachedSiteFactory _cachedSiteFactory;
 
         public NHibernateAttemptFactory(IRepositoryFactory repoFactory, IUnitOfWorkFactory uowFactory, ISessionManager sessionManager,
-            ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository, IShuffler shuffler,
+            ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, IShuffler shuffler,
             IMaterialCodesWithExamAreasProvider materialCodesWithExamAreasProvider,
             IProfileExamAreaProvider profileExamAreaProvider,
             IExistingAttemptProvider existingAttemptProvider, IReadOnlyDisconnectedEntityRepositoryWithParams<AppoinmentGroup, AppoinmentGroupFilter> appointmentGroupRepository,

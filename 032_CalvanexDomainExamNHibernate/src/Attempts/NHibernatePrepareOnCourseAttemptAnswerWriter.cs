@@ -1,9 +1,6 @@
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Common.Questions;
-using Calvanex.Domain.Common.Topics;
 using Calvanex.Domain.Exam.Attempts;
-using Calvanex.Domain.Exam.Attempts.Decorators;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Repositories;
@@ -19,9 +16,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 	{
 		private readonly CachedQuestionFactory _cachedQuestionFactory;
 		private readonly CachedTopicFactory _cachedTopicFactory;
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-		public NHibernatePrepareOnCourseAttemptAnswerWriter(IRepositoryFactory repoFactory, IMaterialRepository<ICourseFacade> facadeRepository, INativeDbConnection nativeDbConnection) : base(repoFactory)
+		public NHibernatePrepareOnCourseAttemptAnswerWriter(IRepositoryFactory repoFactory, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, INativeDbConnection nativeDbConnection) : base(repoFactory)
 		{
 			_facadeRepository = facadeRepository;
 

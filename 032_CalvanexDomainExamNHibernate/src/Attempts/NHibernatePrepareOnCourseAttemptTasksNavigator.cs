@@ -1,21 +1,13 @@
 using NHibernate.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Core.Unique;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Common.Prepare;
 using Calvanex.Domain.Exam.Attempts;
-using Calvanex.Domain.Exam.Attempts.Wrappers;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Dto;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers;
-using Calvanex.Domain.Exam.NHibernate.Core.Query;
-using Calvanex.Domain.Exam.NHibernate.Ordering;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
-using Calvanex.Domain.Exam.NHibernate.Repositories.Navigations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
-using Calvanex.Domain.Exam.Questions;
 using JALNOTIX.Core.Data;
 using System;
 using System.Collections.Generic;
@@ -31,14 +23,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 		public const int MaxQuestionsFromTopic = 10;
 		private readonly CachedTopicFactory _cachedTopicFactory;
 		private readonly CachedQuestionFactory _cachedQuestionFactory;
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
 
 		public NHibernatePrepareOnCourseAttemptTasksNavigator(
 			IRepositoryFactory repoFactory,
 			IUnitOfWorkFactory uowFactory,
 			IShuffler shuffler,
-			IMaterialRepository<ICourseFacade> facadeRepository, 
+			Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, 
 			INativeDbConnection nativeDbConnection)
 			: base(repoFactory, uowFactory, shuffler)
 		{

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Exam.Entities;
@@ -31,11 +30,11 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
     public class DisconnectedProfileResultService : IDisconnectedProfileResultService, IDisconnectedManualProfileFinalizer
     {
         private readonly IUnitOfWorkFactory _uowFactory;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly ICourseRepository _courseRepository;
         private readonly INativeDbConnection _nativeDbConnection;
 
-        public DisconnectedProfileResultService(IUnitOfWorkFactory uowFactory, IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, INativeDbConnection nativeDbConnection = null)
+        public DisconnectedProfileResultService(IUnitOfWorkFactory uowFactory, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, INativeDbConnection nativeDbConnection = null)
         {
             if (uowFactory == null)
                 throw new ArgumentNullException(nameof(uowFactory));

@@ -13,7 +13,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Views;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Profiles;
 using Calvanex.Domain.Exam.NHibernate.Repositories;
@@ -52,7 +52,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
         public NHibernateProfileResultService(
             IRepositoryFactory repoFactory,
             IUnitOfWorkFactory uowFactory,
-            IMaterialRepository<ICourseFacade> facadeRepository,
+            Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository,
             ICourseRepository courseRepository,
             IProfileShiftingService profileShiftingService,
             IFlattenedProfileResultRepository flattenedProfileResultRepository,

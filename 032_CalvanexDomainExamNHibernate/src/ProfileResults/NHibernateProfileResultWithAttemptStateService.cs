@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NHibernate.Linq;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Structure;
@@ -54,7 +54,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
         /// <param name="nodeData">Настройки ноды; мы используем её для доступа к ндастройкам дней продления профиля
         /// при пользовательской ручной аттестации</param>
         public NHibernateProfileResultWithAttemptStateService(IRepositoryFactory repoFactory, IUnitOfWorkFactory uowFactory,
-            IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, 
+            Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, 
             IProfileShiftingService profileShiftingService, 
             LearningCenter.Views.IFlattenedProfileResultRepository flattenedProfileResultRepository, 
             IPreparationAdditionalEventResultActualizer preparationAdditionalEventResultActualizer,

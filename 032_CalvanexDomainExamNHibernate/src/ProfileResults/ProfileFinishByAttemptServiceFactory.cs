@@ -1,6 +1,6 @@
 using JALNOTIX.Core.Data;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Exam.Extensions;
 using Calvanex.Domain.Exam.ProfileResults;
@@ -37,7 +37,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
         /// при пользовательской ручной аттестации</param>
         /// <returns></returns>
         public static IPfofileFinishByAttemptService Make(IRepositoryFactory repoFactory, IUnitOfWorkFactory uowFactory,
-            IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, 
+            Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseRepository courseRepository, 
             IProfileShiftingService profileShiftingService, 
             LearningCenter.Views.IFlattenedProfileResultRepository flattenedProfileResultRepository, 
             IPreparationAdditionalEventResultActualizer preparationAdditionalEventResultActualizer,

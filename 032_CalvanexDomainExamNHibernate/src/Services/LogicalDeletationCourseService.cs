@@ -6,7 +6,7 @@ using Calvanex.Domain.Exam.NHibernate.Events;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using System.IO;
 using Calvanex.Core;
 

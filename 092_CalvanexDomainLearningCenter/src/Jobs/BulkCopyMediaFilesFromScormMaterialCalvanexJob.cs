@@ -11,8 +11,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
     using Calvanex.Domain.Catalogue;
     using Calvanex.Core.Model.Repositories;
     using Calvanex.Courses.Security;
-    using Calvanex.Courses.Facades;
-    using Calvanex.Courses.Facades.Course;
+    using Calvanex.Courses;
     using Calvanex.Courses.Facades.Training;
 
     /// <summary>

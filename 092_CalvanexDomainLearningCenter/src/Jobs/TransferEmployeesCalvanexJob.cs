@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Security;
 using Calvanex.Core;
 using Calvanex.Core.Model.Repositories;

@@ -22,7 +22,7 @@ namespace Calvanex.Domain.LearningCenter.Mvc
         static readonly string[] _cacheableTypes = new string[] { ".bmp", ".css", ".gif", ".html", ".jpg", ".js", ".png", ".swf", ".xml" };
         static readonly IRepository<Course, int> _coursesRepo = Repository.Of<Course>();
         static IUnitOfWorkFactory _uowFactory;
-        static IMaterialRepository<ICourseFacade> _loader;
+        static Calvanex.Core.IMaterialRepository<ICourseFacade> _loader;
 
         readonly Action<HttpContext> _processRequest;
 

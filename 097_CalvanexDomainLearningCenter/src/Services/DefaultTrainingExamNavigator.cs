@@ -16,9 +16,9 @@ namespace Calvanex.Domain.LearningCenter.Services
         private double _errorTreshold;
         private IRepository<TopicResult, int> _topicResultRepository;
         private IRepository<Attempt, int> _attemptRepository;
-        private IMaterialRepository<ICourseFacade> _loader;
+        private Calvanex.Core.IMaterialRepository<ICourseFacade> _loader;
 
-        public DefaultTrainingExamNavigator(IMaterialRepository<ICourseFacade> courseRepository)
+        public DefaultTrainingExamNavigator(Calvanex.Core.IMaterialRepository<ICourseFacade> courseRepository)
         {
             _loader = courseRepository;
             _topicResultRepository = Repository.Of<TopicResult>();

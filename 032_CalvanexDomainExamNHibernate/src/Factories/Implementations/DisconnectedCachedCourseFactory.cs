@@ -4,8 +4,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
     using System.Collections.Generic;
     using System.Linq;
 
-    using Calvanex.Core.Model.Repositories;
-    using Calvanex.Courses.Facades.Course;
+    using Calvanex.Courses;
     using Calvanex.Domain.Catalogue;
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Exam.Entities;
@@ -15,7 +14,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
     {
         private readonly ICollection<CachedCourseSchema> _cachedCourseRepository;
 
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DisconnectedCachedCourseFactory"/> class.
@@ -31,7 +30,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
         /// or
         /// facadeRepository
         /// </exception>
-        public DisconnectedCachedCourseFactory(ICollection<CachedCourseSchema> cachedCourseRepository, IMaterialRepository<ICourseFacade> facadeRepository)
+        public DisconnectedCachedCourseFactory(ICollection<CachedCourseSchema> cachedCourseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (cachedCourseRepository == null)
             {

@@ -3,11 +3,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
     using System;
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.Extensions;
-    using JALNOTIX.Core.Mapping;
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
-    using Primitives.Tasks;
     using Schema;
 
     /// <summary>

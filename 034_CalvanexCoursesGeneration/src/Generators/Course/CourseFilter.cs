@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using static Calvanex.Courses.Generation.Tickets.Format.GeneratorDocument;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Providers;
 
 namespace Calvanex.Courses.Generation.Generators.Course
 {
