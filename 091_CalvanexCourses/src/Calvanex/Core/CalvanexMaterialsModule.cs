@@ -18,6 +18,13 @@ namespace Calvanex.Core {
 			}
 		}
 
-		public abstract IModuleUpdater GetUpdater();
+		/// <summary>
+		/// A materials source other than null switches the updater to that folder's materials.
+		/// </summary>
+		public abstract IModuleUpdater GetUpdater(string materialsSourse = null);
+
+		IModuleUpdater IUpdatableModule.GetUpdater() {
+			return GetUpdater();
+		}
 	}
 }
