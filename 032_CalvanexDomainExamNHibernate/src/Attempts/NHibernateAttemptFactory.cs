@@ -258,7 +258,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         /// recorded ticket and questions are reproduced.
         /// </summary>
         private TAttempt CreateExamAttemptBase<TAttempt>(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade, AddAttemptEvent addAttemptEvent = null) where TAttempt : PrepareExamAttemptSchema, new()
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade, AddAttemptEvent addAttemptEvent = null) where TAttempt : PrepareExamAttemptSchema, new()
         {
             var cachedCourse = _cachedCourseFactory.GetOrCreateCachedCourse(concreteCourse, facade);
 
@@ -290,7 +290,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return attempt;
         }
 
-        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByVirtualCourse(Employee concreteEmployee, Catalogue.Entities.Course concreteCourse, CachedTicketSchema cachedTicket)
+        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByVirtualCourse(Employee concreteEmployee, Calvanex.Domain.Catalogue.Entities.Course concreteCourse, CachedTicketSchema cachedTicket)
         {
             var concreteGroup = GetConcreteGroup(concreteEmployee.Group.Id);
 
@@ -314,7 +314,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return courseQuestions;
         }
 
-        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByRealCourse(Catalogue.Entities.Course concreteCourse,
+        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByRealCourse(Calvanex.Domain.Catalogue.Entities.Course concreteCourse,
             ICourseFacade facade, Employee concreteEmployee, CachedTicketSchema cachedTicket,
             CourseTicket courseTicket,
             AddAttemptEvent addAttemptEvent, bool isQuestionnaire)
@@ -348,7 +348,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareExamAttemptSchema CreatePrepareExamAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade)
         {
             var attempt = CreateExamAttemptBase<PrepareExamAttemptSchema>(cfg, concreteEmployee, concreteCourse, facade);
 
@@ -356,7 +356,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareOnCourseAttemptSchema CreatePrepareOnCourseAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, double questionsFromTopicPercent, double mistakesPercent)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, double questionsFromTopicPercent, double mistakesPercent)
         {
             // Built without a facade and with no tasks. The percentages are only stored on the
             // attempt.
@@ -371,7 +371,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareOnTopicAttemptSchema CreatePrepareOnTopicAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade, Guid topicId)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade, Guid topicId)
         {
             // Fails before any cached rows or attempt are created.
             var courseTopic = facade.Topics.GetById(topicId);
@@ -399,7 +399,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return attempt;
         }
 
-        private Catalogue.Entities.Course GetCourse(int materialBranchId)
+        private Calvanex.Domain.Catalogue.Entities.Course GetCourse(int materialBranchId)
         {
             var concreteCourse = _courseRepository.GetByBranchId(materialBranchId);
 

@@ -55,7 +55,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
                     && p.ExamArea == examArea && p.IsPreliminaryExamRequired == isPreliminaryExamRequired
                     && p.FinalTestId == profile.FinalTestId);
 
-            IList<Catalogue.Entities.Course> courses = null;
+            IList<Calvanex.Domain.Catalogue.Entities.Course> courses = null;
             string coursesHash = null;
             if (cachedProfile != null)
             {
@@ -83,7 +83,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
             // copy.
             if (profile.FinalTestId.HasValue)
             {
-                Catalogue.Entities.Course finalTest = coursesRepository.GetByUniqueId(profile.FinalTestId.Value);
+                Calvanex.Domain.Catalogue.Entities.Course finalTest = coursesRepository.GetByUniqueId(profile.FinalTestId.Value);
                 if (finalTest != null)
                 {
                     finalCachedTest = _cachedCourseFactory.GetOrCreateCachedCourse(finalTest, null);
@@ -149,7 +149,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
         /// The hash joins the course checksums in the order GetMany returns them, e.g. "a1" and
         /// "b2" give "a1b2". A different order gives a different hash.
         /// </summary>
-        private static IList<Catalogue.Entities.Course> GetCourses(ICourseRepository coursesRepository, Profile profile, out string coursesHash)
+        private static IList<Calvanex.Domain.Catalogue.Entities.Course> GetCourses(ICourseRepository coursesRepository, Profile profile, out string coursesHash)
         {
             var materialsIds = profile.Courses.Select(c => c.MaterialId).ToArray();
             var courses = coursesRepository.GetMany(materialsIds).ToList();
