@@ -1,6 +1,6 @@
 using System.Linq;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
+using Calvanex.Courses.Tickets;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
-using Calvanex.Courses.Model;
+using Calvanex.Courses.Package;
+using Calvanex.Courses;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

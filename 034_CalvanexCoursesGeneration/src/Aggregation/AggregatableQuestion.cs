@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
+using Calvanex.Courses.Tickets;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

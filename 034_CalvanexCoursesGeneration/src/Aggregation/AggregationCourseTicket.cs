@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
+using Calvanex.Courses.Tickets;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

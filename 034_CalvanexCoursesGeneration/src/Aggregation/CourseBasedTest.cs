@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.Html;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Common.Questions;
 
 namespace Calvanex.Courses.Generation.InfoPath

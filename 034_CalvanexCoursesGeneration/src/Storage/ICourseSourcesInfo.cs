@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Docx;
 
 namespace Calvanex.Courses.Generation.Storage

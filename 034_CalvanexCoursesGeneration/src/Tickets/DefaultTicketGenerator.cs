@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 

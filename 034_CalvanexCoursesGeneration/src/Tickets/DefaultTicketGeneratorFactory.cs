@@ -1,4 +1,4 @@
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 

@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Courses.Generation.Tickets.Format;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Courses.Tickets;
 
 namespace Calvanex.Courses.Generation.Tickets
 {

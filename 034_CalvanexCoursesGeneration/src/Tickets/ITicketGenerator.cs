@@ -1,7 +1,8 @@
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Courses.Tickets;
 
 namespace Calvanex.Courses.Generation.Tickets
 {

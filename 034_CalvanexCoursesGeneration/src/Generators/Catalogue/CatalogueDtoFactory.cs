@@ -4,9 +4,8 @@ using System.Linq;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Unique;
 using Calvanex.Domain.Catalogue;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue

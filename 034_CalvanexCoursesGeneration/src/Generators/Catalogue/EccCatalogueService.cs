@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue

@@ -1,7 +1,6 @@
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Storage;
 using Calvanex.Courses.Generation.Storage.FileSystem;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Security;
 using Calvanex.Domain.Catalogue;
 using MySql.Data.MySqlClient;

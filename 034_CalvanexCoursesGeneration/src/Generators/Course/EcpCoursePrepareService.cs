@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Calvanex.Courses.Package;
-using Calvanex.Courses.Packages;
 
 namespace Calvanex.Courses.Generation.Generators.Course
 {

@@ -1,4 +1,4 @@
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Courses.Generation.Packages.Trainings.Models;
@@ -6,9 +6,8 @@ using Calvanex.Courses.Generation.Packages.Trainings.Readers;
 using Calvanex.Courses.Generation.Storage;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Courses.Generation.Tickets.Format;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using Calvanex.Docx;
 using Calvanex.Docx.DocumentStructure;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using MySql.Data.MySqlClient;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Storage;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Generation.Tickets.Format;
 #region Aggregation imports
 using Calvanex.Courses.Generation.Aggregation;

@@ -8,9 +8,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.Html;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using MySql.Data.MySqlClient;
 

@@ -1,5 +1,5 @@
 using System.IO;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 
 namespace Calvanex.Courses.Generation.Generators.Scorm

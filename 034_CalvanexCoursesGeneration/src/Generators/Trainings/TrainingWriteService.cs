@@ -3,9 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using Calvanex.Courses.Generation.Overrides;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using JALNOTIX.Core.Packing;
 
 namespace Calvanex.Courses.Generation.Generators.Trainings

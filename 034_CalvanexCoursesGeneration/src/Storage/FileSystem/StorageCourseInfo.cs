@@ -7,7 +7,7 @@ using System.Text;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.DocumentConversion;
 using Calvanex.Courses.Generation.Generators.Catalogue;
-using Calvanex.Courses.Unique;
+using Calvanex.Courses;
 using Calvanex.Docx;
 using ProtoBuf;
 using ServiceStack.Text;

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Docx;
 using Calvanex.Domain.Catalogue;
 

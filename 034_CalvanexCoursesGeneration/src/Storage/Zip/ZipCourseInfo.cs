@@ -5,7 +5,7 @@ using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using Calvanex.Courses.Generation.DocumentConversion;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Docx;
 using JALNOTIX.Core.Packing;
 

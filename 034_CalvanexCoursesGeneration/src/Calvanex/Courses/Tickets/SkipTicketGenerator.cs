@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 
 using Calvanex.Courses.Generation.Tickets;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 
 namespace Calvanex.Courses.Tickets
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 
 namespace Calvanex.Courses.Generation.Packages.Trainings.Models
 {

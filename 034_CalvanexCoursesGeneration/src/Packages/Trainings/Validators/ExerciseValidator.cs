@@ -1,5 +1,5 @@
 using Calvanex.Courses.Generation.Packages.Trainings.Models;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
 using System;
 using System.Linq;
