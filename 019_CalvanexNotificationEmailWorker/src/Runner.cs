@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Calvanex.Notification.Email.Worker.Properties;
 using log4net;
 using NetMQ;
+using NetMQ.Sockets;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Extensions;
 using JALNOTIX.Core.Logging;
@@ -28,8 +29,7 @@ namespace Calvanex.Notification.Email.Worker
         {
             _logger.InfoFormat("calvanex-notification-email-worker has been started.");
 
-            using (var context = NetMQContext.Create())
-            using (var pullSocket = context.CreatePullSocket())
+            using (var pullSocket = new PullSocket())
             {
                 pullSocket.Connect(Settings.Default.ReceiverEndpoint);
 
@@ -38,11 +38,11 @@ namespace Calvanex.Notification.Email.Worker
                 var notificationService = new SmtpNotificationService();
 
                 // The loop has no exit, so Receive blocks until the next frame arrives. The socket
-                // and context are disposed only if an exception escapes the loop.
+                // is disposed only if an exception escapes the loop.
                 while (true)
                 {
                     EmailNotificationBatch batch;
-                    var message = Encoding.UTF8.GetString(pullSocket.Receive());
+                    var message = Encoding.UTF8.GetString(pullSocket.ReceiveFrameBytes());
 
                     _logger.Info($"Batch messages has been received [{message.Length} characters].");
 
