@@ -1,6 +1,4 @@
-using Calvanex.Core.Unique;
 using Calvanex.Domain.Exam.Attempts;
-using Calvanex.Domain.Exam.Attempts.Wrappers;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers;
@@ -8,7 +6,6 @@ using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.Common.Nodes;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Exceptions;
 using System;
 
 namespace Calvanex.Domain.Exam.NHibernate.Attempts

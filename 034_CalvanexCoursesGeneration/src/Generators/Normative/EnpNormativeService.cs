@@ -9,7 +9,6 @@ using System.Threading;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.Html;
 using Calvanex.Courses;
-using Calvanex.Courses.Model.Dto;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using MySql.Data.MySqlClient;
