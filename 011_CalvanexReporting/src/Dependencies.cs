@@ -1,7 +1,6 @@
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Domain.Catalogue;
 using System;
+using Calvanex.Courses;
 
 namespace Calvanex.Reporting
 {

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Utility;
-using JALNOTIX.Core.Facet;
-using JALNOTIX.Core.Logic;
 using Calvanex.Courses;
 using Calvanex.Courses.Package;
-using Calvanex.Courses.Integrity;
 using Calvanex.Courses.Security;
 using Calvanex.Courses.Caching;
 

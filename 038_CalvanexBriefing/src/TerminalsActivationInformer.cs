@@ -3,7 +3,6 @@ using System.Linq;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Core.Security;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Utility;
 
 namespace Calvanex.Briefing
 {

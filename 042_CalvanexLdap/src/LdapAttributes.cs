@@ -1,4 +1,3 @@
-using Calvanex.Ldap.Properties;
 
 namespace Calvanex.Ldap
 {

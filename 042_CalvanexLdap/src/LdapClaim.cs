@@ -1,4 +1,3 @@
-using Calvanex.Ldap.Properties;
 using JALNOTIX.Core.Extensions;
 using System.Collections.Generic;
 

@@ -5,12 +5,8 @@ using System.Xml.Linq;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Services.Configuration;
-using JALNOTIX.Core.Specifications;
 using Calvanex.Core;
 using Calvanex.Core.Update;
-using Calvanex.Core.Helpers;
-using Calvanex.Briefing.Core.Helpers;
 
 namespace Calvanex.Briefing.UpdatePolicies
 {

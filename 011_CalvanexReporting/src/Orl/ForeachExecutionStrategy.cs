@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
-using Calvanex.Domain.Catalogue.Documents;
 using Calvanex.I18N;
 using Calvanex.Reporting.Orl.Expressions;
 using JALNOTIX.Core;

@@ -19,14 +19,11 @@ namespace Calvanex.Reporting.Orl
     using Calvanex.Domain.Exam.ProfileResults;
     using Calvanex.Domain.LearningCenter.Entities;
     using Calvanex.Domain.LearningCenter.NotPersisted;
-    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
-    using Calvanex.Domain.LearningCenter.Views;
     using Calvanex.I18N;
     using Calvanex.Reporting.Orl.Expressions;
     using Calvanex.Reporting.Services;
     using JALNOTIX.Core;
     using JALNOTIX.Core.Data;
-    using JALNOTIX.Core.Data.Filters;
     using JALNOTIX.Core.Data.NHibernate;
     using JALNOTIX.Core.Extensions;
     using ServiceStack.Text;

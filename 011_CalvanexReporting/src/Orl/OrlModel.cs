@@ -1,7 +1,6 @@
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Exam;
-using Calvanex.Domain.Exam.Events;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.I18N;
 using System;

@@ -12,8 +12,6 @@ using Calvanex.Domain.Exam.NHibernate.Attempts.Dto;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl.Expressions;
 using Commission = Calvanex.Domain.LearningCenter.Entities.Commission;
 using Commissioner = Calvanex.Domain.LearningCenter.Entities.Commissioner;

@@ -1,4 +1,3 @@
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl;

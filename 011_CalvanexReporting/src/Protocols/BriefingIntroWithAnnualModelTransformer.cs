@@ -6,7 +6,6 @@ namespace Calvanex.Reporting.Protocols
     using JALNOTIX.Core.Data.NHibernate;
 
     using Calvanex.Domain.Common;
-    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
     using Calvanex.Reporting.Orl;
 
     public class BriefingIntroWithAnnualModelTransformer : IModelTransformer

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Domain.Exam;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate;

@@ -3,7 +3,6 @@ using System.Linq;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;

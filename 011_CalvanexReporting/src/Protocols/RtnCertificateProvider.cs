@@ -1,6 +1,5 @@
 namespace Calvanex.Reporting.Protocols
 {
-    using I18N.Domain;
 
     public class RtnCertificateProvider : RtnCertificateBaseProvider
     {

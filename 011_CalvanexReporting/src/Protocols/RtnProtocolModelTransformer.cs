@@ -1,7 +1,4 @@
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
 using Calvanex.Domain.Exam;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
@@ -11,12 +8,12 @@ using Calvanex.Reporting.Orl;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Model;
 using ServiceStack.Text;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Calvanex.Courses;
 
 namespace Calvanex.Reporting.Protocols
 {

@@ -1,7 +1,6 @@
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl;
 using Calvanex.Reporting.Services;
 using JALNOTIX.Core.Data;

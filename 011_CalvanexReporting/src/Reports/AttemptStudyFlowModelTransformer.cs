@@ -1,9 +1,7 @@
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
-using Calvanex.Reporting.Monitoring.Entities;
 using JALNOTIX.Core.Data.NHibernate;
 using System;
 using System.Collections.Generic;
-using Calvanex.Domain.Exam.Model;
 using Calvanex.Reporting.Orl;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Security;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl;
 using Calvanex.Reporting.Services;
 using JALNOTIX.Core.Data.NHibernate;

@@ -5,7 +5,6 @@ using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

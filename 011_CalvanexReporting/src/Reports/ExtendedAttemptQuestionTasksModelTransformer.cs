@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Extensions;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Reporting.Orl;
 using Calvanex.Domain.Exam.NHibernate.Schema;

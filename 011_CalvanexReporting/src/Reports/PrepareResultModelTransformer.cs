@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Calvanex.Domain.LearningCenter;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Reporting.Orl;
 

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Services;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data.NHibernate;
-using Calvanex.Domain.LearningCenter.Repositories;
 
 namespace Calvanex.Reporting.Reports
 {

@@ -6,13 +6,10 @@ using System.Globalization;
 using System.Linq;
 
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
-using Calvanex.Domain.Catalogue.OrmLite.Materials;
-using Calvanex.Domain.Exam.NHibernate.Entities;
 using Calvanex.Domain.Exam.NHibernate.Repositories;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Reporting.Orl;
 using Calvanex.Reporting.Services;
 

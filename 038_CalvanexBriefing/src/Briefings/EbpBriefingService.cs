@@ -6,7 +6,6 @@ using System;
 using Calvanex.Briefing.Package;
 using Calvanex.Briefing.Stubs;
 using Calvanex.Courses;
-using Calvanex.Courses.Docx;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using Calvanex.Courses.Xml;

@@ -1,4 +1,3 @@
-using JALNOTIX.Core.Configuration;
 using System;
 
 namespace Calvanex.Briefing.Configuration

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Core;
-using Calvanex.Core.Extensions;
 
 namespace Calvanex.Briefing.Domain
 {

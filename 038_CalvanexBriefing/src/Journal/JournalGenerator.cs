@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Xsl;
-using Calvanex.Briefing.Common;
 using Calvanex.Briefing.Domain.Entities;
 using System.Collections;
 using Calvanex.Briefing.Domain.NotPersisted;

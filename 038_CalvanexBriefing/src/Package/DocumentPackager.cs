@@ -5,9 +5,9 @@ using System.Linq;
 using System.Text;
 using Calvanex.Briefing.Instructions;
 using Calvanex.Courses;
-using Calvanex.Courses.Docx;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
+using Calvanex.Docx.DocumentStructure;
 
 namespace Calvanex.Briefing.Package
 {

@@ -5,8 +5,6 @@ namespace Calvanex.Ldap.Services
     using Calvanex.Domain.Catalogue.Ldap;
     using Calvanex.Domain.LearningCenter.DataServices;
     using Calvanex.Domain.LearningCenter.Entities;
-    using Calvanex.Domain.LearningCenter.Repositories;
-    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
     using Calvanex.Domain.LearningCenter.Services;
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.Properties;

@@ -6,7 +6,6 @@ namespace Calvanex.Ldap.Services
     using Calvanex.Domain.LearningCenter.Entities;
     using Calvanex.Ldap.Auth;
     using JALNOTIX.Core.Data;
-    using JALNOTIX.Core.DataFunction;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,5 +1,6 @@
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Auth.Domain.Ldap.Entities;
 
 namespace Calvanex.Ldap.Web
 {

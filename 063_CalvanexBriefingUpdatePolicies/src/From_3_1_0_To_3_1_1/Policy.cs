@@ -2,11 +2,8 @@ using Calvanex.Core.Update;
 using JALNOTIX.Core.Data;
 using NHibernate;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Xml.Repository;
 using NHibernate.Transform;
 using NHibernate.Linq;
-using JALNOTIX.Core.Data.Linq;
-using JALNOTIX.Core.IO;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_1_0_To_3_1_1
 {

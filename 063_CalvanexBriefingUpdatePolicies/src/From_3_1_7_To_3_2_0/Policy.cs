@@ -2,10 +2,8 @@ using Calvanex.Core.Update;
 using JALNOTIX.Core.Data;
 using NHibernate;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Xml.Repository;
 using NHibernate.Transform;
 using NHibernate.Linq;
-using JALNOTIX.Core.Data.Linq;
 using System.IO;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_1_7_To_3_2_0

@@ -4,7 +4,6 @@ using Calvanex.Domain.Common;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.ServiceModel;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_4_1_To_3_4_1_RNB
 {

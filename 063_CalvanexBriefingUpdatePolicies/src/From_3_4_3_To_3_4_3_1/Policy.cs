@@ -4,7 +4,6 @@ using System.Linq;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Utils;
 using Calvanex.Core.Cluster.Local;
 using Calvanex.Core.Update;
 

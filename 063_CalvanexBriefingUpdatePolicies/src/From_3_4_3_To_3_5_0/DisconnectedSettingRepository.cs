@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Utils;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_4_3_To_3_5_0
 {

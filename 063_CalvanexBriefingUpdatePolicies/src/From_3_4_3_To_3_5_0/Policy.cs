@@ -7,9 +7,7 @@ using Npgsql;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Process;
 using JALNOTIX.Core.Properties;
-using JALNOTIX.Core.Utils;
 using Calvanex.Core.Update;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_4_3_To_3_5_0

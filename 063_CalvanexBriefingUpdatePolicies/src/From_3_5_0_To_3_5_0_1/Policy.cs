@@ -3,7 +3,6 @@ using Calvanex.Domain.Common;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.ServiceModel;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_5_0_To_3_5_0_1
 {

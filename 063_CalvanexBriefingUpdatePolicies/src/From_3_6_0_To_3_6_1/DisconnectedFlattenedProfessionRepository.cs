@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Specification;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Exceptions;
 
 namespace Calvanex.Briefing.UpdatePolicies.From_3_6_0_To_3_6_1
 {

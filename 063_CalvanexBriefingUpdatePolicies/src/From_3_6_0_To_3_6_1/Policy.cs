@@ -3,7 +3,6 @@ using Calvanex.Core.Update;
 using Calvanex.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Specifications;
 using System.Linq;
 using System;
 

@@ -4,7 +4,6 @@ using Calvanex.Domain.Common.Nodes;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Process;
 using log4net;
 using ServiceStack.OrmLite;
 using System;

@@ -1,4 +1,3 @@
-using Calvanex.UpdatePolicies._5_4_1_to_5_4_3.task_3301;
 
 namespace Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5
 {

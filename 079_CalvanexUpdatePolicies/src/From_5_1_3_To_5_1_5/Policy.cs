@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Calvanex.Core;
-using Calvanex.Core.NodeFiles;
 using Calvanex.Core.Update;
 using Calvanex.I18N.Domain;
 using Calvanex.Reporting;
@@ -10,9 +9,7 @@ using Calvanex.Reporting;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Npgsql;
 using JALNOTIX.Core.Extensions;
-using JALNOTIX.Core.Xml.EntityMapping;
 
 using ServiceStack.OrmLite;
 

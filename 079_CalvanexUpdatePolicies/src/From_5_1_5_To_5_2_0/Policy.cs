@@ -11,10 +11,8 @@ using Calvanex.Reporting;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Npgsql;
 using JALNOTIX.Core.Extensions;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.Xml.EntityMapping;
 
 using ServiceStack.DataAnnotations;
 using ServiceStack.OrmLite;

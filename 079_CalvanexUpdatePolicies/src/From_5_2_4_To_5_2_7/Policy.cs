@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 using Calvanex.Core;
-using Calvanex.Core.Exceptions;
-using Calvanex.Core.Extensions;
 using Calvanex.Core.Update;
 
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.IO;
 using JALNOTIX.Core.Logging;
 
 using ServiceStack.OrmLite;

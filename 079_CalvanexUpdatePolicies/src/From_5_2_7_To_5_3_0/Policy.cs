@@ -8,14 +8,11 @@ using System.Text;
 using Npgsql;
 
 using Calvanex.Core;
-using Calvanex.Core.Exceptions;
-using Calvanex.Core.Infrastructure.Extensions;
 using Calvanex.Core.Update;
 using Calvanex.UpdatePolicies.From_5_2_4_To_5_2_7;
 
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Data.Npgsql;
 using JALNOTIX.Core.Extensions;
 using JALNOTIX.Core.Logging;
 

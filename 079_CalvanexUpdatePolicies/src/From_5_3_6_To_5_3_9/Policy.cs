@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Npgsql;
 using Calvanex.Core;
-using Calvanex.Core.Factories;
 using Calvanex.Core.Update;
 using Calvanex.I18N.Domain;
 using Calvanex.Reporting;
@@ -23,7 +22,7 @@ namespace Calvanex.UpdatePolicies.From_5_3_6_To_5_3_9
   /// Each step raises the index and both schema versions by one over the 5.3.5 to 5.3.6 policy (15,
   /// 25, 42 there; 16, 26, 43 here).
   /// </summary>
-  [Policy(fromVersion: "5.3.6", toVersion: "5.3.9", polIndex: 16, CatalogueSchemaVersion = 26, ExamSchemaVersion = 43)]
+  [Policy(from: "5.3.6", to: "5.3.9", priority: 16, CatalogueSchemaVersion = 26, ExamSchemaVersion = 43)]
   public class Policy : PolicyBase
   {
     public Policy(IDbConnectionFactory connectionFactory) : base(connectionFactory)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Calvanex.Core;
-using Calvanex.Core.Extensions;
 using Calvanex.Core.Update;
 using JALNOTIX.Core;
 using ServiceStack.Text;

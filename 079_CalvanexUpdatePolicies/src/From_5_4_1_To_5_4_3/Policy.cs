@@ -18,7 +18,6 @@ using Calvanex.UpdatePolicies._5_4_1_to_5_4_3;
 using Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages;
 using Calvanex.I18N.Domain;
 using Calvanex.Reporting;
-using Calvanex.Courses.Extensions;
 
 namespace Calvanex.UpdatePolicies.From_5_4_1_To_5_4_3
 {

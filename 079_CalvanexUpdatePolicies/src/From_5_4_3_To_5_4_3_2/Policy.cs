@@ -1,6 +1,5 @@
 using Calvanex.Core;
 using Calvanex.Core.Update;
-using Calvanex.Core.Utils;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using JALNOTIX.Core;

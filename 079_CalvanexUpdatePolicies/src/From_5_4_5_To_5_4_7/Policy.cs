@@ -9,7 +9,6 @@ using log4net;
 using Npgsql;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using ServiceStack.Configuration;
 using ServiceStack.DataAnnotations;
 using ServiceStack.OrmLite;
 using ServiceStack.Text;

@@ -5,7 +5,6 @@ using Npgsql;
 using Calvanex.Core;
 using Calvanex.Core.Update;
 using Calvanex.I18N.Domain;
-using Calvanex.UpdatePolicies._5_5_1_to_5_5_3;
 using Calvanex.UpdatePolicies.From_5_5_1_To_5_5_3.Packages;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

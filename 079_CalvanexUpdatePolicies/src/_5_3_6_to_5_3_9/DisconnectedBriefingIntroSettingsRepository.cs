@@ -1,5 +1,6 @@
 using JALNOTIX.Core.Data;
 using System.Collections.Generic;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.UpdatePolicies._5_3_6_to_5_3_9
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Reporting.Repositories.Implementations
 {

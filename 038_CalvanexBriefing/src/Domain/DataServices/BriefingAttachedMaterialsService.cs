@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Briefing.Domain.Entities;
-using Calvanex.Briefing.Domain.Gateways;
 using Calvanex.Briefing.Domain.NotPersisted;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Extensions;

@@ -13,7 +13,6 @@ using DateTime = System.DateTime;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Briefing.Domain.NotPersisted;
 using Calvanex.Briefing.Domain.Repositories;
-using Calvanex.Briefing.Domain.Specifications;
 using Calvanex.Briefing.Domain.Views;
 
 using Calvanex.Configuration;

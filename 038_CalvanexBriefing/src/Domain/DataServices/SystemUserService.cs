@@ -7,7 +7,6 @@ namespace Calvanex.Briefing.Domain.DataServices
 
 	using Calvanex.Briefing.Domain.Entities;
 	using Calvanex.Core;
-	using Calvanex.Domain.Common.Data;
 	using Calvanex.Domain.LearningCenter.DataServices;
 	using Calvanex.Domain.LearningCenter.NotPersisted;
 

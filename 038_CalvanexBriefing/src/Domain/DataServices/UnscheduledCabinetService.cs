@@ -5,11 +5,9 @@ using System.Linq.Expressions;
 using NHibernate.Linq;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Briefing.Domain.NotPersisted;
-using Calvanex.Briefing.Domain.Specifications;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Data.Specifications;
-using JALNOTIX.Core.Specification;
 
 namespace Calvanex.Briefing.Domain.DataServices
 {

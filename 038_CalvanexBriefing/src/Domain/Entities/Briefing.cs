@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Calvanex.Briefing.Briefings;
-using Calvanex.Briefing.Courses.Themes;
 using Calvanex.Briefing.Domain.NotPersisted;
 using Calvanex.Courses;
 using Calvanex.Courses.Package;
-using Calvanex.Core.Json;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Data.DataFilters;
 using JALNOTIX.Core.Data.Entities;
 using ServiceStack.Text;
 

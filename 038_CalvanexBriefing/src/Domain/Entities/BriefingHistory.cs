@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using JALNOTIX.Core.Data;
 using Calvanex.Briefing.Instructions;
-using Calvanex.Briefing.Instructions.Content.Schedule;
 using Calvanex.I18N;
 using Calvanex.Briefing.Domain.NotPersisted;
 

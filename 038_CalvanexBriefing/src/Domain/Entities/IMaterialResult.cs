@@ -1,5 +1,4 @@
 using Calvanex.Briefing.Domain.NotPersisted;
-using Calvanex.Courses.Statistics;
 
 namespace Calvanex.Briefing.Domain.Entities
 {

@@ -5,7 +5,6 @@ using Calvanex.Core.ComponentModel;
 using Calvanex.I18N.Briefing;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.Entities;
-using Calvanex.Briefing.Extensions;
 
 namespace Calvanex.Briefing.Domain.Entities
 {

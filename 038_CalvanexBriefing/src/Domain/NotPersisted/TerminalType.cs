@@ -1,3 +1,4 @@
+using Calvanex.Briefing.Domain.Entities;
 namespace Calvanex.Briefing.Domain.NotPersisted
 {
     using System.ComponentModel.DataAnnotations;

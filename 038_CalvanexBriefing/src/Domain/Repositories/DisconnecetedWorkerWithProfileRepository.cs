@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Briefing.Domain.Entities.Map;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Extensions;

@@ -4,7 +4,6 @@ using System.Linq;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Briefing.Domain.Repositories.Interfaces;
-using JALNOTIX.Extensions;
 
 namespace Calvanex.Briefing.Domain.Repositories
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Briefing.Domain.Entities;
-using JALNOTIX.Extensions;
 
 namespace Calvanex.Briefing.Domain.Repositories
 {

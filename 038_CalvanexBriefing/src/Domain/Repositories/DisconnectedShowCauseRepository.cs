@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Calvanex.Briefing.Domain.Repositories.Interfaces;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Extensions;
 
 namespace Calvanex.Briefing.Domain.Repositories
 {

@@ -4,7 +4,6 @@ using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Briefing.Domain.NotPersisted;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Extensions;
 
 namespace Calvanex.Briefing.Domain.Repositories
 {

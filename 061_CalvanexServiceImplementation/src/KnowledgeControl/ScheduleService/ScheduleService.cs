@@ -12,8 +12,6 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
     using Domain.Exam.Entities.Pseudo;
     using Domain.Exam.NHibernate.Schema;
     using Domain.LearningCenter.Entities;
-    using Domain.LearningCenter.Repositories.Implementations;
-    using Domain.LearningCenter.Repositories;
     using Logic;
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.ServiceStack.Service;

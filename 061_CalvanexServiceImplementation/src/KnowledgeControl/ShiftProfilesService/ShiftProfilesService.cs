@@ -1,7 +1,6 @@
 using log4net;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.Service.Contract.KnowledgeControl.Shift;
 using System;
 using System.Collections;
@@ -11,8 +10,6 @@ using System.Linq;
 using Calvanex.Domain.Exam;
 using Calvanex.Domain.Exam.NHibernate;
 using Calvanex.Domain.LearningCenter;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
-using Calvanex.Service.Implementation.I18N;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Initialization;

@@ -1,7 +1,7 @@
 using JALNOTIX.Core;
 
 namespace Calvanex.Core.Update {
-    public interface IUpdatePolicy {
+    public partial interface IUpdatePolicy {
         void BeforeModuleLoaded();
         void AfterModuleLoaded(IModule module);
     }

@@ -6,7 +6,7 @@ namespace Calvanex.Core.Update
     /// One policy covers one release step. Each member handles one kind of change: schemas, data,
     /// settings, service stores or notification templates.
     /// </summary>
-    public interface IUpdatePolicy
+    public partial interface IUpdatePolicy
     {
         void CatalogueSchemeUpdate(JALNOTIX.Core.NodeData nodeData);
 

@@ -11,7 +11,7 @@ using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.SqlScripts;
+using ServiceStack.OrmLite;
 
 namespace Calvanex.Core.Update
 {
@@ -20,6 +20,20 @@ namespace Calvanex.Core.Update
         private static readonly ILog _log = JALNOTIX.Core.Logging.Log.CreateLogger("update.policy");
 
         private ModuleDatabaseProvider _databaseProvider;
+
+        public PolicyBase()
+        {
+        }
+
+        public PolicyBase(IDbConnectionFactory connectionFactory)
+        {
+            ConnectionFactory = connectionFactory;
+        }
+
+        /// <summary>
+        /// The catalogue (OrmLite) database of the node, handed in by the 5.x policies.
+        /// </summary>
+        protected IDbConnectionFactory ConnectionFactory { get; private set; }
 
         protected ILog Log
         {
@@ -158,6 +172,52 @@ WHERE table_name = '{0}'", EscapeSqlLiteral(tableName));
         }
 
         public virtual void BeforeModuleLoaded()
+        {
+        }
+
+        protected virtual void ModifyCatalogueData()
+        {
+        }
+
+        protected virtual void ModifyExamData(IRepositoryFactory repoFactory, ISessionManager sessionManager)
+        {
+        }
+
+        protected virtual void PreviouslyUpdateModification(IModule module)
+        {
+        }
+
+        public virtual void CatalogueSchemeUpdate(NodeData nodeData)
+        {
+        }
+
+        public virtual void ExamSchemeUpdate(IModule module)
+        {
+            ModifyStructure(module.Database.RepositoryFactory, ((ISessionManagerProvider)module.Database).GetSessionManager());
+        }
+
+        public virtual void ModifyPreviously(NodeData nodeData, IModule module)
+        {
+            PreviouslyUpdateModification(module);
+        }
+
+        public virtual void ModifyData(NodeData nodeData, IModule module)
+        {
+            ModifyCatalogueData();
+
+            var sessionManager = ((ISessionManagerProvider)module.Database).GetSessionManager();
+            using (var unitOfWork = module.Database.UnitOfWorkFactory.CreateWrite(IsolationLevel.Serializable))
+            {
+                ModifyExamData(module.Database.RepositoryFactory, sessionManager);
+                unitOfWork.Commit();
+            }
+        }
+
+        public virtual void ModifyServicesStores(IModule module)
+        {
+        }
+
+        public virtual void ModifyNotificationTemplates(IModule module)
         {
         }
 
