@@ -522,7 +522,7 @@ namespace Calvanex.Briefing.Domain
             terminalRepo.Save(terminal);
         }
 
-        protected virtual void InitializeSchedule(IRepository<Schedule, int> repository)
+        protected virtual void InitializeSchedule(IRepository<Entities.Schedule, int> repository)
         {
             var scheduleFolderPath = Path.Combine(PlatformPaths.Default.Root, BriefingPaths.Schedules);
             if (!Directory.Exists(scheduleFolderPath))
@@ -530,14 +530,14 @@ namespace Calvanex.Briefing.Domain
                 return;
             }
 
-            repository.Save(new Schedule
+            repository.Save(new Entities.Schedule
             {
                 Name = I18N.Domain.ScheduleNames.BriefingsSchedule,
                 TemplatePath = "BriefingsSchedule.xslt",
                 IsUserTemplate = false
             });
 
-            repository.Save(new Schedule
+            repository.Save(new Entities.Schedule
             {
                 Name = I18N.Domain.ScheduleNames.LearningSchedule,
                 TemplatePath = "LearningSchedule.xslt",
@@ -545,7 +545,7 @@ namespace Calvanex.Briefing.Domain
             });
         }
 
-        protected virtual void InitializeJournals(IRepository<Journal, int> repository)
+        protected virtual void InitializeJournals(IRepository<Entities.Journal, int> repository)
         {
             var journalFolderPath = Path.Combine(PlatformPaths.Default.Root, BriefingPaths.Journals);
             if (!Directory.Exists(journalFolderPath))
@@ -563,7 +563,7 @@ namespace Calvanex.Briefing.Domain
 
             foreach (var item in files)
             {
-                repository.Save(new Journal()
+                repository.Save(new Entities.Journal()
                 {
                     Name = item.Value,
                     TemplatePath = item.Key,

@@ -12,7 +12,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_1_1_To_3_1_3
         {
         }
 
-        public ICollection<NamedEntity> GetAll()
+        public ICollection<NamedEntity> GetAll(params object[] @params)
         {
             string sql = GetSelectAllSql();
 

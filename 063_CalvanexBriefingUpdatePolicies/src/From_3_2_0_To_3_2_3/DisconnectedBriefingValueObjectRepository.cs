@@ -12,7 +12,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_2_0_To_3_2_3
         {
         }
 
-        public ICollection<BriefingValueObject> GetAll()
+        public ICollection<BriefingValueObject> GetAll(params object[] @params)
         {
             var sql = $@"
 SELECT (

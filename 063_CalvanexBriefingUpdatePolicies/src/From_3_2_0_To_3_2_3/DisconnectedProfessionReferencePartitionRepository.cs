@@ -11,7 +11,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_2_0_To_3_2_3
         {
         }
 
-        public ICollection<ProfessionReferencePartition> GetAll()
+        public ICollection<ProfessionReferencePartition> GetAll(params object[] @params)
         {
             /// Properties separated with '#*#'
             var sql = @"

@@ -11,7 +11,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_4_0_To_3_4_1
         {
         }
 
-        public ICollection<GivenAnswer_3_4_1> GetAll()
+        public ICollection<GivenAnswer_3_4_1> GetAll(params object[] @params)
         {
             var sql = @"
 SELECT (

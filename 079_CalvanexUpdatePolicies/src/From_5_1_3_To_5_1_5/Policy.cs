@@ -13,7 +13,6 @@ using JALNOTIX.Core.Extensions;
 
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5
 {

@@ -17,7 +17,6 @@ using JALNOTIX.Core.Logging;
 using ServiceStack.DataAnnotations;
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_1_5_To_5_2_0
 {

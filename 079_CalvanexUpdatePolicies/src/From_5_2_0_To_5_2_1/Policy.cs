@@ -5,7 +5,6 @@ using JALNOTIX.Core.Logging;
 
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_2_0_To_5_2_1
 {

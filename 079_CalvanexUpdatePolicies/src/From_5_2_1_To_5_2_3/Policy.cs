@@ -14,7 +14,6 @@ using ServiceStack.DataAnnotations;
 using ServiceStack.OrmLite;
 using ServiceStack.Text;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_2_1_To_5_2_3
 {

@@ -9,7 +9,6 @@ using JALNOTIX.Core.Logging;
 
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_2_3_To_5_2_4
 {

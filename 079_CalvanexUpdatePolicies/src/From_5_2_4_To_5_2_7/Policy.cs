@@ -10,7 +10,6 @@ using JALNOTIX.Core.Logging;
 
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_2_4_To_5_2_7
 {

@@ -18,7 +18,6 @@ using JALNOTIX.Core.Logging;
 
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_2_7_To_5_3_0
 {

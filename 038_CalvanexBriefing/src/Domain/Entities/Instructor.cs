@@ -20,7 +20,7 @@ namespace Calvanex.Briefing.Domain.Entities
 
 		[LocalizedDisplayName(DisplayNameResourceName = "InstructorFullName", DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI))]
 		[Required(ErrorMessageResourceName = "RequiredInvalid", ErrorMessageResourceType = typeof(I18N.PlatformShared))]
-		[RegularExpression(FullNameRegex, ErrorMessageResourceType = typeof(UI), ErrorMessageResourceName = "WorkerSurnameIncorrect")]
+		[RegularExpression(FullNameRegex, ErrorMessageResourceType = typeof(Calvanex.I18N.Briefing.UI), ErrorMessageResourceName = "WorkerSurnameIncorrect")]
 		public virtual string FullName { get; set; }
 
 		[LocalizedDisplayName(DisplayNameResourceName = "InstructorPosition", DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI))]

@@ -26,16 +26,16 @@ namespace Calvanex.Briefing.Domain.Entities
 
         private const string NameRegex = @"[^{}]*";
 
-        [LocalizedDisplayName(DisplayNameResourceType = typeof(UI), DisplayNameResourceName = "Name"),
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI), DisplayNameResourceName = "Name"),
             Required(ErrorMessageResourceType = typeof(PlatformShared), ErrorMessageResourceName = "RequiredInvalid"),
-            RegularExpression(NameRegex, ErrorMessageResourceType = typeof (UI), ErrorMessageResourceName="NoSquiggleBrackets")]
+            RegularExpression(NameRegex, ErrorMessageResourceType = typeof(Calvanex.I18N.Briefing.UI), ErrorMessageResourceName="NoSquiggleBrackets")]
         public virtual string Name { get; set; }
 
-        [LocalizedDisplayName(DisplayNameResourceType = typeof(UI), DisplayNameResourceName = "AlternativeName"),
-            RegularExpression(NameRegex, ErrorMessageResourceType = typeof (UI), ErrorMessageResourceName="NoSquiggleBrackets")]
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI), DisplayNameResourceName = "AlternativeName"),
+            RegularExpression(NameRegex, ErrorMessageResourceType = typeof(Calvanex.I18N.Briefing.UI), ErrorMessageResourceName="NoSquiggleBrackets")]
         public virtual string AlternativeName { get; set; }
 
-        [LocalizedDisplayName(DisplayNameResourceType = typeof(UI), DisplayNameResourceName = "PreshiftBriefing")]
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI), DisplayNameResourceName = "PreshiftBriefing")]
         public virtual Briefing PreshiftBriefing { get; set; }
 
         public virtual int PreshiftBriefingQuestionsCount { get; set; }
@@ -55,10 +55,10 @@ namespace Calvanex.Briefing.Domain.Entities
         /// Default period of time before re-briefly.
         /// <br/>1, 3, 6, 12...
         /// </summary>
-        [LocalizedDisplayName(DisplayNameResourceType = typeof(UI), DisplayNameResourceName = "BriefingPeriod"),
+        [LocalizedDisplayName(DisplayNameResourceType = typeof(Calvanex.I18N.Briefing.UI), DisplayNameResourceName = "BriefingPeriod"),
             Required(ErrorMessageResourceType = typeof(PlatformShared), ErrorMessageResourceName = "RequiredInvalid"),
             AnyTypeRegEx(@"\d*", ErrorMessageResourceType = typeof(PlatformShared), ErrorMessageResourceName = "MustBeANumber"),
-            Range(1, 240, ErrorMessageResourceType = typeof(UI), ErrorMessageResourceName = "TimeLimitInvalid")]
+            Range(1, 240, ErrorMessageResourceType = typeof(Calvanex.I18N.Briefing.UI), ErrorMessageResourceName = "TimeLimitInvalid")]
         public virtual int Period { get; set; }
         public virtual bool IsActive { get; set; }
         // Lockable implementation

@@ -13,7 +13,7 @@ namespace Calvanex.Briefing.Domain.Repositories
 
         }
 
-        public ICollection<Entities.Briefing> GetAll()
+        public ICollection<Entities.Briefing> GetAll(params object[] @params)
         {
             string query = $@"
 SELECT (

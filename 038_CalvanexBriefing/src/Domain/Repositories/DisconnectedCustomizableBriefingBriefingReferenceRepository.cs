@@ -19,7 +19,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         {
         }
 
-        public ICollection<CustomizableBriefingBriefingReference> GetAll()
+        public ICollection<CustomizableBriefingBriefingReference> GetAll(params object[] @params)
         {
             var sql = $@"
                 SELECT (

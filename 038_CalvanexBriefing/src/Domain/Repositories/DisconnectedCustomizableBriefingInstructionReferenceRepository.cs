@@ -19,7 +19,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         {
         }
 
-        public ICollection<CustomizableBriefingInstructionReference> GetAll()
+        public ICollection<CustomizableBriefingInstructionReference> GetAll(params object[] @params)
         {
             var sql = $@"
                 SELECT (

@@ -15,7 +15,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         {
         }
 
-        public override ICollection<Profession> GetAll()
+        public ICollection<Profession> GetAll(params object[] @params)
         {
             return GetAll($@"SELECT (Id || '{DELIMITER}' || Name || '{DELIMITER}' || IsActive) AS Value FROM {_table};",
                 properties =>

@@ -14,7 +14,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         {
         }
 
-        public override ICollection<Subdivision> GetAll()
+        public ICollection<Subdivision> GetAll(params object[] @params)
         {
             return GetAll($@"SELECT (Id || '{DELIMITER}' || Name) AS Value FROM {_table};",
                 properties =>

@@ -21,7 +21,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         /// <param name="nativeDbConnection">Нативное соединение с БД.</param>
         public DisconnectedSubdivisionWithPofessionRepository(INativeDbConnection nativeDbConnection) : base(nativeDbConnection, "Subdivision") { }
 
-        public ICollection<Subdivision> GetAll()
+        public ICollection<Subdivision> GetAll(params object[] @params)
         {
             var sql =
                 string.Format(@"

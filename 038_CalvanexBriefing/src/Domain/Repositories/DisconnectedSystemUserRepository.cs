@@ -16,7 +16,7 @@ namespace Calvanex.Briefing.Domain.Repositories
         {
         }
 
-        public override ICollection<SystemUser> GetAll()
+        public ICollection<SystemUser> GetAll(params object[] @params)
         {
             return GetAll($@"SELECT (Id || '{DELIMITER}' || Login || '{DELIMITER}' || Role) AS Value FROM {_table};",
                 properties =>

@@ -12,7 +12,7 @@ namespace Calvanex.Briefing.Domain.Repositories
     {
         public DisconnectedWorkerRepository(INativeDbConnection nativeDbConnection) : base(nativeDbConnection, "Worker") { }
 
-        public ICollection<Worker> GetAll()
+        public ICollection<Worker> GetAll(params object[] @params)
         {
             return InternalGetAll();
         }

@@ -20,6 +20,7 @@ namespace JALNOTIX.Core.Data.NHibernate
         protected const string Null = "NULL";
         protected const string EmptyTag = "empty";
         protected const string SplitSeparator = "#*#";
+        protected const string DELIMITER = SplitSeparator;
         protected const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
 
         protected BaseDisconnectedEntityRepository(INativeDbConnection nativeDbConnection, string table)

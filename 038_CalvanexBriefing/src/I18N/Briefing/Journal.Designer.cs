@@ -1,0 +1,66 @@
+namespace Calvanex.I18N.Briefing {
+    using System;
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class for looking up localized strings (the Journal strings of
+    ///   Calvanex.I18N.Briefing; Journal.resx holds each key the program reads, its value the key's own name).
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class Journal {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Journal() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Calvanex.I18N.Briefing.Journal", typeof(Journal).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        public static string DirectedBriefing {
+            get {
+                return ResourceManager.GetString("DirectedBriefing", resourceCulture);
+            }
+        }
+
+        public static string PrimaryBriefing {
+            get {
+                return ResourceManager.GetString("PrimaryBriefing", resourceCulture);
+            }
+        }
+
+        public static string RepeatedBriefing {
+            get {
+                return ResourceManager.GetString("RepeatedBriefing", resourceCulture);
+            }
+        }
+
+        public static string UnscheduledBriefing {
+            get {
+                return ResourceManager.GetString("UnscheduledBriefing", resourceCulture);
+            }
+        }
+    }
+}
