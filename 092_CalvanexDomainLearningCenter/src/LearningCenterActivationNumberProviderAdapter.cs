@@ -7,7 +7,7 @@ namespace Calvanex.Domain.LearningCenter
     /// Exposes the core activation provider through the catalogue interface. Each property read
     /// calls the provider again; nothing is cached.
     /// </summary>
-    public class LearningCenterActivationNumberProviderAdapter: Catalogue.IActivationNumberProvider
+    public class LearningCenterActivationNumberProviderAdapter: Calvanex.Domain.Catalogue.IActivationNumberProvider
     {
         private IActivationNumberProvider _provider;
 

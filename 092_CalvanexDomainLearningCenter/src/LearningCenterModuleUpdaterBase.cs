@@ -138,7 +138,7 @@ namespace Calvanex.Domain.LearningCenter
 
             if (File.Exists(coursesFile))
             {
-                Catalogue.Entities.Catalogue xmlCatalogue = null;
+                Calvanex.Domain.Catalogue.Entities.Catalogue xmlCatalogue = null;
 
                 using (FileStream stream = File.OpenRead(coursesFile))
                 {
@@ -176,7 +176,7 @@ namespace Calvanex.Domain.LearningCenter
 
             if (File.Exists(normativesFile))
             {
-                Catalogue.Entities.Catalogue xmlCatalogue = null;
+                Calvanex.Domain.Catalogue.Entities.Catalogue xmlCatalogue = null;
 
                 using (FileStream stream = File.OpenRead(normativesFile))
                 {
@@ -497,7 +497,7 @@ namespace Calvanex.Domain.LearningCenter
             string coursesFile = Path.Combine(_materialsSourse, CalvanexPaths.Default.CoursesCatalogueUpdateFileName);
             if (File.Exists(coursesFile))
             {
-                Catalogue.Entities.Catalogue xmlCatalogue = null;
+                Calvanex.Domain.Catalogue.Entities.Catalogue xmlCatalogue = null;
                 using (FileStream stream = File.OpenRead(coursesFile))
                 {
                     xmlCatalogue = _catalogueSerializer.Deserialize(stream);

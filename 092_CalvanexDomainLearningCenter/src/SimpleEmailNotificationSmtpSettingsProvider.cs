@@ -19,7 +19,7 @@ namespace Calvanex.Domain.LearningCenter
 
         public EmailNotificationSmtpSettings Get()
         {
-            Catalogue.Entities.SmtpSettings smtpSettings = _smtpSettingsRepository.GetCurrent(PContext.ExecutingModule.Context.NodeData.Id);
+            Calvanex.Domain.Catalogue.Entities.SmtpSettings smtpSettings = _smtpSettingsRepository.GetCurrent(PContext.ExecutingModule.Context.NodeData.Id);
             // Null means no settings exist for this node; an Id of 0 is treated the same way.
             if (null == smtpSettings || 0 == smtpSettings.Id)
             {
