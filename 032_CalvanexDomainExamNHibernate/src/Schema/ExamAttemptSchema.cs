@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calvanex.Domain.Common.Exam.Entities;
 using Calvanex.Domain.Exam.Entities;
 using KnowledgeControlReasonResource = Calvanex.I18N.Domain.KnowledgeControlReason;
 

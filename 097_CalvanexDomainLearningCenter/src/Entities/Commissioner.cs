@@ -5,7 +5,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 {
     using JALNOTIX.Core.Data;
     using Calvanex.Core.ComponentModel;
-    using Calvanex.Domain.I18N;
     using Calvanex.I18N;
 
     public class Commissioner : Entity<System.Int32>

@@ -7,7 +7,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.Data.Entities;
     using Calvanex.Core.ComponentModel;
-    using Calvanex.Domain.I18N;
     using Calvanex.I18N;
 
     public class TestTemplate : Entity<Int32>, INamedEntity

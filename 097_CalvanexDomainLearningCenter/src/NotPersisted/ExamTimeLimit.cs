@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Calvanex.Domain.LearningCenter.NotPersisted
 {
-    using Calvanex.Domain.I18N;
     public enum ExamTimeLimit : int
     {
         [Display(Name = "NoLimit", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]

@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Calvanex.Domain.LearningCenter.NotPersisted
 {
-    using Calvanex.Domain.I18N;
     using Calvanex.I18N;
 
     public enum RegistrationType : int

@@ -1,0 +1,60 @@
+namespace Calvanex.I18N.Domain {
+    using System;
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class for looking up localized strings (the ExamTimeLimit strings of Calvanex.I18N.Domain;
+    ///   ExamTimeLimit.resx holds each key the program reads, its value the key's own name).
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class ExamTimeLimit {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal ExamTimeLimit() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Calvanex.I18N.Domain.ExamTimeLimit", typeof(ExamTimeLimit).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        public static string NoLimit {
+            get {
+                return ResourceManager.GetString("NoLimit", resourceCulture);
+            }
+        }
+
+        public static string TimeForQuestion {
+            get {
+                return ResourceManager.GetString("TimeForQuestion", resourceCulture);
+            }
+        }
+
+        public static string TimeForTicket {
+            get {
+                return ResourceManager.GetString("TimeForTicket", resourceCulture);
+            }
+        }
+    }
+}
