@@ -30,6 +30,8 @@ using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using ServiceStack.Text;
 using BriefingTexts = Calvanex.I18N.Briefing.Briefing;
+using Advert = Calvanex.Briefing.Domain.Entities.Advert;
+using Instruction = Calvanex.Briefing.Domain.Entities.Instruction;
 using Data = JALNOTIX.Core.Data;
 using Logging = JALNOTIX.Core.Logging;
 namespace Calvanex.Briefing.Domain

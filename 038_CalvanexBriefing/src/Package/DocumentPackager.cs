@@ -8,6 +8,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
 using Calvanex.Docx.DocumentStructure;
+using DocumentItemStub = Calvanex.Briefing.Instructions.DocumentItemStub;
 
 namespace Calvanex.Briefing.Package
 {
