@@ -431,5 +431,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("СonfirmRestore", resourceCulture);
             }
         }
+
+        public static string PgDump_10 {
+            get {
+                return ResourceManager.GetString("PgDump_10", resourceCulture);
+            }
+        }
+
+        public static string PgDump_15 {
+            get {
+                return ResourceManager.GetString("PgDump_15", resourceCulture);
+            }
+        }
     }
 }

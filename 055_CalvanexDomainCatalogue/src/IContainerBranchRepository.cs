@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Simple;
 using Calvanex.Domain.Common;
-using Calvanex.Domain.Common.QueryAbstraction.QueryModel.ShortNotation;
 
 namespace Calvanex.Domain.Catalogue
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Common;
-using Calvanex.Domain.Common.QueryAbstraction.QueryModel.ShortNotation;
 
 namespace Calvanex.Domain.Catalogue
 {

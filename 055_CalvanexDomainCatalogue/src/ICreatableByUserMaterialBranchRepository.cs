@@ -4,7 +4,6 @@ using System.IO;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
-using Calvanex.Domain.Common.QueryAbstraction.QueryModel.ShortNotation;
 
 namespace Calvanex.Domain.Catalogue
 {

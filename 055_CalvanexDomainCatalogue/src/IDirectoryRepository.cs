@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
-using Calvanex.Domain.Common.QueryAbstraction.QueryModel.ShortNotation;
 
 namespace Calvanex.Domain.Catalogue
 {

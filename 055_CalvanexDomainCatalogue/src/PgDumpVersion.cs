@@ -11,10 +11,10 @@ namespace Calvanex.Domain.Catalogue
         /// <summary>
         /// Name is a resource key looked up in Backup, not the display text.
         /// </summary>
-        [Display(Name = "PgDump_10", ResourceType = typeof(I18N.Calvanex.Backup))]
+        [Display(Name = "PgDump_10", ResourceType = typeof(global::Calvanex.I18N.Calvanex.Backup))]
         PgDump_10 = 0,
 
-        [Display(Name = "PgDump_15", ResourceType = typeof(I18N.Calvanex.Backup))]
+        [Display(Name = "PgDump_15", ResourceType = typeof(global::Calvanex.I18N.Calvanex.Backup))]
         PgDump_15 = 1
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using JALNOTIX.Core.Platform;
 using CalvanexSecurityEventLog = Calvanex.Domain.Catalogue.I18N.SecurityEventLog;
 
 namespace Calvanex.Domain.Catalogue.Entities {

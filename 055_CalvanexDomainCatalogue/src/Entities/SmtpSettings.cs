@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using JALNOTIX.Core.Extensions;
-using JALNOTIX.Core.Notification;
 using JALNOTIX.Core.Security;
 using PasswordString = System.String;
 using ServiceStack.DataAnnotations;

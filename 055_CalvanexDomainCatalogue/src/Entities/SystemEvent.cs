@@ -1,6 +1,5 @@
 using System;
 using Calvanex.Domain.Catalogue.NonPersisted;
-using JALNOTIX.Core.Platform;
 using CalvanexSystemEventLog = Calvanex.Domain.Catalogue.I18N.SystemEventLog;
 
 namespace Calvanex.Domain.Catalogue.Entities {

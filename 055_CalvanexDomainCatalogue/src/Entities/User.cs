@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
-using Calvanex.Domain.Common.Products;
 using Calvanex.Domain.Common.Security;
 using ServiceStack.DataAnnotations;
 

@@ -3,6 +3,9 @@ using Calvanex.I18N.Calvanex;
 
 namespace Calvanex.Domain.Catalogue.Entities.Filters
 {
+    // The resource class, not the Calvanex.Courses namespace that the outer namespace would find first.
+    using Courses = global::Calvanex.I18N.Calvanex.Courses;
+
     /// <summary>
     /// Each status value is one above its BranchStatus value. For example, TurnOff is 5 here and 4
     /// in BranchStatus. All = 0 has no BranchStatus counterpart.
