@@ -10,7 +10,6 @@ using System.Xml.Linq;
 using Calvanex.Core.Extensibility;
 using Calvanex.Core.Web;
 using JALNOTIX.Core;
-using JALNOTIX.Core.Collections;
 using JALNOTIX.Core.Initialization;
 
 namespace Calvanex.UI

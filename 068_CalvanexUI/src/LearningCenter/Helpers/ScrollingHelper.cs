@@ -274,6 +274,9 @@ $('#{options.ButtonLinkId}').click(function() {{
         }
     }
 
+#if SCROLLING_OPTIONS_OLD_COPY
+    // Older copies of ScrollingOptions and ScrollingTabOptions, out of the build: the fuller ones
+    // stand in ScrollingTreeInputViewModel.cs.
     public class ScrollingOptions
     {
         public ScrollingOptions()
@@ -322,4 +325,5 @@ $('#{options.ButtonLinkId}').click(function() {{
         public bool SelectWhenOpen { get; set; }
         public string OnConfirm { get; set; }
     }
+#endif
 }

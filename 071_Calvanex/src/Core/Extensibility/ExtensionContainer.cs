@@ -37,6 +37,15 @@ namespace Calvanex.Core.Extensibility
 			_items.Add(new Lazy<TItem>(item));
 		}
 
+		/// <summary>
+		/// Drops the registered extensions (a container that caches what it built from them, such
+		/// as Navigation, rebuilds it on top of this).
+		/// </summary>
+		public virtual void Reset()
+		{
+			_items.Clear();
+		}
+
 		object IExtensionContainer.CreateExtension(string alias, IModule module)
 		{
 			return CreateExtension(alias, module);
