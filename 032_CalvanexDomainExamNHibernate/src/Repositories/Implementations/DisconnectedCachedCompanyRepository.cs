@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.Exam.NHibernate.Schema;
-using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
