@@ -91,9 +91,9 @@ namespace Calvanex.Courses.Security
 
             switch (direction)
             {
-                case CryptoDirection.Encryption:
+                case CryptoDirection.Encrypt:
                     return _algorithm.CreateEncryptor(key, iv);
-                case CryptoDirection.Decryption:
+                case CryptoDirection.Decrypt:
                     return _algorithm.CreateDecryptor(key, iv);
             }
 
