@@ -866,6 +866,19 @@ VALUES
         }
 
 
+        /// <summary>
+        /// The platform's two-step form: the whole initialization (structure and first data) runs
+        /// before the node is created, as <see cref="Initialize"/> does in one call.
+        /// </summary>
+        public void InitializeBeforeNodeCreated(NodeData node, string defaultLocale, ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory)
+        {
+            Initialize(sessionManager, uowFactory, repositoryFactory, false, false);
+        }
+
+        public void InitializeAfterNodeCreated(NodeData node, ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory)
+        {
+        }
+
         public void Initialize(ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory, bool prevertInitAfterNodeCreated, bool insertPolicyMarks)
         {
             using (var uow = uowFactory.CreateWrite())
