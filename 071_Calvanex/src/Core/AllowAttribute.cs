@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.Mvc;
-using JALNOTIX.Core.Reflection;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using System.Reflection;

@@ -7,7 +7,6 @@ using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using Calvanex.Core.Extensibility;
 using Calvanex.Core.Routing;
-using JALNOTIX.Core.Modularity;
 using JALNOTIX.Core.Data.NHibernate;
 using CL = System.Collections.ObjectModel;
 using System.Reflection;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JALNOTIX.Core;
 using System.Xml.Linq;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.Helpers;
 
 namespace Calvanex.Core.Extensibility
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.Helpers;
 
 namespace Calvanex.Core.Extensibility
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using ProtoBuf;
-using JALNOTIX.Core.IO;
 
 namespace Calvanex.Core.Win32Service
 {

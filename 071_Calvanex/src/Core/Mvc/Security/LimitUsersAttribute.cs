@@ -1,6 +1,5 @@
 using System;
 using System.Web.Mvc;
-using Calvanex.Exceptions;
 using System.Linq;
 using Calvanex.Core.Security;
 using System.Web;

@@ -1,5 +1,4 @@
 using System;
-using Calvanex.Exceptions;
 using System.Web.Mvc;
 
 namespace Calvanex.Core.Mvc.Security

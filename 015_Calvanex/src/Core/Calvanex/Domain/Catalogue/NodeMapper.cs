@@ -1,8 +1,10 @@
 using System;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.LocalNodes.Contracts.LocalNodeController.DataContracts.Nodes;
+// In one assembly with Calvanex.Core, a namespace Calvanex.Core.Calvanex would hide the root Calvanex
+// namespace from every Calvanex.Core file, so the mapper stands in the catalogue namespace it names.
 
-namespace Calvanex.Core.Calvanex.Domain.Catalogue
+namespace Calvanex.Domain.Catalogue
 {
 	public static class NodeMapper
 	{
