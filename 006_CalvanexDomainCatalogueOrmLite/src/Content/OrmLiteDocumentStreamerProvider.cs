@@ -1,8 +1,6 @@
 using Calvanex.Courses.Caching;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
-using Calvanex.Core.Model.Repositories;
+using Calvanex.Courses;
+using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
@@ -12,9 +10,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
     public class OrmLiteDocumentStreamerProvider
     {
         ICourseRepository _courseRepository;
-        IMaterialRepository<ICourseFacade> _facadeRepository;
+        global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository)
+        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (courseRepository == null) throw new System.ArgumentNullException("courseRepository");
             if (facadeRepository == null) throw new System.ArgumentNullException("facadeRepository");

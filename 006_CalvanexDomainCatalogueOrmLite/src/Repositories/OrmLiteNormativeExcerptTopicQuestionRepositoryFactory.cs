@@ -1,6 +1,6 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
+using Calvanex.Core;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Normatives;
 using ServiceStack.OrmLite;
 using JALNOTIX.Core;
@@ -15,14 +15,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	{
 		private readonly IDbConnectionFactory _connectionFactory;
 		private readonly INormativeExcerptTopicRepository _topicRepository;
-		private readonly IMaterialRepository<INormativeFacade> _materialRepository;
+		private readonly global::Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
 		private readonly NodeData _nodeData;
 
 		/// <summary>
 		/// Every dependency is required; a null one fails here rather than when a repository is
 		/// first used.
 		/// </summary>
-		public OrmLiteNormativeExcerptTopicQuestionRepositoryFactory(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, IMaterialRepository<INormativeFacade> materialRepository)
+		public OrmLiteNormativeExcerptTopicQuestionRepositoryFactory(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, global::Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 		{
 			if (nodeData == null)
 			{

@@ -1,6 +1,6 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Core;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Tickets;
@@ -12,11 +12,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// </summary>
     public class OrmLiteTicketRepositoryFactory : ITicketRepositoryFactory
     {
-        private IMaterialRepository<ICourseFacade> _facadeRepository;
+        private global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private ICourseRepository _courseRepository;
         private ICourseService _courseService;
 
-        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
+        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
         {
             if (facadeRepository == null)
                 throw new ArgumentNullException("facadeRepository");

@@ -36,6 +36,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Schema
 
 		public string MaterialBranchArea { get; set; }
 
+		public int? TagId { get; set; }
+
 		public int? CourseTicketsCount { get; set; }
 
 		public int? CourseQuestionsCount { get; set; }
