@@ -11,7 +11,7 @@ namespace Calvanex.Reporting
 	public static class Dependencies
 	{
 		private static ICourseRepository _courseRepository;
-		private static IMaterialRepository<ICourseFacade> _courseFacadeRepository;
+		private static Calvanex.Core.IMaterialRepository<ICourseFacade> _courseFacadeRepository;
 
 		public static ICourseRepository CourseRepository
 		{
@@ -29,7 +29,7 @@ namespace Calvanex.Reporting
 			}
 		}
 
-		public static IMaterialRepository<ICourseFacade> CourseFacadeRepository
+		public static Calvanex.Core.IMaterialRepository<ICourseFacade> CourseFacadeRepository
 		{
 			get
 			{

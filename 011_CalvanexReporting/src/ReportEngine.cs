@@ -149,7 +149,7 @@ namespace Calvanex.Reporting
 			return GetReportProvider(report);
 		}
 
-		private class Entry : Courses.Unique.IUnique
+		private class Entry : Courses.IUnique
 		{
 			public Entry(Guid id, IReportProvider provider)
 			{

@@ -11,6 +11,7 @@ using JALNOTIX.Core.Data;
 using SpreadsheetDocument = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument;
 using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using Row = DocumentFormat.OpenXml.Spreadsheet.Row;
+using Group = Calvanex.Domain.LearningCenter.Entities.Group;
 
 namespace Calvanex.Reporting
 {
@@ -120,7 +121,7 @@ namespace Calvanex.Reporting
         /// Every cell must be stored in the file, even a blank one, because a missing cell shifts
         /// all later positions.
         /// </summary>
-        public (List<Profile> profilesToStudy, List<Appointment> appointments) GenerateMatrixFromExcel(Stream stream, bool useAlternativeName)
+        public (List<Profile> Profiles, List<Appointment> Appointments) GenerateMatrixFromExcel(Stream stream, bool useAlternativeName)
         {
             var profilesToStudy = new List<Profile>();
             var appointments = new List<Appointment>();

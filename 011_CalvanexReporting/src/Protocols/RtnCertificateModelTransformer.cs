@@ -7,7 +7,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.PContext;
+using static JALNOTIX.Core.PContext;
 
 namespace Calvanex.Reporting.Protocols
 {

@@ -9,7 +9,6 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Extensions;
-using JALNOTIX.Core.PContext.ExecutingModule;
 using Calvanex.Reporting.Orl;
 
 namespace Calvanex.Reporting.Reports

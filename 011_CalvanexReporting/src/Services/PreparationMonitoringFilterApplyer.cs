@@ -11,10 +11,10 @@ namespace Calvanex.Reporting.Services
 
 	public class PreparationMonitoringFilterApplyer : IApplyFilterWithPaging<IQueryable<PreparationMonitoringResult>>
 	{
-		private readonly IRepository<Employee, Guid> _employeeRepository;
+		private readonly JALNOTIX.Core.Data.IRepository<Employee, Guid> _employeeRepository;
 		private readonly PreparationMonitoringProtocolModel _filter;
 
-		public PreparationMonitoringFilterApplyer(IRepository<Employee, Guid> employeeRepository, PreparationMonitoringProtocolModel filter)
+		public PreparationMonitoringFilterApplyer(JALNOTIX.Core.Data.IRepository<Employee, Guid> employeeRepository, PreparationMonitoringProtocolModel filter)
 		{
 			this._employeeRepository = employeeRepository;
 			this._filter = filter;

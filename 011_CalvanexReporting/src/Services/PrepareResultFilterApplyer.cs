@@ -13,7 +13,7 @@ namespace Calvanex.Reporting.Services
     /// </summary>
     public class PrepareResultFilterApplyer : IApplyFilterWithPaging<IQueryable<PrepareResult>>
     {
-        private readonly IRepository<Employee, Guid> _employeeRepository;
+        private readonly JALNOTIX.Core.Data.IRepository<Employee, Guid> _employeeRepository;
         private readonly PrepareResultsProtocolModel _filter;
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace Calvanex.Reporting.Services
         /// </summary>
         /// <param name="employeeRepository">Репозиторий сотрудников</param>
         /// <param name="filter">Параметры фильтрации</param>
-        public PrepareResultFilterApplyer(IRepository<Employee, Guid> employeeRepository,
+        public PrepareResultFilterApplyer(JALNOTIX.Core.Data.IRepository<Employee, Guid> employeeRepository,
             PrepareResultsProtocolModel filter)
         {
             _employeeRepository = employeeRepository;

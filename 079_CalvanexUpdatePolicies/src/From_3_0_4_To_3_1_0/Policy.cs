@@ -7,6 +7,7 @@ using Calvanex.Core;
 using Calvanex.Core.Update;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.I18N.Domain;
+using Report = Calvanex.Domain.LearningCenter.Entities.Report;
 using Calvanex.Reporting;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

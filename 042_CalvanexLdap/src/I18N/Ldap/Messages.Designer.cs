@@ -1,0 +1,66 @@
+namespace Calvanex.I18N.Ldap {
+    using System;
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class for looking up localized strings (the Messages strings of
+    ///   Calvanex.I18N.Ldap; Messages.resx holds each key the program reads, its value the key's own name).
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class Messages {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Messages() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Calvanex.I18N.Ldap.Messages", typeof(Messages).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        public static string LdapFilterNotFound {
+            get {
+                return ResourceManager.GetString("LdapFilterNotFound", resourceCulture);
+            }
+        }
+
+        public static string LdapSchemeSearchingError {
+            get {
+                return ResourceManager.GetString("LdapSchemeSearchingError", resourceCulture);
+            }
+        }
+
+        public static string LdapSchemeSettingsError {
+            get {
+                return ResourceManager.GetString("LdapSchemeSettingsError", resourceCulture);
+            }
+        }
+
+        public static string PasswordFromAD {
+            get {
+                return ResourceManager.GetString("PasswordFromAD", resourceCulture);
+            }
+        }
+    }
+}
