@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.Helpers;
 
 namespace Calvanex.Core.Extensibility
 {
@@ -35,6 +34,15 @@ namespace Calvanex.Core.Extensibility
 		public virtual void Extend(Func<TItem> item)
 		{
 			_items.Add(new Lazy<TItem>(item));
+		}
+
+		/// <summary>
+		/// Drops the registered extensions (a container that caches what it built from them, such
+		/// as Navigation, rebuilds it on top of this).
+		/// </summary>
+		public virtual void Reset()
+		{
+			_items.Clear();
 		}
 
 		object IExtensionContainer.CreateExtension(string alias, IModule module)
