@@ -1,7 +1,10 @@
 using Calvanex.Reporting;
+using Calvanex.Service.Contract.AppointmentService.GetAllAppointmentsProfilesBunch;
+using Calvanex.Service.Contract.AppointmentService.GetAppointmentsProfiles;
 using Calvanex.Service.Contract.EmployeeService.Exists;
 using Calvanex.Service.Contract.EmployeeService.Position;
 using Calvanex.Service.Contract.PingService;
+using Calvanex.Service.Contract.ProfileService;
 using Calvanex.Service.Contract.ReportingService;
 using Calvanex.Service.Contract.SyncService.Attempts;
 using Calvanex.Service.Contract.SyncService.Employee;
@@ -43,7 +46,10 @@ namespace Calvanex.Service.Implementation
                 .Add<AddEmployeePosition>("/employees/position/add", "POST")
                 .Add<RemoveEmployeePositions>("/employees/position/remove", "POST")
                 .Add<SyncFinishedAttempts>("/sync/attempts", "POST")
-                .Add<SyncEmployee>("/sync/employee", "POST");
+                .Add<SyncEmployee>("/sync/employee", "POST")
+                .Add<GetAppointmentsProfiles>("/appointments/profiles", "POST")
+                .Add<GetAllAppointmentsProfilesBunch>("/appointments/all-profiles-and-appointments-profiles", "POST")
+                .Add<MapBriefingProfilesNamesByEnterpriseIds>("/profiles/map-profiles-names-by-ids", "POST");
         }
     }
 }
