@@ -217,7 +217,9 @@ namespace Calvanex.Courses.Package
             using (var cs = new CryptoStream(ts, _cryptoService.CreateCryptoTransform(CryptoDirection.Encrypt), CryptoStreamMode.Write))
                 cs.Write(bytes, 0, bytes.Length);
 
-            AddFile(partition, targetPath, (int)offset, bytes.Length);
+            var length = _file.Position - offset;
+
+            AddFile(partition, targetPath, (int)offset, (int)length);
         }
 
         public void WriteStream(PackagePartitionType partition, Stream stream, string targetPath)
