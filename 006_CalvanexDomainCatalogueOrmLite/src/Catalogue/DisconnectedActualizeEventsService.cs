@@ -13,6 +13,7 @@ using ServiceStack.OrmLite;
 using JALNOTIX.Core.Data;
 using ServiceStack.Text;
 using System.Data;
+using Course = Calvanex.Domain.Catalogue.Entities.Course;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {
@@ -26,14 +27,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private readonly IMaterialThemesProvider<PrepareCourseMaterialTheme> _courseThemesProvider;
         private readonly IMaterialThemesProvider<PrepareTrainingMaterialTheme> _trainingThemesProvider;
         private readonly ICourseRepository _courseRepository;
-        private readonly IRepository<Node, Guid> _nodeRepository;
+        private readonly Common.IRepository<Node, Guid> _nodeRepository;
         private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public DisconnectedActualizeEventsService(IDbConnectionFactory connectionFactory, 
             IMaterialThemesProvider<PrepareCourseMaterialTheme> courseThemesProvider, 
             IMaterialThemesProvider<PrepareTrainingMaterialTheme> trainingThemesProvider,  
             ICourseRepository courseRepository, 
-            IRepository<Node, Guid> nodeRepository,
+            Common.IRepository<Node, Guid> nodeRepository,
             global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (connectionFactory == null) 

@@ -16,6 +16,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     using JALNOTIX.Core;
 
     using ServiceStack.OrmLite;
+    using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
     #endregion
 

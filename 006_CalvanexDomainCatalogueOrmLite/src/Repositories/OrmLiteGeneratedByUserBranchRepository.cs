@@ -22,6 +22,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     using JALNOTIX.Core.Data;
     using Schema;
     using ServiceStack.OrmLite;
+    using Node = Calvanex.Domain.Common.Nodes.Node;
+    using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
     using BranchType = OrmLite.BranchType;
 
     public class OrmLiteGeneratedByUserBranchRepository :
@@ -374,7 +376,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// </summary>
         private static readonly ConcurrentDictionary<int, bool> _lockedCources =
               new ConcurrentDictionary<int, bool>();
-        private readonly IRepository<Node, Guid> _nodeRepository;
+        private readonly Common.IRepository<Node, Guid> _nodeRepository;
         private readonly ICourseRepository _courseRepository;
         private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
         private readonly ITestGenerator _testGenerator;
@@ -387,7 +389,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// Each extra dependency is required; a null throws before any field is set.
         /// </summary>
         public OrmLiteGeneratedByUserBranchRepository(
-            NodeData nodeData, IDbConnectionFactory factory, IRepository<Node, Guid> nodeRepository,
+            NodeData nodeData, IDbConnectionFactory factory, Common.IRepository<Node, Guid> nodeRepository,
             IContainerBranchRepository containerBranchRepository,
             IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
             ICourseRepository courseRepository, ITestGenerator testGenerator,

@@ -13,6 +13,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
 using MaterialType = Calvanex.Core.Model.Materials.MaterialType;
 using JALNOTIX.Core;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 using CourseArea = Calvanex.Courses.Model.CourseArea;
 using CourseAreaReference = Calvanex.Courses.Model.CourseAreaReference;
 using CourseSource = Calvanex.Courses.Model.CourseSource;

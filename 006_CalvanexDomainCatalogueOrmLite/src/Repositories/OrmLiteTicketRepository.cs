@@ -8,6 +8,7 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Tickets;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -21,6 +21,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
 
     using ServiceStack.OrmLite;
     using Calvanex.Core;
+    using Node = Calvanex.Domain.Common.Nodes.Node;
 
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =
