@@ -1,6 +1,5 @@
 using System;
 using Calvanex.Core;
-using Calvanex.Domain.Catalogue.OrmLite.Contracts;
 using Calvanex.Core.Web;
 
 using JALNOTIX.Core;

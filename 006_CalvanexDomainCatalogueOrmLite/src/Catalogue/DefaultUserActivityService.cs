@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Calvanex.Domain.Catalogue.Models;
-using Calvanex.Domain.Catalogue.OrmLite.Contracts;
 using Calvanex.Core;
 using Calvanex.Core.Web;
 using ServiceStack.OrmLite;

@@ -92,7 +92,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// First() throws when no Branches row matches the parent Id. The order column is quoted
         /// because ORDER is an SQL keyword.
         /// </summary>
-        protected virtual Calvanex.Courses.Model.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
+        protected virtual Calvanex.Courses.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
         {
             var branch = db.Query<GetBranchNameAndUidDto>(
                 @"SELECT UniqueId, Name, ""order"" FROM Branches WHERE Id = @branchId;",

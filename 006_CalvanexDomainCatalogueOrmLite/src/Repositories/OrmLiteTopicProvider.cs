@@ -42,7 +42,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			return courseFacade;
 		}
 
-		private Topic MapTopic(Courses.Model.CourseTopic topic)
+		private Topic MapTopic(Calvanex.Courses.CourseTopic topic)
 		{
 			// The topic's child lists are passed to LazyTopic as they are and are not mapped here.
 			return new LazyTopic(topic.Questions, topic.Documents, topic.PdfDocuments, topic.Scorms,topic.Trainings)
@@ -60,7 +60,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public Topic GetById(Guid id)
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.GetById(id);
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.GetById(id);
 			if (topic == null)
 				return null;
 
@@ -76,7 +76,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 		public Topic GetFirst()
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
 			if (topic == null)
 				return null;
 
