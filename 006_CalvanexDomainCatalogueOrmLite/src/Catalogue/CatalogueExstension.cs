@@ -1,4 +1,5 @@
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using System.Linq;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue

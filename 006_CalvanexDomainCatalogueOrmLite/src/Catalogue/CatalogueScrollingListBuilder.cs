@@ -1,4 +1,5 @@
 using Calvanex.Domain.Catalogue.Catalogue;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using System.Collections.Generic;
 

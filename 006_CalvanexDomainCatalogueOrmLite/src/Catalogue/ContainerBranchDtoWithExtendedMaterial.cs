@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 

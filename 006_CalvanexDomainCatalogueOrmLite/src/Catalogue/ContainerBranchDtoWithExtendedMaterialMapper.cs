@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;

@@ -4,6 +4,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     using Calvanex.Domain.Catalogue.Entities.Pseudo;
     using Calvanex.Domain.Catalogue.I18N;
     using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
+    using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
     using Calvanex.Domain.Catalogue.OrmLite.Content;
     using Calvanex.Domain.Catalogue.OrmLite.Schema;
     using JALNOTIX.Core.Extensions;

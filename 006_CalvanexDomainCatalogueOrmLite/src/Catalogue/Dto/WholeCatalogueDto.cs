@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using System.Collections.Generic;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto
