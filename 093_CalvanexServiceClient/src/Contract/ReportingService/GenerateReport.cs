@@ -17,36 +17,20 @@ namespace Calvanex.Service.Contract.ReportingService
     {
         public string ReportFileName { get; set; }
 
-        public List<ReportInputValue> InputValues { get; set; }
+        public ICollection<ReportDto> InputValues { get; set; }
 
         public Dictionary<string, string> AlternativeProfessionNames { get; set; }
 
-        public List<ReportRenderValue> AdditionalRenderValues { get; set; }
+        public ICollection<Calvanex.Reporting.SchedulePartition> AdditionalRenderValues { get; set; }
     }
 
     /// <summary>
     /// One named input of the report program (the ORL model's value of that name).
     /// </summary>
-    public class ReportInputValue
+    public class ReportDto
     {
         public string Name { get; set; }
 
-        public List<string> Data { get; set; }
-    }
-
-    /// <summary>
-    /// One row of a schedule rendered into the report.
-    /// </summary>
-    public class ReportRenderValue
-    {
-        public string WorkerFullName { get; set; }
-
-        public string WorkerProfession { get; set; }
-
-        public string MaterialName { get; set; }
-
-        public DateTime? LastPassed { get; set; }
-
-        public DateTime NextDate { get; set; }
+        public string[] Data { get; set; }
     }
 }
