@@ -1,6 +1,7 @@
 using FluentNHibernate.Cfg;
 using NHibernate.Cfg;
 using JALNOTIX.Core;
+using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using System;
 using System.Collections.Generic;

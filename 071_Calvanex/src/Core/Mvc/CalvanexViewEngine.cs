@@ -81,9 +81,9 @@ namespace Calvanex.Core.Mvc
     /// <summary>
     /// Контроллер фабрики
     /// </summary>
-    public class CalvanexControllerFactory : DefaultControllerFactory, JALNOTIX.Core.Web.Mvc.ITypeProviderControllerFactory
+    public class CalvanexControllerFactory : DefaultControllerFactory, Calvanex.Domain.Exam.Auth.ITypeProviderControllerFactory
     {
-        Type JALNOTIX.Core.Web.Mvc.ITypeProviderControllerFactory.GetControllerType(RequestContext requestContext, string controllerName)
+        Type Calvanex.Domain.Exam.Auth.ITypeProviderControllerFactory.GetControllerType(RequestContext requestContext, string controllerName)
         {
             return GetControllerType(requestContext, controllerName);
         }

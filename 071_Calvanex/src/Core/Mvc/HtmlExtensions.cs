@@ -1,3 +1,4 @@
+extern alias webpages;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,8 +9,8 @@ using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
-using TagBuilder = ServiceStack.Html.TagBuilder;
-using TagRenderMode = ServiceStack.Html.TagRenderMode;
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 namespace Calvanex.Core.Mvc
 {

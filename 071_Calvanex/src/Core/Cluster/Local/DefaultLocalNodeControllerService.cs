@@ -10,7 +10,6 @@ namespace Calvanex.Core.Cluster.Local
     using System.Text.RegularExpressions;
     using System.Threading.Tasks;
     using Calvanex.ProxyServer.Contracts;
-    using Calvanex.Update;
     using JALNOTIX.Core.Services;
     using JALNOTIX.Core;
 
