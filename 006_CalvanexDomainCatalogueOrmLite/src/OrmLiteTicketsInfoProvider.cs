@@ -1,20 +1,21 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Core;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Catalogue.Tickets;
 using JALNOTIX.Core;
+using TicketsInfo = Calvanex.Domain.Catalogue.Entities.Pseudo.TicketsInfo;
 
 namespace Calvanex.Domain.Catalogue.OrmLite
 {
     public class OrmLiteTicketsInfoProvider : ITicketsInfoProvider
     {
-        private readonly IMaterialRepository<ICourseFacade> _coursesRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _coursesRepository;
         private readonly ITicketRepositoryFactory _ticketRepositoryFactory;
 
-        public OrmLiteTicketsInfoProvider(IMaterialRepository<ICourseFacade> coursesRepository,
+        public OrmLiteTicketsInfoProvider(global::Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
             ITicketRepositoryFactory ticketRepositoryFactory)
         {
             if (coursesRepository == null)

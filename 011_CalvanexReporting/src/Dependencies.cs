@@ -1,7 +1,6 @@
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Domain.Catalogue;
 using System;
+using Calvanex.Courses;
 
 namespace Calvanex.Reporting
 {
@@ -12,7 +11,7 @@ namespace Calvanex.Reporting
 	public static class Dependencies
 	{
 		private static ICourseRepository _courseRepository;
-		private static IMaterialRepository<ICourseFacade> _courseFacadeRepository;
+		private static Calvanex.Core.IMaterialRepository<ICourseFacade> _courseFacadeRepository;
 
 		public static ICourseRepository CourseRepository
 		{
@@ -30,7 +29,7 @@ namespace Calvanex.Reporting
 			}
 		}
 
-		public static IMaterialRepository<ICourseFacade> CourseFacadeRepository
+		public static Calvanex.Core.IMaterialRepository<ICourseFacade> CourseFacadeRepository
 		{
 			get
 			{

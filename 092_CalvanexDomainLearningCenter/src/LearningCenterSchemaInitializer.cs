@@ -14,11 +14,11 @@ using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Core;
-using Calvanex.I18N.Domain;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Nodes;
 
 namespace Calvanex.Domain.LearningCenter {
+    using ISchemaInitializer = Calvanex.Domain.Catalogue.OrmLite.ISchemaInitializer;
 	/// <summary>
 	/// Cоздает схему БД и производит первоначальную инициализацию: загружает справочники, метаданные
 	/// </summary>

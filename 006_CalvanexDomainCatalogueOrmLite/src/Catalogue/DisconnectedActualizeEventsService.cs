@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Core;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
@@ -13,6 +13,7 @@ using ServiceStack.OrmLite;
 using JALNOTIX.Core.Data;
 using ServiceStack.Text;
 using System.Data;
+using Course = Calvanex.Domain.Catalogue.Entities.Course;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {
@@ -26,15 +27,15 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private readonly IMaterialThemesProvider<PrepareCourseMaterialTheme> _courseThemesProvider;
         private readonly IMaterialThemesProvider<PrepareTrainingMaterialTheme> _trainingThemesProvider;
         private readonly ICourseRepository _courseRepository;
-        private readonly IRepository<Node, Guid> _nodeRepository;
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Common.IRepository<Node, Guid> _nodeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public DisconnectedActualizeEventsService(IDbConnectionFactory connectionFactory, 
             IMaterialThemesProvider<PrepareCourseMaterialTheme> courseThemesProvider, 
             IMaterialThemesProvider<PrepareTrainingMaterialTheme> trainingThemesProvider,  
             ICourseRepository courseRepository, 
-            IRepository<Node, Guid> nodeRepository,
-            IMaterialRepository<ICourseFacade> materialRepository)
+            Common.IRepository<Node, Guid> nodeRepository,
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (connectionFactory == null) 
                 throw new InvalidOperationException("connectionFactory");

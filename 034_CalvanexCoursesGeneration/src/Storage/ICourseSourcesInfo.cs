@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Calvanex.Courses.Generation.InfoPath;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Docx;
 
 namespace Calvanex.Courses.Generation.Storage
@@ -15,15 +15,15 @@ namespace Calvanex.Courses.Generation.Storage
         /// <summary>
         /// Stream is IDisposable, so the caller that opens one is responsible for disposing it.
         /// </summary>
-        Stream OpenCourseXml();
-        Stream OpenSourceStream();
+        System.IO.Stream OpenCourseXml();
+        System.IO.Stream OpenSourceStream();
         InfoPathCourseDom ParseCourseXml();
         DocxDocument ParseDocument(string reference);
         DocxDocument ParseDescription();
         IScormSourcesInfo GetScormInfo(string code);
         ITrainingSourcesInfo GetTrainingInfoFromStorage(string courseCode, string trainingCode);
         ITrainingSourcesInfo GetTrainingInfoFromCourse(string courseCode, string trainingCode);
-        Stream FetchPdfStream(string filename);
+        System.IO.Stream FetchPdfStream(string filename);
         IEnumerable<string> GetContentCourseZipFile();
     }
 }

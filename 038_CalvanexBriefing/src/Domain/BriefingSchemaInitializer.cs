@@ -30,6 +30,8 @@ using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using ServiceStack.Text;
 using BriefingTexts = Calvanex.I18N.Briefing.Briefing;
+using Advert = Calvanex.Briefing.Domain.Entities.Advert;
+using Instruction = Calvanex.Briefing.Domain.Entities.Instruction;
 using Data = JALNOTIX.Core.Data;
 using Logging = JALNOTIX.Core.Logging;
 namespace Calvanex.Briefing.Domain
@@ -522,7 +524,7 @@ namespace Calvanex.Briefing.Domain
             terminalRepo.Save(terminal);
         }
 
-        protected virtual void InitializeSchedule(IRepository<Schedule, int> repository)
+        protected virtual void InitializeSchedule(IRepository<Entities.Schedule, int> repository)
         {
             var scheduleFolderPath = Path.Combine(PlatformPaths.Default.Root, BriefingPaths.Schedules);
             if (!Directory.Exists(scheduleFolderPath))
@@ -530,14 +532,14 @@ namespace Calvanex.Briefing.Domain
                 return;
             }
 
-            repository.Save(new Schedule
+            repository.Save(new Entities.Schedule
             {
                 Name = I18N.Domain.ScheduleNames.BriefingsSchedule,
                 TemplatePath = "BriefingsSchedule.xslt",
                 IsUserTemplate = false
             });
 
-            repository.Save(new Schedule
+            repository.Save(new Entities.Schedule
             {
                 Name = I18N.Domain.ScheduleNames.LearningSchedule,
                 TemplatePath = "LearningSchedule.xslt",
@@ -545,7 +547,7 @@ namespace Calvanex.Briefing.Domain
             });
         }
 
-        protected virtual void InitializeJournals(IRepository<Journal, int> repository)
+        protected virtual void InitializeJournals(IRepository<Entities.Journal, int> repository)
         {
             var journalFolderPath = Path.Combine(PlatformPaths.Default.Root, BriefingPaths.Journals);
             if (!Directory.Exists(journalFolderPath))
@@ -563,7 +565,7 @@ namespace Calvanex.Briefing.Domain
 
             foreach (var item in files)
             {
-                repository.Save(new Journal()
+                repository.Save(new Entities.Journal()
                 {
                     Name = item.Value,
                     TemplatePath = item.Key,
@@ -863,6 +865,19 @@ VALUES
                 ", sessionManager);
         }
 
+
+        /// <summary>
+        /// The platform's two-step form: the whole initialization (structure and first data) runs
+        /// before the node is created, as <see cref="Initialize"/> does in one call.
+        /// </summary>
+        public void InitializeBeforeNodeCreated(NodeData node, string defaultLocale, ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory)
+        {
+            Initialize(sessionManager, uowFactory, repositoryFactory, false, false);
+        }
+
+        public void InitializeAfterNodeCreated(NodeData node, ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory)
+        {
+        }
 
         public void Initialize(ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory, bool prevertInitAfterNodeCreated, bool insertPolicyMarks)
         {

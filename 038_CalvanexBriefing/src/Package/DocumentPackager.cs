@@ -5,9 +5,10 @@ using System.Linq;
 using System.Text;
 using Calvanex.Briefing.Instructions;
 using Calvanex.Courses;
-using Calvanex.Courses.Docx;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
+using Calvanex.Docx.DocumentStructure;
+using DocumentItemStub = Calvanex.Briefing.Instructions.DocumentItemStub;
 
 namespace Calvanex.Briefing.Package
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 
 using ProtoBuf;
-using Calvanex.Courses.Packages;
 
 namespace Calvanex.Courses.Package
 {
@@ -161,68 +160,5 @@ namespace Calvanex.Courses.Package
 	}
 
 
-	/// <summary>
-	/// Copies a byte range from a seekable source stream.
-	/// </summary>
-	internal static class StreamExtensions
-	{
-		private const int BlockSize = 65536;
-
-		public static void CopyTo(this Stream src, Stream dest, int srcOffset, int length)
-		{
-			CopyTo(src, dest, srcOffset, length, BlockSize);
-		}
-
-
-		public static void CopyTo(this Stream src, Stream dest, int srcOffset, int length, int bufferSize)
-		{
-			CopyTo(src, dest, srcOffset, length, bufferSize, false);
-		}
-
-
-		public static void CopyToWithLengthPrefix(this Stream src, Stream dest, int srcOffset)
-		{
-			CopyToWithLengthPrefix(src, dest, srcOffset, BlockSize);
-		}
-
-
-		public static void CopyToWithLengthPrefix(this Stream src, Stream dest, int srcOffset, int bufferSize)
-		{
-			CopyTo(src, dest, srcOffset, 0, bufferSize, true);
-		}
-
-
-		private static void CopyTo(this Stream src, Stream dest, int srcOffset, int length, int bufferSize, bool withLengthPrefix)
-		{
-			// Locking on src keeps concurrent copies from the same stream from interleaving their
-			// seeks and reads.
-			lock(src)
-			{
-				src.Seek(srcOffset, SeekOrigin.Begin);
-				// The reader is not disposed, so src stays open for the caller.
-				BinaryReader r = new BinaryReader(src);
-				if(withLengthPrefix)
-				{
-					// The prefix is a 4-byte little-endian length at srcOffset; the data follows
-					// it.
-					length = (int) r.ReadUInt32();
-				}
-				// Reads come in blocks of at most 64 KiB: a length of 150000 reads 65536, 65536,
-				// then 18928 bytes.
-				int bytesToRead = Math.Min(length, BlockSize);
-				int totalBytes = 0;
-				while(true)
-				{
-					var buffer = r.ReadBytes(bytesToRead);
-					dest.Write(buffer, 0, buffer.Length);
-					totalBytes += buffer.Length;
-					// A length of 0 stops after one empty read.
-					if(totalBytes == length)
-						break;
-					bytesToRead = Math.Min(length - totalBytes, BlockSize);
-				}
-				dest.Flush();
-			}
-		}
-	}
+	// StreamExtensions (CopyTo/CopyToWithLengthPrefix) is built once, from 091's Package/StreamExtensions.cs.
 }
