@@ -2,6 +2,9 @@ using Calvanex.Reporting;
 using Calvanex.Service.Contract.AppointmentService.GetAllAppointmentsProfilesBunch;
 using Calvanex.Service.Contract.AppointmentService.GetAppointmentsProfiles;
 using Calvanex.Service.Contract.EmployeeService.Exists;
+using Calvanex.Service.Contract.KnowledgeControl.Schedule.FilterSchedule;
+using Calvanex.Service.Contract.KnowledgeControl.Schedule.ForEmployee;
+using Calvanex.Service.Contract.KnowledgeControl.Shift;
 using Calvanex.Service.Contract.EmployeeService.Position;
 using Calvanex.Service.Contract.PingService;
 using Calvanex.Service.Contract.ProfileService;
@@ -49,7 +52,14 @@ namespace Calvanex.Service.Implementation
                 .Add<SyncEmployee>("/sync/employee", "POST")
                 .Add<GetAppointmentsProfiles>("/appointments/profiles", "POST")
                 .Add<GetAllAppointmentsProfilesBunch>("/appointments/all-profiles-and-appointments-profiles", "POST")
-                .Add<MapBriefingProfilesNamesByEnterpriseIds>("/profiles/map-profiles-names-by-ids", "POST");
+                .Add<MapBriefingProfilesNamesByEnterpriseIds>("/profiles/map-profiles-names-by-ids", "POST")
+                .Add<GetKnowledgeControlForEmployees>("/knowledge-control/employees/schedule-for", "POST")
+                .Add<CountKnowledgeControlForEmployees>("/knowledge-control/employees/count-schedule-for", "POST")
+                .Add<FilterSchedule>("/knowledge-control/schedule/filter", "POST")
+                .Add<ShiftProfileByName>("/knowledge-control/shift/profile", "POST")
+                .Add<ShiftProfilesByPosition>("/knowledge-control/shift/position", "POST")
+                .Add<ShiftProfileResultById>("/knowledge-control/shift/profile-result", "POST")
+                .Add<BulkShiftProfilesByNames>("/knowledge-control/shift/profiles-by-names", "POST");
         }
     }
 }

@@ -6,21 +6,22 @@ using ServiceStack.ServiceClient.Web;
 namespace Calvanex.Service.Client
 {
     public class ShiftProfilesServiceClient : ServiceClientBase,
-                                              IShiftProfileById,
+                                              IShiftProfileByName,
                                               IShiftProfilesByPosition,
-                                              IShiftProfileResultById
+                                              IShiftProfileResultById,
+                                              IBulkShiftProfilesByNames
     {
         public ShiftProfilesServiceClient(string baseUri)
             : base(baseUri, "knowledge-control/shift")
         {
         }
 
-        public ShiftProfileByIdResponse Post(ShiftProfileById request)
+        public ShiftProfileByNameResponse Post(ShiftProfileByName request)
         {
             return MakeRequest(request, (uri, r) =>
                                             {
 
-                                                return Post<ShiftProfileByIdResponse>(
+                                                return Post<ShiftProfileByNameResponse>(
                                                     uri + "/profile",
                                                     r);
                                             });
@@ -46,6 +47,11 @@ namespace Calvanex.Service.Client
                     uri + "/profile-result",
                     r);
             });
+        }
+
+        public BulkShiftProfilesByNamesResponse Post(BulkShiftProfilesByNames request)
+        {
+            return MakeRequest(request, (uri, r) => Post<BulkShiftProfilesByNamesResponse>(uri + "/profiles-by-names", r));
         }
     }
 }
