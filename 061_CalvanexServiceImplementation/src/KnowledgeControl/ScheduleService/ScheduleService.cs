@@ -101,7 +101,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
         /// Returns, for each test UniqueId, (IsFinished, IsPassed) of the employee's latest
         /// non-deleted attempt finished today; grouping runs in memory after the query.
         /// </summary>
-        private static IDictionary<Guid, System.Tuple<bool, bool>> GetFinishedAttempts(Guid[] branchIds, Guid employeeId, IRepository<ExamAttemptSchema, Guid> attemptsRepo)
+        private static IDictionary<Guid, System.Tuple<bool, bool>> GetFinishedAttempts(Guid[] branchIds, Guid employeeId, JALNOTIX.Core.Data.IRepository<ExamAttemptSchema, Guid> attemptsRepo)
         {
             // Today is the server's local date; the window is [today, tomorrow), so attempts from
             // earlier days do not count.
@@ -122,7 +122,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
         /// Returns branch ids of trainings whose preparation result was last updated today; a
         /// course code shared by several branches maps back only to the first matching branch.
         /// </summary>
-        private static IEnumerable<Guid> GetPreparationPassedTrainings(Dictionary<Guid, string> branchIdTrainingCode, Guid employeeId, IRepository<PrepareResult, int> prepareResultRepo)
+        private static IEnumerable<Guid> GetPreparationPassedTrainings(Dictionary<Guid, string> branchIdTrainingCode, Guid employeeId, JALNOTIX.Core.Data.IRepository<PrepareResult, int> prepareResultRepo)
         {
             var today = DateTime.Today;
             var tomorrow = today.AddDays(1);
@@ -150,9 +150,9 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
             int[] profileOfEmployee, 
             bool withTicketsOnly, 
             IEnumerable<ReducedFlattenedProfileResult> results,
-            IRepository<Profile, int> profilesRepo,
-            IRepository<ExamAttemptSchema, Guid> attemptsRepo,
-            IRepository<PrepareResult, int> prepareResultRepo,
+            JALNOTIX.Core.Data.IRepository<Profile, int> profilesRepo,
+            JALNOTIX.Core.Data.IRepository<ExamAttemptSchema, Guid> attemptsRepo,
+            JALNOTIX.Core.Data.IRepository<PrepareResult, int> prepareResultRepo,
             Domain.Catalogue.OrmLite.Repositories.OrmLiteCourseRepository courseRepo)
         {
             // Only profile results whose profile is among the requested ones are scheduled.
