@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
+using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
