@@ -558,6 +558,8 @@ namespace Calvanex.Views.Shared
     }
 }
 
+// A repeat of CatalogueTemplatesUserControl: CatalogueTemplates.ascx.cs holds the built copy.
+#if REPEATED_VIEW_COPY
 namespace Calvanex.Views.Shared
 {
     using System.Collections;
@@ -664,4 +666,5 @@ namespace Calvanex.Views.Shared
         #endregion
     }
 }
+#endif
 #pragma warning restore 1591

@@ -3,11 +3,9 @@ namespace Calvanex.Views.Shared {
     using System.Web;
     using System.Web.Caching;
     using System.Web.DynamicData;
-    using System.Web.HtmlControls;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using System.Web.Mvc.UI;
     using System.Web.Profile;
     using System.Web.Routing;
     using System.Web.Security;

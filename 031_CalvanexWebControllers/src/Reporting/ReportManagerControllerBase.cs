@@ -15,7 +15,6 @@ using Calvanex.Reporting;
 using Calvanex.Reporting.Entities;
 using Calvanex.Web.Controllers.ActionResults;
 using Calvanex.Web.Controllers.Base;
-using Calvanex.Web.Controllers.Extensions;
 using Calvanex.UI.ViewModels;
 using Calvanex.Web.Controllers.Security;
 

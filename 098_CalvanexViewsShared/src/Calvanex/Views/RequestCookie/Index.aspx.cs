@@ -12,7 +12,6 @@ namespace Calvanex.Views.RequestCookie
     using Calvanex.Briefing.Domain.NotPersisted;
     using Calvanex.Core.Mvc;
     using Calvanex.UI.Helpers;
-    using Calvanex.UI.Status;
     
     
     public class IndexPage : Calvanex.Core.Mvc.CalvanexViewPage<Calvanex.ViewModels.RequestCookieViewModel>, System.Web.SessionState.IRequiresSessionState, System.Web.IHttpHandler {
