@@ -1,5 +1,5 @@
 using Calvanex.Core.Mvc.Security;
-using JALNOTIX.Core.Utils;
+using System.Net;
 using JALNOTIX.Core.Web.Mvc;
 using System.Web.Mvc;
 
