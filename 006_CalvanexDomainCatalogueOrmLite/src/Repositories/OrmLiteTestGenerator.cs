@@ -11,13 +11,12 @@ using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
 using Calvanex.Core;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Courses.Generation.Tickets;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -29,7 +28,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     {
         private readonly NodeData _nodeData;
         private readonly ICourseService _courseService;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly IActivationNumberProvider _activationNumberProvider;
         private readonly ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> _ticketGeneratorAggregatable;
         /// <summary>
@@ -38,7 +37,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private const string _maxVersionQuery = "SELECT COALESCE(MAX(version), 0) FROM materials WHERE MaterialId = @Id";
 
-        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, IMaterialRepository<ICourseFacade> facadeRepository
+        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository
             , IActivationNumberProvider activationNumberProvider, ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> ticketGeneratorAggregatable)
         {
             if (nodeData == null)
@@ -93,7 +92,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// First() throws when no Branches row matches the parent Id. The order column is quoted
         /// because ORDER is an SQL keyword.
         /// </summary>
-        protected virtual Calvanex.Courses.Model.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
+        protected virtual Calvanex.Courses.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
         {
             var branch = db.Query<GetBranchNameAndUidDto>(
                 @"SELECT UniqueId, Name, ""order"" FROM Branches WHERE Id = @branchId;",

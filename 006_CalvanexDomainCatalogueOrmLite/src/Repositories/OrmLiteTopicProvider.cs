@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Core;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.I18N;
@@ -13,10 +13,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	// ReSharper disable once UnusedMember.Global
 	public class OrmLiteTopicProvider : ITopicsProvider
 	{
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 		private readonly Course _course;
 
-		public OrmLiteTopicProvider(Course course, IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicProvider(Course course, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if (course == null)
 				throw new ArgumentNullException("course");
@@ -42,7 +42,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			return courseFacade;
 		}
 
-		private Topic MapTopic(Courses.Model.CourseTopic topic)
+		private Topic MapTopic(Calvanex.Courses.CourseTopic topic)
 		{
 			// The topic's child lists are passed to LazyTopic as they are and are not mapped here.
 			return new LazyTopic(topic.Questions, topic.Documents, topic.PdfDocuments, topic.Scorms,topic.Trainings)
@@ -60,7 +60,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public Topic GetById(Guid id)
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.GetById(id);
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.GetById(id);
 			if (topic == null)
 				return null;
 
@@ -76,7 +76,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 		public Topic GetFirst()
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
 			if (topic == null)
 				return null;
 
