@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Web.Mvc;
 using System.Web.Routing;
 using Calvanex.Core.Mvc;
 using Calvanex.Core.Routing;
 using Calvanex.Core.Web;
+using Calvanex.Reporting;
+using Calvanex.Service.Implementation;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Logging;
 using JALNOTIX.Core.Web.Mvc;
@@ -17,7 +21,7 @@ namespace Calvanex.Core
     /// The Global class of the web application (FileGenerator requires exactly one exported
     /// HttpApplication in the module assembly). It holds the precompiled views by virtual path,
     /// serves them through CalvanexViewEngine, and at start registers the module and its plugins,
-    /// their controllers as areas and their routes.
+    /// their controllers as areas and their routes, the error filter and the /api/ services.
     /// </summary>
     public class CalvanexApplication : PlatformMvcApplication
     {
@@ -33,6 +37,36 @@ namespace Calvanex.Core
 
         public static bool InternalFeaturesMode { get; set; }
 
+        /// <summary>
+        /// The ASP.NET domain starts empty: the module is created here once more, as the runner
+        /// created it in the process's first domain, from the process's command line.
+        /// </summary>
+        protected override void Application_Start()
+        {
+            if (PContext.ExecutingModule == null)
+            {
+                var args = Environment.GetCommandLineArgs()
+                    .Where(a => a.StartsWith("/") && a.Contains(':'))
+                    .Select(a => a.Substring(1).Split(new[] { ':' }, 2))
+                    .GroupBy(p => p[0], StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(g => g.Key, g => g.Last()[1], StringComparer.OrdinalIgnoreCase);
+                string providerName;
+                ModuleDatabaseProvider provider;
+                if (!args.TryGetValue("provider", out providerName) || !Enum.TryParse(providerName, out provider))
+                    provider = ModuleDatabaseProvider.PostgreSql;
+                var assembly = typeof(CalvanexApplication).Assembly;
+                PModule.GetFactoryFor(assembly).CreateModule(ModuleFactory.GetNodeDataOrDefault(args), assembly, ModuleLoadFlags.ExecutingModule, provider);
+            }
+            base.Application_Start();
+        }
+
+        /// <summary>
+        /// No resource package here: the module's files are served from its folder.
+        /// </summary>
+        protected override void RegisterVirtualPathProvider()
+        {
+        }
+
         protected override void RegisterViewEngine(ViewEngineCollection engines)
         {
             engines.Clear();
@@ -46,15 +80,32 @@ namespace Calvanex.Core
 
             ControllerBuilder.Current.SetControllerFactory(new CalvanexControllerFactory());
 
-            var controllers = module.Context.Assembly.GetExportedTypes()
+            // The main module's controllers: those of the assemblies in the module's folder (031's
+            // too), the module's own first, so that a controller of the same name elsewhere wins.
+            var controllers = new[] { module.Context.Assembly }
+                .Concat(Directory.GetFiles(module.Context.Location, "*.dll", SearchOption.TopDirectoryOnly)
+                    .Select(f => Assembly.Load(AssemblyName.GetAssemblyName(f))))
+                .Distinct()
+                .SelectMany(a => a.GetExportedTypes())
                 .Where(t => !t.IsAbstract && typeof(IController).IsAssignableFrom(t));
             AreasTable.Areas.Add("*", new CalvanexArea("*", RouteTable.Routes, controllers));
-            RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",
-                new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+
+            // The /!/ modules and handlers of Web.config answer their paths, not MVC.
+            RouteTable.Routes.IgnoreRoute("!/{*path}");
+            RouteTable.Routes.MapRoute("AuthAdmin", "AuthAdmin/{action}",
+                new { controller = "AuthAdmin", action = "Admin" }).DataTokens["area"] = "Auth";
+            RouteTable.Routes.MapRoute("Prepare_SelectCourse", "Prepare/SelectCourse/{id}",
+                new { controller = "StHome", action = "SelectCourse", id = UrlParameter.Optional }).DataTokens["area"] = "Prepare";
 
             module.Plugins.RegisterRoutes(AreasTable.Areas, RouteTable.Routes);
 
+            // Last: it matches any path of up to three segments.
+            RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",
+                new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+
             GlobalFilters.Filters.Add(new HandleMvcErrorsAttribute());
+
+            new CalvanexAppHost(module.Database, module.Kernel.Resolver.Resolve<IReportEngine>()).Init();
         }
     }
 }
