@@ -7,11 +7,9 @@ namespace Calvanex.Web.Controllers.Security
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Catalogue.OrmLite;
     using Calvanex.Domain.Catalogue.OrmLite.Repositories;
-    using Calvanex.Domain.Common.Repositories;
     using Calvanex.Domain.Exam.NHibernate.Auth;
     using Calvanex.I18N.Security;
     using JALNOTIX.Core;
-    using JALNOTIX.Core.Challenges;
     using JALNOTIX.Core.Networking;
     using System.Web;
     using System.Web.Mvc;

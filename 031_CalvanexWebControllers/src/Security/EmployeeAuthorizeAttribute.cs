@@ -4,14 +4,8 @@ using System.Web.Mvc;
 using System.Security.Principal;
 
 using Calvanex.Core.Mvc.Security;
-using Calvanex.Domain.Exam.Assets;
 using Calvanex.Domain.Exam.NHibernate;
 using Calvanex.Domain.Exam.NHibernate.Auth;
-using Calvanex.Domain.Exam.NHibernate.DataServices;
-using Calvanex.Domain.Exam.NotPersisted;
-using AuthenticationData = Calvanex.Domain.Exam.NHibernate.AuthenticationData;
-using CalvanexIdentity = Calvanex.Domain.Exam.CalvanexIdentity;
-using Calvanex.Domain.LearningCenter.Assets;
 using Calvanex.Domain.LearningCenter.DataServices;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.NotPersisted;

@@ -7,18 +7,11 @@ using Calvanex.Core;
 using Calvanex.Core.Exceptions;
 using Calvanex.Core.Mvc.Security;
 using Calvanex.Domain.Catalogue;
-using Calvanex.Domain.Common.Filters;
-using Calvanex.Domain.Common.NotPersisted;
-using Calvanex.Domain.Exam.Assets;
 using Calvanex.Domain.Exam.NHibernate;
-using Calvanex.Domain.Exam.NotPersisted;
 using Calvanex.Domain.LearningCenter;
-using Calvanex.Domain.LearningCenter.Assets;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories;
-using Calvanex.UI.Security;
-using Calvanex.UI.Security.Session;
 
 using JALNOTIX.Core;
 using JALNOTIX.Core.Exceptions;
