@@ -6,6 +6,7 @@ using ProtoBuf;
 using Calvanex.Courses.Stubs;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
+using Calvanex.Courses.Generation.Packages;
 using Calvanex.I18N;
 
 namespace Calvanex.Courses

@@ -78,7 +78,7 @@ namespace Calvanex.Courses
                 Help = preprocess ? FixImgLinks(q.Help, prefix) : q.Help,
                 Text = preprocess ? FixImgLinks(q.Text, prefix) : q.Text,
                 Topic = q.Topic.Id,
-                Images = q.Images
+                Images = q.Images == null ? null : new Dictionary<string, string>(q.Images)
             };
         }
         protected virtual int WriteQuestions(ICoursePackageWriter writer, IEnumerable<CourseQuestion> questions, int version, bool preprocess)

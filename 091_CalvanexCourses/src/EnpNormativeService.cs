@@ -225,7 +225,7 @@ namespace Calvanex.Courses
 									Text = FixImgLinks (q, prefix, images, imagesUriCache),
 									Help = FixImgLinks (h, prefix, images, imagesUriCache),
 									Answers = FixAnswersImgLinks (answers, prefix, images, imagesUriCache),
-									AnswerType = answers.Count (a => a.IsCorrect) > 1 ? CourseAnswerType.MultipleChoise : CourseAnswerType.SingleChoise,
+									AnswerType = answers.Count (a => a.IsCorrect) > 1 ? CourseAnswerType.Multiple : CourseAnswerType.Single,
 									DocumentItems = items,
 									Images = images
 								};

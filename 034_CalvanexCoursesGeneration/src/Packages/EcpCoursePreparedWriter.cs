@@ -28,7 +28,7 @@ namespace Calvanex.Courses.Generation.Packages
 			_pathConversionRegEx = new Regex(@"^\d{7}_(?<name>.+)$");
 		}
 
-		protected override PackageFile CreateFile(PackagePartitionType partition, string targetPath, long offset, long length)
+		protected override PackageFile CreateFile(PackagePartitionType partition, string targetPath, int offset, int length)
 		{
 			var file = base.CreateFile(partition, targetPath, offset, length);
 			return new PackageFile(_pathConversionRegEx.Replace(

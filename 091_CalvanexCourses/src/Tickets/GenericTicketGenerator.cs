@@ -66,7 +66,7 @@ namespace Calvanex.Courses.Tickets
 
             if (_topics != null)
             {
-                var dict = _topics.ToDictionary(k => topics[k.Number - 1].Questions.AsEnumerable(), v => v.Percent);
+                var dict = _topics.ToDictionary(k => topics[k.Number - 1].Questions.AsEnumerable(), v => (double)v.Percent);
 
                 foreach (var r in GenerateTickets(dict))
                     yield return r;

@@ -258,7 +258,7 @@ namespace Calvanex.Courses.Generation.Generators.Normative
 					            Text = this.FixImgLinks(question, pathPrefix, imgs, imagesUriCache),
 					            Help = this.FixImgLinks(help, pathPrefix, imgs, imagesUriCache),
 					            Answers = this.FixAnswersImgLinks(answers, pathPrefix, imgs, imagesUriCache),
-					            AnswerType = answers.Count(a => a.IsCorrect) > 1 ? Domain.Common.Questions.CourseAnswerType.MultipleChoise : Domain.Common.Questions.CourseAnswerType.SingleChoise,
+					            AnswerType = answers.Count(a => a.IsCorrect) > 1 ? Domain.Common.Questions.CourseAnswerType.Multiple : Domain.Common.Questions.CourseAnswerType.Single,
 					            DocumentItems = docItems,
 					            Images = imgs
 				            };
