@@ -14,6 +14,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Rendarel.Notifications.Email.Contracts;
+using ServiceStack;
 
 namespace Calvanex.Domain.LearningCenter
 {

@@ -61,7 +61,7 @@ namespace Calvanex.Logic.Converters.Attempts
 
             var question = new CachedQuestionSchema
             {
-                AnswerType = source.Question.AllowMultiple ? CourseAnswerType.MultipleAnswers : CourseAnswerType.SingleAnswer,
+                AnswerType = source.Question.AllowMultiple ? CourseAnswerType.Multiple : CourseAnswerType.Single,
                 Text = source.Question.Text,
                 UniqueId = source.Question.UniqueId,
                 TopicMapped = topic,

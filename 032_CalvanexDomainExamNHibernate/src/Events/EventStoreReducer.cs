@@ -17,6 +17,7 @@ using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Logging;
 using ServiceStack.Text;
+using ServiceStack;
 using Log = JALNOTIX.Core.Logging.Log;
 
 namespace Calvanex.Domain.Exam.NHibernate.Events

@@ -24,6 +24,7 @@ using Calvanex.Domain.LearningCenter.Views;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using ServiceStack.Text;
+using ServiceStack;
 
 namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 {

@@ -24,6 +24,7 @@ using ServiceStack.Text;
 using Calvanex.Domain.Exam.NHibernate.Catalogue;
 using Calvanex.Domain.LearningCenter.Repositories;
 using JALNOTIX.Core;
+using ServiceStack;
 
 namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 {

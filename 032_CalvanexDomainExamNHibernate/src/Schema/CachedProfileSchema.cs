@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core.Data;
 using ServiceStack.Text;
+using ServiceStack;
 
 namespace Calvanex.Domain.Exam.NHibernate.Schema
 {

@@ -15,7 +15,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
         
         public virtual KnowledgeControlReason KnowledgeControlReason { get; set; }
 
-        public override AttemptType AttemptType => AttemptType.ExamAttempt;
+        public override AttemptType AttemptType => AttemptType.Exam;
         public virtual string ExamAreas { get; set; }
         public virtual bool? ProctoringStatus { get; set; }
 
@@ -34,18 +34,17 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
             get
             {
                 var displayText = string.Empty;
-                // Primary and General share one text, and any other reason returns an empty
+                // Each reason has its own text, and any other reason (Unknown) returns an empty
                 // string.
                 switch (KnowledgeControlReason)
                 {
                     case KnowledgeControlReason.Primary:
-                    case KnowledgeControlReason.General:
                         displayText = KnowledgeControlReasonResource.PrimaryAlternateName; break;
                     case KnowledgeControlReason.Scheduled:
                         displayText = KnowledgeControlReasonResource.ScheduledAlternateName; break;
                     case KnowledgeControlReason.Unscheduled:
                         displayText = KnowledgeControlReasonResource.UnscheduledAlternateName; break;
-                    case KnowledgeControlReason.Periodic:
+                    case KnowledgeControlReason.Periodical:
                         displayText = KnowledgeControlReasonResource.PeriodicalAlternateName; break;
                 }
                 return displayText;

@@ -6,6 +6,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
     /// </summary>
     public class PreliminaryExamAttemptSchema : ExamAttemptSchema
     {
-        public override AttemptType AttemptType => AttemptType.PreliminaryExamAttempt;
+        public override AttemptType AttemptType => AttemptType.PreliminaryExam;
     }
 }

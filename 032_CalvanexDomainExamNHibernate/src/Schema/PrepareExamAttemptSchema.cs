@@ -10,7 +10,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
     {
         public virtual CachedTicketSchema TicketMapped { get; set; }
 
-        public override AttemptType AttemptType => AttemptType.PrepareExamAttempt;
+        public override AttemptType AttemptType => AttemptType.TrainingExam;
 
         public virtual bool IsPassed
         { 

@@ -24,7 +24,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
 
         public virtual double AllowedMistakesPercent { get; set; }
 
-        public override AttemptType AttemptType => AttemptType.PrepareOnCourseAttempt;
+        public override AttemptType AttemptType => AttemptType.ExpressTestOnCourse;
 
         #region IEntity
 

@@ -9,6 +9,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
     {
         public virtual CachedTopicSchema TopicMapped { get; set; }
 
-        public override AttemptType AttemptType => AttemptType.PrepareOnTopicsAttempt;
+        public override AttemptType AttemptType => AttemptType.ExpressTestOnTopic;
     }
 }

@@ -105,8 +105,8 @@ namespace Calvanex.Courses.Generation.InfoPath
         private static CourseAnswerType SingleOrMultipleQuestionType(CourseQuestionAnswer[] answers)
         {
             return answers.Count(a => a.IsCorrect) <= 1
-                ? CourseAnswerType.SingleAnswer
-                : CourseAnswerType.MultipleAnswers;
+                ? CourseAnswerType.Single
+                : CourseAnswerType.Multiple;
         }
         protected virtual void SetQuestions(XElement topic, CourseTopic model, IList<CourseQuestion> questionsList, bool isQuestionnaire)
         {

@@ -6,7 +6,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping
     {
         public PrepareExamAttemptSchemaMap()
         {
-            DiscriminatorValue((int)AttemptType.Prepare);
+            DiscriminatorValue((int)AttemptType.TrainingExam);
             // This uses the same IsPassed column as profile attempts in the shared attempt table.
             Map(a => a.IsPassed);
             References(a => a.TicketMapped,

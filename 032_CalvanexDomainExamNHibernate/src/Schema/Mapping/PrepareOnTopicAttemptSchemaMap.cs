@@ -6,7 +6,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping
     {
         public PrepareOnTopicAttemptSchemaMap()
         {
-            DiscriminatorValue((int)AttemptType.PrepareOnTopic);
+            DiscriminatorValue((int)AttemptType.ExpressTestOnTopic);
             // The topic has no cascade, so it must already be saved.
             References(a => a.TopicMapped,
                         "TopicId");

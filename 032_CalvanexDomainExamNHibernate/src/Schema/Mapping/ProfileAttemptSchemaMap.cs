@@ -13,7 +13,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema.Mapping
         {
             // Rows with this discriminator load as profile attempts. The value must differ from
             // every other attempt subclass.
-            DiscriminatorValue((int)AttemptType.Profile);
+            DiscriminatorValue((int)AttemptType.ProfileAttempt);
             Map(a => a.IsPassed);
             // The database default of 0 applies to rows written without this column.
             Map(b => b.KnowledgeControlReason).CustomType<KnowledgeControlReason>().Default("0").Nullable();
