@@ -22,7 +22,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema.Views.Mapping
             Map(r => r.FinishTime);
             // EmployeeIdAsString and EmployeeId both read ConcreteEmployeeId, one as text and one
             // as Guid.
-            Map(r => r.EmployeeIdAsString).Column("ConcreteEmployeeId");
+            Map(r => r.EmployeeIdAsString).Column("ConcreteEmployeeId").ReadOnly();
             Map(r => r.EmployeeId).Column("ConcreteEmployeeId");
             Map(r => r.EmployeeNumber);
             Map(r => r.EmployeeFullName);
