@@ -6,7 +6,8 @@ namespace Calvanex.Logic.Converters
 {
     /// <summary>
     /// Converts a data contract to a new domain entity through the AutoMapper maps registered for the
-    /// pair; with ForceSaveToRepository the entity is saved in the current unit of work.
+    /// pair; with ForceSaveToRepository the entity is saved as a new one (its id comes from the
+    /// contract) in the current unit of work.
     /// </summary>
     public abstract class DomainEntityConverter<TSource, TEntity, TId> : IConverter<TSource, TEntity>
         where TEntity : class, IEntity<TId>
@@ -35,7 +36,7 @@ namespace Calvanex.Logic.Converters
         {
             TEntity entity = CreateNewEntity(source);
             if (ForceSaveToRepository && entity != null)
-                RepositoryFactory.CreateFor<TEntity, TId>().Save(entity);
+                RepositoryFactory.CreateFor<TEntity, TId>().Save(entity, true);
 
             return entity;
         }

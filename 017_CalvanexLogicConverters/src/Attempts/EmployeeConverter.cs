@@ -62,7 +62,7 @@ namespace Calvanex.Logic.Converters.Attempts
                 return null;
             }
 
-            return new CachedCompanySchema { Name = source.Company };
+            return new CachedCompanySchema { Name = source.Company, INN = string.Empty };
         }
     }
 
