@@ -1,15 +1,16 @@
 using System;
 using Calvanex.Core.Security;
 using JALNOTIX.Core;
+using JALNOTIX.Core.Web;
 
 namespace Calvanex.Core
 {
     /// <summary>
-    /// A Calvanex module: a platform module with plugins (modules/Calvanex.* folders, through its
+    /// A Calvanex module: a web module (CalvanexRunner serves it through its HttpServerFactory) with plugins (modules/Calvanex.* folders, through its
     /// plugins context) and an activation context (the licence state LimitUsers and
     /// CheckActivation read). Both are created on first use by the virtual factories.
     /// </summary>
-    public abstract class CalvanexModule : PModule
+    public abstract class CalvanexModule : AspNetModule
     {
         private readonly Lazy<IModulePluginsContext> _plugins;
         private readonly Lazy<IModuleActivationContext> _activation;

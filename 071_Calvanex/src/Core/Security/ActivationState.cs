@@ -31,5 +31,7 @@ namespace Calvanex.Core.Security
         Exclusive = 4,
 
         ExpiredSubscription = 5,
+        TrialExpired = 6,
+        HostingExpired = 7,
     }
 }
