@@ -2,6 +2,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     #region Using Directives
 
     using System;
+    using JetBrains.Annotations;
 
     using Calvanex.Courses;
     using Calvanex.Courses.Generation.Generators.Course;

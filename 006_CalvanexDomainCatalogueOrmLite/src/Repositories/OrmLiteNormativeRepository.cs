@@ -10,7 +10,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseSource = Calvanex.Courses.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
