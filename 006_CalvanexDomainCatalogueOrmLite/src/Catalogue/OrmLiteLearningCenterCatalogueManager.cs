@@ -846,7 +846,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// membership in the set replaces the catalogue branch check. When it is null, the branch
         /// check applies.
         /// </summary>
-        public virtual (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> coursesUpdateResult) FormUpdateCoursesData(HashSet<Guid> materials)
+        public virtual (IEnumerable<MaterialUpdateState> materialStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateCoursesData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
             LinkedList<MaterialUpdateState> materialUpdateStates= new LinkedList<MaterialUpdateState>();
@@ -917,7 +917,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// Same read-only pass as FormUpdateCoursesData, for trainings and without the commercial
         /// source filter.
         /// </summary>
-        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> trainingsUpdateResult) FormUpdateTrainingData(HashSet<Guid> materials)
+        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateTrainingData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
 

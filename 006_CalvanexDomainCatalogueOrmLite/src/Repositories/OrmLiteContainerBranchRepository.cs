@@ -218,13 +218,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                                   _predefinedBranchesProvider.PersonalNormativeBranch, true);
         }
 
-        public int GetGeneratedSubBranchId(string name, List<(int id, string name)> categoriesIdsWithNames)
+        public int GetGeneratedSubBranchId(string name, List<(int categoryId, string categoryName)> categoriesIdsWithNames)
         {
             return GetSubBranchId(name, _predefinedBranchesProvider.PersonalGeneratedSubBranch, false,
                                   categoriesIdsWithNames);
         }
 
-        public int GetUploadedSubBranchId(string name, List<(int id, string name)> categoriesIdsWithNames)
+        public int GetUploadedSubBranchId(string name, List<(int categoryId, string categoryName)> categoriesIdsWithNames)
         {
             return GetSubBranchId(name, _predefinedBranchesProvider.PersonalUploadedSubBranch, false,
                                   categoriesIdsWithNames);
