@@ -185,6 +185,15 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 MaterialType = MaterialType.Course
             };
         }
+
+        /// <summary>
+        /// Materials enter the catalogue through the catalogue manager (package import), not through
+        /// this repository, as in OrmLiteDeleteOnlyRepository.
+        /// </summary>
+        public override int Add(Course entity)
+        {
+            throw new NotSupportedException();
+        }
         protected override IEnumerable<SelectCourseByIdDto> SelectAll(IDbConnection db)
         {
             var data = db.Query<SelectCourseByIdDto>(SelectAllQuery, new { 

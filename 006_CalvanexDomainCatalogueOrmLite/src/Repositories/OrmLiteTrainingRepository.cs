@@ -102,6 +102,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
             };
         }
 
+        /// <summary>
+        /// Materials enter the catalogue through the catalogue manager (package import), not through
+        /// this repository, as in OrmLiteDeleteOnlyRepository.
+        /// </summary>
+        public override int Add(Training entity) {
+            throw new NotSupportedException();
+        }
+
         public override void Update(Training training) {
             using (var connection = ConnectionFactory.OpenDbConnection()) {
                 using (var transaction = connection.OpenTransaction(IsolationLevel.Serializable)) {
