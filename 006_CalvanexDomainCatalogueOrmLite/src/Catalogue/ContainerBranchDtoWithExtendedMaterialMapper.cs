@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
@@ -7,7 +8,6 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Data.Filter;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

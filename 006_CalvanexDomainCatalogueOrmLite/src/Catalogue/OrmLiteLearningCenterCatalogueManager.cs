@@ -5,24 +5,16 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using JALNOTIX.Core;
-using Calvanex.Core.Extensions;
-using Calvanex.Core.Model.Repositories;
+using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
-using Calvanex.Domain.Catalogue.OrmLite.Extensions;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Catalogue.I18N;
 using Calvanex.Domain.Catalogue.NonPersisted;
 using Calvanex.Courses;
-using Calvanex.Courses.Extensions;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Facades.Training;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
 using ServiceStack.OrmLite;
 using static Calvanex.Courses.Extensions.MultimediaExtensions;
 
@@ -48,9 +40,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         public OrmLiteLearningCenterCatalogueManager(
             NodeData node, 
             IDbConnectionFactoryFactory factory,
-            IMaterialRepository<ICourseFacade> coursesRepository,
-            IMaterialRepository<INormativeFacade> normativesRepository,
-            IMaterialRepository<ITrainingFacade> trainingsRepository,
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
+            global::Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository,
+            global::Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository,
             IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider,
             IActivationNumberProvider activationNumberProvider,
             IAdoNetUpdateEventLogger updateEventLogger,
@@ -111,11 +103,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
         protected IAdoNetUpdateEventLogger EventLogger { get; private set; }
 
-        protected IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
 
-        protected IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
 
-        protected IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
 
         protected IPredefinedCatalogueBranchesProvider PredefinedCatalogueBranchesProvider { get; private set; }
 
@@ -854,7 +846,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// membership in the set replaces the catalogue branch check. When it is null, the branch
         /// check applies.
         /// </summary>
-        public virtual (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> coursesUpdateResult) FormUpdateCoursesData(HashSet<Guid> materials)
+        public virtual (IEnumerable<MaterialUpdateState> materialStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateCoursesData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
             LinkedList<MaterialUpdateState> materialUpdateStates= new LinkedList<MaterialUpdateState>();
@@ -925,7 +917,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// Same read-only pass as FormUpdateCoursesData, for trainings and without the commercial
         /// source filter.
         /// </summary>
-        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> trainingsUpdateResult) FormUpdateTrainingData(HashSet<Guid> materials)
+        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateTrainingData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Calvanex.Core;
-using Calvanex.Core.Model.Materials;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Normatives;
@@ -11,7 +10,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseSource = Calvanex.Courses.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -20,7 +19,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// ActiveMaterialsOnNodes rows for this node that are turned on, so a document switched off
     /// here is not found even if it exists in Materials.
     /// </summary>
-    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Normatives.INormativeRepository
+    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Calvanex.Domain.Catalogue.Normatives.INormativeRepository
     {
         internal const string SelectNormativeIdByBranchId = @"SELECT m.Id FROM ActiveMaterialsOnNodes amon INNER JOIN Materials m ON amon.ConcreteMaterialId = m.Id INNER JOIN Branches b ON b.UniqueId = amon.MaterialUniqueId WHERE amon.NodeId = @nodeId AND amon.CatalogueType = @materialType AND amon.IsTurnedOn = true " + SelectByBranchIdWhereAddition;
         
@@ -53,9 +52,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private const string SelectByBranchIdWhereAddition = " AND b.Id = @id ";
         private NodeData _node;
-        private Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> _facadeRepository;
+        private global::Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> _facadeRepository;
         
-        public OrmLiteNormativeRepository(NodeData node, ServiceStack.OrmLite.IDbConnectionFactory dbConnectionFactory, Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> facadeRepository) : base(dbConnectionFactory)
+        public OrmLiteNormativeRepository(NodeData node, ServiceStack.OrmLite.IDbConnectionFactory dbConnectionFactory, global::Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> facadeRepository) : base(dbConnectionFactory)
         {
             if (node == null)
                 throw new ArgumentNullException("node");
