@@ -5,8 +5,6 @@ using Calvanex.Courses;
 using Calvanex.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core;
-using Calvanex.Core.Updates;
-using Calvanex.Courses.StaticDefinitions;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Entities;
 using log4net;
