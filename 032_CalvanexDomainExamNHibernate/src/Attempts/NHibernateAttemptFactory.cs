@@ -4,8 +4,7 @@ using System.Linq;
 using NHibernate.Linq;
 using Calvanex.Configuration;
 using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Exam.Attempts;
 using Calvanex.Domain.Exam.Entities;
@@ -41,7 +40,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         private readonly IMaterialCodesWithExamAreasProvider _materialCodesWithExamAreasProvider;
         private readonly IProfileExamAreaProvider _profileExamAreaProvider;
         private readonly IExistingAttemptProvider _existingAttemptProvider;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly INativeDbConnection _nativeDbConnection;
         private readonly IFlattenedProfileResultRepository _flattenedProfileResultRepository;
         private readonly IDisconnectedCourseByTagRepository _disconnectedCourseByTagRepository;
@@ -55,7 +54,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         private readonly CachedSiteFactory _cachedSiteFactory;
 
         public NHibernateAttemptFactory(IRepositoryFactory repoFactory, IUnitOfWorkFactory uowFactory, ISessionManager sessionManager,
-            ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository, IShuffler shuffler,
+            ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, IShuffler shuffler,
             IMaterialCodesWithExamAreasProvider materialCodesWithExamAreasProvider,
             IProfileExamAreaProvider profileExamAreaProvider,
             IExistingAttemptProvider existingAttemptProvider, IReadOnlyDisconnectedEntityRepositoryWithParams<AppoinmentGroup, AppoinmentGroupFilter> appointmentGroupRepository,
@@ -259,7 +258,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         /// recorded ticket and questions are reproduced.
         /// </summary>
         private TAttempt CreateExamAttemptBase<TAttempt>(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade, AddAttemptEvent addAttemptEvent = null) where TAttempt : PrepareExamAttemptSchema, new()
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade, AddAttemptEvent addAttemptEvent = null) where TAttempt : PrepareExamAttemptSchema, new()
         {
             var cachedCourse = _cachedCourseFactory.GetOrCreateCachedCourse(concreteCourse, facade);
 
@@ -291,7 +290,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return attempt;
         }
 
-        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByVirtualCourse(Employee concreteEmployee, Catalogue.Entities.Course concreteCourse, CachedTicketSchema cachedTicket)
+        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByVirtualCourse(Employee concreteEmployee, Calvanex.Domain.Catalogue.Entities.Course concreteCourse, CachedTicketSchema cachedTicket)
         {
             var concreteGroup = GetConcreteGroup(concreteEmployee.Group.Id);
 
@@ -315,7 +314,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return courseQuestions;
         }
 
-        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByRealCourse(Catalogue.Entities.Course concreteCourse,
+        private IEnumerable<CourseQuestion> GetQuestionsForAttemptByRealCourse(Calvanex.Domain.Catalogue.Entities.Course concreteCourse,
             ICourseFacade facade, Employee concreteEmployee, CachedTicketSchema cachedTicket,
             CourseTicket courseTicket,
             AddAttemptEvent addAttemptEvent, bool isQuestionnaire)
@@ -349,7 +348,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareExamAttemptSchema CreatePrepareExamAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade)
         {
             var attempt = CreateExamAttemptBase<PrepareExamAttemptSchema>(cfg, concreteEmployee, concreteCourse, facade);
 
@@ -357,7 +356,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareOnCourseAttemptSchema CreatePrepareOnCourseAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, double questionsFromTopicPercent, double mistakesPercent)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, double questionsFromTopicPercent, double mistakesPercent)
         {
             // Built without a facade and with no tasks. The percentages are only stored on the
             // attempt.
@@ -372,7 +371,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         }
 
         protected virtual PrepareOnTopicAttemptSchema CreatePrepareOnTopicAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
-            Catalogue.Entities.Course concreteCourse, ICourseFacade facade, Guid topicId)
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade, Guid topicId)
         {
             // Fails before any cached rows or attempt are created.
             var courseTopic = facade.Topics.GetById(topicId);
@@ -400,7 +399,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             return attempt;
         }
 
-        private Catalogue.Entities.Course GetCourse(int materialBranchId)
+        private Calvanex.Domain.Catalogue.Entities.Course GetCourse(int materialBranchId)
         {
             var concreteCourse = _courseRepository.GetByBranchId(materialBranchId);
 

@@ -11,15 +11,12 @@ using Calvanex.Reporting;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Data.Npgsql;
 using JALNOTIX.Core.Extensions;
 using JALNOTIX.Core.Logging;
-using JALNOTIX.Core.Xml.EntityMapping;
 
 using ServiceStack.DataAnnotations;
 using ServiceStack.OrmLite;
 
-using Package;
 
 namespace Calvanex.UpdatePolicies.From_5_1_5_To_5_2_0
 {

@@ -1,11 +1,11 @@
 using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Dto;
-using Calvanex.Domain.Exam.NHibernate.Repositories.Interfaces;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

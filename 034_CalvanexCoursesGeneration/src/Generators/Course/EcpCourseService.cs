@@ -1,4 +1,4 @@
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Courses.Generation.Packages.Trainings.Models;
@@ -6,9 +6,8 @@ using Calvanex.Courses.Generation.Packages.Trainings.Readers;
 using Calvanex.Courses.Generation.Storage;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Courses.Generation.Tickets.Format;
-using Calvanex.Courses.Model;
 using Calvanex.Courses.Model.Dto;
-using Calvanex.Courses.Packages;
+using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using Calvanex.Docx;
 using Calvanex.Docx.DocumentStructure;
@@ -34,7 +33,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
     public class EcpCourseService : ICourseService
     {
         private readonly ICryptoService _service;
-        private readonly IMaterialRepository<ICourseFacade> _courseRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _courseRepository;
         private readonly ICourseFilter _courseFilter;
 
         /// <summary>
@@ -48,7 +47,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
         /// </summary>
         private static readonly Regex TopicNameRegex = new Regex(@"(\w*\s)(\d+)(\.\s.*)", RegexOptions.Compiled);
 
-        public EcpCourseService(ICryptoService service, IMaterialRepository<ICourseFacade> courseRepository)
+        public EcpCourseService(ICryptoService service, Calvanex.Core.IMaterialRepository<ICourseFacade> courseRepository)
         {
             _service = service;
             _courseRepository = courseRepository;
