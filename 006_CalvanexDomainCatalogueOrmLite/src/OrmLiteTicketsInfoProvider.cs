@@ -1,6 +1,5 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
@@ -11,10 +10,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite
 {
     public class OrmLiteTicketsInfoProvider : ITicketsInfoProvider
     {
-        private readonly IMaterialRepository<ICourseFacade> _coursesRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _coursesRepository;
         private readonly ITicketRepositoryFactory _ticketRepositoryFactory;
 
-        public OrmLiteTicketsInfoProvider(IMaterialRepository<ICourseFacade> coursesRepository,
+        public OrmLiteTicketsInfoProvider(Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
             ITicketRepositoryFactory ticketRepositoryFactory)
         {
             if (coursesRepository == null)

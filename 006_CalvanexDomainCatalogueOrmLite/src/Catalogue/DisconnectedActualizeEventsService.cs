@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
@@ -27,14 +26,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private readonly IMaterialThemesProvider<PrepareTrainingMaterialTheme> _trainingThemesProvider;
         private readonly ICourseRepository _courseRepository;
         private readonly IRepository<Node, Guid> _nodeRepository;
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public DisconnectedActualizeEventsService(IDbConnectionFactory connectionFactory, 
             IMaterialThemesProvider<PrepareCourseMaterialTheme> courseThemesProvider, 
             IMaterialThemesProvider<PrepareTrainingMaterialTheme> trainingThemesProvider,  
             ICourseRepository courseRepository, 
             IRepository<Node, Guid> nodeRepository,
-            IMaterialRepository<ICourseFacade> materialRepository)
+            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (connectionFactory == null) 
                 throw new InvalidOperationException("connectionFactory");

@@ -1,8 +1,5 @@
 using System.Data;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Facades.Training;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities.Courses;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
@@ -17,9 +14,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     {
         public OrmLiteCalvanexClientCatalogueManager(JALNOTIX.Core.NodeData node
             , IDbConnectionFactoryFactory factory
-            , IMaterialRepository<ICourseFacade> coursesRepository
-            , IMaterialRepository<INormativeFacade> normativesRepository
-            , IMaterialRepository<ITrainingFacade> trainingsRepository
+            , Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository
+            , Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository
+            , Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository
             , IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider
             , IActivationNumberProvider activationNumberProvider
             , IAdoNetUpdateEventLogger eventLogger

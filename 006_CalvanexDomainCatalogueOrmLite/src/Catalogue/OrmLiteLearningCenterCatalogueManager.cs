@@ -6,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using JALNOTIX.Core;
 using Calvanex.Core.Extensions;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
@@ -17,12 +16,6 @@ using Calvanex.Domain.Common;
 using Calvanex.Domain.Catalogue.I18N;
 using Calvanex.Domain.Catalogue.NonPersisted;
 using Calvanex.Courses;
-using Calvanex.Courses.Extensions;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Facades.Training;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
 using ServiceStack.OrmLite;
 using static Calvanex.Courses.Extensions.MultimediaExtensions;
 
@@ -48,9 +41,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         public OrmLiteLearningCenterCatalogueManager(
             NodeData node, 
             IDbConnectionFactoryFactory factory,
-            IMaterialRepository<ICourseFacade> coursesRepository,
-            IMaterialRepository<INormativeFacade> normativesRepository,
-            IMaterialRepository<ITrainingFacade> trainingsRepository,
+            Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
+            Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository,
+            Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository,
             IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider,
             IActivationNumberProvider activationNumberProvider,
             IAdoNetUpdateEventLogger updateEventLogger,
@@ -111,11 +104,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
         protected IAdoNetUpdateEventLogger EventLogger { get; private set; }
 
-        protected IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
+        protected Calvanex.Core.IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
 
-        protected IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
+        protected Calvanex.Core.IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
 
-        protected IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
+        protected Calvanex.Core.IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
 
         protected IPredefinedCatalogueBranchesProvider PredefinedCatalogueBranchesProvider { get; private set; }
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Content;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
-using Calvanex.Core.Model.Repositories;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
@@ -16,10 +14,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
     public class OrmLiteCourseQuestionProvider : ICourseQuestionProvider
     {
         Course _course;
-        IMaterialRepository<ICourseFacade> _facadeRepository;
+        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         Lazy<ICourseFacade> _facade;
 
-        public OrmLiteCourseQuestionProvider(Course course, IMaterialRepository<ICourseFacade> facadeRepository)
+        public OrmLiteCourseQuestionProvider(Course course, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (course == null) throw new ArgumentNullException("course");
             if (facadeRepository == null) throw new ArgumentNullException("facadeRepository");

@@ -1,15 +1,14 @@
 using System;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Content;
 using Calvanex.Domain.Catalogue.Entities;
-using Calvanex.Core.Model.Repositories;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
     public class OrmLiteCourseQuestionProviderFactory : ICourseQuestionProviderFactory
     {
-        IMaterialRepository<ICourseFacade> _facadeRepository;
-        public OrmLiteCourseQuestionProviderFactory(IMaterialRepository<ICourseFacade> facadeRepository)
+        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        public OrmLiteCourseQuestionProviderFactory(Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (facadeRepository == null) throw new ArgumentNullException("facadeRepository");
             _facadeRepository = facadeRepository;

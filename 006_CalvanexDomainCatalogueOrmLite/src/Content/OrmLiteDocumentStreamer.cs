@@ -2,11 +2,9 @@ using System;
 using System.IO;
 using System.Text;
 using Calvanex.Courses.Caching;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.I18N;
 using Calvanex.Domain.Catalogue.Rendering;
-using Calvanex.Core.Model.Repositories;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {

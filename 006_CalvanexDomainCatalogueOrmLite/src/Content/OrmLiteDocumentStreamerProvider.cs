@@ -1,8 +1,5 @@
 using Calvanex.Courses.Caching;
-using Calvanex.Courses.Facades.Course;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
-using Calvanex.Core.Model.Repositories;
+using Calvanex.Courses;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
@@ -12,9 +9,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
     public class OrmLiteDocumentStreamerProvider
     {
         ICourseRepository _courseRepository;
-        IMaterialRepository<ICourseFacade> _facadeRepository;
+        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository)
+        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (courseRepository == null) throw new System.ArgumentNullException("courseRepository");
             if (facadeRepository == null) throw new System.ArgumentNullException("facadeRepository");

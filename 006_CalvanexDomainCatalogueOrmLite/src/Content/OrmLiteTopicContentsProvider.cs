@@ -3,8 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Content;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -18,9 +17,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
 	public class OrmLiteTopicContentsProvider : ITopicContentsProvider
 	{
 		private readonly ICourseRepository _courseRepository;
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-		public OrmLiteTopicContentsProvider(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicContentsProvider(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if ( courseRepository == null )
 			{

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Normatives;
 
@@ -15,9 +13,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
     /// </summary>
     public class OrmLiteNormativeContentsProvider : INormativeContentsProvider
     {
-        private IMaterialRepository<INormativeFacade> _facadeRepository;
+        private Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
 
-        public OrmLiteNormativeContentsProvider(IMaterialRepository<INormativeFacade> facadeRepository)
+        public OrmLiteNormativeContentsProvider(Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository)
         {
             if (facadeRepository == null)
             {

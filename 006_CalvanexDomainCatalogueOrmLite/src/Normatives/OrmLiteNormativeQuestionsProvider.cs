@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Normatives;
@@ -35,10 +33,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             "WHERE netq.ConcreteNormativeId = @normativeId AND net.ExcerptId = @excerptId AND nqce.ParentItemId = @itemId";
 
         private INormativeRepository _normativeRepository;
-        private IMaterialRepository<INormativeFacade> _facadeRepository;
+        private Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
         private IDbConnectionFactory _connectionFactory;
 
-        public OrmLiteNormativeQuestionsProvider(IDbConnectionFactory connectionFactory, IMaterialRepository<INormativeFacade> facadeRepository, INormativeRepository normativeRepository)
+        public OrmLiteNormativeQuestionsProvider(IDbConnectionFactory connectionFactory, Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository, INormativeRepository normativeRepository)
         {
             if (connectionFactory == null)
             {

@@ -3,13 +3,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
 
     using System;
 
-    using Calvanex.Courses.Facades.Course;
-    using Calvanex.Courses.Facades.Normative;
+    using Calvanex.Courses;
     using Calvanex.Courses.Generation.Generators.Course;
     using Calvanex.Courses.Generation.Tickets;
     using Calvanex.Courses.Model.Dto;
-    using Calvanex.Core.Model.Repositories;
-    using Calvanex.Domain.Catalogue.Catalogue;
+        using Calvanex.Domain.Catalogue.Catalogue;
     using Calvanex.Domain.Catalogue.Entities.Pseudo;
     using Calvanex.Domain.Catalogue.Normatives;
     using Calvanex.Domain.Catalogue.OrmLite.Repositories;
@@ -31,9 +29,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
 
         protected INodesRepository NodesRepository { get; private set; }
 
-        protected IMaterialRepository<INormativeFacade> NormativeFacadeRepository { get; private set; }
+        protected Calvanex.Core.IMaterialRepository<INormativeFacade> NormativeFacadeRepository { get; private set; }
 
-        protected IMaterialRepository<ICourseFacade> CourseFacadeRepository { get; private set; }
+        protected Calvanex.Core.IMaterialRepository<ICourseFacade> CourseFacadeRepository { get; private set; }
 
         protected IPredefinedCatalogueBranchesProvider PredefinedCatalogueBranchesProvider { get; private set; }
 
@@ -49,8 +47,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
             [NotNull] IDbConnectionFactory connectionFactory,
             [NotNull] IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider,
             [NotNull] INodesRepository nodesRepository,
-            [NotNull] IMaterialRepository<INormativeFacade> normativeFacadeRepo,
-            [NotNull] IMaterialRepository<ICourseFacade> courseFacadeRepo,
+            [NotNull] Calvanex.Core.IMaterialRepository<INormativeFacade> normativeFacadeRepo,
+            [NotNull] Calvanex.Core.IMaterialRepository<ICourseFacade> courseFacadeRepo,
             [NotNull] ICourseService courseService,
             [NotNull] IActivationNumberProvider activationNumberProvider) {
             if (connectionFactory == null) {

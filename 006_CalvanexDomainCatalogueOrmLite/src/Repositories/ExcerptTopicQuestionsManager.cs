@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
@@ -62,11 +60,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			@" VALUES ({0}, '{2}', {1});";
 
 		private readonly NodeData _nodeData;
-		private readonly IMaterialRepository<INormativeFacade> _materialRepository;
+		private readonly Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
 
 		public ExcerptTopicQuestionsManager(
 			NodeData nodeData,
-			IMaterialRepository<INormativeFacade> materialRepository)
+			Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 		{
 			if (materialRepository == null)
 				throw new ArgumentNullException("materialRepository");

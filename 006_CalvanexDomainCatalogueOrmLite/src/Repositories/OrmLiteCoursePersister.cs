@@ -15,15 +15,11 @@ using Calvanex.Courses.Generation.Storage;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Domain.Catalogue.Entities;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Extensions;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
-using Calvanex.Courses.Facades.Training;
 using Calvanex.Courses.Generation;
 using Calvanex.Domain.Catalogue.Interfaces;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -61,14 +57,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
         private readonly JALNOTIX.Core.NodeData _nodeData;
 
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public OrmLiteCoursePersister(ICourseService courseService,
             JALNOTIX.Core.NodeData nodeData,
             IActivationNumberProvider activationNumberProvider, 
             ITicketGeneratorFactory<CourseTopic, CourseQuestion, CourseTicket> ticketGeneratorFactory,
             ITrainingLoader trainingLoader,
-            IMaterialRepository<ICourseFacade> materialRepository)
+            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (nodeData == null) throw new ArgumentNullException("nodeData");
             if (courseService == null) throw new ArgumentNullException("courseService");

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
@@ -96,9 +95,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         private readonly Common.IRepository<Node, Guid> _nodeRepository;
 
         // Интерфейс для файлов
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-        public OrmLiteCourseRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, IMaterialRepository<ICourseFacade> facadeRepository, Common.IRepository<Node, Guid> nodeRepository)
+        public OrmLiteCourseRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, Common.IRepository<Node, Guid> nodeRepository)
             : base(connectionFactory)
         {
             if (nodeData == null)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Common;
@@ -12,9 +12,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
-using Calvanex.Courses.Facades.Training;
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
@@ -50,8 +48,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private readonly ICoursePersister _coursePersister;
         private readonly ICourseRepository _courseRepository;
         private readonly IRepository<Node, Guid> _nodeRepository;
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
-        private readonly IMaterialRepository<ITrainingFacade> _trainingRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ITrainingFacade> _trainingRepository;
 		private IDisconnectedActualizeEventsService _actualizeEventsService;
 		/// <summary>
 		/// actualizeEventsService is not checked and may be null. UpdateCourse then skips
@@ -59,8 +57,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public OrmLiteCreatedByUserBranchRepository(NodeData nodeData, IDbConnectionFactory factory,
             IRepository<Node, Guid> nodeRepository, IContainerBranchRepository containerBranchRepository,
-            ICourseRepository courseRepository, ICoursePersister coursePersister, IMaterialRepository<ICourseFacade> materialRepository,
-			IMaterialRepository<ITrainingFacade> trainingRepository, IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
+            ICourseRepository courseRepository, ICoursePersister coursePersister, Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository,
+			Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingRepository, IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
 			IDisconnectedActualizeEventsService actualizeEventsService)
             : base(factory, nodeData, containerBranchRepository, materialCategoryRepository)
         {

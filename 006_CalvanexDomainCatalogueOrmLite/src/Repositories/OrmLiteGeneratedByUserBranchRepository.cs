@@ -5,8 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Calvanex.Courses.Generation.Tickets;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
@@ -377,7 +376,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
               new ConcurrentDictionary<int, bool>();
         private readonly IRepository<Node, Guid> _nodeRepository;
         private readonly ICourseRepository _courseRepository;
-        private readonly IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
         private readonly ITestGenerator _testGenerator;
 
         #endregion
@@ -392,7 +391,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
             IContainerBranchRepository containerBranchRepository,
             IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
             ICourseRepository courseRepository, ITestGenerator testGenerator,
-            IMaterialRepository<ICourseFacade> materialRepository) :
+            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository) :
             base(factory, nodeData, containerBranchRepository, materialCategoryRepository)
         {
             if (nodeRepository == null)

@@ -5,8 +5,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	using System.Data;
 	using System.Linq;
 
-	using Calvanex.Core.Model.Repositories;
-	using Calvanex.Courses.Facades.Normative;
+		using Calvanex.Courses;
 
 	using Calvanex.Domain.Catalogue.E;
 	using Calvanex.Domain.Catalogue.Entities;
@@ -46,7 +45,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// <summary>
 		/// node, topicRepository and materialRepository are required.
 		/// </summary>
-		public OrmLiteNormativeExcerptRepository(NodeData node, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, IMaterialRepository<INormativeFacade> materialRepository)
+		public OrmLiteNormativeExcerptRepository(NodeData node, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 			: base(connectionFactory)
 		{
 			if (node == null)

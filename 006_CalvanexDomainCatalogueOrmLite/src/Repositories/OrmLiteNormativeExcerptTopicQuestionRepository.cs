@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ServiceStack.OrmLite;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Normatives;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Common;
-using Calvanex.Courses.Facades.Normative;
-using Calvanex.Core.Model.Repositories;
 using JALNOTIX.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
@@ -88,7 +85,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
         private readonly IDbConnectionFactory _connectionFactory;
         private readonly INormativeExcerptTopicRepository _topicRepository;
-        private readonly IMaterialRepository<INormativeFacade> _materialRepository;
+        private readonly Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
         private readonly NodeData _nodeData;
         private readonly int _topicId;
 
@@ -97,7 +94,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             NodeData nodeData,
             IDbConnectionFactory connectionFactory,
             INormativeExcerptTopicRepository topicRepository,
-            IMaterialRepository<INormativeFacade> materialRepository)
+            Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
         {
             if (nodeData == null)
             {

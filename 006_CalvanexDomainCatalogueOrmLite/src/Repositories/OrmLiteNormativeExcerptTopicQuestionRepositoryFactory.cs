@@ -1,6 +1,5 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Normatives;
 using ServiceStack.OrmLite;
 using JALNOTIX.Core;
@@ -15,14 +14,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	{
 		private readonly IDbConnectionFactory _connectionFactory;
 		private readonly INormativeExcerptTopicRepository _topicRepository;
-		private readonly IMaterialRepository<INormativeFacade> _materialRepository;
+		private readonly Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
 		private readonly NodeData _nodeData;
 
 		/// <summary>
 		/// Every dependency is required; a null one fails here rather than when a repository is
 		/// first used.
 		/// </summary>
-		public OrmLiteNormativeExcerptTopicQuestionRepositoryFactory(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, IMaterialRepository<INormativeFacade> materialRepository)
+		public OrmLiteNormativeExcerptTopicQuestionRepositoryFactory(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeExcerptTopicRepository topicRepository, Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 		{
 			if (nodeData == null)
 			{

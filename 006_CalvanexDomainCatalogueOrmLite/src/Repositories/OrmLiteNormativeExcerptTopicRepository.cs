@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Normative;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Normatives;
@@ -29,7 +28,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private readonly LazyNormativeProvider<int> _lazyNormativeProvider;
 		private readonly ExcerptTopicQuestionsManager _topicQuestionsManager;
 
-		public OrmLiteNormativeExcerptTopicRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeRepository normativeRepository, IMaterialRepository<INormativeFacade> materialRepository)
+		public OrmLiteNormativeExcerptTopicRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeRepository normativeRepository, Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 		: base(connectionFactory)
 		{
 			if (nodeData == null)

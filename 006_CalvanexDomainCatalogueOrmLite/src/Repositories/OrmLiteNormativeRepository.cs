@@ -53,9 +53,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private const string SelectByBranchIdWhereAddition = " AND b.Id = @id ";
         private NodeData _node;
-        private Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> _facadeRepository;
+        private Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> _facadeRepository;
         
-        public OrmLiteNormativeRepository(NodeData node, ServiceStack.OrmLite.IDbConnectionFactory dbConnectionFactory, Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> facadeRepository) : base(dbConnectionFactory)
+        public OrmLiteNormativeRepository(NodeData node, ServiceStack.OrmLite.IDbConnectionFactory dbConnectionFactory, Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> facadeRepository) : base(dbConnectionFactory)
         {
             if (node == null)
                 throw new ArgumentNullException("node");

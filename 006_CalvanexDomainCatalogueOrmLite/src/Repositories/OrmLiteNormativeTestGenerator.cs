@@ -3,9 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Courses;
-using Calvanex.Courses.Facades.Normative;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
@@ -38,12 +36,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         private const string GetQuestionsDistributionQuery = @"SELECT net.Id as TopicId, net.Name as TopicName, netq.QuestionId, m.FileName, netp.""percent"" FROM NormativeExcerptTopicPercents netp INNER JOIN Branches b ON netp.GeneratedFromNormativesUserMaterialBranchId = b.Id INNER JOIN NormativeExcerptTopics net ON net.Id = netp.NormativeExcerptTopicId INNER JOIN NormativeExcerpts ne ON net.ExcerptId = ne.Id INNER JOIN NormativeExcerptTopicQuestions netq ON netq.NormativeExcerptTopicId = net.Id INNER JOIN Materials m ON m.Id = netq.ConcreteNormativeId WHERE ne.NodeId = @nodeId AND b.Id = @branchId AND b.Type = 'GeneratedFromNormativeMaterialBranch'";
         
         private NodeData _nodeData;
-        private Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> _facadeRepository;
+        private Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> _facadeRepository;
         private Courses.Generation.Tickets.ITicketGeneratorFactory<Calvanex.Courses.Model.Dto.TopicDto, Guid, TicketDto> _ticketGeneratorFactory;
         private Courses.Generation.Generators.Course.ICourseService _courseService;
         private IActivationNumberProvider _activationNumberProvider;
         
-        public OrmLiteNormativeTestGenerator(NodeData nodeData, Core.Model.Repositories.IMaterialRepository<Courses.Facades.Normative.INormativeFacade> facadeRepository, ITicketGeneratorFactory<TopicDto, Guid, TicketDto> ticketGeneratorFactory, ICourseService courseService, IActivationNumberProvider activationNumberProvider)
+        public OrmLiteNormativeTestGenerator(NodeData nodeData, Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> facadeRepository, ITicketGeneratorFactory<TopicDto, Guid, TicketDto> ticketGeneratorFactory, ICourseService courseService, IActivationNumberProvider activationNumberProvider)
         {
             if (nodeData == null)
                 throw new ArgumentNullException("nodeData");

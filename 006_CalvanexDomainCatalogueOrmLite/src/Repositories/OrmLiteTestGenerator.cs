@@ -11,10 +11,8 @@ using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
 using Calvanex.Core;
-using Calvanex.Courses.Model;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Courses.Generation.Tickets;
@@ -29,7 +27,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     {
         private readonly NodeData _nodeData;
         private readonly ICourseService _courseService;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly IActivationNumberProvider _activationNumberProvider;
         private readonly ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> _ticketGeneratorAggregatable;
         /// <summary>
@@ -38,7 +36,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private const string _maxVersionQuery = "SELECT COALESCE(MAX(version), 0) FROM materials WHERE MaterialId = @Id";
 
-        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, IMaterialRepository<ICourseFacade> facadeRepository
+        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository
             , IActivationNumberProvider activationNumberProvider, ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> ticketGeneratorAggregatable)
         {
             if (nodeData == null)

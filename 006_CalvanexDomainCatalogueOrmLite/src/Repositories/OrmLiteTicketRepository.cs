@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
-using Calvanex.Courses.Model;
-using Calvanex.Courses.Unique;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Tickets;
@@ -23,7 +20,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     {
         private readonly Entities.Course _course;
         private readonly ICourseRepository _courseRepository;
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly ICourseService _courseService;
         /// <summary>
         /// The lock is static, so deletes are serialized across all instances. A file delete and
@@ -31,7 +28,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private static readonly object _lockDeleteTicket = new object();
         public OrmLiteTicketRepository(Entities.Course course, ICourseRepository courseRepository, 
-                                       IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
+                                       Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
         {
             if (course == null)
                 throw new ArgumentException("course should contain value");

@@ -1,6 +1,5 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Tickets;
@@ -12,11 +11,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// </summary>
     public class OrmLiteTicketRepositoryFactory : ITicketRepositoryFactory
     {
-        private IMaterialRepository<ICourseFacade> _facadeRepository;
+        private Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private ICourseRepository _courseRepository;
         private ICourseService _courseService;
 
-        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
+        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
         {
             if (facadeRepository == null)
                 throw new ArgumentNullException("facadeRepository");

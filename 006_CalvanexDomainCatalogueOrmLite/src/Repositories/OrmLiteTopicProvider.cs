@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.I18N;
@@ -13,10 +12,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	// ReSharper disable once UnusedMember.Global
 	public class OrmLiteTopicProvider : ITopicsProvider
 	{
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 		private readonly Course _course;
 
-		public OrmLiteTopicProvider(Course course, IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicProvider(Course course, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if (course == null)
 				throw new ArgumentNullException("course");

@@ -1,15 +1,14 @@
 using System;
-using Calvanex.Core.Model.Repositories;
-using Calvanex.Courses.Facades.Course;
+using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
 	public class OrmLiteTopicProviderFactory : ITopicsProviderFactory
 	{
-		private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-		public OrmLiteTopicProviderFactory(IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicProviderFactory(Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if (facadeRepository == null)
 				throw new ArgumentNullException("coursesRepository");

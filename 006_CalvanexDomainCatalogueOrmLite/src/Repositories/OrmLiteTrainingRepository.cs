@@ -20,20 +20,19 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using JALNOTIX.Core;
 
     using ServiceStack.OrmLite;
-    using Calvanex.Core.Model.Repositories;
-
+    
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =
             "DISTINCT m.Id, m.MaterialId, m.Version, m.Checksum, m.DateIssued, m.UploadDate, m.Code, m.Name, m.CourseSource, m.ActivationNumber, m.FileName, m.CourseHasScorms, m.CourseHasDocuments, m.CourseHasMultimedia, m.CourseQuestionsCount, m.CourseTicketsCount, m.UserCourseCreatorNodeId ";
 
         private readonly NodeData _nodeData;
-        private readonly IMaterialRepository<ITrainingFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ITrainingFacade> _facadeRepository;
         private readonly IRepository<Node, Guid> _nodeRepository;
 
         public OrmLiteTrainingRepository(
             NodeData nodeData,
             IDbConnectionFactory connectionFactory,
-            IMaterialRepository<ITrainingFacade> facadeRepository,
+            Calvanex.Core.IMaterialRepository<ITrainingFacade> facadeRepository,
             IRepository<Node, Guid> nodeRepository)
             : base(connectionFactory) {
             if (nodeData == null) {

@@ -6,10 +6,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
     using System.Linq;
     using System.Text.RegularExpressions;
     using System.Web;
-    using Calvanex.Core.Model.Repositories;
-    using Calvanex.Courses.Facades;
-    using Calvanex.Courses.Facades.Course;
-    using Calvanex.Courses.Facades.Training;
+        using Calvanex.Courses;
     using Calvanex.Domain.Catalogue.Entities;
     using JALNOTIX.Core;
     using JALNOTIX.Core.Web;
@@ -76,12 +73,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
         /// <summary>
         /// Репозиторий фасадов курсов.
         /// </summary>
-        private readonly IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
         /// <summary>
         /// Репозиторий фасадов тренингов.
         /// </summary>
-        private readonly IMaterialRepository<ITrainingFacade> _trainingRepository;
+        private readonly Calvanex.Core.IMaterialRepository<ITrainingFacade> _trainingRepository;
 
         /// <summary>
         /// Конструктор.
@@ -89,7 +86,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
         /// <param name="courseRepository">Репозиторий курсов.</param>
         /// <param name="facadeRepository">Репозиторий фасадов курсов.</param>
         /// <param name="trainingRepository">Репозиторий фасадов тренингов.</param>
-        public OrmLiteScormFileHandler(ICourseRepository courseRepository, IMaterialRepository<ICourseFacade> facadeRepository, IMaterialRepository<ITrainingFacade> trainingRepository)
+        public OrmLiteScormFileHandler(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingRepository)
         {
             if (courseRepository == null)
             {
