@@ -25,14 +25,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private readonly IMaterialThemesProvider<PrepareCourseMaterialTheme> _courseThemesProvider;
         private readonly IMaterialThemesProvider<PrepareTrainingMaterialTheme> _trainingThemesProvider;
         private readonly ICourseRepository _courseRepository;
-        private readonly IRepository<Node, Guid> _nodeRepository;
+        private readonly Calvanex.Domain.Common.IRepository<Node, Guid> _nodeRepository;
         private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public DisconnectedActualizeEventsService(IDbConnectionFactory connectionFactory, 
             IMaterialThemesProvider<PrepareCourseMaterialTheme> courseThemesProvider, 
             IMaterialThemesProvider<PrepareTrainingMaterialTheme> trainingThemesProvider,  
             ICourseRepository courseRepository, 
-            IRepository<Node, Guid> nodeRepository,
+            Calvanex.Domain.Common.IRepository<Node, Guid> nodeRepository,
             Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (connectionFactory == null) 

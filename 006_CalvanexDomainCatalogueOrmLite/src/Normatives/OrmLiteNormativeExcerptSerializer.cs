@@ -16,6 +16,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     using JALNOTIX.Core.Security;
 
     using ProtoBuf;
+    using ICryptoService = Calvanex.Courses.Security.ICryptoService;
 
     #endregion
 

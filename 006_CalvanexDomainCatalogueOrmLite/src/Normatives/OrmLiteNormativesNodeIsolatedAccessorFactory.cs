@@ -16,6 +16,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     using JALNOTIX.Core;
 
     using ServiceStack.OrmLite;
+    using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+    using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
     #endregion
 

@@ -11,6 +11,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
 
     using System;
     using System.Collections.Generic;
+    using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
 
     public abstract class OrmLiteCategorizedUserMaterialBranchRepository<TEntity, TShortDto, TLongDto>: OrmLiteUserMaterialBranchRepository<TEntity, TShortDto, TLongDto>
         where TEntity: UserMaterialBranch

@@ -20,6 +20,7 @@ using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
 using Calvanex.Domain.Catalogue.Interfaces;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

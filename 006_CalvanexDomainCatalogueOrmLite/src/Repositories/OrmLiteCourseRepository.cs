@@ -14,6 +14,7 @@ using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using System.Text.RegularExpressions;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
+using Node = Calvanex.Domain.Common.Nodes.Node;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -15,6 +15,8 @@ using ServiceStack.OrmLite;
 using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using Node = Calvanex.Domain.Common.Nodes.Node;
+using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
 
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories

@@ -23,6 +23,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     using Schema;
     using ServiceStack.OrmLite;
     using BranchType = OrmLite.BranchType;
+    using Node = Calvanex.Domain.Common.Nodes.Node;
+    using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
 
     public class OrmLiteGeneratedByUserBranchRepository :
         OrmLiteCategorizedUserMaterialBranchRepository
@@ -374,7 +376,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// </summary>
         private static readonly ConcurrentDictionary<int, bool> _lockedCources =
               new ConcurrentDictionary<int, bool>();
-        private readonly IRepository<Node, Guid> _nodeRepository;
+        private readonly Calvanex.Domain.Common.IRepository<Node, Guid> _nodeRepository;
         private readonly ICourseRepository _courseRepository;
         private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
         private readonly ITestGenerator _testGenerator;
@@ -387,7 +389,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// Each extra dependency is required; a null throws before any field is set.
         /// </summary>
         public OrmLiteGeneratedByUserBranchRepository(
-            NodeData nodeData, IDbConnectionFactory factory, IRepository<Node, Guid> nodeRepository,
+            NodeData nodeData, IDbConnectionFactory factory, Calvanex.Domain.Common.IRepository<Node, Guid> nodeRepository,
             IContainerBranchRepository containerBranchRepository,
             IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
             ICourseRepository courseRepository, ITestGenerator testGenerator,

@@ -11,6 +11,9 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
+using Profession = Calvanex.Domain.Catalogue.Entities.Profession;
+using NormativeExcerpt = Calvanex.Domain.Catalogue.Entities.NormativeExcerpt;
+using NormativeExcerptTopic = Calvanex.Domain.Catalogue.Entities.NormativeExcerptTopic;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

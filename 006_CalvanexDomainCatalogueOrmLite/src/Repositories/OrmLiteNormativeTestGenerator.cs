@@ -17,6 +17,7 @@ using JALNOTIX.Core;
 using CourseArea = Calvanex.Courses.Model.CourseArea;
 using CourseAreaReference = Calvanex.Courses.Model.CourseAreaReference;
 using CourseSource = Calvanex.Courses.Model.CourseSource;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

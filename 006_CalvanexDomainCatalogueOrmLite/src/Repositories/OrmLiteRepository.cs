@@ -11,7 +11,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// <summary>
     /// Base for repositories that delete by Id alone, with no version check.
     /// </summary>
-    public abstract class OrmLiteRepository<TEntity, TDto, TId> : OrmLiteEntityProvider<TEntity, TDto, TId>, IRepository<TEntity, TId>
+    public abstract class OrmLiteRepository<TEntity, TDto, TId> : OrmLiteEntityProvider<TEntity, TDto, TId>, Calvanex.Domain.Common.IRepository<TEntity, TId>
         where TDto : class, new()
     {
         protected readonly ILog _log;

@@ -16,6 +16,7 @@ using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Courses.Generation.Tickets;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

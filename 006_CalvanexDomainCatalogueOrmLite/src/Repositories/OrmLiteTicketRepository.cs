@@ -11,6 +11,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
     using Ticket = Entities.Pseudo.Ticket;
+    using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
     /// <summary>
     /// Tickets of one course, read from its course file. Only deletion is supported as a write, and

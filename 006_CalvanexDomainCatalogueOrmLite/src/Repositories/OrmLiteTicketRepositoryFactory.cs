@@ -3,6 +3,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Tickets;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -20,6 +20,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using JALNOTIX.Core;
 
     using ServiceStack.OrmLite;
+    using Node = Calvanex.Domain.Common.Nodes.Node;
     
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =

@@ -10,6 +10,7 @@ using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
+using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -10,6 +10,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
     using Calvanex.Domain.Common.Security;
     using Calvanex.I18N.Domain;
     using ServiceStack.OrmLite;
+    using Node = Calvanex.Domain.Common.Nodes.Node;
+    using AccessLevel = Calvanex.Domain.Catalogue.Entities.AccessLevel;
 
     /// <summary>
     /// Реализация инициализатора схемы базы, отвечающей за данные о пользователях

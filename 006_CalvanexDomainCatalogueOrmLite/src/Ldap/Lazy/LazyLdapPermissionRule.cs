@@ -5,6 +5,8 @@ using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.Common.Security;
+using Node = Calvanex.Domain.Common.Nodes.Node;
+using AccessLevel = Calvanex.Domain.Catalogue.Entities.AccessLevel;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Ldap.Lazy
 {

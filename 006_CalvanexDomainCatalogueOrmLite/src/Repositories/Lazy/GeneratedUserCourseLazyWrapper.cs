@@ -3,6 +3,7 @@ using System;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
+using Node = Calvanex.Domain.Common.Nodes.Node;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 {

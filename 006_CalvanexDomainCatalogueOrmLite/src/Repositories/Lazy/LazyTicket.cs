@@ -3,8 +3,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
     using System;
     using System.Linq;
     using Entities.Pseudo;
-    using global::Calvanex.Courses.Model;
-    using global::Calvanex.Courses.Providers;
+    using global::Calvanex.Courses;
 
     /// <summary>
     /// Ticket whose questions are copied into a list in the constructor, so they are read once and

@@ -2,8 +2,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 {
     using System;
     using Entities.Pseudo;
-    using global::Calvanex.Courses.Model;
-    using global::Calvanex.Courses.Providers;
+    using global::Calvanex.Courses;
 
     /// <summary>
     /// Topic built from course member providers. Its sequences and counts are all taken in the
