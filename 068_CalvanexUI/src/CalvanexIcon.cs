@@ -8,6 +8,8 @@ namespace Calvanex.UI
         DeleteActive,
         DeleteInactive,
         PencilActive,
-        PencilInactive
+        PencilInactive,
+        DeleteDisabled = DeleteInactive,
+        PenDisabled = PencilInactive
     }
 }

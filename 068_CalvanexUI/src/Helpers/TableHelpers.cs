@@ -154,6 +154,10 @@ namespace Calvanex.UI.Helpers
         public string RowId { get; set; }
         public string RowLocked { get; set; }
         public string RowLockedTemplate { get; set; }
+        public string RowAllowEdit { get; set; }
+        public bool ShowNotification { get; set; }
+        public NotificationItem Notification { get; set; }
+        public string PropertyTitle { get; set; }
         public string SelectUrl { get; set; }
         public bool DeferredInitializationScriptRendering { get; set; }
         public bool ManualLoad { get; set; }
@@ -222,6 +226,10 @@ namespace Calvanex.UI.Helpers
                 options.Add("oddRowMarking:false");
             if (ManualLoad)
                 options.Add("manualLoad:true");
+            if (ShowNotification)
+                options.Add("showNotification:true");
+            if (!string.IsNullOrEmpty(Notification?.DataName) && !string.IsNullOrEmpty(Notification.Name) && !string.IsNullOrEmpty(Notification.Message))
+                options.Add("dataName:'" + Notification.DataName + "',notificationName:'" + Notification.Name + "',notificationMessage:'" + Notification.Message + "'");
             if (!Sorting)
                 options.Add("sorting:false");
             // The default sort column and direction are sent only while sorting is on.
@@ -293,6 +301,10 @@ namespace Calvanex.UI.Helpers
                 if (!string.IsNullOrWhiteSpace(RowLockedTemplate))
                     options.Add("rowLockedTemplate:'" + RowLockedTemplate + "'");
             }
+            if (!string.IsNullOrEmpty(RowAllowEdit))
+                options.Add("rowAllowEdit:'" + RowAllowEdit + "'");
+            if (!string.IsNullOrWhiteSpace(PropertyTitle))
+                options.Add("propertyTitle: '" + PropertyTitle + "'");
             if (ReloadInterval != 0)
                 options.Add(String.Format("reloadInterval: {0}", ReloadInterval));
             // The value has no quotes, so it must be a JavaScript expression such as a function
@@ -561,6 +573,7 @@ namespace Calvanex.UI.Helpers
         public string OnOpen { get; set; }
         public string OnClose { get; set; }
         public string OnSubmit { get; set; }
+        public string OnEditError { get; set; }
 
         protected override string GetConfirm()
         {
@@ -591,6 +604,8 @@ namespace Calvanex.UI.Helpers
                 optionsList.Add("onClose: " + OnClose);
             if (!string.IsNullOrWhiteSpace(OnSubmit))
                 optionsList.Add("onSubmit: " + OnSubmit);
+            if (!string.IsNullOrWhiteSpace(OnEditError))
+                optionsList.Add("onEditError:" + OnEditError);
             if (!string.IsNullOrEmpty(LoadModelUrl))
                 optionsList.Add(string.Format("loadModel:'{0}'", LoadModelUrl));
             if (Disabled) optionsList.Add("disabled:true");
@@ -660,6 +675,7 @@ namespace Calvanex.UI.Helpers
         public bool CanMaximize { get; set; }
         public bool DefaultClose { get; set; }
         public bool NoCloseDialog { get; set; }
+        public bool DoesNotCloseForm { get; set; }
 
         /// <summary>
         /// Booleans are formatted by C# as 'True' or 'False' inside quotes. canForceClose is
@@ -688,6 +704,8 @@ namespace Calvanex.UI.Helpers
                 options.Add(string.Format("fixedHeight:'{0}'", FixedHeight.ToString().Replace(',', '.')));
             if (NoCloseDialog)
                 options.Add(string.Format("noCloseDialog:'{0}'", NoCloseDialog));
+            if (DoesNotCloseForm)
+                options.Add("doesNotCloseForm:true");
 
             return options.Any() ? string.Format("{{{0}}}", string.Join(",", options)) : "";
         }
@@ -722,6 +740,7 @@ namespace Calvanex.UI.Helpers
         public object New { get; set; }
         public string LoadModelUrl { get; set; }
         public bool Disabled { get; set; }
+        public string DialogTitle { get; set; }
 
         public override string ToString()
         {
@@ -737,6 +756,8 @@ namespace Calvanex.UI.Helpers
                 options.Add(string.Format("loadModel: '{0}'", LoadModelUrl));
             else if (New != null)
                 options.Add(string.Format("newRow: {0}", JsonSerializer.SerializeToString(New)));
+            if (!string.IsNullOrEmpty(DialogTitle))
+                options.Add(string.Format("dialogTitle:'{0}'", DialogTitle));
 
             return options.Any() ? string.Format("{{{0}}}", string.Join(",", options)) : string.Empty;
         }

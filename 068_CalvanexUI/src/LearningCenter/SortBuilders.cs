@@ -38,24 +38,6 @@ namespace Calvanex.UI.LearningCenter
         }
     }
 
-    public class SortEmployeesByFullNameBuilder : IExpressionBuilder
-    {
-        public LambdaExpression Build()
-        {
-            Expression<Func<Employee, String>> expression = e => e.Surname + " " + e.Name + " " + e.GivenName;
-            return expression;
-        }
-    }
-
-    public class SortEmployeesByGroupBuilder : IExpressionBuilder
-    {
-        public LambdaExpression Build()
-        {
-            Expression<Func<Employee, String>> expression = g => g.Group.Name;
-            return expression;
-        }
-    }
-
     public class SortAggregatedAttemptByCompany : IExpressionBuilder
     {
         public LambdaExpression Build()
