@@ -273,4 +273,57 @@ $('#{options.ButtonLinkId}').click(function() {{
             return value.ToString().ToLower();
         }
     }
+
+#if SCROLLING_OPTIONS_OLD_COPY
+    // Older copies of ScrollingOptions and ScrollingTabOptions, out of the build: the fuller ones
+    // stand in ScrollingTreeInputViewModel.cs.
+    public class ScrollingOptions
+    {
+        public ScrollingOptions()
+        {
+            Checkboxes = true;
+            UseToggle = true;
+            Locale = "ru-Ru";
+        }
+
+        public string Id { get; set; }
+        public int Height { get; set; }
+        public int Width { get; set; }
+        public bool FixedHeight { get; set; }
+        public bool Search { get; set; }
+        public bool Buttons { get; set; }
+        public bool CreateButton { get; set; }
+        public bool Checkboxes { get; set; }
+        public bool UseMultipleSelect { get; set; }
+        public bool UseToggle { get; set; }
+        public bool ViewOnly { get; set; }
+        public bool ShowValues { get; set; }
+        public string RequestUrl { get; set; }
+        public string Locale { get; set; }
+        public string ButtonLinkId { get; set; }
+        public string ButtonLinkTitle { get; set; }
+        public string ScrollingContainerId { get; set; }
+        public string ScrollingContainerClasses { get; set; }
+        public string ScrollingContainerStyle { get; set; }
+    }
+
+    public class ScrollingTabOptions
+    {
+        public string DialogId { get; set; }
+        public string TabId { get; set; }
+        public string InputId { get; set; }
+        public string ScrollingId { get; set; }
+        public string ScrollingViewId { get; set; }
+        public string ButtonLinkId { get; set; }
+        public string PostUrl { get; set; }
+        public string PostUrlByFunction { get; set; }
+        public string PostParams { get; set; }
+        public bool ConfirmOnlyWithSelected { get; set; }
+        public bool CreationRestricted { get; set; }
+        public string CreationRestrictedVariable { get; set; }
+        public string CreationRestrictedErrorMessage { get; set; }
+        public bool SelectWhenOpen { get; set; }
+        public string OnConfirm { get; set; }
+    }
+#endif
 }
