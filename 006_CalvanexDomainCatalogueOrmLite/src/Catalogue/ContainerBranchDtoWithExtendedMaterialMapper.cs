@@ -7,7 +7,6 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Data.Filter;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

@@ -4,7 +4,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.Linq;
-	using Calvanex.Core.Utils.Extensions;
 
 	/// <summary>
 	/// Сервис предоставляет информацию о доступных материалах подписки

@@ -4,7 +4,6 @@ using System.Text;
 using Calvanex.Courses.Caching;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.I18N;
-using Calvanex.Domain.Catalogue.Rendering;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {

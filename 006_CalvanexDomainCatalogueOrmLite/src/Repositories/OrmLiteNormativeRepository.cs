@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Calvanex.Core;
-using Calvanex.Core.Model.Materials;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Normatives;
@@ -11,7 +10,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseSource = Calvanex.Courses.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -92,14 +91,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             // CatalogueType is compared as text, so the enum's name is passed rather than its
             // number.
-            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() });
+            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() });
         }
 
         protected override SelectNormativeByIdDto SelectById(IDbConnection db, int id)
         {
             // Returns null when the document is missing, belongs to another site or is switched
             // off here.
-            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
         }
         
         /// <summary>
@@ -115,7 +114,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);
@@ -138,7 +137,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);

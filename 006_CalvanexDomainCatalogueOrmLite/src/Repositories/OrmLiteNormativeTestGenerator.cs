@@ -12,11 +12,11 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
-using MaterialType = Calvanex.Core.Model.Materials.MaterialType;
+using MaterialType = Calvanex.Domain.Catalogue.MaterialType;
 using JALNOTIX.Core;
-using CourseArea = Calvanex.Courses.Model.CourseArea;
-using CourseAreaReference = Calvanex.Courses.Model.CourseAreaReference;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseArea = Calvanex.Courses.CourseArea;
+using CourseAreaReference = Calvanex.Courses.CourseAreaReference;
+using CourseSource = Calvanex.Courses.CourseSource;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories

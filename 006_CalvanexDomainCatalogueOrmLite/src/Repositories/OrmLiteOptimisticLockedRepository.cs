@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq.Expressions;
-using Calvanex.Domain.Catalogue.OrmLite.Repositories.Core;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Common;
 using ServiceStack.OrmLite;

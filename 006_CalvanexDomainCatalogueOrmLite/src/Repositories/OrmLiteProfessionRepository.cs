@@ -1,6 +1,5 @@
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Normatives;
-using Calvanex.Domain.Catalogue.OrmLite.Repositories.Core;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

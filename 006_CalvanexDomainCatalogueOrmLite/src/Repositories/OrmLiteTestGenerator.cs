@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
-using Calvanex.Libraries.Authentication.Portable;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
@@ -92,7 +91,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// First() throws when no Branches row matches the parent Id. The order column is quoted
         /// because ORDER is an SQL keyword.
         /// </summary>
-        protected virtual Calvanex.Courses.Model.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
+        protected virtual Calvanex.Courses.CourseAreaReference GetCourseAreaReference(IDbConnection db, UserMaterialBranchShortDto dto)
         {
             var branch = db.Query<GetBranchNameAndUidDto>(
                 @"SELECT UniqueId, Name, ""order"" FROM Branches WHERE Id = @branchId;",

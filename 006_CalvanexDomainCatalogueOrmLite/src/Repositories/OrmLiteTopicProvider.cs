@@ -41,7 +41,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			return courseFacade;
 		}
 
-		private Topic MapTopic(Courses.Model.CourseTopic topic)
+		private Topic MapTopic(Calvanex.Courses.CourseTopic topic)
 		{
 			// The topic's child lists are passed to LazyTopic as they are and are not mapped here.
 			return new LazyTopic(topic.Questions, topic.Documents, topic.PdfDocuments, topic.Scorms,topic.Trainings)
@@ -59,7 +59,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public Topic GetById(Guid id)
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.GetById(id);
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.GetById(id);
 			if (topic == null)
 				return null;
 
@@ -75,7 +75,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 		public Topic GetFirst()
 		{
-			Courses.Model.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
+			Calvanex.Courses.CourseTopic topic = OpenCourse().Topics.FirstOrDefault();
 			if (topic == null)
 				return null;
 

@@ -3,7 +3,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System.Collections.Generic;
     using System.Linq;
 
-    using Courses.Facades.Training;
 
     using Dto;
     using Entities;

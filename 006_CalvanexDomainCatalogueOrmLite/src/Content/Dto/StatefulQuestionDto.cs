@@ -1,6 +1,5 @@
 using System;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
-using Calvanex.Domain.Common.Answers;
 using Calvanex.Domain.Common.Content;
 using Calvanex.Domain.Common.Prepare;
 using Calvanex.Domain.Common.Questions;

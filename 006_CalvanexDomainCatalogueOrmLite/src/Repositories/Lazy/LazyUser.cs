@@ -7,7 +7,6 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.Common.Security;
-using Calvanex.Domain.Security;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 {
