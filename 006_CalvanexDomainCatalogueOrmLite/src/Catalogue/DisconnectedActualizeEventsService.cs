@@ -12,6 +12,7 @@ using ServiceStack.OrmLite;
 using JALNOTIX.Core.Data;
 using ServiceStack.Text;
 using System.Data;
+using Course = Calvanex.Domain.Catalogue.Entities.Course;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

@@ -19,7 +19,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// ActiveMaterialsOnNodes rows for this node that are turned on, so a document switched off
     /// here is not found even if it exists in Materials.
     /// </summary>
-    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Normatives.INormativeRepository
+    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Calvanex.Domain.Catalogue.Normatives.INormativeRepository
     {
         internal const string SelectNormativeIdByBranchId = @"SELECT m.Id FROM ActiveMaterialsOnNodes amon INNER JOIN Materials m ON amon.ConcreteMaterialId = m.Id INNER JOIN Branches b ON b.UniqueId = amon.MaterialUniqueId WHERE amon.NodeId = @nodeId AND amon.CatalogueType = @materialType AND amon.IsTurnedOn = true " + SelectByBranchIdWhereAddition;
         
