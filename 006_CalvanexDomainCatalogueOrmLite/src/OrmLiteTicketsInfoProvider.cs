@@ -5,6 +5,7 @@ using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Catalogue.Tickets;
 using JALNOTIX.Core;
+using TicketsInfo = Calvanex.Domain.Catalogue.Entities.Pseudo.TicketsInfo;
 
 namespace Calvanex.Domain.Catalogue.OrmLite
 {

@@ -88,10 +88,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// </summary>
         CatalogueUpdateResult[] InitializeMaterials(MaterialType types, bool provideOnly);
 
-        (IEnumerable<MaterialUpdateState> materialStates, IEnumerable<CatalogueUpdateResult> results)
+        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> coursesUpdateResult)
             FormUpdateCoursesData(HashSet<Guid> materials);
 
-        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> results)
+        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> trainingsUpdateResult)
             FormUpdateTrainingData(HashSet<Guid> materials);
     }
 }

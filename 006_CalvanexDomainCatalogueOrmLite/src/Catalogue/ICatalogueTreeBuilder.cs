@@ -9,8 +9,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     {
         /// <summary>
         /// Works on a connection the caller has already opened. If showingPolicy is omitted, it
-        /// defaults to CatalogueShowingPolicy.None.
+        /// defaults to CatalogueShowingPolicy.AllShowing.
         /// </summary>
-        WholeCatalogueDto Build(IDbConnection conn, IEnumerable<MaterialBranchDto> selectedMaterialBranches, CatalogueLockingPolicy lockingPolicy, CatalogueShowingPolicy showingPolicy = CatalogueShowingPolicy.None);
+        WholeCatalogueDto Build(IDbConnection conn, IEnumerable<MaterialBranchDto> selectedMaterialBranches, CatalogueLockingPolicy lockingPolicy, CatalogueShowingPolicy showingPolicy = CatalogueShowingPolicy.AllShowing);
     }
 }

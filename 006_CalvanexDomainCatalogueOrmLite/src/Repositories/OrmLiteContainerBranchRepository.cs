@@ -8,6 +8,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -218,13 +219,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                                   _predefinedBranchesProvider.PersonalNormativeBranch, true);
         }
 
-        public int GetGeneratedSubBranchId(string name, List<(int id, string name)> categoriesIdsWithNames)
+        public int GetGeneratedSubBranchId(string name, List<(int categoryId, string categoryName)> categoriesIdsWithNames)
         {
             return GetSubBranchId(name, _predefinedBranchesProvider.PersonalGeneratedSubBranch, false,
                                   categoriesIdsWithNames);
         }
 
-        public int GetUploadedSubBranchId(string name, List<(int id, string name)> categoriesIdsWithNames)
+        public int GetUploadedSubBranchId(string name, List<(int categoryId, string categoryName)> categoriesIdsWithNames)
         {
             return GetSubBranchId(name, _predefinedBranchesProvider.PersonalUploadedSubBranch, false,
                                   categoriesIdsWithNames);

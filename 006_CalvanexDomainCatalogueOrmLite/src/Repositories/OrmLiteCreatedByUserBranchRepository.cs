@@ -474,7 +474,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 db.Query<FileNameWithType>(GetCourseFileNamesByUniqueIdQuery, new { id = materialId }).ToList());
         }
 
-        protected void DeleteFromRepository<T>(IMaterialRepository<T> repo, HashSet<FileNameWithType> courseFiles, MaterialType type)
+        protected void DeleteFromRepository<T>(Calvanex.Core.IMaterialRepository<T> repo, HashSet<FileNameWithType> courseFiles, MaterialType type)
         {
             // The stored type text is matched against the enum name, so Training matches only the
             // exact text "Training".

@@ -101,6 +101,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
             };
         }
 
+        // Trainings come in through the catalogue manager, as courses do.
+        public override int Add(Training training) {
+            throw new NotSupportedException();
+        }
+
         public override void Update(Training training) {
             using (var connection = ConnectionFactory.OpenDbConnection()) {
                 using (var transaction = connection.OpenTransaction(IsolationLevel.Serializable)) {

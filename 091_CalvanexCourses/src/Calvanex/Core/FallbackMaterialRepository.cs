@@ -21,5 +21,14 @@ namespace Calvanex.Core {
 		public IEnumerable<string> GetAllNames() {
 			return _repos.SelectMany(r => r.GetAllNames()).Distinct();
 		}
+
+		public bool Exists(string name) {
+			return _repos.Any(r => r.Exists(name));
+		}
+
+		public void Delete(string name) {
+			foreach (var repo in _repos.Where(r => r.Exists(name)))
+				repo.Delete(name);
+		}
 	}
 }

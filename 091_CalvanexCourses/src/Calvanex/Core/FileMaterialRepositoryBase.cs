@@ -22,6 +22,15 @@ namespace Calvanex.Core {
 
 		public abstract T Load(string name);
 
+		// A bare file name is taken in Folder; a full path stands as it is.
+		public virtual bool Exists(string name) {
+			return File.Exists(Path.Combine(Folder, name));
+		}
+
+		public virtual void Delete(string name) {
+			File.Delete(Path.Combine(Folder, name));
+		}
+
 		protected abstract string FileFilter {
 			get;
 		}

@@ -4,5 +4,7 @@ namespace Calvanex.Core {
 	public interface IMaterialRepository<T> {
 		T Load(string name);
 		IEnumerable<string> GetAllNames();
+		bool Exists(string name);
+		void Delete(string name);
 	}
 }
