@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -11,10 +12,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite
 {
     public class OrmLiteTicketsInfoProvider : ITicketsInfoProvider
     {
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _coursesRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _coursesRepository;
         private readonly ITicketRepositoryFactory _ticketRepositoryFactory;
 
-        public OrmLiteTicketsInfoProvider(Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
+        public OrmLiteTicketsInfoProvider(global::Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
             ITicketRepositoryFactory ticketRepositoryFactory)
         {
             if (coursesRepository == null)

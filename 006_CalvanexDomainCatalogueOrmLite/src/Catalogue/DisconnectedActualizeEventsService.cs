@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Common;
@@ -26,15 +27,15 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private readonly IMaterialThemesProvider<PrepareCourseMaterialTheme> _courseThemesProvider;
         private readonly IMaterialThemesProvider<PrepareTrainingMaterialTheme> _trainingThemesProvider;
         private readonly ICourseRepository _courseRepository;
-        private readonly Calvanex.Domain.Common.IRepository<Node, Guid> _nodeRepository;
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly Common.IRepository<Node, Guid> _nodeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public DisconnectedActualizeEventsService(IDbConnectionFactory connectionFactory, 
             IMaterialThemesProvider<PrepareCourseMaterialTheme> courseThemesProvider, 
             IMaterialThemesProvider<PrepareTrainingMaterialTheme> trainingThemesProvider,  
             ICourseRepository courseRepository, 
-            Calvanex.Domain.Common.IRepository<Node, Guid> nodeRepository,
-            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
+            Common.IRepository<Node, Guid> nodeRepository,
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (connectionFactory == null) 
                 throw new InvalidOperationException("connectionFactory");

@@ -3,15 +3,16 @@ using Calvanex.Domain.Catalogue.OrmLite.Schema;
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {
     /// <summary>
-    /// One material that FormUpdateCoursesData/FormUpdateTrainingData collected for a later
-    /// UpdateCourses/UpdateTrainings: its row, whether it is new or replaces a version, and its file.
+    /// One material found by FormUpdateCoursesData / FormUpdateTrainingData: its catalogue row, whether
+    /// it is inserted or updated (fixed when it is collected) and the package file it came from;
+    /// UpdateCourses / UpdateTrainings apply it.
     /// </summary>
     public class MaterialUpdateState
     {
-        public Material material { get; set; }
+        public Material material;
 
-        public MaterialUpdateType materialUpdateType { get; set; }
+        public MaterialUpdateType materialUpdateType;
 
-        public string filePath { get; set; }
+        public string filePath;
     }
 }

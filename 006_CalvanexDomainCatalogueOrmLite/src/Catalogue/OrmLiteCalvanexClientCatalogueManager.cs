@@ -1,6 +1,8 @@
 using System.Data;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Catalogue;
+using Calvanex.Domain.Catalogue.Entities.Courses;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
@@ -13,9 +15,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     {
         public OrmLiteCalvanexClientCatalogueManager(JALNOTIX.Core.NodeData node
             , IDbConnectionFactoryFactory factory
-            , Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository
-            , Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository
-            , Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository
+            , global::Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository
+            , global::Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository
+            , global::Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository
             , IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider
             , IActivationNumberProvider activationNumberProvider
             , IAdoNetUpdateEventLogger eventLogger

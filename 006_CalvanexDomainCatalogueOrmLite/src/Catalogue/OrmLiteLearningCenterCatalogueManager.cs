@@ -5,9 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using JALNOTIX.Core;
+using Calvanex.Core.Extensions;
+using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
+using Calvanex.Domain.Catalogue.OrmLite.Extensions;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using Calvanex.Domain.Common;
@@ -39,9 +42,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         public OrmLiteLearningCenterCatalogueManager(
             NodeData node, 
             IDbConnectionFactoryFactory factory,
-            Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
-            Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository,
-            Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository,
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> coursesRepository,
+            global::Calvanex.Core.IMaterialRepository<INormativeFacade> normativesRepository,
+            global::Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingsRepository,
             IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider,
             IActivationNumberProvider activationNumberProvider,
             IAdoNetUpdateEventLogger updateEventLogger,
@@ -102,11 +105,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
         protected IAdoNetUpdateEventLogger EventLogger { get; private set; }
 
-        protected Calvanex.Core.IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<ICourseFacade> CoursesRepository { get; private set; }
 
-        protected Calvanex.Core.IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<ITrainingFacade> TrainingsRepository { get; private set; }
 
-        protected Calvanex.Core.IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<INormativeFacade> NormativesRepository { get; private set; }
 
         protected IPredefinedCatalogueBranchesProvider PredefinedCatalogueBranchesProvider { get; private set; }
 

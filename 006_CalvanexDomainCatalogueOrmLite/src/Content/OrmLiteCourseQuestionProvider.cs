@@ -5,6 +5,7 @@ using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Content;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
+using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
@@ -14,10 +15,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
     public class OrmLiteCourseQuestionProvider : ICourseQuestionProvider
     {
         Course _course;
-        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         Lazy<ICourseFacade> _facade;
 
-        public OrmLiteCourseQuestionProvider(Course course, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+        public OrmLiteCourseQuestionProvider(Course course, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (course == null) throw new ArgumentNullException("course");
             if (facadeRepository == null) throw new ArgumentNullException("facadeRepository");

@@ -2,13 +2,14 @@ using System;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Content;
 using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
     public class OrmLiteCourseQuestionProviderFactory : ICourseQuestionProviderFactory
     {
-        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
-        public OrmLiteCourseQuestionProviderFactory(Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+        global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        public OrmLiteCourseQuestionProviderFactory(global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (facadeRepository == null) throw new ArgumentNullException("facadeRepository");
             _facadeRepository = facadeRepository;

@@ -4,6 +4,7 @@ using System.Text;
 using Calvanex.Courses.Caching;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.I18N;
+using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {

@@ -1,5 +1,6 @@
 using Calvanex.Courses.Caching;
 using Calvanex.Courses;
+using Calvanex.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Content
 {
@@ -9,9 +10,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
     public class OrmLiteDocumentStreamerProvider
     {
         ICourseRepository _courseRepository;
-        Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+        public OrmLiteDocumentStreamerProvider(ICourseRepository courseRepository, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
         {
             if (courseRepository == null) throw new System.ArgumentNullException("courseRepository");
             if (facadeRepository == null) throw new System.ArgumentNullException("facadeRepository");

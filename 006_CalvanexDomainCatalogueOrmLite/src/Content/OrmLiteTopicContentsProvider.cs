@@ -17,9 +17,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
 	public class OrmLiteTopicContentsProvider : ITopicContentsProvider
 	{
 		private readonly ICourseRepository _courseRepository;
-		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-		public OrmLiteTopicContentsProvider(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicContentsProvider(ICourseRepository courseRepository, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if ( courseRepository == null )
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Normatives;
@@ -13,9 +14,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
     /// </summary>
     public class OrmLiteNormativeContentsProvider : INormativeContentsProvider
     {
-        private Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
+        private global::Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
 
-        public OrmLiteNormativeContentsProvider(Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository)
+        public OrmLiteNormativeContentsProvider(global::Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository)
         {
             if (facadeRepository == null)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -33,10 +34,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             "WHERE netq.ConcreteNormativeId = @normativeId AND net.ExcerptId = @excerptId AND nqce.ParentItemId = @itemId";
 
         private INormativeRepository _normativeRepository;
-        private Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
+        private global::Calvanex.Core.IMaterialRepository<INormativeFacade> _facadeRepository;
         private IDbConnectionFactory _connectionFactory;
 
-        public OrmLiteNormativeQuestionsProvider(IDbConnectionFactory connectionFactory, Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository, INormativeRepository normativeRepository)
+        public OrmLiteNormativeQuestionsProvider(IDbConnectionFactory connectionFactory, global::Calvanex.Core.IMaterialRepository<INormativeFacade> facadeRepository, INormativeRepository normativeRepository)
         {
             if (connectionFactory == null)
             {

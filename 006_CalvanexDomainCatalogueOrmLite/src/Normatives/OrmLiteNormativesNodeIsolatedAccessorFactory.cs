@@ -6,8 +6,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     using Calvanex.Courses;
     using Calvanex.Courses.Generation.Generators.Course;
     using Calvanex.Courses.Generation.Tickets;
-    using Calvanex.Courses.Model.Dto;
-        using Calvanex.Domain.Catalogue.Catalogue;
+    using Calvanex.Core;
+    using Calvanex.Domain.Catalogue.Catalogue;
     using Calvanex.Domain.Catalogue.Entities.Pseudo;
     using Calvanex.Domain.Catalogue.Normatives;
     using Calvanex.Domain.Catalogue.OrmLite.Repositories;
@@ -17,7 +17,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
 
     using ServiceStack.OrmLite;
     using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
-    using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
     #endregion
 
@@ -31,9 +30,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
 
         protected INodesRepository NodesRepository { get; private set; }
 
-        protected Calvanex.Core.IMaterialRepository<INormativeFacade> NormativeFacadeRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<INormativeFacade> NormativeFacadeRepository { get; private set; }
 
-        protected Calvanex.Core.IMaterialRepository<ICourseFacade> CourseFacadeRepository { get; private set; }
+        protected global::Calvanex.Core.IMaterialRepository<ICourseFacade> CourseFacadeRepository { get; private set; }
 
         protected IPredefinedCatalogueBranchesProvider PredefinedCatalogueBranchesProvider { get; private set; }
 
@@ -49,8 +48,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
             [NotNull] IDbConnectionFactory connectionFactory,
             [NotNull] IPredefinedCatalogueBranchesProvider predefinedCatalogueBranchesProvider,
             [NotNull] INodesRepository nodesRepository,
-            [NotNull] Calvanex.Core.IMaterialRepository<INormativeFacade> normativeFacadeRepo,
-            [NotNull] Calvanex.Core.IMaterialRepository<ICourseFacade> courseFacadeRepo,
+            [NotNull] global::Calvanex.Core.IMaterialRepository<INormativeFacade> normativeFacadeRepo,
+            [NotNull] global::Calvanex.Core.IMaterialRepository<ICourseFacade> courseFacadeRepo,
             [NotNull] ICourseService courseService,
             [NotNull] IActivationNumberProvider activationNumberProvider) {
             if (connectionFactory == null) {

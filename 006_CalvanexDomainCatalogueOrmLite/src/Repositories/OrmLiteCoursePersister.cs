@@ -1,3 +1,4 @@
+using Calvanex.Domain.Catalogue.OrmLite.Interfaces;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
@@ -18,6 +19,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
+using Calvanex.Domain.Catalogue.Interfaces;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
@@ -56,14 +58,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
         private readonly JALNOTIX.Core.NodeData _nodeData;
 
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
 
         public OrmLiteCoursePersister(ICourseService courseService,
             JALNOTIX.Core.NodeData nodeData,
             IActivationNumberProvider activationNumberProvider, 
             ITicketGeneratorFactory<CourseTopic, CourseQuestion, CourseTicket> ticketGeneratorFactory,
             ITrainingLoader trainingLoader,
-            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository)
         {
             if (nodeData == null) throw new ArgumentNullException("nodeData");
             if (courseService == null) throw new ArgumentNullException("courseService");

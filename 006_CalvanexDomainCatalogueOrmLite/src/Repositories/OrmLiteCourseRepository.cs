@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -96,9 +97,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         private readonly Common.IRepository<Node, Guid> _nodeRepository;
 
         // Интерфейс для файлов
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-        public OrmLiteCourseRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, Common.IRepository<Node, Guid> nodeRepository)
+        public OrmLiteCourseRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, Common.IRepository<Node, Guid> nodeRepository)
             : base(connectionFactory)
         {
             if (nodeData == null)
@@ -205,13 +206,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             _log.TryLogOperation(id, RepositoryAction.Delete);
             db.Delete<Schema.ActiveMaterialOnNode>(a => a.ConcreteMaterialId == id && a.NodeId == _nodeData.Id);
-        }
-
-        // Courses come in through the catalogue manager (materials and their activation rows), as
-        // normatives do (OrmLiteDeleteOnlyRepository).
-        public override int Add(Course course)
-        {
-            throw new NotSupportedException();
         }
 
         public override void Update(Course course)

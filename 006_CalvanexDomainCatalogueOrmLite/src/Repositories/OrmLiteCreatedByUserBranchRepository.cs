@@ -50,8 +50,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private readonly ICoursePersister _coursePersister;
         private readonly ICourseRepository _courseRepository;
         private readonly IRepository<Node, Guid> _nodeRepository;
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
-        private readonly Calvanex.Core.IMaterialRepository<ITrainingFacade> _trainingRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ITrainingFacade> _trainingRepository;
 		private IDisconnectedActualizeEventsService _actualizeEventsService;
 		/// <summary>
 		/// actualizeEventsService is not checked and may be null. UpdateCourse then skips
@@ -59,8 +59,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public OrmLiteCreatedByUserBranchRepository(NodeData nodeData, IDbConnectionFactory factory,
             IRepository<Node, Guid> nodeRepository, IContainerBranchRepository containerBranchRepository,
-            ICourseRepository courseRepository, ICoursePersister coursePersister, Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository,
-			Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingRepository, IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
+            ICourseRepository courseRepository, ICoursePersister coursePersister, global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository,
+			global::Calvanex.Core.IMaterialRepository<ITrainingFacade> trainingRepository, IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
 			IDisconnectedActualizeEventsService actualizeEventsService)
             : base(factory, nodeData, containerBranchRepository, materialCategoryRepository)
         {
@@ -474,7 +474,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 db.Query<FileNameWithType>(GetCourseFileNamesByUniqueIdQuery, new { id = materialId }).ToList());
         }
 
-        protected void DeleteFromRepository<T>(Calvanex.Core.IMaterialRepository<T> repo, HashSet<FileNameWithType> courseFiles, MaterialType type)
+        protected void DeleteFromRepository<T>(global::Calvanex.Core.IMaterialRepository<T> repo, HashSet<FileNameWithType> courseFiles, MaterialType type)
         {
             // The stored type text is matched against the enum name, so Training matches only the
             // exact text "Training".

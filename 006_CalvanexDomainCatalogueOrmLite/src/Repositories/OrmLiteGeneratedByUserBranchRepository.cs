@@ -22,9 +22,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     using JALNOTIX.Core.Data;
     using Schema;
     using ServiceStack.OrmLite;
-    using BranchType = OrmLite.BranchType;
     using Node = Calvanex.Domain.Common.Nodes.Node;
     using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
+    using BranchType = OrmLite.BranchType;
 
     public class OrmLiteGeneratedByUserBranchRepository :
         OrmLiteCategorizedUserMaterialBranchRepository
@@ -376,9 +376,9 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// </summary>
         private static readonly ConcurrentDictionary<int, bool> _lockedCources =
               new ConcurrentDictionary<int, bool>();
-        private readonly Calvanex.Domain.Common.IRepository<Node, Guid> _nodeRepository;
+        private readonly Common.IRepository<Node, Guid> _nodeRepository;
         private readonly ICourseRepository _courseRepository;
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _materialRepository;
         private readonly ITestGenerator _testGenerator;
 
         #endregion
@@ -389,11 +389,11 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// Each extra dependency is required; a null throws before any field is set.
         /// </summary>
         public OrmLiteGeneratedByUserBranchRepository(
-            NodeData nodeData, IDbConnectionFactory factory, Calvanex.Domain.Common.IRepository<Node, Guid> nodeRepository,
+            NodeData nodeData, IDbConnectionFactory factory, Common.IRepository<Node, Guid> nodeRepository,
             IContainerBranchRepository containerBranchRepository,
             IDirectoryRepository<UserMaterialCategory, int> materialCategoryRepository,
             ICourseRepository courseRepository, ITestGenerator testGenerator,
-            Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository) :
+            global::Calvanex.Core.IMaterialRepository<ICourseFacade> materialRepository) :
             base(factory, nodeData, containerBranchRepository, materialCategoryRepository)
         {
             if (nodeRepository == null)
@@ -1218,7 +1218,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// A blank category name places the test in the personal generated sub-branch.
         /// </summary>
         protected override int GetParentSubBranchIdByName(
-             string categoryName, List<(int, string)> categoriesIdsWithNames)
+             string categoryName, List<(int id, string name)> categoriesIdsWithNames)
         {
             if (!String.IsNullOrWhiteSpace(categoryName))
             {

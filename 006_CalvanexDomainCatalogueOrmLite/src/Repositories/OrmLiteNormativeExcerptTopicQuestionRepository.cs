@@ -9,6 +9,7 @@ using Calvanex.Domain.Catalogue.Normatives;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
 using Calvanex.Domain.Common;
+using Calvanex.Core;
 using JALNOTIX.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
@@ -85,7 +86,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
         private readonly IDbConnectionFactory _connectionFactory;
         private readonly INormativeExcerptTopicRepository _topicRepository;
-        private readonly Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<INormativeFacade> _materialRepository;
         private readonly NodeData _nodeData;
         private readonly int _topicId;
 
@@ -94,7 +95,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             NodeData nodeData,
             IDbConnectionFactory connectionFactory,
             INormativeExcerptTopicRepository topicRepository,
-            Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
+            global::Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
         {
             if (nodeData == null)
             {

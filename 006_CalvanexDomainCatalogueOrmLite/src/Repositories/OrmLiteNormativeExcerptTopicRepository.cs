@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -28,7 +29,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private readonly LazyNormativeProvider<int> _lazyNormativeProvider;
 		private readonly ExcerptTopicQuestionsManager _topicQuestionsManager;
 
-		public OrmLiteNormativeExcerptTopicRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeRepository normativeRepository, Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
+		public OrmLiteNormativeExcerptTopicRepository(NodeData nodeData, IDbConnectionFactory connectionFactory, INormativeRepository normativeRepository, global::Calvanex.Core.IMaterialRepository<INormativeFacade> materialRepository)
 		: base(connectionFactory)
 		{
 			if (nodeData == null)

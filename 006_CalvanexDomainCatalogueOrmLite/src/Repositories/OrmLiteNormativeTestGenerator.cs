@@ -7,17 +7,16 @@ using Calvanex.Courses;
 using Calvanex.Courses.Generation.Aggregation;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
-using Calvanex.Courses.Model.Dto;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
-using MaterialType = Calvanex.Domain.Catalogue.MaterialType;
+using MaterialType = Calvanex.Core.Model.Materials.MaterialType;
 using JALNOTIX.Core;
-using CourseArea = Calvanex.Courses.CourseArea;
-using CourseAreaReference = Calvanex.Courses.CourseAreaReference;
-using CourseSource = Calvanex.Courses.CourseSource;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+using CourseArea = Calvanex.Courses.Model.CourseArea;
+using CourseAreaReference = Calvanex.Courses.Model.CourseAreaReference;
+using CourseSource = Calvanex.Courses.Model.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -37,12 +36,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         private const string GetQuestionsDistributionQuery = @"SELECT net.Id as TopicId, net.Name as TopicName, netq.QuestionId, m.FileName, netp.""percent"" FROM NormativeExcerptTopicPercents netp INNER JOIN Branches b ON netp.GeneratedFromNormativesUserMaterialBranchId = b.Id INNER JOIN NormativeExcerptTopics net ON net.Id = netp.NormativeExcerptTopicId INNER JOIN NormativeExcerpts ne ON net.ExcerptId = ne.Id INNER JOIN NormativeExcerptTopicQuestions netq ON netq.NormativeExcerptTopicId = net.Id INNER JOIN Materials m ON m.Id = netq.ConcreteNormativeId WHERE ne.NodeId = @nodeId AND b.Id = @branchId AND b.Type = 'GeneratedFromNormativeMaterialBranch'";
         
         private NodeData _nodeData;
-        private Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> _facadeRepository;
-        private Courses.Generation.Tickets.ITicketGeneratorFactory<Calvanex.Courses.Model.Dto.TopicDto, Guid, TicketDto> _ticketGeneratorFactory;
+        private global::Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> _facadeRepository;
+        private Courses.Generation.Tickets.ITicketGeneratorFactory<Calvanex.Courses.TopicDto, Guid, TicketDto> _ticketGeneratorFactory;
         private Courses.Generation.Generators.Course.ICourseService _courseService;
         private IActivationNumberProvider _activationNumberProvider;
         
-        public OrmLiteNormativeTestGenerator(NodeData nodeData, Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> facadeRepository, ITicketGeneratorFactory<TopicDto, Guid, TicketDto> ticketGeneratorFactory, ICourseService courseService, IActivationNumberProvider activationNumberProvider)
+        public OrmLiteNormativeTestGenerator(NodeData nodeData, global::Calvanex.Core.IMaterialRepository<Calvanex.Courses.INormativeFacade> facadeRepository, ITicketGeneratorFactory<TopicDto, Guid, TicketDto> ticketGeneratorFactory, ICourseService courseService, IActivationNumberProvider activationNumberProvider)
         {
             if (nodeData == null)
                 throw new ArgumentNullException("nodeData");

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Security;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
+using Calvanex.Libraries.Authentication.Portable;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;
@@ -27,7 +28,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     {
         private readonly NodeData _nodeData;
         private readonly ICourseService _courseService;
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly IActivationNumberProvider _activationNumberProvider;
         private readonly ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> _ticketGeneratorAggregatable;
         /// <summary>
@@ -36,7 +37,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private const string _maxVersionQuery = "SELECT COALESCE(MAX(version), 0) FROM materials WHERE MaterialId = @Id";
 
-        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository
+        public OrmLiteTestGenerator(NodeData nodeData, ICourseService courseService, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository
             , IActivationNumberProvider activationNumberProvider, ITicketGeneratorFactory<AggregatableFacade, AggregatableQuestion, AggregationCourseTicket> ticketGeneratorAggregatable)
         {
             if (nodeData == null)

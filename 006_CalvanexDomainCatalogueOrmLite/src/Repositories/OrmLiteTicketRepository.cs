@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.Tickets;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy;
+using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
     using Ticket = Entities.Pseudo.Ticket;
-    using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
     /// <summary>
     /// Tickets of one course, read from its course file. Only deletion is supported as a write, and
@@ -21,7 +22,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     {
         private readonly Entities.Course _course;
         private readonly ICourseRepository _courseRepository;
-        private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private readonly ICourseService _courseService;
         /// <summary>
         /// The lock is static, so deletes are serialized across all instances. A file delete and
@@ -29,7 +30,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// </summary>
         private static readonly object _lockDeleteTicket = new object();
         public OrmLiteTicketRepository(Entities.Course course, ICourseRepository courseRepository, 
-                                       Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
+                                       global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
         {
             if (course == null)
                 throw new ArgumentException("course should contain value");

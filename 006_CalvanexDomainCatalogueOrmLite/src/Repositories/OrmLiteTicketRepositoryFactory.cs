@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Domain.Catalogue.Entities;
@@ -12,11 +13,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// </summary>
     public class OrmLiteTicketRepositoryFactory : ITicketRepositoryFactory
     {
-        private Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+        private global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
         private ICourseRepository _courseRepository;
         private ICourseService _courseService;
 
-        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
+        public OrmLiteTicketRepositoryFactory(ICourseRepository courseRepository, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository, ICourseService courseService)
         {
             if (facadeRepository == null)
                 throw new ArgumentNullException("facadeRepository");

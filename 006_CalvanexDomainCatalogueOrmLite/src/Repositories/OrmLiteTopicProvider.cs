@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
@@ -12,10 +13,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	// ReSharper disable once UnusedMember.Global
 	public class OrmLiteTopicProvider : ITopicsProvider
 	{
-		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 		private readonly Course _course;
 
-		public OrmLiteTopicProvider(Course course, Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicProvider(Course course, global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if (course == null)
 				throw new ArgumentNullException("course");

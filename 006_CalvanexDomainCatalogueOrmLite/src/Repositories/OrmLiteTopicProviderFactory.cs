@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Entities;
 
@@ -6,9 +7,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
 	public class OrmLiteTopicProviderFactory : ITopicsProviderFactory
 	{
-		private readonly Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
+		private readonly global::Calvanex.Core.IMaterialRepository<ICourseFacade> _facadeRepository;
 
-		public OrmLiteTopicProviderFactory(Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
+		public OrmLiteTopicProviderFactory(global::Calvanex.Core.IMaterialRepository<ICourseFacade> facadeRepository)
 		{
 			if (facadeRepository == null)
 				throw new ArgumentNullException("coursesRepository");

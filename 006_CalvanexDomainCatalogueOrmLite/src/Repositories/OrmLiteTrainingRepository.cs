@@ -2,8 +2,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Calvanex.Courses;
 
+    using Courses.Facades.Training;
 
     using Dto;
     using Entities;
@@ -20,20 +20,21 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using JALNOTIX.Core;
 
     using ServiceStack.OrmLite;
+    using Calvanex.Core;
     using Node = Calvanex.Domain.Common.Nodes.Node;
-    
+
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =
             "DISTINCT m.Id, m.MaterialId, m.Version, m.Checksum, m.DateIssued, m.UploadDate, m.Code, m.Name, m.CourseSource, m.ActivationNumber, m.FileName, m.CourseHasScorms, m.CourseHasDocuments, m.CourseHasMultimedia, m.CourseQuestionsCount, m.CourseTicketsCount, m.UserCourseCreatorNodeId ";
 
         private readonly NodeData _nodeData;
-        private readonly Calvanex.Core.IMaterialRepository<ITrainingFacade> _facadeRepository;
+        private readonly global::Calvanex.Core.IMaterialRepository<ITrainingFacade> _facadeRepository;
         private readonly IRepository<Node, Guid> _nodeRepository;
 
         public OrmLiteTrainingRepository(
             NodeData nodeData,
             IDbConnectionFactory connectionFactory,
-            Calvanex.Core.IMaterialRepository<ITrainingFacade> facadeRepository,
+            global::Calvanex.Core.IMaterialRepository<ITrainingFacade> facadeRepository,
             IRepository<Node, Guid> nodeRepository)
             : base(connectionFactory) {
             if (nodeData == null) {
@@ -100,11 +101,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
                 IsQuestionnaire = training.IsQuestionnaire,
                 MaterialType = MaterialType.Training
             };
-        }
-
-        // Trainings come in through the catalogue manager, as courses do.
-        public override int Add(Training training) {
-            throw new NotSupportedException();
         }
 
         public override void Update(Training training) {

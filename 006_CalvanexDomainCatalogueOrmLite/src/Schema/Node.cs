@@ -6,46 +6,48 @@ using ServiceStack.DataAnnotations;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Schema
 {
-    /// <summary>
-    /// One row for every node kind (NodesMapper); NodeType tells which kind's columns are used.
-    /// Deleted nodes stay with IsDeleted set.
-    /// </summary>
-    [Alias("Nodes")]
-    public class Node
-    {
-        public Node()
-        {
-            Params = new List<NodeParamDto>();
-            Settings = new List<NodeParamDto>();
-        }
+	/// <summary>
+	/// A node row (missing from the checkout; columns from NodesMapper, OrmLiteNodeRepository and the
+	/// DTOs mapped to "Nodes"): one table for all node kinds, NodeType telling which columns apply.
+	/// A deleted node is kept with IsDeleted set. Params and Settings are stored as text.
+	/// </summary>
+	[Alias("Nodes")]
+	public class Node
+	{
+		public Node()
+		{
+			Params = new List<NodeParamDto>();
+			Settings = new List<NodeParamDto>();
+		}
 
-        [PrimaryKey]
-        public Guid Id { get; set; }
+		[PrimaryKey]
+		public Guid Id { get; set; }
 
-        public string Name { get; set; }
+		[Index]
+		public string Name { get; set; }
 
-        public NodeType NodeType { get; set; }
+		public NodeType NodeType { get; set; }
 
-        public bool IsDeleted { get; set; }
+		public bool IsDeleted { get; set; }
 
-        public int Port { get; set; }
+		public int Port { get; set; }
 
-        public int? ProxyPort { get; set; }
+		public int? ProxyPort { get; set; }
 
-        public IList<NodeParamDto> Params { get; set; }
+		public IList<NodeParamDto> Params { get; set; }
 
-        public IList<NodeParamDto> Settings { get; set; }
+		public IList<NodeParamDto> Settings { get; set; }
 
-        public int? LocalNodeQuota { get; set; }
+		public int? LocalNodeQuota { get; set; }
 
-        public string LocalNodeDistributionLabel { get; set; }
+		public string LocalNodeDistributionLabel { get; set; }
 
-        public string ActivatableNodeActivationKey { get; set; }
+		public string ActivatableNodeActivationKey { get; set; }
 
-        public int? DefaultNodeActivationNumber { get; set; }
+		public int? DefaultNodeActivationNumber { get; set; }
 
-        public DateTime? DefaultNodeLastActivation { get; set; }
+		public DateTime? DefaultNodeLastActivation { get; set; }
 
-        public string ExternalNodePath { get; set; }
-    }
+		public string ExternalNodePath { get; set; }
+	}
 }
