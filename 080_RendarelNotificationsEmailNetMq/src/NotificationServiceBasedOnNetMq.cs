@@ -35,7 +35,7 @@ namespace Rendarel.Notifications.Email.NetMq {
                     NetMQMessage message = new NetMQMessage(4);
                     message.Append(frame);
 
-                    _socket.SendMessage(message);
+                    _socket.SendMultipartMessage(message);
                 }
             }
         }
@@ -47,7 +47,7 @@ namespace Rendarel.Notifications.Email.NetMq {
             message.Append(frame);
 
             lock (_lock) {
-                _socket.SendMessage(message);
+                _socket.SendMultipartMessage(message);
             }
         }
     }

@@ -207,9 +207,11 @@ namespace Calvanex.Docx.Factories
                     runs.AddRange(CreateRuns(run));
                 }
 
-                if (el is SmartTagRun smartTagRun)
+                // Open XML SDK 2.x has no SmartTagRun: a smart tag is an unknown element, whose
+                // runs are read again inside a paragraph.
+                if (el is OpenXmlUnknownElement smartTagRun && smartTagRun.LocalName == "smartTag")
                 {                    
-                    PopulateRuns(smartTagRun, runs);
+                    PopulateRuns(new Paragraph { InnerXml = smartTagRun.InnerXml }, runs);
                 }
 
                 if (el is Hyperlink hl)
