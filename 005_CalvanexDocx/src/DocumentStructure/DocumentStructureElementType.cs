@@ -33,5 +33,12 @@ namespace Calvanex.Docx.DocumentStructure
         /// Ссылка на изображение
         /// </summary>
         ImageReference,
+        /// <summary>
+        /// Names that the course generator (034) reads these types under: a heading of the table
+        /// of contents, text outside it and a table.
+        /// </summary>
+        Structure = ParagraphItem,
+        OutsideStructure = Content,
+        BeforeStructure = Table,
     }
 }

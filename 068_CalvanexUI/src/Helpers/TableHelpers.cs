@@ -54,7 +54,7 @@ namespace Calvanex.UI.Helpers
         public static void Table(this HtmlHelper html, TableOptions options, IDictionary<string, object> htmlAttributes)
         {
             TextWriter writer = html.ViewContext.Writer;
-            var div = new ServiceStack.Html.TagBuilder("div");
+            var div = new System.Web.Mvc.TagBuilder("div");
             div.MergeAttributes(htmlAttributes);
             div.AddCssClass("table");
             // A caller-supplied id is kept. Otherwise the id is "table" plus 32 hex digits. Only a
