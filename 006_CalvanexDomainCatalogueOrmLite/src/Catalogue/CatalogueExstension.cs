@@ -1,6 +1,7 @@
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using System.Linq;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

@@ -13,6 +13,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
+    using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto.ContainerBranchDto;
 
     /// <summary>
     /// Turns a flat list of material branches into a tree. Each ancestor container is loaded once

@@ -2,7 +2,6 @@ using System.Data;
 using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue.Catalogue;
-using Calvanex.Domain.Catalogue.Entities.Courses;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue

@@ -17,6 +17,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
 
     using ServiceStack.OrmLite;
     using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+    using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
     #endregion
 

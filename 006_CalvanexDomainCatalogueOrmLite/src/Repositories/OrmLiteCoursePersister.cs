@@ -1,4 +1,3 @@
-using Calvanex.Domain.Catalogue.OrmLite.Interfaces;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
@@ -19,7 +18,6 @@ using Calvanex.Courses;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
-using Calvanex.Domain.Catalogue.Interfaces;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories

@@ -1218,7 +1218,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         /// A blank category name places the test in the personal generated sub-branch.
         /// </summary>
         protected override int GetParentSubBranchIdByName(
-             string categoryName, List<(int id, string name)> categoriesIdsWithNames)
+             string categoryName, List<(int, string)> categoriesIdsWithNames)
         {
             if (!String.IsNullOrWhiteSpace(categoryName))
             {

@@ -8,7 +8,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	using Calvanex.Core;
 	using Calvanex.Courses;
 
-	using Calvanex.Domain.Catalogue.E;
 	using Calvanex.Domain.Catalogue.Entities;
 	using Calvanex.Domain.Catalogue.Entities.Pseudo;
 	using Calvanex.Domain.Catalogue.I18N;

@@ -10,7 +10,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseSource = Calvanex.Courses.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -19,7 +19,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
     /// ActiveMaterialsOnNodes rows for this node that are turned on, so a document switched off
     /// here is not found even if it exists in Materials.
     /// </summary>
-    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Normatives.INormativeRepository
+    public class OrmLiteNormativeRepository : OrmLiteDeleteOnlyRepository<Normative, SelectNormativeByIdDto, int>, Calvanex.Domain.Catalogue.Normatives.INormativeRepository
     {
         internal const string SelectNormativeIdByBranchId = @"SELECT m.Id FROM ActiveMaterialsOnNodes amon INNER JOIN Materials m ON amon.ConcreteMaterialId = m.Id INNER JOIN Branches b ON b.UniqueId = amon.MaterialUniqueId WHERE amon.NodeId = @nodeId AND amon.CatalogueType = @materialType AND amon.IsTurnedOn = true " + SelectByBranchIdWhereAddition;
         
@@ -91,14 +91,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             // CatalogueType is compared as text, so the enum's name is passed rather than its
             // number.
-            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() });
+            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() });
         }
 
         protected override SelectNormativeByIdDto SelectById(IDbConnection db, int id)
         {
             // Returns null when the document is missing, belongs to another site or is switched
             // off here.
-            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
         }
         
         /// <summary>
@@ -114,7 +114,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);
@@ -137,7 +137,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);

@@ -11,12 +11,12 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
-using MaterialType = Calvanex.Core.Model.Materials.MaterialType;
+using MaterialType = Calvanex.Domain.Catalogue.MaterialType;
 using JALNOTIX.Core;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
-using CourseArea = Calvanex.Courses.Model.CourseArea;
-using CourseAreaReference = Calvanex.Courses.Model.CourseAreaReference;
-using CourseSource = Calvanex.Courses.Model.CourseSource;
+using CourseArea = Calvanex.Courses.CourseArea;
+using CourseAreaReference = Calvanex.Courses.CourseAreaReference;
+using CourseSource = Calvanex.Courses.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
-using Calvanex.Libraries.Authentication.Portable;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using Calvanex.Domain.Common;

@@ -2,8 +2,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Calvanex.Courses;
 
-    using Courses.Facades.Training;
 
     using Dto;
     using Entities;
@@ -101,6 +101,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
                 IsQuestionnaire = training.IsQuestionnaire,
                 MaterialType = MaterialType.Training
             };
+        }
+
+        // Trainings come in through the catalogue manager, as courses do.
+        public override int Add(Training training) {
+            throw new NotSupportedException();
         }
 
         public override void Update(Training training) {
