@@ -64,7 +64,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 
             _accessLevelId = dto.AccessLevelId;
 
-            Timestamp = dto.Timestamp;
+            ((IOptimisticLocked<int, DateTime>)this).Timestamp = dto.Timestamp;
 
             _hash = dto.PasswordHash;
             _roleNames = dto.Roles;
