@@ -5,7 +5,7 @@ using System.Collections.Concurrent;
 
 namespace Calvanex.Core
 {
-    public class CalvanexPaths
+    public partial class CalvanexPaths
     {
 		static CalvanexPaths()
 		{
