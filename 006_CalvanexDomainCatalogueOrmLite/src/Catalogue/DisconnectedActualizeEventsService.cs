@@ -243,7 +243,7 @@ WHERE pc.materialid = '{material.MaterialId}'
 INSERT INTO ""{nodeName}"".additionalevent (type, name)
 VALUES (
     '{AdditionalEventType.RequiredPreparationConfirmation}',
-    '{EscapeSqlLiteral(String.Format(I18N.Calvanex.Profile.AdditionalEventForPreparation, (material.Name ?? "")))}'
+    '{EscapeSqlLiteral(String.Format(global::Calvanex.I18N.Calvanex.Profile.AdditionalEventForPreparation, (material.Name ?? "")))}'
 )
 RETURNING ID
 ";
@@ -256,7 +256,7 @@ RETURNING ID
                         PrepareMaterialId = material.MaterialId
                     },
                     Id = eventId,
-                    Name = String.Format(I18N.Calvanex.Profile.AdditionalEventForPreparation, (material.Name ?? ""))
+                    Name = String.Format(global::Calvanex.I18N.Calvanex.Profile.AdditionalEventForPreparation, (material.Name ?? ""))
                 };
                 // Adding the event to both lists means the loop writes its settings and links its
                 // profiles, and it appears in the result.

@@ -26,7 +26,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private const string SelectAvailableCoursesWithStateFromPart =
             @"FROM Materials m LEFT OUTER JOIN ActiveMaterialsOnNodes amon ON amon.ConcreteMaterialId = m.Id AND amon.IsTurnedOn = true AND amon.NodeId = @nodeId AND amon.CatalogueType = @materialType INNER JOIN Branches b ON b.UniqueId = m.MaterialId ";
 
-        public static SwitchMaterialResult Switch(IDbConnection db, MaterialType type, Guid nodeId, int id, bool isTurnedOn)
+        public static SwitchMaterialResult Switch(this IDbConnection db, MaterialType type, Guid nodeId, int id, bool isTurnedOn)
         {
             // The lookup uses the requested type, before PersonalGeneratedExam is remapped below.
             var material = db.SelectParam<GetMaterialUniqueIdDto>(a => a.Id == id && a.MaterialType == type.ToString()).FirstOrDefault();
@@ -90,7 +90,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             };
         }
 
-        public static IEnumerable<MaterialState<TMaterial>> GetAllWithState<TDto, TMaterial>(IDbConnection db, string fieldsList, Guid nodeId, MaterialType materialType, Func<TDto, TMaterial> mapper, Func<TDto, bool> existChecker, string wherePart = null)
+        public static IEnumerable<MaterialState<TMaterial>> GetAllWithState<TDto, TMaterial>(this IDbConnection db, string fieldsList, Guid nodeId, MaterialType materialType, Func<TDto, TMaterial> mapper, Func<TDto, bool> existChecker, string wherePart = null)
             where TDto : IMaterialStateDto
             where TMaterial : MaterialBase
         {

@@ -703,11 +703,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             MaterialUpdateType materialUpdateType;
             if (db.Count<Material>(m => m.MaterialId == course.MaterialId && m.MaterialType == MaterialType.Course) > 0)
             {
-                materialUpdateType = MaterialUpdateType.Update;
+                materialUpdateType = MaterialUpdateType.Replace;
             }
             else
             {
-                materialUpdateType = MaterialUpdateType.Insert;
+                materialUpdateType = MaterialUpdateType.Add;
             }
 
             bool addToActiveBranches = ShouldActivateCourseAfterUpdate(db, course);
@@ -754,7 +754,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 db.Update(normative, n => n.Id == normative.Id);
                 activateNormative = ShouldActivateNormativeAfterUpdate(db, normative);
                 DeleteNormativeCache(db, normative);
-                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Update, normative.Id);
+                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Replace, normative.Id);
             }
             else
             {
@@ -769,7 +769,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     normative.Id = db.Select<GetMaterialUniqueIdDto>(@"MaterialId = {0} AND MaterialType = {1} ORDER BY DateIssued", normative.MaterialId, MaterialType.Normative.ToString()).Last().Id;
                 }
 
-                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Insert, normative.Id);
+                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Add, normative.Id);
             }
 
             if (activateNormative)
@@ -787,11 +787,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             MaterialUpdateType materialUpdateType;
             if (db.Count<Material>(m => m.MaterialId == training.MaterialId && m.MaterialType == MaterialType.Training) > 0)
             {
-                materialUpdateType = MaterialUpdateType.Update;
+                materialUpdateType = MaterialUpdateType.Replace;
             }
             else
             {
-                materialUpdateType = MaterialUpdateType.Insert;
+                materialUpdateType = MaterialUpdateType.Add;
             }
 
             bool addToActiveBranches = ShouldActivateMaterialAfterUpdate(db, training);
@@ -900,11 +900,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         MaterialUpdateType materialUpdateType;
                         if (db.Count<Material>(m => m.MaterialId == course.MaterialId && m.MaterialType == MaterialType.Course) > 0)
                         {
-                            materialUpdateType = MaterialUpdateType.Update;
+                            materialUpdateType = MaterialUpdateType.Replace;
                         }
                         else
                         {
-                            materialUpdateType = MaterialUpdateType.Insert;
+                            materialUpdateType = MaterialUpdateType.Add;
                         }
                         materialUpdateStates.AddLast(new MaterialUpdateState() { material = course, materialUpdateType = materialUpdateType, filePath = name });
                     }
@@ -964,11 +964,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     MaterialUpdateType materialUpdateType;
                     if (db.Count<Material>(m => m.MaterialId == training.MaterialId && m.MaterialType == MaterialType.Training) > 0)
                     {
-                        materialUpdateType = MaterialUpdateType.Update;
+                        materialUpdateType = MaterialUpdateType.Replace;
                     }
                     else
                     {
-                        materialUpdateType = MaterialUpdateType.Insert;
+                        materialUpdateType = MaterialUpdateType.Add;
                     }
                     materialUpdateStates.AddLast(new MaterialUpdateState() { material = training, materialUpdateType = materialUpdateType, filePath = name });
                 }

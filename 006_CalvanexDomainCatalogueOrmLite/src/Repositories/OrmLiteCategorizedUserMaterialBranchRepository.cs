@@ -38,7 +38,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
             _materialCategoryRepository = materialCategoryRepository;
         }
 
-        protected List<(int,string)> GetParentsCategoriesIdByName(string categoryName)
+        protected List<(int id, string name)> GetParentsCategoriesIdByName(string categoryName)
         {
             if (string.IsNullOrWhiteSpace(categoryName) || categoryName == sweepValue)
             {

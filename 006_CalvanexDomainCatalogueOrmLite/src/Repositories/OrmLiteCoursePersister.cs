@@ -15,6 +15,7 @@ using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Courses;
+using Calvanex.Courses.Extensions;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;

@@ -16,6 +16,8 @@ using ServiceStack.OrmLite;
 using System.Text.RegularExpressions;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
 using Node = Calvanex.Domain.Common.Nodes.Node;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using JALNOTIX.Core.Logging;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

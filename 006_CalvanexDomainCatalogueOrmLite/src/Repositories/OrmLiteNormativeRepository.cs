@@ -11,6 +11,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using CourseSource = Calvanex.Courses.CourseSource;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -5,6 +5,7 @@ using System.Security;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Security;
 using Calvanex.Domain.Common;
+using Calvanex.I18N.Core;
 using JALNOTIX.Core;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Security

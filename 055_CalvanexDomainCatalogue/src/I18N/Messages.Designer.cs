@@ -101,5 +101,25 @@ namespace Calvanex.Domain.Catalogue.I18N {
                 return ResourceManager.GetString("TopicDoesNotExist", resourceCulture);
             }
         }
+    
+
+        public static string TestEntryDeactivated {
+            get {
+                return ResourceManager.GetString("TestEntryDeactivated", resourceCulture);
+            }
+        }
+
+        public static string TestEntryUnshared {
+            get {
+                return ResourceManager.GetString("TestEntryUnshared", resourceCulture);
+            }
+        }
+
+        public static string UserNotPermitedToShareUnshareCourses {
+            get {
+                return ResourceManager.GetString("UserNotPermitedToShareUnshareCourses", resourceCulture);
+            }
+        }
+
     }
 }
