@@ -6,6 +6,7 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using ServiceStack.OrmLite;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

@@ -14,6 +14,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
     using System.Data;
     using System.Linq;
     using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto.ContainerBranchDto;
+    using UserMaterialCategory = Calvanex.Domain.Catalogue.OrmLite.Schema.UserMaterialCategory;
 
     /// <summary>
     /// Turns a flat list of material branches into a tree. Each ancestor container is loaded once

@@ -34,8 +34,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
     public class UserActivityReportRequest
     {
-        public List<string> EmployeeIds { get; set; }
-        public List<string> MaterialIds { get; set; }
+        public ICollection<string> EmployeeIds { get; set; }
+        public ICollection<string> MaterialIds { get; set; }
         public string From { get; set; }
         public string To { get; set; }
     }

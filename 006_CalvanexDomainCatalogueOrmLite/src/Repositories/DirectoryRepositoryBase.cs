@@ -95,7 +95,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			_log.TryLogOperation(id, RepositoryAction.Delete);
 			// This is a soft delete. The row is kept with IsActive false, and only within the
 			// current node, so GetOrCreate can later revive it by name.
-			db.Update(MakeDeleteQuery(), e => e.NodeId == this._node.Id && e.Id.Equals(id));
+			db.Update<TSchema>(MakeDeleteQuery(), e => e.NodeId == this._node.Id && e.Id.Equals(id));
         }
 
         /// <summary>

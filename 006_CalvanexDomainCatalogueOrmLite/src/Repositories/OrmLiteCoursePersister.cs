@@ -20,6 +20,7 @@ using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+using ChecksumComputer = Calvanex.Courses.Generation.ChecksumComputer;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -18,6 +18,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Content;
 using Node = Calvanex.Domain.Common.Nodes.Node;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using JALNOTIX.Core.Logging;
+using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -472,7 +473,7 @@ WHERE a.IsTurnedOn = true AND m.Code LIKE @codePattern
             using (IDbConnection db = this.ConnectionFactory.OpenDbConnection())
             {
                 return
-                    MaterialUtils.GetAllWithState(db, 
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db, 
                       MaterialsSelectList,
                       this._nodeData.Id, 
                       MaterialType.Course, 
@@ -614,7 +615,7 @@ AND m.CourseSource != 'CreatedByUser'
             {
                 var specificWhereString = "m.CourseHasMultimedia" + whereString;
                 return
-                    MaterialUtils.GetAllWithState(db,
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db,
                         MaterialsSelectList,
                         this._nodeData.Id,
                         MaterialType.Course,

@@ -107,11 +107,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			{
 				// Only a branch of this node, of this BranchType and of the branch's catalogue
 				// type is changed.
-				db.Update<Schema.Branch>(new { IsShared = shareState },
+				db.Update<Schema.Branch>(new { UserMaterialBranchIsSharedGlobally = shareState },
 										 b =>
 										 b.Id == branch.Id &&
-										 b.CatalogueType == (int)branch.CatalogueType &&
-										 b.Type == (int)BranchType &&
+										 b.CatalogueType == branch.CatalogueType &&
+										 b.Type == BranchType &&
 										 b.UserMaterialBranchCreatorNodeId == NodeData.Id);
 
 				// Copies the current node's activation row to every node that has no row for this
