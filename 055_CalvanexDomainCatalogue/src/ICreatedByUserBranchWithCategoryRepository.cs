@@ -7,11 +7,11 @@ using Calvanex.Domain.Catalogue.Entities;
 namespace Calvanex.Domain.Catalogue
 {
     /// <summary>
-    /// Courses users upload (with a category) and the tickets generated from them; written from
-    /// its implementations in 006 (OrmLiteCreatedByUserBranchRepository and its permission wrapper).
+    /// The courses users upload into their categories (written from its implementation and the
+    /// permission wrapper that hands it on): including a course package, generating its tickets,
+    /// reading its sources back and replacing it.
     /// </summary>
-    public interface ICreatedByUserBranchWithCategoryRepository :
-        IShareableMaterialBranchRepository<CreatedByUserMaterialBranchWithCategory>
+    public interface ICreatedByUserBranchWithCategoryRepository : IShareableMaterialBranchRepository<CreatedByUserMaterialBranchWithCategory>
     {
         CreateCourseDto Include(Stream source, string categoryName, CoursePackageFormat format);
 

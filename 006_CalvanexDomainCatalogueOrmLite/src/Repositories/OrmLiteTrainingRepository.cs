@@ -2,7 +2,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Calvanex.Courses;
 
 
     using Dto;
@@ -22,7 +21,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using ServiceStack.OrmLite;
     using Calvanex.Core;
     using Node = Calvanex.Domain.Common.Nodes.Node;
-    using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =
@@ -104,8 +102,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
             };
         }
 
-        // Trainings come in through the catalogue manager, as courses do.
-        public override int Add(Training training) {
+        /// <summary>
+        /// Materials enter the catalogue through the catalogue manager (package import), not through
+        /// this repository, as in OrmLiteDeleteOnlyRepository.
+        /// </summary>
+        public override int Add(Training entity) {
             throw new NotSupportedException();
         }
 
