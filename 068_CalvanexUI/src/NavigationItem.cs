@@ -132,7 +132,7 @@ namespace Calvanex.UI
         }
 
         /// <summary>
-        /// Compared case-sensitively against Name; these items are hidden only in Olimpoks mode.
+        /// Compared case-sensitively against Name; these items are hidden only in KnowledgeControl mode.
         /// </summary>
         private static readonly string[] ExcludedNavigationItemsByName = { "auth-scheme", "lms-integration" };
 
@@ -141,7 +141,7 @@ namespace Calvanex.UI
         /// и содержит ли имя навигационного элемента имена навигационных элементов, которые нужно скрыть (auth-scheme, lms-integration)
         /// </summary>
         protected bool IsExcludedInOlimpoks() =>
-            CalvanexProductInfo.Mode == CalvanexProductMode.Olimpoks && ExcludedNavigationItemsByName.Contains(Name);
+            CalvanexProductInfo.Mode == CalvanexProductMode.KnowledgeControl && ExcludedNavigationItemsByName.Contains(Name);
 
         /// <summary>
         /// Получает приоритет в виде числа из атрибутов

@@ -15,7 +15,7 @@ namespace Calvanex.UI.Helpers {
   public static class AdminHelpers {
     public static void TryRenderSubscriptionBanner(this HtmlHelper html, bool isAdminPage = true) {
       var activationNotFound = ((CalvanexModule) PContext.ExecutingModule).Activation.GetActivationKeyInfo();
-      if(activationNotFound == null || !activationNotFound.Flags.HasFlag(CalvanexActivationKeyFlags.LimitTime))
+      if(activationNotFound == null || !activationNotFound.Flags.HasFlag(CalvanexActivationKeyFlags.IsSubscription))
         return;
 
       var daysUntilEndSubs = (int) activationNotFound.LicenceExpires.Subtract(DateTime.Now.Date).TotalDays;

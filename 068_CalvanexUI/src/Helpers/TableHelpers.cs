@@ -1,3 +1,4 @@
+extern alias webpages;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +55,7 @@ namespace Calvanex.UI.Helpers
         public static void Table(this HtmlHelper html, TableOptions options, IDictionary<string, object> htmlAttributes)
         {
             TextWriter writer = html.ViewContext.Writer;
-            var div = new System.Web.Mvc.TagBuilder("div");
+            var div = new webpages::System.Web.Mvc.TagBuilder("div");
             div.MergeAttributes(htmlAttributes);
             div.AddCssClass("table");
             // A caller-supplied id is kept. Otherwise the id is "table" plus 32 hex digits. Only a
@@ -315,8 +316,8 @@ namespace Calvanex.UI.Helpers
                 options.Add("groupBy: '" + GroupBy + "'");
             if (!string.IsNullOrWhiteSpace(BodyTemplate))
                 options.Add("bodyTemplate: '" + BodyTemplate + "'");
-            // Only DoT produces an entry. Null and Mustache write nothing.
-            if (BodyTemplateEngine != null && BodyTemplateEngine != TemplateEngines.Mustache)
+            // Only DoT produces an entry. Null and Native write nothing.
+            if (BodyTemplateEngine != null && BodyTemplateEngine != TemplateEngines.Native)
             {
                 if (BodyTemplateEngine == TemplateEngines.DoT)
                     options.Add("bodyTemplateEngine: 'doTEngine'");

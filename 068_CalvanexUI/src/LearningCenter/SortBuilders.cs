@@ -69,8 +69,8 @@ namespace Calvanex.UI.LearningCenter
     {
         public LambdaExpression Build()
         {
-            var passed = I18N.Domain.Attempt.Passed;
-            var failed = I18N.Domain.Attempt.Failed.Replace("&nbsp;", " ");
+            var passed = Calvanex.I18N.Domain.Attempt.Passed;
+            var failed = Calvanex.I18N.Domain.Attempt.Failed.Replace("&nbsp;", " ");
 
             Expression<Func<AggregatedAttemptView, String>> expression = a => !a.Finished ? "" : a.Passed ? passed : failed;
             return expression;

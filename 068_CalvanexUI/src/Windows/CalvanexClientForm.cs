@@ -26,8 +26,8 @@ namespace Calvanex.UI.Windows
             server.Start(ip, 0);
             server.ServerStateChanged += (s, e) =>
             {
-                // Error and Default states show the exception text instead of opening the client.
-                if (e.State == HttpServerState.Error || e.State == HttpServerState.Default)
+                // Error and CantStartThread show the exception text instead of opening the client.
+                if (e.State == HttpServerState.Error || e.State == HttpServerState.CantStartThread)
                 {
                     MessageBox.Show(e.ServerException.ToString());
                 }

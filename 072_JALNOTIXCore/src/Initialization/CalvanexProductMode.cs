@@ -6,6 +6,10 @@ namespace JALNOTIX.Core.Initialization
         /// Valritia is the zero value and therefore the default.
         /// </summary>
         Valritia,
-        Enterprise
+        Enterprise,
+        /// <summary>
+        /// The edition without LDAP schemes, shared courses and LMS integration.
+        /// </summary>
+        KnowledgeControl
     }
 }

@@ -53,7 +53,7 @@ namespace Calvanex.UI.LearningCenter.Helpers {
       var currentActivation = context.ActivationNumber;
 
       var materials = Repository.Of<TMaterial>()
-        .Where(m => m.IsActive && m.Source == CourseSource.CalvanexDistribution);
+        .Where(m => m.IsActive && m.Source == CourseSource.Commercial);
       var installedMaterials =
         materials.AsEnumerable().Distinct(new CourseEqualityComparer()).ToDictionary(
           k => k.MaterialId, 

@@ -198,7 +198,7 @@ namespace Calvanex.UI.LearningCenter.Helpers
             List<string> options = new List<string>();
 
             if (!string.IsNullOrWhiteSpace(Id)) options.Add(string.Format("id:'{0}'", Id));
-            if (TemplateEngine.HasValue && TemplateEngine.Value != TemplateEngines.Default)
+            if (TemplateEngine.HasValue && TemplateEngine.Value != TemplateEngines.Native)
             {
                 if (TemplateEngine.Value == TemplateEngines.DoT)
                     options.Add("templateEngine: 'doTEngine'");

@@ -89,6 +89,7 @@ namespace Calvanex.UI.LearningCenter.Helpers
         public string CreationRestrictedErrorMessage { get; set; }
 
         public bool SelectWhenOpen { get; set; }
+        public string OnConfirm { get; set; }
 
         public string BeforeRequest { get; set; }
         public string AfterRequest { get; set; }
