@@ -8,6 +8,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {

@@ -88,10 +88,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// </summary>
         CatalogueUpdateResult[] InitializeMaterials(MaterialType types, bool provideOnly);
 
-        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> coursesUpdateResult)
+        (IEnumerable<MaterialUpdateState> materialStates, IEnumerable<CatalogueUpdateResult> results)
             FormUpdateCoursesData(HashSet<Guid> materials);
 
-        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> trainingsUpdateResult)
+        (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> results)
             FormUpdateTrainingData(HashSet<Guid> materials);
     }
 }

@@ -220,13 +220,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             db.Delete<Schema.ActiveMaterialOnNode>(a => a.ConcreteMaterialId == id && a.NodeId == _nodeData.Id);
         }
 
-        // Courses come in through the catalogue manager (materials and their activation rows), as
-        // normatives do (OrmLiteDeleteOnlyRepository).
-        public override int Add(Course course)
-        {
-            throw new NotSupportedException();
-        }
-
         public override void Update(Course course)
         {
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())

@@ -2,6 +2,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Calvanex.Courses;
 
 
     using Dto;
