@@ -11,6 +11,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
 using CourseSource = Calvanex.Courses.CourseSource;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -91,14 +92,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             // CatalogueType is compared as text, so the enum's name is passed rather than its
             // number.
-            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() });
+            return db.Query<SelectNormativeByIdDto>(SelectAllQuery, new { NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() });
         }
 
         protected override SelectNormativeByIdDto SelectById(IDbConnection db, int id)
         {
             // Returns null when the document is missing, belongs to another site or is switched
             // off here.
-            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+            return db.Query<SelectNormativeByIdDto>(SelectByIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
         }
         
         /// <summary>
@@ -114,7 +115,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByUniqueIdQuery, new { UniqueId = uniqueId, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);
@@ -137,7 +138,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Core.Model.Materials.MaterialType.Normatives.ToString() }).FirstOrDefault();
+                var dto = db.Query<SelectNormativeByIdDto>(SelectByBranchIdQuery, new { Id = id, NodeId = (_node.Id), MaterialType = Calvanex.Domain.Catalogue.MaterialType.Normative.ToString() }).FirstOrDefault();
                 if (dto == null)
                     return null;
                 return MapEntity(dto);

@@ -22,6 +22,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using ServiceStack.OrmLite;
     using Calvanex.Core;
     using Node = Calvanex.Domain.Common.Nodes.Node;
+    using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =

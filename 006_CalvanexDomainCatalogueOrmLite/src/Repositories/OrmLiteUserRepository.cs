@@ -160,7 +160,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 SaveNodes(db, id, entity);
                 tran.Commit();
                 entity.Id = id;
-                entity.Timestamp = row.Timestamp;
+                ((IOptimisticLocked<int, DateTime>)entity).Timestamp = row.Timestamp;
                 return id;
             }
         }
@@ -174,13 +174,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             {
                 var row = UnmapEntity(entity);
                 var id = entity.Id;
-                var version = entity.Timestamp;
+                var version = ((IOptimisticLocked<int, DateTime>)entity).Timestamp;
                 // Another version of the row (changed or deleted since it was read) updates nothing.
                 if (db.Update(row, u => u.Id == id && u.Timestamp == version) == 0)
                     throw new OptimisticLockingException();
                 SaveNodes(db, id, entity);
                 tran.Commit();
-                entity.Timestamp = row.Timestamp;
+                ((IOptimisticLocked<int, DateTime>)entity).Timestamp = row.Timestamp;
             }
         }
 
