@@ -175,10 +175,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             // included, so inline style cannot override the 32x32 attributes.
             if (style != null)
             {
-                var newStyle = style.Value
+                var newStyle = string.Join("; ", style.Value
                 .Split(";")
                 .Where(s => !s.Contains("width") && !s.Contains("height"))
-                .Select(s => s.Trim()).Join("; ");
+                .Select(s => s.Trim()));
                 style.SetValue(newStyle);
             }
         }

@@ -1112,11 +1112,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             return normativesUpdateResult;
         }
 
-        protected virtual IEnumerable<CatalogueUpdateResult> UpdateTrainings(IDbConnection db, IEnumerable<CatalogueUpdateResult> trainingUpdatedResultOfDefaultNode)
+        protected virtual IEnumerable<CatalogueUpdateResult> UpdateTrainings(IDbConnection db, IEnumerable<CatalogueUpdateResult> trainingsUpdatedResultOfDefaultNode)
         {
             var trainingsUpdateResult = new List<CatalogueUpdateResult>();
 
-            foreach (var trainingUpdatedResultOfDefaultNode in trainingUpdatedResultOfDefaultNode)
+            foreach (var trainingUpdatedResultOfDefaultNode in trainingsUpdatedResultOfDefaultNode)
             {
                 var facade = this.TrainingsRepository.Load(trainingUpdatedResultOfDefaultNode.FileName);
                 var training = this.CreateTraining(facade);

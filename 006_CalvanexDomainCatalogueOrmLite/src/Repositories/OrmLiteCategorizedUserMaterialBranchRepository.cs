@@ -17,7 +17,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
         where TEntity: UserMaterialBranch
         where TShortDto: UserMaterialBranchShortDto, new()
         where TLongDto: TShortDto, new() {
-        protected static string sweepValue = I18N.Domain.Material.ClearEllipsis;
+        protected static string sweepValue = global::Calvanex.I18N.Domain.Material.ClearEllipsis;
 
         protected readonly IContainerBranchRepository _containerBranchRepository;
         protected readonly IDirectoryRepository<UserMaterialCategory, int> _materialCategoryRepository;

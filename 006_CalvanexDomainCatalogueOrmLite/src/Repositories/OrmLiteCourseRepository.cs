@@ -336,7 +336,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                if (courseSource == CourseSource.All)
+                if (courseSource == CourseSource.Any)
                     entities = db.Query<SelectCourseByIdDto>(SelectAllQuery, new { 
                         nodeId = this._nodeData.Id, 
                         materialType = MaterialType.Course.ToString() 
@@ -368,7 +368,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                if (courseSource == CourseSource.All)
+                if (courseSource == CourseSource.Any)
                     entities = db.Query<SelectCourseByIdDto>(SelectIsActiveByCode, new { 
                         nodeId = this._nodeData.Id, 
                         code,

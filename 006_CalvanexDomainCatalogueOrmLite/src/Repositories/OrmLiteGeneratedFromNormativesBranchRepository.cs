@@ -165,7 +165,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 Order = 0,
                 ParentId = parentId,
                 CatalogueType = MaterialType.Course,
-                Origin = CourseSource.User,
+                Origin = CourseSource.GeneratedFromNormatives,
                 Type = BranchType,
                 CreatorNodeId = NodeData.Id,
                 TicketsAmount = options.TicketsAmount,

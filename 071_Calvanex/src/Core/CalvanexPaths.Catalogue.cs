@@ -1,12 +1,21 @@
+using System.IO;
+using JALNOTIX.Core;
 using Calvanex.Core.Properties;
 
 namespace Calvanex.Core
 {
     /// <summary>
-    /// Routes of the Calvanex.Stat microservice (user activity and heatmaps).
+    /// What the catalogue (006) reads besides the paths of CalvanexPaths.cs: the node's folder of
+    /// normative excerpts (beside courses and normatives) and the routes of the Calvanex.Stat
+    /// microservice (user activity and heatmaps).
     /// </summary>
     public partial class CalvanexPaths
     {
+        public string Excerpts
+        {
+            get { return PlatformPaths.GetNodeLocalDirectory(Path.Combine(PlatformPaths.Root, "excerpts"), PlatformPaths.NodeName); }
+        }
+
         public static string CalvanexStatServiceUri
         {
             get { return "http://" + Settings.Default.CalvanexCoreCalvanexDefaultManagementServiceHost + ":" + Settings.Default.CalvanexStatMicroservicePort; }
