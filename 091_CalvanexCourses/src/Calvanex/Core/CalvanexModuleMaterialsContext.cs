@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using JALNOTIX.Core;
 
 using Calvanex.Courses;
 using Calvanex.Courses.Caching;
@@ -46,14 +47,14 @@ namespace Calvanex.Core {
 		protected virtual IMaterialRepository<INormativeFacade> CreateNormativeRepository() {
 			var folderName = CalvanexPaths.Default.Normatives;
 			var loader = new EnpNormativeLoader(_cryptoService.Value, folderName);
-			return new FileNormativesRepository(loader, folderName);
+			return new FileNormativesRepository(loader, folderName, PlatformPaths.Default.Update);
 		}
 
 		protected virtual IMaterialRepository<ICourseFacade> CreateCourseRepository() {
 			var folderName = CalvanexPaths.Default.Courses;
 			var loader = new EcpCourseLoader(_cryptoService.Value, folderName);
 
-			return new FileCoursesRepository(loader, folderName);
+			return new FileCoursesRepository(loader, folderName, PlatformPaths.Default.Update);
 		}
 
 		protected virtual ICatalogueLoader CreateCatalogueLoader() {

@@ -22,6 +22,19 @@ namespace Calvanex.Core {
 			return _repos.SelectMany(r => r.GetAllNames()).Distinct();
 		}
 
+		public IEnumerable<string> GetInstalledNames() {
+			return _repos.SelectMany(r => r.GetInstalledNames()).Distinct();
+		}
+
+		public IEnumerable<string> GetUpdateNames() {
+			return _repos.SelectMany(r => r.GetUpdateNames()).Distinct();
+		}
+
+		public bool CopyFromUpdate(string name, bool overwrite) {
+			var repo = _repos.FirstOrDefault(r => r.GetUpdateNames().Contains(name));
+			return repo != null && repo.CopyFromUpdate(name, overwrite);
+		}
+
 		public bool Exists(string name) {
 			return _repos.Any(r => r.Exists(name));
 		}

@@ -4,8 +4,8 @@ namespace Calvanex.Core {
 	public class FileCoursesRepository : FileMaterialRepositoryBase<ICourseFacade> {
 		ICourseLoader _loader;
 
-		public FileCoursesRepository(ICourseLoader loader, string folderName) :
-			base(folderName) {
+		public FileCoursesRepository(ICourseLoader loader, string folderName, string updateFolderName = null) :
+			base(folderName, updateFolderName) {
 			_loader = loader;
 		}
 

@@ -4,8 +4,8 @@ namespace Calvanex.Core {
 	public class FileNormativesRepository : FileMaterialRepositoryBase<INormativeFacade> {
 		INormativeLoader _loader;
 
-		public FileNormativesRepository(INormativeLoader loader, string folderName) :
-			base(folderName) {
+		public FileNormativesRepository(INormativeLoader loader, string folderName, string updateFolderName = null) :
+			base(folderName, updateFolderName) {
 			_loader = loader;
 		}
 

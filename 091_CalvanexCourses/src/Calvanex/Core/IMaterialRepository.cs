@@ -6,5 +6,8 @@ namespace Calvanex.Core {
 		IEnumerable<string> GetAllNames();
 		bool Exists(string name);
 		void Delete(string name);
+		IEnumerable<string> GetInstalledNames();
+		IEnumerable<string> GetUpdateNames();
+		bool CopyFromUpdate(string name, bool overwrite);
 	}
 }
