@@ -127,7 +127,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 					CreatorNodeId = nodeId,
 					Name = allCategoriesDictionary[currentId].Name,
 					Order = 0,
-					CatalogueType = MaterialType.Courses,
+					CatalogueType = MaterialType.Course,
 					Origin = CourseSource.User,
 					Type = BranchType.ContainerBranch,
 					CategoryId = currentId

@@ -27,7 +27,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
                 // Produce must complete inside the using block, while the connection is still
                 // open. The event carries the id of the executing node.
-                producer.Produce<RenameProfileTagEvent>(EventType.RenameTagInProfile, monolitAppJournal,
+                producer.Produce<RenameProfileTagEvent>(EventType.RenameProfileTag, monolitAppJournal,
                     new RenameProfileTagEvent
                     {
                         OldTagName = oldTagName,
@@ -45,7 +45,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 var producer = new DefaultManualEventStoreProducer(eventStoreProvider);
 
                 // Unlike Rename, this event carries no node id.
-                producer.Produce<RemoveProfileTagEvent>(EventType.RemoveTagInProfile, monolitAppJournal,
+                producer.Produce<RemoveProfileTagEvent>(EventType.RemoveProfileTag, monolitAppJournal,
                     new RemoveProfileTagEvent
                     {
                         Tag = tag

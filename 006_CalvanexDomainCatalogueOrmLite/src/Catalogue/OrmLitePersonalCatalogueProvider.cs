@@ -74,8 +74,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 		/// </summary>
 		public object GetPersonalPrepareCourses(Guid employeeId)
 		{
-			return GetPersonalCourses(employeeId, null, CatalogueLockingPolicy.LockNone,
-				CatalogueShowingPolicy.Default, false);
+			return GetPersonalCourses(employeeId, null, CatalogueLockingPolicy.NoLocking,
+				CatalogueShowingPolicy.AllShowing, false);
 		}
 
 		public object GetPersonalExamCourses(int profileId, Guid employeeId, bool isPreliminaryScormExamPassed)
@@ -87,7 +87,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 		public object GetPersonalPrepareCourses(int profileId, Guid employeeId, bool isPreliminaryScormExamPassed,
 			bool includePreparetionAdditionalEventsInfo)
 		{
-			return GetPersonalCourses(profileId, employeeId, CatalogueLockingPolicy.LockNone, isPreliminaryScormExamPassed
+			return GetPersonalCourses(profileId, employeeId, CatalogueLockingPolicy.NoLocking, isPreliminaryScormExamPassed
 				, includePreparetionAdditionalEventsInfo);
 		}
 
@@ -98,7 +98,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
 		public object GetPersonalSyncCourses()
 		{
-			return GetPersonalCourses(_selectedCoursesProvider.GetSyncProfiles(), CatalogueLockingPolicy.LockNone);
+			return GetPersonalCourses(_selectedCoursesProvider.GetSyncProfiles(), CatalogueLockingPolicy.NoLocking);
 		}
 
 		public IEnumerable<CourseTaskItem> GetPersonalCoursesList(params Guid[] ids)
@@ -140,7 +140,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 			}
 
 
-			return GetPersonalCourses(res, employeeId, lockingPolicy, CatalogueShowingPolicy.Default);
+			return GetPersonalCourses(res, employeeId, lockingPolicy, CatalogueShowingPolicy.AllShowing);
 		}
 
 		private object GetPersonalCourses(IEnumerable<Guid> guids, CatalogueLockingPolicy lockingPolicy)
@@ -153,7 +153,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 				var selectedCourses = db.Select<MaterialBranchDto>(CatalogueQueryParts.PersonalCatalogueActiveMaterialsQueryByMaterialUniqueId, _nodeData.Id
 					, new SqlInValues(guids));
 
-				return _treeBuilder.Build(db, RemoveDoubleBranches(selectedCourses), lockingPolicy, CatalogueShowingPolicy.Default);
+				return _treeBuilder.Build(db, RemoveDoubleBranches(selectedCourses), lockingPolicy, CatalogueShowingPolicy.AllShowing);
 			}
 		}
 
@@ -165,7 +165,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 				var selectedCourses = db.Select<MaterialBranchDto>(CatalogueQueryParts.PersonalCatalogueActiveMaterialsQueryByMaterialUniqueId, _nodeData.Id
 					, new SqlInValues(guids));
 
-				var wholecatalogue = _treeBuilder.Build(db, RemoveDoubleBranches(selectedCourses), CatalogueLockingPolicy.LockDependentAndReadyForExamTest, CatalogueShowingPolicy.Default);
+				var wholecatalogue = _treeBuilder.Build(db, RemoveDoubleBranches(selectedCourses), CatalogueLockingPolicy.LockDependentAndReadyForExamTest, CatalogueShowingPolicy.AllShowing);
 
 				return _scrollingListBuilder.BuildScrollableList(wholecatalogue, true);
 			}

@@ -77,7 +77,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
                 catch (Exception ex)
                 {
                     // A failed file is not moved, so a later run picks it up again.
-                    result.AddLast(new CatalogueUpdateResult(file, CatalogueUpdateItemState.Failed, ex.Message));
+                    result.AddLast(new CatalogueUpdateResult(file, CatalogueUpdateItemState.Error, ex.Message));
                     continue;
                 }
 

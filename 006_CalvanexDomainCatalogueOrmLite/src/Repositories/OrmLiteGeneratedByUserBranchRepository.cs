@@ -468,12 +468,12 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
             countQuery.Append($" ) t");
             totalCountQuery.Append($" ) t");
 
-            // OK means no status filter. Any other value except Requested is compared against the
+            // All means no status filter. Any other value except NotFound is compared against the
             // SQL code shifted by one: the enum value minus one must equal the CASE result in the
             // Status section.
-            if (filter.Status != TestStatus.OK)
+            if (filter.Status != TestStatus.All)
             {
-                if (filter.Status != TestStatus.Requested)
+                if (filter.Status != TestStatus.NotFound)
                 {
                     countQuery.Append($" WHERE Status = @status ");
                     totalCountQuery.Append($" WHERE Status = @status ");
@@ -481,7 +481,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
                 }
                 else
                 {
-                    // Requested keeps only rows with a file name here; whether the file really
+                    // NotFound keeps only rows with a file name here; whether the file really
                     // exists is checked after the query.
                     countQuery.Append($" WHERE filename IS NOT NULL ");
                     totalCountQuery.Append($" WHERE filename IS NOT NULL ");
@@ -548,7 +548,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
 
                 var notGeneratedCount = 0;
 
-                if (filter.Status != TestStatus.OK)
+                if (filter.Status != TestStatus.All)
                 {
                     // Counts rows whose record names a file that is absent from the Courses
                     // folder. Empty strings come from the COALESCE of a NULL filename and are
@@ -567,17 +567,17 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
                         Count = isNullableFilenameRows.Count(),
                     };
 
-                // Example: 12 matching rows, 3 of them naming a file missing on disk. Requested
-                // reports Count 3; any other non-OK status keeps the remaining items and reports
+                // Example: 12 matching rows, 3 of them naming a file missing on disk. NotFound
+                // reports Count 3; any other non-All status keeps the remaining items and reports
                 // 9.
-                if (filter.Status == TestStatus.Requested)
+                if (filter.Status == TestStatus.NotFound)
                 {
-                    collection.Collection = collection.Collection.Where(x => x.Status == BranchStatus.ErrorCourse);
+                    collection.Collection = collection.Collection.Where(x => x.Status == BranchStatus.NotFound);
                     collection.Count = notGeneratedCount;
                 }
-                else if (filter.Status != TestStatus.OK)
+                else if (filter.Status != TestStatus.All)
                 {
-                    collection.Collection = collection.Collection.Where(x => x.Status != BranchStatus.ErrorCourse);
+                    collection.Collection = collection.Collection.Where(x => x.Status != BranchStatus.NotFound);
                     collection.Count -= notGeneratedCount;
                 }
 
@@ -694,19 +694,19 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
             // as not shared.
             if (dto.Origin == CourseSource.Store)
             {
-                entryBase.SharingStatus = SharingStatus.BoughtInGlobalStore;
+                entryBase.SharingStatus = SharingStatus.Global;
             }
             else if (dto.CreatorNodeId == this.NodeData.Id)
             {
-                entryBase.SharingStatus = SharingStatus.MyOwn;
+                entryBase.SharingStatus = SharingStatus.Owner;
             }
             else if (dto.CreatorNodeId != this.NodeData.Id && (dto.IsShared ?? false))
             {
-                entryBase.SharingStatus = SharingStatus.SharedToMe;
+                entryBase.SharingStatus = SharingStatus.Shared;
             }
             else
             {
-                entryBase.SharingStatus = SharingStatus.TemporaryReceived;
+                entryBase.SharingStatus = SharingStatus.NotShared;
             }
 
             return entryBase;

@@ -103,17 +103,17 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 	    protected virtual void OnNodeUpdated(Node oldValue, Node newValue)
 	    {
-	        this.OnNodeChanged(NodeChanges.IsUpdated, oldValue, newValue);
+	        this.OnNodeChanged(NodeChanges.NodeUpdated, oldValue, newValue);
 	    }
 
 	    protected virtual void OnNodeIncluded(Node node)
 	    {
-	        this.OnNodeChanged(NodeChanges.IsIncluded, null, node);
+	        this.OnNodeChanged(NodeChanges.NodeIncluded, null, node);
 	    }
 
 	    protected virtual void OnNodeExcluded(Node node)
 	    {
-	        this.OnNodeChanged(NodeChanges.IsExcluded, node, null);
+	        this.OnNodeChanged(NodeChanges.NodeExcluded, node, null);
 	    }
 
 	    public virtual IEnumerable<Node> GetMany(params Guid[] ids)

@@ -149,7 +149,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                return MaterialUtils.GetAllWithState<SelectNormativeByIdDto, Normative>(db, MaterialsSelectList, _node.Id, MaterialType.Normatives, MapEntity, NormativeFileExists, null);
+                return MaterialUtils.GetAllWithState<SelectNormativeByIdDto, Normative>(db, MaterialsSelectList, _node.Id, MaterialType.Normative, MapEntity, NormativeFileExists, null);
             }
         }
         
@@ -160,7 +160,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             {
                 // If Switch throws, the transaction is disposed without Commit and its changes are
                 // rolled back.
-                var result = MaterialUtils.Switch(db, MaterialType.Normatives, (_node.Id), id, isTurnedOn);
+                var result = MaterialUtils.Switch(db, MaterialType.Normative, (_node.Id), id, isTurnedOn);
                 tr.Commit();
                 return result;
             }

@@ -41,7 +41,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             // The log entry is written before the delete, so the attempt is recorded even if the
             // delete throws.
-            _log.TryLogOperation(id, RepositoryAction.Deleted);
+            _log.TryLogOperation(id, RepositoryAction.Delete);
             db.DeleteById<TDto>(id);
         }
 

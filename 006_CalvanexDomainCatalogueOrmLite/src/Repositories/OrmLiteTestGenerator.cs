@@ -126,7 +126,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                     throw new SecurityException(string.Format(I18N.Messages.TestEntryDeactivated, testEntry.EntryName));
                 }
 
-                if (testEntry.SharingStatus == SharingStatus.None)
+                if (testEntry.SharingStatus == SharingStatus.NotShared)
                 {
                     throw new SecurityException(string.Format(I18N.Messages.TestEntryUnshared, testEntry.EntryName));
                 }
