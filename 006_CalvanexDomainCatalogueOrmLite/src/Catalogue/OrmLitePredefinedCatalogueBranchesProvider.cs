@@ -63,7 +63,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 				Name = name,
 				Order = 100000,
 				Origin = CourseSource.Undefined,
-				CatalogueType = MaterialType.Unspecified
+				CatalogueType = MaterialType.None
 			};
 			using (var db = _connectionFactory.CreateDbConnection())
 			{

@@ -69,7 +69,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
 
                 if (!topicResults.TryGetValue(topic.UniqueId, out state))
                 {
-                    state = PrepareState.NotStarted;
+                    state = PrepareState.Unkonwn;
                 }
 
                 // DocumentsCount adds plain and PDF documents. ScormsCount adds SCORMs, reference
@@ -106,7 +106,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
 
                 if (!topicResults.TryGetValue(q.UniqueId, out state))
                 {
-                    state = PrepareState.NotStarted;
+                    state = PrepareState.Unkonwn;
                 }
 
                 yield return new StatefulQuestionDto

@@ -146,7 +146,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 // with the inserts below.
                 course = _coursePersister.Persist(db, source, format);
                 // Unified packages are catalogued as Training and every other format as Course.
-                branch = format == CoursePackageFormat.Unified
+                branch = format == CoursePackageFormat.Etp
                      ? CreateUserMaterialBranchInsertDto(course, categoryName, MaterialType.Training)
                      : CreateUserMaterialBranchInsertDto(course, categoryName);
 
@@ -205,7 +205,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 					course = _coursePersister.Persist(db, source, format, materialId, version);
 
 					// А вот тип материала берется явно из формата
-					currentType = format == CoursePackageFormat.Unified ? MaterialType.Training : MaterialType.Course;
+					currentType = format == CoursePackageFormat.Etp ? MaterialType.Training : MaterialType.Course;
 
 					//После обновления файла нужно актуализировать ссылку на материал
 					db.Update<ActiveMaterialOnNode>(new { ConcreteMaterialId = course.Id}, x=>x.MaterialUniqueId == course.MaterialId);

@@ -81,7 +81,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
         /// </summary>
         protected virtual void MapProperties(ICourseRepository courseRepository, GeneratedByUserMaterialBranchDto dto)
         {
-            CatalogueType = MaterialType.Generated;
+            CatalogueType = MaterialType.Course;
             Origin = CourseSource.Generation;
 
             Id = dto.Id;

@@ -75,7 +75,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 
         protected virtual void MapProperties(GeneratedFromNormativesMaterialBranchDto dto, ICourseRepository courseRepository, INormativeExcerptTopicRepository excerptTopicRepository)
         {
-            CatalogueType = MaterialType.UserCourse;
+            CatalogueType = MaterialType.Course;
             Origin = CourseSource.Generated;
 
             Id = dto.Id;
