@@ -405,7 +405,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 Order = 0,
                 ParentId = subBranchId,
                 CatalogueType = catalogueType, 
-                Origin = CourseSource.UserGenerated,
+                Origin = CourseSource.CreatedByUser,
                 Type = BranchType.CreatedByUserMaterialBranchWithCategoryId,
                 CreatorNodeId = course.UserCourseCreatorNodeId,
                 IsSharedGlobally = false,

@@ -958,7 +958,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
                 Order = 0,
                 ParentId = parentSubBranchId,
                 CatalogueType = MaterialType.Course,
-                Origin = CourseSource.Manual,
+                Origin = CourseSource.GeneratedByUser,
                 Type = BranchType.GeneratedByUserMaterialBranch,
                 CreatorNodeId = this.NodeData.Id,
                 UserMaterialBranchCategoryId = categoriesIdsWithNames?.First().id,

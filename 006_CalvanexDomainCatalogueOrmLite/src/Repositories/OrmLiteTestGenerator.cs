@@ -75,8 +75,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 UploadDate    = DateTime.Now,
                 Code          = result.CourseInfo.Code,
                 Name          = result.CourseInfo.Name,
-                CourseSource  = CourseSource.Designer,
-                MaterialType  = MaterialType.UserMaterial,
+                CourseSource  = CourseSource.GeneratedByUser,
+                MaterialType  = MaterialType.Course,
                 ActivationNumber = _activationNumberProvider.ActivationNumber,
                 FileName = fileName,
                 UserCourseCreatorNodeId = _nodeData.Id,
@@ -141,7 +141,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             // For branch id X and version 3 the name is "Designer_X.3.ecp", placed in the node's
             // courses folder. A node that is not the default also gets its name as a leading
             // folder.
-            string fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.Designer, id, version);
+            string fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.GeneratedByUser, id, version);
             fileName = Path.Combine(CalvanexPaths.OfNode(_nodeData.Name).Courses, fileName);
             if(!Platform.IsDefaultNodeName(_nodeData.Name))
                 fileName = Path.Combine(_nodeData.Name, fileName);
@@ -180,7 +180,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             if (!File.Exists(source))
                 throw new FileNotFoundException("Course wasn't found on disk");
 
-            var fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.Designer, id, version);
+            var fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.GeneratedByUser, id, version);
             fileName = Path.Combine(CalvanexPaths.OfNode(_nodeData.Name).Courses, fileName);
             if (!Platform.IsDefaultNodeName(_nodeData.Name))
                 fileName = Path.Combine(_nodeData.Name, fileName);
@@ -194,7 +194,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             var courseAreaReference = GetCourseAreaReference(db, branch);
 
-            var courseInfo = new CourseInfo(branch.UniqueId, version, DateTime.Now, string.Empty, branch.Name, CourseSource.Designer, MaterialType.UserMaterial, new[] { courseAreaReference }, false);
+            var courseInfo = new CourseInfo(branch.UniqueId, version, DateTime.Now, string.Empty, branch.Name, CourseSource.GeneratedByUser, MaterialType.Course, new[] { courseAreaReference }, false);
             try 
             {
                 var genInfo = _courseService.GenerateTickets(source, destination, courseInfo, ticketGenerator, topicsDistribution,
@@ -237,8 +237,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 FileName = Guid.NewGuid().ToString(),//Fake!!!
                 DateIssued = DateTime.Now,
                 UploadDate = DateTime.Now,
-                CourseSource = CourseSource.User,
-                MaterialType = MaterialType.UserMaterial,
+                CourseSource = CourseSource.GeneratedByUser,
+                MaterialType = MaterialType.Course,
                 ActivationNumber = _activationNumberProvider.ActivationNumber,
                 UserCourseCreatorNodeId = _nodeData.Id,
                 CourseHasScorms = false,
