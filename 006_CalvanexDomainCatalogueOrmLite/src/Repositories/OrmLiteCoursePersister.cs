@@ -366,7 +366,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 Code = result.CourseInfo.Code,
                 Name = result.CourseInfo.Name,
                 CourseSource = CourseSource.CreatedByUser,
-                MaterialType = MaterialType.CourseSurvey,
+                MaterialType = MaterialType.Course,
                 ActivationNumber = _activationNumberProvider.ActivationNumber,
 
                 FileName = fileName,

@@ -346,14 +346,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 throw new InvalidOperationException("Failed to load facade");
             }
 
-            // The comparison is exact and case-sensitive, so ".ZIP" yields Classic.
+            // The comparison is exact and case-sensitive, so ".ZIP" yields InfoPathXml.
             if (facade.CourseInfo.Params.TryGetValue("sourceType", out meta) && meta.Equals(".zip"))
             {
-                format = CoursePackageFormat.Zip;
+                format = CoursePackageFormat.InfoPathZip;
             }
 			else
             {
-                format = CoursePackageFormat.Classic;
+                format = CoursePackageFormat.InfoPathXml;
             }
 
             // The stream goes to the caller, who disposes it.

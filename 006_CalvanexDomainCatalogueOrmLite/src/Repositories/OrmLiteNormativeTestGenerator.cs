@@ -150,7 +150,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             // it. Otherwise the full path is kept.
             if (fileName.StartsWith(CalvanexPaths.Default.Courses))
                 fileName = fileName.Substring(CalvanexPaths.Default.Courses.Length).Trim(Path.DirectorySeparatorChar);
-            return new CreateUserCourseDto() { MaterialId = result.CourseInfo.Id, Version = result.CourseInfo.Version, Checksum = checksum, DateIssued = result.CourseInfo.Timestamp, UploadDate = (DateTime.Now), Code = result.CourseInfo.Code, Name = result.CourseInfo.Name, CourseSource = CourseSource.GeneratedFromNormatives, MaterialType = MaterialType.Tests, ActivationNumber = _activationNumberProvider.ActivationNumber, FileName = fileName, UserCourseCreatorNodeId = (_nodeData.Id), CourseHasScorms = false, CourseHasDocuments = false, CourseTicketsCount = ticketsCount, CourseQuestionsCount = result.QuestionsCount };
+            return new CreateUserCourseDto() { MaterialId = result.CourseInfo.Id, Version = result.CourseInfo.Version, Checksum = checksum, DateIssued = result.CourseInfo.Timestamp, UploadDate = (DateTime.Now), Code = result.CourseInfo.Code, Name = result.CourseInfo.Name, CourseSource = CourseSource.GeneratedFromNormatives, MaterialType = MaterialType.Course, ActivationNumber = _activationNumberProvider.ActivationNumber, FileName = fileName, UserCourseCreatorNodeId = (_nodeData.Id), CourseHasScorms = false, CourseHasDocuments = false, CourseTicketsCount = ticketsCount, CourseQuestionsCount = result.QuestionsCount };
         }
         
         /// <summary>

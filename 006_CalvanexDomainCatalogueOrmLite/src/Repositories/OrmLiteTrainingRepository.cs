@@ -56,7 +56,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
         protected override Training MapEntity(SelectTrainingByIdDto dto) {
             Training training;
 
-            if (dto.CourseSource == CourseSource.Site) {
+            if (dto.CourseSource == CourseSource.Commercial) {
                 training = new Training();
             }
             else {

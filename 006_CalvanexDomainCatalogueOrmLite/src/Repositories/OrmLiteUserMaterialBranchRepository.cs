@@ -124,7 +124,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 					@"SELECT {0}, amonSample.ConcreteMaterialId, n.Id, {2}, true " +
 					@"FROM Nodes n, ActiveMaterialsOnNodes amonSample " +
 					@"WHERE n.Id NOT IN (SELECT NodeId FROM ActiveMaterialsOnNodes WHERE MaterialUniqueId = {0}) " +
-					@"AND amonSample.MaterialUniqueId = {0} AND amonSample.NodeId = {1};").SqlFormat(branch.UniqueId, NodeData.Id, MaterialType.Theme.ToString()));
+					@"AND amonSample.MaterialUniqueId = {0} AND amonSample.NodeId = {1};").SqlFormat(branch.UniqueId, NodeData.Id, MaterialType.Course.ToString()));
 				// Both statements commit together. An exception before this line disposes the
 				// transaction without committing.
 				transaction.Commit();

@@ -66,7 +66,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
         protected virtual void MapProperties(TDto dto)
         {
             CatalogueType = dto.CatalogueType;
-            Origin = CourseSource.UserMaterial;
+            Origin = CourseSource.CreatedByUser;
 
             Id = dto.Id;
             UniqueId = dto.UniqueId;

@@ -82,7 +82,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
         protected virtual void MapProperties(ICourseRepository courseRepository, GeneratedByUserMaterialBranchDto dto)
         {
             CatalogueType = MaterialType.Course;
-            Origin = CourseSource.Generation;
+            Origin = CourseSource.GeneratedByUser;
 
             Id = dto.Id;
             UniqueId = dto.UniqueId;
@@ -154,7 +154,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
             // the courses folder. A missing file overrides the stored status.
             if (!string.IsNullOrEmpty(dto.FileName) && dto.CreatedByUserMaterialBranchType != MaterialCourseType.OneQuestionPerTopic && !File.Exists(Path.Combine(CalvanexPaths.Default.Courses, dto.FileName)))
             {
-                return BranchStatus.FileNotExists;
+                return BranchStatus.NotFound;
             }
             // The stored value is cast without a range check.
             return (BranchStatus) dto.Status;

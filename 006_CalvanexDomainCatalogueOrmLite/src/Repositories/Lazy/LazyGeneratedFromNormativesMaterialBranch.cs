@@ -76,7 +76,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
         protected virtual void MapProperties(GeneratedFromNormativesMaterialBranchDto dto, ICourseRepository courseRepository, INormativeExcerptTopicRepository excerptTopicRepository)
         {
             CatalogueType = MaterialType.Course;
-            Origin = CourseSource.Generated;
+            Origin = CourseSource.GeneratedFromNormatives;
 
             Id = dto.Id;
             UniqueId = dto.UniqueId;
