@@ -3,8 +3,9 @@ using Calvanex.Domain.Catalogue.Entities;
 namespace Calvanex.Domain.Catalogue.Ldap
 {
     /// <summary>
-    /// A node's current LDAP scheme, kept in GlobalConfiguration (OrmLiteLdapAuthSchemeRepository);
-    /// system users and employees each have their own configuration type.
+    /// The LDAP authentication scheme in use on a node, kept in the node's global configuration:
+    /// one for system users and one for employees (OrmLiteLdapAuthSchemeRepository reads and sets
+    /// them).
     /// </summary>
     public abstract class LdapConfiguration
     {
