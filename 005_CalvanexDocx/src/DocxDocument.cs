@@ -21,11 +21,24 @@ namespace Calvanex.Docx
         private readonly WordprocessingDocument _document;
         private readonly DocxObjectFactory _factory;
 
-        private DocxDocument(Stream stream)
+        private DocxDocument(Stream stream, bool ownsStream)
         {
-            _stream = stream;
+            _stream = ownsStream ? stream : null;
             _document = WordprocessingDocument.Open(stream, false);
-            _factory = new DocxObjectFactory(_document, new DocxObjectTransformer());
+            _factory = new DocxObjectFactory(_document, Transformer);
+        }
+
+        /// <summary>
+        /// How links and image sources are written into the HTML; set before the tree is read.
+        /// </summary>
+        public DocxObjectTransformer Transformer { get; } = new DocxObjectTransformer();
+
+        /// <summary>
+        /// Reads the document from a stream that stays the caller's.
+        /// </summary>
+        public static DocxDocument Parse(Stream stream)
+        {
+            return new DocxDocument(stream, false);
         }
 
         /// <summary>
@@ -34,7 +47,7 @@ namespace Calvanex.Docx
         /// </summary>
         public static DocxDocument ParseTemporary(Stream stream)
         {
-            return new DocxDocument(stream);
+            return new DocxDocument(stream, true);
         }
 
         public IEnumerable<DocumentElement> EnumerateTree()
@@ -116,7 +129,7 @@ namespace Calvanex.Docx
         public void Dispose()
         {
             _document.Dispose();
-            _stream.Dispose();
+            _stream?.Dispose();
         }
     }
 }

@@ -34,11 +34,20 @@ namespace Calvanex.Docx.DocumentStructure
         /// </summary>
         ImageReference,
         /// <summary>
-        /// Names that the course generator (034) reads these types under: a heading of the table
-        /// of contents, text outside it and a table.
+        /// Names that the course generator (034) and the briefing packager (038) read these types
+        /// under: a heading of the table of contents, text outside it and a table.
         /// </summary>
         Structure = ParagraphItem,
         OutsideStructure = Content,
         BeforeStructure = Table,
+        Heading = ParagraphItem,
+        Picture = Content,
+        /// <summary>
+        /// Lists, which the briefing packager writes as a whole; this reader gives list items as
+        /// paragraphs, so no element has these types.
+        /// </summary>
+        List = ImageReference + 1,
+        OrderedList,
+        UnorderedList,
     }
 }
