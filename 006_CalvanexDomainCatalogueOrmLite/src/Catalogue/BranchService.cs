@@ -128,7 +128,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 					Name = allCategoriesDictionary[currentId].Name,
 					Order = 0,
 					CatalogueType = MaterialType.Course,
-					Origin = CourseSource.User,
+					Origin = CourseSource.Personal,
 					Type = BranchType.ContainerBranch,
 					CategoryId = currentId
 				});

@@ -62,7 +62,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 			{
 				Name = name,
 				Order = 100000,
-				Origin = CourseSource.Undefined,
+				Origin = default(CourseSource),
 				CatalogueType = MaterialType.None
 			};
 			using (var db = _connectionFactory.CreateDbConnection())
