@@ -91,13 +91,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         private void AddMaterial(IDbConnection db, MaterialBranchDto mb, CatalogueLockingPolicy lockingPolicy,
             IDictionary<int, ContainerBranchDto> result, CatalogueShowingPolicy showingPolicy)
         {
-            // The lock is worked out first so that ActiveOnly can drop locked materials before
+            // The lock is worked out first so that NoShowingLocked can drop locked materials before
             // anything else is set.
             mb.Locked = IsLockedBranch(mb, lockingPolicy);
 
             CheckIfShouldNotDemandPreliminaryExam(mb);
 
-            if (mb.Locked && showingPolicy == CatalogueShowingPolicy.ActiveOnly)
+            if (mb.Locked && showingPolicy == CatalogueShowingPolicy.NoShowingLocked)
             {
                 return;
             }
@@ -166,15 +166,15 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             var result = false;
             switch (lockingPolicy)
             {
-                case CatalogueLockingPolicy.QuestionsAreRequired:
+                case CatalogueLockingPolicy.NoQuestions:
                     result = mb.QuestionsCount.GetValueOrDefault() == 0;
                     break;
 
-                case CatalogueLockingPolicy.QuestionsAreRequired_PreparationIsOption:
+                case CatalogueLockingPolicy.NoTickets:
                     result = mb.TicketsCount.GetValueOrDefault() == 0;
                     break;
 
-                case CatalogueLockingPolicy.QuestionsAreRequired_PreparationIsOption_NoBooksWithoutQuestions:
+                case CatalogueLockingPolicy.NoTicketsAndScorms:
                     // A material is locked only when it has no tickets and also no SCORM packages
                     // or documents.
                     result = mb.TicketsCount.GetValueOrDefault() == 0 && !mb.HasScorms.GetValueOrDefault() && !mb.HasDocuments.GetValueOrDefault();
@@ -193,7 +193,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         {
             if (mb.TicketsCount.GetValueOrDefault() == 0)
             {
-                mb.ExamReadiness = ExamReadiness.NoRequirement;
+                mb.ExamReadiness = ExamReadiness.PreliminaryNotRequired;
             }
         }
 

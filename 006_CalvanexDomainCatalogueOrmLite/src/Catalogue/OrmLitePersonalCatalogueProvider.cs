@@ -130,12 +130,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 		{
 			var res = _selectedCoursesProvider.GetBranchesWithUnifiedExamReadinessStatus(profileId, employeeId, includePreparetionAdditionalEventsInfo);
 			// A passed preliminary SCORM exam overrides the provider's readiness, so every branch
-			// becomes Presented before the tree is built.
+			// becomes PreliminaryDone before the tree is built.
 			if (isPreliminaryScormExamPassed)
 			{
-				foreach (var readiness in res.Where(e => e.ExamReadiness != ExamReadiness.Presented))
+				foreach (var readiness in res.Where(e => e.ExamReadiness != ExamReadiness.PreliminaryDone))
 				{
-					readiness.ExamReadiness = ExamReadiness.Presented;
+					readiness.ExamReadiness = ExamReadiness.PreliminaryDone;
 				}
 			}
 
