@@ -360,14 +360,14 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
         private readonly Dictionary<string, string> _fieldsMatching = new Dictionary<string, string>()
         {
             {nameof(GeneratedByUserMaterialBranch.Name), nameof(GeneratedByUserMaterialBranch.Name)},
-            {nameof(GeneratedByUserMaterialBranch.CategoryName), nameof(GeneratedByUserMaterialBranch.CategoryName)},
-            {nameof(GeneratedByUserMaterialBranch.CurrentVersionsCount), "UserMaterialBranchGeneratedVersionsCount"},
-            {nameof(GeneratedByUserMaterialBranch.CurrentTicketsCount), "CourseTicketsCount"},
+            {"CategoryName", "CategoryName"},
+            {"CurrentVersionsCount", "UserMaterialBranchGeneratedVersionsCount"},
+            {"CurrentTicketsCount", "CourseTicketsCount"},
             {nameof(GeneratedByUserMaterialBranch.TicketsAmount), "UserMaterialBranchTicketsAmount"},
-            {nameof(GeneratedByUserMaterialBranch.TicketSize), "UserMaterialBranchQuestionsInTicket"},
-            {nameof(GeneratedByUserMaterialBranch.MaxErrors), "UserMaterialBranchAllowedMistakesCount"},
-            {nameof(GeneratedByUserMaterialBranch.MaterialCourseType), "CreatedByUserMaterialBranchType"},
-            {nameof(GeneratedByUserMaterialBranch.MaterialCourseState), "Status"}
+            {"TicketSize", "UserMaterialBranchQuestionsInTicket"},
+            {"MaxErrors", "UserMaterialBranchAllowedMistakesCount"},
+            {"MaterialCourseType", "CreatedByUserMaterialBranchType"},
+            {"MaterialCourseState", "Status"}
         };
 
         /// <summary>
