@@ -58,7 +58,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite
             // in here.
             var lazyTicketsInfo = new LazyTicketsInfo(_ticketRepositoryFactory.Create(course))
             {
-                AllowDeleteTickets = courseFacade.CourseInfo.Source != CourseSource.Commercial &&
+                AllowDeleteTickets = courseFacade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial &&
                                      nodeId == course.UserCourseCreatorNodeId,
                 QuestionsInTicket = int.Parse(questionsInTicketVal),
                 AllowedMistakesCount = int.Parse(allowedMistakesCount)

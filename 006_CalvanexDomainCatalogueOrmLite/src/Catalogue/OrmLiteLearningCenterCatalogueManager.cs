@@ -192,7 +192,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 Checksum = checksum,
                 DateIssued = facade.CourseInfo.Timestamp,
                 UploadDate = DateTime.Now,
-                CourseSource = facade.CourseInfo.Source,
+                CourseSource = (CourseSource)Enum.Parse(typeof(CourseSource), facade.CourseInfo.Source.ToString()), // the package names the source; the catalogue stores it by name
                 Code = facade.CourseInfo.Code,
                 Name = facade.CourseInfo.Name,
                 CourseTicketsCount = facade.Tickets.Count,
@@ -273,7 +273,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 Checksum = checksum,
                 DateIssued = facade.NormativeInfo.Timestamp,
                 UploadDate = DateTime.Now,
-                CourseSource = facade.NormativeInfo.Source,
+                CourseSource = (CourseSource)Enum.Parse(typeof(CourseSource), facade.NormativeInfo.Source.ToString()),
                 Code = facade.NormativeInfo.Code,
                 Name = facade.NormativeInfo.Name,
                 NormativeQuestionsCount = facade.Questions.Count,
@@ -407,7 +407,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     }
 
                     // Only commercial courses are initialised. Others are reported as skipped.
-                    if (facade.CourseInfo.Source != CourseSource.Commercial)
+                    if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                     {
                         coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                         continue;
@@ -865,7 +865,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                             continue;
                         }
 
-                        if (facade.CourseInfo.Source != CourseSource.Commercial)
+                        if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                         {
                             coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                             continue;
@@ -998,7 +998,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         continue;
                     }
 
-                    if (facade.CourseInfo.Source != CourseSource.Commercial)
+                    if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                     {
                         coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                         continue;

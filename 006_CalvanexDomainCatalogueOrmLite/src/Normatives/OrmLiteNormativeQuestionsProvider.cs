@@ -99,9 +99,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
 
         protected virtual void MapNormativeQuestion(Question question, NormativeQuestion normativeQuestion, int number)
         {
-            // AllowMultiple is true only for the MultipleChoice answer type.
-            question.AllowMultiple = normativeQuestion.AnswerType == Common.Questions.CourseAnswerType.MultipleChoice;
-            question.AnswerType = normativeQuestion.AnswerType;
+            // AllowMultiple is true only for the Multiple answer type.
+            question.AllowMultiple = normativeQuestion.AnswerType == Calvanex.Courses.CourseAnswerType.Multiple;
+            question.AnswerType = (Common.Questions.CourseAnswerType)normativeQuestion.AnswerType; // the same members and values
             // Answers are copied into new Answer objects, not shared with the facade.
             question.Answers = (from a in normativeQuestion.Answers
                                 select new Answer { Id = a.Id, IsCorrect = a.IsCorrect, Text = a.Text }).ToArray();

@@ -275,9 +275,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             return new LazyNormativeExcerptQuestion(_topicRepository, _topicId)
                    {
                        Id = databaseId,
-                       AnswerType = normativeQuestionWrapper.NormativeQuestion.AnswerType,
+                       AnswerType = (Calvanex.Domain.Common.Questions.CourseAnswerType)normativeQuestionWrapper.NormativeQuestion.AnswerType,
                        AllowMultiple = normativeQuestionWrapper.NormativeQuestion.AnswerType ==
-                                       Calvanex.Domain.Common.Questions.CourseAnswerType.Multiple,
+                                       Calvanex.Courses.CourseAnswerType.Multiple,
                        Answers = normativeQuestionWrapper.NormativeQuestion.Answers.Select(a =>
                                  new Entities.Pseudo.Answer
                                  {

@@ -23,6 +23,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using Calvanex.Core;
     using Node = Calvanex.Domain.Common.Nodes.Node;
     using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
 
     public class OrmLiteTrainingRepository : OrmLiteRepository<Training, SelectTrainingByIdDto, int>, ITrainingRepository {
         private const string MaterialsSelectList =
