@@ -41,6 +41,18 @@ namespace Calvanex.Domain.Catalogue.Content
         /// <summary>
         /// Id объекта
         /// </summary>
+        /// <summary>
+        /// The form the topic contents (OrmLiteTopicContentsProvider) builds links in, by name:
+        /// documents (available when they have files) and SCORM packages (isScorm, which this link
+        /// keeps no flag for).
+        /// </summary>
+        public ContentLink(string title, string link, bool isAvailable = true, bool isScorm = false,
+            bool iSpringIntegration = false, bool isResponsive = false, Guid materialId = default(Guid),
+            bool isReference = false, bool notReqConfirm = false)
+            : this(title, link, isAvailable, iSpringIntegration, isResponsive, materialId, isReference, notReqConfirm, false)
+        {
+        }
+
         public Guid Id { get; private set; }
 
         /// <summary>
