@@ -163,7 +163,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             var guid = dto.UniqueId;
             var outputFileName = this.GetTestOutputFileName(guid, version);
             var testFacade = GetNormativeTestFacade(db, dto, version);
-            var ticketGenerator = _ticketGeneratorFactory.Create(dto, TopicDistributionType.ExactCount);
+            var ticketGenerator = _ticketGeneratorFactory.Create(dto, TopicDistributionType.TicketsCountRatio);
             var result = _courseService.GenerateTest(testFacade, outputFileName, ticketGenerator);
             var createdTestDto = this.CreateGeneratedTestDto(result, outputFileName, dto.TicketsAmount);
             db.Insert(createdTestDto); 
