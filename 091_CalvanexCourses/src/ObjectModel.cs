@@ -82,6 +82,10 @@ namespace Calvanex.Courses
         public IDictionary<string, string> Params { get; protected set; }
         [ProtoMember(9)]
         public DateTime Timestamp { get; protected internal set; }
+        // A questionnaire keeps its questions in order and has no wrong answers; null when the
+        // package does not say (member 10 of the package header, as the package contract has it).
+        [ProtoMember(10)]
+        public bool? IsQuestionnaire { get; set; }
     }
 
     

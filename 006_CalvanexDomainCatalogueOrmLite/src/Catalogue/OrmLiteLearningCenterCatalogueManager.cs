@@ -200,7 +200,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 CourseHasScorms = facade.Scorms.Count > 0 || facade.Trainings.Count > 0,
                 CourseHasDocuments = facade.Documents.Count > 0,
                 CourseHasMultimedia = hasMultimedia,
-                IsQuestionnaire = facade.CourseInfo.IsQuestionnaire
+                IsQuestionnaire = facade.CourseInfo.IsQuestionnaire ?? false
             };
 
             return material;

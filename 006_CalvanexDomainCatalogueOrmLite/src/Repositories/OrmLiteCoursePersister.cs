@@ -376,7 +376,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 CourseHasMultimedia = courseHasMultimedia,
                 CourseTicketsCount = 0,
                 CourseQuestionsCount = result.QuestionsCount,
-                IsQuestionnaire = result.CourseInfo.IsQuestionnaire
+                IsQuestionnaire = result.CourseInfo.IsQuestionnaire ?? false
             };
         }
 
