@@ -6,6 +6,7 @@ using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using ServiceStack.OrmLite;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {
@@ -126,8 +127,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 					CreatorNodeId = nodeId,
 					Name = allCategoriesDictionary[currentId].Name,
 					Order = 0,
-					CatalogueType = MaterialType.Courses,
-					Origin = CourseSource.User,
+					CatalogueType = MaterialType.Course,
+					Origin = CourseSource.Personal,
 					Type = BranchType.ContainerBranch,
 					CategoryId = currentId
 				});

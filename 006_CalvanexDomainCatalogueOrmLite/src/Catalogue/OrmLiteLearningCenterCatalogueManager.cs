@@ -192,7 +192,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 Checksum = checksum,
                 DateIssued = facade.CourseInfo.Timestamp,
                 UploadDate = DateTime.Now,
-                CourseSource = facade.CourseInfo.Source,
+                CourseSource = (CourseSource)Enum.Parse(typeof(CourseSource), facade.CourseInfo.Source.ToString()), // the package names the source; the catalogue stores it by name
                 Code = facade.CourseInfo.Code,
                 Name = facade.CourseInfo.Name,
                 CourseTicketsCount = facade.Tickets.Count,
@@ -200,7 +200,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 CourseHasScorms = facade.Scorms.Count > 0 || facade.Trainings.Count > 0,
                 CourseHasDocuments = facade.Documents.Count > 0,
                 CourseHasMultimedia = hasMultimedia,
-                IsQuestionnaire = facade.CourseInfo.IsQuestionnaire
+                IsQuestionnaire = facade.CourseInfo.IsQuestionnaire ?? false
             };
 
             return material;
@@ -273,7 +273,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 Checksum = checksum,
                 DateIssued = facade.NormativeInfo.Timestamp,
                 UploadDate = DateTime.Now,
-                CourseSource = facade.NormativeInfo.Source,
+                CourseSource = (CourseSource)Enum.Parse(typeof(CourseSource), facade.NormativeInfo.Source.ToString()),
                 Code = facade.NormativeInfo.Code,
                 Name = facade.NormativeInfo.Name,
                 NormativeQuestionsCount = facade.Questions.Count,
@@ -407,7 +407,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     }
 
                     // Only commercial courses are initialised. Others are reported as skipped.
-                    if (facade.CourseInfo.Source != CourseSource.Commercial)
+                    if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                     {
                         coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                         continue;
@@ -703,11 +703,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             MaterialUpdateType materialUpdateType;
             if (db.Count<Material>(m => m.MaterialId == course.MaterialId && m.MaterialType == MaterialType.Course) > 0)
             {
-                materialUpdateType = MaterialUpdateType.Update;
+                materialUpdateType = MaterialUpdateType.Replace;
             }
             else
             {
-                materialUpdateType = MaterialUpdateType.Insert;
+                materialUpdateType = MaterialUpdateType.Add;
             }
 
             bool addToActiveBranches = ShouldActivateCourseAfterUpdate(db, course);
@@ -754,7 +754,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 db.Update(normative, n => n.Id == normative.Id);
                 activateNormative = ShouldActivateNormativeAfterUpdate(db, normative);
                 DeleteNormativeCache(db, normative);
-                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Update, normative.Id);
+                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Replace, normative.Id);
             }
             else
             {
@@ -769,7 +769,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     normative.Id = db.Select<GetMaterialUniqueIdDto>(@"MaterialId = {0} AND MaterialType = {1} ORDER BY DateIssued", normative.MaterialId, MaterialType.Normative.ToString()).Last().Id;
                 }
 
-                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Insert, normative.Id);
+                this.EventLogger.LogMaterialUpdated(db, MaterialUpdateType.Add, normative.Id);
             }
 
             if (activateNormative)
@@ -787,11 +787,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             MaterialUpdateType materialUpdateType;
             if (db.Count<Material>(m => m.MaterialId == training.MaterialId && m.MaterialType == MaterialType.Training) > 0)
             {
-                materialUpdateType = MaterialUpdateType.Update;
+                materialUpdateType = MaterialUpdateType.Replace;
             }
             else
             {
-                materialUpdateType = MaterialUpdateType.Insert;
+                materialUpdateType = MaterialUpdateType.Add;
             }
 
             bool addToActiveBranches = ShouldActivateMaterialAfterUpdate(db, training);
@@ -865,7 +865,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                             continue;
                         }
 
-                        if (facade.CourseInfo.Source != CourseSource.Commercial)
+                        if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                         {
                             coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                             continue;
@@ -900,11 +900,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         MaterialUpdateType materialUpdateType;
                         if (db.Count<Material>(m => m.MaterialId == course.MaterialId && m.MaterialType == MaterialType.Course) > 0)
                         {
-                            materialUpdateType = MaterialUpdateType.Update;
+                            materialUpdateType = MaterialUpdateType.Replace;
                         }
                         else
                         {
-                            materialUpdateType = MaterialUpdateType.Insert;
+                            materialUpdateType = MaterialUpdateType.Add;
                         }
                         materialUpdateStates.AddLast(new MaterialUpdateState() { material = course, materialUpdateType = materialUpdateType, filePath = name });
                     }
@@ -964,11 +964,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     MaterialUpdateType materialUpdateType;
                     if (db.Count<Material>(m => m.MaterialId == training.MaterialId && m.MaterialType == MaterialType.Training) > 0)
                     {
-                        materialUpdateType = MaterialUpdateType.Update;
+                        materialUpdateType = MaterialUpdateType.Replace;
                     }
                     else
                     {
-                        materialUpdateType = MaterialUpdateType.Insert;
+                        materialUpdateType = MaterialUpdateType.Add;
                     }
                     materialUpdateStates.AddLast(new MaterialUpdateState() { material = training, materialUpdateType = materialUpdateType, filePath = name });
                 }
@@ -998,7 +998,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         continue;
                     }
 
-                    if (facade.CourseInfo.Source != CourseSource.Commercial)
+                    if (facade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial)
                     {
                         coursesUpdateResult.AddLast(new CatalogueUpdateResult(name, CatalogueUpdateItemState.Skipped, CatalogueItemUpdateStates.SkippedNotCommercial));
                         continue;
@@ -1112,11 +1112,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             return normativesUpdateResult;
         }
 
-        protected virtual IEnumerable<CatalogueUpdateResult> UpdateTrainings(IDbConnection db, IEnumerable<CatalogueUpdateResult> trainingUpdatedResultOfDefaultNode)
+        protected virtual IEnumerable<CatalogueUpdateResult> UpdateTrainings(IDbConnection db, IEnumerable<CatalogueUpdateResult> trainingsUpdatedResultOfDefaultNode)
         {
             var trainingsUpdateResult = new List<CatalogueUpdateResult>();
 
-            foreach (var trainingUpdatedResultOfDefaultNode in trainingUpdatedResultOfDefaultNode)
+            foreach (var trainingUpdatedResultOfDefaultNode in trainingsUpdatedResultOfDefaultNode)
             {
                 var facade = this.TrainingsRepository.Load(trainingUpdatedResultOfDefaultNode.FileName);
                 var training = this.CreateTraining(facade);

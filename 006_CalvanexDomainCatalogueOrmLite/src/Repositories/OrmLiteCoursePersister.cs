@@ -15,10 +15,12 @@ using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Courses;
+using Calvanex.Courses.Extensions;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+using ChecksumComputer = Calvanex.Courses.Generation.ChecksumComputer;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -364,7 +366,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 Code = result.CourseInfo.Code,
                 Name = result.CourseInfo.Name,
                 CourseSource = CourseSource.CreatedByUser,
-                MaterialType = MaterialType.CourseSurvey,
+                MaterialType = MaterialType.Course,
                 ActivationNumber = _activationNumberProvider.ActivationNumber,
 
                 FileName = fileName,
@@ -374,7 +376,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 CourseHasMultimedia = courseHasMultimedia,
                 CourseTicketsCount = 0,
                 CourseQuestionsCount = result.QuestionsCount,
-                IsQuestionnaire = result.CourseInfo.IsQuestionnaire
+                IsQuestionnaire = result.CourseInfo.IsQuestionnaire ?? false
             };
         }
 

@@ -16,6 +16,9 @@ using ServiceStack.OrmLite;
 using System.Text.RegularExpressions;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
 using Node = Calvanex.Domain.Common.Nodes.Node;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using JALNOTIX.Core.Logging;
+using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -333,7 +336,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                if (courseSource == CourseSource.All)
+                if (courseSource == CourseSource.Any)
                     entities = db.Query<SelectCourseByIdDto>(SelectAllQuery, new { 
                         nodeId = this._nodeData.Id, 
                         materialType = MaterialType.Course.ToString() 
@@ -365,7 +368,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                if (courseSource == CourseSource.All)
+                if (courseSource == CourseSource.Any)
                     entities = db.Query<SelectCourseByIdDto>(SelectIsActiveByCode, new { 
                         nodeId = this._nodeData.Id, 
                         code,
@@ -472,7 +475,7 @@ WHERE a.IsTurnedOn = true AND m.Code LIKE @codePattern
             using (IDbConnection db = this.ConnectionFactory.OpenDbConnection())
             {
                 return
-                    MaterialUtils.GetAllWithState(db, 
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db, 
                       MaterialsSelectList,
                       this._nodeData.Id, 
                       MaterialType.Course, 
@@ -614,7 +617,7 @@ AND m.CourseSource != 'CreatedByUser'
             {
                 var specificWhereString = "m.CourseHasMultimedia" + whereString;
                 return
-                    MaterialUtils.GetAllWithState(db,
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db,
                         MaterialsSelectList,
                         this._nodeData.Id,
                         MaterialType.Course,

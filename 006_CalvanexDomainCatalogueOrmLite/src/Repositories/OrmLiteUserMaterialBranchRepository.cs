@@ -107,11 +107,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 			{
 				// Only a branch of this node, of this BranchType and of the branch's catalogue
 				// type is changed.
-				db.Update<Schema.Branch>(new { IsShared = shareState },
+				db.Update<Schema.Branch>(new { UserMaterialBranchIsSharedGlobally = shareState },
 										 b =>
 										 b.Id == branch.Id &&
-										 b.CatalogueType == (int)branch.CatalogueType &&
-										 b.Type == (int)BranchType &&
+										 b.CatalogueType == branch.CatalogueType &&
+										 b.Type == BranchType &&
 										 b.UserMaterialBranchCreatorNodeId == NodeData.Id);
 
 				// Copies the current node's activation row to every node that has no row for this
@@ -124,7 +124,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 					@"SELECT {0}, amonSample.ConcreteMaterialId, n.Id, {2}, true " +
 					@"FROM Nodes n, ActiveMaterialsOnNodes amonSample " +
 					@"WHERE n.Id NOT IN (SELECT NodeId FROM ActiveMaterialsOnNodes WHERE MaterialUniqueId = {0}) " +
-					@"AND amonSample.MaterialUniqueId = {0} AND amonSample.NodeId = {1};").SqlFormat(branch.UniqueId, NodeData.Id, MaterialType.Theme.ToString()));
+					@"AND amonSample.MaterialUniqueId = {0} AND amonSample.NodeId = {1};").SqlFormat(branch.UniqueId, NodeData.Id, MaterialType.Course.ToString()));
 				// Both statements commit together. An exception before this line disposes the
 				// transaction without committing.
 				transaction.Commit();
