@@ -1,3 +1,4 @@
+using Calvanex.Auth.Domain.Ldap.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

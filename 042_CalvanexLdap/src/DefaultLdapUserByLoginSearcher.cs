@@ -1,3 +1,4 @@
+using Calvanex.Auth.Domain.Ldap.Entities;
 using Calvanex.Core;
 using Calvanex.Core.Web;
 using Calvanex.Domain.Catalogue.Ldap;

@@ -1,3 +1,5 @@
+using Calvanex.Auth.Domain.Ldap.Entities;
+using Calvanex.Ldap.Web;
 using System;
 using Calvanex.Core;
 using Calvanex.Core.Web;

@@ -17,7 +17,8 @@ namespace Calvanex.Ldap.Web
         public LdapAuthSchemeRequest(LdapAuthScheme scheme, CalvanexScope scope)
         {
             // Copies the scheme into a transport object. scheme must not be null, since it is
-            // dereferenced without a check. AuthProvider and Scope travel as their ToString text.
+            // dereferenced without a check. AuthProvider travels as its ToString text, Scope under
+            // the authentication service's name for it.
             AuthProvider = scheme.AuthProvider.ToString();
             Name = scheme.Name;
             ServerName = scheme.ServerName;
@@ -51,7 +52,7 @@ namespace Calvanex.Ldap.Web
             // Copied unchanged as one integer; no per-field flags are expanded here.
             SyncFieldBitMask = scheme.SyncFieldBitMask;
             // Scope comes from the separate argument, not from the scheme.
-            Scope = scope.ToString();
+            Scope = scope.ToServiceName();
             // Read from the executing module's context rather than the scheme, so the constructor
             // needs that context to be available. It records the node on which the request was
             // built.
