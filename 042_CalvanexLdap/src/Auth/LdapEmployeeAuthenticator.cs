@@ -6,6 +6,7 @@ using Calvanex.Core.Web;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Auth;
+using Calvanex.Domain.LearningCenter.DataServices;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Ldap.EntryMapping;
 using log4net;
@@ -56,21 +57,21 @@ namespace Calvanex.Ldap.Auth
         /// Every refusal returns a null employee with false; directory failures are logged by
         /// LdapAuthenticate and never surface as exceptions.
         /// </summary>
-        public virtual AuthenticationResult<Employee> Authenticate(string login, string password)
+        public virtual AuthenticateResult<Employee> Authenticate(string login, string password)
         {
             // Blank credentials are refused locally, without calling the authentication service.
             if (string.IsNullOrWhiteSpace(login))
             {
-                return new AuthenticationResult<Employee>(null, false);
+                return new AuthenticateResult<Employee>(null, false);
             }
             if (string.IsNullOrWhiteSpace(password))
             {
-                return new AuthenticationResult<Employee>(null, false);
+                return new AuthenticateResult<Employee>(null, false);
             }
             var authenticateResponse = LdapAuthenticate(login, password);
             if ((authenticateResponse == null) || !authenticateResponse.IsAuthenticated)
             {
-                return new AuthenticationResult<Employee>(null, false);
+                return new AuthenticateResult<Employee>(null, false);
             }
             // The claims are mapped with the scheme's own mapper; the mapped Id selects the local
             // employee, so a directory user without a local record cannot sign in.
@@ -81,7 +82,7 @@ namespace Calvanex.Ldap.Auth
             // A lock flag from the directory wins even when the local employee is active.
             if (actualEmployeeProperties.IsLocked || entity == null || !entity.IsActive)
             {
-                return new AuthenticationResult<Employee>(null, false);
+                return new AuthenticateResult<Employee>(null, false);
             }
             // The refresh runs only when IsUpdateRequired reports a difference; the same entity
             // instance is returned afterwards.
@@ -96,7 +97,7 @@ namespace Calvanex.Ldap.Auth
                     new DefaultSnilsValidator(), new DefaultPersonnelNumberValidator(), _authScheme);
 
             }
-            return new AuthenticationResult<Employee>(entity, true);
+            return new AuthenticateResult<Employee>(entity, true);
         }
 
         /// <summary>

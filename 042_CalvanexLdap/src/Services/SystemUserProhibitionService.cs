@@ -4,7 +4,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.Services;
 using Calvanex.Ldap.Auth;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.PContext.ExecutingModule;
+using JALNOTIX.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +30,9 @@ namespace Calvanex.Ldap.Services
         private readonly IRepository<AccessLevelGroup, int> _accessLevelGroupRepo;
         private readonly IRepository<AccessLevelReport, int> _accessLevelReportRepo;
         private readonly IRepository<Group, int> _groupRepository;
+
+        // The executing module's context (the node whose permission rules apply).
+        private static IModuleContext Context => PContext.ExecutingModule.Context;
 
         public SystemUserProhibitionService(
             IUserRepository userRepository,
