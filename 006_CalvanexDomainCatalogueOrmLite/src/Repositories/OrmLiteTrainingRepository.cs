@@ -3,7 +3,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
     using System.Collections.Generic;
     using System.Linq;
 
-    using Courses.Facades.Training;
 
     using Dto;
     using Entities;
@@ -101,6 +100,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories {
                 IsQuestionnaire = training.IsQuestionnaire,
                 MaterialType = MaterialType.Training
             };
+        }
+
+        /// <summary>
+        /// Materials enter the catalogue through the catalogue manager (package import), not through
+        /// this repository, as in OrmLiteDeleteOnlyRepository.
+        /// </summary>
+        public override int Add(Training entity) {
+            throw new NotSupportedException();
         }
 
         public override void Update(Training training) {
