@@ -16,6 +16,9 @@ using ServiceStack.OrmLite;
 using System.Text.RegularExpressions;
 using Calvanex.Domain.Catalogue.OrmLite.Content;
 using Node = Calvanex.Domain.Common.Nodes.Node;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using JALNOTIX.Core.Logging;
+using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
@@ -215,6 +218,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             _log.TryLogOperation(id, RepositoryAction.Delete);
             db.Delete<Schema.ActiveMaterialOnNode>(a => a.ConcreteMaterialId == id && a.NodeId == _nodeData.Id);
+        }
+
+        // Courses come in through the catalogue manager (materials and their activation rows), as
+        // normatives do (OrmLiteDeleteOnlyRepository).
+        public override int Add(Course course)
+        {
+            throw new NotSupportedException();
         }
 
         public override void Update(Course course)
@@ -472,7 +482,7 @@ WHERE a.IsTurnedOn = true AND m.Code LIKE @codePattern
             using (IDbConnection db = this.ConnectionFactory.OpenDbConnection())
             {
                 return
-                    MaterialUtils.GetAllWithState(db, 
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db, 
                       MaterialsSelectList,
                       this._nodeData.Id, 
                       MaterialType.Course, 
@@ -614,7 +624,7 @@ AND m.CourseSource != 'CreatedByUser'
             {
                 var specificWhereString = "m.CourseHasMultimedia" + whereString;
                 return
-                    MaterialUtils.GetAllWithState(db,
+                    MaterialUtils.GetAllWithState<SelectCourseByIdDto, Course>(db,
                         MaterialsSelectList,
                         this._nodeData.Id,
                         MaterialType.Course,
