@@ -58,8 +58,15 @@ namespace JALNOTIX.Core.Data.NHibernate
         /// </summary>
         protected void ExecuteWithBatch(TEntity[] entities, Func<TEntity, string> getSql)
         {
+            ExecuteBatch(entities, GetBatchSize(), getSql);
+        }
+
+        /// <summary>
+        /// The statements of batchSize entities at a time, joined with ";" into one call.
+        /// </summary>
+        protected void ExecuteBatch(TEntity[] entities, int batchSize, Func<TEntity, string> getSql)
+        {
             var sqlQuieries = new Collection<string>();
-            var batchSize = GetBatchSize();
             foreach (var entity in entities)
             {
                 sqlQuieries.Add(getSql(entity));

@@ -146,6 +146,66 @@ WHERE table_name = '{0}'", EscapeSqlLiteral(tableName));
             return attribute == null ? null : string.Format("Calvanex.UpdatePolicies.{0}-to-{1}.MigrationScript.sql", attribute.CurrentVersion.Replace(".", "_"), attribute.TargetVersion.Replace(".", "_"));
         }
 
+        /// <summary>
+        /// The SQL script this step runs on a service's own store (e.g. "CalvanexAuth"), embedded
+        /// beside the step's MigrationScript.sql as "Calvanex.UpdatePolicies.a-to-b.{store}.sql".
+        /// </summary>
+        protected string GetMigrationScript(string store)
+        {
+            var attribute = GetType().GetCustomAttributes(typeof (PolicyAttribute), false).OfType<PolicyAttribute>().FirstOrDefault();
+            var name = attribute == null ? null : string.Format("Calvanex.UpdatePolicies.{0}-to-{1}.{2}.sql", attribute.CurrentVersion.Replace(".", "_"), attribute.TargetVersion.Replace(".", "_"), store);
+            var stream = name == null ? null : GetType().Assembly.GetManifestResourceStream(name);
+            if (stream == null)
+            {
+                throw new InvalidOperationException(string.Format("Migration script '{0}' of store '{1}' is not in the assembly", name, store));
+            }
+            using (stream)
+            using (var reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// Reads the supervisor's Config.json into the step's model of it, changes it and writes it
+        /// back. Nothing is done where the supervisor has no Config.json (it then runs on its defaults).
+        /// </summary>
+        protected void ChangeSupervisorConfig<TConfig>(Action<TConfig> change)
+        {
+            var path = Path.Combine(PlatformPaths.Default.Supervisor, "Config.json");
+            if (!File.Exists(path))
+            {
+                Log.WarnFormat("Supervisor config '{0}' not found, not changed", path);
+                return;
+            }
+            var config = ServiceStack.Text.JsonSerializer.DeserializeFromString<TConfig>(File.ReadAllText(path));
+            change(config);
+            File.WriteAllText(path, ServiceStack.Text.JsonSerializer.SerializeToString(config));
+        }
+
+        /// <summary>
+        /// Writes the program's own PostgreSQL connection values of the given keys ("Host=",
+        /// "Port=", ...) into every connection string of a microservice's config file. Nothing is done
+        /// where the microservice or the file is not installed.
+        /// </summary>
+        protected void ChangePostgreConnStrParamsInMicroserviceConfig(IModule module, string microservice, string configFile, List<string> keys)
+        {
+            var path = Path.Combine(PlatformPaths.Default.Root, "microservices", microservice, configFile);
+            if (!File.Exists(path))
+            {
+                Log.WarnFormat("Config '{0}' of microservice {1} not found, not changed", path, microservice);
+                return;
+            }
+            var connection = new Npgsql.NpgsqlConnectionStringBuilder(PostgreSQLConnectionService.GetModifiedConnectionString());
+            var text = File.ReadAllText(path);
+            foreach (var key in keys)
+            {
+                var value = Convert.ToString(connection[key.TrimEnd('=')]);
+                text = System.Text.RegularExpressions.Regex.Replace(text, System.Text.RegularExpressions.Regex.Escape(key) + "[^;\"]*", (key + value).Replace("$", "$$"));
+            }
+            File.WriteAllText(path, text);
+        }
+
         protected virtual void ModifyStructure(IRepositoryFactory repoFactory, ISessionManager sessionManager)
         {
             var migrationScriptName = GetMigrationScriptName();
