@@ -21,6 +21,9 @@ namespace JALNOTIX.Core.Data.NHibernate
         protected const string EmptyTag = "empty";
         protected const string SplitSeparator = "#*#";
         protected const string DELIMITER = SplitSeparator;
+        // The same separator under the names the briefing repositories and update steps join rows with.
+        protected const string ElementDelimiter = SplitSeparator;
+        protected const string StringSeparator = SplitSeparator;
         protected const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
 
         protected BaseDisconnectedEntityRepository(INativeDbConnection nativeDbConnection, string table)
