@@ -9,6 +9,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
 using Calvanex.Courses.Xml;
+using Calvanex.Docx;
 
 namespace Calvanex.Briefing.Briefings
 {

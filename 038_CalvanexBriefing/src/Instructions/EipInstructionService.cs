@@ -66,7 +66,7 @@ namespace Calvanex.Briefing.Instructions
 				return String.Format("/!/instructions/{0}/images/{1}", _name, Path.GetFileName(href));
 			}
 
-			protected override Courses.Docx.DocxDocument ConvertDocument(Stream source)
+			protected override Calvanex.Docx.DocxDocument ConvertDocument(Stream source)
 			{
 				var doc = base.ConvertDocument(source);
 				doc.Transformer.TransformImgSrc(ImgSrcTransformer);

@@ -7,6 +7,7 @@ using Calvanex.Briefing.Instructions;
 using Calvanex.Courses;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
+using Calvanex.Docx;
 using Calvanex.Docx.DocumentStructure;
 using DocumentItemStub = Calvanex.Briefing.Instructions.DocumentItemStub;
 

@@ -1,3 +1,4 @@
+extern alias webpages;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,6 +10,9 @@ using Calvanex.Briefing.Domain;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Core;
 using Calvanex.I18N;
+// MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 
 namespace Calvanex.Briefing.UI

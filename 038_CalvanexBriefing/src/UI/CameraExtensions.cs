@@ -1,7 +1,11 @@
+extern alias webpages;
 using System;
 using System.Linq;
 using System.Web.Mvc;
 using System.Web.Routing;
+// MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 namespace Calvanex.Briefing.UI
 {

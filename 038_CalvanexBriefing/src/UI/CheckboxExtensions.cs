@@ -1,7 +1,11 @@
+extern alias webpages;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Web.Mvc;
+// MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 namespace Calvanex.Briefing.UI
 {

@@ -1,6 +1,10 @@
+extern alias webpages;
 using System;
 using System.Web.Mvc;
 using System.Linq;
+// MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 namespace Calvanex.Briefing.UI
 {

@@ -1,5 +1,9 @@
+extern alias webpages;
 using System.Collections.Generic;
 using System.Web.Mvc;
+// MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
+using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
+using TagRenderMode = webpages::System.Web.Mvc.TagRenderMode;
 
 namespace Calvanex.Briefing.UI
 {

@@ -22,9 +22,9 @@ namespace Calvanex.Briefing.Domain.DataServices
 						i == content.Length - 1 ? "</ul>" : "")).ToArray();
 				case CourseAnswerType.MatchTwoSets:
 					return content.Select((e, i) => string.Format("{3}<tr><td style =\"border: 1px solid black;\">{0}</td>{1}<td style=\"border: 1px solid black;\">{2}</td></tr>{4}", 
-						e.Split("*###*", System.StringSplitOptions.RemoveEmptyEntries)[0],
+						e.Split(new[] { "*###*" }, System.StringSplitOptions.RemoveEmptyEntries)[0],
 						"<p style=\"display: none;\">MATCHED PARTS SEPARATOR</p>",
-						e.Split("*###*", System.StringSplitOptions.RemoveEmptyEntries)[1], 
+						e.Split(new[] { "*###*" }, System.StringSplitOptions.RemoveEmptyEntries)[1], 
 						i == 0 ? "<table><tbody>" : "", 
 						i == content.Length - 1 ? "</tbody></table>" : "")).ToArray();
 				default:

@@ -65,10 +65,10 @@ where ";
                     var professions = properties[6] != "empty" ? properties[6] : string.Empty;
                     if (!string.IsNullOrWhiteSpace(professions))
                     {
-                        var profiels = professions.Split("#--#", StringSplitOptions.RemoveEmptyEntries);
+                        var profiels = professions.Split(new[] { "#--#" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var profile in profiels)
                         {
-                            var prop = profile.Split("#||#", StringSplitOptions.RemoveEmptyEntries);
+                            var prop = profile.Split(new[] { "#||#" }, StringSplitOptions.RemoveEmptyEntries);
                             if (!profiles.ContainsKey(int.Parse(prop[0])))
                             {
                                 profiles.Add(int.Parse(prop[0]), new ProfilesSyncInfo
