@@ -62,8 +62,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 			{
 				Name = name,
 				Order = 100000,
-				Origin = CourseSource.Undefined,
-				CatalogueType = MaterialType.Unspecified
+				Origin = default(CourseSource),
+				CatalogueType = MaterialType.None
 			};
 			using (var db = _connectionFactory.CreateDbConnection())
 			{

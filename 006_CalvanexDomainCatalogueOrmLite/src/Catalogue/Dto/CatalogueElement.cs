@@ -4,69 +4,71 @@ using System.Runtime.Serialization;
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto
 {
     /// <summary>
-    /// A branch of the subscription catalogue file (CatalogueService): its child branches and
-    /// materials, and the counts and image CatalogueService works out after reading it.
+    /// A node of the downloaded catalogue file (JSON: Name, Nodes, Materials), with the fields
+    /// CatalogueService computes for display: the branch image class and the number of materials in
+    /// the subtree.
     /// </summary>
     [DataContract]
     public class CatalogueElement
     {
-        [DataMember(Name = "name")]
+        [DataMember]
         public string Name { get; set; }
 
-        [DataMember(Name = "nodes")]
+        [DataMember]
         public List<CatalogueElement> Nodes { get; set; }
 
-        [DataMember(Name = "materials")]
+        [DataMember]
         public List<CatalogueMaterialElement> Materials { get; set; }
 
-        [DataMember(Name = "materialsCount")]
-        public int MaterialsCount { get; set; }
-
-        [DataMember(Name = "branchImgClass")]
+        [DataMember]
         public string BranchImgClass { get; set; }
+
+        [DataMember]
+        public int MaterialsCount { get; set; }
     }
 
     /// <summary>
-    /// A material of the subscription catalogue file; the fields after CodeWithExtention are
-    /// filled by CatalogueService for the subscription page.
+    /// A material of the catalogue file (its course code with version and name under the file's
+    /// names Code and Name), with the display fields CatalogueService fills: size, dates, whether it
+    /// can be (and is) chosen for download, its branch image and name.
     /// </summary>
     [DataContract]
     public class CatalogueMaterialElement
     {
-        [DataMember(Name = "courseNumber")]
+        [DataMember(Name = "Code")]
         public string CourseNumber { get; set; }
 
-        [DataMember(Name = "courseName")]
+        [DataMember(Name = "Name")]
         public string CourseName { get; set; }
 
-        [DataMember(Name = "pregenerationDate")]
-        public string PregenerationDate { get; set; }
-
-        [DataMember(Name = "pregenerationSize")]
-        public long? PregenerationSize { get; set; }
-
-        [DataMember(Name = "codeWithExtention")]
+        [DataMember]
         public string CodeWithExtention { get; set; }
 
-        [DataMember(Name = "enabled")]
-        public bool Enabled { get; set; }
+        [DataMember]
+        public string PregenerationDate { get; set; }
 
-        [DataMember(Name = "canBeEnabled")]
-        public bool CanBeEnabled { get; set; }
+        [DataMember]
+        public long? PregenerationSize { get; set; }
 
-        [DataMember(Name = "size")]
-        public string Size { get; set; }
-
-        [DataMember(Name = "pregenerationDateFormated")]
+        [DataMember]
         public string PregenerationDateFormated { get; set; }
 
-        [DataMember(Name = "downloadDate")]
+        [DataMember]
+        public string Size { get; set; }
+
+        [DataMember]
         public string DownloadDate { get; set; }
 
-        [DataMember(Name = "image")]
+        [DataMember]
+        public bool Enabled { get; set; }
+
+        [DataMember]
+        public bool CanBeEnabled { get; set; }
+
+        [DataMember]
         public string Image { get; set; }
 
-        [DataMember(Name = "branchName")]
+        [DataMember]
         public string BranchName { get; set; }
     }
 }
