@@ -7,6 +7,7 @@ using Calvanex.Domain.Exam.NHibernate;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Service.Contract.SyncService.Attempts;
 using Calvanex.Service.Contract.SyncService.Employee;
+using Calvanex.Service.Implementation.EntityMapping;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Security;
 using JALNOTIX.Core.ServiceStack.Service;

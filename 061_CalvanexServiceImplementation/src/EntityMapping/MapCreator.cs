@@ -1,0 +1,62 @@
+using System.Linq;
+using AutoMapper;
+using Calvanex.Domain.Exam.NHibernate.Schema;
+using Calvanex.Service.Contract.SyncService.Attempts;
+
+namespace Calvanex.Service.Implementation.EntityMapping
+{
+    /// <summary>
+    /// The services' AutoMapper maps, registered once on its static configuration (each service's
+    /// static constructor calls the maps it reads).
+    /// </summary>
+    public static class MapCreator
+    {
+        /// <summary>
+        /// A stored attempt as the sync service hands it on: the reverse of the converters that
+        /// store a received one (017's AttemptsMapper).
+        /// </summary>
+        public static void CreateAttemptsMap()
+        {
+            Mapper.CreateMap<ExamAttemptSchema, Attempt>()
+                .ForMember(a => a.AllowNavigateQuestions, opt => opt.MapFrom(s => s.Settings.AllowNavigateQuestions))
+                .ForMember(a => a.LoginType, opt => opt.MapFrom(s => (int)s.Settings.LoginType))
+                .ForMember(a => a.RegistrationType, opt => opt.MapFrom(s => (int)s.Settings.RegistrationType))
+                .ForMember(a => a.ShuffleAnswers, opt => opt.MapFrom(s => s.Settings.ShuffleAnswers))
+                .ForMember(a => a.TimeLimit, opt => opt.MapFrom(s => s.Settings.TimeLimit))
+                .ForMember(a => a.TimeMode, opt => opt.MapFrom(s => (int)s.Settings.TimeMode))
+                .ForMember(a => a.Course, opt => opt.MapFrom(s => s.TestMapped))
+                .ForMember(a => a.Employee, opt => opt.MapFrom(s => s.EmployeeMapped))
+                .ForMember(a => a.Group, opt => opt.MapFrom(s => s.GroupMapped))
+                .ForMember(a => a.Ticket, opt => opt.MapFrom(s => s.TicketMapped))
+                .ForMember(a => a.ExamResponsible, opt => opt.MapFrom(s => s.ResponsiblePersoneMapped == null ? null : s.ResponsiblePersoneMapped.FullName))
+                .ForMember(a => a.Tasks, opt => opt.MapFrom(s => s.TasksMapped.OrderBy(t => t.Order)))
+                // Each question's topic belongs to the attempt's course.
+                .AfterMap((s, a) =>
+                {
+                    foreach (var task in a.Tasks.Where(t => t.Question != null && t.Question.Topic != null))
+                    {
+                        task.Question.Topic.Course = a.Course;
+                    }
+                });
+
+            Mapper.CreateMap<CachedCourseSchema, Course>();
+            Mapper.CreateMap<CachedGroupSchema, Group>();
+            Mapper.CreateMap<CachedTicketSchema, Ticket>();
+            Mapper.CreateMap<CachedEmployeePositionSchema, Position>();
+            Mapper.CreateMap<CachedEmployeeSchema, Employee>()
+                .ForMember(e => e.Company, opt => opt.MapFrom(s => s.CompanyMapped == null ? null : s.CompanyMapped.Name))
+                .ForMember(e => e.Positions, opt => opt.MapFrom(s => s.PositionsListMapped));
+
+            Mapper.CreateMap<AttemptQuestionTaskSchema, QuestionTask>()
+                .ForMember(t => t.AsnwerTimestamp, opt => opt.MapFrom(s => s.AnswerTimestamp))
+                .ForMember(t => t.Question, opt => opt.MapFrom(s => s.QuestionMapped));
+            Mapper.CreateMap<CachedQuestionSchema, Question>()
+                .ForMember(q => q.AllowMultiple, opt => opt.MapFrom(s => s.AnswerType == Calvanex.Courses.CourseAnswerType.Multiple))
+                .ForMember(q => q.Topic, opt => opt.MapFrom(s => s.TopicMapped))
+                .ForMember(q => q.Answers, opt => opt.MapFrom(s => s.AnswersMapped));
+            Mapper.CreateMap<CachedAnswerSchema, Answer>();
+            Mapper.CreateMap<CachedTopicSchema, Topic>()
+                .ForMember(t => t.Course, opt => opt.Ignore());
+        }
+    }
+}
