@@ -1,7 +1,9 @@
 using System.Linq;
 using AutoMapper;
+using Calvanex.Domain.Common.Questions;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Service.Contract.SyncService.Attempts;
+using CachedCourseSchema = Calvanex.Domain.Exam.Entities.CachedCourseSchema;
 
 namespace Calvanex.Service.Implementation.EntityMapping
 {
@@ -51,7 +53,7 @@ namespace Calvanex.Service.Implementation.EntityMapping
                 .ForMember(t => t.AsnwerTimestamp, opt => opt.MapFrom(s => s.AnswerTimestamp))
                 .ForMember(t => t.Question, opt => opt.MapFrom(s => s.QuestionMapped));
             Mapper.CreateMap<CachedQuestionSchema, Question>()
-                .ForMember(q => q.AllowMultiple, opt => opt.MapFrom(s => s.AnswerType == Calvanex.Courses.CourseAnswerType.Multiple))
+                .ForMember(q => q.AllowMultiple, opt => opt.MapFrom(s => s.AnswerType == CourseAnswerType.Multiple))
                 .ForMember(q => q.Topic, opt => opt.MapFrom(s => s.TopicMapped))
                 .ForMember(q => q.Answers, opt => opt.MapFrom(s => s.AnswersMapped));
             Mapper.CreateMap<CachedAnswerSchema, Answer>();

@@ -88,8 +88,8 @@ namespace Calvanex.Briefing.Domain.DataServices
 			result.History.LastUpdated = DateTime.Now;
 			result.History.BriefingUniqueId = this._result.Briefing.UniqueId;
 			var last = result.Questions.Where(e => !lasts.Contains(e.Id)).Select(e => e.Id).ToList();
-			result.History.LastQuestions = lasts.Union(last).Where(a => !notIncludeInLastQuestion.Contains(a)).ToList().ToJson();
-			result.History.PreviousQuestions = result.Questions.Select(e => e.Id).ToList().ToJson();
+			result.History.LastQuestions = JsonSerializer.SerializeToString(lasts.Union(last).Where(a => !notIncludeInLastQuestion.Contains(a)).ToList());
+			result.History.PreviousQuestions = JsonSerializer.SerializeToString(result.Questions.Select(e => e.Id).ToList());
 			return result;
 		}
 
