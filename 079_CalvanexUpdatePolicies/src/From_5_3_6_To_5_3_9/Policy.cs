@@ -104,7 +104,7 @@ namespace Calvanex.UpdatePolicies.From_5_3_6_To_5_3_9
 
         string jsonResult = JsonSerializer.SerializeToString(authConfig);
 
-        System.IO.File.WriteAllText(cfgPath, jsonResult.Format());
+        System.IO.File.WriteAllText(cfgPath, JsvFormatter.Format(jsonResult));
       }
     }
     public override void ModifyNotificationTemplates(IModule module)
@@ -122,7 +122,7 @@ namespace Calvanex.UpdatePolicies.From_5_3_6_To_5_3_9
 
       // If the combined setting already exists, the conversion is skipped. A rerun then neither
       // overwrites it nor inserts a second row with the same id.
-      if (Sql.ExecuteScalar("SELECT COUNT(*) FROM setting WHERE Id = 'calvanex/briefing-intro/fields-permissions'", sessionManager) > 0)
+      if (Sql.ExecuteScalar<long>("SELECT COUNT(*) FROM setting WHERE Id = 'calvanex/briefing-intro/fields-permissions'", sessionManager) > 0)
         return;
 
       var briefingIntroSettingsRepo = new DisconnectedBriefingIntroSettingsRepository(new NativeDbConnectionBasedOnExternalSessionManager(sessionManager));

@@ -3,6 +3,7 @@ using System.IO;
 using Calvanex.Core;
 using Calvanex.Core.Update;
 using JALNOTIX.Core;
+using ServiceStack;
 using ServiceStack.Text;
 using ServiceStack.OrmLite;
 

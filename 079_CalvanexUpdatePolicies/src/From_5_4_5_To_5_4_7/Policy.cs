@@ -383,7 +383,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_5_To_5_4_7
             config.FreeIPAAuthObjectGuid = "ipaUniqueID";
 
             // Format() writes the JSON indented rather than on one line.
-            File.WriteAllText(authConfigPath, JsonSerializer.SerializeToString(config).Format());
+            File.WriteAllText(authConfigPath, JsvFormatter.Format(JsonSerializer.SerializeToString(config)));
         }
 
         private void ModifySupervisorConfig(IModule module)

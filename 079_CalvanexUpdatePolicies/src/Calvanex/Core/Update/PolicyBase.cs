@@ -206,6 +206,14 @@ WHERE table_name = '{0}'", EscapeSqlLiteral(tableName));
             File.WriteAllText(path, text);
         }
 
+        /// <summary>
+        /// Where a step keeps the unchanged copy of a config file it rewrites (beside it, ".backup").
+        /// </summary>
+        protected static string GetBackupConfigPath(string configPath)
+        {
+            return configPath + ".backup";
+        }
+
         protected virtual void ModifyStructure(IRepositoryFactory repoFactory, ISessionManager sessionManager)
         {
             var migrationScriptName = GetMigrationScriptName();
