@@ -127,8 +127,8 @@ namespace Calvanex.Integration
                                                              throw new InvalidOperationException(
                                                                  "Worker profession assigning service didn't return result");
                                                          }
-                                                         if ((response.Result != EmployeePositionState.Added) && 
-                                                            (response.Result != EmployeePositionState.Unchanged))
+                                                         if ((response.Result != EmployeePositionState.Success) && 
+                                                            (response.Result != EmployeePositionState.Skipped))
                                                          {
                                                              throw new InvalidOperationException(
                                                                  string.Format("Worker profession assigning service returned invalid result: {0}",
@@ -170,8 +170,8 @@ namespace Calvanex.Integration
                                                              throw new InvalidOperationException(
                                                                  "Worker professions removing service didn't return result");
                                                          }
-                                                         if (response.Results.Any(r => (r != EmployeePositionState.Deleted) && 
-                                                            (r != EmployeePositionState.Unchanged)))
+                                                         if (response.Results.Any(r => (r != EmployeePositionState.Removed) && 
+                                                            (r != EmployeePositionState.Skipped)))
                                                          {
                                                              throw new InvalidOperationException(
                                                                  string.Format(
