@@ -10,6 +10,8 @@ using Calvanex.Integration.Client;
 using Calvanex.Integration.Data;
 using Calvanex.Integration.I18N;
 using Calvanex.Service.Contract.AppointmentService.GetAllAppointmentsProfilesBunch;
+using Calvanex.Service.Client;
+using Calvanex.Service.Contract.EmployeeService;
 using Calvanex.Service.Contract.EmployeeService.Exists;
 using Calvanex.Service.Contract.EmployeeService.Position;
 using Calvanex.Service.Contract.KnowledgeControl;
