@@ -56,7 +56,7 @@ namespace Calvanex.UpdatePolicies.From_4_6_3_To_5_0_0
 
             string calvanexDb = Path.Combine(platformOfNodeData, "Calvanex.db2");
 
-            NpgsqlConnectionStringBuilder psqlConnectionString = new NpgsqlConnectionStringBuilder(Settings.Default.PostgreSqlConnectionString);
+            NpgsqlConnectionStringBuilder psqlConnectionString = new NpgsqlConnectionStringBuilder(JALNOTIX.Core.Properties.Settings.Default.PostgreSqlConnectionString);
 
             string pgconnstring = $"postgresql://{psqlConnectionString.Username}:{psqlConnectionString.Password}@{psqlConnectionString.Host}:{psqlConnectionString.Port}/{psqlConnectionString.Database}";
 
@@ -98,7 +98,7 @@ namespace Calvanex.UpdatePolicies.From_4_6_3_To_5_0_0
             // This is set before BuildConfiguration so the built configuration carries it.
             configurationCreateContext.SessionContext = typeof(CallSessionContext);
 
-            Configuration nHibernateConfiguration = nHibernateConfigurationFactory.CreateConfiguration(configurationCreateContext, connectionStringProvider).BuildConfiguration();
+            NHibernate.Cfg.Configuration nHibernateConfiguration = nHibernateConfigurationFactory.CreateConfiguration(configurationCreateContext, connectionStringProvider).BuildConfiguration();
 
             NHibernate.Tool.hbm2ddl.SchemaExport schemaExport = new NHibernate.Tool.hbm2ddl.SchemaExport(nHibernateConfiguration);
 

@@ -85,7 +85,7 @@ GROUP BY AdvertId;";
                 .Select(e => new
                 {
                     AdvertId = int.Parse(e[0]),
-                    SubdivisionIds = e[1].Split(",", System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray(),
+                    SubdivisionIds = e[1].Split(new[] { "," }, System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray(),
                     Properties = e
                 }).ToDictionary(e => e.AdvertId, e => e.SubdivisionIds);
         }

@@ -16,8 +16,8 @@ namespace Calvanex.Briefing.Domain.Repositories
 
         public void Remove(params int[] entities)
         {
-            IEnumerable<int[]> chunkedWorkerIds = entities.ChunkBy(300);
-            foreach (int[] chunk in chunkedWorkerIds)
+            IEnumerable<IEnumerable<int>> chunkedWorkerIds = entities.ChunkBy(300);
+            foreach (IEnumerable<int> chunk in chunkedWorkerIds)
             {
                 _nativeDbConnection.ExecuteUpdate($"UPDATE {_table} SET IsActive = false WHERE Id in ({string.Join(",", chunk)})");
             }
