@@ -21,7 +21,7 @@ namespace Calvanex.Briefing
 
             var stub = new DocumentHeadingStub();
 
-            if (this.MaterialInfo.FileExtension == MaterialFileExtension.Docx)
+            if (this.MaterialInfo.FileExtension == FileExtension.Docx)
                 stub = MaterialDirectory.GetFile("/.heading").AsObject<DocumentHeadingStub>();
 
             var provider = new CourseMemberProvider<IDocumentBasedFacade, InstructionDocumentItem, DocumentItemStub>
