@@ -5,6 +5,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Caching;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
+using DocumentItemStub = Calvanex.Briefing.Instructions.DocumentItemStub;
 
 namespace Calvanex.Briefing
 {
