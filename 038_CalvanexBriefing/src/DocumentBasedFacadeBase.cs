@@ -5,6 +5,7 @@ using Calvanex.Courses;
 using Calvanex.Courses.Caching;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
+using DocumentItemStub = Calvanex.Briefing.Instructions.DocumentItemStub;
 
 namespace Calvanex.Briefing
 {
@@ -21,7 +22,7 @@ namespace Calvanex.Briefing
 
             var stub = new DocumentHeadingStub();
 
-            if (this.MaterialInfo.FileExtension == MaterialFileExtension.Docx)
+            if (this.MaterialInfo.FileExtension == FileExtension.Docx)
                 stub = MaterialDirectory.GetFile("/.heading").AsObject<DocumentHeadingStub>();
 
             var provider = new CourseMemberProvider<IDocumentBasedFacade, InstructionDocumentItem, DocumentItemStub>
