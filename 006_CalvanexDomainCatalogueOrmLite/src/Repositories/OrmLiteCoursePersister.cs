@@ -15,10 +15,12 @@ using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Courses;
+using Calvanex.Courses.Extensions;
 using Calvanex.Courses.Generation.InfoPath;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Courses.Generation;
 using ICourseService = Calvanex.Courses.Generation.Generators.Course.ICourseService;
+using ChecksumComputer = Calvanex.Courses.Generation.ChecksumComputer;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {

@@ -4,71 +4,69 @@ using System.Runtime.Serialization;
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto
 {
     /// <summary>
-    /// A node of the downloaded catalogue file (JSON: Name, Nodes, Materials), with the fields
-    /// CatalogueService computes for display: the branch image class and the number of materials in
-    /// the subtree.
+    /// A branch of the subscription catalogue file (CatalogueService): its child branches and
+    /// materials, and the counts and image CatalogueService works out after reading it.
     /// </summary>
     [DataContract]
     public class CatalogueElement
     {
-        [DataMember]
+        [DataMember(Name = "name")]
         public string Name { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "nodes")]
         public List<CatalogueElement> Nodes { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "materials")]
         public List<CatalogueMaterialElement> Materials { get; set; }
 
-        [DataMember]
-        public string BranchImgClass { get; set; }
-
-        [DataMember]
+        [DataMember(Name = "materialsCount")]
         public int MaterialsCount { get; set; }
+
+        [DataMember(Name = "branchImgClass")]
+        public string BranchImgClass { get; set; }
     }
 
     /// <summary>
-    /// A material of the catalogue file (its course code with version and name under the file's
-    /// names Code and Name), with the display fields CatalogueService fills: size, dates, whether it
-    /// can be (and is) chosen for download, its branch image and name.
+    /// A material of the subscription catalogue file; the fields after CodeWithExtention are
+    /// filled by CatalogueService for the subscription page.
     /// </summary>
     [DataContract]
     public class CatalogueMaterialElement
     {
-        [DataMember(Name = "Code")]
+        [DataMember(Name = "courseNumber")]
         public string CourseNumber { get; set; }
 
-        [DataMember(Name = "Name")]
+        [DataMember(Name = "courseName")]
         public string CourseName { get; set; }
 
-        [DataMember]
-        public string CodeWithExtention { get; set; }
-
-        [DataMember]
+        [DataMember(Name = "pregenerationDate")]
         public string PregenerationDate { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "pregenerationSize")]
         public long? PregenerationSize { get; set; }
 
-        [DataMember]
-        public string PregenerationDateFormated { get; set; }
+        [DataMember(Name = "codeWithExtention")]
+        public string CodeWithExtention { get; set; }
 
-        [DataMember]
-        public string Size { get; set; }
-
-        [DataMember]
-        public string DownloadDate { get; set; }
-
-        [DataMember]
+        [DataMember(Name = "enabled")]
         public bool Enabled { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "canBeEnabled")]
         public bool CanBeEnabled { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "size")]
+        public string Size { get; set; }
+
+        [DataMember(Name = "pregenerationDateFormated")]
+        public string PregenerationDateFormated { get; set; }
+
+        [DataMember(Name = "downloadDate")]
+        public string DownloadDate { get; set; }
+
+        [DataMember(Name = "image")]
         public string Image { get; set; }
 
-        [DataMember]
+        [DataMember(Name = "branchName")]
         public string BranchName { get; set; }
     }
 }
