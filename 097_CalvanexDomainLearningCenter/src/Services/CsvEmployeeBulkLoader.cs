@@ -20,12 +20,12 @@ namespace Calvanex.Domain.LearningCenter.Services
         private static readonly string[] _unscheduled = { KnowledgeControlReasonNames.Unscheduled, "Unscheduled" };
 
         private IPasswordGenerator _passwordGenerator;
-        private IRepository<Employee, int> _employeeRepository;
+        private IRepository<Employee, Guid> _employeeRepository;
         private IRepository<Appointment, int> _appointmentRepository;
         private IRepository<Company, int> _companyRepository;
         private EmployeeNameUnificator _nameUnificator;
 
-        public CsvEmployeeBulkLoader(IPasswordGenerator passwordGenerator, EmployeeNameUnificator nameUnificator, IRepository<Employee, int> employeeRepository, IRepository<Appointment, int> appointmentRepository, IRepository<Company, int> companyRepository)
+        public CsvEmployeeBulkLoader(IPasswordGenerator passwordGenerator, EmployeeNameUnificator nameUnificator, IRepository<Employee, Guid> employeeRepository, IRepository<Appointment, int> appointmentRepository, IRepository<Company, int> companyRepository)
         {
             _passwordGenerator = passwordGenerator;
             _nameUnificator = nameUnificator ?? new EmployeeNameUnificator();

@@ -1,0 +1,12 @@
+using JALNOTIX.Core.Data;
+
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+    /// <summary>
+    /// An employee's placement (workplace), known by its name.
+    /// </summary>
+    public class Placement : Entity<int>
+    {
+        public virtual string Name { get; set; }
+    }
+}
