@@ -18,6 +18,18 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
         public virtual int ProfileId { get; set; }
 
+        /// <summary>
+        /// Set when the profile was already passed elsewhere (an assignment from a QR code or a
+        /// study flow package carries it over).
+        /// </summary>
+        public virtual DateTime? DatePassed { get; set; }
+
+        public virtual bool IsExceeded { get; set; }
+
+        public virtual bool? NotApprovedByProctoring { get; set; }
+
+        public virtual string AttemptsScores { get; set; }
+
         private class EmployeeIdProfileIdEqualityComparer : IEqualityComparer<EmployeeProfile>
         {
             public bool Equals(EmployeeProfile x, EmployeeProfile y)

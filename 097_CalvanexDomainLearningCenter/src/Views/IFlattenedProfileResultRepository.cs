@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 
-namespace Calvanex.Domain.LearningCenter.Repositories
+namespace Calvanex.Domain.LearningCenter.Views
 {
     /// <summary>
     /// The flattened profile results (one row an employee and a profile): a filtered, ordered
