@@ -127,8 +127,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 					CreatorNodeId = nodeId,
 					Name = allCategoriesDictionary[currentId].Name,
 					Order = 0,
-					CatalogueType = MaterialType.Courses,
-					Origin = CourseSource.User,
+					CatalogueType = MaterialType.Course,
+					Origin = CourseSource.Personal,
 					Type = BranchType.ContainerBranch,
 					CategoryId = currentId
 				});
