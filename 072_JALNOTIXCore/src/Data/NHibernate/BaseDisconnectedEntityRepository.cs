@@ -21,6 +21,9 @@ namespace JALNOTIX.Core.Data.NHibernate
         protected const string EmptyTag = "empty";
         protected const string SplitSeparator = "#*#";
         protected const string DELIMITER = SplitSeparator;
+        // The same separator under the names the briefing repositories and update steps join rows with.
+        protected const string ElementDelimiter = SplitSeparator;
+        protected const string StringSeparator = SplitSeparator;
         protected const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
 
         protected BaseDisconnectedEntityRepository(INativeDbConnection nativeDbConnection, string table)
@@ -58,8 +61,15 @@ namespace JALNOTIX.Core.Data.NHibernate
         /// </summary>
         protected void ExecuteWithBatch(TEntity[] entities, Func<TEntity, string> getSql)
         {
+            ExecuteBatch(entities, GetBatchSize(), getSql);
+        }
+
+        /// <summary>
+        /// The statements of batchSize entities at a time, joined with ";" into one call.
+        /// </summary>
+        protected void ExecuteBatch(TEntity[] entities, int batchSize, Func<TEntity, string> getSql)
+        {
             var sqlQuieries = new Collection<string>();
-            var batchSize = GetBatchSize();
             foreach (var entity in entities)
             {
                 sqlQuieries.Add(getSql(entity));
