@@ -17,7 +17,6 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Extensions;
-using PCL;
 using Calvanex.Domain.LearningCenter.Views;
 using Calvanex.Domain.Exam.NHibernate.Catalogue;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;

@@ -1,0 +1,10 @@
+namespace Calvanex.Domain.LearningCenter.Entities
+{
+    /// <summary>
+    /// An additional event whose preparation an employee must confirm (read by employee).
+    /// </summary>
+    public class RequiredPreparationAdditionalEvent
+    {
+        public AdditionalEvent AdditionalEvent { get; set; }
+    }
+}
