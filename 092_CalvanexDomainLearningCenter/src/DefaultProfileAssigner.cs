@@ -12,7 +12,6 @@ using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.Domain.LearningCenter.Services;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.Extensions;
-using JALNOTIX.Core.Exceptions;
 using JALNOTIX.Core.Extensions;
 using Remotion.Linq.Utilities;
 using Calvanex.Configuration;

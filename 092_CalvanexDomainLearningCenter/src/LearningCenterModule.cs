@@ -1,6 +1,5 @@
 using Calvanex.Core;
 using Calvanex.Core.Activation;
-using Calvanex.Core.Activation.HardwareBinding;
 using Calvanex.Core.Cluster.Local;
 using Calvanex.Core.Security;
 using Calvanex.Courses.Generation.Generators.Catalogue;

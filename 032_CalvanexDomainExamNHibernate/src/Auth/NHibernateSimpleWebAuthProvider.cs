@@ -19,7 +19,6 @@ using JALNOTIX.Core.Extensions;
 using CalvanexConfiguration = Calvanex.Domain.LearningCenter.CalvanexConfiguration;
 using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
 using JALNOTIX.Core.Data.NHibernate;
-using Calvanex.Exceptions;
 using Calvanex.Domain.LearningCenter.Dto;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 

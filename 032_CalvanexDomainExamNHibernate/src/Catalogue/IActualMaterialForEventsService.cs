@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Calvanex.Domain.Common.Materials;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Enums;
 
 namespace Calvanex.Domain.Exam.NHibernate.Catalogue
 {

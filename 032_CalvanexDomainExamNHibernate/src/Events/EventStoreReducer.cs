@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Calvanex.Core.Factories;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Exam.Attempts;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.Exam.ProfileResults;
-using Calvanex.Domain.LearningCenter.Entities.Enums;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;

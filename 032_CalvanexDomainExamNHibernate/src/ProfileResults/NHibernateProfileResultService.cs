@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Calvanex.Core.Factories;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Exam.Entities;

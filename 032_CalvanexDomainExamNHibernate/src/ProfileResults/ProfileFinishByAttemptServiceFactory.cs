@@ -1,8 +1,6 @@
 using JALNOTIX.Core.Data;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Courses;
 using Calvanex.Domain.Catalogue;
-using Calvanex.Domain.Exam.Extensions;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Entities;

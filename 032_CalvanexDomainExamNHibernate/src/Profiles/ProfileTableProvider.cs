@@ -17,9 +17,7 @@ using JALNOTIX.Core.Extensions;
 using NHibernate.Linq;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Exam.Entities.Pseudo;
-using Calvanex.UI.MVC.Rendering.DataColumns;
 using Calvanex.I18N;
-using RowDataAttribute = Calvanex.UI.MVC.Rendering.DataColumns.RowDataAttribute;
 using Prepare = Calvanex.I18N.Calvanex.Prepare;
 
 namespace Calvanex.Domain.Exam.NHibernate.Profiles

@@ -5,7 +5,6 @@ using System.Linq;
 using Calvanex.Domain.Exam.NHibernate.Events;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.Catalogue;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Courses;
 using System.IO;
 using Calvanex.Core;

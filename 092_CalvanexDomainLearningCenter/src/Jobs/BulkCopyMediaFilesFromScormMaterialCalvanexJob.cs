@@ -9,10 +9,8 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Catalogue;
-    using Calvanex.Core.Model.Repositories;
     using Calvanex.Courses.Security;
     using Calvanex.Courses;
-    using Calvanex.Courses.Facades.Training;
 
     /// <summary>
     /// Copies every multimedia file of one SCORM material into the media store, under a folder

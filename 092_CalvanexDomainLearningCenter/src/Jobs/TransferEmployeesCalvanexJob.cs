@@ -5,7 +5,6 @@ using System.Linq;
 using Calvanex.Courses;
 using Calvanex.Courses.Security;
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
 using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.LearningCenter.Entities;

@@ -5,7 +5,6 @@ using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Reporting;
-using Calvanex.Domain.LearningCenter.Validators;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Extensions;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
-using SqlExportImport = Calvanex.Domain.Exam.NHibernate.Export.ExportImport.SqlExportImport;
 
 namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 {

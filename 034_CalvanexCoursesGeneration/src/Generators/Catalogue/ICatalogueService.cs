@@ -9,8 +9,6 @@ using ServiceStack.OrmLite;
 using ContainerBranch = Calvanex.Domain.Catalogue.Entities.ContainerBranch;
 using MaterialBranch = Calvanex.Domain.Catalogue.Entities.MaterialBranch;
 using MaterialType = Calvanex.Domain.Catalogue.MaterialType;
-using QuestionTag = Calvanex.Domain.Catalogue.Entities.QuestionTag;
-using TreeBranch = Calvanex.Domain.Catalogue.Entities.TreeBranch;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue
 {

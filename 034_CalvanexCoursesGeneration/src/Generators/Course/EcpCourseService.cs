@@ -22,7 +22,6 @@ using System.Web;
 using System.Xml.Linq;
 using Calvanex.Courses.Generation.Generators.Trainings;
 using Calvanex.Core;
-using Calvanex.Core.Model.Repositories;
 
 namespace Calvanex.Courses.Generation.Generators.Course
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Web;
-using Calvanex.Courses.Generation.Overrides;
 using Calvanex.Courses;
 using Calvanex.Courses.Model.Dto;
 using Calvanex.Courses.Package;
