@@ -50,7 +50,7 @@ namespace Calvanex.Courses.Generation.Aggregation
                     question.QuestionMainImg = oldPrefixRe.Replace(question.QuestionMainImg, m => GetImagePath(newPrefix, m));
                 }
 
-                question.Answers = question.Answers.Select(a => new Model.CourseQuestionAnswer(a.Id,
+                question.Answers = question.Answers.Select(a => new CourseQuestionAnswer(a.Id,
                     oldPrefixRe.Replace(a.Text, m => GetImagePath(newPrefix, m)), a.IsCorrect)).ToArray();
             }
 
@@ -81,7 +81,7 @@ namespace Calvanex.Courses.Generation.Aggregation
                     questionDto.QuestionMainImg = oldPrefixRe.Replace(questionDto.QuestionMainImg, m => GetImagePath(newPrefix, m));
                 }
 
-                questionDto.Answers = questionDto.Answers.Select(a => new Model.CourseQuestionAnswer(a.Id,
+                questionDto.Answers = questionDto.Answers.Select(a => new CourseQuestionAnswer(a.Id,
                     oldPrefixRe.Replace(a.Text, m => GetImagePath(newPrefix, m)), a.IsCorrect)).ToArray();
             }
         }

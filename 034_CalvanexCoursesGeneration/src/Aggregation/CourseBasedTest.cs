@@ -32,7 +32,7 @@ namespace Calvanex.Courses.Generation.Aggregation
         /// Every facade gets the test's Version, so all image paths in the test carry the same
         /// version segment.
         /// </summary>
-        public AggregatableCourseFacade AddFacade(Facades.Course.ICourseFacade realFacade, double percent)
+        public AggregatableCourseFacade AddFacade(ICourseFacade realFacade, double percent)
         {
             var facade = new AggregatableCourseFacade(realFacade, this.Version, percent);
             this.Facades.Add(facade);

@@ -6,7 +6,6 @@ using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Entities.Profile;
 using JALNOTIX.Core.Data;
 using ServiceStack.Text;
 using System;

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Calvanex.Courses.Model.Dto
+{
+    /// <summary>
+    /// A theme of a training: read from the training's source (title, percent, the names of its
+    /// exercises) and written into the package numbered, with the ids of its exercises.
+    /// </summary>
+    [ProtoContract]
+    public class TrainingThemeDto
+    {
+        [ProtoMember(1)] public int Number { get; set; }
+
+        [ProtoMember(2)] public string Title { get; set; }
+
+        [ProtoMember(3)] public Guid[] Exercises { get; set; }
+
+        [ProtoMember(4)] public int Percent { get; set; }
+
+        public List<string> ExerciseNames { get; set; }
+    }
+}
