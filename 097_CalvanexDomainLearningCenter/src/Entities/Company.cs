@@ -20,6 +20,8 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
         #region IPermanent Members
 
+        public virtual String INN { get; set; }
+
         public virtual Boolean IsActive { get; set; }
 
         #endregion

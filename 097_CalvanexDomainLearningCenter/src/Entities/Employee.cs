@@ -78,6 +78,23 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual IList<Attempt> Attempts { get; protected set; }
 
+		#region Learning-center employee data
+		public virtual Placement Placement { get; set; }
+		public virtual String Snils { get; set; }
+		public virtual DateTime? Birthday { get; set; }
+		public virtual String UILocale { get; set; }
+		public virtual Boolean IsAnonymous { get; set; }
+		public virtual String Citizenship { get; set; }
+		public virtual String IdentificationNumber { get; set; }
+		public virtual String AdditionalProperty_0 { get; set; }
+		public virtual String AdditionalProperty_1 { get; set; }
+		public virtual String AdditionalProperty_2 { get; set; }
+		public virtual String AdditionalProperty_3 { get; set; }
+		public virtual String AdditionalProperty_4 { get; set; }
+		public virtual Int32? LdapSchemeId { get; set; }
+		public virtual ICollection<StudyFlow> StudyFlows { get; set; }
+		#endregion
+
 		public virtual DateTime DateCreated { get; protected set; }
 
 		#endregion

@@ -56,6 +56,13 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
 		public virtual DateTime ExamEndDate { get; set; }
 
+		public virtual ExamSettings ExamSettings { get; set; }
+
+		/// <summary>
+		/// How many days the group's exam lasts.
+		/// </summary>
+		public virtual Int32 DurationOfExam { get; set; }
+
 		public virtual IList<Employee> Employees { get; protected set; }
 
 		public virtual int EmployeesCount 

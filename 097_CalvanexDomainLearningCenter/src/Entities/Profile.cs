@@ -78,6 +78,40 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		}
 		#endregion
 
+		#region Learning-center profile settings
+		public virtual String AlternativeName { get; set; }
+		public virtual Int32 Periodicity { get; set; }
+		public virtual Int32 ExamEarlyAccessInDays { get; set; }
+		/// <summary>
+		/// The exam areas as a JSON list (see SerializeExamAreas / DeserializeExamAreas).
+		/// </summary>
+		public virtual String ExamArea { get; set; }
+		public virtual Boolean AutoFillAreas { get; set; }
+		public virtual Boolean IsGlobal { get; set; }
+		public virtual Boolean IsPreliminaryExamRequired { get; set; }
+		public virtual Boolean IsSaveToProtocol { get; set; }
+		public virtual Boolean PrepareIsAlwaysAvailable { get; set; }
+		public virtual Boolean FinishProfilesAfterProctoringResultReceived { get; set; }
+		public virtual String Tags { get; set; }
+		public virtual Guid? FinalTestId { get; set; }
+		public virtual DateTime ChangeInCoursesDate { get; set; }
+		public virtual DateTime AdditionalEventsLastModified { get; set; }
+		public virtual DateTime CourseLastReswitched { get; set; }
+		public virtual ICollection<AdditionalEvent> AdditionalEvents { get; set; }
+
+		public static String SerializeExamAreas(IEnumerable<String> examAreas)
+		{
+			return ServiceStack.Text.JsonSerializer.SerializeToString(examAreas);
+		}
+
+		public static IEnumerable<String> DeserializeExamAreas(String examArea)
+		{
+			return String.IsNullOrWhiteSpace(examArea)
+				? new List<String>()
+				: ServiceStack.Text.JsonSerializer.DeserializeFromString<List<String>>(examArea) ?? new List<String>();
+		}
+		#endregion
+
 		public virtual Boolean IsLocked {
 			get;
 			set;
