@@ -10,6 +10,8 @@ using Calvanex.Integration.Client;
 using Calvanex.Integration.Data;
 using Calvanex.Integration.I18N;
 using Calvanex.Service.Contract.AppointmentService.GetAllAppointmentsProfilesBunch;
+using Calvanex.Service.Client;
+using Calvanex.Service.Contract.EmployeeService;
 using Calvanex.Service.Contract.EmployeeService.Exists;
 using Calvanex.Service.Contract.EmployeeService.Position;
 using Calvanex.Service.Contract.KnowledgeControl;
@@ -127,8 +129,8 @@ namespace Calvanex.Integration
                                                              throw new InvalidOperationException(
                                                                  "Worker profession assigning service didn't return result");
                                                          }
-                                                         if ((response.Result != EmployeePositionState.Added) && 
-                                                            (response.Result != EmployeePositionState.Unchanged))
+                                                         if ((response.Result != EmployeePositionState.Success) && 
+                                                            (response.Result != EmployeePositionState.Skipped))
                                                          {
                                                              throw new InvalidOperationException(
                                                                  string.Format("Worker profession assigning service returned invalid result: {0}",
@@ -170,8 +172,8 @@ namespace Calvanex.Integration
                                                              throw new InvalidOperationException(
                                                                  "Worker professions removing service didn't return result");
                                                          }
-                                                         if (response.Results.Any(r => (r != EmployeePositionState.Deleted) && 
-                                                            (r != EmployeePositionState.Unchanged)))
+                                                         if (response.Results.Any(r => (r != EmployeePositionState.Removed) && 
+                                                            (r != EmployeePositionState.Skipped)))
                                                          {
                                                              throw new InvalidOperationException(
                                                                  string.Format(
