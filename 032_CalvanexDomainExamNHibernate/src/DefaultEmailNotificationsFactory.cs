@@ -4,11 +4,11 @@ using JALNOTIX.Core.Extensions;
 
 namespace Calvanex.Domain.Exam.NHibernate
 {
-	public class DefaultEmailNotificationsFactory : Rendarel.Notifications.Email.Contracts.IEmailNotificationsFactory<System.Collections.Generic.ICollection<Calvanex.Domain.Exam.Entities.Pseudo.MonitoringFlattenedProfileResult>>
+	public class DefaultEmailNotificationsFactory : IEmailNotificationsFactory<System.Collections.Generic.ICollection<Calvanex.Domain.Exam.Entities.Pseudo.MonitoringFlattenedProfileResult>>
 	{
 		private const string _emailSeparator = ";";
 		
-		public Rendarel.Notifications.Email.Contracts.MakeEmailNotificationsResult Make(Rendarel.Notifications.Email.Contracts.EmailNotificationSmtpSettings settings, System.Collections.Generic.ICollection<Calvanex.Domain.Exam.Entities.Pseudo.MonitoringFlattenedProfileResult> monitoringFlattenedProfileResults)
+		public MakeEmailNotificationsResult Make(Rendarel.Notifications.Email.Contracts.EmailNotificationSmtpSettings settings, System.Collections.Generic.ICollection<Calvanex.Domain.Exam.Entities.Pseudo.MonitoringFlattenedProfileResult> monitoringFlattenedProfileResults)
 		{
 			System.Collections.Generic.LinkedList<Rendarel.Notifications.Email.Contracts.EmailNotification> emailNotifications = new System.Collections.Generic.LinkedList<Rendarel.Notifications.Email.Contracts.EmailNotification>();
 			System.Collections.Generic.LinkedList<Calvanex.Domain.Exam.NHibernate.Events.OnceSentNotificationItem> onceSentNotificationsMap = new System.Collections.Generic.LinkedList<Calvanex.Domain.Exam.NHibernate.Events.OnceSentNotificationItem>();
@@ -94,7 +94,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 				}
 			}
 			
-			return new Rendarel.Notifications.Email.Contracts.MakeEmailNotificationsResult
+			return new MakeEmailNotificationsResult
 			       {
 				       Notifications = emailNotifications,
 				       OnceSentNotifications = onceSentNotificationsMap
