@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace JALNOTIX.Core.Data.NHibernate
@@ -25,6 +27,11 @@ namespace JALNOTIX.Core.Data.NHibernate
         protected const string ElementDelimiter = SplitSeparator;
         protected const string StringSeparator = SplitSeparator;
         protected const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
+
+        /// <summary>
+        /// The separator that SQL joins a row's columns with (split back by SplitEntityOnProperties).
+        /// </summary>
+        protected readonly string _delimeter = SplitSeparator;
 
         protected BaseDisconnectedEntityRepository(INativeDbConnection nativeDbConnection, string table)
         {
@@ -84,6 +91,55 @@ namespace JALNOTIX.Core.Data.NHibernate
             {
                 _nativeDbConnection.ExecuteUpdate(string.Join(";", sqlQuieries));    
             }
+        }
+    
+
+        /// <summary>
+        /// The split column at the index, or an empty string when the row has fewer columns.
+        /// </summary>
+        protected static string GetStringOrEmpty(string[] properties, int index)
+        {
+            return properties != null && index < properties.Length ? properties[index] ?? string.Empty : string.Empty;
+        }
+
+        protected static string GetStringOrEmpty(IDataReader reader, int ordinal)
+        {
+            return reader.IsDBNull(ordinal) ? string.Empty : reader.GetString(ordinal);
+        }
+
+        protected static DateTime GetDateTimeOrDefault(IDataReader reader, int ordinal)
+        {
+            return reader.IsDBNull(ordinal) ? default(DateTime) : reader.GetDateTime(ordinal);
+        }
+
+        protected static int GetIntOrDefault(IDataReader reader, int ordinal)
+        {
+            return reader.IsDBNull(ordinal) ? 0 : Convert.ToInt32(reader.GetValue(ordinal));
+        }
+
+        /// <summary>
+        /// The date in DateTimeFormat, or an empty string when there is none.
+        /// </summary>
+        protected static string TryConvertDateTimeToStringOrEmpty(DateTime? value)
+        {
+            return value.HasValue ? value.Value.ToString(DateTimeFormat, CultureInfo.InvariantCulture) : string.Empty;
+        }
+
+        /// <summary>
+        /// One parameter a value (prefix0, prefix1, …) added to parameters; returns their names
+        /// joined for an IN (…) list.
+        /// </summary>
+        protected static string MakeWhereIN<T>(IEnumerable<T> values, string prefix, IDictionary<string, object> parameters)
+        {
+            var names = new List<string>();
+            foreach (var value in values)
+            {
+                var name = prefix + names.Count;
+                parameters[name] = value;
+                names.Add(name);
+            }
+
+            return string.Join(", ", names);
         }
     }
 }
