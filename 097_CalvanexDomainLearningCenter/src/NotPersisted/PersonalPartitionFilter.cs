@@ -3,10 +3,13 @@ using System;
 namespace Calvanex.Domain.LearningCenter.NotPersisted
 {
     /// <summary>
-    /// The filter of one employee's own flattened profile results.
+    /// The filter of one employee's own flattened profile results (or of given result rows by
+    /// their ids).
     /// </summary>
     public class PersonalPartitionFilter
     {
         public Guid EmployeeId { get; set; }
+
+        public string[] Ids { get; set; }
     }
 }
