@@ -8,6 +8,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using JALNOTIX.Core;
 using ServiceStack.OrmLite;
+using ContainerBranchDto = Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto.ContainerBranchDto;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
