@@ -14,5 +14,33 @@ namespace Calvanex.Core.Properties {
                 return ((ushort)(this["CalvanexStatMicroservicePort"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("9045")]
+        public ushort CalvanexExamMicroservicePort {
+            get {
+                return ((ushort)(this["CalvanexExamMicroservicePort"]));
+            }
+        }
+
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("9047")]
+        public ushort CalvanexAuthMicroservicePort {
+            get {
+                return ((ushort)(this["CalvanexAuthMicroservicePort"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("9048")]
+        public ushort CalvanexSubMicroservicePort {
+            get {
+                return ((ushort)(this["CalvanexSubMicroservicePort"]));
+            }
+        }
     }
 }
