@@ -25,5 +25,11 @@ namespace Calvanex.Core.Security
         public DateTime LicenceExpires { get; private set; }
 
         public CalvanexActivationKeyFlags Flags { get; private set; }
+
+        /// <value>The number of courses the key's subscription holds.</value>
+        public int SubscriptionCountCourses { get; set; }
+
+        /// <value>Whether the key is for the internet version (its nodes register users individually).</value>
+        public bool IsInternetVersion { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using Calvanex.Core.Activation;
+
 namespace Calvanex.Core.Security
 {
     /// <summary>
@@ -26,5 +28,9 @@ namespace Calvanex.Core.Security
         CalvanexActivationKeyInfo GetActivationKeyInfo();
 
         string ActivationKey { get; }
+
+        IUsersQuotaProvider UsersQuotaProvider { get; }
+
+        IActivationNumberProvider ActivationNumberProvider { get; }
     }
 }

@@ -2,6 +2,7 @@ namespace Calvanex.Core.Cluster.Local
 {
     using System;
     using JALNOTIX.Core;
+    using Calvanex.Domain.Common.Nodes;
 
     /// <summary>
     /// The context of factories for local engine cluster.
@@ -13,33 +14,30 @@ namespace Calvanex.Core.Cluster.Local
     /// to create and use another one. If we need - it can be implemented in a straightforward and simple way,
     /// because all needed abstractions are already presented/created.
     /// </remarks>
-    public class CalvanexLocalClusterContext : IModuleLocalClusterContext
+    public abstract class CalvanexLocalClusterContext : IModuleLocalClusterContext
     {
-        private Lazy<ILocalNodeStartupRegistry> _startupRegistry;
-        private IModule _module;
+        private Lazy<INodesRepository> _startupRegistry;
+        private IModuleContext _context;
         /// <summary>
         /// Initializes a new instance of <see cref="CalvanexLocalClusterContext"/> class.
         /// </summary>
-                /// <param name="module">The module.</param>
-        public CalvanexLocalClusterContext(IModule module)
+        /// <param name="context">The module's context.</param>
+        protected CalvanexLocalClusterContext(IModuleContext context)
         {
-            _startupRegistry = new Lazy<ILocalNodeStartupRegistry>(CreateStartupRegistry);
-            _module = module;
+            _startupRegistry = new Lazy<INodesRepository>(CreateStartupRegistry);
+            _context = context;
         }
 
         /// <summary>
-        /// Creates an instance of <see cref="ILocalNodeStartupRegistry"/>.
+        /// Creates the registry of the nodes known at startup (the module's nodes repository).
         /// </summary>
-        protected virtual ILocalNodeStartupRegistry CreateStartupRegistry()
-        {
-            return new LocalNodeStartupRegistry(_module);
-        }
+        protected abstract INodesRepository CreateStartupRegistry();
 
         /// <summary>
         /// Gets startup registry.
         /// </summary>
-        /// <returns>The instance of <see cref="ILocalNodeStartupRegistry" />.</returns>
-        public ILocalNodeStartupRegistry GetStartupRegistry()
+        /// <returns>The instance of <see cref="INodesRepository" />.</returns>
+        public INodesRepository GetStartupRegistry()
         {
             return _startupRegistry.Value;
         }

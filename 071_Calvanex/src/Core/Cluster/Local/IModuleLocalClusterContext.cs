@@ -1,10 +1,11 @@
 using JALNOTIX.Core;
+using Calvanex.Domain.Common.Nodes;
 
 namespace Calvanex.Core.Cluster.Local
 {
     public interface IModuleLocalClusterContext
     {
 
-        ILocalNodeStartupRegistry GetStartupRegistry();
+        INodesRepository GetStartupRegistry();
     }
 }
