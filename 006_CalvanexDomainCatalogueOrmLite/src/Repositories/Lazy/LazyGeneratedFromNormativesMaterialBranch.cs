@@ -75,8 +75,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories.Lazy
 
         protected virtual void MapProperties(GeneratedFromNormativesMaterialBranchDto dto, ICourseRepository courseRepository, INormativeExcerptTopicRepository excerptTopicRepository)
         {
-            CatalogueType = MaterialType.UserCourse;
-            Origin = CourseSource.Generated;
+            CatalogueType = MaterialType.Course;
+            Origin = CourseSource.GeneratedFromNormatives;
 
             Id = dto.Id;
             UniqueId = dto.UniqueId;
