@@ -54,6 +54,12 @@ namespace Calvanex.I18N.Core {
             }
         }
 
+        public static string CookiesDisabled {
+            get {
+                return ResourceManager.GetString("CookiesDisabled", resourceCulture);
+            }
+        }
+
         public static string NotActivated {
             get {
                 return ResourceManager.GetString("NotActivated", resourceCulture);

@@ -6,6 +6,7 @@ using Calvanex.Domain.Catalogue.Properties;
 using JALNOTIX.Core.Extensions;
 using JALNOTIX.Core.Security;
 using ServiceStack.Text;
+using ServiceStack;
 using PasswordString = System.String;
 
 namespace Calvanex.Domain.Catalogue.Entities {

@@ -35,7 +35,7 @@ namespace Calvanex.Domain.Catalogue.Entities {
         /// other node gives NodeName with NodeIdName in parentheses, e.g. "Main (A1)".
         /// </summary>
         public string GetNodeName(string defaultNodeName) =>
-            NodeName == DefaultNode.Name ? defaultNodeName + " " + NodeIdName : NodeName + " (" + NodeIdName + ")";
+            NodeName == JALNOTIX.Core.Platform.DefaultNode.Name ? defaultNodeName + " " + NodeIdName : NodeName + " (" + NodeIdName + ")";
 
         /// <summary>
         /// Builds the display text for the event type. Events with a subject append ": " and

@@ -31,7 +31,7 @@ namespace Calvanex.Domain.Catalogue.Entities {
         /// gives NodeName with NodeIdName in parentheses.
         /// </summary>
         public string GetNodeName(string defaultNodeName) =>
-            NodeName == DefaultNode.Name ? defaultNodeName + " " + NodeIdName : NodeName + " (" + NodeIdName + ")";
+            NodeName == JALNOTIX.Core.Platform.DefaultNode.Name ? defaultNodeName + " " + NodeIdName : NodeName + " (" + NodeIdName + ")";
 
         /// <summary>
         /// Must list the same cases as the static overload below. A type added to only one of them

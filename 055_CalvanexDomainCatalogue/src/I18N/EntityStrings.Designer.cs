@@ -48,6 +48,12 @@ namespace Calvanex.Domain.Catalogue.I18N {
             }
         }
 
+        public static string NormativeQuestionsNotInExcerpt {
+            get {
+                return ResourceManager.GetString("NormativeQuestionsNotInExcerpt", resourceCulture);
+            }
+        }
+
         public static string NormativeExcerptDefaultFormat {
             get {
                 return ResourceManager.GetString("NormativeExcerptDefaultFormat", resourceCulture);

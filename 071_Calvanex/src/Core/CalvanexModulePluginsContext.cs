@@ -10,7 +10,6 @@ using Calvanex.Core.Routing;
 using JALNOTIX.Core.Data.NHibernate;
 using CL = System.Collections.ObjectModel;
 using System.Reflection;
-using Calvanex.Core.Packing;
 using JALNOTIX.Core.Packing;
 
 namespace Calvanex.Core

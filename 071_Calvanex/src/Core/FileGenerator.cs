@@ -4,7 +4,6 @@ using System.Web;
 using System.IO;
 using System.Reflection;
 using JALNOTIX.Core;
-using Calvanex.Core.Packing;
 using System.Xml.Linq;
 using System.Web.Compilation;
 using System.Web.Mvc;

@@ -13,18 +13,18 @@ namespace Calvanex.Domain.Catalogue.Security.IntegratedRoles
 
         public ContractorTechnicalSpecialistRole()
             : base(
-                Permissions.Registration.Employees,
-                Permissions.Registration.DeleteEmployees,
-                Permissions.Registration.Placements,
-                Permissions.Registration.Positions,
-                Permissions.KnowledgeControl.Monitoring.View,
-                Permissions.KnowledgeControl.Courses.ReadActivity,
-                Permissions.KnowledgeControl.Courses.ReadProtocol,
-                Permissions.KnowledgeControl.Profiles.ScheduleMove,
-                Permissions.Reports.ManageProtocolReportTemplates,
-                Permissions.Reports.ManageProtocolTemplates,
-                Permissions.Reports.MonitoringReportTemplates,
-                Permissions.Reports.ManageProfilesReportTemplates
+                Security.Permissions.Registration.Employees,
+                Security.Permissions.Registration.DeleteEmployees,
+                Security.Permissions.Registration.Placements,
+                Security.Permissions.Registration.Positions,
+                Security.Permissions.KnowledgeControl.Monitoring.View,
+                Security.Permissions.KnowledgeControl.Courses.ReadActivity,
+                Security.Permissions.KnowledgeControl.Courses.ReadProtocol,
+                Security.Permissions.KnowledgeControl.Profiles.ScheduleMove,
+                Security.Permissions.Reports.ManageProtocolReportTemplates,
+                Security.Permissions.Reports.ManageProtocolTemplates,
+                Security.Permissions.Reports.MonitoringReportTemplates,
+                Security.Permissions.Reports.ManageProfilesReportTemplates
                 )
         {
             // Id is set after the base constructor runs. RolesCatalogue reads it only after

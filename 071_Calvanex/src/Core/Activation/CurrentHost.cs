@@ -135,7 +135,7 @@ namespace Calvanex.Core.Activation
             var ctx = HttpContext.Current;
             var req = ctx.Request;
             var cookie = req.Cookies["subdivisionsList"];
-            return !string.IsNullOrWhiteSpace(cookie?.Value) ? cookie.Value.Split(separator, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray() : new int[0];
+            return !string.IsNullOrWhiteSpace(cookie?.Value) ? cookie.Value.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray() : new int[0];
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Calvanex.Core.Activation
                 throw new InvalidOperationException("Node " + nodeName + " can't be activated.");
 
             activatable.ActivationKey = activationKey;
-            _registry.Save(node);
+            _registry.Update(node);
         }
     }
 }
