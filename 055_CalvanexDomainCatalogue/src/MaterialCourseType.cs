@@ -19,6 +19,10 @@ namespace Calvanex.Domain.Catalogue
         Profile = 2,
 
         [Display(ResourceType = typeof(TicketDistributionType), Name = "Tag")]
-        Tag = 3
+        Tag = 3,
+
+        FakeTest = 4,
+
+        OneQuestionPerTopic = 5
     }
 }

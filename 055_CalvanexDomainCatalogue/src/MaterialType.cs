@@ -13,6 +13,8 @@ namespace Calvanex.Domain.Catalogue
         Course = 1 << 0,
         Normative = 1 << 1,
         Training = 1 << 2,
+        PersonalGeneratedExam = 1 << 3,
+        Material = 1 << 4,
         Both = Course | Normative,
         All = Course | Normative | Training
     }

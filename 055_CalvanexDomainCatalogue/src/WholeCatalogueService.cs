@@ -31,6 +31,8 @@ namespace Calvanex.Domain.Catalogue
         /// Формат курса не определен
         /// </summary>
         Unknown,
+
+        Encp,
     }
 
     /// <summary>
@@ -60,6 +62,10 @@ namespace Calvanex.Domain.Catalogue
         /// курсы, сформированные автоматичеки - по тегам.
         /// </summary>
         GeneratedFromTag = 16,
+        Base = 32,
+        Builder = 64,
+        CourseCalvanex = 128,
+        Store = 256,
 
         /// <summary>
         /// ветка с пользовательскими курсами

@@ -21,6 +21,7 @@ namespace Calvanex.Domain.Catalogue.Catalogue
         /// Без темы - без блокировки
         /// Блокировать темы, не имеющие вопросов для выполнения теста или не имеющие вопросов для обучения
         /// </summary>
-        NoQuestions = 3
+        NoQuestions = 3,
+        LockDependentAndReadyForExamTest = 4
     }
 }

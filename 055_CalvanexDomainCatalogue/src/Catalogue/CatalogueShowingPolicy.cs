@@ -12,6 +12,7 @@ namespace Calvanex.Domain.Catalogue.Catalogue
         /// <summary>
         /// Исключить ветви, содержащие элементы с выставленным в True признаком "Locked"
         /// </summary>
-        NoShowingLocked = 1
+        NoShowingLocked = 1,
+        ShowInvisibleWithoutAddEducationType = 2
     }
 }

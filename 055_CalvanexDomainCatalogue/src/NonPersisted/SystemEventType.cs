@@ -40,6 +40,12 @@ namespace Calvanex.Domain.Catalogue.NonPersisted
         [Display(Name = "MassDeleteCourses", ResourceType = typeof(SystemEventLog))]
         MassDeleteCourses = 330,
 
+        UpdateCourse = 340,
+
+        PrimaryInstallCourse = 350,
+
+        PrimaryInstallCommercialCourse = 360,
+
         [Display(Name = "ProtocolChange", ResourceType = typeof(SystemEventLog))]
         ProtocolChange = 400,
 
