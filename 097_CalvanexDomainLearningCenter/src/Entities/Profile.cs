@@ -56,6 +56,8 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Profile), DisplayNameResourceName = "AllowExam")]
 		public virtual Boolean AllowExam { get; set; }
+
+		public virtual Boolean PreparationExamTestsAccess { get; set; }
 		#endregion
 
 		#region Relationships
