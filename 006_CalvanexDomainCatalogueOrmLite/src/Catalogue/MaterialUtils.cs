@@ -7,6 +7,7 @@ using Calvanex.Domain.Catalogue.Entities.Pseudo;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
+using BranchOrigin = Calvanex.Domain.Catalogue.CourseSource;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 {
