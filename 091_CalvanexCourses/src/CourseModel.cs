@@ -35,13 +35,18 @@ namespace Calvanex.Courses
 
         public CourseTopic(TopicStub topic, ICourseMemberProvider<CourseQuestion> questions, 
                                                     ICourseMemberProvider<CourseDocumentReference> documents,
-                                                    ICourseMemberProvider<CourseScormReference> scorms) : this(topic.Id, topic.Version)
+                                                    ICourseMemberProvider<CourseScormReference> scorms,
+                                                    ICourseMemberProvider<CoursePdfDocumentReference> pdfDocuments,
+                                                    ICourseMemberProvider<CourseTrainingReference> trainings) : this(topic.Id, topic.Version)
         {
             this.Name = topic.Name;
             this.Description = topic.Description;
             this.Questions = new FilterMemberProvider<CourseQuestion>(questions, topic.Questions);
             this.Documents = new FilterMemberProvider<CourseDocumentReference>(documents, topic.Documents);
             this.Scorms = new FilterMemberProvider<CourseScormReference>(scorms, topic.Scorms);
+            this.PdfDocuments = new FilterMemberProvider<CoursePdfDocumentReference>(pdfDocuments, topic.PdfDocuments);
+            this.Trainings = new FilterMemberProvider<CourseTrainingReference>(trainings, topic.Trainings);
+            this.TrainingInteractiveModulesCount = topic.TrainingInteractiveModulesCount;
         }
 
         public CourseTopic(string name, string description, IEnumerable<CourseQuestion> questions, IEnumerable<CourseDocumentReference> documents, IEnumerable<CourseScormReference> scorms):base(Guid.NewGuid())
@@ -51,6 +56,8 @@ namespace Calvanex.Courses
             this.Questions = new EnumerableProvider<CourseQuestion>(questions);
             this.Documents = new EnumerableProvider<CourseDocumentReference>(documents);
             this.Scorms = new EnumerableProvider<CourseScormReference>(scorms);
+            this.PdfDocuments = new EnumerableProvider<CoursePdfDocumentReference>(new CoursePdfDocumentReference[0]);
+            this.Trainings = new EnumerableProvider<CourseTrainingReference>(new CourseTrainingReference[0]);
         }
 
         public virtual string Name { get; protected set; }
@@ -58,6 +65,9 @@ namespace Calvanex.Courses
         public virtual ICourseMemberProvider<CourseQuestion> Questions { get; protected set; }
         public virtual ICourseMemberProvider<CourseDocumentReference> Documents { get; protected set; }
         public virtual ICourseMemberProvider<CourseScormReference> Scorms { get; protected set; }
+        public virtual ICourseMemberProvider<CoursePdfDocumentReference> PdfDocuments { get; protected set; }
+        public virtual ICourseMemberProvider<CourseTrainingReference> Trainings { get; protected set; }
+        public virtual int TrainingInteractiveModulesCount { get; protected set; }
 
         IEnumerable<CourseQuestion> IQuestionGroup<CourseQuestion>.Questions { get { return Questions; } }
     }

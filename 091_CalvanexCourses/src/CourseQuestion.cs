@@ -14,6 +14,8 @@ namespace Calvanex.Courses
             this.AnswerType = question.AnswerType;
             this.Answers = question.Answers;
             this.Images = question.Images;
+            this.Tags = question.Tags;
+            this.QuestionMainImg = question.QuestionMainImg;
             if (topics != null)
                 this.Topic = new CourseTopicProxy(question.Topic, question.Version, topics);
         }
@@ -39,5 +41,7 @@ namespace Calvanex.Courses
         public virtual CourseQuestionAnswer[] Answers { get; protected set; }
         public virtual CourseTopic Topic { get; private set; }
         public IDictionary<string, string> Images { get; private set; }
+        public string[] Tags { get; private set; }
+        public string QuestionMainImg { get; private set; }
     }
 }

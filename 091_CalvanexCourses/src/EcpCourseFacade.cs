@@ -44,6 +44,8 @@ namespace Calvanex.Courses
             Scorms = new CourseMemberProvider<ICourseFacade, CourseScormReference, ScormReferenceStub>(CourseDirectory.GetDirectory("/scorms"), this, _cacheEntry, CourseInfo.Version, false);
             Topics = new CourseMemberProvider<ICourseFacade, CourseTopic, TopicStub>(CourseDirectory.GetDirectory("/topics"), this, _cacheEntry, CourseInfo.Version, false);
             Tickets = new CourseMemberProvider<ICourseFacade, CourseTicket, TicketStub>(TicketsDirectory, this, _cacheEntry, CourseInfo.Version, true);
+            PdfDocuments = new CourseMemberProvider<ICourseFacade, CoursePdfDocumentReference, PdfDocumentReferenceStub>(CourseDirectory.GetDirectory("/pdf"), this, _cacheEntry, CourseInfo.Version, false);
+            Trainings = new CourseMemberProvider<ICourseFacade, CourseTrainingReference, TrainingReferenceStub>(CourseDirectory.GetDirectory("/trainings"), this, _cacheEntry, CourseInfo.Version, false);
         }
 
         public PackageDirectory CourseDirectory { get; private set; }
@@ -69,6 +71,24 @@ namespace Calvanex.Courses
         public ICourseMemberProvider<CourseDocumentReference> Documents { get; private set; }
 
         public ICourseMemberProvider<CourseTicket> Tickets { get; private set; }
+
+        public ICourseMemberProvider<CoursePdfDocumentReference> PdfDocuments { get; private set; }
+
+        public ICourseMemberProvider<CourseTrainingReference> Trainings { get; private set; }
+
+        /// <summary>
+        /// A training's files lie under itrainings/{code}, where the course writer puts them.
+        /// </summary>
+        public IMaterialFacade GetTrainingFacadeByCode(string code)
+        {
+            var directory = CourseDirectory.GetDirectory("/itrainings/" + code);
+            return directory != null ? new PackageDirectoryMaterialFacade(directory, LastModified) : null;
+        }
+
+        public PackageFile GetInternalFile(string path)
+        {
+            return CourseDirectory.GetFile(path);
+        }
 
         public void Dispose()
         {

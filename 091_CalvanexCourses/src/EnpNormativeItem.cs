@@ -79,6 +79,18 @@ namespace Calvanex.Courses
 
 		public virtual NormativeDocumentItem Parent { get { return _parent.Value; } }
 
+		/// <summary>
+		/// The top item of this item's chain of parents (the item itself when it has no other parent).
+		/// </summary>
+		public virtual NormativeDocumentItem Root {
+			get {
+				var item = this;
+				while (item.Parent != null && item.Parent.Id != item.Id)
+					item = item.Parent;
+				return item;
+			}
+		}
+
 		#endregion
 	}
 

@@ -6,7 +6,7 @@ namespace Calvanex.Courses {
 	using Package;
 	using Exam;
 
-	public interface ICourseFacade : IHashedUnique, IReference, IDisposable {
+	public interface ICourseFacade : IMaterialFacade, IHashedUnique, IReference, IDisposable {
 		PackageDirectory CourseDirectory {
 			get;
 		}
@@ -54,5 +54,19 @@ namespace Calvanex.Courses {
 		ICourseMemberProvider<CourseTicket> Tickets {
 			get;
 		}
+
+		ICourseMemberProvider<CoursePdfDocumentReference> PdfDocuments {
+			get;
+		}
+
+		ICourseMemberProvider<CourseTrainingReference> Trainings {
+			get;
+		}
+
+		/// <summary>
+		/// The files of a training that the course package holds, by the training's code; null when
+		/// the package holds none under that code.
+		/// </summary>
+		IMaterialFacade GetTrainingFacadeByCode(string code);
 	}
 }

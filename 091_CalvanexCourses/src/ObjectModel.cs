@@ -63,6 +63,12 @@ namespace Calvanex.Courses
                 _parentAreas.Add(area);
         }
 
+        public CourseInfo(Guid id, int version, DateTime timestamp, string code, string name, CourseSource source, CourseType type, CourseAreaReference[] parentAreas, bool? isQuestionnaire)
+            : this(id, version, timestamp, code, name, source, type, parentAreas)
+        {
+            IsQuestionnaire = isQuestionnaire;
+        }
+
         internal IList<CourseAreaReference> RealParentAreas { get { return _parentAreas; } }
 
         [ProtoMember(1)]

@@ -25,6 +25,10 @@ namespace Calvanex.Courses.Stubs
         [ProtoMember(6)] public CourseQuestionAnswer[] Answers { get; set; }
 
         [ProtoMember(7)] public Dictionary<string, string> Images { get; set; }
+
+        [ProtoMember(9)] public string[] Tags { get; set; }
+
+        [ProtoMember(10)] public string QuestionMainImg { get; set; }
  
         public override CourseQuestion ToMember(ICourseFacade facade)
         {

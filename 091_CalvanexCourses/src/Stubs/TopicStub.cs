@@ -14,6 +14,8 @@ namespace Calvanex.Courses.Stubs
             Questions = new List<Guid>(0);
             Documents = new List<Guid>(0);
             Scorms = new List<Guid>(0);
+            PdfDocuments = new List<Guid>(0);
+            Trainings = new List<Guid>(0);
         }
 
         [ProtoMember(1)] public override Guid Id { get; set; }
@@ -29,9 +31,15 @@ namespace Calvanex.Courses.Stubs
 
         [ProtoMember(6)] public IList<Guid> Scorms { get; set; }
 
+        [ProtoMember(7)] public IList<Guid> PdfDocuments { get; set; }
+
+        [ProtoMember(8)] public IList<Guid> Trainings { get; set; }
+
+        [ProtoMember(9)] public int TrainingInteractiveModulesCount { get; set; }
+
         public override CourseTopic ToMember(ICourseFacade facade)
         {
-            return new CourseTopic(this, facade.Questions, facade.Documents, facade.Scorms);
+            return new CourseTopic(this, facade.Questions, facade.Documents, facade.Scorms, facade.PdfDocuments, facade.Trainings);
         }
 
         IEnumerable<Guid> IQuestionGroup<Guid>.Questions
