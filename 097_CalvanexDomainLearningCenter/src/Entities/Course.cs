@@ -101,6 +101,26 @@ namespace Calvanex.Domain.LearningCenter.Entities
             get { return GetValue(f => f.Tickets); }
         }
 
+        public virtual ICourseMemberProvider<CoursePdfDocumentReference> PdfDocuments
+        {
+            get { return GetValue(f => f.PdfDocuments); }
+        }
+
+        public virtual ICourseMemberProvider<CourseTrainingReference> Trainings
+        {
+            get { return GetValue(f => f.Trainings); }
+        }
+
+        public virtual IMaterialFacade GetTrainingFacadeByCode(string code)
+        {
+            return GetValue(f => f.GetTrainingFacadeByCode(code));
+        }
+
+        public virtual PackageFile GetInternalFile(string path)
+        {
+            return GetValue(f => f.GetInternalFile(path));
+        }
+
         string ICourseFacade.FileName
         {
             get { return GetValue(f => f.FileName); }
