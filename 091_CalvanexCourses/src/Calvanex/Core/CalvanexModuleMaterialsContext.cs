@@ -14,6 +14,7 @@ namespace Calvanex.Core {
 
 		Lazy<IMaterialRepository<ICourseFacade>> _courseRepository;
 		Lazy<IMaterialRepository<INormativeFacade>> _normativeRepository;
+		Lazy<IMaterialRepository<ITrainingFacade>> _trainingRepository;
 		Lazy<ICourseService> _courseService;
 		Lazy<ICatalogueLoader> _catalogueLoader;
 
@@ -26,6 +27,8 @@ namespace Calvanex.Core {
 				CreateCourseRepository);
 			_normativeRepository = new Lazy<IMaterialRepository<INormativeFacade>>(
 				CreateNormativeRepository);
+			_trainingRepository = new Lazy<IMaterialRepository<ITrainingFacade>>(
+				CreateTrainingRepository);
 
 			_courseService = new Lazy<ICourseService>(CreateCourseService);
 			_catalogueLoader = new Lazy<ICatalogueLoader>(CreateCatalogueLoader);
@@ -57,6 +60,14 @@ namespace Calvanex.Core {
 			return new FileCoursesRepository(loader, folderName, PlatformPaths.Default.Update);
 		}
 
+		/// <summary>
+		/// Training packages (.etp) lie in the courses folder, beside the course packages.
+		/// </summary>
+		protected virtual IMaterialRepository<ITrainingFacade> CreateTrainingRepository() {
+			var folderName = CalvanexPaths.Default.Courses;
+			return new FileTrainingsRepository(new EtpTrainingLoader(), folderName, PlatformPaths.Default.Update);
+		}
+
 		protected virtual ICatalogueLoader CreateCatalogueLoader() {
 			return new EccCatalogueLoader(_cryptoService.Value);
 		}
@@ -70,6 +81,12 @@ namespace Calvanex.Core {
 		public IMaterialRepository<INormativeFacade> NormativeRepository {
 			get {
 				return _normativeRepository.Value;
+			}
+		}
+
+		public IMaterialRepository<ITrainingFacade> TrainingRepository {
+			get {
+				return _trainingRepository.Value;
 			}
 		}
 

@@ -10,6 +10,10 @@ namespace Calvanex.Core {
 			get;
 		}
 
+		IMaterialRepository<ITrainingFacade> TrainingRepository {
+			get;
+		}
+
 		ICourseService GetCourseService();
 
 		[System.Obsolete]
