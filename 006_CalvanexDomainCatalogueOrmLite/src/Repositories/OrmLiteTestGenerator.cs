@@ -194,7 +194,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
             var courseAreaReference = GetCourseAreaReference(db, branch);
 
-            var courseInfo = new CourseInfo(branch.UniqueId, version, DateTime.Now, string.Empty, branch.Name, CourseSource.GeneratedByUser, MaterialType.Course, new[] { courseAreaReference }, false);
+            var courseInfo = new CourseInfo(branch.UniqueId, version, DateTime.Now, string.Empty, branch.Name, Calvanex.Courses.CourseSource.GeneratedByUser, Calvanex.Courses.CourseType.Course, new[] { courseAreaReference }, false); // the package header takes the course model's source and type
             try 
             {
                 var genInfo = _courseService.GenerateTickets(source, destination, courseInfo, ticketGenerator, topicsDistribution,
