@@ -5,12 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using JALNOTIX.Core;
-using Calvanex.Core.Extensions;
 using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto;
-using Calvanex.Domain.Catalogue.OrmLite.Extensions;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using Calvanex.Domain.Common;
@@ -848,7 +846,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// membership in the set replaces the catalogue branch check. When it is null, the branch
         /// check applies.
         /// </summary>
-        public virtual (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> coursesUpdateResult) FormUpdateCoursesData(HashSet<Guid> materials)
+        public virtual (IEnumerable<MaterialUpdateState> materialStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateCoursesData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
             LinkedList<MaterialUpdateState> materialUpdateStates= new LinkedList<MaterialUpdateState>();
@@ -919,7 +917,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// Same read-only pass as FormUpdateCoursesData, for trainings and without the commercial
         /// source filter.
         /// </summary>
-        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> trainingsUpdateResult) FormUpdateTrainingData(HashSet<Guid> materials)
+        public (IEnumerable<MaterialUpdateState> materialUpdateStates, IEnumerable<CatalogueUpdateResult> results) FormUpdateTrainingData(HashSet<Guid> materials)
         {
             int currentActivationNumber = _activationNumberProvider.ActivationNumber;
 
