@@ -11,7 +11,7 @@ namespace Calvanex.Core
     /// <summary>
     /// Serves a Calvanex module's web application in process: the module's HTTP server on the
     /// address and port of the start's /ip: and /port: arguments, else on any address and the
-    /// configured server port (9001).
+    /// configured server port (9001), after the FileGenerator's precompilation files are written.
     /// </summary>
     public class CalvanexRunner : AspNetModuleRunner
     {
@@ -20,6 +20,12 @@ namespace Calvanex.Core
             var aspNetModule = module as AspNetModule;
             if (aspNetModule == null)
                 throw new ArgumentException("Module " + module.Context.Name + " is not a web module.", "module");
+
+            // The precompilation files (PrecompiledApp.config, bin/*.compiled for the Global class
+            // and the master pages) are read when the ASP.NET domain starts, so they are written first.
+            var calvanexModule = module as CalvanexModule;
+            if (calvanexModule != null)
+                new FileGenerator(module.Context, calvanexModule.Plugins).EnsureCompiledRequirements();
 
             var server = ConfigureHttpServerProvider(aspNetModule);
             CreateDummyDll(aspNetModule);
@@ -37,6 +43,21 @@ namespace Calvanex.Core
         protected virtual void RunServer(IHttpServer server, IPAddress ip, ushort port)
         {
             server.Start(ip, port);
+        }
+
+        /// <summary>
+        /// A server process: it reports where it listens, or why it could not start, instead of
+        /// opening a browser.
+        /// </summary>
+        protected override void HandleHttpServerServerStateChanged(object sender, HttpServerStateChangedEventArgs e)
+        {
+            if (e.State == HttpServerState.Started)
+                Console.WriteLine("Calvanex is listening on http://{0}:{1}/", e.IP, e.Port);
+            else if (e.State == HttpServerState.Error)
+            {
+                OnServerStartFailed(e);
+                Environment.ExitCode = 1;
+            }
         }
     }
 }
