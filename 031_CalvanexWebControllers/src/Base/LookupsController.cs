@@ -64,7 +64,6 @@ using Node = Calvanex.Domain.Common.Nodes.Node;
 using IProfileResultArchiveProvider = Calvanex.Domain.Exam.NHibernate.ProfileResults.IProfileResultArchiveProvider;
 using System.Security;
 using System.IO;
-using JALNOTIX.Core.Exceptions;
 using Calvanex.Core.Web.Reporting;
 using Calvanex.Domain.Catalogue.Persons;
 using Calvanex.Domain.LearningCenter.Importing;

@@ -4,7 +4,6 @@ using System;
 using System.Web.Mvc;
 
 using Calvanex.Core;
-using Calvanex.Core.Exceptions;
 using Calvanex.Core.Mvc.Security;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Exam.NHibernate;
@@ -14,7 +13,6 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories;
 
 using JALNOTIX.Core;
-using JALNOTIX.Core.Exceptions;
 
 using Calvanex.Core.Security;
 using Calvanex.Domain.Exam.NHibernate.Auth;

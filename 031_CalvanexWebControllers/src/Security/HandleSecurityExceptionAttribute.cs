@@ -8,7 +8,6 @@ using Calvanex.Domain.Exam.Entities;
 
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
-using JALNOTIX.Core.Exceptions;
 
 using Calvanex.Web.Controllers.Base;
 using Calvanex.Configuration;

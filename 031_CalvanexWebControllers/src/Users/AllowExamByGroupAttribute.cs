@@ -19,7 +19,6 @@ using Calvanex.Domain.LearningCenter.DataServices;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.I18N;
-using Calvanex.Core.Exceptions;
 
 namespace Calvanex.Web.Controllers.Users
 {

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Security;
 using Calvanex.Core;
-using Calvanex.Core.Exceptions;
 using Calvanex.Domain;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Exam;

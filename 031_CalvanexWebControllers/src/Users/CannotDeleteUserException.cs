@@ -1,5 +1,4 @@
 using System;
-using Calvanex.Core.Exceptions;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
 
