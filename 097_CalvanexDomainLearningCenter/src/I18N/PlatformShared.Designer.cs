@@ -74,5 +74,11 @@ namespace Calvanex.I18N {
                 return ResourceManager.GetString("StringLengthInvalid", resourceCulture);
             }
         }
+
+        public static string StringLengthInvalid100 {
+            get {
+                return ResourceManager.GetString("StringLengthInvalid100", resourceCulture);
+            }
+        }
     }
 }
