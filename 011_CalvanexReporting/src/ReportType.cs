@@ -14,6 +14,10 @@ namespace Calvanex.Reporting
         BriefingIntroReport = 6,
         StudyFlowReport = 7,
         PreparationMonitoringProtocol = 8,
-        EmployeeTrainingRequest = 9
+        EmployeeTrainingRequest = 9,
+        Custom = 10,
+        Xlsx = 11,
+        TrainingRequestTemplate = 12,
+        BriefingResult = 13
     }
 }

@@ -1,6 +1,10 @@
 using System.Linq;
 using AutoMapper;
+using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Questions;
+using Calvanex.Domain.Exam;
+using Calvanex.Domain.Exam.Entities.Pseudo;
+using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Service.Contract.SyncService.Attempts;
 using CachedCourseSchema = Calvanex.Domain.Exam.Entities.CachedCourseSchema;
@@ -59,6 +63,30 @@ namespace Calvanex.Service.Implementation.EntityMapping
             Mapper.CreateMap<CachedAnswerSchema, Answer>();
             Mapper.CreateMap<CachedTopicSchema, Topic>()
                 .ForMember(t => t.Course, opt => opt.Ignore());
+        }
+
+        /// <summary>
+        /// The schedule requests as the profile results filter and paging the repository reads,
+        /// and a reduced profile result as a schedule record.
+        /// </summary>
+        public static void CreateFilterScheduleMap()
+        {
+            Mapper.CreateMap<Contract.KnowledgeControl.Schedule.ForEmployee.GetKnowledgeControlForEmployees, ProfileResultsFilter>()
+                .ForMember(f => f.EmployeeIds, opt => opt.MapFrom(s => s.Employees))
+                .ForMember(f => f.DateBegin, opt => opt.MapFrom(s => s.FromDate))
+                .ForMember(f => f.DateEnd, opt => opt.MapFrom(s => s.ToDate));
+            Mapper.CreateMap<Contract.KnowledgeControl.Schedule.FilterSchedule.Filter, ProfileResultsFilter>()
+                .ForMember(f => f.EmployeeIds, opt => opt.MapFrom(s => s.Employees))
+                .ForMember(f => f.DateBegin, opt => opt.MapFrom(s => s.FromDate))
+                .ForMember(f => f.DateEnd, opt => opt.MapFrom(s => s.ToDate))
+                .ForMember(f => f.Overdue, opt => opt.MapFrom(s => s.Overdue ?? 0));
+            Mapper.CreateMap<Contract.KnowledgeControl.Schedule.FilterSchedule.FilterSchedule, PagingValues>()
+                .ForMember(p => p.PageSize, opt => opt.MapFrom(s => s.Page == null ? null : s.Page.PageSize))
+                .ForMember(p => p.PageNumber, opt => opt.MapFrom(s => s.Page == null ? null : s.Page.PageNumber));
+            Mapper.CreateMap<ReducedFlattenedProfileResult, Contract.KnowledgeControl.Schedule.FilterSchedule.ScheduleRecord>()
+                .ForMember(r => r.Employee, opt => opt.MapFrom(s => new Contract.KnowledgeControl.Employee { Id = s.EmployeeId, FullName = s.EmployeeFullName }))
+                .ForMember(r => r.Profile, opt => opt.MapFrom(s => new Contract.KnowledgeControl.Profile { Id = s.ProfileId, Title = s.ProfileName }))
+                .ForMember(r => r.IsUnscheduled, opt => opt.MapFrom(s => s.ExamType == ProfileExamType.Unscheduled));
         }
     }
 }

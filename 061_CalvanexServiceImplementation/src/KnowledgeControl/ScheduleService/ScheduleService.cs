@@ -136,6 +136,18 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
         }
 
         /// <summary>
+        /// The catalogue's course repository of the executing materials module, built as the
+        /// reports build it.
+        /// </summary>
+        private static Domain.Catalogue.OrmLite.Repositories.OrmLiteCourseRepository GetOrmLiteCourseRepository()
+        {
+            var module = (Calvanex.Core.CalvanexMaterialsModule)JALNOTIX.Core.PContext.ExecutingModule;
+            var connectionFactory = Domain.Catalogue.OrmLite.DbConnectionFactoryFactoryResolver.ResolveBy(module.Context.DatabaseProvider).Create();
+            return new Domain.Catalogue.OrmLite.Repositories.OrmLiteCourseRepository(module.Context.NodeData, connectionFactory,
+                module.Materials.CourseRepository, new Domain.Catalogue.OrmLite.Repositories.OrmLiteNodeRepository(connectionFactory));
+        }
+
+        /// <summary>
         /// Null means no attempt finished today; the caller reads that as neither finished nor
         /// passed.
         /// </summary>
