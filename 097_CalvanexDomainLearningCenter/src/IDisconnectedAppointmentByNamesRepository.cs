@@ -4,10 +4,10 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// Appointments read in bulk (matched by name by the caller), inserted and updated.
+    /// the appointments (read all, inserted, updated), matched by name by their callers.
     /// </summary>
     public interface IDisconnectedAppointmentByNamesRepository
-        : IReadOnlyDisconnectedEntityRepository<Appointment>,
+        : IReadOnlyDisconnectedEntityRepositoryWithParams<Appointment, object>,
           IDisconnectedEntityRepositoryWithInsert<Appointment>,
           IDisconnectedEntityRepositoryWithUpdate<Appointment>
     {

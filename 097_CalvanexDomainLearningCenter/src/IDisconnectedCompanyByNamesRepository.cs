@@ -4,10 +4,10 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// Companies read in bulk (matched by name by the caller), inserted and updated.
+    /// the companies (read all, inserted, updated), matched by name by their callers.
     /// </summary>
     public interface IDisconnectedCompanyByNamesRepository
-        : IReadOnlyDisconnectedEntityRepository<Company>,
+        : IReadOnlyDisconnectedEntityRepositoryWithParams<Company, object>,
           IDisconnectedEntityRepositoryWithInsert<Company>,
           IDisconnectedEntityRepositoryWithUpdate<Company>
     {

@@ -4,7 +4,7 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// Employee-appointment links read in bulk, inserted and removed.
+    /// The employees' appointments: all read, inserted and removed in batches.
     /// </summary>
     public interface IDisconnectedEmployeeAppointmentRepository
         : IReadOnlyDisconnectedEntityRepository<EmployeeAppointment>,

@@ -1,15 +1,19 @@
+using System;
+using System.Collections.Generic;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// Employees read in bulk (all, or by ids; with the companies by id to attach), inserted and updated.
+    /// The employees (all, or those of the given ids) with their companies taken from the given
+    /// ones; inserted and updated in batches.
     /// </summary>
     public interface IDisconnectedEmployeeRepository
-        : IReadOnlyDisconnectedEntityRepository<Employee>,
-          IDisconnectedEntityRepositoryWithInsert<Employee>,
-          IDisconnectedEntityRepositoryWithUpdate<Employee>
+        : IDisconnectedEntityRepositoryWithInsert<Employee>, IDisconnectedEntityRepositoryWithUpdate<Employee>
     {
+        ICollection<Employee> GetAll(IDictionary<int, Company> companiesById);
+
+        ICollection<Employee> GetAll(ICollection<Guid> employeeIds, IDictionary<int, Company> companiesById);
     }
 }

@@ -4,12 +4,10 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// Groups read in bulk (with the exam settings by id to attach), inserted and updated.
+    /// The groups, inserted and updated in batches.
     /// </summary>
     public interface IDisconnectedGroupRepository
-        : IReadOnlyDisconnectedEntityRepository<Group>,
-          IDisconnectedEntityRepositoryWithInsert<Group>,
-          IDisconnectedEntityRepositoryWithUpdate<Group>
+        : IDisconnectedEntityRepositoryWithInsert<Group>, IDisconnectedEntityRepositoryWithUpdate<Group>
     {
     }
 }

@@ -5,7 +5,8 @@ using Calvanex.Domain.Exam.ProfileResults;
 namespace Calvanex.Domain.Exam.NHibernate.Schema
 {
     /// <summary>
-    /// One page of the employees' reduced profile results that match the filter, with the total count.
+    /// The employees' profile results reduced to what the knowledge-control schedule lists, by
+    /// filter and page.
     /// </summary>
     public interface IDisconnectedReducedEmployeeProfileResultRepository
     {

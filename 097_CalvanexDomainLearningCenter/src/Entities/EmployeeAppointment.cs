@@ -3,12 +3,12 @@ using System;
 namespace Calvanex.Domain.LearningCenter.Entities
 {
     /// <summary>
-    /// Link of an employee to one of his appointments.
+    /// An appointment (position) held by an employee: a row of the employee/appointment link.
     /// </summary>
     public class EmployeeAppointment
     {
-        public Guid EmployeeId { get; set; }
+        public virtual Guid EmployeeId { get; set; }
 
-        public int AppointmentId { get; set; }
+        public virtual int AppointmentId { get; set; }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Calvanex.Domain.LearningCenter.Entities
 {
     /// <summary>
-    /// Stored employee data (id, login, group, LDAP scheme) that the LDAP refresh chooses its employees by.
+    /// An employee read with only what the LDAP update needs: id, login, group and LDAP scheme.
     /// </summary>
     public class SlimEmployee
     {

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace Calvanex.Domain.LearningCenter.Entities
 {
     /// <summary>
-    /// Selects SlimEmployee rows by employee ids and, when given, by group.
+    /// Which employees are read slim: by id, within a group when one is given.
     /// </summary>
     public class SlimEmployeeFilter
     {
-        public ICollection<Guid> EmployeeIds { get; set; }
+        public List<Guid> EmployeeIds { get; set; }
 
         public int? GroupId { get; set; }
     }
