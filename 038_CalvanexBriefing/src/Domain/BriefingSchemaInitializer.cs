@@ -897,8 +897,8 @@ VALUES
                     var workerRepo = repositoryFactory.CreateFor<Worker, int>();
                     var professionRepo = repositoryFactory.CreateFor<Profession, int>();
                     var subdivisionRepo = repositoryFactory.CreateFor<Subdivision, int>();
-                    var journalRepo = repositoryFactory.CreateFor<Journal, int>();
-                    var scheduleRepo = repositoryFactory.CreateFor<Schedule, int>();
+                    var journalRepo = repositoryFactory.CreateFor<Entities.Journal, int>();
+                    var scheduleRepo = repositoryFactory.CreateFor<Entities.Schedule, int>();
                     var terminalRepo = repositoryFactory.CreateFor<Terminal, int>();
                     var disconnectedRefRepo = new DisconnectedProfessionBriefingReferecneRepository(new NativeDbConnectionBasedOnExternalSessionManager(sessionManager));
 

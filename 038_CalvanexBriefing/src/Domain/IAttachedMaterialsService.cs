@@ -23,6 +23,6 @@ namespace Calvanex.Briefing.Domain
         /// <returns>
         /// The <see cref="AttachedMaterials"/>.
         /// </returns>
-        AttachedMaterials GetAttachedMaterials(BriefingTestResult result, int? workerId, System.DateTime? date);
+        AttachedMaterials GetAttachedMaterials(BriefingTestResult result, int? workerId = null, System.DateTime? date = null);
     }
 }

@@ -27,6 +27,11 @@ namespace JALNOTIX.Core.Extensions
             return str.Split(seporators, stringSplitOptions);
         }
 
+        public static string[] Split(this string str, string seporator, StringSplitOptions stringSplitOptions)
+        {
+            return str.Split(new[] { seporator }, stringSplitOptions);
+        }
+
         /// <summary>
         /// Empty entries are dropped.
         /// </summary>

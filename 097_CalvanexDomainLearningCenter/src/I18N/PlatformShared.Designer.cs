@@ -80,5 +80,125 @@ namespace Calvanex.I18N {
                 return ResourceManager.GetString("StringLengthInvalid100", resourceCulture);
             }
         }
+
+        public static string Add {
+            get {
+                return ResourceManager.GetString("Add", resourceCulture);
+            }
+        }
+
+        public static string Back {
+            get {
+                return ResourceManager.GetString("Back", resourceCulture);
+            }
+        }
+
+        public static string Close {
+            get {
+                return ResourceManager.GetString("Close", resourceCulture);
+            }
+        }
+
+        public static string ConfirmAction {
+            get {
+                return ResourceManager.GetString("ConfirmAction", resourceCulture);
+            }
+        }
+
+        public static string Day {
+            get {
+                return ResourceManager.GetString("Day", resourceCulture);
+            }
+        }
+
+        public static string DefaultCompanyName {
+            get {
+                return ResourceManager.GetString("DefaultCompanyName", resourceCulture);
+            }
+        }
+
+        public static string DownloadMaterialsArchive {
+            get {
+                return ResourceManager.GetString("DownloadMaterialsArchive", resourceCulture);
+            }
+        }
+
+        public static string Hide {
+            get {
+                return ResourceManager.GetString("Hide", resourceCulture);
+            }
+        }
+
+        public static string Next {
+            get {
+                return ResourceManager.GetString("Next", resourceCulture);
+            }
+        }
+
+        public static string NoResultsFound {
+            get {
+                return ResourceManager.GetString("NoResultsFound", resourceCulture);
+            }
+        }
+
+        public static string NotFound {
+            get {
+                return ResourceManager.GetString("NotFound", resourceCulture);
+            }
+        }
+
+        public static string NumberInvalid {
+            get {
+                return ResourceManager.GetString("NumberInvalid", resourceCulture);
+            }
+        }
+
+        public static string Print {
+            get {
+                return ResourceManager.GetString("Print", resourceCulture);
+            }
+        }
+
+        public static string PrintByPages {
+            get {
+                return ResourceManager.GetString("PrintByPages", resourceCulture);
+            }
+        }
+
+        public static string PrintLink {
+            get {
+                return ResourceManager.GetString("PrintLink", resourceCulture);
+            }
+        }
+
+        public static string Show {
+            get {
+                return ResourceManager.GetString("Show", resourceCulture);
+            }
+        }
+
+        public static string UpdatedCount {
+            get {
+                return ResourceManager.GetString("UpdatedCount", resourceCulture);
+            }
+        }
+
+        public static string ValritiaTitle {
+            get {
+                return ResourceManager.GetString("ValritiaTitle", resourceCulture);
+            }
+        }
+
+        public static string Version {
+            get {
+                return ResourceManager.GetString("Version", resourceCulture);
+            }
+        }
+
+        public static string WordLink {
+            get {
+                return ResourceManager.GetString("WordLink", resourceCulture);
+            }
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Calvanex.Briefing.Domain.DataServices
     {
         public ICollection<FlattendWorker> Map(WorkerStreamWithData workerStreamWithData)
         {
-            return workerStreamWithData.Stream.GetCsvLines(Encoding.GetEncoding(1251))
+            return JALNOTIX.Core.Extensions.StreamExtensions.GetCsvLines(workerStreamWithData.Stream, Encoding.GetEncoding(1251))
                 .Select(e => Map(e.Key, e.Value.GetColumns(';').ToArray(), workerStreamWithData)).ToList();
         }
 
