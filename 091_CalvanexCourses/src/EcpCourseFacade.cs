@@ -137,6 +137,10 @@ namespace Calvanex.Courses
             _keys = keys;
         }
 
+        public CourseMemberProvider(PackageDirectory dir, TFacade facade, CoursesCacheEntry courseEntry, Int32 version): this(dir, null, facade, courseEntry, version, false)
+        {
+        }
+
         public CourseMemberProvider(PackageDirectory dir, TFacade facade, CoursesCacheEntry courseEntry, Int32 version, bool filterDeleted): this(dir, null, facade, courseEntry, version, filterDeleted)
         {
         }

@@ -45,6 +45,9 @@ namespace Calvanex.Domain.LearningCenter
 		[ConfigKey("calvanex/config-login/exam-groups")]
 		public IEnumerable<int> ExamGroups { get; set; }
 
+		[ConfigKey("calvanex/config-login/default-group")]
+		public int DefaultGroup { get; set; }
+
         [LocalizedDisplayName(DisplayNameResourceType = typeof(Config), DisplayNameResourceName = "DefaultProfile")]
 		[ConfigKey("calvanex/config-profile/default")]
 		public int DefaultProfile { get; set; }

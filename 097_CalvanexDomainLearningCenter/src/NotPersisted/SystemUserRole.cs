@@ -12,6 +12,8 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "Teacher", ResourceType = typeof(Calvanex.I18N.Domain.SystemUserRole))]
         Teacher = 1 << 1,
         [Display(Name = "Administrator", ResourceType = typeof(Calvanex.I18N.Domain.SystemUserRole))]
-        Administrator = 1 << 2
+        Administrator = 1 << 2,
+        [Display(Name = "Instructor", ResourceType = typeof(Calvanex.I18N.Domain.SystemUserRole))]
+        Instructor = 1 << 3
     }
 }

@@ -62,5 +62,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("PreRegistration", resourceCulture);
             }
         }
+
+        public static string PinCode {
+            get {
+                return ResourceManager.GetString("PinCode", resourceCulture);
+            }
+        }
     }
 }

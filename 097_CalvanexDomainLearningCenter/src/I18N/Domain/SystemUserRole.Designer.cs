@@ -50,5 +50,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Teacher", resourceCulture);
             }
         }
+
+        public static string Instructor {
+            get {
+                return ResourceManager.GetString("Instructor", resourceCulture);
+            }
+        }
     }
 }
