@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;
 
@@ -9,5 +10,9 @@ namespace Calvanex.Domain.LearningCenter
     public interface IDisconnectedGroupRepository
         : IDisconnectedEntityRepositoryWithInsert<Group>, IDisconnectedEntityRepositoryWithUpdate<Group>
     {
+        /// <summary>
+        /// All groups, each with its exam settings taken from the given map.
+        /// </summary>
+        ICollection<Group> GetAll(IDictionary<int, ExamSettings> examSettingsById);
     }
 }

@@ -5,6 +5,10 @@ namespace Calvanex.Domain.LearningCenter.Entities
     /// </summary>
     public class RequiredPreparationAdditionalEvent
     {
+        public System.Guid EmployeeId { get; set; }
+
+        public int ProfileId { get; set; }
+
         public AdditionalEvent AdditionalEvent { get; set; }
     }
 }
