@@ -309,7 +309,7 @@ namespace Calvanex.Reporting
       }
       
 
-      var query = Repository.Of(type);
+      IQueryable query = Repository.Of(type);
       // Permanent entities are limited to active rows through a Dynamic LINQ predicate.
       if (typeof (IPermanent).IsAssignableFrom(type))
         query = query.Where("IsActive");

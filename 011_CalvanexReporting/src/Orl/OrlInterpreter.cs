@@ -195,7 +195,7 @@ namespace Calvanex.Reporting.Orl
         {
             // When both are set, ProtocolModel takes precedence over ProfilesProtocolModel for the
             // header fields below.
-            ProtocolModelBase baseProtocolModel = orlModel.ProtocolModel ?? orlModel.ProfilesProtocolModel;
+            ProtocolModelBase baseProtocolModel = (ProtocolModelBase)orlModel.ProtocolModel ?? orlModel.ProfilesProtocolModel;
             var nativeConnection = new NativeDbConnectionBasedOnSessionManager();
             if (baseProtocolModel != null || (orlModel.ProfilesProtocolModel != null && orlModel.ProfilesProtocolModel.AllEntities)) //Для протокола и для выписки из отчета по профессиям
             {

@@ -17,7 +17,7 @@ namespace Calvanex.Reporting.Orl
         private IDictionary<string, object> _values;
 
         public OrlModel()
-            : this(null) { }
+            : this((IDictionary<string, object>)null) { }
 
         public OrlModel(IDictionary<string, object> values) 
         {

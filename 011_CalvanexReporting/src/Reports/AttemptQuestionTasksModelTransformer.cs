@@ -60,7 +60,7 @@ namespace Calvanex.Reporting.Reports
             }
 
             var connection = new NativeDbConnectionBasedOnSessionManager();
-            var attemptsRepository = new DisconnectedExamAttemptSchemaRepository(connection, ExecutingModule.Context.NodeData.Id);
+            var attemptsRepository = new DisconnectedExamAttemptSchemaRepository(connection, JALNOTIX.Core.PContext.ExecutingModule.Context.NodeData.Id);
             var attemptTasksRepository = new DisconnectedAttemptQuestionTasksRepository(connection);
 
             // With no protocol model only regular attempts are loaded. With a protocol model but
