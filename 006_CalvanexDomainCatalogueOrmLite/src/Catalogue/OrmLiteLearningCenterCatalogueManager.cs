@@ -1,4 +1,6 @@
 using System;
+using Calvanex.Courses.Extensions;
+using Calvanex.Courses.Model;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;

@@ -1,4 +1,5 @@
 using Calvanex.Courses.Caching;
+using Calvanex.Courses.Model;
 using Calvanex.Courses;
 using Calvanex.Core;
 

@@ -2,6 +2,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
     #region Using Directives
 
     using System;
+    using Calvanex.Courses.Model.Dto;
     using JetBrains.Annotations;
 
     using Calvanex.Courses;

@@ -1,4 +1,5 @@
 using Calvanex.Domain.Catalogue.OrmLite.Repositories.Dto;
+using Calvanex.Courses.Model;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using ServiceStack.OrmLite;
 using System;

@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Courses.Model.Dto;
 using System.Data;
 using System.IO;
 using System.Linq;

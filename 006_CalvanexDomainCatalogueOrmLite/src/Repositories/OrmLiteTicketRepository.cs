@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Courses.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Core;

@@ -1,6 +1,8 @@
 namespace Calvanex.Reporting.Orl
 {
     using System;
+    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
+    using Calvanex.Domain.LearningCenter.Views;
     using System.Collections;
     using System.Collections.Generic;
     using System.Globalization;

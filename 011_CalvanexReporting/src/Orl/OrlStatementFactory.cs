@@ -1,4 +1,6 @@
 using System;
+using Calvanex.Domain.LearningCenter.Repositories;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,5 @@
 using Calvanex.Domain.Common;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl;
 using JALNOTIX.Core.Data;

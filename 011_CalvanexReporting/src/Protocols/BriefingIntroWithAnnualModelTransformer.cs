@@ -1,6 +1,7 @@
 namespace Calvanex.Reporting.Protocols
 {
     using System.Linq;
+    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
     using System.Web.Mvc;
 
     using JALNOTIX.Core.Data.NHibernate;

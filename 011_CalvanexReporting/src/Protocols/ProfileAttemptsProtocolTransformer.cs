@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using System.Linq;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;

@@ -1,4 +1,5 @@
 using Calvanex.Core;
+using Calvanex.Courses.Model;
 using Calvanex.Domain.Exam;
 using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;

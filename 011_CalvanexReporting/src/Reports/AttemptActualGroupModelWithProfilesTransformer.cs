@@ -1,4 +1,5 @@
 using Calvanex.Domain.Exam.Entities.Pseudo;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl;

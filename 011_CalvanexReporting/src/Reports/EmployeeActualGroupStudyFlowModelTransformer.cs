@@ -1,4 +1,5 @@
 using System;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using System.Collections.Generic;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl;

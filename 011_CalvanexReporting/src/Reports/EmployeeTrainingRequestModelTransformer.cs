@@ -1,4 +1,5 @@
 using Calvanex.Core;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.OrmLite;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter;
 using JALNOTIX.Core.Data.NHibernate;
 using Calvanex.Reporting.Orl;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
+using Calvanex.Domain.LearningCenter.Repositories;
 using System.Linq;
 using Calvanex.Core;
 using Calvanex.Domain.Catalogue.Entities;

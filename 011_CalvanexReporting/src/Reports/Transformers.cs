@@ -1,5 +1,6 @@
 #region
 using System;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;

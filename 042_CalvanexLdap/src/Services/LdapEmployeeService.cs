@@ -1,6 +1,8 @@
 namespace Calvanex.Ldap.Services
 {
     using log4net;
+    using Calvanex.Domain.LearningCenter.Repositories;
+    using Calvanex.Domain.LearningCenter.Repositories.Implementations;
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Catalogue.Ldap;
     using Calvanex.Domain.LearningCenter.DataServices;

@@ -7,6 +7,7 @@ using Calvanex.I18N.Domain;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
+using Report = Calvanex.Domain.LearningCenter.Entities.Report;
 
 namespace Calvanex.UpdatePolicies.From_3_0_0_To_3_0_1
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
+using Calvanex.Core;
 using Calvanex.Core.Update;
 using Calvanex.Domain.Catalogue;
 using Calvanex.I18N.Domain;

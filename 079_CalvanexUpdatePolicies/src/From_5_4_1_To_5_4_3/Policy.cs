@@ -1,4 +1,5 @@
 using Npgsql;
+using Calvanex.Courses.Extensions;
 using Calvanex.Core;
 using Calvanex.Core.Update;
 using Calvanex.Domain.Catalogue;

@@ -1,4 +1,6 @@
 using log4net;
+using Calvanex.Domain.LearningCenter.Repositories;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Service.Contract.KnowledgeControl.Shift;
