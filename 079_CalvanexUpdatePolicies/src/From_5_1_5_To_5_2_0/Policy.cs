@@ -123,7 +123,7 @@ namespace Calvanex.UpdatePolicies.From_5_1_5_To_5_2_0
 		private string GetInsertReportSql(string name, string templatePath)
 		{
 			var escapedName = name?.Replace("'", "''");
-			return $"INSERT INTO reports(guid, name, reporttype, templatepath, isusertemplate)\r\n                   SELECT '{Guid.NewGuid()}', '{escapedName}', {(int)ReportTypes.Custom}, '{templatePath}', 'true' WHERE NOT EXISTS(SELECT 1 FROM reports WHERE name = '{escapedName}');";
+			return $"INSERT INTO reports(guid, name, reporttype, templatepath, isusertemplate)\r\n                   SELECT '{Guid.NewGuid()}', '{escapedName}', {(int)ReportType.Custom}, '{templatePath}', 'true' WHERE NOT EXISTS(SELECT 1 FROM reports WHERE name = '{escapedName}');";
 		}
 	}
 }
