@@ -14,7 +14,7 @@ namespace Calvanex.Briefing
         public DocumentBasedFacadeBase(ICoursePackageReader reader)
         {
             Reader = reader;
-            MaterialDirectory = reader.OpenPartition(PackagePartitionType.Content);
+            MaterialDirectory = reader.OpenPartition(PackagePartitionType.Course);
             _info = new Lazy<MaterialInfo>(() => MaterialDirectory.GetFile("/.info").AsObject<MaterialInfo>());
             _version = CaclVersion(reader.FileName);
 

@@ -53,16 +53,16 @@ namespace Calvanex.Briefing.Briefings
                     {
                         CourseQuestionAnswer answer = question.Answers[i];
                         answers[i] = new BriefingQuestionAnswerStub { Number = answer.Id, IsCorrect = answer.IsCorrect };
-                        w.WriteText(PackagePartitionType.Content, _clearEmptyTagsRegex.Replace(answer.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), answersDirectory + answer.Id.ToString());
+                        w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(answer.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), answersDirectory + answer.Id.ToString());
                     }
 
                     foreach (KeyValuePair<string, string> image in question.Images)
                     {
                         byte[] content = Convert.FromBase64String(image.Value);
-                        w.WriteBytes(PackagePartitionType.Content, content, imagesDirectory + image.Key);
+                        w.WriteBytes(PackagePartitionType.Course, content, imagesDirectory + image.Key);
                     }
 
-                    w.WriteText(PackagePartitionType.Content, _clearEmptyTagsRegex.Replace(question.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), questionTextsDirectory + ((UniqueObject)question).Id.ToString());
+                    w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(question.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), questionTextsDirectory + ((UniqueObject)question).Id.ToString());
 
                     var tokens = _clearTagsRegex.Replace(question.Help, "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim());
                     var key = questionsDirectory + ((UniqueObject)question).Id.ToString();
@@ -76,7 +76,7 @@ namespace Calvanex.Briefing.Briefings
                         Help = question.Help
                     };
 
-                    w.WriteObject(PackagePartitionType.Content, key, value);
+                    w.WriteObject(PackagePartitionType.Course, key, value);
                 }
             }
         }
@@ -118,8 +118,8 @@ namespace Calvanex.Briefing.Briefings
                                             ["briefingPeriod"] = period.ToString()
                                         }
                         };
-                        w.WriteObject(PackagePartitionType.Content, "/.info", result);
-                        w.WriteStream(PackagePartitionType.Content, briefingFileStream, "/.source");
+                        w.WriteObject(PackagePartitionType.Course, "/.info", result);
+                        w.WriteStream(PackagePartitionType.Course, briefingFileStream, "/.source");
                         documentWriter.WriteDocument(briefingFileStream, "/");
 
                         WriteQuestions(w, questions);

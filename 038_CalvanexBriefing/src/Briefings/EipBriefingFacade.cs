@@ -35,7 +35,7 @@ namespace Calvanex.Briefing.Briefings
 
                 var rd = new EcpCoursePackageReader(path, this._cryptoService);
 
-                var package = rd.OpenPartition(PackagePartitionType.Content);
+                var package = rd.OpenPartition(PackagePartitionType.Course);
 
                 var additional = new FakeFacade(package);
 

@@ -12,7 +12,7 @@ namespace Calvanex.Briefing.Incidents
 		public EapIncidentFacade(ICoursePackageReader reader)
 		{
             _reader = reader;
-			IncidentDirectory = reader.OpenPartition(PackagePartitionType.Content);
+			IncidentDirectory = reader.OpenPartition(PackagePartitionType.Course);
             _incidentInfo = new Lazy<MaterialInfo>(() => IncidentDirectory.GetFile("/.info").AsObject<MaterialInfo>());
             _cacheEntry = CoursesCache.Add(this);
 

@@ -94,9 +94,9 @@ namespace Calvanex.Briefing.Incidents
 
                 using (var writer = CreateWriter(destination))
                 {
-                    writer.WriteObject(PackagePartitionType.Content, "/.info", info);
-                    writer.WriteStream(PackagePartitionType.Content, source, "/.source");
-                    writer.WriteDirectory(PackagePartitionType.Content, tempDirectory, "/pages");
+                    writer.WriteObject(PackagePartitionType.Course, "/.info", info);
+                    writer.WriteStream(PackagePartitionType.Course, source, "/.source");
+                    writer.WriteDirectory(PackagePartitionType.Course, tempDirectory, "/pages");
                 }
             }
             catch

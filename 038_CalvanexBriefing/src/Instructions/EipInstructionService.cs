@@ -57,8 +57,8 @@ namespace Calvanex.Briefing.Instructions
 			{
 				base.WriteDocumentItem(directory, path, stub);
 				var aliasPath = directory + "/items-by-number/" + GetNumberFromItemName(stub.Name);
-				if (!Writer.HasFile(PackagePartitionType.Material, aliasPath))
-					Writer.WriteSymlink(PackagePartitionType.Material, path, aliasPath);
+				if (!Writer.HasFile(PackagePartitionType.Course, aliasPath))
+					Writer.WriteSymlink(PackagePartitionType.Course, path, aliasPath);
 			}
 
 			protected virtual string ImgSrcTransformer(string href)
@@ -96,7 +96,7 @@ namespace Calvanex.Briefing.Instructions
 				{
 					sw.Write("<ul></ul>");
 				}
-				_writer.WriteFile(Courses.Package.PackagePartitionType.Material, tempHtmlFilePath, "/.wholeHeading");
+				_writer.WriteFile(Courses.Package.PackagePartitionType.Course, tempHtmlFilePath, "/.wholeHeading");
 			}
 		} // class PDFDocumentPackager
 
@@ -107,16 +107,16 @@ namespace Calvanex.Briefing.Instructions
 			if (isDocx)
 			{
 				var packager = new AliasItemDocumentPackager(writer, info.Id.ToString());
-				writer.WriteObject(Courses.Package.PackagePartitionType.Material, "/.info", info);
-				writer.WriteStream(Courses.Package.PackagePartitionType.Material, source, "/.source");
+				writer.WriteObject(Courses.Package.PackagePartitionType.Course, "/.info", info);
+				writer.WriteStream(Courses.Package.PackagePartitionType.Course, source, "/.source");
 				packager.WriteDocument(source, "/");
 			}
 			else
 			{
 				info.FileExtension = FileExtension.Pdf;
 				var packager = new PDFDocumentPackager(writer);
-				writer.WriteObject(Courses.Package.PackagePartitionType.Material, "/.info", info);
-				writer.WriteStream(Courses.Package.PackagePartitionType.Material, source, "/.source");
+				writer.WriteObject(Courses.Package.PackagePartitionType.Course, "/.info", info);
+				writer.WriteStream(Courses.Package.PackagePartitionType.Course, source, "/.source");
 				packager.WriteDocument();
 			}
 		} // WriteData()

@@ -25,12 +25,12 @@ namespace Calvanex.Briefing.Package
 
         protected virtual void WriteDocumentItem(string directory, string path, DocumentItemStub stub)
         {
-            _writer.WriteObject(PackagePartitionType.Content, directory + path, stub);
+            _writer.WriteObject(PackagePartitionType.Course, directory + path, stub);
         }
 
         protected virtual void WriteDocumentItemContent(string directory, string path, string content)
         {
-            _writer.WriteText(PackagePartitionType.Content, content, directory + path);
+            _writer.WriteText(PackagePartitionType.Course, content, directory + path);
         }
 
         private static void WriteHtmlToWholeTextAndParent(string html, TextWriter wholeText, StringBuilder parentText)
@@ -55,7 +55,7 @@ namespace Calvanex.Briefing.Package
                     if (image != null)
                     {
                         using (var stream = image.OpenStream())
-                            _writer.WriteStream(PackagePartitionType.Content, stream, directory + "/images/" + image.Name.TrimStart('/'));
+                            _writer.WriteStream(PackagePartitionType.Course, stream, directory + "/images/" + image.Name.TrimStart('/'));
                     }
                 }
 
@@ -152,9 +152,9 @@ namespace Calvanex.Briefing.Package
                     using (var wholeText = File.CreateText(wholeTextPath))
                         RecursiveWrite(directory, heading.Headings, wholeText, wholeHeading, document.EnumerateTree(), ref ulOpened, true, null, null);
 
-                    _writer.WriteObject(PackagePartitionType.Content, directory + "/.heading", heading);
-                    _writer.WriteFile(PackagePartitionType.Content, wholeTextPath, directory + "/.wholeText");
-                    _writer.WriteFile(PackagePartitionType.Content, wholeHeadingPath, directory + "/.wholeHeading");
+                    _writer.WriteObject(PackagePartitionType.Course, directory + "/.heading", heading);
+                    _writer.WriteFile(PackagePartitionType.Course, wholeTextPath, directory + "/.wholeText");
+                    _writer.WriteFile(PackagePartitionType.Course, wholeHeadingPath, directory + "/.wholeHeading");
                 }
             }
             finally

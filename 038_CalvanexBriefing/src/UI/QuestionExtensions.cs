@@ -21,7 +21,7 @@ namespace Calvanex.Briefing.UI
             var divQuestion = new TagBuilder("div");
             divQuestion.MergeAttribute("id", divId);
             divQuestion.AddCssClass("question");
-            if (question.AnswerType == Courses.CourseAnswerType.MultipleChoice)
+            if (question.AnswerType == Courses.CourseAnswerType.Multiple)
                 divQuestion.AddCssClass("multiple-choice");
 
             writer.Write(divQuestion.ToString(TagRenderMode.StartTag));

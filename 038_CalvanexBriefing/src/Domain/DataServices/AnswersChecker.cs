@@ -15,17 +15,17 @@ namespace Calvanex.Briefing.Domain.DataServices
 		{
 			switch (type)
 			{
-				case CourseAnswerType.Exam:
-				case CourseAnswerType.Chose:
-				case CourseAnswerType.Sequence:
-					var givenAnswersNumbers = type == CourseAnswerType.Sequence ? answers : answers.OrderBy(a => a).ToArray();
+				case CourseAnswerType.Single:
+				case CourseAnswerType.Multiple:
+				case CourseAnswerType.Sorted:
+					var givenAnswersNumbers = type == CourseAnswerType.Sorted ? answers : answers.OrderBy(a => a).ToArray();
 					return question.Answers.Where(a => a.IsCorrect).OrderBy(a => a.Number).ToArray().Select(a => a.Number).SequenceEqual(givenAnswersNumbers);
-				case CourseAnswerType.MatchTwoSets:
-				case CourseAnswerType.WrittenAnswer:
+				case CourseAnswerType.Matched:
+				case CourseAnswerType.HandWritten:
 					var givenContent = content.Select(a => RemoveHtmlDefaultMarkupForHandWrittenAnswer(a.Trim().ToLower())).ToArray();
 					var correctAnswers = GetCorrectAnswers(question);
 
-					if (type != CourseAnswerType.WrittenAnswer)
+					if (type != CourseAnswerType.HandWritten)
 					{
 						return correctAnswers.Count(ca => givenContent.Contains(ca)) == correctAnswers.Count();
 					}

@@ -22,15 +22,15 @@ namespace Calvanex.Briefing.Domain.DataServices
             switch (type)
             {
                 case CourseAnswerType.Single:
-                case CourseAnswerType.Multi:
-                case CourseAnswerType.Fill:
+                case CourseAnswerType.Multiple:
+                case CourseAnswerType.HandWritten:
                     if (godMode)
                         return answers;
                     else
                         return Shuffle(answers);
-                case CourseAnswerType.Custom:
+                case CourseAnswerType.Sorted:
                     return answers.Select(a => new Answer {Number = a.Number, GetText = a.GetText, IsCorrect = a.IsCorrect}).ToList();
-                case CourseAnswerType.Pairs:
+                case CourseAnswerType.Matched:
                     var leftSides = new Collection<string>();
                     var rightSides = new Collection<string>();
                     foreach (var answerVariant in answers.Select(a => a.GetText.Split("*###*", StringSplitOptions.RemoveEmptyEntries)))

@@ -62,7 +62,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                 var eipInstructionService = new EipInstructionService(this._service);
                 using (var writer = eipInstructionService.CreateForWriteQuestion(materialInfo, instructionStream, newMaterialFileName))
                 {
-                    writer.WriteStream(PackagePartitionType.Files, fileStream, "/.sourceTemplate");
+                    writer.WriteStream(PackagePartitionType.Course, fileStream, "/.sourceTemplate");
                     fileStream.Position = 0;
                     foreach (ParsedQuestion question in parser.Parse(fileStream, questionPrefix))
                     {
@@ -71,7 +71,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                     }
                     MaterialAdditionalInfo additionalInfo = new MaterialAdditionalInfo();
                     additionalInfo.Params.Add("questionsCount", questionsCount.ToString());
-                    writer.WriteObject(PackagePartitionType.Files, "/.additionalInfo", additionalInfo);
+                    writer.WriteObject(PackagePartitionType.Course, "/.additionalInfo", additionalInfo);
                 }
             }
             catch
@@ -116,7 +116,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                     AddQuestions(writer, questions);
                     MaterialAdditionalInfo additionalInfo = new MaterialAdditionalInfo();
                     additionalInfo.Params.Add("questionsCount", questions.Count().ToString());
-                    writer.WriteObject(PackagePartitionType.Files, "/.additionalInfo", additionalInfo);
+                    writer.WriteObject(PackagePartitionType.Course, "/.additionalInfo", additionalInfo);
                 }
             }
             catch
@@ -150,9 +150,9 @@ namespace Calvanex.Briefing.Domain.DataServices
                             Number = i,
                             IsCorrect = briefingQuestionAnswer.IsCorrect,
                         };
-                        w.WriteText(PackagePartitionType.Files, briefingQuestionAnswer.GetText(), answersRoot + briefingQuestionAnswer.Number);
+                        w.WriteText(PackagePartitionType.Course, briefingQuestionAnswer.GetText(), answersRoot + briefingQuestionAnswer.Number);
                     }
-                    w.WriteText(PackagePartitionType.Files, q.GetText(), string.Format("/questions/texts/{0}", q.Id));
+                    w.WriteText(PackagePartitionType.Course, q.GetText(), string.Format("/questions/texts/{0}", q.Id));
 
                     BriefingQuestionStub questionStub = new BriefingQuestionStub
                     {
@@ -164,7 +164,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                         QuestionMainImg = q.QuestionMainImg,
                         Help = q.Help
                     };
-                    w.WriteObject(PackagePartitionType.Files, string.Format("/questions/{0}", q.Id), questionStub);
+                    w.WriteObject(PackagePartitionType.Course, string.Format("/questions/{0}", q.Id), questionStub);
                 }
             }
         }
@@ -178,11 +178,11 @@ namespace Calvanex.Briefing.Domain.DataServices
             foreach (ParsedAnswer answer in question.Answers)
             {
                 answer.AnswerStub.Number = num++;
-                w.WriteText(PackagePartitionType.Files, answer.Text, answersRoot + answer.AnswerStub.Number.ToString());
+                w.WriteText(PackagePartitionType.Course, answer.Text, answersRoot + answer.AnswerStub.Number.ToString());
             }
-            w.WriteText(PackagePartitionType.Files, question.Text, string.Format("/questions/texts/{0}", qStub.Id));
+            w.WriteText(PackagePartitionType.Course, question.Text, string.Format("/questions/texts/{0}", qStub.Id));
             qStub.Answers = question.Answers.Select(a => a.AnswerStub).ToArray();
-            w.WriteObject(PackagePartitionType.Files, string.Format("/questions/{0}", qStub.Id), qStub);
+            w.WriteObject(PackagePartitionType.Course, string.Format("/questions/{0}", qStub.Id), qStub);
         }
 
     }
