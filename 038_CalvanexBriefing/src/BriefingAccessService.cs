@@ -24,7 +24,7 @@ namespace Calvanex.Briefing
         public static bool IsActivationExpired()
         {
             var state = Binding.EnsureActivation();
-            return state == ActivationState.ExpiredActivationKey
+            return state == ActivationState.Expired
                 || state == ActivationState.Trial;
         }
 

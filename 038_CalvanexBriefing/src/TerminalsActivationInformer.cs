@@ -37,7 +37,7 @@ namespace Calvanex.Briefing
         {
             var activationState = _activationContext.GetActivationManager().EnsureActivation();
 
-            if (activationState != ActivationState.Activated && activationState != ActivationState.Trial)
+            if (activationState != ActivationState.OK && activationState != ActivationState.Trial)
                 return 0;
 
             return _activationContext.GetActivationKeyInfo()?.MaxUsers ?? 0;

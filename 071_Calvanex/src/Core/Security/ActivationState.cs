@@ -33,5 +33,7 @@ namespace Calvanex.Core.Security
         ExpiredSubscription = 5,
         TrialExpired = 6,
         HostingExpired = 7,
+
+        Trial = 8,
     }
 }
