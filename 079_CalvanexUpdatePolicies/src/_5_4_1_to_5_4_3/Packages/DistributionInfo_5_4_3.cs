@@ -44,9 +44,9 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
             return BitConverter.GetBytes(DistributionId);
         }
 
-        public static DistributionInfo CreateNew(string companyName)
+        public static DistributionInfo_5_4_3 CreateNew(string companyName)
         {
-            return new DistributionInfo(Enumerable
+            return new DistributionInfo_5_4_3(Enumerable
                 .Repeat<byte>(Byte.MaxValue, 4)
                 .Select(b => (byte)_rand.Next(b))
                 .ToArray(), companyName);
