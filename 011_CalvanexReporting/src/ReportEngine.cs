@@ -135,7 +135,7 @@ namespace Calvanex.Reporting
 		public IReportProvider GetReportProvider(Guid guid)
 		{
 			// Version 1 matches the fixed Version of every Entry put into the cache.
-			Entry entry = Courses.Caching.CoursesCache.ObtainObject(new Courses.Unique.UniqueObject(guid, 1)) as Entry;
+			Entry entry = Courses.Caching.CoursesCache.ObtainObject(new Courses.UniqueObject(guid, 1)) as Entry;
 			if (entry != null) return entry.Provider;
 
 			Report report;

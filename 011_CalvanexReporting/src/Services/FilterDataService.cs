@@ -15,7 +15,7 @@ namespace Calvanex.Reporting.Services
     public static ICollection<int> GetIntersectedIds(
       ICollection<int> allowedGroupIds,
       ICollection<int> groupIds,
-      bool isRest)
+      bool isRest = false)
     {
       bool hasRights = allowedGroupIds != null && allowedGroupIds.Any();
 
