@@ -67,6 +67,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         public Guid MaterialId { get; set; }
         public string MaterialName { get; set; }
         public TimeSpan SpentTime { get; set; }
+        // Filled in by the user-activity report (011) for its rows.
+        public string EmployeeFullName { get; set; }
+        public string SpentTimeAsString { get; set; }
     }
 
     public class UserActivityCoursesStudyTimeResult : UserActivityByCoursesResult
@@ -81,6 +84,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         public int TopicNumber { get; set; }
         public TimeSpan SpentTime { get; set; }
         public DateTime StartPreparationDate { get; set; }
+        // Filled in by the user-activity report (011) for its rows.
+        public string EmployeeFullName { get; set; }
+        public string PlacementName { get; set; }
+        public string SpentTimeAsString { get; set; }
     }
 
     public class EmployeeAggregatedActivityByCoursesResult
