@@ -11,7 +11,7 @@ using JALNOTIX.Core.Data.Entities;
 
 namespace Calvanex.Domain.LearningCenter.Entities
 {
-	public class Employee : Entity<Guid>, IPermanent, IComparable<Employee>
+	public class Employee : Entity<Guid>, IPermanent, IComparable<Employee>, Interfaces.ISnils, Interfaces.IName
 	{
 		#region Ctor
 

@@ -9,6 +9,6 @@ namespace Calvanex.Domain.LearningCenter.Interfaces
     /// </summary>
     public interface ISnilsValidator
     {
-        SnilsValidationResult IsValid(Employee employee, Func<string, Guid> findEmployeeIdBySnils);
+        SnilsValidationResult IsValid(ISnils employee, Func<string, Guid> findEmployeeIdBySnils);
     }
 }

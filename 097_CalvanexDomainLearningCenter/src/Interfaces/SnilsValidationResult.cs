@@ -5,6 +5,10 @@ namespace Calvanex.Domain.LearningCenter.Interfaces
     /// </summary>
     public enum SnilsValidationResult
     {
-        Success
+        Success,
+
+        BadFormat,
+
+        SameSnils
     }
 }
