@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Calvanex.Domain.LearningCenter.Services
 {
@@ -13,6 +14,7 @@ namespace Calvanex.Domain.LearningCenter.Services
         {
             SaveResultMessages = new SaveResultMessages();
             DoNotUpdateEmployees = new HashSet<Guid>();
+            FailedEmployeesLogins = new List<string>();
         }
 
         public int SuccessfullyCount { get; set; }
@@ -25,6 +27,25 @@ namespace Calvanex.Domain.LearningCenter.Services
         /// Employees the save left as they were (e.g. verified ones).
         /// </summary>
         public ICollection<Guid> DoNotUpdateEmployees { get; set; }
+
+        /// <summary>
+        /// Logins that could not be saved (e.g. not found in the directory).
+        /// </summary>
+        public ICollection<string> FailedEmployeesLogins { get; set; }
+
+        /// <summary>
+        /// Adds the file line to each message about an employee listed in the map (employee id as
+        /// text to its line in the uploaded file).
+        /// </summary>
+        public void AddInfoAboutFilePosition(IDictionary<string, int> linesByEmployeeId)
+        {
+            foreach (var message in SaveResultMessages.All().SelectMany(m => m.Messages))
+            {
+                int line;
+                if (message.Identity != null && linesByEmployeeId.TryGetValue(message.Identity, out line))
+                    message.Message += ", " + string.Format(I18N.Domain.Employee.BulkLoadErrorInLineMessage, line);
+            }
+        }
 
         /// <summary>
         /// Employees skipped for an empty name or surname count as failed, with their messages.

@@ -36,7 +36,7 @@ namespace Calvanex.Domain.LearningCenter.Services
             return All().SelectMany(m => m.Messages).Select(m => m.ToString()).ToList();
         }
 
-        private IEnumerable<SaveMessages> All()
+        internal IEnumerable<SaveMessages> All()
         {
             return new[]
             {
