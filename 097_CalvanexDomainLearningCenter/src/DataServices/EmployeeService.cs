@@ -15,7 +15,7 @@ namespace Calvanex.Domain.LearningCenter.DataServices
 		protected virtual IQueryable<Employee> GetQueryableActiveEmployees()
 		{
 			var spec = new EntityIsActive<Employee>();
-			return Repository.Of<Employee>().Where(spec);
+			return Repository.Of<Employee, Guid>().Where(spec);
 		}
 		protected virtual IQueryable<Employee> GetActiveEmployees(int groupId)
 		{
@@ -101,7 +101,7 @@ namespace Calvanex.Domain.LearningCenter.DataServices
 					config.DefaultProfile,
 					null, null, null, null, null
 				);
-				Repository.Of<Employee>().Save(exist);
+				Repository.Of<Employee, Guid>().Save(exist);
 			}
 			return exist;
 		}
@@ -119,7 +119,7 @@ namespace Calvanex.Domain.LearningCenter.DataServices
 					config.DefaultProfile,
 					name, surname, givenName, appointmentName, companyId
 				);
-				Repository.Of<Employee>().Save(exist);
+				Repository.Of<Employee, Guid>().Save(exist);
 			}
 			return exist;
 		}

@@ -29,7 +29,7 @@ namespace Calvanex.Domain.LearningCenter.Services
         {
             _passwordGenerator = passwordGenerator;
             _nameUnificator = nameUnificator ?? new EmployeeNameUnificator();
-            _employeeRepository = employeeRepository ?? Repository.Of<Employee>();
+            _employeeRepository = employeeRepository ?? Repository.Of<Employee, Guid>();
             _appointmentRepository = appointmentRepository ?? Repository.Of<Appointment>();
             _companyRepository = companyRepository ?? Repository.Of<Company>();
         }
