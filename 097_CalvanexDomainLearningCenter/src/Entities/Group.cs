@@ -95,6 +95,18 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		#endregion
 
+		public virtual Group ParentGroup { get; set; }
+
+		public virtual Boolean AllowExam { get; set; }
+
+		public virtual Boolean AllowExamPreparation { get; set; }
+
+		public virtual Boolean IsEmployeeVerificationRequired { get; set; }
+
+		public virtual Boolean RequireConsentProcessingPersonalData { get; set; }
+
+		public virtual Boolean RequireConfirmationPersonalData { get; set; }
+
 		public override string ToString() {
 			return Name;
 		}
