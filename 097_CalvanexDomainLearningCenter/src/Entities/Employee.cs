@@ -92,6 +92,14 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual String AdditionalProperty_3 { get; set; }
 		public virtual String AdditionalProperty_4 { get; set; }
 		public virtual Int32? LdapSchemeId { get; set; }
+		public virtual Boolean IsAbsent { get; set; }
+		public virtual Boolean BlockExam { get; set; }
+		public virtual Boolean BlockExamPreparation { get; set; }
+		public virtual Boolean IsVerified { get; set; }
+		public virtual Boolean PersonalDataConfirmed { get; set; }
+		public virtual Boolean ProcessingPersonalDataConsented { get; set; }
+		public virtual Boolean AutoKnowledgeControlReason { get; set; }
+		public virtual Boolean DoNotInheritIndirectProfiles { get; set; }
 		public virtual ICollection<StudyFlow> StudyFlows { get; set; }
 		#endregion
 
