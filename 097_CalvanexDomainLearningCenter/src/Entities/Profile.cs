@@ -94,7 +94,12 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual Boolean IsSaveToProtocol { get; set; }
 		public virtual Boolean PrepareIsAlwaysAvailable { get; set; }
 		public virtual Boolean FinishProfilesAfterProctoringResultReceived { get; set; }
+		/// <summary>
+		/// Joins the tags in Tags (and in the tag filters of the UI and the reports).
+		/// </summary>
+		public const String ProfileTagsSeparator = "#**#";
 		public virtual String Tags { get; set; }
+		public virtual Boolean AllowSync { get; set; }
 		public virtual Guid? FinalTestId { get; set; }
 		public virtual DateTime ChangeInCoursesDate { get; set; }
 		public virtual DateTime AdditionalEventsLastModified { get; set; }
