@@ -17,6 +17,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual Boolean IsPrivate { get; set; }
 
+		/// <summary>
+		/// The group a private appointment belongs to (null for a shared one).
+		/// </summary>
+		public virtual Group Group { get; set; }
+
 		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Appointment), DisplayNameResourceName = "Name")]
 		[Required(ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "RequiredInvalid")]
 		[StringLength(300, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
