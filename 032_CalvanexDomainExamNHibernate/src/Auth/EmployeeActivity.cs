@@ -141,7 +141,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
             };
             var response = CalvanexHttpRequest.PostJson<ActivityRequest, ActivityResponse>(CalvanexPaths.CalvanexExamChangeUserActivityUri, request);
 
-            return response == null || response.Success;
+            return response == null || response.Result;
         }
         
         private static EmployeeState ToState(EmployeeActivityScope scope){
@@ -199,7 +199,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 
         private class ActivityResponse
         {
-            public bool Success { get; set; }
+            public bool Result { get; set; }
         }
 
         #endregion
