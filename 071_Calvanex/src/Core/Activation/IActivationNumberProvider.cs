@@ -1,8 +1,8 @@
 namespace Calvanex.Core.Activation
 {
     /// <summary>
-    /// The activation's number and its subscription's course count (read through the learning
-    /// center's adapter).
+    /// What the node's activation key grants the catalogue: its activation number and the number of
+    /// courses its subscription holds.
     /// </summary>
     public interface IActivationNumberProvider
     {

@@ -1,7 +1,7 @@
 namespace Calvanex.Core.Cluster.Local
 {
     /// <summary>
-    /// A module that holds a local cluster context (the learning-center module).
+    /// A module that holds a local cluster context (its node registry at startup).
     /// </summary>
     public interface ILocalClusterContextContainer
     {
