@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Calvanex.Courses.Model.Dto;
 
 namespace Calvanex.Courses
 {
@@ -18,11 +19,38 @@ namespace Calvanex.Courses
 
 		public string Name { get; set; }
 
-		public IDictionary<string, string> Params { get; set; }
+		public IDictionary<string, string> Params { get; set; } = new Dictionary<string, string>();
 
 		public string Code { get; set; }
 
 		public int Version { get; set; }
+
+		public ScormReferenceDto Scorm { get; set; }
+
+		public int ExerciseVariantsCount { get; set; }
+
+		public int AcceptableFailCount { get; set; }
+
+		public bool DontShuffleQuestions { get; set; }
+
+		public bool MaterialNotRequireConfirm { get; set; }
+
+		public bool IsTrainingIncludeIntoCourse { get; set; }
+
+		public List<TrainingThemeDto> Themes { get; set; }
+
+		public List<ExerciseDto> Exercises { get; set; }
+
+		/// <summary>
+		/// A copy without its exercises and themes: what the training's checksum is taken over.
+		/// </summary>
+		public TrainingInfo CloneWithoutExercisesAndThemes()
+		{
+			var clone = (TrainingInfo)MemberwiseClone();
+			clone.Exercises = null;
+			clone.Themes = null;
+			return clone;
+		}
 
 		/// <summary>
 		/// The number of exercise variants the package writer stored, 0 when absent.

@@ -23,5 +23,10 @@ namespace Calvanex.Courses.Model.Dto
         [ProtoMember(6)] public bool IsResponsive { get; set; }
 
         [ProtoMember(7)] public bool NotRequireConfirm { get; set; }
+
+        /// <summary>
+        /// The module's archive in the training source, extracted into the package.
+        /// </summary>
+        public string Path { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ProtoBuf;
 
 namespace Calvanex.Courses.Model.Dto
@@ -20,5 +21,21 @@ namespace Calvanex.Courses.Model.Dto
         [ProtoMember(4)] public int Percent { get; set; }
 
         public List<string> ExerciseNames { get; set; }
+
+        /// <summary>
+        /// True when the source theme names at least one exercise.
+        /// </summary>
+        public bool HasExercises()
+        {
+            return ExerciseNames != null && ExerciseNames.Any();
+        }
+
+        /// <summary>
+        /// A theme is written into the package only when it holds exercises.
+        /// </summary>
+        public bool IsValid()
+        {
+            return Exercises != null && Exercises.Length > 0;
+        }
     }
 }
