@@ -436,11 +436,11 @@ namespace Calvanex.Domain.Exam.NHibernate
                 ExamAreas = string.Join(", ", DeserializeExamAreas(item.ExamAreas)),
                 FinishTime = item.FinishTime.ToString("dd.MM.yyyy HH:mm:ss"),
                 SnilsOrForeignSnils = string.IsNullOrWhiteSpace(item.Snils) 
-                    ? (IsNotForeignEmployee(item.Citizenship) || string.IsNullOrWhiteSpace(item.IdentificationNumber) ? I18N.Calvanex.Shared.NotFilled : item.IdentificationNumber + " " + item.CitizenshipName)
+                    ? (IsNotForeignEmployee(item.Citizenship) || string.IsNullOrWhiteSpace(item.IdentificationNumber) ? global::Calvanex.I18N.Calvanex.Shared.NotFilled : item.IdentificationNumber + " " + item.CitizenshipName)
                     : item.Snils,
-                CompanyINN = !string.IsNullOrWhiteSpace(item.CompanyINN) ? item.CompanyINN : I18N.Calvanex.Shared.NotFilled,
-                CompanyName = !string.IsNullOrWhiteSpace(item.CompanyName) ? item.CompanyName : I18N.Calvanex.Shared.NotFilled,
-                Positions = !string.IsNullOrWhiteSpace(item.Positions) ? item.Positions : I18N.Calvanex.Shared.NotFilled,
+                CompanyINN = !string.IsNullOrWhiteSpace(item.CompanyINN) ? item.CompanyINN : global::Calvanex.I18N.Calvanex.Shared.NotFilled,
+                CompanyName = !string.IsNullOrWhiteSpace(item.CompanyName) ? item.CompanyName : global::Calvanex.I18N.Calvanex.Shared.NotFilled,
+                Positions = !string.IsNullOrWhiteSpace(item.Positions) ? item.Positions : global::Calvanex.I18N.Calvanex.Shared.NotFilled,
             };
         }
 

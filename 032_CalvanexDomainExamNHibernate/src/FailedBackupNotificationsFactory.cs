@@ -115,7 +115,7 @@ namespace Calvanex.Domain.Exam.NHibernate
         /// </summary>
         private static string GetEmployeeNotificationSubjectByLocale(string local)
         {
-            return I18N.Calvanex.SmtpSettings.ResourceManager.GetString("FailedBackupNotificationSubjectDefault", new CultureInfo(local));
+            return global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("FailedBackupNotificationSubjectDefault", new CultureInfo(local));
         }
     }
 }

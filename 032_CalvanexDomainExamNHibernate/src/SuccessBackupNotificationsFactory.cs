@@ -96,7 +96,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 
         private static string GetEmployeeNotificationSubjectByLocale(string local)
         {
-            return I18N.Calvanex.SmtpSettings.ResourceManager.GetString("SuccessBackupNotificationSubjectDefault", new CultureInfo(local));
+            return global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("SuccessBackupNotificationSubjectDefault", new CultureInfo(local));
         }
     }
 }

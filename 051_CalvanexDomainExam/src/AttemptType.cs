@@ -32,6 +32,22 @@ namespace Calvanex.Domain.Exam {
         /// <summary>
         /// Попытка сдачи профиля/аттестации
         /// </summary>
-        ProfileAttempt = 6
+        ProfileAttempt = 6,
+        BaseExam,
+        Course,
+        ExamHomeWork,
+        Example,
+        KnowledgeControl,
+        OnCourseAttempt,
+        Preliminary,
+        PrepareExam,
+        PrepareExamFull,
+        PrepareOnCourse,
+        PrepareOnTopic,
+        Profile,
+        PublicEducation,
+        Questionnaire,
+        Test,
+        Topic
     }
 }

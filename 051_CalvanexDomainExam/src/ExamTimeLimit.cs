@@ -14,5 +14,16 @@ namespace Calvanex.Domain.Exam {
         /// Лимит времени на вопрос
         /// </summary>
         TimeForQuestion,
+        ExamFixedTime,
+        ExamTotalTime,
+        FixedTime,
+        MiniTimer,
+        PerDay,
+        PerEntireExam,
+        PerTask,
+        QuestionTime,
+        QuestionTotalTime,
+        StepTimer,
+        Unlimited
     }
 }

@@ -26,6 +26,9 @@ namespace Calvanex.Domain.Exam {
         /// <expand target="KnowledgeControlReason">
         /// Периодический
         /// </expand>
-        Periodical = 4
+        Periodical = 4,
+        Certification,
+        Changed,
+        FirstAdmission
     }
 }

@@ -42,6 +42,15 @@ namespace Calvanex.Domain.Exam
         /// All sets bits 0 to 4, which is 31. A new status is covered by All only if it is added
         /// here.
         /// </summary>
-        All = WithoutStatus | Approved | NotApproved | NoData | PhotoFixation
+        All = WithoutStatus | Approved | NotApproved | NoData | PhotoFixation,
+        ApprovedByProctor,
+        Ban,
+        DisapprovedByProctor,
+        Expired,
+        HaveVideoFile,
+        NotRequired,
+        NotSet,
+        Processing,
+        Unknown
 	}
 }

@@ -17,5 +17,19 @@ namespace Calvanex.Domain.Exam {
         /// Отчетный месяц переходит к следующему году
         /// </expand>
         Exceeded,
+        Default,
+        Entry,
+        Exames,
+        ExceededAttemptsReason,
+        Final,
+        FinalOrPassed,
+        Home,
+        MainExam,
+        NextPass,
+        Planned,
+        Promo,
+        Regular,
+        Temporary,
+        Trainings
     }
 }

@@ -10,5 +10,8 @@ namespace Calvanex.Domain.Exam {
         ByFullName,
 
         ByFullNameExpanded,
+        OAuth,
+        SelfRegistration,
+        W2PersonalKeys
     }
 }

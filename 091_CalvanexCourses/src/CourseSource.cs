@@ -3,6 +3,14 @@ namespace Calvanex.Courses {
 		Commercial,
 		CreatedByUser,
 		GeneratedByUser,
-		GeneratedFromNormatives
+		GeneratedFromNormatives,
+		Course,
+		Courses,
+		FormulatedCourse,
+		Generate,
+		InfoPath,
+		MasterDb,
+		Official,
+		Radoc
 	}
 }

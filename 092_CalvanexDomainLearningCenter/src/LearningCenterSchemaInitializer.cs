@@ -9,6 +9,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Security;
 using Calvanex.Domain.Catalogue.Security;
 using Calvanex.Domain.Common;
 using Calvanex.Reporting;
+using ReportNames = Calvanex.I18N.Domain.ReportNames;
 using Calvanex.Reporting.Entities;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

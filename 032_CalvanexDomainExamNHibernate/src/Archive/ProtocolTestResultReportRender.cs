@@ -172,8 +172,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
             var sw = new StreamWriter(_filePath, true, Encoding.Default);
 
             var html = new StringBuilder(Properties.Resources.ProtocolPrintPageTopTemplate)
-                .Replace(_pageTitleTag, I18N.Calvanex.Archive.MassPrintPageTitle)
-                .Replace(_printBtnTag, I18N.Calvanex.Archive.PrintBtn);
+                .Replace(_pageTitleTag, global::Calvanex.I18N.Calvanex.Archive.MassPrintPageTitle)
+                .Replace(_printBtnTag, global::Calvanex.I18N.Calvanex.Archive.PrintBtn);
 
             sw.Write(html.ToString());
             return sw;
@@ -222,30 +222,30 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
                 var knowledgeControlReason = GetKnowledgeControlReasonString(MapAttempt(attempt));
                 var htmlElem = new StringBuilder(Properties.Resources.ProtocolPrintEmployeeTemplate)
                     .Replace(_employeeFullNameTitleTag, employeeFullName)
-                    .Replace(_companyLabelTag, I18N.Calvanex.Archive.Company)
+                    .Replace(_companyLabelTag, global::Calvanex.I18N.Calvanex.Archive.Company)
                     .Replace(_companyTag, WebUtility.HtmlEncode(attempt.Employee.Company?.ToString() ?? string.Empty))
-                    .Replace(_appointmentLabelTag, I18N.Calvanex.Archive.Appointment)
+                    .Replace(_appointmentLabelTag, global::Calvanex.I18N.Calvanex.Archive.Appointment)
                     .Replace(_appointmentTag, position)
-                    .Replace(_materialFullNameLabelTag, I18N.Calvanex.Archive.MaterialFullName)
+                    .Replace(_materialFullNameLabelTag, global::Calvanex.I18N.Calvanex.Archive.MaterialFullName)
                     .Replace(_materialFullNameTag, WebUtility.HtmlEncode(attempt.Test.ToString()))
-                    .Replace(_knowledgeControlReasonLabelTag, I18N.Calvanex.Archive.KnowledgeControlReason)
+                    .Replace(_knowledgeControlReasonLabelTag, global::Calvanex.I18N.Calvanex.Archive.KnowledgeControlReason)
                     .Replace(_knowledgeControlReasonTag, knowledgeControlReason)
-                    .Replace(_startTimeLabelTag, I18N.Calvanex.Archive.TestStartTime)
+                    .Replace(_startTimeLabelTag, global::Calvanex.I18N.Calvanex.Archive.TestStartTime)
                     .Replace(_startTimeTag, attempt.StartTime.ToString())
-                    .Replace(_finishTimeLabelTag, I18N.Calvanex.Archive.TestFinishTime)
+                    .Replace(_finishTimeLabelTag, global::Calvanex.I18N.Calvanex.Archive.TestFinishTime)
                     .Replace(_finishTimeTag, attempt.FinishTime?.ToString() ?? _emptyField)
-                    .Replace(_ticketNumberLabelTag, I18N.Calvanex.Archive.TicketNumber)
+                    .Replace(_ticketNumberLabelTag, global::Calvanex.I18N.Calvanex.Archive.TicketNumber)
                     .Replace(_ticketNumberTag, ticketNumber)
-                    .Replace(_questionTableTitleTag, I18N.Domain.Attempt.Question)
-                    .Replace(_answerTableTitleTag, I18N.Domain.Attempt.Answer)
-                    .Replace(_answerStatusTableTitleTag, I18N.Domain.Attempt.AnswerCorrect)
+                    .Replace(_questionTableTitleTag, global::Calvanex.I18N.Domain.Attempt.Question)
+                    .Replace(_answerTableTitleTag, global::Calvanex.I18N.Domain.Attempt.Answer)
+                    .Replace(_answerStatusTableTitleTag, global::Calvanex.I18N.Domain.Attempt.AnswerCorrect)
                     .Replace(_protocolQuestionsTag, FillQuestionPrintTemplate(attempt))
-                    .Replace(_testResultLabelTag, I18N.Calvanex.Archive.TestResult)
-                    .Replace(_testResultTag, isPassed ? I18N.Calvanex.Archive.Passed : I18N.Calvanex.Archive.NotPassed)
-                    .Replace(_withoutViolationsTag, I18N.Calvanex.Archive.WithoutViolations)
-                    .Replace(_responsibleFullNameLabelTag, I18N.Calvanex.Archive.ResponsibleFullName)
+                    .Replace(_testResultLabelTag, global::Calvanex.I18N.Calvanex.Archive.TestResult)
+                    .Replace(_testResultTag, isPassed ? global::Calvanex.I18N.Calvanex.Archive.Passed : global::Calvanex.I18N.Calvanex.Archive.NotPassed)
+                    .Replace(_withoutViolationsTag, global::Calvanex.I18N.Calvanex.Archive.WithoutViolations)
+                    .Replace(_responsibleFullNameLabelTag, global::Calvanex.I18N.Calvanex.Archive.ResponsibleFullName)
                     .Replace(_responsibleFullNameTag, responsibleFullName)
-                    .Replace(_employeeFullNameLabelTag, I18N.Calvanex.Archive.EmployeeFullName)
+                    .Replace(_employeeFullNameLabelTag, global::Calvanex.I18N.Calvanex.Archive.EmployeeFullName)
                     .Replace(_employeeFullNameTag, employeeFullName)
                     .Replace(_employeeFullNameSignatureTag, employeeFullName);
 
@@ -260,9 +260,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
                         .Replace(_errorsCountTag, string.Empty);
                 } else {
                      htmlElem = htmlElem
-                        .Replace(_maxErrorsCountLabelTag, I18N.Calvanex.Archive.MaxErrorsCount)
+                        .Replace(_maxErrorsCountLabelTag, global::Calvanex.I18N.Calvanex.Archive.MaxErrorsCount)
                         .Replace(_maxErrorsCountTag, attempt.Test.MaxErrors.ToString())
-                        .Replace(_errorsCountLabelTag, I18N.Calvanex.Archive.ErrorsCount)
+                        .Replace(_errorsCountLabelTag, global::Calvanex.I18N.Calvanex.Archive.ErrorsCount)
                         .Replace(_errorsCountTag, attempt.MistakesCount.ToString());
                 }
 
@@ -297,7 +297,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
                     .Replace(_questionMainImgTag, ChangeWidth(item.Question.QuestionMainImg))
                     .Replace(_answerTag, item.IsAnswered && item.GivenAnswerNumbers.Any()
                         ? item.AnswerText
-                        : I18N.Calvanex.Archive.TimeEndMessage)
+                        : global::Calvanex.I18N.Calvanex.Archive.TimeEndMessage)
                     .Replace(_answerStatusTag, GetAnswerStatus(item, attempt.Test.IsQuestionnaire));
                 html.Append(htmlElem);
             }
@@ -320,15 +320,15 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
         /// </summary>
         private string GetAnswerStatus(AttemptQuestionTask task, bool? isQuestionnaire)
         {
-            var answerStatus = I18N.Domain.Attempt.NotAnswered;
+            var answerStatus = global::Calvanex.I18N.Domain.Attempt.NotAnswered;
             if (task.IsAnswered && task.GivenAnswerNumbers.Any())
             {
                 if (isQuestionnaire.HasValue && isQuestionnaire.Value)
-                    answerStatus = I18N.Domain.Attempt.ResultReceived;
+                    answerStatus = global::Calvanex.I18N.Domain.Attempt.ResultReceived;
                 else
                     answerStatus = task.IsCorrect
-                        ? I18N.Domain.Attempt.CorrectAnswer
-                        : I18N.Domain.Attempt.IncorrectAnswer;
+                        ? global::Calvanex.I18N.Domain.Attempt.CorrectAnswer
+                        : global::Calvanex.I18N.Domain.Attempt.IncorrectAnswer;
             }
 
             return answerStatus;
@@ -377,10 +377,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
         {
             switch (reason)
             {
-                case KnowledgeControlReason.Primary: return I18N.Domain.KnowledgeControlReason.Primary;
-                case KnowledgeControlReason.Scheduled: return I18N.Domain.KnowledgeControlReason.Scheduled;
-                case KnowledgeControlReason.Unscheduled: return I18N.Domain.KnowledgeControlReason.Unscheduled;
-                case KnowledgeControlReason.Periodical: return I18N.Domain.KnowledgeControlReason.Periodical;
+                case KnowledgeControlReason.Primary: return global::Calvanex.I18N.Domain.KnowledgeControlReason.Primary;
+                case KnowledgeControlReason.Scheduled: return global::Calvanex.I18N.Domain.KnowledgeControlReason.Scheduled;
+                case KnowledgeControlReason.Unscheduled: return global::Calvanex.I18N.Domain.KnowledgeControlReason.Unscheduled;
+                case KnowledgeControlReason.Periodical: return global::Calvanex.I18N.Domain.KnowledgeControlReason.Periodical;
                 default: return string.Empty;
             }
 

@@ -10,5 +10,10 @@ namespace Calvanex.Domain.Exam.Attempts {
         Contains,
         Equals,
         In,
+        Default,
+        EqualWithoutTrim,
+        Like,
+        MultiplyCompanies,
+        Name
     }
 }

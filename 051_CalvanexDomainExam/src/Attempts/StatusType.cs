@@ -8,6 +8,7 @@ namespace Calvanex.Domain.Exam.Attempts
         All,
         Passed,
         Failed,
-        InProgress
+        InProgress,
+        NotPassed
     }
 }

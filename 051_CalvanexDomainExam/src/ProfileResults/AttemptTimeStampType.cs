@@ -7,6 +7,8 @@ namespace Calvanex.Domain.Exam.ProfileResults
         /// <summary>
         /// The С here is Cyrillic; typing the name with a Latin C will not compile.
         /// </summary>
-        SaveСoncreteTime
+        SaveСoncreteTime,
+        MINByAttempts,
+        MINByEventTimeStamp
     }
 }

@@ -7,6 +7,8 @@ namespace Calvanex.Domain.Exam.ProfileResults
         /// </summary>
         Any,
         Manual,
-        NotManual
+        NotManual,
+        ManualClose,
+        NaturalFinish
     }
 }

@@ -1,6 +1,10 @@
 namespace Calvanex.Courses.Package {
 	public enum PackagePartitionType {
 		Course,
-		Tickets
+		Tickets,
+		Main,
+		PrimaryPartition,
+		RESTRICTED,
+		SecondaryPartition
 	}
 }

@@ -8,6 +8,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
         Preparation,
         Test,
         ControlPassive,
-        RequiredPreparationConfirmation
+        RequiredPreparationConfirmation,
+        Prepare
     }
 }

@@ -9,6 +9,10 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "TimeForTicket", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]
         TimeForTicket,
         [Display(Name = "TimeForQuestion", ResourceType = typeof(Calvanex.I18N.Domain.ExamTimeLimit))]
-        TimeForQuestion
+        TimeForQuestion,
+        FixedTime,
+        QuestionTime,
+        Unlimited,
+        _45mins
     }
 }

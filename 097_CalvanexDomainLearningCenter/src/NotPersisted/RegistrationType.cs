@@ -13,6 +13,8 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "ByFullName", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
         ByFullName,
         [Display(Name = "ByFullNameExpanded", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
-        ByFullNameExpanded
+        ByFullNameExpanded,
+        IndividualRequestForRegistration,
+        RequestForRegistration
     }
 }

@@ -11,6 +11,9 @@ namespace Calvanex.Domain.Exam.Entities.Pseudo
         CanContinue = 0x1,
         AttemptFinished = 0x2,
         OutOfTime = 0x4,
-        OutOfQuestions = 0x8
+        OutOfQuestions = 0x8,
+        Finished,
+        NoQuestions,
+        None
     }
 }

@@ -188,5 +188,233 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("RtnProtocolProvider", resourceCulture);
             }
         }
+
+        public static string BriefingResult01 {
+            get {
+                return ResourceManager.GetString("BriefingResult01", resourceCulture);
+            }
+        }
+
+        public static string BriefingResult02 {
+            get {
+                return ResourceManager.GetString("BriefingResult02", resourceCulture);
+            }
+        }
+
+        public static string BriefingResult03 {
+            get {
+                return ResourceManager.GetString("BriefingResult03", resourceCulture);
+            }
+        }
+
+        public static string BriefingResult04 {
+            get {
+                return ResourceManager.GetString("BriefingResult04", resourceCulture);
+            }
+        }
+
+        public static string BriefingResult05 {
+            get {
+                return ResourceManager.GetString("BriefingResult05", resourceCulture);
+            }
+        }
+
+        public static string BriefingResult06 {
+            get {
+                return ResourceManager.GetString("BriefingResult06", resourceCulture);
+            }
+        }
+
+        public static string PreparationMonitoringResults01 {
+            get {
+                return ResourceManager.GetString("PreparationMonitoringResults01", resourceCulture);
+            }
+        }
+
+        public static string PrepareReport01 {
+            get {
+                return ResourceManager.GetString("PrepareReport01", resourceCulture);
+            }
+        }
+
+        public static string PrepareReport02 {
+            get {
+                return ResourceManager.GetString("PrepareReport02", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol01 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol01", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol02 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol02", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol03 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol03", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol04 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol04", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol05 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol05", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol06 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol06", resourceCulture);
+            }
+        }
+
+        public static string ProfilesProtocol07 {
+            get {
+                return ResourceManager.GetString("ProfilesProtocol07", resourceCulture);
+            }
+        }
+
+        public static string ProfilesReport01 {
+            get {
+                return ResourceManager.GetString("ProfilesReport01", resourceCulture);
+            }
+        }
+
+        public static string ProfilesReport02 {
+            get {
+                return ResourceManager.GetString("ProfilesReport02", resourceCulture);
+            }
+        }
+
+        public static string Protocol09 {
+            get {
+                return ResourceManager.GetString("Protocol09", resourceCulture);
+            }
+        }
+
+        public static string Protocol10 {
+            get {
+                return ResourceManager.GetString("Protocol10", resourceCulture);
+            }
+        }
+
+        public static string Protocol11 {
+            get {
+                return ResourceManager.GetString("Protocol11", resourceCulture);
+            }
+        }
+
+        public static string Protocol12 {
+            get {
+                return ResourceManager.GetString("Protocol12", resourceCulture);
+            }
+        }
+
+        public static string Protocol13 {
+            get {
+                return ResourceManager.GetString("Protocol13", resourceCulture);
+            }
+        }
+
+        public static string Protocol14 {
+            get {
+                return ResourceManager.GetString("Protocol14", resourceCulture);
+            }
+        }
+
+        public static string Protocol15 {
+            get {
+                return ResourceManager.GetString("Protocol15", resourceCulture);
+            }
+        }
+
+        public static string Report11 {
+            get {
+                return ResourceManager.GetString("Report11", resourceCulture);
+            }
+        }
+
+        public static string Report13 {
+            get {
+                return ResourceManager.GetString("Report13", resourceCulture);
+            }
+        }
+
+        public static string Report14 {
+            get {
+                return ResourceManager.GetString("Report14", resourceCulture);
+            }
+        }
+
+        public static string Report15 {
+            get {
+                return ResourceManager.GetString("Report15", resourceCulture);
+            }
+        }
+
+        public static string Report16 {
+            get {
+                return ResourceManager.GetString("Report16", resourceCulture);
+            }
+        }
+
+        public static string Report17 {
+            get {
+                return ResourceManager.GetString("Report17", resourceCulture);
+            }
+        }
+
+        public static string Report18 {
+            get {
+                return ResourceManager.GetString("Report18", resourceCulture);
+            }
+        }
+
+        public static string Report19 {
+            get {
+                return ResourceManager.GetString("Report19", resourceCulture);
+            }
+        }
+
+        public static string Report20 {
+            get {
+                return ResourceManager.GetString("Report20", resourceCulture);
+            }
+        }
+
+        public static string Report23 {
+            get {
+                return ResourceManager.GetString("Report23", resourceCulture);
+            }
+        }
+
+        public static string Report24 {
+            get {
+                return ResourceManager.GetString("Report24", resourceCulture);
+            }
+        }
+
+        public static string StudyFlowReport01 {
+            get {
+                return ResourceManager.GetString("StudyFlowReport01", resourceCulture);
+            }
+        }
+
+        public static string TrainingRequestTemplate {
+            get {
+                return ResourceManager.GetString("TrainingRequestTemplate", resourceCulture);
+            }
+        }
     }
 }
