@@ -14,6 +14,8 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         ByFullName,
         [Display(Name = "ByFullNameExpanded", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
         ByFullNameExpanded,
+        [Display(Name = "PinCode", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
+        PinCode,
         IndividualRequestForRegistration,
         RequestForRegistration
     }

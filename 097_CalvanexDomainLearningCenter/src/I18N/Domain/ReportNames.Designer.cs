@@ -416,5 +416,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("TrainingRequestTemplate", resourceCulture);
             }
         }
+
+        public static string RtnCertificateProvider {
+            get {
+                return ResourceManager.GetString("RtnCertificateProvider", resourceCulture);
+            }
+        }
     }
 }
