@@ -8,8 +8,6 @@ namespace Calvanex.Courses {
 		Courses,
 		FormulatedCourse,
 		Generate,
-		InfoPath,
-		MasterDb,
 		Official,
 		Radoc
 	}

@@ -151,7 +151,7 @@ namespace Calvanex.Courses.Generation.Tickets
 				{
 					double modulo = 0;
 					// Under fixed distribution, Value is a question count and is truncated to int.
-					int count = TopicDistributionType == TopicDistributionType.Percentage ? CountQuestions(QuestionsInTicket, d.Value.Value, out modulo) : (int)d.Value.Value;
+					int count = TopicDistributionType == TopicDistributionType.PercentageRatio ? CountQuestions(QuestionsInTicket, d.Value.Value, out modulo) : (int)d.Value.Value;
 					if (count <= 0)
 						return null;
 					if (d.Key.Count() < count)
@@ -164,7 +164,7 @@ namespace Calvanex.Courses.Generation.Tickets
 				}).Where(q => q != null).ToList());
 
 			//расчет необходимого количества вопросов
-			if (TopicDistributionType == TopicDistributionType.Percentage)
+			if (TopicDistributionType == TopicDistributionType.PercentageRatio)
 			{
 				// Hands the shortfall left by rounding down to the groups with the largest
 				// fractions, one extra each. Example: 33/33/34% of 20 gives 6+6+6=18, so the 0.8

@@ -182,7 +182,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                         // In Percent mode a topic whose question count is below the requested
                         // value fails before any ticket is drawn. Count mode leaves the check to
                         // the generator.
-                        if (distributionType == TopicDistributionType.Percent && topicQuestions.Count < percent)
+                        if (distributionType == TopicDistributionType.PercentageRatio && topicQuestions.Count < percent)
                             throw new NotEnoughTopicQuestionsException(topic.NewTopic.Name);
 
                         // Each key is a fresh list, so keys compare by reference and never
@@ -291,7 +291,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                     List<CourseQuestion> qestionsByTopic = topic.Questions.ToList();
                     // The value is truncated to int only for the exception message. The comparison
                     // itself uses the double.
-                    if (distributionType == TopicDistributionType.Percent && qestionsByTopic.Count < kv.Value)
+                    if (distributionType == TopicDistributionType.PercentageRatio && qestionsByTopic.Count < kv.Value)
                         throw new NotEnoughTopicQuestionsException(topic.Name, qestionsByTopic.Count, (int) kv.Value);
 
                     distribution.Add(qestionsByTopic, new QuestionGroupInfo

@@ -12,7 +12,7 @@ namespace Calvanex.Courses.Generation.Tickets.Format
 		public GeneratorDocument()
 		{
 			this.Topics = new List<Topic>();
-			this.TopicDistributionType = TopicDistributionType.Percentage;
+			this.TopicDistributionType = TopicDistributionType.PercentageRatio;
 		}
 
 		public int TicketsAmount { get; set; }
