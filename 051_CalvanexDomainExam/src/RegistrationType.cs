@@ -9,9 +9,6 @@ namespace Calvanex.Domain.Exam {
 
         ByFullName,
 
-        ByFullNameExpanded,
-        OAuth,
-        SelfRegistration,
-        W2PersonalKeys
+        ByFullNameExpanded
     }
 }

@@ -14,6 +14,7 @@ using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth
 {
+    using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
     public static class EmployeeAuthorization
     {
         public static EmployeeAuthorizationResult Authorize(HttpContextBase httpContext, IRepository<Employee, Guid> repository)

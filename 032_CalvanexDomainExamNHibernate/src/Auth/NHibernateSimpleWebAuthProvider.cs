@@ -24,6 +24,7 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth
 {
+    using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
     public class NHibernateSimpleWebAuthProvider : ISimpleWebAuthProvider
     {
         private readonly IUnitOfWorkFactory _uowFactory;

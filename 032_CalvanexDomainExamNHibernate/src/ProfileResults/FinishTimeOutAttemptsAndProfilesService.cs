@@ -17,6 +17,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 
 namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 {
+    using ExamTimeLimit = Calvanex.Domain.LearningCenter.NotPersisted.ExamTimeLimit;
     public class FinishTimeOutAttemptsAndProfilesService : IFinishTimeOutAttemptsAndProfilesService
     {
         private IRepository<ExamAttemptSchema, Guid> _attemptRepo;

@@ -26,6 +26,7 @@ using ServiceStack;
 
 namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 {
+    using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
     public class NHibernateProfileResultService : IProfileResultService
     {
         protected readonly IRepositoryFactory _repoFactory;

@@ -13,6 +13,9 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         FixedTime,
         QuestionTime,
         Unlimited,
-        _45mins
+        _45mins,
+        PerDay,
+        PerEntireExam,
+        PerTask
     }
 }

@@ -17,6 +17,9 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "PinCode", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
         PinCode,
         IndividualRequestForRegistration,
-        RequestForRegistration
+        RequestForRegistration,
+        OAuth,
+        SelfRegistration,
+        W2PersonalKeys
     }
 }
