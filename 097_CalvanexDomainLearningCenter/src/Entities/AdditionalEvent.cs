@@ -1,13 +1,26 @@
+using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core.Data;
+using ServiceStack.Text;
 
 namespace Calvanex.Domain.LearningCenter.Entities
 {
-    /// <summary>
-    /// An additional event (beside the exam) that a profile may require: its name, type and JSON
-    /// settings (AdditionalEventSettings).
-    /// </summary>
     public class AdditionalEvent : Entity<int>
     {
         public virtual string Name { get; set; }
+
+        public virtual AdditionalEventType Type { get; set; }
+
+        /// <summary>
+        /// The event's settings as stored (JSON); a result copies them as they are.
+        /// </summary>
+        public virtual string JsonSettings { get; set; }
+
+        /// <summary>
+        /// The stored settings read from JsonSettings; null when none are stored.
+        /// </summary>
+        public virtual AdditionalEventSettings Settings =>
+            string.IsNullOrWhiteSpace(JsonSettings)
+                ? null
+                : JsonSerializer.DeserializeFromString<AdditionalEventSettings>(JsonSettings);
     }
 }

@@ -15,6 +15,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		}
 		public virtual IList<Employee> Employees { get; protected set; }
 
+		/// <summary>
+		/// The profiles assigned to everyone in it.
+		/// </summary>
+		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
+
 		public virtual Boolean IsPrivate { get; set; }
 
 		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Appointment), DisplayNameResourceName = "Name")]

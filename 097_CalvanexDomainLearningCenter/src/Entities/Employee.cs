@@ -93,6 +93,43 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual String AdditionalProperty_4 { get; set; }
 		public virtual Int32? LdapSchemeId { get; set; }
 		public virtual ICollection<StudyFlow> StudyFlows { get; set; }
+
+		/// <summary>
+		/// The profiles assigned to the employee directly (beside those of the group and the
+		/// appointments).
+		/// </summary>
+		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
+
+		/// <summary>
+		/// The employee's appointments (positions).
+		/// </summary>
+		public virtual ICollection<Appointment> Appointments { get; set; } = new List<Appointment>();
+
+		/// <summary>
+		/// When set, only the directly assigned profiles count for the employee.
+		/// </summary>
+		public virtual bool DoNotInheritIndirectProfiles { get; set; }
+
+		/// <summary>
+		/// When set, the knowledge-control reason of a result is worked out rather than taken from
+		/// the employee.
+		/// </summary>
+		public virtual bool AutoKnowledgeControlReason { get; set; }
+
+		public virtual void AddAppointment(Appointment appointment)
+		{
+			Appointments.Add(appointment);
+		}
+
+		/// <summary>
+		/// The names of the employee's appointments, comma separated ("" when none is named).
+		/// </summary>
+		public virtual string AppointmentsToString()
+		{
+			return string.Join(", ", Appointments
+				.Where(a => a != null && !string.IsNullOrWhiteSpace(a.Name))
+				.Select(a => a.Name.Trim()));
+		}
 		#endregion
 
 		public virtual DateTime DateCreated { get; protected set; }

@@ -65,6 +65,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual IList<Employee> Employees { get; protected set; }
 
+		/// <summary>
+		/// The profiles assigned to everyone in it.
+		/// </summary>
+		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
+
 		public virtual int EmployeesCount 
 		{
 			get { return _employeesCount; }

@@ -101,6 +101,24 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual DateTime CourseLastReswitched { get; set; }
 		public virtual ICollection<AdditionalEvent> AdditionalEvents { get; set; }
 
+		/// <summary>
+		/// Stands between the tags of a tag filter (the result filters split and match by it).
+		/// </summary>
+		public const String ProfileTagsSeparator = "#**#";
+
+		/// <summary>
+		/// How many failed passes are allowed; 0 means no limit.
+		/// </summary>
+		public virtual Int32 LimitFailedPasses { get; set; }
+
+		/// <summary>
+		/// The exam areas read from ExamArea.
+		/// </summary>
+		public virtual IEnumerable<String> ExamAreas
+		{
+			get { return DeserializeExamAreas(ExamArea); }
+		}
+
 		public static String SerializeExamAreas(IEnumerable<String> examAreas)
 		{
 			return ServiceStack.Text.JsonSerializer.SerializeToString(examAreas);
