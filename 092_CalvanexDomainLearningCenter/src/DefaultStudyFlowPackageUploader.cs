@@ -29,6 +29,7 @@ using Calvanex.Configuration;
 
 namespace Calvanex.Domain.LearningCenter
 {
+    using Config = Calvanex.Configuration.Config;
     public class DefaultStudyFlowPackageUploader : IStudyFlowPackageUploader
     {
         private readonly IUnitOfWorkFactory _unitOfWorkFactory;

@@ -150,5 +150,25 @@ namespace Calvanex.Domain.LearningCenter
 
         [ConfigKey("briefing/show-qr-code-for-mobile-app")]
         public bool ShowQRCodeForMobileApp { get; set; }
-	}
+
+        // Settings the schema initializer writes and the attempt, notification and LMS code read;
+        // their keys follow the neighbouring ones.
+        [ConfigKey("calvanex/config-login/default-lms-group")]
+        public int DefaultLmsGroup { get; set; }
+
+        [ConfigKey("calvanex/config-login/default-study-flow")]
+        public Guid DefaultStudyFlow { get; set; }
+
+        [ConfigKey("calvanex/config-login/determine-study-flows-by-exam-period")]
+        public bool DetermineStudyFlowsByExamPeriod { get; set; }
+
+        [ConfigKey("calvanex/config-login/ui-locale")]
+        public string UILocale { get; set; }
+
+        [ConfigKey("calvanex/config-login/login-type")]
+        public Calvanex.Domain.Exam.LoginType LoginType { get; set; }
+
+        [ConfigKey("calvanex/config-profile/activation-code")]
+        public string ProfileActivationCode { get; set; }
+}
 }

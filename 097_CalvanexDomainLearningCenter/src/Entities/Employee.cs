@@ -116,6 +116,18 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual bool AutoKnowledgeControlReason { get; set; }
 
+		public virtual bool BlockExam { get; set; }
+
+		public virtual bool BlockExamPreparation { get; set; }
+
+		public virtual bool IsAbsent { get; set; }
+
+		public virtual bool IsVerified { get; set; }
+
+		public virtual bool PersonalDataConfirmed { get; set; }
+
+		public virtual bool ProcessingPersonalDataConsented { get; set; }
+
 		public virtual void AddAppointment(Appointment appointment)
 		{
 			Appointments.Add(appointment);

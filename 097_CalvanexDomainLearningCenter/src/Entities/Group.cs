@@ -70,6 +70,16 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
 
+		public virtual Boolean AllowExam { get; set; }
+
+		public virtual Boolean AllowExamPreparation { get; set; }
+
+		public virtual Boolean IsEmployeeVerificationRequired { get; set; }
+
+		public virtual Boolean RequireConfirmationPersonalData { get; set; }
+
+		public virtual Boolean RequireConsentProcessingPersonalData { get; set; }
+
 		public virtual int EmployeesCount 
 		{
 			get { return _employeesCount; }

@@ -8,5 +8,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
     public class Placement : Entity<int>
     {
         public virtual string Name { get; set; }
+
+        public virtual bool IsActive { get; set; }
     }
 }

@@ -111,6 +111,21 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual Int32 LimitFailedPasses { get; set; }
 
+		public virtual ExamSettings ExamSettings { get; set; }
+
+		public virtual Boolean IsActivationCodeRequired { get; set; }
+
+		public virtual Boolean AllowSync { get; set; }
+
+		public virtual Boolean AutoPrerareAditionalEventsCreation { get; set; }
+
+		public virtual Boolean AllowCloseWithUnsatisfactoryResults { get; set; }
+
+		/// <summary>
+		/// Days after which a closed result may be reopened; 0 when not set.
+		/// </summary>
+		public virtual Int32 DaysToReopen { get; set; }
+
 		/// <summary>
 		/// The exam areas read from ExamArea.
 		/// </summary>
