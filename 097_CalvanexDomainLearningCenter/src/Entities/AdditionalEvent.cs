@@ -22,5 +22,21 @@ namespace Calvanex.Domain.LearningCenter.Entities
             string.IsNullOrWhiteSpace(JsonSettings)
                 ? null
                 : JsonSerializer.DeserializeFromString<AdditionalEventSettings>(JsonSettings);
+
+        /// <summary>
+        /// Stores the settings as JSON (with type info, so the material themes read back as their
+        /// own types); null clears them.
+        /// </summary>
+        public virtual void UpdateSettings(AdditionalEventSettings settings)
+        {
+            if (settings == null)
+            {
+                JsonSettings = null;
+                return;
+            }
+
+            JsConfig.IncludeTypeInfo = true;
+            JsonSettings = JsonSerializer.SerializeToString(settings);
+        }
     }
 }

@@ -20,6 +20,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
 
+		public virtual void AddProfile(Profile profile)
+		{
+			Profiles.Add(profile);
+		}
+
 		public virtual Boolean IsPrivate { get; set; }
 
 		[LocalizedDisplayName(DisplayNameResourceType = typeof(I18N.Domain.Appointment), DisplayNameResourceName = "Name")]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.ComponentModel.DataAnnotations;
 using Calvanex.Core.ComponentModel;
@@ -23,6 +24,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
         public virtual String INN { get; set; }
 
         public virtual Boolean IsActive { get; set; }
+
+        /// <summary>
+        /// The profiles assigned to everyone in the company.
+        /// </summary>
+        public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
 
         #endregion
 

@@ -106,6 +106,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual ICollection<Appointment> Appointments { get; set; } = new List<Appointment>();
 
 		/// <summary>
+		/// The companies the employee belongs to.
+		/// </summary>
+		public virtual ICollection<Company> Companies { get; set; } = new List<Company>();
+
+		/// <summary>
 		/// When set, only the directly assigned profiles count for the employee.
 		/// </summary>
 		public virtual bool DoNotInheritIndirectProfiles { get; set; }

@@ -70,6 +70,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
 
+		public virtual void AddProfile(Profile profile)
+		{
+			Profiles.Add(profile);
+		}
+
 		public virtual Boolean AllowExam { get; set; }
 
 		public virtual Boolean AllowExamPreparation { get; set; }

@@ -13,11 +13,23 @@ namespace Calvanex.Domain.LearningCenter.Services
         {
             SaveResultMessages = new SaveResultMessages();
             DoNotUpdateEmployees = new HashSet<Guid>();
+            FailedEmployeesLogins = new HashSet<string>();
+            FailedPersonnelNumbers = new HashSet<string>();
         }
 
         public int SuccessfullyCount { get; set; }
 
         public int FailedCount { get; set; }
+
+        /// <summary>
+        /// Logins of the employees that failed to save.
+        /// </summary>
+        public ICollection<string> FailedEmployeesLogins { get; set; }
+
+        /// <summary>
+        /// Personnel numbers of the employees that failed to save.
+        /// </summary>
+        public ICollection<string> FailedPersonnelNumbers { get; set; }
 
         public SaveResultMessages SaveResultMessages { get; set; }
 

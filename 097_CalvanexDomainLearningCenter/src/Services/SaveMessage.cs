@@ -9,6 +9,11 @@ namespace Calvanex.Domain.LearningCenter.Services
 
         public string Message { get; set; }
 
+        /// <summary>
+        /// The message again in the locale asked for, when that differs from the UI's.
+        /// </summary>
+        public string MessageInDifferentLocale { get; set; }
+
         public override string ToString()
         {
             return string.IsNullOrEmpty(Identity) ? Message : Identity + ": " + Message;
