@@ -13,6 +13,7 @@ using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Exam.NHibernate.Attempts
 {
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
     /// <summary>
     /// Keeps one cached course record per MaterialId and Checksum pair, so a course whose checksum
     /// changes gets a record of its own.

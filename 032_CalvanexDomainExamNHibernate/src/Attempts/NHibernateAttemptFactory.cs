@@ -27,6 +27,7 @@ using Settings = JALNOTIX.Core.Properties.Settings;
 
 namespace Calvanex.Domain.Exam.NHibernate.Attempts 
 {
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
 
     public partial class NHibernateAttemptFactory : IAttemptFactory, IFlattendAttemptFactory
     {

@@ -121,6 +121,18 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		/// </summary>
 		public virtual bool AutoKnowledgeControlReason { get; set; }
 
+		/// <summary>
+		/// Splits a full name "Surname Name Middle name" at white space: the first word is the
+		/// surname, the second the name, the rest the middle name (null where missing).
+		/// </summary>
+		public static (string surname, string name, string middleName) SplitEmployeeFio(string fullName)
+		{
+			var parts = (fullName ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			return (parts.Length > 0 ? parts[0] : null,
+				parts.Length > 1 ? parts[1] : null,
+				parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+		}
+
 		public virtual bool BlockExam { get; set; }
 
 		public virtual bool BlockExamPreparation { get; set; }

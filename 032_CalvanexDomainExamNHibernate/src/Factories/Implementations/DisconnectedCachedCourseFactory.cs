@@ -1,5 +1,6 @@
 namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
 {
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
     using System;
     using System.Collections.Generic;
     using System.Linq;
