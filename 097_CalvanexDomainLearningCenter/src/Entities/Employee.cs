@@ -119,17 +119,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual ICollection<Company> Companies { get; set; } = new List<Company>();
 
 		/// <summary>
-		/// When set, only the directly assigned profiles count for the employee.
-		/// </summary>
-		public virtual bool DoNotInheritIndirectProfiles { get; set; }
-
-		/// <summary>
-		/// When set, the knowledge-control reason of a result is worked out rather than taken from
-		/// the employee.
-		/// </summary>
-		public virtual bool AutoKnowledgeControlReason { get; set; }
-
-		/// <summary>
 		/// Splits a full name "Surname Name Middle name" at white space: the first word is the
 		/// surname, the second the name, the rest the middle name (null where missing).
 		/// </summary>
@@ -140,18 +129,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 				parts.Length > 1 ? parts[1] : null,
 				parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
 		}
-
-		public virtual bool BlockExam { get; set; }
-
-		public virtual bool BlockExamPreparation { get; set; }
-
-		public virtual bool IsAbsent { get; set; }
-
-		public virtual bool IsVerified { get; set; }
-
-		public virtual bool PersonalDataConfirmed { get; set; }
-
-		public virtual bool ProcessingPersonalDataConsented { get; set; }
 
 		public virtual void AddAppointment(Appointment appointment)
 		{
@@ -221,7 +198,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			Attempts.Add(attempt);
 			return attempt;
 		}
-
 
 		#endregion
 

@@ -75,16 +75,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			Profiles.Add(profile);
 		}
 
-		public virtual Boolean AllowExam { get; set; }
-
-		public virtual Boolean AllowExamPreparation { get; set; }
-
-		public virtual Boolean IsEmployeeVerificationRequired { get; set; }
-
-		public virtual Boolean RequireConfirmationPersonalData { get; set; }
-
-		public virtual Boolean RequireConsentProcessingPersonalData { get; set; }
-
 		public virtual int EmployeesCount 
 		{
 			get { return _employeesCount; }
