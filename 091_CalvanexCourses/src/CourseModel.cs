@@ -85,6 +85,12 @@ namespace Calvanex.Courses
             this.Link = link;
         }
 
+        public CourseScormReference(string name, string link, bool isResponsive, bool notRequireConfirm) : this(name, link)
+        {
+            this.IsResponsive = isResponsive;
+            this.NotRequireConfirm = notRequireConfirm;
+        }
+
         internal CourseScormReference(ScormReferenceStub scormReference, Package.PackageDirectory directory, CourseSource source, Guid courseId):base(scormReference.Id, scormReference.Version)
         {
             this.Name = scormReference.Name;
@@ -98,6 +104,14 @@ namespace Calvanex.Courses
         public string Name { get; protected set; }
 
         public string Link { get; protected set; }
+
+        /// <summary>
+        /// How the module is played, as the course source says (written into the package's SCORM
+        /// reference).
+        /// </summary>
+        public bool IsResponsive { get; protected set; }
+
+        public bool NotRequireConfirm { get; protected set; }
 
         public Stream OpenFile(string fileName)
         {

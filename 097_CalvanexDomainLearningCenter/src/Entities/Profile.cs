@@ -107,11 +107,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual ICollection<AdditionalEvent> AdditionalEvents { get; set; }
 
 		/// <summary>
-		/// Stands between the tags of a tag filter (the result filters split and match by it).
-		/// </summary>
-		public const String ProfileTagsSeparator = "#**#";
-
-		/// <summary>
 		/// How many failed passes are allowed; 0 means no limit.
 		/// </summary>
 		public virtual Int32 LimitFailedPasses { get; set; }
@@ -119,8 +114,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual ExamSettings ExamSettings { get; set; }
 
 		public virtual Boolean IsActivationCodeRequired { get; set; }
-
-		public virtual Boolean AllowSync { get; set; }
 
 		public virtual Boolean AutoPrerareAditionalEventsCreation { get; set; }
 
