@@ -124,7 +124,7 @@ namespace Calvanex.Domain.LearningCenter.DataServices
 			return exist;
 		}
 
-		public virtual IQueryable<Course> GetPassedMaterials(int employeeId)
+		public virtual IQueryable<Course> GetPassedMaterials(Guid employeeId)
 		{
 			var today = DateTime.Today;
 			var tomorrow = today.AddDays(1);

@@ -18,6 +18,6 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         Employee CreateAnonymous(string name, string surname, string givenName, string appointment, int? companyId);
         Employee CreateAnonymousForPrepare();
 
-        IQueryable<Course> GetPassedMaterials(int employeeId);
+        IQueryable<Course> GetPassedMaterials(System.Guid employeeId);
     }
 }

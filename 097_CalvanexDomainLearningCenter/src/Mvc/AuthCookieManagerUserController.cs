@@ -1,3 +1,4 @@
+using Calvanex.Domain.Exam.Auth;
 using JALNOTIX.Core.Web;
 
 namespace Calvanex.Domain.LearningCenter.Mvc
