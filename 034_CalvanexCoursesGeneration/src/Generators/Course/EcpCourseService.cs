@@ -347,7 +347,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                         try
                         {
                             WriteTickets(writer,
-                                courseTicketGenerator.GenerateTickets(distribution, oldFacade.CourseInfo.IsQuestionnaire));
+                                courseTicketGenerator.GenerateTickets(distribution, oldFacade.CourseInfo.IsQuestionnaire == true));
                         }
                         catch (NotEnoughQuestionsForGroupException exc)
                         {
@@ -466,7 +466,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                                 writer.WriteStream(PackagePartitionType.Tickets, generatorDocument, "/.bgen");
                         }
 
-                        WriteTickets(writer, courseTicketGenerator.GenerateTickets(dom.Topics, info.IsQuestionnaire));
+                        WriteTickets(writer, courseTicketGenerator.GenerateTickets(dom.Topics, info.IsQuestionnaire == true));
                     }
                 }
             }

@@ -138,7 +138,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
 					var generatorDocument = parser.Parse(generatorFile);
 					// For a questionnaire, ErrorCount is raised to the ticket size, e.g. a ticket
 					// size of 20 gives an ErrorCount of 20.
-					if (courseInfo.IsQuestionnaire)
+					if (courseInfo.IsQuestionnaire == true)
 					{
 						generatorDocument.ErrorCount = generatorDocument.TicketSize;
 					}
@@ -152,7 +152,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
 					}
 					// Every file in the topics folder is read as a TopicDto.
 					var topics = Directory.GetFiles(topicsPath, "*.*", SearchOption.TopDirectoryOnly).Select(t => DeserializeTopic(t)).ToList();
-					foreach (var ticket in generator.GenerateTickets(topics, courseInfo.IsQuestionnaire))
+					foreach (var ticket in generator.GenerateTickets(topics, courseInfo.IsQuestionnaire == true))
 					{
 						// Each ticket is stored under its Id as the entry name.
 						courseWriter.WriteObject(PackagePartitionType.Tickets, ticket.Id.ToString(), ticket);

@@ -28,7 +28,7 @@ namespace Calvanex.Courses.Model.Dto
 
         [ProtoMember(6)] public CourseQuestionAnswer[] Answers { get; set; }
 
-        [ProtoMember(7)] public Dictionary<string, string> Images { get; set; }
+        [ProtoMember(7)] public IDictionary<string, string> Images { get; set; }
 
         [ProtoMember(8)] public int Version { get; set; }
 
