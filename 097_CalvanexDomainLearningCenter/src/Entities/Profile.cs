@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using Calvanex.Courses;
 using Calvanex.Core.ComponentModel;
@@ -130,6 +131,39 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual IEnumerable<String> ExamAreas
 		{
 			get { return DeserializeExamAreas(ExamArea); }
+		}
+
+		/// <summary>
+		/// Removes the tag from Tags (tags joined by ProfileTagsSeparator); true when it was there.
+		/// </summary>
+		public virtual Boolean RemoveTagIfCointains(String tag)
+		{
+			var tags = SplitTags();
+			if (!tags.Remove(tag))
+				return false;
+			Tags = String.Join(ProfileTagsSeparator, tags);
+			return true;
+		}
+
+		/// <summary>
+		/// Renames the tag in Tags; true when it was there.
+		/// </summary>
+		public virtual Boolean RenameTagIfCointains(String oldTag, String newTag)
+		{
+			var tags = SplitTags();
+			var index = tags.IndexOf(oldTag);
+			if (index < 0)
+				return false;
+			tags[index] = newTag;
+			Tags = String.Join(ProfileTagsSeparator, tags.Distinct());
+			return true;
+		}
+
+		private List<String> SplitTags()
+		{
+			return String.IsNullOrEmpty(Tags)
+				? new List<String>()
+				: Tags.Split(new[] { ProfileTagsSeparator }, StringSplitOptions.RemoveEmptyEntries).ToList();
 		}
 
 		public static String SerializeExamAreas(IEnumerable<String> examAreas)
