@@ -23,7 +23,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 
         public ICollection<IAnswer> Shuffle(ICollection<IAnswer> answers, CourseAnswerType answerType, Boolean shuffleAll, Boolean godMode)
         {
-            if (answerType == CourseAnswerType.Matching && !godMode)
+            if (answerType == CourseAnswerType.Matched && !godMode)
             {
                 var leftSides = new Collection<string>();
                 var rightSides = new Collection<string>();
@@ -44,7 +44,7 @@ namespace Calvanex.Domain.Exam.NHibernate
                 answers = Enumerable.Range(0, answers.Count)
                     .Select<int, IAnswer>(i => new TIAnswerImplementation { Text = leftSides[i] + "*###*" + shuffleRightSides[i] }).ToList();
             }
-            else if (answerType == CourseAnswerType.MultipleChoice)
+            else if (answerType == CourseAnswerType.Multiple)
             {
                 // In godMode, multiple-choice answers keep their stored order.
                 if (!godMode)

@@ -185,7 +185,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                 UniqueId = question.Id,
                 Text = question.Text,
                 QuestionMainImg = question.QuestionMainImg,
-                AnswerType = question.AnswerType,
+                AnswerType = (global::Calvanex.Domain.Common.Questions.CourseAnswerType)question.AnswerType,
                 TopicMapped = topicSchemaFactory(question.Topic, cachedCourse)
             };
             // Answers are numbered from 1 in source order.

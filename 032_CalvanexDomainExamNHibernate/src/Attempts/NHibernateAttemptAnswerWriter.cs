@@ -71,8 +71,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
 			switch (answersInfo.Type)
 			{
-				case CourseAnswerType.SingleChoice:
-				case CourseAnswerType.MultipleChoice:
+				case CourseAnswerType.Single:
+				case CourseAnswerType.Multiple:
 					if (answersInfo.Ids == null || answersInfo.Ids.Length == 0)
 					{
 						if (!currentAnswerTask.IsAnswered)
@@ -96,7 +96,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 					}
 
 					break;
-				case CourseAnswerType.Ordered:
+				case CourseAnswerType.Sorted:
 					if (answersInfo.Ids == null || answersInfo.Ids.Length == 0)
 					{
 						if (!currentAnswerTask.IsAnswered)
@@ -167,7 +167,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 					}
 
 					break;
-				case CourseAnswerType.Entered:
+				case CourseAnswerType.HandWritten:
 					if (answersInfo.Contents == null || answersInfo.Contents.Length == 0)
 					{
 						if (!currentAnswerTask.IsAnswered)
