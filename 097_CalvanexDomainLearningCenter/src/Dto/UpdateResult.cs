@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Calvanex.Domain.LearningCenter.Dto
 {
     /// <summary>
@@ -13,5 +15,10 @@ namespace Calvanex.Domain.LearningCenter.Dto
         public string ErrorCode { get; set; }
 
         public string ErrorMessage { get; set; }
+
+        /// <summary>
+        /// The records of the file that matched nothing (by registry number and full name).
+        /// </summary>
+        public List<NotUpdate> NotUpdate { get; set; } = new List<NotUpdate>();
     }
 }
