@@ -170,5 +170,8 @@ namespace Calvanex.Domain.LearningCenter
 
         [ConfigKey("calvanex/config-profile/activation-code")]
         public string ProfileActivationCode { get; set; }
+
+        [ConfigKey("calvanex/config-login/exam-access-type")]
+        public ExamAccessType ExamAccessType { get; set; }
 }
 }
