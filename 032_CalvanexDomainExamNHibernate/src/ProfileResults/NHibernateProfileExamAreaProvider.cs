@@ -4,6 +4,7 @@ using System.Linq;
 using NHibernate.Linq;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core.Data;
 using Calvanex.Domain.Exam.Entities.Pseudo;
