@@ -14,5 +14,13 @@ namespace Calvanex.Domain.Exam {
         /// Лимит времени на вопрос
         /// </summary>
         TimeForQuestion,
+        ExamFixedTime,
+        ExamTotalTime,
+        FixedTime,
+        MiniTimer,
+        QuestionTime,
+        QuestionTotalTime,
+        StepTimer,
+        Unlimited
     }
 }

@@ -9,6 +9,6 @@ namespace Calvanex.Domain.Exam {
 
         ByFullName,
 
-        ByFullNameExpanded,
+        ByFullNameExpanded
     }
 }

@@ -3,6 +3,12 @@ namespace Calvanex.Courses {
 		Commercial,
 		CreatedByUser,
 		GeneratedByUser,
-		GeneratedFromNormatives
+		GeneratedFromNormatives,
+		Course,
+		Courses,
+		FormulatedCourse,
+		Generate,
+		Official,
+		Radoc
 	}
 }

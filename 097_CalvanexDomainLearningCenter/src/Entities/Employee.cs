@@ -101,6 +101,49 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual Boolean AutoKnowledgeControlReason { get; set; }
 		public virtual Boolean DoNotInheritIndirectProfiles { get; set; }
 		public virtual ICollection<StudyFlow> StudyFlows { get; set; }
+
+		/// <summary>
+		/// The profiles assigned to the employee directly (beside those of the group and the
+		/// appointments).
+		/// </summary>
+		public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
+
+		/// <summary>
+		/// The employee's appointments (positions).
+		/// </summary>
+		public virtual ICollection<Appointment> Appointments { get; set; } = new List<Appointment>();
+
+		/// <summary>
+		/// The companies the employee belongs to.
+		/// </summary>
+		public virtual ICollection<Company> Companies { get; set; } = new List<Company>();
+
+		/// <summary>
+		/// Splits a full name "Surname Name Middle name" at white space: the first word is the
+		/// surname, the second the name, the rest the middle name (null where missing).
+		/// </summary>
+		public static (string surname, string name, string middleName) SplitEmployeeFio(string fullName)
+		{
+			var parts = (fullName ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			return (parts.Length > 0 ? parts[0] : null,
+				parts.Length > 1 ? parts[1] : null,
+				parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+		}
+
+		public virtual void AddAppointment(Appointment appointment)
+		{
+			Appointments.Add(appointment);
+		}
+
+		/// <summary>
+		/// The names of the employee's appointments, comma separated ("" when none is named).
+		/// </summary>
+		public virtual string AppointmentsToString()
+		{
+			return string.Join(", ", Appointments
+				.Where(a => a != null && !string.IsNullOrWhiteSpace(a.Name))
+				.Select(a => a.Name.Trim()));
+		}
 		#endregion
 
 		public virtual DateTime DateCreated { get; protected set; }
@@ -155,7 +198,6 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			Attempts.Add(attempt);
 			return attempt;
 		}
-
 
 		#endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using Calvanex.Courses;
 using Calvanex.Core.ComponentModel;
@@ -105,6 +106,65 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual DateTime AdditionalEventsLastModified { get; set; }
 		public virtual DateTime CourseLastReswitched { get; set; }
 		public virtual ICollection<AdditionalEvent> AdditionalEvents { get; set; }
+
+		/// <summary>
+		/// How many failed passes are allowed; 0 means no limit.
+		/// </summary>
+		public virtual Int32 LimitFailedPasses { get; set; }
+
+		public virtual ExamSettings ExamSettings { get; set; }
+
+		public virtual Boolean IsActivationCodeRequired { get; set; }
+
+		public virtual Boolean AutoPrerareAditionalEventsCreation { get; set; }
+
+		public virtual Boolean AllowCloseWithUnsatisfactoryResults { get; set; }
+
+		/// <summary>
+		/// Days after which a closed result may be reopened; 0 when not set.
+		/// </summary>
+		public virtual Int32 DaysToReopen { get; set; }
+
+		/// <summary>
+		/// The exam areas read from ExamArea.
+		/// </summary>
+		public virtual IEnumerable<String> ExamAreas
+		{
+			get { return DeserializeExamAreas(ExamArea); }
+		}
+
+		/// <summary>
+		/// Removes the tag from Tags (tags joined by ProfileTagsSeparator); true when it was there.
+		/// </summary>
+		public virtual Boolean RemoveTagIfCointains(String tag)
+		{
+			var tags = SplitTags();
+			if (!tags.Remove(tag))
+				return false;
+			Tags = String.Join(ProfileTagsSeparator, tags);
+			return true;
+		}
+
+		/// <summary>
+		/// Renames the tag in Tags; true when it was there.
+		/// </summary>
+		public virtual Boolean RenameTagIfCointains(String oldTag, String newTag)
+		{
+			var tags = SplitTags();
+			var index = tags.IndexOf(oldTag);
+			if (index < 0)
+				return false;
+			tags[index] = newTag;
+			Tags = String.Join(ProfileTagsSeparator, tags.Distinct());
+			return true;
+		}
+
+		private List<String> SplitTags()
+		{
+			return String.IsNullOrEmpty(Tags)
+				? new List<String>()
+				: Tags.Split(new[] { ProfileTagsSeparator }, StringSplitOptions.RemoveEmptyEntries).ToList();
+		}
 
 		public static String SerializeExamAreas(IEnumerable<String> examAreas)
 		{

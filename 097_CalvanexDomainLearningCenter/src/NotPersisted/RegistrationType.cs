@@ -15,6 +15,11 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "ByFullNameExpanded", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
         ByFullNameExpanded,
         [Display(Name = "PinCode", ResourceType = typeof(Calvanex.I18N.Domain.RegistrationType))]
-        PinCode
+        PinCode,
+        IndividualRequestForRegistration,
+        RequestForRegistration,
+        OAuth,
+        SelfRegistration,
+        W2PersonalKeys
     }
 }

@@ -14,12 +14,18 @@ namespace Calvanex.Domain.LearningCenter.Services
         {
             SaveResultMessages = new SaveResultMessages();
             DoNotUpdateEmployees = new HashSet<Guid>();
-            FailedEmployeesLogins = new List<string>();
+            FailedEmployeesLogins = new HashSet<string>();
+            FailedPersonnelNumbers = new HashSet<string>();
         }
 
         public int SuccessfullyCount { get; set; }
 
         public int FailedCount { get; set; }
+
+        /// <summary>
+        /// Personnel numbers of the employees that failed to save.
+        /// </summary>
+        public ICollection<string> FailedPersonnelNumbers { get; set; }
 
         public SaveResultMessages SaveResultMessages { get; set; }
 

@@ -182,7 +182,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                         // In Percent mode a topic whose question count is below the requested
                         // value fails before any ticket is drawn. Count mode leaves the check to
                         // the generator.
-                        if (distributionType == TopicDistributionType.Percent && topicQuestions.Count < percent)
+                        if (distributionType == TopicDistributionType.PercentageRatio && topicQuestions.Count < percent)
                             throw new NotEnoughTopicQuestionsException(topic.NewTopic.Name);
 
                         // Each key is a fresh list, so keys compare by reference and never
@@ -291,7 +291,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                     List<CourseQuestion> qestionsByTopic = topic.Questions.ToList();
                     // The value is truncated to int only for the exception message. The comparison
                     // itself uses the double.
-                    if (distributionType == TopicDistributionType.Percent && qestionsByTopic.Count < kv.Value)
+                    if (distributionType == TopicDistributionType.PercentageRatio && qestionsByTopic.Count < kv.Value)
                         throw new NotEnoughTopicQuestionsException(topic.Name, qestionsByTopic.Count, (int) kv.Value);
 
                     distribution.Add(qestionsByTopic, new QuestionGroupInfo
@@ -347,7 +347,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                         try
                         {
                             WriteTickets(writer,
-                                courseTicketGenerator.GenerateTickets(distribution, oldFacade.CourseInfo.IsQuestionnaire));
+                                courseTicketGenerator.GenerateTickets(distribution, oldFacade.CourseInfo.IsQuestionnaire == true));
                         }
                         catch (NotEnoughQuestionsForGroupException exc)
                         {
@@ -466,7 +466,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                                 writer.WriteStream(PackagePartitionType.Tickets, generatorDocument, "/.bgen");
                         }
 
-                        WriteTickets(writer, courseTicketGenerator.GenerateTickets(dom.Topics, info.IsQuestionnaire));
+                        WriteTickets(writer, courseTicketGenerator.GenerateTickets(dom.Topics, info.IsQuestionnaire == true));
                     }
                 }
             }

@@ -405,12 +405,6 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string RtnCertificateProvider {
-            get {
-                return ResourceManager.GetString("RtnCertificateProvider", resourceCulture);
-            }
-        }
-
         public static string StudyFlowReport01 {
             get {
                 return ResourceManager.GetString("StudyFlowReport01", resourceCulture);
@@ -420,6 +414,12 @@ namespace Calvanex.I18N.Domain {
         public static string TrainingRequestTemplate {
             get {
                 return ResourceManager.GetString("TrainingRequestTemplate", resourceCulture);
+            }
+        }
+
+        public static string RtnCertificateProvider {
+            get {
+                return ResourceManager.GetString("RtnCertificateProvider", resourceCulture);
             }
         }
     }
