@@ -47,5 +47,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("FreeIPA", resourceCulture);
             }
         }
+
+        public static string Dcs {
+            get {
+                return ResourceManager.GetString("Dcs", resourceCulture);
+            }
+        }
     }
 }

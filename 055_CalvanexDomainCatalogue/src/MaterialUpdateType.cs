@@ -6,6 +6,7 @@ namespace Calvanex.Domain.Catalogue
     public enum MaterialUpdateType
     {
         Add = 1,
-        Replace = 2
+        Replace = 2,
+        Material = 3
     }
 }

@@ -12,6 +12,13 @@ namespace Calvanex.Domain.Common.Sites
         ForeignNode = 2,
 
         /// <remarks/>
-        Remote = 3
+        Remote = 3,
+
+        /// <remarks>The current node under the names the exam sites use</remarks>
+        Local = CurrentNode,
+        NodeCurrent = CurrentNode,
+
+        /// <remarks>A foreign node under the name the exam sites use</remarks>
+        Node = ForeignNode
     }
 }

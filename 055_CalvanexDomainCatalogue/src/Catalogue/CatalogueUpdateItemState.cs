@@ -11,5 +11,11 @@ namespace Calvanex.Domain.Catalogue.Catalogue
         Skipped,
         Warning,
         Error,
+        Failed,
+        NoPermissions,
+        AlreadyUpdated,
+        Imported,
+        Created,
+        Updated,
     }
 }

@@ -14,7 +14,7 @@ namespace Calvanex.Domain.Catalogue.Catalogue
             bool isPreliminaryExamRequired,
             bool isPreliminaryExamPassed,
             bool isActivationCodeRequired,
-            int? preparationReadinessPercent)
+            int? preparationReadinessPercent = null)
         {
             this.MaterialId = materialId;
             // These booleans cover every case, so Unknown never survives this constructor. It

@@ -16,6 +16,10 @@ namespace Calvanex.Domain.Catalogue.Entities
 
         [EnumMember]
         [Display(ResourceType = typeof(LdapAuthSchemes), Name = "FreeIPA")]
-        FreeIPA
+        FreeIPA,
+
+        [EnumMember]
+        [Display(ResourceType = typeof(LdapAuthSchemes), Name = "Dcs")]
+        Dcs
     }
 }

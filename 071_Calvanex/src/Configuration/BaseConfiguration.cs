@@ -40,5 +40,8 @@ namespace Calvanex.Configuration
 
     [ConfigKey("briefing/job-message")]
     public string JobMessage { get; set; }
+
+    [ConfigKey("briefing/catalogue-timestamp")]
+    public DateTime CatalogueTimeStamp { get; set; }
   }
 }

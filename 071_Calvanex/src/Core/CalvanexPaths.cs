@@ -112,5 +112,62 @@ namespace Calvanex.Core
 		public string PrivateKeyFile { get; set; }
 
 		public string NginxBriefings { get; set; }
+
+		///<value>Folder of the stored exam protocols; the results name their protocol by a path relative to it</value>
+		public string ProtocolsStoreDir { get { return PlatformPaths.GetNodeLocalDirectory(Path.Combine(PlatformPaths.Root, "protocols"), PlatformPaths.NodeName); } }
+
+		///<value>Name of the courses catalogue file in a materials source (update)</value>
+		public string CoursesCatalogueUpdateFileName { get { return "courses.xml"; } }
+
+		///<value>Name of the normatives catalogue file in a materials source (update)</value>
+		public string NormativesCatalogueUpdateFileName { get { return "normatives.xml"; } }
+
+		///<value>Name of the JSON catalogue file in a materials source; the catalogue service reads it under the data folder</value>
+		public string CatalogJsonUpdateFileName { get { return "catalog.json"; } }
+
+		///<value>The courses catalogue last applied, read again when the schema is initialized</value>
+		public string CoursesCatalogueInitFile { get { return Path.Combine(Courses, CoursesCatalogueUpdateFileName); } }
+
+		///<value>The normatives catalogue last applied, read again when the schema is initialized</value>
+		public string NormativesCatalogueInitFile { get { return Path.Combine(Normatives, NormativesCatalogueUpdateFileName); } }
+
+		///<value>The JSON catalogue last applied (data folder, where the catalogue service loads it from)</value>
+		public string CatalogJsonInitFile { get { return Path.Combine(PlatformPaths.Data, CatalogJsonUpdateFileName); } }
+
+		///<value>List of exam areas (XML)</value>
+		public string ExamAreasListFile { get { return Path.Combine(Courses, "examareas.xml"); } }
+
+		///<value>List of predefined profiles (XML)</value>
+		public string ProfileListFile { get { return Path.Combine(PlatformPaths.Data, "profiles.xml"); } }
+
+		///<value>The proxy's key passphrase file, named by the nginx templates as cert/passphrase</value>
+		public string PassphraseFile { get { return Path.Combine(NginxConfCertCatalogue, "passphrase"); } }
+
+		///<value>Folder of the e-mail notification templates</value>
+		public string NotificationTemplates { get { return Path.Combine(PlatformPaths.Data, "notifications"); } }
+
+		public string EmployeeNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "employee.ru-RU.txt"); } }
+
+		public string EmployeeNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "employee.en-US.txt"); } }
+
+		public string SupervisorsNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "supervisors.ru-RU.txt"); } }
+
+		public string SupervisorsNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "supervisors.en-US.txt"); } }
+
+		public string StudyFlowEmployeeNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "studyflow-employee.ru-RU.txt"); } }
+
+		public string StudyFlowEmployeeNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "studyflow-employee.en-US.txt"); } }
+
+		public string StudyFlowResponsibleNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "studyflow-responsible.ru-RU.txt"); } }
+
+		public string StudyFlowResponsibleNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "studyflow-responsible.en-US.txt"); } }
+
+		public string SuccessBackupNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "backup-success.ru-RU.txt"); } }
+
+		public string SuccessBackupNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "backup-success.en-US.txt"); } }
+
+		public string FailedBackupNotificationTemplatesRuFilePath { get { return Path.Combine(NotificationTemplates, "backup-failed.ru-RU.txt"); } }
+
+		public string FailedBackupNotificationTemplatesEnFilePath { get { return Path.Combine(NotificationTemplates, "backup-failed.en-US.txt"); } }
     }
 }

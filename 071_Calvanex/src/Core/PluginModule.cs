@@ -2,6 +2,8 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using Calvanex.Core.Routing;
 using JALNOTIX.Core;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Initialization;
 
 namespace Calvanex.Core
@@ -42,6 +44,14 @@ namespace Calvanex.Core
             areas.Add(area);
             area.Context.MapRoute(PluginName + "_default", PluginName + "/{controller}/{action}/{id}",
                 new { action = "Index", id = UrlParameter.Optional });
+        }
+
+        /// <summary>
+        /// Run once when the module's schema is first initialized, after the base settings and the
+        /// catalogue are stored, in the same session; a plugin with data of its own overrides it.
+        /// </summary>
+        public virtual void InitializeModule(ISessionManager sessionManager, IRepositoryFactory repositoryFactory)
+        {
         }
     }
 }

@@ -10,6 +10,10 @@ namespace Calvanex.Domain.Catalogue.Entities.Pseudo
         Available,
         NotAvailable,
         PreliminaryExamAvailable,
-        PreliminaryExamUnavailable
+        PreliminaryExamUnavailable,
+        Passed,
+        Unavailable,
+        UnavailablePreliminaryExam,
+        Unavailable_NextDate
     }
 }

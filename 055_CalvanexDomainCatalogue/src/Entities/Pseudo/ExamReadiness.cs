@@ -8,6 +8,7 @@ namespace Calvanex.Domain.Catalogue.Entities.Pseudo
         Unknown = 0,
         PreliminaryRequired,
         PreliminaryNotRequired,
-        PreliminaryDone
+        PreliminaryDone,
+        Full
     }
 }
