@@ -138,7 +138,8 @@ namespace Calvanex.Domain.LearningCenter
 			var additionalEventsRepository = Database.RepositoryFactory.CreateFor<AdditionalEvent, int>();
 			// Gives the updater a native connection that runs over the NHibernate session manager
 			// of this module's Database.
-			var nativeConnection = new NativeDbConnectionBasedOnExternalSessionManager(((ISessionManagerProvider)Database).GetSessionManager());
+			var sessionManager = ((ISessionManagerProvider)Database).GetSessionManager();
+			var nativeConnection = new NativeDbConnectionBasedOnExternalSessionManager(sessionManager);
 
 			var actualizeEventsService = new DisconnectedActualizeEventsService(
 				vistaDbConnectionFactory,
@@ -180,7 +181,7 @@ namespace Calvanex.Domain.LearningCenter
 				Context,
 				emptySlotsBySubscriptionService,
 				nativeConnection,
-				materialsSourse);
+				materialsSourse) { UnitOfWorkFactory = Database.UnitOfWorkFactory, SessionManager = sessionManager };
 		}
 
 		/// <summary>

@@ -466,6 +466,23 @@ namespace Calvanex.Domain.LearningCenter
         }
 
         /// <summary>
+        /// The module's own unit-of-work factory and session manager, handed in by
+        /// LearningCenterModule.GetUpdater for the parameterless IModuleUpdater.Update.
+        /// </summary>
+        public IUnitOfWorkFactory UnitOfWorkFactory { get; set; }
+        public ISessionManager SessionManager { get; set; }
+
+        /// <summary>
+        /// Updates from the updater's materials source; a source other than the platform update
+        /// folder counts as called with a material source. No user requested it.
+        /// </summary>
+        public void Update()
+        {
+            Update(UnitOfWorkFactory, SessionManager, JALNOTIX.Core.Logging.Log.CreateLogger("update-materials"),
+                _materialsSourse != PlatformPaths.Default.Update, null);
+        }
+
+        /// <summary>
         /// LastUpdate is stored only if MakeUpdates returns normally. A seat-limit overflow leaves
         /// it unchanged.
         /// </summary>
