@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories;
+using Calvanex.Domain.Common.Nodes;
+using JALNOTIX.Core;
+using Xunit;
+using Profession = Calvanex.Domain.Catalogue.Entities.Profession;
+using Tag = Calvanex.Domain.Catalogue.OrmLite.Schema.Tag;
+
+namespace Calvanex.Catalogue.Tests
+{
+    /// <summary>
+    /// The catalogue's OrmLite repositories (006) on tables made by the catalogue's schema
+    /// initializer: nodes, the professions directory and tags, through the repositories' own
+    /// methods, each on a connection factory the way the program creates them.
+    /// </summary>
+    public class CatalogueRepositoryTests : IClassFixture<Database>
+    {
+        private readonly Database _db;
+        private readonly OrmLiteNodeRepository _nodes;
+
+        public CatalogueRepositoryTests(Database db)
+        {
+            _db = db;
+            _nodes = new OrmLiteNodeRepository(db.Create());
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        private NodeData AddNode()
+        {
+            var node = new LocalNode(Guid.NewGuid(), Unique("node")) { Port = 9100, Quota = 5 };
+            _nodes.Add(node);
+            return new NodeData(node.Id, node.Name, "label");
+        }
+
+        [Fact]
+        public void Nodes_AreAddedFoundUpdatedAndDeleted()
+        {
+            var changes = new List<NodeChanges>();
+            _nodes.NodeChanged += (s, e) => changes.Add(e.ChangesDone);
+            var node = new LocalNode(Guid.NewGuid(), Unique("Node")) { Port = 9101, Quota = 7, DistributionLabel = "first" };
+
+            _nodes.Add(node);
+
+            var byName = (LocalNode)_nodes.GetByName(node.Name.ToUpperInvariant());
+            Assert.Equal(node.Id, byName.Id);
+            Assert.Equal(9101, byName.Port);
+            Assert.Equal(7, byName.Quota);
+
+            // Update writes the node's settings, not its name.
+            node.Port = 9102;
+            node.Quota = 8;
+            _nodes.Update(node);
+            var updated = (LocalNode)_nodes.GetById(node.Id);
+            Assert.Equal(9102, updated.Port);
+            Assert.Equal(8, updated.Quota);
+            Assert.Equal(node.Name, updated.Name);
+
+            var other = AddNode();
+            Assert.Equal(new[] { node.Id, other.Id }.OrderBy(i => i), _nodes.GetMany(node.Id, other.Id).Select(n => n.Id).OrderBy(i => i));
+
+            // Deleting keeps the row, marked deleted: the node is no longer found, its name is free.
+            _nodes.DeleteByName(node.Name);
+            Assert.Null(_nodes.GetById(node.Id));
+            Assert.DoesNotContain(_nodes.GetAll(), n => n.Id == node.Id);
+            Assert.Equal(1L, Convert.ToInt64(_db.Scalar("SELECT count(*) FROM nodes WHERE id = '" + node.Id + "' AND isdeleted")));
+            _nodes.Add(new LocalNode(Guid.NewGuid(), node.Name));
+
+            Assert.Equal(new[] { NodeChanges.NodeIncluded, NodeChanges.NodeUpdated, NodeChanges.NodeIncluded, NodeChanges.NodeExcluded, NodeChanges.NodeIncluded }, changes.ToArray());
+        }
+
+        [Fact]
+        public void Nodes_ASecondNodeOfTheSameName_IsRefused()
+        {
+            var name = Unique("node");
+            _nodes.Add(new LocalNode(Guid.NewGuid(), name));
+            var second = new LocalNode(Guid.NewGuid(), name);
+
+            Assert.Throws<InvalidOperationException>(() => _nodes.Add(second));
+            Assert.Null(_nodes.GetById(second.Id));
+        }
+
+        [Fact]
+        public void Directory_AddsLooksUpPagesRenamesAndDeletes()
+        {
+            var node = AddNode();
+            var professions = new OrmLiteProfessionRepository(_db.Create(), node);
+
+            var welderId = professions.Add(new Profession { Name = "Welder" });
+            var fitterId = professions.Add(new Profession { Name = "fitter" });
+            professions.Add(new Profession { Name = "Crane operator" });
+
+            Assert.Equal("Welder", professions.GetById(welderId).Name);
+            Assert.True(professions.GetById(welderId).IsActive);
+            Assert.Equal(welderId, professions.GetOrCreate("Welder").Id);
+            Assert.Equal(new[] { "Crane operator", "Welder" }, professions.Lookup("er").Select(p => p.Name).Where(n => n != "fitter").OrderBy(n => n));
+
+            // The page query: active rows of the node, sorted without regard to case, limited.
+            var page = professions.GetSortedPage(2, 1, "Name", true);
+            Assert.Equal(new[] { "Welder", "fitter" }, page.Entities.Select(p => p.Name));
+            Assert.Equal(3, page.TotalCount);
+            Assert.Equal(new[] { "Crane operator" }, professions.GetSortedPage(2, 2, "name", true).Entities.Select(p => p.Name));
+
+            // Rename writes the name only.
+            professions.Rename(fitterId, "Pipe fitter");
+            var renamed = professions.GetById(fitterId);
+            Assert.Equal("Pipe fitter", renamed.Name);
+            Assert.True(renamed.IsActive);
+
+            // Deleting only deactivates; asking for the name again brings the same row back.
+            professions.DeleteById(welderId);
+            Assert.False(professions.GetById(welderId).IsActive);
+            Assert.Equal(2, professions.GetAllActiveCount());
+            Assert.Equal(welderId, professions.GetOrCreate("Welder").Id);
+            Assert.Equal(3, professions.GetAllActiveCount());
+
+            // Another node's directory does not see these rows.
+            Assert.Empty(new OrmLiteProfessionRepository(_db.Create(), AddNode()).GetAll());
+        }
+
+        [Fact]
+        public void Directory_RenameToATakenName_IsRefused_AndAnUncommittedRenameIsRolledBack()
+        {
+            var node = AddNode();
+            var professions = new OrmLiteProfessionRepository(_db.Create(), node);
+            var a = professions.Add(new Profession { Name = "A" });
+            professions.Add(new Profession { Name = "B" });
+
+            Assert.Throws<InvalidOperationException>(() => professions.Rename(a, "B"));
+            Assert.Equal("A", professions.GetById(a).Name);
+
+            // The caller's transaction holds the rename until it commits.
+            using (var connection = _db.Create().OpenDbConnection())
+            using (connection.BeginTransaction())
+            {
+                professions.Rename(connection, a, "C");
+            }
+            Assert.Equal("A", professions.GetById(a).Name);
+
+            using (var connection = _db.Create().OpenDbConnection())
+            using (var transaction = connection.BeginTransaction())
+            {
+                professions.Rename(connection, a, "C");
+                transaction.Commit();
+            }
+            Assert.Equal("C", professions.GetById(a).Name);
+        }
+
+        [Fact]
+        public void Directory_PagesSortOnlyByIdOrName()
+        {
+            var professions = new OrmLiteProfessionRepository(_db.Create(), AddNode());
+
+            Assert.Throws<ArgumentException>(() => professions.GetSortedPage(10, 1, "Name; DROP TABLE Professions", false));
+        }
+
+        [Fact]
+        public void Tags_AreAddedUpdatedAndDeleted()
+        {
+            var tags = new OrmLiteTagRepository(_db.Create());
+            var name = Unique("tag");
+
+            var id = tags.Add(new Tag { Name = name });
+            Assert.Equal(name, tags.GetById(id).Name);
+
+            tags.Update(new Tag { Id = id, Name = name + "!" });
+            Assert.Equal(name + "!", tags.GetById(id).Name);
+
+            tags.DeleteById(id);
+            Assert.Null(tags.GetById(id));
+        }
+    }
+}
