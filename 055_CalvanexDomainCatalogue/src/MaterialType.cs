@@ -15,6 +15,8 @@ namespace Calvanex.Domain.Catalogue
         Training = 1 << 2,
         PersonalGeneratedExam = 1 << 3,
         Material = 1 << 4,
+        Scorm = 1 << 5,
+        ScormExternal = 1 << 6,
         Both = Course | Normative,
         All = Course | Normative | Training
     }

@@ -95,7 +95,7 @@ namespace Calvanex.Briefing.Package
                     if (hasName)
                         wholeText.Write("<a id=\"a{0}\" class=\"{1}\"></a>", stub.Id, anchorClass);
 
-                    wholeText.Write(element.GetHtml());
+                    wholeText.Write(heading.GetHtml());
 
                     if (parentStub != null)
                         parentStub.Items.Add(stub.Id);

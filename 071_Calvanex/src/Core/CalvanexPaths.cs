@@ -112,5 +112,26 @@ namespace Calvanex.Core
 		public string PrivateKeyFile { get; set; }
 
 		public string NginxBriefings { get; set; }
+
+		///<value>The nginx private key's passphrase file, beside the key (an update policy copies the configured one here)</value>
+		public string PassphraseFile { get { return Path.Combine(NginxConfCertCatalogue, "server.pass"); } }
+
+		///<value>Mail templates of the notifications, one file a kind and language, in the templates directory of the installation</value>
+		public string StudyFlowEmployeeNotificationTemplatesRuFilePath { get { return NotificationTemplate("StudyFlowEmployee", "ru"); } }
+
+		public string StudyFlowEmployeeNotificationTemplatesEnFilePath { get { return NotificationTemplate("StudyFlowEmployee", "en"); } }
+
+		public string StudyFlowResponsibleNotificationTemplatesRuFilePath { get { return NotificationTemplate("StudyFlowResponsible", "ru"); } }
+
+		public string StudyFlowResponsibleNotificationTemplatesEnFilePath { get { return NotificationTemplate("StudyFlowResponsible", "en"); } }
+
+		public string SupervisorsNotificationTemplatesRuFilePath { get { return NotificationTemplate("Supervisors", "ru"); } }
+
+		public string SupervisorsNotificationTemplatesEnFilePath { get { return NotificationTemplate("Supervisors", "en"); } }
+
+		private string NotificationTemplate(string kind, string language)
+		{
+			return Path.Combine(PlatformPaths.Root, "templates", kind + "NotificationTemplates." + language + ".html");
+		}
     }
 }

@@ -102,5 +102,14 @@ namespace Calvanex.Core.Properties {
                 return ((bool)(this["CalvanexConfigurationGodMode"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://learning-cloud.example/")]
+        public string CalvanexCoreCloudInformationDefaultUrl {
+            get {
+                return ((string)(this["CalvanexCoreCloudInformationDefaultUrl"]));
+            }
+        }
     }
 }
