@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Domain.Catalogue.OrmLite.GlobalStorage;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
+using Calvanex.Domain.Common;
 using Calvanex.Domain.Common.Nodes;
 using JALNOTIX.Core;
 using Xunit;
@@ -173,6 +175,34 @@ namespace Calvanex.Catalogue.Tests
 
             tags.DeleteById(id);
             Assert.Null(tags.GetById(id));
+        }
+
+        [Fact]
+        public void GlobalStorage_KeepsOneSettingsDocumentPerNode_UntilTheNodeIsDeleted()
+        {
+            var storage = new OrmLiteJsonStorage(_db.Create());
+            var first = AddNode();
+            var second = AddNode();
+            var updated = new DateTime(2024, 3, 4, 5, 6, 7);
+
+            // Nothing stored yet: a fresh instance.
+            Assert.Null(storage.Get<CatalogueFileInfo>(first.Id).FileName);
+
+            storage.Set(new CatalogueFileInfo { FileName = "old.json" }, first.Id);
+            storage.Set(new CatalogueFileInfo { FileName = "catalog.json", LastUpdate = updated, UpdateStarted = true }, first.Id);
+            storage.Set(new CatalogueFileInfo { FileName = "other.json" }, second.Id);
+
+            var read = storage.Get<CatalogueFileInfo>(first.Id);
+            Assert.Equal("catalog.json", read.FileName);
+            Assert.Equal(updated, read.LastUpdate);
+            Assert.True(read.UpdateStarted);
+            Assert.Equal("other.json", storage.Get<CatalogueFileInfo>(second.Id).FileName);
+            Assert.Equal(1L, Convert.ToInt64(_db.Scalar("SELECT count(*) FROM globalstorage WHERE nodeid = '" + first.Id + "'")));
+
+            // Deleting a node deletes its settings.
+            _nodes.DeleteByName(first.Name);
+            Assert.Null(storage.Get<CatalogueFileInfo>(first.Id).FileName);
+            Assert.Equal("other.json", storage.Get<CatalogueFileInfo>(second.Id).FileName);
         }
     }
 }

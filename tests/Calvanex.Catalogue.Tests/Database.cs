@@ -19,6 +19,14 @@ namespace Calvanex.Catalogue.Tests
             ConnectionString = Environment.GetEnvironmentVariable("CALVANEX_TEST_PG")
                 ?? "Host=127.0.0.1;Port=5555;Username=postgres;Password=postgres;Database=Calvanex";
             JALNOTIX.Core.Properties.Settings.Default["PostgreSqlConnectionString"] = ConnectionString;
+            var root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "calvanex-catalogue-tests-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            Environment.SetEnvironmentVariable(JALNOTIX.Core.PlatformPaths.RootVariable, root);
+        }
+
+        /// <summary>The platform's settings and root, set once before any test uses them.</summary>
+        public static void Ensure()
+        {
         }
 
         public readonly string Schema = "CatalogueTests" + Guid.NewGuid().ToString("N").Substring(0, 12);
