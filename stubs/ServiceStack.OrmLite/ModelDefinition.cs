@@ -48,6 +48,8 @@ namespace ServiceStack.OrmLite
         /// <summary>Table name before the dialect's naming ([Alias] or class name).</summary>
         public string ModelName;
         public List<FieldDefinition> Fields;
+        /// <summary>[Ignore]d properties: no column of the table, but filled from a raw query's result column of their name.</summary>
+        public List<FieldDefinition> IgnoredFields;
         public FieldDefinition PrimaryKey;
 
         public static ModelDefinition For(Type type)
@@ -59,12 +61,16 @@ namespace ServiceStack.OrmLite
         {
             var alias = (AliasAttribute)type.GetCustomAttributes(typeof(AliasAttribute), true).FirstOrDefault();
             var fields = new List<FieldDefinition>();
+            var ignored = new List<FieldDefinition>();
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (!property.CanRead || property.GetSetMethod() == null || property.GetIndexParameters().Length > 0)
                     continue;
                 if (property.IsDefined(typeof(IgnoreAttribute), true))
+                {
+                    ignored.Add(new FieldDefinition { Property = property, Name = property.Name, FieldName = property.Name, FieldType = property.PropertyType, IsNullable = true });
                     continue;
+                }
                 if (fields.Any(f => f.Name == property.Name))
                     continue; // a property hidden by 'new' in a derived class
                 var propertyAlias = (AliasAttribute)property.GetCustomAttributes(typeof(AliasAttribute), true).FirstOrDefault();
@@ -100,6 +106,7 @@ namespace ServiceStack.OrmLite
                 ModelType = type,
                 ModelName = alias != null ? alias.Name : type.Name,
                 Fields = fields,
+                IgnoredFields = ignored,
                 PrimaryKey = primaryKey,
             };
         }
@@ -109,6 +116,13 @@ namespace ServiceStack.OrmLite
         {
             return Fields.FirstOrDefault(f => f.Name == name)
                 ?? Fields.FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The field or [Ignore]d property a raw query's result column of this name fills, ignoring case, or null.</summary>
+        public FieldDefinition GetResultFieldByName(string name)
+        {
+            return GetFieldByName(name)
+                ?? IgnoredFields.FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>The field of a column name (alias) or property name, ignoring case, or null.</summary>

@@ -2,7 +2,8 @@
 // reading extension methods on IDbConnection. Raw SQL takes @name parameters from an anonymous
 // object or a Dictionary<string, object>; SQL that does not start with SELECT/WITH is a WHERE
 // fragment of T's table. "{0}" filters take their values as parameters. Rows map to T by column
-// name (ignoring case); a scalar T reads the first column.
+// name (ignoring case; [Ignore]d properties too, as they are no column of the table but may be a
+// raw query's result); a scalar T reads the first column.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -174,7 +175,7 @@ namespace ServiceStack.OrmLite
             ModelDefinition modelDef = ModelDefinition.For(type);
             _fieldsByColumn = new FieldDefinition[reader.FieldCount];
             for (int i = 0; i < reader.FieldCount; i++)
-                _fieldsByColumn[i] = modelDef.GetFieldByName(reader.GetName(i));
+                _fieldsByColumn[i] = modelDef.GetResultFieldByName(reader.GetName(i));
         }
 
         public object Read(IDataReader reader)

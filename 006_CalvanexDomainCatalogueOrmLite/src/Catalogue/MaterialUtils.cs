@@ -143,7 +143,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             var material = db.Select<Material>(e => e.Id == courseId).FirstOrDefault();
             if (material != null)
             {
-                db.Update<Branch>(new { material.Name, material.Code, material.DateIssued },
+                db.Update<Branch>(new { material.Name, MaterialBranchCode = material.Code, material.DateIssued },
                     b => b.UniqueId == material.MaterialId && b.UserMaterialBranchCreatorNodeId == nodeId &&
                                           b.Origin == BranchOrigin.Personal);
             }

@@ -69,5 +69,16 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Schema
 		public int? GeneratedFromNormativesUserMaterialBranchProfessionId { get; set; }
 
 		public int? GeneratedFromNormativesUserMaterialBranchExcerptId { get; set; }
+
+		/// <summary>
+		/// When a user-made branch was last changed (the user branch repositories write it, the
+		/// generated tests' SQL compares it).
+		/// </summary>
+		public DateTime? LastUpdate { get; set; }
+
+		/// <summary>
+		/// The issue date of the material of a personal branch, written when the material is turned on.
+		/// </summary>
+		public DateTime? DateIssued { get; set; }
 	}
 }
