@@ -4,6 +4,7 @@ using System.Linq;
 using Calvanex.Domain.Catalogue.OrmLite.GlobalStorage;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Common;
+using SmtpSettings = Calvanex.Domain.Catalogue.Entities.SmtpSettings;
 using Calvanex.Domain.Common.Nodes;
 using JALNOTIX.Core;
 using Xunit;
@@ -203,6 +204,33 @@ namespace Calvanex.Catalogue.Tests
             _nodes.DeleteByName(first.Name);
             Assert.Null(storage.Get<CatalogueFileInfo>(first.Id).FileName);
             Assert.Equal("other.json", storage.Get<CatalogueFileInfo>(second.Id).FileName);
+        }
+
+        [Fact]
+        public void SmtpSettings_AreKeptByNameAndTheCurrentOnesPerNode()
+        {
+            var node = AddNode();
+            var other = AddNode();
+            var smtp = new OrmLiteSmtpSettingsRepository(_db.Create());
+            Func<string, bool, SmtpSettings> settings = (name, forAll) => new SmtpSettings { Name = name, ServerName = "127.0.0.1", ServerPort = 2525, Upcoming = "7,1", EarlyAccessUpcoming = "3", Overdue = 2, ForAllNodes = forAll };
+            var first = smtp.Add(settings(Unique("smtp"), true));
+            var second = smtp.Add(settings(Unique("smtp"), true));
+
+            // Nothing current yet: settings with no id.
+            Assert.Equal(0, smtp.GetCurrent(node.Id).Id);
+            smtp.SetCurrent(node.Id, smtp.GetById(second));
+            Assert.Equal(second, smtp.GetCurrent(node.Id).Id);
+            Assert.Equal(0, smtp.GetCurrent(other.Id).Id);
+            Assert.Equal(new[] { 7, 1 }, smtp.GetById(smtp.GetCurrent(node.Id).Id).GetUpcommingAsInts());
+
+            smtp.Rename(first, "Main server");
+            Assert.Equal(first, smtp.GetSmtpSettingsByName("Main server").Id);
+            Assert.Equal(2525, smtp.GetSmtpSettingsByName("Main server").ServerPort);
+
+            // Only one settings row stays for all nodes.
+            smtp.UsSetForAllNodesFlagExcept(second);
+            Assert.False(smtp.GetById(first).ForAllNodes);
+            Assert.True(smtp.GetById(second).ForAllNodes);
         }
     }
 }
