@@ -60,9 +60,16 @@ namespace Calvanex.Courses
             this.Trainings = new EnumerableProvider<CourseTrainingReference>(new CourseTrainingReference[0]);
         }
 
+        public CourseTopic(string name, string description, IEnumerable<CourseQuestion> questions, IEnumerable<CourseDocumentReference> documents, IEnumerable<CoursePdfDocumentReference> pdfDocuments, IEnumerable<CourseScormReference> scorms, IEnumerable<CourseTrainingReference> trainings)
+            : this(name, description, questions, documents, scorms)
+        {
+            this.PdfDocuments = new EnumerableProvider<CoursePdfDocumentReference>(pdfDocuments);
+            this.Trainings = new EnumerableProvider<CourseTrainingReference>(trainings);
+        }
+
         public virtual string Name { get; protected set; }
         public virtual string Description { get; protected set; }
-        public virtual ICourseMemberProvider<CourseQuestion> Questions { get; protected set; }
+        public virtual ICourseMemberProvider<CourseQuestion> Questions { get; protected internal set; }
         public virtual ICourseMemberProvider<CourseDocumentReference> Documents { get; protected set; }
         public virtual ICourseMemberProvider<CourseScormReference> Scorms { get; protected set; }
         public virtual ICourseMemberProvider<CoursePdfDocumentReference> PdfDocuments { get; protected set; }

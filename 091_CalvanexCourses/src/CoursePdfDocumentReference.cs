@@ -13,6 +13,10 @@ namespace Calvanex.Courses
 			FileName = fileName;
 		}
 
+		public CoursePdfDocumentReference(string name, string fileName) : this(Guid.NewGuid(), 0, name, fileName)
+		{
+		}
+
 		public string Name { get; protected set; }
 
 		public string FileName { get; protected set; }

@@ -35,13 +35,19 @@ namespace Calvanex.Courses
         {
         }
 
+        public CourseQuestion(CourseTopic topic, string text, string help, string mainImg, CourseAnswerType answerType, CourseQuestionAnswer[] answers, IDictionary<string, string> images)
+            : this(topic, text, help, answerType, answers, images)
+        {
+            this.QuestionMainImg = mainImg;
+        }
+
         public virtual string Text { get; protected set; }
         public virtual string Help { get; protected set; }
         public virtual CourseAnswerType AnswerType { get; protected set; }
         public virtual CourseQuestionAnswer[] Answers { get; protected set; }
         public virtual CourseTopic Topic { get; private set; }
         public IDictionary<string, string> Images { get; private set; }
-        public string[] Tags { get; private set; }
+        public string[] Tags { get; internal set; }
         public string QuestionMainImg { get; private set; }
     }
 }

@@ -12,6 +12,10 @@ namespace Calvanex.Courses
 			Code = code;
 		}
 
+		public CourseTrainingReference(string code) : this(Guid.NewGuid(), 0, code)
+		{
+		}
+
 		public string Code { get; protected set; }
 	}
 }

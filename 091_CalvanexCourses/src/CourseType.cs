@@ -1,6 +1,7 @@
 namespace Calvanex.Courses {
 	public enum CourseType {
 		Course,
-		Normative
+		Normative,
+		Training
 	}
 }

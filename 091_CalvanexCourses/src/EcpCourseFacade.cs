@@ -97,6 +97,29 @@ namespace Calvanex.Courses
             CoursesCache.Remove(_cacheEntry);
         }
 
+        public void ClearCache()
+        {
+            var version = CourseInfo.Version;
+            ClearCache(CourseDirectory, version);
+            ClearCache(TicketsDirectory, version);
+            CoursesCache.Evict(this);
+        }
+
+        private static void ClearCache(PackageDirectory directory, int version)
+        {
+            if (directory == null)
+                return;
+            foreach (var member in directory.Members)
+            {
+                Guid id;
+                var subDirectory = member as PackageDirectory;
+                if (subDirectory != null)
+                    ClearCache(subDirectory, version);
+                else if (Guid.TryParse(member.Name, out id))
+                    CoursesCache.Evict(new UniqueObject(id, version));
+            }
+        }
+
         public Stream OpenStream()
         {
             if (CourseInfo.Source == CourseSource.CreatedByUser)

@@ -68,5 +68,11 @@ namespace Calvanex.Courses {
 		/// the package holds none under that code.
 		/// </summary>
 		IMaterialFacade GetTrainingFacadeByCode(string code);
+
+		/// <summary>
+		/// Drops the course and the members read from it from the courses cache (after its package was
+		/// written anew).
+		/// </summary>
+		void ClearCache();
 	}
 }

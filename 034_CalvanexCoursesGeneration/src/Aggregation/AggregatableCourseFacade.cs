@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Calvanex.Courses.Package;
 
 namespace Calvanex.Courses.Generation.Aggregation
 {

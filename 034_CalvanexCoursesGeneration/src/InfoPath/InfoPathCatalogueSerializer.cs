@@ -6,6 +6,9 @@ using Calvanex.Domain.Catalogue.Entities.Simple;
 
 namespace Calvanex.Courses.Generation.InfoPath
 {
+    // The catalogue's origin (Calvanex.Courses names a package's CourseSource of its own).
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
+
 	public class InfoPathCatalogueSerializer : InfoPathCatalogueSerializerBase
 	{
 		public InfoPathCatalogueSerializer( MaterialType materialType )
@@ -66,7 +69,7 @@ namespace Calvanex.Courses.Generation.InfoPath
 									CatalogueType = GetMaterialType( number ),
 									
 								};
-                                material.Origin = CourseSource.InfoPath;
+                                material.Origin = CourseSource.Commercial;
 								parent.SubNodes.Add( material );
 							}
 						}

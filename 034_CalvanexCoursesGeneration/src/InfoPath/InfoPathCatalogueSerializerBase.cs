@@ -13,6 +13,9 @@ using Calvanex.Domain.Common;
 
 namespace Calvanex.Courses.Generation.InfoPath
 {
+    // The catalogue's origin (Calvanex.Courses names a package's CourseSource of its own).
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
+
     /// <summary>
     /// Writes a catalogue of 2 to 4 container levels as an electronic-form XML document and reads
     /// it back. Derived classes supply how courses are read.
@@ -78,7 +81,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                     Name = areaName,
                     Order = (order++) * OrderMultiplier,
                     CatalogueType = this.MaterialType,
-                    Origin = CourseSource.InfoPath
+                    Origin = CourseSource.Commercial
                 };
 
                 if (rootNode != null)
@@ -111,7 +114,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                 if (objectGuid == default(Guid))
                     continue;
 
-                var node = new SimpleContainerBranch(parent) { UniqueId = objectGuid, Name = subObjectName, Order = (order++) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.InfoPath };
+                var node = new SimpleContainerBranch(parent) { UniqueId = objectGuid, Name = subObjectName, Order = (order++) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.Commercial };
                 parent.SubNodes.Add(node);
 
                 var coursesElement = subObject.Element(XName.Get("SubObjectCourses", Xmlns.My));
@@ -137,7 +140,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                 if (objectGuid == default(Guid))
                     continue;
 
-                var node = new SimpleContainerBranch(parent) { UniqueId = objectGuid, Name = objectName, Order = (order++) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.InfoPath };
+                var node = new SimpleContainerBranch(parent) { UniqueId = objectGuid, Name = objectName, Order = (order++) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.Commercial };
                 parent.SubNodes.Add(node);
 
                 var coursesElement = columnObject.Element(XName.Get("ObjectCourses", Xmlns.My));
@@ -176,7 +179,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                 return null;
 
             // The root's order comes from the material type, e.g. an enum value of 2 gives 20000.
-            return new SimpleContainerBranch { UniqueId = rootGuid, Name = rootNodeName, Order = ((int)this.MaterialType) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.InfoPath };
+            return new SimpleContainerBranch { UniqueId = rootGuid, Name = rootNodeName, Order = ((int)this.MaterialType) * OrderMultiplier, CatalogueType = this.MaterialType, Origin = CourseSource.Commercial };
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                 model2.Tags =
                     question.Descendants(XName.Get("qtags", My))
                         .Where(t => !string.IsNullOrWhiteSpace(t.Value))
-                        .Select(t => t.Value.Trim()).ToList();
+                        .Select(t => t.Value.Trim()).ToArray();
                 questionsList.Add(model2);
             }
         }

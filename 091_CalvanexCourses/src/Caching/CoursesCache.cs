@@ -40,6 +40,20 @@ namespace Calvanex.Courses.Caching {
 			}
 		}
 
+		/// <summary>
+		/// Takes the entry of the key out of the cache, so that the next read loads it anew.
+		/// </summary>
+		public static void Evict(IUnique key) {
+			_cleanUpSync.EnterReadLock();
+			try {
+				CoursesCacheEntry entry;
+				if (_cache.TryRemove(key, out entry))
+					entry.Recycle();
+			} finally {
+				_cleanUpSync.ExitReadLock();
+			}
+		}
+
 		public static CoursesCacheEntry Add(IUnique unique) {
 			CoursesCacheEntry entry;
 			_cleanUpSync.EnterReadLock();

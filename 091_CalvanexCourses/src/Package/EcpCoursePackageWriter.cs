@@ -241,6 +241,21 @@ namespace Calvanex.Courses.Package
             AddFile(partition, targetPath, (int)offset, (int)length);
         }
 
+        /// <summary>
+        /// Writes bytes already encrypted with this package's crypto service (a file's pure part).
+        /// </summary>
+        public void WritePureStream(PackagePartitionType partition, Stream stream, string targetPath)
+        {
+            EnsureNotFinalized(partition);
+
+            var offset = _file.Position;
+            if (stream.CanSeek) stream.Seek(0, SeekOrigin.Begin);
+            stream.CopyTo(_file);
+            var length = _file.Position - offset;
+
+            AddFile(partition, targetPath, (int)offset, (int)length);
+        }
+
         public void WriteSymlink(PackagePartitionType partition, string fileName, string aliasTo)
         {
             EnsureNotFinalized(partition);

@@ -10,6 +10,7 @@ namespace Calvanex.Courses.Package {
 		void WriteFile(PackagePartitionType partition, string filePath, string targetPath);
 		void WriteDirectory(PackagePartitionType partition, string directoryPath, string targetPath);
 		void WriteStream(PackagePartitionType partition, Stream stream, string targetPath);
+		void WritePureStream(PackagePartitionType partition, Stream stream, string targetPath);
 		void WriteBytes(PackagePartitionType partition, byte[] bytes, string targetPath);
 		void WriteText(PackagePartitionType partition, string text, string targetPath);
 		void WriteSymlink(PackagePartitionType partition, string fileName, string aliasTo);

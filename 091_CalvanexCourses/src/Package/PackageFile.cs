@@ -65,6 +65,23 @@ namespace Calvanex.Courses.Package
             return new CryptoStream(sourceStream, _cryptoService.CreateCryptoTransform(CryptoDirection.Decrypt), CryptoStreamMode.Read);
         }
 
+        /// <summary>
+        /// The file's stored (still encrypted) bytes, to be copied as they are into another package.
+        /// </summary>
+        public Stream OpenPurePart()
+        {
+            var input = File.Open(_packageName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            return new ChildCryptoStream(input, Offset, Length);
+        }
+
+        /// <summary>
+        /// Offset of the file's data in the package (a tickets file's marker byte stands just before it).
+        /// </summary>
+        public long GetOffset()
+        {
+            return Offset;
+        }
+
         public TObject AsObject<TObject>()
         {
             using(var stream = OpenUnbuffered())

@@ -2,9 +2,10 @@ namespace Calvanex.Courses.Package {
 	public enum PackagePartitionType {
 		Course,
 		Tickets,
-		Main,
-		PrimaryPartition,
-		RESTRICTED,
-		SecondaryPartition
+		// Other names of the two partitions, as the course generator's writers name them.
+		Main = Course,
+		PrimaryPartition = Course,
+		RESTRICTED = Course,
+		SecondaryPartition = Tickets
 	}
 }

@@ -126,6 +126,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
             get { return GetValue(f => f.FileName); }
         }
 
+        public virtual void ClearCache()
+        {
+            GetValue<object>(f => { f.ClearCache(); return null; });
+        }
+
         void IDisposable.Dispose() { }
 
         Stream IReference.OpenStream()

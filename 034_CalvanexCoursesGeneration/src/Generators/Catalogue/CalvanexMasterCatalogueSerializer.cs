@@ -12,6 +12,9 @@ using ServiceStack.OrmLite;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue
 {
+    // The catalogue's origin (Calvanex.Courses names a package's CourseSource of its own).
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
+
 	/// <summary>
 	/// Reads a normative catalogue whose course numbers are document ids in the master database.
 	/// Writing is not supported. The instance owns its connection and disposes it.
@@ -62,7 +65,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 					Name = doc.Name,
 					Order = order++ * OrderMultiplier,
 					CatalogueType = MaterialType,
-					Origin = CourseSource.MasterDb,
+					Origin = CourseSource.Commercial,
 				};
 				parent.SubNodes.Add(nbranch);
 			}

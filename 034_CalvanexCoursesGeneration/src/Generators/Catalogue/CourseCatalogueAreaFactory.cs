@@ -157,7 +157,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 				return null;
 			}
 
-			var courseType = courseStorageInfo.IsTraining ? MaterialType.SelfTraining : MaterialType.Course;
+			var courseType = courseStorageInfo.IsTraining ? CourseType.Training : CourseType.Course;
 			var version = GetVersionInfo(courseNumber);
 
 			var info = new CourseInfo(
@@ -166,7 +166,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 				DateTime.Now,
 				courseNumber,
 				CatalogueValueReader.Default.CourseName(element),
-				CourseSource.Course,
+				CourseSource.Commercial,
 				courseType,
 				new[] { new CourseAreaReference(parentArea, areaCode, order) },
 				false

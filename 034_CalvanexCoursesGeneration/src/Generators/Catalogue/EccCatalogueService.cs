@@ -33,7 +33,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 			}
 			var document = XDocument.Load(input);
 
-			var factory = new CatalogueDtoFactory(storageInfo, encrypted: true);
+			var factory = new CatalogueDtoFactory(storageInfo, true);
 			var dto = factory.CreateCatalogue(document, type);
 
 			using (var writer = CreateWriter(output))

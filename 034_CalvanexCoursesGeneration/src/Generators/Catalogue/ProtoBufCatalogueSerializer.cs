@@ -8,9 +8,13 @@ using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Simple;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue
 {
+    // The catalogue's origin (Calvanex.Courses names a package's CourseSource of its own).
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
+
 	/// <summary>
 	/// Maps catalogue trees to and from SccCatalogueDto and stores them with protobuf.
 	/// </summary>

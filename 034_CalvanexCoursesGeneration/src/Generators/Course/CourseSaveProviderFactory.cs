@@ -41,7 +41,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
 			{
 				// Trainings get .etp and everything else gets .ecp. For example, code A1 becomes
 				// A1.ecp in outputDirectory.
-				string extension = info.Type == Domain.Catalogue.MaterialType.Training ? "etp" : "ecp";
+				string extension = info.Type == CourseType.Training ? "etp" : "ecp";
 				var outputPath = Path.Combine(outputDirectory, info.Code + "." + extension);
 				yield return new CourseSaveProvider(storageInfo.GetStorageCourseInfo(info.Code), outputPath, _encrypted, info);
 			}

@@ -537,7 +537,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
 
             // A null code is stored as an empty string.
             CourseInfo info = new CourseInfo(facade.NewUniqueId, facade.NewVersion, DateTime.Now, facade.Code ?? string.Empty, facade.Name,
-                CourseSource.FormulatedCourse, MaterialType.Test, new[] {facade.ParentNode}, false);
+                CourseSource.GeneratedByUser, CourseType.Course, new[] {facade.ParentNode}, false);
 
             TestGenerationResult result = new TestGenerationResult
             {
@@ -574,7 +574,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
                     // The keys are the topic question lists filled by the loop above, so this must
                     // run after the questions are written. Every topic must be an
                     // AggregatableNormativeTestTopic, or the cast throws.
-                    foreach (TicketDto ticket in generator.GenerateTickets(facade.NewTopics.ToDictionary(k => k.NewTopic.Questions,
+                    foreach (TicketDto ticket in generator.GenerateTickets(facade.NewTopics.ToDictionary(k => (IEnumerable<Guid>)k.NewTopic.Questions,
                         v => new QuestionGroupInfo {Value = ((AggregatableNormativeTestTopic)v).Percent, OwnerName = v.NewTopic.Name}), false))
                     {
                         writer.WriteObject(PackagePartitionType.Tickets, "/" + ticket.Id, ticket);
@@ -610,7 +610,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
             List<AggregationCourseTicket> tickets = GenerateTickets(generator, distribution).ToList();
 
             CourseInfo info = new CourseInfo(test.Id, test.Version, DateTime.Now, string.Empty, test.Name,
-                CourseSource.Generate, MaterialType.Test, new[] { test.ParentNode }, false);
+                CourseSource.GeneratedByUser, CourseType.Course, new[] { test.ParentNode }, false);
 
             List<AggregatableQuestion> questions = tickets
                 .SelectMany(t => t.Questions)

@@ -10,11 +10,16 @@ using System.Xml.Linq;
 using Calvanex.Courses.Generation.Html;
 using Calvanex.Courses;
 using Calvanex.Courses.Package;
+using Calvanex.Courses.Model.Dto;
 using Calvanex.Courses.Security;
 using MySql.Data.MySqlClient;
 
 namespace Calvanex.Courses.Generation.Generators.Normative
 {
+	// A normative's items and headings are written in the form its reader (EnpNormativeFacade) reads.
+	using DocumentItemDto = Calvanex.Courses.Stubs.DocumentItemStub;
+	using DocumentHeadingDto = Calvanex.Courses.Stubs.DocumentHeadingStub;
+
 	/// <summary>
 	/// Exports one document. The prefix and id maps are reset by each GenerateNormative call.
 	/// </summary>

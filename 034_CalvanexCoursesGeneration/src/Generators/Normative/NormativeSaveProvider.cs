@@ -60,8 +60,8 @@ namespace Calvanex.Courses.Generation.Generators.Normative
                             DateTime.Now,
                             d.Field<string>("CODE"),
                             d.Field<string>("NAME"),
-                            CourseSource.Courses,
-                            MaterialType.Normative,
+                            CourseSource.Commercial,
+                            CourseType.Normative,
                             Areas.ToArray(),
                             false)).FirstOrDefault();
                 }

@@ -72,7 +72,7 @@ namespace Calvanex.Courses.Generation.Storage.Stream
 		CourseInfo ISelfContainedCourseSourcesInfo.CreateCourseInfo(InfoPathCourseDom dom)
 		{
 			// Ticks cast to int keeps only the low 32 bits, so the value can be negative.
-			var info = new CourseInfo(_guid, _version, DateTime.Now, dom.Code, dom.Name, CourseSource.Radoc,MaterialType.CalvanexManager, new[] { new CourseAreaReference(CourseArea.PersonalUploadedExamArea, null, (int)DateTime.Now.Ticks) }, dom.IsQuestionnaire);
+			var info = new CourseInfo(_guid, _version, DateTime.Now, dom.Code, dom.Name, CourseSource.CreatedByUser, CourseType.Course, new[] { new CourseAreaReference(CourseArea.PersonalUploadedExamArea, null, (int)DateTime.Now.Ticks) }, dom.IsQuestionnaire);
 			// A fresh hash per call, so two calls never give equal hashes.
 			info.Params["hash"] = Guid.NewGuid().ToString();
 			return info;

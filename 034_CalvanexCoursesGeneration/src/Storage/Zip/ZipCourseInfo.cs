@@ -206,7 +206,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 
 		CourseInfo ISelfContainedCourseSourcesInfo.CreateCourseInfo(InfoPathCourseDom dom)
 		{
-			return new CourseInfo(_guid, _version, DateTime.Now, dom.Code, dom.Name, Domain.Catalogue.CourseSource.Package, Domain.Catalogue.MaterialType.Normal,
+			return new CourseInfo(_guid, _version, DateTime.Now, dom.Code, dom.Name, CourseSource.CreatedByUser, CourseType.Course,
 				new[] { new CourseAreaReference(CourseArea.PersonalUploadedExamArea, null, (int)DateTime.Now.Ticks) }, dom.IsQuestionnaire)
 			{
 				Params = { ["sourceType"] = ".zip", ["hash"] = Guid.NewGuid().ToString() }

@@ -5,6 +5,9 @@ using System.Collections.Generic;
 
 namespace Calvanex.Courses.Generation.Generators.Catalogue.Dto
 {
+    // The catalogue's origin (Calvanex.Courses names a package's CourseSource of its own).
+    using CourseSource = Calvanex.Domain.Catalogue.CourseSource;
+
     /// <summary>
     /// Wire form of a whole catalogue. Only container branches sit at the top level; material
     /// branches can appear only inside SubNodes.
