@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Calvanex.Core;
+using Calvanex.Courses;
+using Calvanex.Courses.Generation.Generators.Course;
+using Calvanex.Courses.Generation.Tickets;
+using Calvanex.Courses.Model.Dto;
+using Calvanex.Courses.Package;
+using Calvanex.Courses.Security;
+using Calvanex.Domain.Catalogue;
+using Xunit;
+
+namespace CoursesTests
+{
+    using CourseSource = Calvanex.Courses.CourseSource;
+    using EcpCourseService = Calvanex.Courses.Generation.Generators.Course.EcpCourseService;
+
+    /// <summary>
+    /// Course packages (.ecp) written by 091's writer and read back by its loader and facade, and
+    /// tickets generated into a new package by 034's course service, as the course manager runs it.
+    /// </summary>
+    public class CoursePackageTests : IDisposable
+    {
+        // The cipher of a package comes from a distribution id; these tests use an id of their own.
+        private static readonly byte[] DistributionId = { 0x11, 0x22, 0x33, 0x44, 0x55, 0x66, 0x77, 0x88 };
+
+        private readonly string _dir;
+        private readonly ICryptoService _crypto = new CryptoService(DistributionId);
+
+        private readonly Guid _courseId = Guid.NewGuid();
+        private readonly Guid _topicA = Guid.NewGuid();
+        private readonly Guid _topicB = Guid.NewGuid();
+        private readonly List<Guid> _questionsA = Enumerable.Range(0, 3).Select(i => Guid.NewGuid()).ToList();
+        private readonly List<Guid> _questionsB = Enumerable.Range(0, 2).Select(i => Guid.NewGuid()).ToList();
+        private readonly Guid _ticket = Guid.NewGuid();
+
+        public CoursePackageTests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "calvanex-courses-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        private string WriteCourse(string name)
+        {
+            var path = Path.Combine(_dir, name + ".ecp");
+            using (var writer = new EcpCoursePackageWriter(path, _crypto, true))
+            {
+                var info = new CourseInfo(_courseId, 1, DateTime.Now, "C-1", "Fire safety", CourseSource.Commercial, CourseType.Course,
+                    new[] { new CourseAreaReference(CourseArea.PersonalUploadedExamArea, null, 1) }, false);
+                writer.WriteObject(PackagePartitionType.Course, "/.info", info);
+                WriteTopic(writer, _topicA, "Topic 1. Exits", _questionsA);
+                WriteTopic(writer, _topicB, "Topic 2. Extinguishers", _questionsB);
+                writer.FinalizePartition(PackagePartitionType.Course);
+
+                writer.WriteObject(PackagePartitionType.Tickets, "/.info", new TicketsInfo());
+                writer.WriteObject(PackagePartitionType.Tickets, "/" + _ticket,
+                    new TicketDto { Id = _ticket, Number = 1, Questions = new List<Guid> { _questionsA[0], _questionsB[0] } });
+            }
+            return path;
+        }
+
+        private static void WriteTopic(ICoursePackageWriter writer, Guid topicId, string name, IList<Guid> questions)
+        {
+            writer.WriteObject(PackagePartitionType.Course, "/topics/" + topicId,
+                new TopicDto { Id = topicId, Name = name, Questions = questions.ToList() });
+            for (int i = 0; i < questions.Count; i++)
+            {
+                writer.WriteObject(PackagePartitionType.Course, "/questions/" + questions[i], new QuestionDto
+                {
+                    Id = questions[i],
+                    Topic = topicId,
+                    Text = name + ": question " + (i + 1),
+                    AnswerType = CourseAnswerType.Single,
+                    Answers = new[] { new CourseQuestionAnswer(1, "yes", true), new CourseQuestionAnswer(2, "no", false) },
+                    Version = 1
+                });
+            }
+        }
+
+        private EcpCourseService CreateService()
+        {
+            return new EcpCourseService(_crypto, new FileCoursesRepository(new EcpCourseLoader(_crypto, _dir), _dir));
+        }
+
+        [Fact]
+        public void Package_written_by_the_writer_is_read_back_by_the_loader()
+        {
+            var path = WriteCourse("read");
+
+            using (var facade = new EcpCourseLoader(_crypto, _dir).Load(path))
+            {
+                Assert.Equal(_courseId, facade.CourseInfo.Id);
+                Assert.Equal("Fire safety", facade.CourseInfo.Name);
+                Assert.Equal(CourseSource.Commercial, facade.CourseInfo.Source);
+                Assert.Equal(2, facade.Topics.Count);
+                Assert.Equal(5, facade.Questions.Count);
+
+                var topic = facade.Topics.GetById(_topicB);
+                Assert.Equal("Topic 2. Extinguishers", topic.Name);
+                Assert.Equal(_questionsB, topic.Questions.Select(q => q.Id).ToList());
+
+                var question = facade.Questions.GetById(_questionsA[2]);
+                Assert.Equal("Topic 1. Exits: question 3", question.Text);
+                Assert.Equal(new[] { true, false }, question.Answers.Select(a => a.IsCorrect).ToArray());
+
+                var ticket = facade.Tickets.GetById(_ticket);
+                Assert.Equal(new[] { _questionsA[0], _questionsB[0] }, ticket.Questions.Select(q => q.Id).ToArray());
+            }
+        }
+
+        [Fact]
+        public void Package_cannot_be_read_with_another_distribution_cipher()
+        {
+            var path = WriteCourse("other-cipher");
+            var other = new CryptoService(new byte[] { 0x99, 0x98, 0x97, 0x96 });
+
+            Assert.ThrowsAny<Exception>(() =>
+            {
+                using (var reader = new EcpCoursePackageReader(path, other))
+                    reader.OpenPartition(PackagePartitionType.Course).GetFile("/.info").AsObject<CourseInfo>();
+            });
+        }
+
+        [Fact]
+        public void Writer_refuses_tickets_before_the_course_and_writes_into_no_finalized_partition()
+        {
+            var path = Path.Combine(_dir, "order.ecp");
+            using (var writer = new EcpCoursePackageWriter(path, _crypto, true))
+            {
+                Assert.Throws<InvalidOperationException>(() =>
+                    writer.WriteObject(PackagePartitionType.Tickets, "/.info", new TicketsInfo()));
+                Assert.Throws<InvalidOperationException>(() =>
+                    writer.FinalizePartition(PackagePartitionType.Tickets));
+                Assert.Throws<InvalidOperationException>(() =>
+                    writer.WriteSymlink(PackagePartitionType.Course, "/missing", "/alias"));
+
+                writer.WriteObject(PackagePartitionType.Course, "/.info", new TicketsInfo());
+                writer.FinalizePartition(PackagePartitionType.Course);
+                Assert.Throws<InvalidOperationException>(() =>
+                    writer.WriteText(PackagePartitionType.Course, "late", "/late.txt"));
+            }
+        }
+
+        [Fact]
+        public void Tickets_are_generated_into_a_new_package_by_topic_question_counts()
+        {
+            var path = WriteCourse("source");
+            var newPath = Path.Combine(_dir, "generated.ecp");
+            var generator = new DefaultTicketGenerator(4, 3, 1, TopicDistributionType.TicketsCountRatio);
+
+            CreateService().GenerateTickets(path, newPath, 2, generator,
+                new Dictionary<Guid, double> { { _topicA, 2 }, { _topicB, 1 } }, TopicDistributionType.TicketsCountRatio);
+
+            using (var reader = new EcpCoursePackageReader(newPath, _crypto))
+            using (var facade = new EcpCourseFacade(reader))
+            {
+                Assert.Equal(2, facade.CourseInfo.Version);
+                Assert.Equal(_courseId, facade.CourseInfo.Id);
+                // The course's files were copied as they are stored and still read with the cipher.
+                Assert.Equal("Topic 2. Extinguishers", facade.Topics.GetById(_topicB).Name);
+                Assert.Equal("Topic 1. Exits: question 2", facade.Questions.GetById(_questionsA[1]).Text);
+                Assert.Equal("3", facade.TicketsInfo.Params["QuestionsInTicket"]);
+
+                var tickets = facade.Tickets.ToList();
+                Assert.Equal(4, tickets.Count);
+                Assert.Equal(new[] { 1, 2, 3, 4 }, tickets.Select(t => t.Number).OrderBy(n => n).ToArray());
+                foreach (var ticket in tickets)
+                {
+                    var ids = ticket.Questions.Select(q => q.Id).ToList();
+                    Assert.Equal(3, ids.Distinct().Count());
+                    Assert.Equal(2, ids.Count(_questionsA.Contains));
+                    Assert.Equal(1, ids.Count(_questionsB.Contains));
+                }
+            }
+        }
+
+        [Fact]
+        public void Ticket_generation_fails_on_a_topic_short_of_questions_and_leaves_no_package()
+        {
+            var path = WriteCourse("short");
+            var newPath = Path.Combine(_dir, "short-generated.ecp");
+            var service = CreateService();
+
+            // More questions asked of a topic than it holds (by count).
+            Assert.Throws<NotEnoughTopicQuestionsException>(() =>
+                service.GenerateTickets(path, newPath, 2, new DefaultTicketGenerator(2, 2, 1, TopicDistributionType.TicketsCountRatio),
+                    new Dictionary<Guid, double> { { _topicB, 3 } }, TopicDistributionType.TicketsCountRatio));
+            Assert.False(File.Exists(newPath));
+
+            // A ticket larger than all the questions of the chosen topics.
+            Assert.Throws<NotEnoughQuestionsException>(() =>
+                service.GenerateTickets(path, newPath, 2, new DefaultTicketGenerator(2, 3, 1, TopicDistributionType.TicketsCountRatio),
+                    new Dictionary<Guid, double> { { _topicB, 2 } }, TopicDistributionType.TicketsCountRatio));
+            Assert.False(File.Exists(newPath));
+
+            // An unknown topic.
+            Assert.Throws<TopicDoesNotExistException>(() =>
+                service.GenerateTickets(path, newPath, 2, new DefaultTicketGenerator(2, 3, 1, TopicDistributionType.TicketsCountRatio),
+                    new Dictionary<Guid, double> { { Guid.NewGuid(), 1 } }, TopicDistributionType.TicketsCountRatio));
+            Assert.False(File.Exists(newPath));
+        }
+
+        [Fact]
+        public void Deleting_all_tickets_marks_them_deleted_in_place()
+        {
+            var path = WriteCourse("delete");
+
+            CreateService().DeleteAllTickets(path);
+
+            using (var reader = new EcpCoursePackageReader(path, _crypto))
+            using (var facade = new EcpCourseFacade(reader))
+            {
+                Assert.Equal(0, facade.Tickets.Count);
+                Assert.True(facade.TicketsDirectory.GetFile("/" + _ticket).Deleted);
+                Assert.Equal(5, facade.Questions.Count);
+            }
+        }
+    }
+}
