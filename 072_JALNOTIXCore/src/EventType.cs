@@ -37,6 +37,7 @@ namespace JALNOTIX.Core
         PullRosMinTrudPackageResult = 28,
         FlushAbsenceOfEmployeeMark = 29,
         FinishProfilesAfterProctoringResultHasBeenReceived = 30,
-        FinishTimeOutAttemptsAndProfiles = 31
+        FinishTimeOutAttemptsAndProfiles = 31,
+        NotificationEmailBatchScheduled = 32
     }
 }

@@ -11,6 +11,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
     using Calvanex.Domain.Catalogue;
     using Calvanex.Courses.Security;
     using Calvanex.Courses;
+    using Calvanex.Courses.Extensions;
 
     /// <summary>
     /// Copies every multimedia file of one SCORM material into the media store, under a folder
@@ -54,7 +55,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
             IMaterialFacade materialFacade;
 
-            Calvanex.Courses.Packages.PackageDirectory materialDirectory;
+            Calvanex.Courses.Package.PackageDirectory materialDirectory;
 
             // Trainings and courses are loaded by different repositories, but both expose a
             // package directory to read files from.

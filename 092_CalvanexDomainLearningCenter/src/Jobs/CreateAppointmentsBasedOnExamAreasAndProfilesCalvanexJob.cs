@@ -3,6 +3,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
     using System.IO;
     using System.Linq;
     using System.Text;
+    using ServiceStack;
 
     using JALNOTIX.Core.Data;
     using JALNOTIX.Core.Jobs;
