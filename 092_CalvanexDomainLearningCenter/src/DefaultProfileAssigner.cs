@@ -319,7 +319,7 @@ namespace Calvanex.Domain.LearningCenter
         private void AssignProfiles(List<EmployeeProfile> assignedProfiles,
             IEnumerable<AssignProfiles4Employee> assignProfiles4Employees)
         {
-            ICollection<ProfileWithOnlyAlternativeName> profiles = _disconnectedProfileWithOnlyAlternativeNameRepository.GetAll();
+            ICollection<ProfileWithOnlyAlternativeName> profiles = _disconnectedProfileWithOnlyAlternativeNameRepository.GetAll(null);
 
             // With no profiles nothing is linked, but the employees are still uploaded.
             if (profiles == null || !profiles.Any()) return;
