@@ -1,0 +1,25 @@
+using Calvanex.Domain.LearningCenter.Views;
+using FluentNHibernate.Mapping;
+
+namespace Calvanex.Domain.LearningCenter
+{
+    /// <summary>
+    /// The EmployeeProfileCache view: read only, and no table is made for it (the schema initializer
+    /// creates the view).
+    /// </summary>
+    public class EmployeeProfileCacheMapping : ClassMap<EmployeeProfileCache>
+    {
+        public EmployeeProfileCacheMapping()
+        {
+            Table("EmployeeProfileCache");
+            ReadOnly();
+            SchemaAction.None();
+            Id(e => e.Id);
+            Map(e => e.EmployeeId);
+            Map(e => e.ProfileId);
+            Map(e => e.Changed);
+            Map(e => e.Periodicity);
+            Map(e => e.Priority);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Calvanex.Domain.LearningCenter.Views;
+using FluentNHibernate.Mapping;
+
+namespace Calvanex.Domain.LearningCenter
+{
+    /// <summary>
+    /// The FinishedCoursesByProfile view: read only, and no table is made for it (the schema
+    /// initializer creates the view).
+    /// </summary>
+    public class FinishedCoursesByProfileMapping : ClassMap<FinishedCoursesByProfile>
+    {
+        public FinishedCoursesByProfileMapping()
+        {
+            Table("FinishedCoursesByProfile");
+            ReadOnly();
+            SchemaAction.None();
+            Id(e => e.Id);
+            Map(e => e.MaterialUniqueId);
+            Map(e => e.AttemptId);
+            Map(e => e.FinishProfilesAfterProctoringResultReceived);
+            Map(e => e.ProctoringStatus);
+            Map(e => e.ConcreteEmployeeId);
+            Map(e => e.ProfileId);
+            Map(e => e.FinishTime);
+            Map(e => e.IsPassed);
+        }
+    }
+}
