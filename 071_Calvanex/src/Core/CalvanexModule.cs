@@ -12,17 +12,20 @@ namespace Calvanex.Core
     /// </summary>
     public abstract class CalvanexModule : AspNetModule
     {
-        private readonly Lazy<IModulePluginsContext> _plugins;
+        private Lazy<IModulePluginsContext> _plugins;
         private readonly Lazy<IModuleActivationContext> _activation;
 
         protected CalvanexModule(IModuleContext context, IModuleKernel kernel)
             : base(context, kernel)
         {
-            _plugins = new Lazy<IModulePluginsContext>(CreatePluginsContext);
             _activation = new Lazy<IModuleActivationContext>(CreateActivationContext);
         }
 
-        public IModulePluginsContext Plugins => _plugins.Value;
+        /// <summary>
+        /// Also read while the base constructor creates the database context (before this class's
+        /// constructor has run), so the lazy value is made on first read.
+        /// </summary>
+        public IModulePluginsContext Plugins => (_plugins ?? (_plugins = new Lazy<IModulePluginsContext>(CreatePluginsContext))).Value;
 
         public IModuleActivationContext Activation => _activation.Value;
 

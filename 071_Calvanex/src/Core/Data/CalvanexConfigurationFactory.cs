@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FluentNHibernate;
 using FluentNHibernate.Automapping;
+using FluentNHibernate.Cfg;
+using FluentNHibernate.Diagnostics;
 using FluentNHibernate.Conventions;
 using FluentNHibernate.Conventions.Helpers;
+using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 
 namespace Calvanex.Core.Data
@@ -51,6 +55,47 @@ namespace Calvanex.Core.Data
         {
             CalvanexConfigurationCreateContext context = ctx as CalvanexConfigurationCreateContext;
             return context.Plugins.Select(t => t.Context.Assembly).Concat(Enumerable.Repeat(ctx.Assembly, 1));
+        }
+
+        /// <summary>
+        /// Automaps the entities of the entity assemblies and the additional types, with the
+        /// overrides their assemblies hold (an override of a type that is not mapped does nothing).
+        /// </summary>
+        protected override void ConfigureMapping(NHibernateConfigurationCreateContext ctx, MappingConfiguration mapping)
+        {
+            var types = GetEntityAssemblies(ctx).SelectMany(a => a.GetExportedTypes()).Concat(AdditionalTypes()).Distinct().ToList();
+            var autoMappingConfiguration = (IAutomappingConfiguration)Activator.CreateInstance(ctx.AutoMappingConfiguration);
+            var model = AutoMap.Source(new TypeListSource(types), autoMappingConfiguration)
+                .Alterations(a => AddManyToManyOnSelfAlterations(a, types.Where(t => typeof(IEntity).IsAssignableFrom(t))));
+            foreach (var assembly in types.Select(t => t.Assembly).Distinct())
+                model.UseOverridesFromAssembly(assembly);
+            mapping.AutoMappings.Add(model
+                .Conventions.Setup(ctx.DbConfiguration.SetupSpecificConventions)
+                .Conventions.Setup(SetConventions));
+        }
+
+        private class TypeListSource : ITypeSource
+        {
+            private readonly IEnumerable<Type> _types;
+
+            public TypeListSource(IEnumerable<Type> types)
+            {
+                _types = types;
+            }
+
+            public IEnumerable<Type> GetTypes()
+            {
+                return _types;
+            }
+
+            public void LogSource(IDiagnosticLogger logger)
+            {
+            }
+
+            public string GetIdentifier()
+            {
+                return "CalvanexConfigurationFactory";
+            }
         }
 
         #endregion
