@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using Calvanex.Briefing.Domain;
+using Calvanex.Core.Update;
+using JALNOTIX.Core;
+using JALNOTIX.Core.Data.NHibernate;
+using NHibernate.Tool.hbm2ddl;
+using Xunit;
+
+namespace Calvanex.Briefing.Tests
+{
+    /// <summary>
+    /// The briefing module loaded as the executing module (as the update runs it) on a node of its
+    /// own, its schema made by the module's automapping and schema initializer.
+    /// </summary>
+    public class ExecutingBriefingModule : IDisposable
+    {
+        public readonly BriefingModule Module;
+        public readonly string Schema;
+
+        public ExecutingBriefingModule()
+        {
+            Installation.Ensure();
+            var node = new NodeData(Guid.NewGuid(), "p" + Guid.NewGuid().ToString("N").Substring(0, 8), "test");
+            Module = (BriefingModule)new BriefingModuleFactory().CreateModule(node, typeof(ExecutingBriefingModule).Assembly, ModuleLoadFlags.ExecutingModule | ModuleLoadFlags.Local, ModuleDatabaseProvider.PostgreSql);
+            Schema = Module.Context.Name + "." + node.Name;
+            Directory.CreateDirectory(Module.Context.Location);
+
+            var database = (BriefingModuleDatabaseContext)Module.Database;
+            new SchemaExport(database.GetConfiguration()).Create(false, true);
+            ((BriefingSchemaInitializer)database.GetSchemaInitializer()).Initialize(database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory, true, false);
+            database.GetSessionManager().Release();
+        }
+
+        public object Scalar(string sql)
+        {
+            return Installation.Scalar("SET search_path TO \"" + Schema + "\"; " + sql);
+        }
+
+        public void Dispose()
+        {
+            ((ISessionManagerProvider)Module.Database).GetSessionManager().Release();
+            Installation.DropSchema(Schema);
+        }
+    }
+
+    /// <summary>
+    /// An update policy run as the update runs it: the module is loaded, then the policy's
+    /// AfterModuleLoaded changes the module's schema and data and merges the new config files the
+    /// update brought (the installation's JALNOTIX.Invoker.exe.new.config, the module's web.new.config).
+    /// </summary>
+    public class UpdatePolicyTests : IClassFixture<ExecutingBriefingModule>
+    {
+        private readonly ExecutingBriefingModule _f;
+        private readonly string _invokerNewConfig;
+        private readonly string _webNewConfig;
+
+        public UpdatePolicyTests(ExecutingBriefingModule fixture)
+        {
+            _f = fixture;
+            _invokerNewConfig = Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.new.config");
+            _webNewConfig = Path.Combine(_f.Module.Context.Location, "web.new.config");
+        }
+
+        private const string NewConfig = "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings><add key=\"from\" value=\"3.6.3\" /></appSettings></configuration>";
+
+        private static IUpdatePolicy Policy_3_6_2_To_3_6_3()
+        {
+            return new Calvanex.Briefing.UpdatePolicies.From_3_6_2_To_3_6_3.Policy();
+        }
+
+        [Fact]
+        public void Policy_3_6_2_To_3_6_3_AddsTheTerminalsMobileLoginColumn_AndTakesTheNewConfigs()
+        {
+            // A 3.6.2 database: terminals without the mobile login flag.
+            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
+            File.WriteAllText(_invokerNewConfig, NewConfig);
+            File.WriteAllText(_webNewConfig, NewConfig);
+
+            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module);
+
+            Assert.Equal(false, _f.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
+            Assert.Contains("3.6.3", File.ReadAllText(Path.Combine(_f.Module.Context.Location, "web.config")));
+            Assert.Contains("3.6.3", File.ReadAllText(Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.config")));
+
+            // Run again on the updated schema: the column is there, nothing changes.
+            _f.Scalar("UPDATE terminal SET allowloginfrommobile = true");
+            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module);
+            Assert.Equal(true, _f.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
+        }
+
+        [Fact]
+        public void Policy_WithoutTheNewConfigOfTheUpdate_Fails()
+        {
+            File.Delete(_invokerNewConfig);
+            File.Delete(_webNewConfig);
+
+            var error = Assert.Throws<InvalidOperationException>(() => Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module));
+            Assert.Contains("JALNOTIX.Invoker.exe.new.config", error.Message);
+        }
+    }
+}
