@@ -15,7 +15,7 @@ namespace Calvanex.Briefing.Tests
     /// <summary>
     /// The briefing module as its factory creates it (this assembly as the module's own), its
     /// database on a node (and so a schema) of this test's own: the tables exported from the
-    /// module's automapping, then its schema initializer's indexes, views and column changes;
+    /// module's automapping, then its schema initializer (indexes, views, column changes and first data);
     /// entities saved and read back through the module's repositories and units of work.
     /// </summary>
     public class BriefingStoreTests : IDisposable
@@ -35,7 +35,7 @@ namespace Calvanex.Briefing.Tests
         {
             var database = (BriefingModuleDatabaseContext)_module.Database;
             new SchemaExport(database.GetConfiguration()).Create(false, true);
-            ((BriefingSchemaInitializer)database.GetSchemaInitializer()).Initialize(database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory, true, false);
+            database.GetSchemaInitializer().InitializeBeforeNodeCreated(_node, "ru-RU", database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory);
             database.GetSessionManager().Release();
             return database;
         }
@@ -68,6 +68,7 @@ namespace Calvanex.Briefing.Tests
                     IsComplete = true,
                     AttemptNumber = 1
                 });
+                repositories.CreateFor<Journal, int>().Save(new Journal { Name = "Workplace journal", TemplatePath = "workplace.xslt", IsUserTemplate = true });
                 uow.Commit();
             }
             database.GetSessionManager().Release();
@@ -83,6 +84,11 @@ namespace Calvanex.Briefing.Tests
                 Assert.Equal(actualDate, entry.ActualDate);
                 Assert.Equal(BriefingType.Primary, entry.BriefingType);
                 Assert.True(entry.IsPassed);
+
+                // The initializer's journal templates, and the one saved here.
+                var journals = repositories.CreateFor<Journal, int>().ToList();
+                Assert.Equal(6, journals.Count);
+                Assert.Equal("workplace.xslt", journals.Single(j => j.IsUserTemplate).TemplatePath);
             }
         }
 
