@@ -9,6 +9,7 @@ using JALNOTIX.Core.Data.NHibernate;
 using NHibernate.Tool.hbm2ddl;
 using Xunit;
 using BriefingEntity = Calvanex.Briefing.Domain.Entities.Briefing;
+using JournalEntity = Calvanex.Briefing.Domain.Entities.Journal;
 
 namespace Calvanex.Briefing.Tests
 {
@@ -68,7 +69,7 @@ namespace Calvanex.Briefing.Tests
                     IsComplete = true,
                     AttemptNumber = 1
                 });
-                repositories.CreateFor<Journal, int>().Save(new Journal { Name = "Workplace journal", TemplatePath = "workplace.xslt", IsUserTemplate = true });
+                repositories.CreateFor<JournalEntity, int>().Save(new JournalEntity { Name = "Workplace journal", TemplatePath = "workplace.xslt", IsUserTemplate = true });
                 uow.Commit();
             }
             database.GetSessionManager().Release();
@@ -86,7 +87,7 @@ namespace Calvanex.Briefing.Tests
                 Assert.True(entry.IsPassed);
 
                 // The initializer's journal templates, and the one saved here.
-                var journals = repositories.CreateFor<Journal, int>().ToList();
+                var journals = repositories.CreateFor<JournalEntity, int>().ToList();
                 Assert.Equal(6, journals.Count);
                 Assert.Equal("workplace.xslt", journals.Single(j => j.IsUserTemplate).TemplatePath);
             }
