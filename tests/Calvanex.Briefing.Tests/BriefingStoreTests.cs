@@ -3,6 +3,7 @@ using System.Linq;
 using Calvanex.Briefing.Domain;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Briefing.Domain.NotPersisted;
+using Calvanex.Configuration;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
@@ -91,6 +92,23 @@ namespace Calvanex.Briefing.Tests
                 Assert.Equal(6, journals.Count);
                 Assert.Equal("workplace.xslt", journals.Single(j => j.IsUserTemplate).TemplatePath);
             }
+        }
+
+        [Fact]
+        public void MaterialsUpdate_WithNoPackagesToInstall_ReportsItsFailureToTheJobStartedFromTheUi()
+        {
+            var database = CreateSchema();
+            var sessionManager = database.GetSessionManager();
+            var settings = Config.GetWithoutCache<BaseConfiguration>(sessionManager);
+            settings.JobFromUIStart = true;
+            Config.Set(settings, sessionManager);
+
+            _module.GetUpdater().Update();
+
+            settings = Config.GetWithoutCache<BaseConfiguration>(database.GetSessionManager());
+            Assert.False(settings.JobFromUIStart);
+            Assert.False(settings.JobStatus);
+            Assert.Equal(Calvanex.I18N.Briefing.Briefing.UpdateError, settings.JobMessage);
         }
 
         public void Dispose()
