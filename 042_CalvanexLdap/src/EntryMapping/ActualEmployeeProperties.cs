@@ -500,7 +500,7 @@ namespace Calvanex.Ldap.EntryMapping
         {
             // Company sync runs while the appointment list is null. The same list instance is
             // restored before appointment sync.
-            IList<Appointment> appointments = employee.Appointments;
+            ICollection<Appointment> appointments = employee.Appointments;
             employee.Appointments = null;
             SyncCompanyWithRepository(employee, companyRepository, scheme);
             employee.Appointments = appointments;

@@ -16,6 +16,12 @@ namespace Calvanex.Domain.Catalogue.Entities
 
         [EnumMember]
         [Display(ResourceType = typeof(LdapAuthSchemes), Name = "FreeIPA")]
-        FreeIPA
+        FreeIPA,
+
+        /// <summary>
+        /// A directory that writes the name before the surname in its full-name field.
+        /// </summary>
+        [EnumMember]
+        Dcs
     }
 }

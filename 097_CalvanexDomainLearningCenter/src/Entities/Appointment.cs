@@ -48,5 +48,26 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			return Name;
 		}
 
+		/// <summary>
+		/// Two appointments are the same when they have the same name in the same group (the
+		/// directory's appointments carry no id).
+		/// </summary>
+		public static readonly IEqualityComparer<Appointment> EqualityComparer = new NameAndGroupComparer();
+
+		private class NameAndGroupComparer : IEqualityComparer<Appointment>
+		{
+			public bool Equals(Appointment x, Appointment y)
+			{
+				if (ReferenceEquals(x, y)) return true;
+				if (x == null || y == null) return false;
+				return x.Name == y.Name && (x.Group == null ? y.Group == null : y.Group != null && x.Group.Id == y.Group.Id);
+			}
+
+			public int GetHashCode(Appointment obj)
+			{
+				return (obj.Name ?? string.Empty).GetHashCode();
+			}
+		}
+
 	}
 }

@@ -135,6 +135,36 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			Appointments.Add(appointment);
 		}
 
+		public virtual void AddProfile(Profile profile)
+		{
+			Profiles.Add(profile);
+		}
+
+		/// <summary>
+		/// The full name in the form ToString gives: "Surname Name GivenName".
+		/// </summary>
+		public static string FetchFullName(string surname, string name, string givenName)
+		{
+			return string.Join(" ", new[] { surname, name, givenName });
+		}
+
+		/// <summary>
+		/// A birthday as a directory or a file writes it (e.g. "31.12.1980", "1980-12-31", LDAP's
+		/// "19801231000000Z"); null when the text is no date.
+		/// </summary>
+		public static DateTime? MapBirthday(string value)
+		{
+			var text = (value ?? string.Empty).Trim();
+			DateTime result;
+			if (DateTime.TryParseExact(text, new[] { "dd.MM.yyyy", "yyyy-MM-dd", "yyyyMMddHHmmss'Z'", "yyyyMMddHHmmss.f'Z'", "yyyyMMdd" },
+				System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result)
+				|| DateTime.TryParse(text, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result))
+			{
+				return result.Date;
+			}
+			return null;
+		}
+
 		/// <summary>
 		/// The names of the employee's appointments, comma separated ("" when none is named).
 		/// </summary>

@@ -13,6 +13,10 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         [Display(Name = "Unscheduled", ResourceType = typeof(Calvanex.I18N.Domain.KnowledgeControlReason))]
         Unscheduled,
         [Display(Name = "Periodical", ResourceType = typeof(Calvanex.I18N.Domain.KnowledgeControlReason))]
-        Periodical
+        Periodical,
+        /// <summary>
+        /// The reason a directory (LDAP) employee is created with.
+        /// </summary>
+        KnowledgeControl
     }
 }
