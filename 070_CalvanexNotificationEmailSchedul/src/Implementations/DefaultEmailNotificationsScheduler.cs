@@ -4,6 +4,7 @@ using Calvanex.Notification.Email.Scheduler.EmailBuilders.Helpers;
 using Calvanex.Notification.Email.Scheduler.EmailBuilders.Templates;
 using Calvanex.Notification.Email.Scheduler.I18N;
 using Rendarel.Notifications.Email.Contracts;
+using Calvanex.Briefing.UI;
 
 namespace Calvanex.Notification.Email.Scheduler.Implementations
 {

@@ -6,6 +6,7 @@ using ServiceStack.Text;
 using System;
 using System.Linq;
 using Rendarel.Notifications.Email.Contracts;
+using Config = Calvanex.Configuration.Config;
 
 namespace Calvanex.Notification.Email.Scheduler.Implementations
 {
