@@ -18,10 +18,8 @@ namespace Calvanex.Domain.Catalogue.Entities
         [Display(ResourceType = typeof(LdapAuthSchemes), Name = "FreeIPA")]
         FreeIPA,
 
-        /// <summary>
-        /// A directory that writes the name before the surname in its full-name field.
-        /// </summary>
         [EnumMember]
+        [Display(ResourceType = typeof(LdapAuthSchemes), Name = "Dcs")]
         Dcs
     }
 }
