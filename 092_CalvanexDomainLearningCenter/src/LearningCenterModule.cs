@@ -1,5 +1,6 @@
 using Calvanex.Core;
 using Calvanex.Core.Activation;
+using Calvanex.Core.Activation.HardwareBinding;
 using Calvanex.Core.Cluster.Local;
 using Calvanex.Core.Security;
 using Calvanex.Courses.Generation.Generators.Catalogue;
@@ -16,6 +17,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Normatives;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.Common.Properties;
+using Calvanex.Domain.LearningCenter.Cluster;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;

@@ -26,8 +26,8 @@ namespace Calvanex.Domain.LearningCenter
 		}
 
 		/// <summary>
-		/// Only the last item sets the result, so [Failed, Updated] gives true and [Imported,
-		/// Failed] gives false. An empty result leaves success null and returns false.
+		/// Only the last item sets the result, so [Error, Success] gives true and [Success,
+		/// Error] gives false. An empty result leaves success null and returns false.
 		/// </summary>
 		protected virtual bool UpdateNormativeExcerpts(ILog log)
 		{
@@ -36,7 +36,7 @@ namespace Calvanex.Domain.LearningCenter
 
 			foreach (var item in excerptsUpdateResult)
 			{
-				success = item.State == CatalogueUpdateItemState.Imported || item.State == CatalogueUpdateItemState.Updated;
+				success = item.State == CatalogueUpdateItemState.Success;
 				if (success.Value)
 				{
 					log.InfoFormat("Excerpt {0} was successfully imported", item.FileName);

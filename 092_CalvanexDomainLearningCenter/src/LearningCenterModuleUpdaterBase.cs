@@ -99,17 +99,17 @@ namespace Calvanex.Domain.LearningCenter
         }
 
         /// <summary>
-        /// Failed results log as errors. NoPermissions and AlreadyUpdated log as warnings. Every
+        /// Error results log as errors. Skipped and Warning results log as warnings. Every
         /// other state logs as info.
         /// </summary>
         protected virtual void LogResult(ILog log, CatalogueUpdateResult result)
         {
-            if (result.State == CatalogueUpdateItemState.Failed)
+            if (result.State == CatalogueUpdateItemState.Error)
             {
                 log.ErrorFormat(CatalogueUpdateResultFormat, result.State, result.FileName, result.Message);
             }
-            else if (result.State == CatalogueUpdateItemState.NoPermissions ||
-                     result.State == CatalogueUpdateItemState.AlreadyUpdated)
+            else if (result.State == CatalogueUpdateItemState.Skipped ||
+                     result.State == CatalogueUpdateItemState.Warning)
             {
                 log.WarnFormat(CatalogueUpdateResultFormat, result.State, result.FileName, result.Message);
             }
@@ -142,9 +142,9 @@ namespace Calvanex.Domain.LearningCenter
 
                 if (xmlCatalogue != null)
                 {
-                    // Only the courses catalogue raises the version. Normatives are actualized
-                    // with inclementVersion false.
-                    bool courseCatalogUpdated = _catalogueManager.ActualizeCatalogue(xmlCatalogue, inclementVersion: true);
+                    // Only the courses catalogue removes the displaced training branches.
+                    // Normatives are actualized without.
+                    bool courseCatalogUpdated = _catalogueManager.ActualizeCatalogue(xmlCatalogue, true);
                     if (courseCatalogUpdated)
                     {
                         // File.Move throws if the destination exists, so the old init file is
@@ -180,7 +180,7 @@ namespace Calvanex.Domain.LearningCenter
 
                 if (xmlCatalogue != null)
                 {
-                    bool normativeCatalogUpdated = _catalogueManager.ActualizeCatalogue(xmlCatalogue, inclementVersion: false);
+                    bool normativeCatalogUpdated = _catalogueManager.ActualizeCatalogue(xmlCatalogue, false);
                     if (normativeCatalogUpdated)
                     {
                         if (File.Exists(CalvanexPaths.Default.NormativesCatalogueInitFile))
@@ -242,14 +242,14 @@ namespace Calvanex.Domain.LearningCenter
                         var (updateStatesCourses, resultsCourses) = _catalogueManager.FormUpdateCoursesData(materialGuids);
                         var (updateStatesTrainings, resultsTrainings) = _catalogueManager.FormUpdateTrainingData(materialGuids);
 
-                        var countCourses = updateStatesCourses.Where(x => x.materialUpdateType == MaterialUpdateType.Material).Count();
-                        var countTrainings = updateStatesTrainings.Where(x => x.materialUpdateType == MaterialUpdateType.Material).Count();
+                        var countCourses = updateStatesCourses.Where(x => x.materialUpdateType == MaterialUpdateType.Add).Count();
+                        var countTrainings = updateStatesTrainings.Where(x => x.materialUpdateType == MaterialUpdateType.Add).Count();
 
                         // The seat check runs only when called with a material source and at least
-                        // one course or training is a full Material update.
+                        // one course or training is newly added.
                         if ((countCourses!= 0| countTrainings!=0) && calledWithMaterialSourse)
                         {
-                            var ids = updateStatesCourses.Where(x => x.materialUpdateType == MaterialUpdateType.Material).Select(x => x.material.Code).Concat(updateStatesTrainings.Where(x => x.materialUpdateType == MaterialUpdateType.Material).Select(x => x.material.Code));
+                            var ids = updateStatesCourses.Where(x => x.materialUpdateType == MaterialUpdateType.Add).Select(x => x.material.Code).Concat(updateStatesTrainings.Where(x => x.materialUpdateType == MaterialUpdateType.Add).Select(x => x.material.Code));
 
                             // A negative count means the requested materials exceed the
                             // subscription's free slots. The whole update is then aborted.

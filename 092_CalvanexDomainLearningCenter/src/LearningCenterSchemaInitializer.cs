@@ -128,14 +128,14 @@ namespace Calvanex.Domain.LearningCenter {
 			// Each report type maps template file names to display names. To add a default
 			// template, add it to the dictionary of its type, or add a new type entry here.
 			var templates = new Dictionary<ReportType, Dictionary<string, string>> {
-				{ ReportType.Scheme, defaultTemplates1 },
+				{ ReportType.Report, defaultTemplates1 },
 				{ ReportType.Protocol, defaultTemplates2 },
-				{ ReportType.Adequacy, defaultTemplates3 },
-				{ ReportType.Completing, defaultTemplates4 },
-				{ ReportType.Preparation, defaultTemplates5 },
-				{ ReportType.Briefing, defaultTemplates6 },
-				{ ReportType.StudyFlow, defaultTemplates7 },
-				{ ReportType.PreparationMonitoringResult, defaultTemplates8 },
+				{ ReportType.ProfilesReport, defaultTemplates3 },
+				{ ReportType.ProfilesProtocol, defaultTemplates4 },
+				{ ReportType.PrepareProtocol, defaultTemplates5 },
+				{ ReportType.BriefingResult, defaultTemplates6 },
+				{ ReportType.StudyFlowReport, defaultTemplates7 },
+				{ ReportType.PreparationMonitoringProtocol, defaultTemplates8 },
 				{ ReportType.TrainingRequestTemplate, defaultTemplates9 },
 			};
 			
@@ -164,9 +164,9 @@ namespace Calvanex.Domain.LearningCenter {
 			// the state of the last result.
 			bool? success = null;
 			foreach (var result in results) {
-				// Only Created and Updated count as success, and every other state is logged with
+				// Only Success counts as success, and every other state is logged with
 				// the importer's message.
-				success = result.State == CatalogueUpdateItemState.Created || result.State == CatalogueUpdateItemState.Updated;
+				success = result.State == CatalogueUpdateItemState.Success;
 				if (success.Value) {
 					Console.WriteLine("Excerpt {0} was successfully imported", result.FileName);
 				}

@@ -1178,7 +1178,7 @@ AS WITH RECURSIVE tree AS (
             if (cat != null)
             {
                 coursesInAreas = GetCoursesInAreasMapping(cat);
-                _catalogueManager.ActualizeCatalogue(cat, preserveIndifferent: true);
+                _catalogueManager.ActualizeCatalogue(cat, true);
             }
 
             if (File.Exists(CalvanexPaths.Default.NormativesCatalogueInitFile))
@@ -1191,7 +1191,7 @@ AS WITH RECURSIVE tree AS (
 
                 if (normatives != null)
                 {
-                    _catalogueManager.ActualizeCatalogue(normatives, preserveIndifferent: false);
+                    _catalogueManager.ActualizeCatalogue(normatives, false);
                 }
             }
         }

@@ -34,5 +34,22 @@ namespace Calvanex.Core
         public static string CalvanexUserLastVersionCoursesUri { get { return CalvanexStatServiceUri + "/api/useractivity/fetch-last-version-courses"; } }
 
         public static string CalvanexDemoMouseMovementsHeatmapsBySourceUri { get { return CalvanexStatServiceUri + "/api/heatmaps/demo-mouse-movements-by-source"; } }
+
+        /// <summary>
+        /// Names of the catalogue files an update brings in its materials source (the courses and
+        /// the normatives catalogue, serialized by ICatalogueSerializer; the JSON catalogue as the
+        /// Sub service names it). Once applied, each is kept as the init file beside its materials.
+        /// </summary>
+        public string CoursesCatalogueUpdateFileName { get { return "courses.catalogue"; } }
+
+        public string NormativesCatalogueUpdateFileName { get { return "normatives.catalogue"; } }
+
+        public string CatalogJsonUpdateFileName { get { return "catalog.json"; } }
+
+        public string CoursesCatalogueInitFile { get { return Path.Combine(Courses, CoursesCatalogueUpdateFileName); } }
+
+        public string NormativesCatalogueInitFile { get { return Path.Combine(Normatives, NormativesCatalogueUpdateFileName); } }
+
+        public string CatalogJsonInitFile { get { return Path.Combine(Courses, CatalogJsonUpdateFileName); } }
     }
 }

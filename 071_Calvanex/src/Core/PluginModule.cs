@@ -33,6 +33,14 @@ namespace Calvanex.Core
         }
 
         /// <summary>
+        /// Seeds the plugin's own data when the module's database is created (the schema initializer
+        /// calls it last, in its session and unit of work); a plugin with data of its own overrides it.
+        /// </summary>
+        public virtual void InitializeModule(JALNOTIX.Core.Data.NHibernate.ISessionManager sessionManager, JALNOTIX.Core.Data.IRepositoryFactory repositoryFactory)
+        {
+        }
+
+        /// <summary>
         /// Registers the plugin's controllers as the area named after the plugin, with the area's
         /// default route.
         /// </summary>

@@ -10,6 +10,7 @@ namespace Calvanex.Courses.Security
     {
         private byte[] _bytes;
         private SymmetricAlgorithm _algorithm;
+        private IDistributionInfoProvider _distributionInfoProvider;
 
         public CryptoService()
             : this(default(byte[]))
@@ -24,6 +25,16 @@ namespace Calvanex.Courses.Security
             _algorithm.Mode = CipherMode.CBC;
             _algorithm.BlockSize = 256;
             _algorithm.KeySize = 256;
+        }
+
+        /// <summary>
+        /// The key comes from the distribution info the provider gives, read when a transform is
+        /// created.
+        /// </summary>
+        public CryptoService(IDistributionInfoProvider distributionInfoProvider)
+            : this(default(byte[]))
+        {
+            _distributionInfoProvider = distributionInfoProvider;
         }
 
         public static CryptoService FromHexString(string hexString)
@@ -56,7 +67,7 @@ namespace Calvanex.Courses.Security
             var id = _bytes;
             if (_bytes == null)
             {
-                var info = PContext.ExecutingModule.Context.DistributionInfo;
+                var info = _distributionInfoProvider != null ? _distributionInfoProvider.Get() : PContext.ExecutingModule.Context.DistributionInfo;
 
                 if (info == null)
                     throw new System.IO.FileNotFoundException("Distribution information wasn't found");

@@ -140,9 +140,12 @@ namespace Calvanex.Domain.LearningCenter.Caching
                 int profile = profileId ?? 0;
                 if (profile > 0)
                 {
-                    courses = Repository.Of<LearningCenter.Entities.Profile>()
+                    var materialIds = Repository.Of<LearningCenter.Entities.Profile>()
                         .Where(p => p.Id == profile)
-                        .SelectMany(p => p.Courses);
+                        .SelectMany(p => p.Courses)
+                        .Select(pc => pc.MaterialId);
+                    courses = Repository.Of<LearningCenter.Entities.Course>()
+                        .Where(c => materialIds.Contains(c.MaterialId));
                 }
                 else
                 {

@@ -27,7 +27,8 @@ namespace Calvanex.Domain.LearningCenter.DataServices
             if (course == null) return;
             foreach (var profile in course.Profiles.ToList())
             {
-                profile.Courses.Remove(course);
+                foreach (var profileCourse in profile.Courses.Where(pc => pc.MaterialId == course.MaterialId).ToList())
+                    profile.Courses.Remove(profileCourse);
                 course.Profiles.Remove(profile);
                 if(replacement != null) profile.AddMaterial(replacement);
             }

@@ -17,7 +17,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			this.IsLocked = false;
 			this.Groups = new List<Group>();
 			this.Employees = new List<Employee>();
-			this.Courses = new HashSet<Course>();
+			this.Courses = new HashSet<ProfileCourse>();
 			this.TestTemplates = new List<TestTemplate>();
 		}
 		#endregion
@@ -65,7 +65,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual IList<Group> Groups { get; protected set; }
 		public virtual IList<Employee> Employees { get; protected set; }
 		public virtual Boolean IsSelected { get; set; }
-		public virtual ICollection<Course> Courses { get; protected set; }
+		public virtual ICollection<ProfileCourse> Courses { get; set; }
 		public virtual IList<TestTemplate> TestTemplates { get; protected set; }
 		#endregion
 
@@ -77,7 +77,15 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual void AddMaterial(Course material)
 		{
-			this.Courses.Add(material);
+			AddCourse(material.MaterialId);
+		}
+
+		/// <summary>
+		/// The profile holds the material (by its UniqueId) through a new ProfileCourse row.
+		/// </summary>
+		public virtual void AddCourse(Guid materialId)
+		{
+			this.Courses.Add(new ProfileCourse { MaterialId = materialId, Profile = this });
 		}
 		#endregion
 

@@ -10,7 +10,7 @@ namespace Calvanex.Domain.LearningCenter.Overrides
         {
 			mapping.References(p => p.AccessGroup).Column("AccessGroupId");
 
-		    mapping.HasManyToMany(p => p.Courses).AsSet();
+		    mapping.HasMany(p => p.Courses).KeyColumn("ProfileId").Inverse().Cascade.AllDeleteOrphan().AsSet();
 		}
     }
 }

@@ -19,6 +19,13 @@ namespace Calvanex.Core {
 		}
 
 		/// <summary>
+		/// The module's materials with their updates taken from the given materials source.
+		/// </summary>
+		protected IModuleMaterialsContext GetCustomMaterialSourceContext(string materialsSourse) {
+			return new CalvanexModuleMaterialsContext(this, materialsSourse);
+		}
+
+		/// <summary>
 		/// A materials source other than null switches the updater to that folder's materials.
 		/// </summary>
 		public abstract IModuleUpdater GetUpdater(string materialsSourse = null);

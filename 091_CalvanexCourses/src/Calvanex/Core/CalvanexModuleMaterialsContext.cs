@@ -9,6 +9,7 @@ using Calvanex.Courses.Security;
 namespace Calvanex.Core {
 	public class CalvanexModuleMaterialsContext : IModuleMaterialsContext {
 		CalvanexModule _module;
+		string _updateFolder = PlatformPaths.Default.Update;
 		
 		Lazy<ICryptoService> _cryptoService;
 
@@ -34,6 +35,14 @@ namespace Calvanex.Core {
 			_catalogueLoader = new Lazy<ICatalogueLoader>(CreateCatalogueLoader);
 		}
 
+		/// <summary>
+		/// The module's materials with their updates taken from the given folder (a materials source)
+		/// instead of the platform's update folder.
+		/// </summary>
+		public CalvanexModuleMaterialsContext(CalvanexModule module, string updateFolder) : this(module) {
+			_updateFolder = updateFolder;
+		}
+
 		protected virtual ICryptoService CreateCryptoService() {
 			var distInfo = _module.Context.DistributionInfo;
 			if (distInfo == null)
@@ -50,14 +59,14 @@ namespace Calvanex.Core {
 		protected virtual IMaterialRepository<INormativeFacade> CreateNormativeRepository() {
 			var folderName = CalvanexPaths.Default.Normatives;
 			var loader = new EnpNormativeLoader(_cryptoService.Value, folderName);
-			return new FileNormativesRepository(loader, folderName, PlatformPaths.Default.Update);
+			return new FileNormativesRepository(loader, folderName, _updateFolder);
 		}
 
 		protected virtual IMaterialRepository<ICourseFacade> CreateCourseRepository() {
 			var folderName = CalvanexPaths.Default.Courses;
 			var loader = new EcpCourseLoader(_cryptoService.Value, folderName);
 
-			return new FileCoursesRepository(loader, folderName, PlatformPaths.Default.Update);
+			return new FileCoursesRepository(loader, folderName, _updateFolder);
 		}
 
 		/// <summary>
@@ -65,7 +74,7 @@ namespace Calvanex.Core {
 		/// </summary>
 		protected virtual IMaterialRepository<ITrainingFacade> CreateTrainingRepository() {
 			var folderName = CalvanexPaths.Default.Courses;
-			return new FileTrainingsRepository(new EtpTrainingLoader(), folderName, PlatformPaths.Default.Update);
+			return new FileTrainingsRepository(new EtpTrainingLoader(), folderName, _updateFolder);
 		}
 
 		protected virtual ICatalogueLoader CreateCatalogueLoader() {
