@@ -1,14 +1,16 @@
+using Calvanex.Core.Properties;
+
 namespace Calvanex.Core
 {
     /// <summary>
-    /// Where users reach this installation when no node address is given: the web program's own
-    /// address (server host and port settings). New study flows and e-mails link to it.
+    /// The learning cloud a study flow sends its employees to when the flow names no address of
+    /// its own (setting CalvanexCoreCloudInformationDefaultUrl).
     /// </summary>
     public static class CloudInformation
     {
         public static string DefaultUrl
         {
-            get { return "http://" + CalvanexPaths.CalvanexBaseUri; }
+            get { return Settings.Default.CalvanexCoreCloudInformationDefaultUrl; }
         }
     }
 }
