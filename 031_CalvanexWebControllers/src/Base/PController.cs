@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.Routing;
-using Calvanex.Core.Factories;
 using Calvanex.Core.Mvc.Security;
 using Calvanex.I18N.Calvanex;
 using Calvanex.Web.Controllers.Activation;

@@ -8,7 +8,6 @@ namespace Calvanex.Web.Controllers.Security
     using Calvanex.Domain.Catalogue.OrmLite;
     using Calvanex.Domain.Catalogue.OrmLite.Repositories;
     using Calvanex.Domain.Exam.NHibernate.Auth;
-    using Calvanex.I18N.Security;
     using JALNOTIX.Core;
     using JALNOTIX.Core.Networking;
     using System.Web;
