@@ -3,14 +3,18 @@ using Calvanex.Configuration;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// The node's settings of employee fields in the Setting table (Config.Get/Set): per field name,
-    /// whether it is shown, editable, required and transferred to another system, as JSON
-    /// (read as UserFieldsSettings).
+    /// The node's employee field settings, stored by Config as one setting: the JSON of
+    /// <see cref="NotPersisted.UserFieldsSettings"/> keyed by field name.
     /// </summary>
     [SettingsContainer]
     public class UserConfiguration
     {
-        [ConfigKey("calvanex/user-fields-settings")]
+        [ConfigKey(UserFieldsSettingsKey)]
         public string UserFieldsSettings { get; set; }
+
+        /// <summary>
+        /// The setting's id, for readers that take it straight from the setting table.
+        /// </summary>
+        public const string UserFieldsSettingsKey = "calvanex/config-user/fields-settings";
     }
 }
