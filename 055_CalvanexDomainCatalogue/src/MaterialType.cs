@@ -15,12 +15,8 @@ namespace Calvanex.Domain.Catalogue
         Training = 1 << 2,
         PersonalGeneratedExam = 1 << 3,
         Material = 1 << 4,
-        Test = 1 << 5,
-        SelfTraining = 1 << 6,
-        CalvanexManager = 1 << 7,
-        Normal = 1 << 8,
-        Scorm = 1 << 9,
-        ScormExternal = 1 << 10,
+        Scorm = 1 << 5,
+        ScormExternal = 1 << 6,
         Both = Course | Normative,
         All = Course | Normative | Training
     }

@@ -6,7 +6,6 @@ namespace Calvanex.Domain.Catalogue
     public enum MaterialUpdateType
     {
         Add = 1,
-        Replace = 2,
-        Material = 3
+        Replace = 2
     }
 }

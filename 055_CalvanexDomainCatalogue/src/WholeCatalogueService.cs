@@ -66,10 +66,7 @@ namespace Calvanex.Domain.Catalogue
         Builder = 64,
         CourseCalvanex = 128,
         Store = 256,
-        InfoPath = 512,
-        Virtual = 1024,
-        MasterDb = 2048,
-        Package = 4096,
+        Virtual = 512,
 
         /// <summary>
         /// ветка с пользовательскими курсами

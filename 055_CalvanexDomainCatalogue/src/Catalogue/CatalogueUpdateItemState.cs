@@ -11,11 +11,5 @@ namespace Calvanex.Domain.Catalogue.Catalogue
         Skipped,
         Warning,
         Error,
-        Failed,
-        NoPermissions,
-        AlreadyUpdated,
-        Imported,
-        Created,
-        Updated,
     }
 }
