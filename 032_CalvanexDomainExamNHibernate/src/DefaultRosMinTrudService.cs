@@ -140,7 +140,7 @@ namespace Calvanex.Domain.Exam.NHibernate
                 // The event carries the file path, not the content, so the file has to stay in the
                 // events folder for whoever handles the event. The API key travels only in
                 // encrypted form.
-                _eventsRepository.Save(EventSchema.Create(EventType.SendingTheRegistryPackageToRosMinTrud, new
+                _eventsRepository.Save(EventSchema.Create(EventType.PushRosMinTrudPackage, new
                     {
                         result.AsyncOperationId,
                         NodeName = FetchNodeName(),
@@ -180,7 +180,7 @@ namespace Calvanex.Domain.Exam.NHibernate
                 }, true, false);
                 
                 var @event = EventSchema.Create(
-                    EventType.UploadingRegistryPackageFromRosMinTruda,
+                    EventType.PullRosMinTrudPackage,
                     new
                     {
                         AsyncOperationId = asyncOperationId,

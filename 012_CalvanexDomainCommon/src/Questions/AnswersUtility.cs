@@ -9,7 +9,7 @@ namespace Calvanex.Domain.Common.Questions
 	/// </summary>
 	public static class AnswersUtility
 	{
-		public static IEnumerable<int> NormalizeAnswerNumbers(IEnumerable<int> numbers) =>
+		public static IEnumerable<int> NormalizeAnswerNumbers(this IEnumerable<int> numbers) =>
 			(numbers ?? new int[0]).Distinct().OrderBy(n => n);
 	}
 }

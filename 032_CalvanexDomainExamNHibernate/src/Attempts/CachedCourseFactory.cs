@@ -41,7 +41,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             // Virtual courses are built from the database record and have no file. A missing
             // AllowedMistakesCount becomes 0. Other courses are loaded by file name and may come
             // back null.
-            var facade = course.CourseSource == CourseSource.Virtual
+            var facade = course.CourseSource == CourseSource.GeneratedFromTag
                 ? new Courses.Facades.Course.VirtualCaurseFacade(course.MaterialId, course.FileName,
                     course.QuestionsCount,
                     course.AllowedMistakesCount ?? 0)

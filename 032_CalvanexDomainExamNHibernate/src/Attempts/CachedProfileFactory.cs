@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.Catalogue;
+using Calvanex.Domain.Exam.Entities;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;

@@ -27,7 +27,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         /// </summary>
         private static SiteSchema GetOrCreateCurrentNodeSite(IRepository<SiteSchema, int> siteRepo)
         {
-            return siteRepo.FirstOrDefault(s => s.SiteTypeMapped == SiteType.NodeCurrent) ??
+            return siteRepo.FirstOrDefault(s => s.SiteTypeMapped == SiteType.CurrentNode) ??
                    new CurrentNodeSiteSchema();
         }
 

@@ -113,7 +113,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                 return;
             }
 
-            attempt.Settings.RegistrationType = cfg.RegistrationType;
+            attempt.Settings.RegistrationType = (RegistrationType)cfg.RegistrationType;
             attempt.Settings.LoginType = cfg.LoginType;
             // Questionnaires never allow navigating between questions.
             attempt.Settings.AllowNavigateQuestions = attempt.AttemptType != AttemptType.Questionnaire && examSettings.AllowNavigateQuestions;
@@ -274,7 +274,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
             IEnumerable<CourseQuestion> questions;
             // Virtual courses draw questions from profile paths, and real ones from the ticket.
-            if (concreteCourse.CourseSource == CourseSource.Virtual)
+            if (concreteCourse.CourseSource == CourseSource.GeneratedFromTag)
             {
                 questions = GetQuestionsForAttemptByVirtualCourse(concreteEmployee, concreteCourse, cachedTicket);
             }
@@ -298,7 +298,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                 new PersonalPartitionFilter
                 {
                     EmployeeId = concreteEmployee.Id
-                }, endDate: DateTime.Today, employee: concreteEmployee, group: concreteGroup, repository: _flattenedProfileResultRepository).ToList();
+                }, null, DateTime.Today, concreteEmployee, concreteGroup, _flattenedProfileResultRepository).ToList();
 
             var profileIds = profileResults.Select(pr => pr.ProfileId).ToList();
 
@@ -659,6 +659,22 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
             return (profile != null ? profile.ExamSettings : employee.Group.ExamSettings, profilesSettings);
 
+        }
+
+        /// <summary>
+        /// Loads the course facade, the configuration and the employee, and builds an exam attempt
+        /// (with an event, the recorded ticket and questions). The attempt is returned unsaved.
+        /// </summary>
+        private TAttempt CreateExamAttempt<TAttempt>(Guid employeeId,
+            Calvanex.Domain.Catalogue.Entities.Course concreteCourse, AddAttemptEvent addAttemptEvent) where TAttempt : PrepareExamAttemptSchema, new()
+        {
+            var facade = _cachedCourseFactory.LoadFacade(concreteCourse);
+
+            var cfg = Config.Get<CalvanexConfiguration>(_sessionManager);
+
+            Employee concreteEmployee = GetConcreteEmployee(employeeId);
+
+            return CreateExamAttemptBase<TAttempt>(cfg, concreteEmployee, concreteCourse, facade, addAttemptEvent);
         }
     }
 }

@@ -110,7 +110,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 			
 			var attemptId = attempt.AttemptId;
 
-			var topicsCount = prepareTopicResultRepo.Query()
+			var topicsCount = prepareTopicResultRepo
 				.Count(t => t.AttemptMapped.Id == attemptId);
 
 			var cachedFileNamesRepository = _facadeRepository;
@@ -149,7 +149,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 			// Only the correctness flags of this attempt's answers within the current topic are
 			// loaded.
 			var results = attemptQuestionTaskSchemaRepository
-				.Query()
 				.Where(
 					t => t.QuestionMapped.TopicMapped.UniqueId == topicId
 						 && t.AttemptMapped.Id == attemptId)

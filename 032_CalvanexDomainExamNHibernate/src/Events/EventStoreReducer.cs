@@ -92,7 +92,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
         {
             switch (type)
             {
-                case EventType.AuthorizeEmployee:
+                case EventType.AddEmployee:
                     AuthorizeEmployee(payload.FromJson<AuthorizeEmployeeEvent>());
                     break;
                 case EventType.AddAttempt:
@@ -127,13 +127,13 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
                 case EventType.RenameProfileTag:
                     RenameProfileTag(payload.FromJson<RenameProfileTagEvent>());
                     break;
-                case EventType.FailedBackupNotification:
+                case EventType.SendNotificationBackupFailed:
                     SendNotificationOfFailedBackup(payload.FromJson<FailedBackupNotificationEvent>());
                     break;
-                case EventType.SuccessBackupNotification:
+                case EventType.SendNotificationBackupSuccess:
                     SendNotificationOfSuccessBackup(payload.FromJson<SuccessBackupNotificationEvent>());
                     break;
-                case EventType.DeleteProfile:
+                case EventType.DeleteCourse:
                     // No node check happens here, so any filtering is left to the deletion
                     // service.
                     _logicalCourseDeletationService.Delete(payload.FromJson<DeleteCourseEvent>());
@@ -144,10 +144,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
                 case EventType.StartNotify:
                     StartNotify(payload.FromJson<StartNotifyEvent>());
                     break;
-                case EventType.CallRosMinTrud:
+                case EventType.PullRosMinTrudPackageResult:
                     PullRosMinTrudPackageResult(payload.FromJson<PullRosMinTrudPackageResultEvent>());
                     break;
-                case EventType.FlushAbsenceOfEmployee:
+                case EventType.FlushAbsenceOfEmployeeMark:
                     // The payload is not read, and the handler runs on every node that receives
                     // the event.
                     FlushAbsenceOfEmployeeMark();

@@ -40,7 +40,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                 // A null or empty message means the deletion succeeded, and nothing is journaled.
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    _eventRepo.Save(EventSchema.Create(EventType.CourseDeletionTask, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
+                    _eventRepo.Save(EventSchema.Create(EventType.DeleteCourse, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
                 }
 
                 // The journal event is saved inside this unit of work, so it is persisted only
@@ -57,7 +57,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    _eventRepo.Save(EventSchema.Create(EventType.CourseDeletionTask, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
+                    _eventRepo.Save(EventSchema.Create(EventType.DeleteCourse, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
                 }
 
                 uow.Commit();
@@ -93,7 +93,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                     // ids.
                     if (!string.IsNullOrEmpty(errorMessage))
                     {
-                        _eventRepo.Save(EventSchema.Create(EventType.CourseDeletionTask, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
+                        _eventRepo.Save(EventSchema.Create(EventType.DeleteCourse, new { ErrorMessage = errorMessage, MaterialId = materialId }, InnerJournalEndpoint), true, false);
                     }
                 }
                 uow.Commit();

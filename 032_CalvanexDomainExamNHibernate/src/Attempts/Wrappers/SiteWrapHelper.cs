@@ -22,10 +22,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers
 
             switch (unwrapped.SiteType)
             {
-                case SiteType.Local:
+                case SiteType.CurrentNode:
                     return new CurrentNodeSite();
 
-                case SiteType.Node:
+                case SiteType.ForeignNode:
                     // The record must be a ForeignNodeSiteSchema, or the cast throws
                     // InvalidCastException.
                     return new ForeignNodeSiteWrapper((ForeignNodeSiteSchema)unwrapped, nodesRepo);

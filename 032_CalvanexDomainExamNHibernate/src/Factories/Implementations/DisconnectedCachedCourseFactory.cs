@@ -6,6 +6,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
     using System.Linq;
 
     using Calvanex.Courses;
+    using Calvanex.Courses.Facades.Course;
     using Calvanex.Domain.Catalogue;
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Exam.Entities;
@@ -133,7 +134,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
 
             ICourseFacade facade;
 
-            if (course.CourseSource == CourseSource.Virtual)
+            if (course.CourseSource == CourseSource.GeneratedFromTag)
             {
                 // A virtual course has no material file. A null AllowedMistakesCount is passed as
                 // 0.
