@@ -1,5 +1,6 @@
 using Calvanex.Core;
 using Calvanex.Core.Activation;
+using Calvanex.Core.Activation.HardwareBinding;
 using Calvanex.Core.Cluster.Local;
 using Calvanex.Core.Security;
 using Calvanex.Courses.Generation.Generators.Catalogue;
@@ -16,6 +17,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Normatives;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.Common.Properties;
+using Calvanex.Domain.LearningCenter.Cluster;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
@@ -138,7 +140,8 @@ namespace Calvanex.Domain.LearningCenter
 			var additionalEventsRepository = Database.RepositoryFactory.CreateFor<AdditionalEvent, int>();
 			// Gives the updater a native connection that runs over the NHibernate session manager
 			// of this module's Database.
-			var nativeConnection = new NativeDbConnectionBasedOnExternalSessionManager(((ISessionManagerProvider)Database).GetSessionManager());
+			var sessionManager = ((ISessionManagerProvider)Database).GetSessionManager();
+			var nativeConnection = new NativeDbConnectionBasedOnExternalSessionManager(sessionManager);
 
 			var actualizeEventsService = new DisconnectedActualizeEventsService(
 				vistaDbConnectionFactory,
@@ -180,7 +183,7 @@ namespace Calvanex.Domain.LearningCenter
 				Context,
 				emptySlotsBySubscriptionService,
 				nativeConnection,
-				materialsSourse);
+				materialsSourse) { UnitOfWorkFactory = Database.UnitOfWorkFactory, SessionManager = sessionManager };
 		}
 
 		/// <summary>
