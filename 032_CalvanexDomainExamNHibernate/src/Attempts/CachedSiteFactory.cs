@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Calvanex.Domain.Common.Sites;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
 

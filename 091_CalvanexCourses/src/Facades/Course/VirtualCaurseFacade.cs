@@ -85,6 +85,10 @@ namespace Calvanex.Courses.Facades.Course
 			return null;
 		}
 
+		public void ClearCache()
+		{
+		}
+
 		public void Dispose()
 		{
 		}
