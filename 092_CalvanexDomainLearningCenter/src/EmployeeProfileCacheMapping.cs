@@ -4,8 +4,7 @@ using FluentNHibernate.Mapping;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// The EmployeeProfileCache view: read only, and no table is made for it (the schema initializer
-    /// creates the view).
+    /// The EmployeeProfileCache view, read only; its columns as the schema initializer names them.
     /// </summary>
     public class EmployeeProfileCacheMapping : ClassMap<EmployeeProfileCache>
     {
@@ -14,7 +13,7 @@ namespace Calvanex.Domain.LearningCenter
             Table("EmployeeProfileCache");
             ReadOnly();
             SchemaAction.None();
-            Id(e => e.Id);
+            Id(e => e.Id).GeneratedBy.Assigned();
             Map(e => e.EmployeeId);
             Map(e => e.ProfileId);
             Map(e => e.Changed);

@@ -4,8 +4,7 @@ using FluentNHibernate.Mapping;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// The FinishedCoursesByProfile view: read only, and no table is made for it (the schema
-    /// initializer creates the view).
+    /// The FinishedCoursesByProfile view, read only; its columns as the schema initializer names them.
     /// </summary>
     public class FinishedCoursesByProfileMapping : ClassMap<FinishedCoursesByProfile>
     {
@@ -14,7 +13,7 @@ namespace Calvanex.Domain.LearningCenter
             Table("FinishedCoursesByProfile");
             ReadOnly();
             SchemaAction.None();
-            Id(e => e.Id);
+            Id(e => e.Id).GeneratedBy.Assigned();
             Map(e => e.MaterialUniqueId);
             Map(e => e.AttemptId);
             Map(e => e.FinishProfilesAfterProctoringResultReceived);

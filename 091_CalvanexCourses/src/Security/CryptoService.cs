@@ -28,7 +28,8 @@ namespace Calvanex.Courses.Security
         }
 
         /// <summary>
-        /// The cipher of the distribution that the provider finds (read when a transform is made).
+        /// The key comes from the distribution info the provider gives, read when a transform is
+        /// created.
         /// </summary>
         public CryptoService(IDistributionInfoProvider distributionInfoProvider)
             : this(default(byte[]))
@@ -66,9 +67,7 @@ namespace Calvanex.Courses.Security
             var id = _bytes;
             if (_bytes == null)
             {
-                var info = _distributionInfoProvider != null
-                    ? _distributionInfoProvider.Get()
-                    : PContext.ExecutingModule.Context.DistributionInfo;
+                var info = _distributionInfoProvider != null ? _distributionInfoProvider.Get() : PContext.ExecutingModule.Context.DistributionInfo;
 
                 if (info == null)
                     throw new System.IO.FileNotFoundException("Distribution information wasn't found");

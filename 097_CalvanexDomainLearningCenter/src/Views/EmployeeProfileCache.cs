@@ -4,8 +4,9 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter.Views
 {
     /// <summary>
-    /// A row of the EmployeeProfileCache view (created by the schema initializer): a profile that
-    /// an employee has directly or through the group, an appointment or the company (Priority 0-3).
+    /// A row of the EmployeeProfileCache view (created by the schema initializer): a profile an
+    /// employee holds directly (Priority "0"), through the group ("1"), an appointment ("2") or the
+    /// company ("3"), with the later of the employee's and the profile's change dates.
     /// </summary>
     public class EmployeeProfileCache : Entity<string>
     {
@@ -13,7 +14,7 @@ namespace Calvanex.Domain.LearningCenter.Views
 
         public virtual int ProfileId { get; set; }
 
-        public virtual DateTime Changed { get; set; }
+        public virtual DateTime? Changed { get; set; }
 
         public virtual int Periodicity { get; set; }
 

@@ -5,7 +5,7 @@ using JALNOTIX.Core.Data;
 namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
 {
     /// <summary>
-    /// Profile names read straight from the profile table (no session entities).
+    /// Names of the profiles (the Profile table), read natively.
     /// </summary>
     public class DisconnectedProfileNamesRepository : IDisconnectedProfileNamesRepository
     {
@@ -18,28 +18,22 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
 
         public ICollection<string> GetOnlyWithRequiredActivationCode()
         {
-            return _nativeDbConnection.GetList(
-                "SELECT p.name FROM profile p WHERE p.isactivationcoderequired = true ORDER BY p.name",
+            return _nativeDbConnection.GetList<string>(
+                "SELECT p.name FROM profile p WHERE p.isactivationcoderequired = true",
                 new Dictionary<string, object>(),
-                reader => reader.GetString(0))
-                .ToList();
+                reader => reader.GetString(0)).ToList();
         }
 
         /// <summary>
-        /// The names of the list that no profile bears, compared without case and surrounding spaces.
+        /// The given names that no profile has, compared without case and surrounding spaces.
         /// </summary>
         public ICollection<string> GetProfilesNotExistsByFilter(IEnumerable<string> profileNames)
         {
-            var names = profileNames.ToArray();
-            if (names.Length == 0)
-                return new List<string>();
-
-            return _nativeDbConnection.GetList(
-                "SELECT n.name FROM unnest(@names) AS n(name) " +
-                "WHERE NOT EXISTS (SELECT 1 FROM profile p WHERE lower(trim(p.name)) = lower(trim(n.name)))",
-                new Dictionary<string, object> { { "@names", names } },
-                reader => reader.GetString(0))
-                .ToList();
+            var existing = new HashSet<string>(_nativeDbConnection.GetList<string>(
+                "SELECT p.name FROM profile p WHERE p.name IS NOT NULL",
+                new Dictionary<string, object>(),
+                reader => reader.GetString(0).Trim().ToLowerInvariant()));
+            return profileNames.Where(name => !existing.Contains((name ?? string.Empty).Trim().ToLowerInvariant())).ToList();
         }
     }
 }
