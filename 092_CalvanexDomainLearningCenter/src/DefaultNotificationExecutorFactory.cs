@@ -7,6 +7,7 @@ using Calvanex.Domain.Common;
 using Calvanex.Domain.Exam.NHibernate;
 using Calvanex.Domain.Exam.NHibernate.ProfileResults;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;

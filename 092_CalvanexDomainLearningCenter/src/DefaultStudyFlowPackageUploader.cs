@@ -8,6 +8,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Services;
+using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Views;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
@@ -304,7 +305,7 @@ namespace Calvanex.Domain.LearningCenter
             // Codes are compared trimmed, lower-cased and without their version, on both sides.
             // Several profiles can share one code, so one code may assign several courses.
             var profilesMap = _disconnectedProfileWithOnlyAlternativeNameRepository
-                .GetAll()
+                .GetAll(null)
                 .GroupBy(p => MaterialVersionService.FetchCourseCodeWithoutVersion(p.AlternativeName.Trim().ToLower()))
                 .ToDictionary(g => g.Key, g => g.ToList());
 
