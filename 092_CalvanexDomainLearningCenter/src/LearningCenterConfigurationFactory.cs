@@ -35,7 +35,8 @@ namespace Calvanex.Domain.LearningCenter
             // added, plus three view mappings.
             base.ConfigureMapping(ctx, mapping);
 
-            mapping.FluentMappings.AddFromAssemblyOf<NHibernateAttemptFactory>();
+            // The exam parts' assembly (032, in Calvanex.dll here): any of its types names it.
+            mapping.FluentMappings.AddFromAssemblyOf<Calvanex.Domain.Exam.NHibernate.Schema.Mapping.CachedCourseSchemaMap>();
             mapping.FluentMappings.Add(typeof (EmployeeProfileCacheMapping));
             mapping.FluentMappings.Add(typeof (FinishedCoursesByProfileMapping));
             mapping.FluentMappings.Add(typeof (ReportMapping));
