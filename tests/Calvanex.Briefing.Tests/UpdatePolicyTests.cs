@@ -10,8 +10,8 @@ using Xunit;
 namespace Calvanex.Briefing.Tests
 {
     /// <summary>
-    /// The briefing module loaded as the executing module (as the update runs it) on a node of its
-    /// own, its schema made by the module's automapping and schema initializer.
+    /// The briefing module loaded as the executing module (as the update runs it; one a process) on
+    /// a node of its own, its schema made by the module's automapping and schema initializer.
     /// </summary>
     public class ExecutingBriefingModule : IDisposable
     {
@@ -28,7 +28,7 @@ namespace Calvanex.Briefing.Tests
 
             var database = (BriefingModuleDatabaseContext)Module.Database;
             new SchemaExport(database.GetConfiguration()).Create(false, true);
-            ((BriefingSchemaInitializer)database.GetSchemaInitializer()).Initialize(database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory, true, false);
+            database.GetSchemaInitializer().InitializeBeforeNodeCreated(node, "ru-RU", database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory);
             database.GetSessionManager().Release();
         }
 
@@ -44,12 +44,18 @@ namespace Calvanex.Briefing.Tests
         }
     }
 
+    [CollectionDefinition("executing briefing module")]
+    public class ExecutingBriefingModuleCollection : ICollectionFixture<ExecutingBriefingModule>
+    {
+    }
+
     /// <summary>
     /// An update policy run as the update runs it: the module is loaded, then the policy's
     /// AfterModuleLoaded changes the module's schema and data and merges the new config files the
     /// update brought (the installation's JALNOTIX.Invoker.exe.new.config, the module's web.new.config).
     /// </summary>
-    public class UpdatePolicyTests : IClassFixture<ExecutingBriefingModule>
+    [Collection("executing briefing module")]
+    public class UpdatePolicyTests
     {
         private readonly ExecutingBriefingModule _f;
         private readonly string _invokerNewConfig;
@@ -73,7 +79,7 @@ namespace Calvanex.Briefing.Tests
         public void Policy_3_6_2_To_3_6_3_AddsTheTerminalsMobileLoginColumn_AndTakesTheNewConfigs()
         {
             // A 3.6.2 database: terminals without the mobile login flag.
-            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
+            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal WHERE name = 'T1'; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
             File.WriteAllText(_invokerNewConfig, NewConfig);
             File.WriteAllText(_webNewConfig, NewConfig);
 
