@@ -4,6 +4,7 @@ using System.Linq;
 using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Views;
 using JALNOTIX.Core;
