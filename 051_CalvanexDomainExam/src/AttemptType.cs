@@ -48,6 +48,15 @@ namespace Calvanex.Domain.Exam {
         PublicEducation,
         Questionnaire,
         Test,
-        Topic
+        Topic,
+        Ordinary,
+        Routing,
+        Prepare,
+        Regular,
+        Research,
+        Simple,
+        Final,
+        ProfTrening,
+        PracticalTask
     }
 }

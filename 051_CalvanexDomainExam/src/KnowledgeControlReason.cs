@@ -29,6 +29,7 @@ namespace Calvanex.Domain.Exam {
         Periodical = 4,
         Certification,
         Changed,
-        FirstAdmission
+        FirstAdmission,
+        First
     }
 }

@@ -30,6 +30,7 @@ namespace Calvanex.Domain.Exam {
         Promo,
         Regular,
         Temporary,
-        Trainings
+        Trainings,
+        InducementOnWork
     }
 }

@@ -16,6 +16,7 @@ using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Reporting.Orl.Expressions;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Extensions;
+using Attempt = Calvanex.Domain.Exam.Entities.Attempt;
 
 namespace Calvanex.Reporting.Orl
 {

@@ -29,6 +29,7 @@ namespace Calvanex.Reporting.Orl
     using JALNOTIX.Core.Data.NHibernate;
     using JALNOTIX.Core.Extensions;
     using ServiceStack.Text;
+    using AttemptType = Calvanex.Domain.Exam.AttemptType;
 
     /// <summary>
     /// Интерпретатор orl-шаблонов.
@@ -783,7 +784,7 @@ namespace Calvanex.Reporting.Orl
         private static ICollection<MonitoringFlattenedProfileResult> GetMonitoringFlattenedProfileResultById(string[] ids)
         {
             var repo = new FlattenedProfileResultRepositoryWithJoinInMemory(new NativeDbConnectionBasedOnSessionManager());
-            var partitions = repo.GetAllBy(new PersonalPartitionFilter { Ids = ids });
+            var partitions = repo.GetAllBy(new PersonalPartitionFilter { Ids = ids }).ToList();
             foreach (var e in partitions)
             {
                 // Records without a company name get the platform's default company name.

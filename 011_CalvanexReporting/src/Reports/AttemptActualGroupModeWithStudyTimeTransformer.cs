@@ -11,6 +11,7 @@ using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Extensions;
 using Calvanex.I18N.Calvanex;
+using Profile = Calvanex.Domain.LearningCenter.Entities.Profile;
 
 namespace Calvanex.Reporting.Reports
 {

@@ -10,6 +10,7 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Extensions;
 using Calvanex.Reporting.Orl;
+using AttemptType = Calvanex.Domain.Exam.AttemptType;
 
 namespace Calvanex.Reporting.Reports
 {

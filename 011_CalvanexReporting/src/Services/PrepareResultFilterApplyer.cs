@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.Common;
+using Calvanex.Domain.Exam;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core.Data;

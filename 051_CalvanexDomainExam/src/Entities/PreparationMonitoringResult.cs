@@ -19,6 +19,17 @@ namespace Calvanex.Domain.Exam.Entities
 
         public virtual string IPAddress { get; set; }
 
+        // The employee's own data, read with the result by the preparation monitoring protocol.
+        public virtual string EmployeeFullName { get; set; }
+
+        public virtual string CompanyName { get; set; }
+
+        public virtual string PlacementName { get; set; }
+
+        public virtual string Number { get; set; }
+
+        public virtual string Snils { get; set; }
+
         #region IEntity impl
 
         object IEntity.Id

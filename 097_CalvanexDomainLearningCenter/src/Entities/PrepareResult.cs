@@ -29,5 +29,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
         public virtual string CourseNameWithCode { get; set; }
 
         public virtual DateTime LastTimestamp { get; set; }
+
+        public virtual Calvanex.Domain.Exam.ProfileExamType ProfileExamType { get; set; }
     }
 }

@@ -196,5 +196,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
 			get;
 			set;
 		}
+
+		public virtual int LearningDurationInHours { get; set; }
 	}
 }

@@ -26,5 +26,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
         public virtual bool NotifyOnce { get; set; }
 
         public virtual ICollection<Employee> Employees { get; set; }
+
+        public virtual ICollection<Profile> Profiles { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
     using Calvanex.Domain.Common;
     using Calvanex.Domain.Exam.Attempts;
     using JALNOTIX.Core.Extensions;
+    using Attempt = Calvanex.I18N.Domain.Attempt;
 
     #endregion
 

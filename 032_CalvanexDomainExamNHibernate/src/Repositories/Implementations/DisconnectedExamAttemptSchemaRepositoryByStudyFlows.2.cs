@@ -13,7 +13,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 		All = 0,
 		Exam = 1,
 		PreliminaryExam = 5,
-		ProfileAttempt = 6
+		ProfileAttempt = 6,
+		Ordinary,
+		Routing,
+		Prepare,
+		ProfTrening,
+		PracticalTask,
+		Regular,
+		Research
 	}
 
 	public interface IDisconnectedExamAttemptSchemaRepositoryByStudyFlows
