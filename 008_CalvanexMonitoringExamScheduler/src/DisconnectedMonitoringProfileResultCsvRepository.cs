@@ -66,9 +66,11 @@ namespace Calvanex.Monitoring.Exam.Scheduler
 
         private void Write<T>(string name, IEnumerable<T> rows)
         {
+            // The rows are read first, so a failing read leaves the file as it was.
+            var list = rows.ToList();
             using (var writer = new StreamWriter(Path.Combine(_folder, name + ".csv"), false, new UTF8Encoding(false)))
             {
-                CsvSerializer.SerializeToWriter(rows.ToList(), writer);
+                CsvSerializer.SerializeToWriter(list, writer);
             }
         }
 
