@@ -43,5 +43,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("File", resourceCulture);
             }
         }
+        
+        public static string IncorrectTemplateFormat {
+            get {
+                return ResourceManager.GetString("IncorrectTemplateFormat", resourceCulture);
+            }
+        }
     }
 }

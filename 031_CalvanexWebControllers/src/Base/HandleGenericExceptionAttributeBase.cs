@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Calvanex.Core.Mvc.Security;
+using Calvanex.Exceptions;
 using Calvanex.Web.Controllers.Security;
 using JALNOTIX.Core.Web.Mvc;
 

@@ -8,5 +8,10 @@ namespace Calvanex.Web.Controllers.Exceptions
             : base(418, text, imageReference)
         {
         }
+
+        public CantExamAndPreparationSimultaneouslyException(string text, string imageReference, bool isFinal)
+            : base(418, text, imageReference, isFinal)
+        {
+        }
     }
 }

@@ -11,5 +11,16 @@ namespace Calvanex.Web.Controllers.Exceptions
         {
             ImageReference = imageReference;
         }
+
+        /// <summary>
+        /// The final flag the throwing code gives is kept with the exception.
+        /// </summary>
+        public HttpExceptionWithImageLink(int httpCode, string text, string imageReference, bool isFinal)
+            : this(httpCode, text, imageReference)
+        {
+            IsFinal = isFinal;
+        }
+
+        public bool IsFinal { get; private set; }
     }
 }

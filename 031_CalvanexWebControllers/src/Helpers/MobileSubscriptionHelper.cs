@@ -1,6 +1,7 @@
 using System;
 using Calvanex.Core;
 using Calvanex.Core.Activation;
+using Calvanex.Core.Security;
 using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Common.Nodes;
@@ -21,11 +22,11 @@ namespace Calvanex.Web.Controllers.Helpers
             var key = context.GetActivationKeyInfo();
             // All three must hold: a key exists, its mobile subscription is active at that time,
             // and the MobileService flag is set.
-            if (key == null || !key.IsActiveSubs4MobileService(now) || (key.Flags & ActivationKeyFlags.MobileService) == 0)
+            if (key == null || !key.IsActiveSubs4MobileService(now) || (key.Flags & CalvanexActivationKeyFlags.HasDaysAccess4MobileService) == 0)
             {
                 // Otherwise an exclusive key provider still grants access. With no provider, the
                 // result is false.
-                return context.ActivationKeyInfoProvider?.IsExclusive() ?? false;
+                return context.GetKeyInfoProvider()?.IsExclusive() ?? false;
             }
 
             return true;

@@ -108,7 +108,7 @@ namespace Calvanex.Web.Controllers.Materials
             _courseDeletionService.DeleteConcreteMaterials(objects.ToArray());
             SystemEvent se = new SystemEvent()
             {
-                Type = SystemEventType.MaterialsDeleted,
+                Type = SystemEventType.MassDeleteCourses,
                 Name = deletedMaterialsTranslatedJoined,
                 Login = User.Identity.Name,
                 NodeId = PContext.ExecutingModule.Context.NodeData.Id,

@@ -36,7 +36,7 @@ namespace Calvanex.Web.Controllers.Nodes
         return hostName;
       }
 
-      return node.GetUrl(hostName);
+      return node.GetUrl(hostName, false);
     }
   }
 }

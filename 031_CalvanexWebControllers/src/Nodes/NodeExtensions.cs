@@ -10,7 +10,7 @@ namespace Calvanex.Web.Controllers.Nodes
         {
             if (host == null) throw new ArgumentNullException("host");
             if (node == null) throw new ArgumentNullException("node");
-            return node.GetUrl(host);
+            return node.GetUrl(host, false);
         }
 
         public static string GetNodeUrl(this HttpRequest request, Node node)

@@ -58,7 +58,7 @@ namespace Calvanex.Web.Controllers.Security
                     new SecurityEvent
                     {
                         TimeStamp = System.DateTime.Now,
-                        EventType = SecurityEventType.URL_AuthAttemptFailed,
+                        EventType = SecurityEventType.AccessDenied,
                         SystemUserLogin = filterContext.HttpContext.User.Identity.Name,
                         EventContent = url,
                         IpAddress = NetworkService.GetIP(),

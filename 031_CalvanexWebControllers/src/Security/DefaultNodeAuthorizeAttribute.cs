@@ -9,7 +9,7 @@ namespace Calvanex.Web.Controllers.Security
     {
         public override void OnAuthorization(AuthorizationContext filterContext)
         {
-            if (!PContext.ExecutingModule.Context.NodeData.IsDefaultNode())
+            if (!NodeData.IsDefaultNode(PContext.ExecutingModule.Context.NodeData))
             {
                 var resultDictionary = new RouteValueDictionary(
                     new

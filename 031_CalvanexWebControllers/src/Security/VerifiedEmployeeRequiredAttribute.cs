@@ -3,6 +3,7 @@ using System.Web.Mvc;
 using Calvanex.Core;
 using Calvanex.Domain.Exam.NHibernate.Auth;
 using Calvanex.I18N.Core;
+using Calvanex.Web.Controllers.Exceptions;
 
 namespace Calvanex.Web.Controllers.Security
 {

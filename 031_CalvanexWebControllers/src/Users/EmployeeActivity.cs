@@ -87,7 +87,7 @@ namespace Calvanex.Web.Controllers.Users
 
         private static bool IsSimultaneousExamAndPreparationAllowed(Guid employeeId)
         {
-            var employe = Repository.Of<Employee, Guid>()
+            var employe = Repository.Of<Domain.LearningCenter.Entities.Employee, Guid>()
                 .FirstOrDefault(e => e.Id == employeeId);
             if (employe == null) return false;
 
@@ -107,13 +107,13 @@ namespace Calvanex.Web.Controllers.Users
             switch (currentState)
             {
                 case EmployeeState.Preparation:
-                    exam = Auth.PreparationCase;
-                    exit = Auth.ExitPreparationCase;
+                    exam = global::Calvanex.I18N.Calvanex.Auth.PreparationCase;
+                    exit = global::Calvanex.I18N.Calvanex.Auth.ExitPreparationCase;
                     imagePath = locale.Equals("en-US") ? "exitPrepareEn.svg" : "exitPrepareRu.svg";
                     break;
                 case EmployeeState.Exam:
-                    exam = Auth.ExamCase;
-                    exit = Auth.ExitExamCase;
+                    exam = global::Calvanex.I18N.Calvanex.Auth.ExamCase;
+                    exit = global::Calvanex.I18N.Calvanex.Auth.ExitExamCase;
                     imagePath = locale.Equals("en-US") ? "exitExamEn.svg" : "exitExamRu.svg";
                     break;
                 default:
@@ -122,7 +122,7 @@ namespace Calvanex.Web.Controllers.Users
             }
 
             throw new CantExamAndPreparationSimultaneouslyException(
-                string.Format(Auth.CantExamAndPreparationSimultaneously, exam, exit),
+                string.Format(global::Calvanex.I18N.Calvanex.Auth.CantExamAndPreparationSimultaneously, exam, exit),
                 string.Format("~/Content/Images/{0}", imagePath)
             );
         }

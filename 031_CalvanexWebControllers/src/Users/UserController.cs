@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
+using Calvanex.Domain.Exam.NHibernate.Auth;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Web.Controllers.Base;
 using JALNOTIX.Core.Data;
@@ -10,6 +11,11 @@ namespace Calvanex.Web.Controllers.Users
     public abstract class UserController : PController
     {
         public const int UserAuthorizing = -9000;
+
+        /// <summary>
+        /// The language cookie ThreadLocale writes.
+        /// </summary>
+        protected const string UserCookieCalvanexLanguage = "calvanexUserLanguage";
 
         private Guid? _employeeId;
         private readonly Lazy<Employee> _employee;
@@ -91,7 +97,7 @@ namespace Calvanex.Web.Controllers.Users
 
             if (employee != null && !string.IsNullOrWhiteSpace(employeeUiLocale))
             {
-                SetCulture(employeeUiLocale);
+                ThreadLocale.SetCulture(employeeUiLocale);
             }
         }
     }

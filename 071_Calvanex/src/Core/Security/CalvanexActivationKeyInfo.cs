@@ -31,5 +31,14 @@ namespace Calvanex.Core.Security
 
         /// <value>Whether the key is for the internet version (its nodes register users individually).</value>
         public bool IsInternetVersion { get; set; }
+
+        /// <summary>
+        /// Whether the key's mobile-service access holds at the given time: a time is given and the
+        /// key's licence has not expired by then.
+        /// </summary>
+        public bool IsActiveSubs4MobileService(DateTime? at)
+        {
+            return at.HasValue && at.Value <= LicenceExpires;
+        }
     }
 }
