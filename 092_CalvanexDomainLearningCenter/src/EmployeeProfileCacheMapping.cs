@@ -4,7 +4,8 @@ using FluentNHibernate.Mapping;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// The EmployeeProfileCache view, read only; its columns as the schema initializer names them.
+    /// The EmployeeProfileCache view: read only, and no table is made for it (the schema initializer
+    /// creates the view).
     /// </summary>
     public class EmployeeProfileCacheMapping : ClassMap<EmployeeProfileCache>
     {
@@ -13,7 +14,7 @@ namespace Calvanex.Domain.LearningCenter
             Table("EmployeeProfileCache");
             ReadOnly();
             SchemaAction.None();
-            Id(e => e.Id).GeneratedBy.Assigned();
+            Id(e => e.Id);
             Map(e => e.EmployeeId);
             Map(e => e.ProfileId);
             Map(e => e.Changed);

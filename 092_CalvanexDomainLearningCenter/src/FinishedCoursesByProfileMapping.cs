@@ -4,7 +4,8 @@ using FluentNHibernate.Mapping;
 namespace Calvanex.Domain.LearningCenter
 {
     /// <summary>
-    /// The FinishedCoursesByProfile view, read only; its columns as the schema initializer names them.
+    /// The FinishedCoursesByProfile view: read only, and no table is made for it (the schema
+    /// initializer creates the view).
     /// </summary>
     public class FinishedCoursesByProfileMapping : ClassMap<FinishedCoursesByProfile>
     {
@@ -13,7 +14,7 @@ namespace Calvanex.Domain.LearningCenter
             Table("FinishedCoursesByProfile");
             ReadOnly();
             SchemaAction.None();
-            Id(e => e.Id).GeneratedBy.Assigned();
+            Id(e => e.Id);
             Map(e => e.MaterialUniqueId);
             Map(e => e.AttemptId);
             Map(e => e.FinishProfilesAfterProctoringResultReceived);

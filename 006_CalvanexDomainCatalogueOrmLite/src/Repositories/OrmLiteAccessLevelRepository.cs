@@ -1,11 +1,12 @@
-using Calvanex.Domain.Catalogue.Entities;
 using JALNOTIX.Core.Logging;
 using ServiceStack.OrmLite;
+using AccessLevel = Calvanex.Domain.Catalogue.Entities.AccessLevel;
 
 namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 {
     /// <summary>
-    /// The access levels of system users, rows of the AccessLevels table.
+    /// The access levels (AccessLevels table): the database assigns the id of a new level, which
+    /// Add returns; Update writes every column of the level.
     /// </summary>
     public class OrmLiteAccessLevelRepository : OrmLiteRepository<AccessLevel, Schema.AccessLevel, int>
     {
@@ -15,9 +16,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
         protected override AccessLevel MapEntity(Schema.AccessLevel dto)
         {
-            if (dto == null)
-                return null;
-
             return new AccessLevel
             {
                 Id = dto.Id,
@@ -25,11 +23,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 GroupCreationRestricted = dto.GroupCreationRestricted,
                 RootGroupDeletionRestricted = dto.RootGroupDeletionRestricted,
                 AppointmentCreationRestricted = dto.AppointmentCreationRestricted,
-                CompanyCreationRestricted = dto.CompanyCreationRestricted,
+                CompanyCreationRestricted = dto.CompanyCreationRestricted
             };
         }
 
-        private static Schema.AccessLevel MapDto(AccessLevel entity)
+        protected virtual Schema.AccessLevel UnmapEntity(AccessLevel entity)
         {
             return new Schema.AccessLevel
             {
@@ -38,7 +36,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 GroupCreationRestricted = entity.GroupCreationRestricted,
                 RootGroupDeletionRestricted = entity.RootGroupDeletionRestricted,
                 AppointmentCreationRestricted = entity.AppointmentCreationRestricted,
-                CompanyCreationRestricted = entity.CompanyCreationRestricted,
+                CompanyCreationRestricted = entity.CompanyCreationRestricted
             };
         }
 
@@ -46,10 +44,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         {
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                db.Insert(MapDto(entity));
+                db.Insert(UnmapEntity(entity));
                 entity.Id = (int)db.GetLastInsertId();
+                return entity.Id;
             }
-            return entity.Id;
         }
 
         public override void Update(AccessLevel entity)
@@ -57,7 +55,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             _log.TryLogOperation(entity.Id, JALNOTIX.Core.Data.RepositoryAction.Update);
             using (var db = ConnectionFactory.OpenDbConnection())
             {
-                db.Update(MapDto(entity));
+                db.Update(UnmapEntity(entity));
             }
         }
     }

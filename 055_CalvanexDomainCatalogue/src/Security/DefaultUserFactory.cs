@@ -3,7 +3,8 @@ using Calvanex.Domain.Catalogue.Entities;
 namespace Calvanex.Domain.Catalogue.Security
 {
     /// <summary>
-    /// A new system user with the given login, the hash of the given password and the global flag.
+    /// Creates a system user with its login, the hash of its password and the global flag; nodes,
+    /// roles and the access level are the caller's to add.
     /// </summary>
     public class DefaultUserFactory : IUserFactory
     {

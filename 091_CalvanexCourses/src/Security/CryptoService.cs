@@ -28,8 +28,7 @@ namespace Calvanex.Courses.Security
         }
 
         /// <summary>
-        /// The key comes from the distribution info the provider gives, read when a transform is
-        /// created.
+        /// The cipher of the distribution that the provider finds (read when a transform is made).
         /// </summary>
         public CryptoService(IDistributionInfoProvider distributionInfoProvider)
             : this(default(byte[]))
@@ -67,7 +66,9 @@ namespace Calvanex.Courses.Security
             var id = _bytes;
             if (_bytes == null)
             {
-                var info = _distributionInfoProvider != null ? _distributionInfoProvider.Get() : PContext.ExecutingModule.Context.DistributionInfo;
+                var info = _distributionInfoProvider != null
+                    ? _distributionInfoProvider.Get()
+                    : PContext.ExecutingModule.Context.DistributionInfo;
 
                 if (info == null)
                     throw new System.IO.FileNotFoundException("Distribution information wasn't found");
