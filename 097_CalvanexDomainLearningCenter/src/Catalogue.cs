@@ -409,7 +409,8 @@ public static class Catalogue
 						ReplaceCourseReferencedEntities(updateContext, task, course);
 						foreach (var prof in task.Profiles.ToList())
 						{
-							prof.Courses.Remove(task);
+							foreach (var profileCourse in prof.Courses.Where(pc => pc.MaterialId == task.MaterialId).ToList())
+								prof.Courses.Remove(profileCourse);
 							task.Profiles.Remove(prof);
 						}
 						updateContext.CourseRepository.Delete(task);
