@@ -32,11 +32,11 @@ namespace Calvanex.Domain.LearningCenter
         protected override void ConfigureMapping(NHibernateConfigurationCreateContext ctx, FluentNHibernate.Cfg.MappingConfiguration mapping)
         {
             // Base mappings go first. Then every fluent mapping in the attempt-factory assembly is
-            // added, plus three view mappings.
+            // added, plus three view mappings. The attempt factory is built into Calvanex.dll, the
+            // assembly of this class too, so this class names it.
             base.ConfigureMapping(ctx, mapping);
 
-            // The exam parts' assembly (032, in Calvanex.dll here): any of its types names it.
-            mapping.FluentMappings.AddFromAssemblyOf<Calvanex.Domain.Exam.NHibernate.Schema.Mapping.CachedCourseSchemaMap>();
+            mapping.FluentMappings.AddFromAssemblyOf<LearningCenterConfigurationFactory>();
             mapping.FluentMappings.Add(typeof (EmployeeProfileCacheMapping));
             mapping.FluentMappings.Add(typeof (FinishedCoursesByProfileMapping));
             mapping.FluentMappings.Add(typeof (ReportMapping));
