@@ -91,7 +91,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     Courses = courses
                 };
 
-                var response = CalvanexHttpRequest.PostJson<CoursesUpdateRequestViaInternetRequest, SubscriptionMakeRequestResponse>(CalvanexPaths.CalvanexCoursesMakeUpdateRequest, request);
+                var response = CalvanexHttpRequest.PostJson<CoursesUpdateRequestViaInternetRequest, SubscriptionResponse>(CalvanexPaths.CalvanexCoursesMakeUpdateRequest, request);
 
                 if (response == null)
                 {
