@@ -27,7 +27,8 @@ namespace Calvanex.Domain.LearningCenter.Caching
                 Directory.CreateDirectory(_directory);
             _filePattern = string.Format("{0}{1}courseTree-{{0}}{{1}}.json", _directory, Path.DirectorySeparatorChar);
 
-            var calvanexUi = Assembly.Load("Calvanex.UI, Version=1.0.0.0, Culture=neutral, PublicKeyToken=bd83c7d5d855788a");
+            // Calvanex.UI (068) is built into this assembly.
+            var calvanexUi = typeof(CourseTreeCache).Assembly;
             var extentionsType = calvanexUi.GetType("Calvanex.UI.LearningCenter.Helpers.CatalogueExtensions");
             var methods = extentionsType.GetMethods(BindingFlags.Static | BindingFlags.Public);
 
