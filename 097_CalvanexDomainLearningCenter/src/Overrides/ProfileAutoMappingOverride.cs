@@ -11,6 +11,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
 			mapping.References(p => p.AccessGroup).Column("AccessGroupId");
 
 		    mapping.HasMany(p => p.Courses).KeyColumn("ProfileId").Inverse().Cascade.AllDeleteOrphan().AsSet();
+		    // Read from ExamArea, not stored.
+		    mapping.IgnoreProperty(p => p.ExamAreas);
 		}
     }
 }

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using Calvanex.Domain.LearningCenter;
+using Calvanex.Domain.LearningCenter.Entities;
+using JALNOTIX.Core;
+using JALNOTIX.Core.Data;
+using JALNOTIX.Core.Data.NHibernate;
+using NHibernate.Tool.hbm2ddl;
+using Xunit;
+
+namespace CoursesTests
+{
+    /// <summary>
+    /// The learning-center module as its factory creates it (this assembly as the module's own) on a
+    /// node, and so a schema, of the test's own: the tables exported from the module's mappings,
+    /// then its schema initializer (views, indexes, first data).
+    /// </summary>
+    public class LearningCenterSchemaTests : IDisposable
+    {
+        private readonly NodeData _node = new NodeData(Guid.NewGuid(), "lc" + Guid.NewGuid().ToString("N").Substring(0, 8), "test");
+        private readonly IModule _module;
+        private readonly string _schema;
+
+        public LearningCenterSchemaTests()
+        {
+            Installation.Ensure();
+            _module = new LearningCenterModuleFactory().CreateModule(_node, typeof(LearningCenterSchemaTests).Assembly, ModuleLoadFlags.Local, ModuleDatabaseProvider.PostgreSql);
+            _schema = _module.Context.Name + "." + _node.Name;
+        }
+
+        public void Dispose()
+        {
+            ((ISessionManagerProvider)_module.Database).GetSessionManager().Release();
+            Installation.DropSchema(_schema);
+        }
+
+        [Fact]
+        public void Module_tables_are_exported_from_its_mappings()
+        {
+            var database = (LearningCenterModuleDatabaseContext)_module.Database;
+
+            new SchemaExport(database.GetConfiguration()).Create(false, true);
+
+            foreach (var table in new[] { "profile", "profilecourse", "employee", "\"group\"", "additionalevent", "reports", "attempts", "profileresults" })
+                Assert.IsType<string>(Installation.Scalar($"SELECT to_regclass('\"{_schema}\".{table}')::text"));
+            using (database.UnitOfWorkFactory.CreateRead())
+                Assert.Empty(database.RepositoryFactory.CreateFor<Profile, int>().ToList());
+        }
+
+        [Fact]
+        public void Schema_initializer_refuses_without_the_distribution_info()
+        {
+            var database = (LearningCenterModuleDatabaseContext)_module.Database;
+
+            // The course packages' cipher comes from the installation's distribution info; none is
+            // made here, so the module's materials (and its schema initializer) are refused.
+            var refusal = Assert.Throws<System.IO.FileNotFoundException>(() => database.GetSchemaInitializer());
+            Assert.Contains("Distribution info", refusal.Message);
+        }
+    }
+}
