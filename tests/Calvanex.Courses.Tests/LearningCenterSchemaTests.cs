@@ -1,5 +1,9 @@
 using System;
 using System.Linq;
+using Calvanex.Core;
+using Calvanex.Courses.Security;
+using Calvanex.Domain.Catalogue.OrmLite;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Entities;
 using JALNOTIX.Core;
@@ -45,6 +49,47 @@ namespace CoursesTests
                 Assert.IsType<string>(Installation.Scalar($"SELECT to_regclass('\"{_schema}\".{table}')::text"));
             using (database.UnitOfWorkFactory.CreateRead())
                 Assert.Empty(database.RepositoryFactory.CreateFor<Profile, int>().ToList());
+        }
+
+        /// <summary>
+        /// The module's materials with a cipher of the test's own (no distribution info is made):
+        /// the test begins behind the distribution check, with the code's own repositories.
+        /// </summary>
+        private class OwnCipherMaterialsContext : CalvanexModuleMaterialsContext
+        {
+            public OwnCipherMaterialsContext(CalvanexModule module) : base(module) { }
+
+            protected override ICryptoService CreateCryptoService()
+            {
+                return new CryptoService(new byte[] { 0x11, 0x22, 0x33, 0x44 });
+            }
+        }
+
+        [Fact]
+        public void Schema_initializer_makes_the_views_and_first_data()
+        {
+            var module = (CalvanexModule)_module;
+            var database = new LearningCenterModuleDatabaseContext(module.Context, module.Plugins, new OwnCipherMaterialsContext(module));
+            new SchemaExport(database.GetConfiguration()).Create(false, true);
+            // The catalogue schema the default node's initialization makes (this node is another one).
+            new OrmLiteCatalogueSchemaInitializer().CreateSchema(DbConnectionFactoryFactoryResolver.ResolveBy(ModuleDatabaseProvider.PostgreSql), true);
+
+            try
+            {
+                database.GetSchemaInitializer().InitializeBeforeNodeCreated(_node, "ru-RU", database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory);
+                database.GetSessionManager().Release();
+
+                foreach (var view in new[] { "employeeprofilecache", "finishedcoursesbyprofile", "lastscheduledexam", "flattenedresults" })
+                    Assert.Equal(1L, Installation.Scalar($"SELECT count(*) FROM information_schema.views WHERE table_schema = '{_schema}' AND table_name = '{view}'"));
+                using (database.UnitOfWorkFactory.CreateRead())
+                    Assert.NotEmpty(database.RepositoryFactory.CreateFor<Profile, int>().ToList());
+                Assert.NotEqual(0L, Installation.Scalar($"SELECT count(*) FROM \"{_schema}\".\"group\""));
+                Assert.NotEqual(0L, Installation.Scalar($"SELECT count(*) FROM \"{_schema}\".studyflows"));
+            }
+            finally
+            {
+                database.GetSessionManager().Release();
+            }
         }
 
         [Fact]

@@ -119,6 +119,14 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual ICollection<Company> Companies { get; set; } = new List<Company>();
 
 		/// <summary>
+		/// When the employee's profiles (directly, by group, appointment or company) last changed
+		/// (the EmployeeProfileCache view reads it).
+		/// </summary>
+		public virtual DateTime ChangeInProfileEntitiesDate { get; set; }
+
+		public virtual Boolean IsNotificationsDisabled { get; set; }
+
+		/// <summary>
 		/// Splits a full name "Surname Name Middle name" at white space: the first word is the
 		/// surname, the second the name, the rest the middle name (null where missing).
 		/// </summary>

@@ -117,6 +117,8 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual Boolean RequireConfirmationPersonalData { get; set; }
 
+		public virtual String ResponsibleEmail { get; set; }
+
 		public override string ToString() {
 			return Name;
 		}

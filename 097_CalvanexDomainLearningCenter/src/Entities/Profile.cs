@@ -198,5 +198,9 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		}
 
 		public virtual int LearningDurationInHours { get; set; }
+
+		public virtual String ResponsibleEmail { get; set; }
+
+		public virtual Boolean ExcludeFromEmailNotifications { get; set; }
 	}
 }

@@ -14,6 +14,11 @@ namespace Calvanex.Domain.LearningCenter.Overrides
             mapping.Map(e => e.Name).Length(50);
             mapping.Map(e => e.Surname).Length(50);
             mapping.Map(e => e.GivenName).Length(50);
+
+            // The link table the schema initializer's and the reports' SQL name.
+            mapping.HasManyToMany(e => e.Profiles).Table("Employee___Profile").ParentKeyColumn("EmployeeId").ChildKeyColumn("ProfileId").Inverse();
+            mapping.HasManyToMany(e => e.Appointments).Table("Appointment___Employee").ParentKeyColumn("EmployeeId").ChildKeyColumn("AppointmentId").Inverse();
+            mapping.HasManyToMany(e => e.StudyFlows).Table("Studyflow___Employee").ParentKeyColumn("EmployeeId").ChildKeyColumn("StudyflowId").Inverse();
         }
     }
 }

@@ -10,6 +10,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
         public void Override(AutoMapping<Group> mapping)
         {
             mapping.Map(g => g.Prefix).Unique();
+            // The link table the schema initializer's and the reports' SQL name.
+            mapping.HasManyToMany(g => g.Profiles).Table("Group___Profile").ParentKeyColumn("GroupId").ChildKeyColumn("ProfileId").Inverse();
             mapping.Map(g => g.EmployeesCount)
                 .Formula("(SELECT COUNT(e.Id) FROM Calvanex_Domain__Calvanex_Domain_LearningCenter_Entities_Employee e WHERE e.GroupId=Id AND e.IsActive=1)")
                 .Access.ReadOnlyPropertyThroughCamelCaseField(Prefix.Underscore);
