@@ -95,6 +95,49 @@ namespace Calvanex.Briefing.Tests
         }
 
         [Fact]
+        public void Delete_DeactivatesABriefing_KeepsALockedOne_AndRemovesAJournalTemplate()
+        {
+            var database = CreateSchema();
+            var repositories = database.RepositoryFactory;
+            int ownId, lockedId, journalId;
+            using (var uow = database.UnitOfWorkFactory.CreateWrite())
+            {
+                var own = new BriefingEntity { Name = "Own briefing" };
+                var locked = new BriefingEntity { Name = "Installed briefing", IsLocked = true };
+                var journal = new JournalEntity { Name = "Old journal", TemplatePath = "old.xslt", IsUserTemplate = true };
+                repositories.CreateFor<BriefingEntity, int>().Save(own);
+                repositories.CreateFor<BriefingEntity, int>().Save(locked);
+                repositories.CreateFor<JournalEntity, int>().Save(journal);
+                var worker = new Worker { Name = "Petrov" };
+                repositories.CreateFor<Worker, int>().Save(worker);
+                repositories.CreateFor<BriefingTestResult, int>().Save(new BriefingTestResult { Worker = worker, Briefing = own, ActualDate = DateTime.Today, IsPassed = true });
+                uow.Commit();
+                ownId = own.Id;
+                lockedId = locked.Id;
+                journalId = journal.Id;
+            }
+            database.GetSessionManager().Release();
+
+            using (var uow = database.UnitOfWorkFactory.CreateWrite())
+            {
+                repositories.CreateFor<BriefingEntity, int>().DeleteById(ownId);
+                repositories.CreateFor<BriefingEntity, int>().Delete(repositories.CreateFor<BriefingEntity, int>().GetById(lockedId));
+                repositories.CreateFor<JournalEntity, int>().DeleteById(journalId);
+                uow.Commit();
+            }
+            database.GetSessionManager().Release();
+
+            using (database.UnitOfWorkFactory.CreateRead())
+            {
+                var briefings = repositories.CreateFor<BriefingEntity, int>();
+                Assert.False(briefings.GetById(ownId).IsActive);
+                Assert.True(briefings.GetById(lockedId).IsActive);
+                Assert.Equal("Own briefing", repositories.CreateFor<BriefingTestResult, int>().Single(r => r.Worker.Name == "Petrov").Briefing.Name);
+                Assert.Null(repositories.CreateFor<JournalEntity, int>().GetById(journalId));
+            }
+        }
+
+        [Fact]
         public void MaterialsUpdate_WithNoPackagesToInstall_ReportsItsFailureToTheJobStartedFromTheUi()
         {
             var database = CreateSchema();
