@@ -8,8 +8,7 @@ namespace Calvanex.Briefing.Tests
 {
     /// <summary>
     /// One installation folder for the test run (the platform's root is fixed at its first use, so
-    /// every test class calls Ensure first), removed when the run ends, and the database from
-    /// CALVANEX_TEST_PG.
+    /// every test class calls Ensure first), and the database from CALVANEX_TEST_PG.
     /// </summary>
     internal static class Installation
     {
@@ -24,10 +23,6 @@ namespace Calvanex.Briefing.Tests
             ConnectionString = Environment.GetEnvironmentVariable("CALVANEX_TEST_PG")
                 ?? "Host=127.0.0.1;Port=5555;Username=postgres;Password=postgres;Database=Calvanex";
             Settings.Default["PostgreSqlConnectionString"] = ConnectionString;
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
-            {
-                try { Directory.Delete(Root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
-            };
         }
 
         public static void Ensure()
