@@ -77,7 +77,10 @@ namespace Calvanex.Services.Tests
                 {
                 }
                 if (_process.HasExited || DateTime.UtcNow > deadline)
+                {
+                    Dispose();
                     throw new InvalidOperationException("Calvanex.Auth did not start");
+                }
                 Thread.Sleep(1000);
             }
 
