@@ -87,7 +87,7 @@ namespace Calvanex.Views.RequestCookie
             Platform.RenderExtensions("/briefing/validate/js");
 
             @__output.Write("<script>\n        var ClearTerminalCookies = function () {\n            TerminalRegistrator.deleteCookie(\'BindingKey\');\n            TerminalRegistrator.deleteCookie(\'TerminalType\');\n        }\n\n        dialogSubmit = function () {\n            var form = $(\"#pin-edit-dialog\").find(\'form\');\n            if (!form.valid()) {\n                $(\".dialog-title\").css(\"color\", \"red\");\n                return;\n            }\n            TerminalRegistrator.createCookie(\'BindingKey\', form[0].elements[\"Pin\"].value, 7);\n            TerminalRegistrator.createCookie(\'TerminalType\', \'");
-            @__output.Write(Calvanex.Briefing.Domain.NotPersisted.TerminalType.Pos.ToString());
+            @__output.Write(Calvanex.Briefing.Domain.NotPersisted.TerminalType.Pin.ToString());
             @__output.Write("\', 7);\n            $.ajax({\n                url: \"");
             @__output.Write(Url.Action("CheckPin", "RequestCookie"));
             @__output.Write("\",\n                data: { pin: form[0].elements[\"Pin\"].value },\n                cache: false,\n                success: function (data) {\n                    if (data == true) {\n                        TerminalRegistrator.terminalRecieved = true;\n                        TerminalRegistrator.redirect(\'");
