@@ -4,6 +4,9 @@ using JALNOTIX.Core.Web.Hosting.PHttp;
 
 // The platform's start (PModule.Run) finds the module's factory through this attribute.
 [assembly: ModuleFactory(typeof(Calvanex.Domain.LearningCenter.LearningCenterModuleFactory))]
+// Its runner (ModuleFactory.CreateRunner resolves the binding "Runner"): the web program's, not the
+// client variant's that the assembly exports too.
+[assembly: Bind("Runner", Context = typeof(ModuleFactory), TargetType = typeof(Calvanex.Core.CalvanexRunner))]
 
 namespace Calvanex.Domain.LearningCenter
 {
