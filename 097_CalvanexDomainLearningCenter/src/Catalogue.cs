@@ -409,7 +409,7 @@ public static class Catalogue
 						ReplaceCourseReferencedEntities(updateContext, task, course);
 						foreach (var prof in task.Profiles.ToList())
 						{
-							foreach (var profileCourse in prof.Courses.Where(pc => pc.MaterialId == task.MaterialId).ToList())
+							foreach (var profileCourse in prof.Courses.Where(c => c.MaterialId == task.MaterialId).ToList())
 								prof.Courses.Remove(profileCourse);
 							task.Profiles.Remove(prof);
 						}

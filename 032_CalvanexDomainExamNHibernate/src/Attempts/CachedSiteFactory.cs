@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Calvanex.Domain.Common.Sites;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using JALNOTIX.Core.Data;
 
@@ -27,7 +28,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         /// </summary>
         private static SiteSchema GetOrCreateCurrentNodeSite(IRepository<SiteSchema, int> siteRepo)
         {
-            return siteRepo.FirstOrDefault(s => s.SiteTypeMapped == SiteType.NodeCurrent) ??
+            return siteRepo.FirstOrDefault(s => s.SiteTypeMapped == SiteType.CurrentNode) ??
                    new CurrentNodeSiteSchema();
         }
 
