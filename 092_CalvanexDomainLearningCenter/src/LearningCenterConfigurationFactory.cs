@@ -16,10 +16,18 @@ namespace Calvanex.Domain.LearningCenter
         {
             // Prefix match also includes sub-namespaces. Types are taken from the assembly of
             // CalvanexConfiguration.
-            IEnumerable<Type> types = typeof (CalvanexConfiguration).Assembly.GetExportedTypes().Where(t => t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
-                                                                                                                      t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides"));
+            IEnumerable<Type> types = typeof (CalvanexConfiguration).Assembly.GetExportedTypes().Where(IsModuleType);
             
             return base.AdditionalTypes().Concat(types);
+        }
+
+        /// <summary>
+        /// The module's own entities and overrides (Calvanex.dll holds the other modules' too).
+        /// </summary>
+        protected override bool IsModuleType(Type t)
+        {
+            return t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
+                   t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides");
         }
 
         /// <summary>

@@ -58,12 +58,21 @@ namespace Calvanex.Core.Data
         }
 
         /// <summary>
+        /// Every module's parts are built into one assembly (Calvanex.dll), so of an entity assembly
+        /// only the module's own types are mapped: by default those under this factory's namespace.
+        /// </summary>
+        protected virtual bool IsModuleType(Type type)
+        {
+            return type.Namespace != null && type.Namespace.StartsWith(GetType().Namespace);
+        }
+
+        /// <summary>
         /// Automaps the entities of the entity assemblies and the additional types, with the
         /// overrides their assemblies hold (an override of a type that is not mapped does nothing).
         /// </summary>
         protected override void ConfigureMapping(NHibernateConfigurationCreateContext ctx, MappingConfiguration mapping)
         {
-            var types = GetEntityAssemblies(ctx).SelectMany(a => a.GetExportedTypes()).Concat(AdditionalTypes()).Distinct().ToList();
+            var types = GetEntityAssemblies(ctx).SelectMany(a => a.GetExportedTypes()).Where(IsModuleType).Concat(AdditionalTypes()).Distinct().ToList();
             var autoMappingConfiguration = (IAutomappingConfiguration)Activator.CreateInstance(ctx.AutoMappingConfiguration);
             var model = AutoMap.Source(new TypeListSource(types), autoMappingConfiguration)
                 .Alterations(a => AddManyToManyOnSelfAlterations(a, types.Where(t => typeof(IEntity).IsAssignableFrom(t))));
