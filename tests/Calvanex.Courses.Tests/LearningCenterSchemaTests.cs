@@ -78,6 +78,8 @@ namespace CoursesTests
             {
                 database.GetSchemaInitializer().InitializeBeforeNodeCreated(_node, "ru-RU", database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory);
                 database.GetSessionManager().Release();
+                database.GetSchemaInitializer().InitializeAfterNodeCreated(_node, database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory);
+                database.GetSessionManager().Release();
 
                 foreach (var view in new[] { "employeeprofilecache", "finishedcoursesbyprofile", "lastscheduledexam", "flattenedresults" })
                     Assert.Equal(1L, Installation.Scalar($"SELECT count(*) FROM information_schema.views WHERE table_schema = '{_schema}' AND table_name = '{view}'"));
