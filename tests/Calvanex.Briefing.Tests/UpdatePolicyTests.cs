@@ -1,55 +1,17 @@
 using System;
 using System.IO;
-using Calvanex.Briefing.Domain;
 using Calvanex.Core.Update;
-using JALNOTIX.Core;
-using JALNOTIX.Core.Data.NHibernate;
-using NHibernate.Tool.hbm2ddl;
 using Xunit;
 
 namespace Calvanex.Briefing.Tests
 {
     /// <summary>
-    /// The briefing module loaded as the executing module (as the update runs it) on a node of its
-    /// own, its schema made by the module's automapping and schema initializer.
-    /// </summary>
-    public class ExecutingBriefingModule : IDisposable
-    {
-        public readonly BriefingModule Module;
-        public readonly string Schema;
-
-        public ExecutingBriefingModule()
-        {
-            Installation.Ensure();
-            var node = new NodeData(Guid.NewGuid(), "p" + Guid.NewGuid().ToString("N").Substring(0, 8), "test");
-            Module = (BriefingModule)new BriefingModuleFactory().CreateModule(node, typeof(ExecutingBriefingModule).Assembly, ModuleLoadFlags.ExecutingModule | ModuleLoadFlags.Local, ModuleDatabaseProvider.PostgreSql);
-            Schema = Module.Context.Name + "." + node.Name;
-            Directory.CreateDirectory(Module.Context.Location);
-
-            var database = (BriefingModuleDatabaseContext)Module.Database;
-            new SchemaExport(database.GetConfiguration()).Create(false, true);
-            ((BriefingSchemaInitializer)database.GetSchemaInitializer()).Initialize(database.GetSessionManager(), database.UnitOfWorkFactory, database.RepositoryFactory, true, false);
-            database.GetSessionManager().Release();
-        }
-
-        public object Scalar(string sql)
-        {
-            return Installation.Scalar("SET search_path TO \"" + Schema + "\"; " + sql);
-        }
-
-        public void Dispose()
-        {
-            ((ISessionManagerProvider)Module.Database).GetSessionManager().Release();
-            Installation.DropSchema(Schema);
-        }
-    }
-
-    /// <summary>
     /// An update policy run as the update runs it: the module is loaded, then the policy's
     /// AfterModuleLoaded changes the module's schema and data and merges the new config files the
     /// update brought (the installation's JALNOTIX.Invoker.exe.new.config, the module's web.new.config).
     /// </summary>
-    public class UpdatePolicyTests : IClassFixture<ExecutingBriefingModule>
+    [Collection("executing briefing module")]
+    public class UpdatePolicyTests
     {
         private readonly ExecutingBriefingModule _f;
         private readonly string _invokerNewConfig;
@@ -73,7 +35,7 @@ namespace Calvanex.Briefing.Tests
         public void Policy_3_6_2_To_3_6_3_AddsTheTerminalsMobileLoginColumn_AndTakesTheNewConfigs()
         {
             // A 3.6.2 database: terminals without the mobile login flag.
-            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
+            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal WHERE name = 'T1'; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
             File.WriteAllText(_invokerNewConfig, NewConfig);
             File.WriteAllText(_webNewConfig, NewConfig);
 
