@@ -1,17 +1,25 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using Calvanex.Core;
+using Calvanex.Domain.LearningCenter;
+using JALNOTIX.Core;
+using JALNOTIX.Core.Data;
+using NHibernate.Tool.hbm2ddl;
+using Npgsql;
 using Xunit;
 
 namespace Calvanex.Web.Tests
 {
     /// <summary>
-    /// The installed program has no distribution info (modules/Calvanex/Calvanex.edi, the vendor's
-    /// file, which is not in the repository and is not made): the modules of its Web.config that
-    /// serve course material need the distribution's key when they are created, so the program
-    /// starts and listens, and answers every request with the runtime error of that refusal.
+    /// The web program installed by the layout command and started in this process. It has no
+    /// distribution info (modules/Calvanex/Calvanex.edi, the vendor's file, which is not in the
+    /// repository and is not made): the modules of its Web.config that serve course material need the
+    /// distribution's key when they are created, so the program starts and listens, and answers every
+    /// request with the runtime error of that refusal. The installed module's database is exported on
+    /// a node (so a schema) of the test's own.
     /// </summary>
     public class WebStartTests : IClassFixture<WebProgram>
     {
@@ -45,6 +53,46 @@ namespace Calvanex.Web.Tests
                 var response = _program.Client.SendAsync(request).Result;
                 Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
                 Assert.Contains("Runtime Error", response.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("CALVANEX_TEST_PG")
+            ?? "Host=127.0.0.1;Port=5555;Username=postgres;Password=postgres;Database=Calvanex";
+
+        [Fact]
+        public void InstalledModule_ExportsItsTables_OnANodeOfItsOwn()
+        {
+            JALNOTIX.Core.Properties.Settings.Default["PostgreSqlConnectionString"] = ConnectionString;
+            var node = new NodeData(Guid.NewGuid(), "w" + Guid.NewGuid().ToString("N").Substring(0, 8), "test");
+            var assembly = _program.Module.Context.Assembly;
+            var module = (LearningCenterModule)PModule.GetFactoryFor(assembly).CreateModule(node, assembly, ModuleLoadFlags.Local, ModuleDatabaseProvider.PostgreSql);
+            var schema = module.Context.Name + "." + node.Name;
+            try
+            {
+                var database = (ModuleDatabaseContextBase)module.Database;
+                new SchemaExport(database.GetConfiguration()).Create(false, true);
+                using (var connection = new NpgsqlConnection(ConnectionString))
+                {
+                    connection.Open();
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = "SELECT count(*) FROM information_schema.tables WHERE table_schema = @schema AND table_name IN ('setting', 'profile', 'profilecourse', 'employee')";
+                        command.Parameters.AddWithValue("schema", schema);
+                        Assert.Equal(4L, (long)command.ExecuteScalar());
+                    }
+                }
+            }
+            finally
+            {
+                using (var connection = new NpgsqlConnection(ConnectionString))
+                {
+                    connection.Open();
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = "DROP SCHEMA IF EXISTS \"" + schema + "\" CASCADE";
+                        command.ExecuteNonQuery();
+                    }
+                }
             }
         }
     }
