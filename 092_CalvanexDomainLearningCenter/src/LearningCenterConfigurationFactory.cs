@@ -26,8 +26,18 @@ namespace Calvanex.Domain.LearningCenter
         /// </summary>
         protected override bool IsModuleType(Type t)
         {
-            return t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
-                   t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides");
+            return t.Namespace != null && (t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
+                   t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides"));
+        }
+
+        /// <summary>
+        /// The module's own assembly is left out when it is the assembly of CalvanexConfiguration:
+        /// built together with the other parts (Calvanex.dll), it holds their entities too, and the
+        /// learning center's own are added by namespace above.
+        /// </summary>
+        protected override IEnumerable<System.Reflection.Assembly> GetEntityAssemblies(NHibernateConfigurationCreateContext ctx)
+        {
+            return base.GetEntityAssemblies(ctx).Where(a => a != typeof(CalvanexConfiguration).Assembly);
         }
 
         /// <summary>
