@@ -20,6 +20,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
             mapping.IgnoreProperty(c => c.Scorms);
             mapping.IgnoreProperty(c => c.Documents);
             mapping.IgnoreProperty(c => c.Tickets);
+            mapping.IgnoreProperty(c => c.PdfDocuments);
+            mapping.IgnoreProperty(c => c.Trainings);
         }
     }
 }

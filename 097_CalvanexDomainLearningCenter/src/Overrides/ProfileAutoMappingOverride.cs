@@ -11,6 +11,7 @@ namespace Calvanex.Domain.LearningCenter.Overrides
 			mapping.References(p => p.AccessGroup).Column("AccessGroupId");
 
 		    mapping.HasMany(p => p.Courses).KeyColumn("ProfileId").Inverse().Cascade.AllDeleteOrphan().AsSet();
+		    mapping.IgnoreProperty(p => p.ExamAreas);
 		}
     }
 }
