@@ -1,28 +1,38 @@
 using System;
 using System.Collections.Generic;
 using Calvanex.Courses.Model.Dto;
+using ProtoBuf;
 
 namespace Calvanex.Courses
 {
 	/// <summary>
 	/// The header of a training package; Params holds what the package writer put there
-	/// (e.g. "exerciseVariantsCount").
+	/// (e.g. "exerciseVariantsCount"). Its "/.info" holds fields 1-7 (as the package contract has
+	/// them); themes, exercises and the SCORM module are files of their own.
 	/// </summary>
 	[Serializable]
+	[ProtoContract]
 	public class TrainingInfo
 	{
+		[ProtoMember(1)]
 		public Guid Id { get; set; }
 
+		[ProtoMember(2)]
 		public DateTime Timestamp { get; set; }
 
+		[ProtoMember(3)]
 		public string Checksum { get; set; }
 
+		[ProtoMember(4)]
 		public string Name { get; set; }
 
+		[ProtoMember(5)]
 		public IDictionary<string, string> Params { get; set; } = new Dictionary<string, string>();
 
+		[ProtoMember(6)]
 		public string Code { get; set; }
 
+		[ProtoMember(7)]
 		public int Version { get; set; }
 
 		public ScormReferenceDto Scorm { get; set; }

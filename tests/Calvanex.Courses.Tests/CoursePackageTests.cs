@@ -5,6 +5,7 @@ using System.Linq;
 using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
+using Calvanex.Courses.Generation.Generators.Trainings;
 using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Courses.Model.Dto;
 using Calvanex.Courses.Package;
@@ -81,6 +82,32 @@ namespace CoursesTests
                     Answers = new[] { new CourseQuestionAnswer(1, "yes", true), new CourseQuestionAnswer(2, "no", false) },
                     Version = 1
                 });
+            }
+        }
+
+        [Fact]
+        public void Training_written_into_a_course_package_is_read_back()
+        {
+            var path = Path.Combine(_dir, "training.ecp");
+            var trainingId = Guid.NewGuid();
+            using (var writer = new EcpCoursePackageWriter(path, _crypto, true))
+            {
+                writer.WriteObject(PackagePartitionType.Course, "/.info", new CourseInfo(_courseId, 1, DateTime.Now, "C-2", "With a drill",
+                    CourseSource.Commercial, CourseType.Course, new CourseAreaReference[0], false));
+                new TrainingWriteService().Write(new TrainingInfo
+                {
+                    Id = trainingId, Code = "T-1", Name = "Extinguisher drill", Version = 3,
+                    Themes = new List<TrainingThemeDto>(), Exercises = new List<ExerciseDto>()
+                }, writer);
+            }
+
+            using (var facade = new EcpCourseLoader(_crypto, _dir).Load(path))
+            {
+                Assert.NotNull(facade.GetTrainingFacadeByCode("T-1"));
+                var info = facade.CourseDirectory.GetFile("/itrainings/T-1/.info").AsObject<TrainingInfo>();
+                Assert.Equal(trainingId, info.Id);
+                Assert.Equal("Extinguisher drill", info.Name);
+                Assert.Equal(3, info.Version);
             }
         }
 
