@@ -17,6 +17,12 @@ namespace CoursesTests
     /// </summary>
     public class CatalogueSerializerTests
     {
+        public CatalogueSerializerTests()
+        {
+            // The platform's root is fixed at its first use: the installation's, whichever class runs first.
+            Installation.Ensure();
+        }
+
         private static ContainerBranch[] MakeCatalogue(CourseSource materialOrigin)
         {
             var root = new SimpleContainerBranch { UniqueId = Guid.NewGuid(), Name = "Safety", Order = 10000, Origin = CourseSource.Commercial, CatalogueType = MaterialType.Course };

@@ -39,6 +39,8 @@ namespace CoursesTests
 
         public CoursePackageTests()
         {
+            // The platform's root is fixed at its first use: the installation's, whichever class runs first.
+            Installation.Ensure();
             _dir = Path.Combine(Path.GetTempPath(), "calvanex-courses-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
         }
