@@ -1,29 +1,29 @@
 using System;
 using System.Web;
+using Calvanex.Domain.LearningCenter;
 using Calvanex.Service.Implementation;
 using JALNOTIX.Core;
-using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Data.NHibernate;
 using ServiceStack.WebHost.Endpoints;
 
 namespace Calvanex.Services.Tests
 {
     /// <summary>
     /// Starts 061's CalvanexAppHost in the ASP.NET domain of the test web folder, as the program
-    /// does at its start: with a module database (this assembly's module context on PostgreSQL)
-    /// and no report engine. Registered in the folder's Web.config before ServiceStack's module.
+    /// does at its start: with the learning-center module's database (the module as its factory
+    /// creates it, on the node the test names in NodeVariable) and no report engine. Registered in
+    /// the folder's Web.config before ServiceStack's module.
     /// </summary>
     public class AppHostStarter : IHttpModule
     {
+        public const string NodeVariable = "CALVANEX_SERVICES_TESTS_NODE";
+
         private static readonly object Lock = new object();
 
-        private class Database : ModuleDatabaseContextBase
+        public static IModule CreateModule(string node)
         {
-            public Database(IModuleContext moduleContext) : base(moduleContext) { }
-            public override IRepositoryFactory CreateRepositoryFactory(ISessionManagerProvider sessionManager) { return new NHibernateRepositoryFactory(sessionManager); }
-            public override IUnitOfWorkFactory CreateUnitOfWorkFactory(ISessionManagerProvider sessionManager) { return new NHibernateUnitOfWorkFactory(sessionManager); }
-            public override NHibernateConfigurationFactory GetConfigurationFactory() { return new NHibernateConfigurationFactory(); }
-            public override ISessionManager GetSessionManager() { return new DefaultSessionManager(this); }
+            var parts = node.Split('|');
+            return new LearningCenterModuleFactory().CreateModule(new NodeData(Guid.Parse(parts[0]), parts[1], "test"),
+                typeof(AppHostStarter).Assembly, ModuleLoadFlags.Local, ModuleDatabaseProvider.PostgreSql);
         }
 
         public void Init(HttpApplication application)
@@ -32,9 +32,7 @@ namespace Calvanex.Services.Tests
             {
                 if (AppHostBase.Instance != null)
                     return;
-                var node = new NodeData(Guid.NewGuid(), "services", "test");
-                var context = new PModuleContextFactory().CreateContext(node, typeof(AppHostStarter).Assembly, ModuleLoadFlags.None, ModuleDatabaseProvider.PostgreSql);
-                new CalvanexAppHost(new Database(context), null).Init();
+                new CalvanexAppHost(CreateModule(Environment.GetEnvironmentVariable(NodeVariable)).Database, null).Init();
             }
         }
 

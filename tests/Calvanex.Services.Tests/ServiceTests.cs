@@ -3,9 +3,17 @@ using System.IO;
 using System.Net;
 using Calvanex.Service.Client;
 using Calvanex.Service.Contract.PingService;
+using System.Security;
+using Calvanex.Domain.LearningCenter;
+using Calvanex.Service.Contract.EmployeeService.Exists;
+using Calvanex.Service.Contract.EmployeeService.Position;
+using Calvanex.Service.Contract.SyncService.Employee;
+using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Web.Hosting;
 using JALNOTIX.Core.Web.Hosting.PHttp;
 using ServiceStack.ServiceClient.Web;
+using NHibernate.Tool.hbm2ddl;
+using Npgsql;
 using Xunit;
 
 namespace Calvanex.Services.Tests
@@ -19,6 +27,16 @@ namespace Calvanex.Services.Tests
     {
         private const string WebConfig = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <configuration>
+  <configSections>
+    <sectionGroup name=""applicationSettings"" type=""System.Configuration.ApplicationSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"">
+      <section name=""JALNOTIX.Core.Properties.Settings"" type=""System.Configuration.ClientSettingsSection, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"" requirePermission=""false"" />
+    </sectionGroup>
+  </configSections>
+  <applicationSettings>
+    <JALNOTIX.Core.Properties.Settings>
+      <setting name=""PostgreSqlConnectionString"" serializeAs=""String""><value>{0}</value></setting>
+    </JALNOTIX.Core.Properties.Settings>
+  </applicationSettings>
   <system.web>
     <compilation debug=""false"" targetFramework=""4.5"" />
     <httpModules>
@@ -30,16 +48,25 @@ namespace Calvanex.Services.Tests
 
         private readonly IHttpServer _server;
         private readonly string _baseUri;
+        private readonly string _schema;
 
         public ServiceTests()
         {
             Installation.Ensure();
+            // A node (and so a schema) of the test's own, its tables exported from the module's mappings.
+            var node = Guid.NewGuid() + "|svc" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Environment.SetEnvironmentVariable(AppHostStarter.NodeVariable, node);
+            var module = AppHostStarter.CreateModule(node);
+            _schema = module.Context.Name + "." + module.Context.NodeData.Name;
+            new SchemaExport(((LearningCenterModuleDatabaseContext)module.Database).GetConfiguration()).Create(false, true);
+            ((ISessionManagerProvider)module.Database).GetSessionManager().Release();
+
             var app = Path.Combine(Installation.Root, "modules", "ServicesWeb");
             var bin = Path.Combine(app, "bin");
             Directory.CreateDirectory(bin);
             foreach (var dll in Directory.GetFiles(Path.GetDirectoryName(typeof(ServiceTests).Assembly.Location), "*.dll"))
                 File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
-            File.WriteAllText(Path.Combine(app, "Web.config"), WebConfig);
+            File.WriteAllText(Path.Combine(app, "Web.config"), WebConfig.Replace("{0}", SecurityElement.Escape(Installation.ConnectionString)));
             var port = Installation.FreePort();
             _server = new PHttpServerFactory().CreateServer("/modules/ServicesWeb", "/");
             Assert.True(_server.Start(IPAddress.Loopback, (ushort)port));
@@ -49,6 +76,15 @@ namespace Calvanex.Services.Tests
         public void Dispose()
         {
             _server.Stop();
+            using (var connection = new NpgsqlConnection(Installation.ConnectionString))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "DROP SCHEMA IF EXISTS \"" + _schema + "\" CASCADE";
+                    command.ExecuteNonQuery();
+                }
+            }
         }
 
         [Fact]
@@ -63,6 +99,32 @@ namespace Calvanex.Services.Tests
             var error = Assert.Throws<WebServiceException>(() => client.Post(new PingRequest { PingMessage = "ping" }));
             Assert.Equal(400, error.StatusCode);
             Assert.Contains("Wrong request message", error.ErrorMessage ?? error.Message);
+        }
+    
+
+        [Fact]
+        public void SyncedEmployee_IsStoredOnce_AndThenExists()
+        {
+            var id = Guid.NewGuid();
+            var sync = new SyncEmployeeServiceClient(_baseUri);
+            var employees = new EmployeeServiceClient(_baseUri);
+            var request = new SyncEmployee
+            {
+                Employee = new Calvanex.Service.Contract.SyncService.Employee.Employee
+                {
+                    Id = id, Name = "Ivan", Surname = "Ivanov", ThirdName = "Petrovich", Number = "42", Company = "Plant"
+                }
+            };
+
+            Assert.False(employees.Get(new EmployeeExists { EmployeeId = id }).Exists);
+            Assert.Equal(EmployeeSyncState.Synced, sync.Post(request).Result);
+            Assert.Equal(EmployeeSyncState.AlreadySynced, sync.Post(request).Result);
+            Assert.True(employees.Get(new EmployeeExists { EmployeeId = id }).Exists);
+
+            // A position of an employee that is not stored is refused, nothing is written.
+            var error = Assert.Throws<WebServiceException>(() => employees.Post(new AddEmployeePosition { EmployeeId = Guid.NewGuid(), Position = "Operator" }));
+            Assert.Equal(500, error.StatusCode);
+            Assert.Contains("Employee doesn't exist", error.ErrorMessage ?? error.Message);
         }
     }
 }

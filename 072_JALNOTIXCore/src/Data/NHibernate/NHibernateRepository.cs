@@ -120,7 +120,12 @@ namespace JALNOTIX.Core.Data.NHibernate
             else
             {
                 _log.TryLogOperation(entity.Id, RepositoryAction.Save);
-                Session.Save(entity);
+                // A forced create keeps an id the caller gave (e.g. an employee synced or read from
+                // the directory by its id); without one the mapping's generator makes it.
+                if (Equals(entity.Id, default(TId)))
+                    Session.Save(entity);
+                else
+                    Session.Save(entity, entity.Id);
                 if (flush)
                 {
                    Session.Flush();
