@@ -42,11 +42,10 @@ namespace Calvanex.Domain.LearningCenter
         protected override void ConfigureMapping(NHibernateConfigurationCreateContext ctx, FluentNHibernate.Cfg.MappingConfiguration mapping)
         {
             // Base mappings go first. Then every fluent mapping in the attempt-factory assembly is
-            // added, plus three view mappings. The attempt factory is built into Calvanex.dll, the
-            // assembly of this class too, so this class names it.
+            // added, plus three view mappings.
             base.ConfigureMapping(ctx, mapping);
 
-            mapping.FluentMappings.AddFromAssemblyOf<LearningCenterConfigurationFactory>();
+            mapping.FluentMappings.AddFromAssemblyOf<NHibernateAttemptFactory>();
             mapping.FluentMappings.Add(typeof (EmployeeProfileCacheMapping));
             mapping.FluentMappings.Add(typeof (FinishedCoursesByProfileMapping));
             mapping.FluentMappings.Add(typeof (ReportMapping));
