@@ -31,16 +31,6 @@ namespace Calvanex.Domain.LearningCenter
         }
 
         /// <summary>
-        /// The module's own assembly is left out when it is the assembly of CalvanexConfiguration:
-        /// built together with the other parts (Calvanex.dll), it holds their entities too, and the
-        /// learning center's own are added by namespace above.
-        /// </summary>
-        protected override IEnumerable<System.Reflection.Assembly> GetEntityAssemblies(NHibernateConfigurationCreateContext ctx)
-        {
-            return base.GetEntityAssemblies(ctx).Where(a => a != typeof(CalvanexConfiguration).Assembly);
-        }
-
-        /// <summary>
         /// Gives subclasses the base type list without the LearningCenter additions.
         /// </summary>
         protected IEnumerable<Type> AdditionalTypesFromCalvanexCore() {
