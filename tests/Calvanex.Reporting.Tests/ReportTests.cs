@@ -93,6 +93,7 @@ namespace Calvanex.Reporting.Tests
         [Fact]
         public void Parser_KeepsMalformedStatementsAsText_AndRefusesAnotherDocument()
         {
+            ReportingModule.Ensure();
             var dom = Parse(Template(
                 new[] { "[value(c.Name)]", "[declare(@X|NoSuchType|'X')]", "[end]", "[foreach(Company)]" }));
             var output = new MemoryStream();
