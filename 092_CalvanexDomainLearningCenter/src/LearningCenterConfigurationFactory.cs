@@ -16,10 +16,18 @@ namespace Calvanex.Domain.LearningCenter
         {
             // Prefix match also includes sub-namespaces. Types are taken from the assembly of
             // CalvanexConfiguration.
-            IEnumerable<Type> types = typeof (CalvanexConfiguration).Assembly.GetExportedTypes().Where(t => t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
-                                                                                                                      t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides"));
+            IEnumerable<Type> types = typeof (CalvanexConfiguration).Assembly.GetExportedTypes().Where(IsModuleType);
             
             return base.AdditionalTypes().Concat(types);
+        }
+
+        /// <summary>
+        /// The module's own entities and overrides (Calvanex.dll holds the other modules' too).
+        /// </summary>
+        protected override bool IsModuleType(Type t)
+        {
+            return t.Namespace != null && (t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Entities") ||
+                   t.Namespace.StartsWith("Calvanex.Domain.LearningCenter.Overrides"));
         }
 
         /// <summary>
@@ -32,11 +40,10 @@ namespace Calvanex.Domain.LearningCenter
         protected override void ConfigureMapping(NHibernateConfigurationCreateContext ctx, FluentNHibernate.Cfg.MappingConfiguration mapping)
         {
             // Base mappings go first. Then every fluent mapping in the attempt-factory assembly is
-            // added, plus three view mappings. The attempt factory is built into Calvanex.dll, the
-            // assembly of this class too, so this class names it.
+            // added, plus three view mappings.
             base.ConfigureMapping(ctx, mapping);
 
-            mapping.FluentMappings.AddFromAssemblyOf<LearningCenterConfigurationFactory>();
+            mapping.FluentMappings.AddFromAssemblyOf<NHibernateAttemptFactory>();
             mapping.FluentMappings.Add(typeof (EmployeeProfileCacheMapping));
             mapping.FluentMappings.Add(typeof (FinishedCoursesByProfileMapping));
             mapping.FluentMappings.Add(typeof (ReportMapping));

@@ -1,6 +1,6 @@
+using Calvanex.Domain.LearningCenter.Entities;
 using FluentNHibernate.Automapping;
 using FluentNHibernate.Automapping.Alterations;
-using Calvanex.Domain.LearningCenter.Entities;
 
 namespace Calvanex.Domain.LearningCenter.Overrides
 {
@@ -8,7 +8,7 @@ namespace Calvanex.Domain.LearningCenter.Overrides
     {
         public void Override(AutoMapping<AdditionalEvent> mapping)
         {
-            // Settings is read from JsonSettings, which is the stored column.
+            // Read from JsonSettings, not stored.
             mapping.IgnoreProperty(e => e.Settings);
         }
     }
