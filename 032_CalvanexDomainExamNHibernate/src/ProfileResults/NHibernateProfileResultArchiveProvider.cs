@@ -154,8 +154,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                           && r.AttemptsMapped.All(a => a.ProctoringStatus == null)
                                 || withoutStatus && r.NotApprovedByProctoring == null
                                                  && r.AttemptsMapped.All(a => a.ProctoringStatus == null)
-                                                 && r.ExamType != Calvanex.Domain.Exam.ExamType.KnowledgeControl
-                                || filter.ShowAttemptsExceeded && r.ExamType == Calvanex.Domain.Exam.ExamType.KnowledgeControl);
+                                                 && r.ExamType != ProfileExamType.ExceededAttemptsReason
+                                || filter.ShowAttemptsExceeded && r.ExamType == ProfileExamType.ExceededAttemptsReason);
             }
 
 

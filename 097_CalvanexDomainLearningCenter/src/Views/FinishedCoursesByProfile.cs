@@ -11,7 +11,7 @@ namespace Calvanex.Domain.LearningCenter.Views
     {
         public virtual Guid MaterialUniqueId { get; set; }
 
-        public virtual int AttemptId { get; set; }
+        public virtual Guid AttemptId { get; set; }
 
         public virtual bool? FinishProfilesAfterProctoringResultReceived { get; set; }
 
@@ -21,7 +21,7 @@ namespace Calvanex.Domain.LearningCenter.Views
 
         public virtual int ProfileId { get; set; }
 
-        public virtual DateTime? FinishTime { get; set; }
+        public virtual DateTime FinishTime { get; set; }
 
         public virtual bool IsPassed { get; set; }
     }
