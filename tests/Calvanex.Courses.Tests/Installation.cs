@@ -42,7 +42,7 @@ namespace CoursesTests
             AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
             {
                 NpgsqlConnection.ClearAllPools();
-                Execute(server, "DROP DATABASE IF EXISTS " + database);
+                Execute(server, "DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
             };
         }
 
