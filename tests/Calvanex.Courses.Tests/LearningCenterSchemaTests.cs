@@ -5,7 +5,9 @@ using Calvanex.Courses.Security;
 using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.LearningCenter;
+using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
@@ -91,6 +93,34 @@ namespace CoursesTests
             finally
             {
                 database.GetSessionManager().Release();
+            }
+        }
+
+        [Fact]
+        public void Once_only_notifications_already_sent_are_left_out()
+        {
+            var database = (LearningCenterModuleDatabaseContext)_module.Database;
+            new SchemaExport(database.GetConfiguration()).Create(false, true);
+            Guid sentTo = Guid.NewGuid(), notSentTo = Guid.NewGuid();
+            using (var uow = database.UnitOfWorkFactory.CreateWrite())
+            {
+                database.RepositoryFactory.CreateFor<OnceSentNotification, int>().Save(new OnceSentNotification { CreatedAt = DateTime.Now, EmployeeId = sentTo, ProfileId = 1 });
+                uow.Commit();
+            }
+            database.GetSessionManager().Release();
+
+            var repository = new DisconnectedOnceSentNotificationRepository(new NativeDbConnectionBasedOnExternalSessionManager(database.GetSessionManager()));
+            using (database.UnitOfWorkFactory.CreateRead())
+            {
+                var toSend = repository.GetAll(new[]
+                {
+                    new MonitoringFlattenedProfileResult { EmployeeId = sentTo, ProfileId = 1 },
+                    new MonitoringFlattenedProfileResult { EmployeeId = sentTo, ProfileId = 2 },
+                    new MonitoringFlattenedProfileResult { EmployeeId = notSentTo, ProfileId = 1 }
+                });
+
+                Assert.Equal(new[] { "2", "1" }, toSend.Select(r => r.ProfileId.ToString()).ToArray());
+                Assert.DoesNotContain(toSend, r => r.EmployeeId == sentTo && r.ProfileId == 1);
             }
         }
 
