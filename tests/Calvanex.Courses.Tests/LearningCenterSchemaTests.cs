@@ -47,7 +47,8 @@ namespace CoursesTests
 
             new SchemaExport(database.GetConfiguration()).Create(false, true);
 
-            foreach (var table in new[] { "profile", "profilecourse", "employee", "\"group\"", "additionalevent", "reports", "attempts", "profileresults" })
+            foreach (var table in new[] { "profile", "profilecourse", "employee", "\"group\"", "additionalevent", "reports", "attempts", "profileresults",
+                "studyflows", "studyflow___employee", "employee___profile", "group___profile", "appointment___employee", "company___profile" })
                 Assert.IsType<string>(Installation.Scalar($"SELECT to_regclass('\"{_schema}\".{table}')::text"));
             using (database.UnitOfWorkFactory.CreateRead())
                 Assert.Empty(database.RepositoryFactory.CreateFor<Profile, int>().ToList());
