@@ -5,6 +5,7 @@ using System.Web;
 using Calvanex.Core;
 using Calvanex.Core.Web;
 using Calvanex.Domain.LearningCenter.Entities;
+using Calvanex.Web.Controllers.Exceptions;
 using JALNOTIX.Core.Data;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth 

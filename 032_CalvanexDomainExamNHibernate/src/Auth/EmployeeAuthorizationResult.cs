@@ -5,6 +5,7 @@ using System.Security.Principal;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth
 {
+    using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
     public class EmployeeAuthorizationResult : IEmployeeIdentity, IIdentity
     {
         public EmployeeAuthorizationResult(EmployeeAccessTokenAuthorizationResult accessTokenAuthorizationResult)
@@ -83,7 +84,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
             return new EmployeeAuthorizationResult(accessTokenAuthorizationResult);
         }
 
-        internal void InitClaims(
+        public void InitClaims(
             Guid workPlaceToken, 
             bool isAnonymous,
             bool isVerified,

@@ -4,6 +4,7 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth
 {
+    using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
     /// <summary>
     /// Identity of an employee signed in to the exam part of the system. Beyond the name, it
     /// carries the authorization outcome, the verification and personal-data consent state, and the

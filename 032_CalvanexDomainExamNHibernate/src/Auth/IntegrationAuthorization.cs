@@ -16,7 +16,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
     {
         private const string _integrationCookieName = "IntegrationContext";
 
-        public static IntegrationAuthorizationContext FetchIntegrationContext(HttpContextBase httpContext)
+        public static IntegrationAuthorizationContext FetchIntegrationContext(this HttpContextBase httpContext)
         {
             var integrationCookie = httpContext.Request.Cookies[_integrationCookieName];
             if (integrationCookie == null)

@@ -3,6 +3,7 @@ using Calvanex.Domain.LearningCenter.NotPersisted;
 
 namespace Calvanex.Domain.Exam.NHibernate.Auth
 {
+	using RegistrationType = Calvanex.Domain.LearningCenter.NotPersisted.RegistrationType;
 	/// <summary>
 	/// Null-object identity for requests without an employee identity. It is never authenticated or
 	/// authorized.

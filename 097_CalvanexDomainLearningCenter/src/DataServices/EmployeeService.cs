@@ -134,5 +134,25 @@ namespace Calvanex.Domain.LearningCenter.DataServices
 					&& a.FinishTime >= today && a.FinishTime < tomorrow
 			));
 		}
+
+		public virtual Employee FetchBy(Guid employeeId)
+		{
+			return GetQueryableActiveEmployees().FirstOrDefault(e => e.Id == employeeId);
+		}
+
+		public virtual int Count()
+		{
+			return Repository.Of<Employee, Guid>().Count();
+		}
+
+		public virtual Employee CreateUnregisteredAnonymous(string name, string surname, string login)
+		{
+			var config = Config.Get<CalvanexConfiguration>(null);
+			var employee = CreateAnonymous(config.DefaultProfile, name, surname, null, null, null);
+			employee.Login = login;
+			employee.IsAnonymous = true;
+			Repository.Of<Employee, Guid>().Save(employee);
+			return employee;
+		}
 	}
 }

@@ -19,5 +19,9 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         Employee CreateAnonymousForPrepare();
 
         IQueryable<Course> GetPassedMaterials(System.Guid employeeId);
+
+        Employee FetchBy(System.Guid employeeId);
+        int Count();
+        Employee CreateUnregisteredAnonymous(string name, string surname, string login);
     }
 }
