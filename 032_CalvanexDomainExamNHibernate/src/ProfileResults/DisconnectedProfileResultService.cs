@@ -386,7 +386,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                 savingResult.ProfileMapped = passProfileCachedProfile;
                                 savingResult.EmployeeMapped = cachedEmployee;
                                 savingResult.GroupMapped = cachedGroup;
-                                savingResult.KnowledgeControlReason = finishProfileEmployee.KnowledgeControlReason;
+                                savingResult.KnowledgeControlReason = (KnowledgeControlReason)(int)finishProfileEmployee.KnowledgeControlReason;
                                 savingResult.IsClosed = true;
                                 savingResult.NotApprovedByProctoring = finishProfile.NotApprovedByProctoring;
                                 savingResult.AttemptsScores = finishProfile.AttemptsScores;

@@ -239,7 +239,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 : eventsIdsInResultsQuery.Where(x => x.ProfileResultMapped.ExamType == examType);
 
             var eventsInProfile = GetProfile(profileId).AdditionalEvents;
-            eventsInProfile = _actualMaterialForEventsService.GetActualEventsWithRequiredPreparationConfirmation(eventsInProfile, false).ToList();
+            eventsInProfile = _actualMaterialForEventsService.GetActualEventsWithRequiredPreparationConfirmation(eventsInProfile.ToList(), false).ToList();
 
             var eventsIdsInResults = eventsIdsInResultsQuery.ToList();
 

@@ -11,5 +11,10 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         public Guid EmployeeId { get; set; }
 
         public string[] Ids { get; set; }
+
+        /// <summary>
+        /// Only the profiles that are finished after the proctoring result has been received.
+        /// </summary>
+        public bool OnlyProfilesToFinishAfterReceivingProctoringResult { get; set; }
     }
 }

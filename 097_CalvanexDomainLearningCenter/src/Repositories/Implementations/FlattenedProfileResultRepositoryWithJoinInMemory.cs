@@ -68,8 +68,16 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
 
         public IEnumerable<MonitoringFlattenedProfileResult> GetAllBy(PersonalPartitionFilter filter)
         {
-            return ReadAll().Where(r => filter == null
-                || (filter.Ids != null && filter.Ids.Length > 0 ? filter.Ids.Contains(r.Id) : r.EmployeeId == filter.EmployeeId)).ToList();
+            var rows = ReadAll().Where(r => filter == null
+                || (filter.Ids != null && filter.Ids.Length > 0 ? filter.Ids.Contains(r.Id) : r.EmployeeId == filter.EmployeeId));
+            if (filter != null && filter.OnlyProfilesToFinishAfterReceivingProctoringResult)
+            {
+                var profileIds = new HashSet<int>(_nativeDbConnection.GetList(
+                    "SELECT id FROM profile WHERE finishprofilesafterproctoringresultreceived = true",
+                    new Dictionary<string, object>(), r => r.GetInt32(0)));
+                rows = rows.Where(r => profileIds.Contains(r.ProfileId));
+            }
+            return rows.ToList();
         }
 
         private List<MonitoringFlattenedProfileResult> ReadAll()
