@@ -250,5 +250,28 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		}
 
 		#endregion
+
+		/// <summary>
+		/// A new Employee with this one's Id and fields; its references and collections
+		/// (appointments, companies, placement, group, profiles, study flows) are this one's own
+		/// objects, so changing them on the copy (setting another) leaves this employee as it is.
+		/// </summary>
+		public virtual Employee CopyWithUntouchedAppointmentsAndCompaniesAndPlacements()
+		{
+			return new Employee
+			{
+				Id = Id, Login = Login, Password = Password, Number = Number, Name = Name, Surname = Surname, GivenName = GivenName,
+				Email = Email, Profile = Profile, Company = Company, Appointment = Appointment, KnowledgeControlReason = KnowledgeControlReason,
+				Group = Group, Placement = Placement, Snils = Snils, Birthday = Birthday, UILocale = UILocale, IsAnonymous = IsAnonymous,
+				Citizenship = Citizenship, IdentificationNumber = IdentificationNumber, AdditionalProperty_0 = AdditionalProperty_0,
+				AdditionalProperty_1 = AdditionalProperty_1, AdditionalProperty_2 = AdditionalProperty_2, AdditionalProperty_3 = AdditionalProperty_3,
+				AdditionalProperty_4 = AdditionalProperty_4, LdapSchemeId = LdapSchemeId, IsAbsent = IsAbsent, BlockExam = BlockExam,
+				BlockExamPreparation = BlockExamPreparation, IsVerified = IsVerified, PersonalDataConfirmed = PersonalDataConfirmed,
+				ProcessingPersonalDataConsented = ProcessingPersonalDataConsented, AutoKnowledgeControlReason = AutoKnowledgeControlReason,
+				DoNotInheritIndirectProfiles = DoNotInheritIndirectProfiles, StudyFlows = StudyFlows, Profiles = Profiles,
+				Appointments = Appointments, Companies = Companies, ChangeInProfileEntitiesDate = ChangeInProfileEntitiesDate,
+				IsNotificationsDisabled = IsNotificationsDisabled, DateCreated = DateCreated, IsActive = IsActive
+			};
+		}
 	}
 }
