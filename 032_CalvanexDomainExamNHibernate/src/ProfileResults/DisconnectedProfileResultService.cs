@@ -87,7 +87,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 
             DisonnectedProfileCourseRepository disonnectedProfileCourseRepository = new DisonnectedProfileCourseRepository(nativeDbConnection);
             DisconnectedAdditionalEventRepository disconnectedAdditionalEventRepository =  new DisconnectedAdditionalEventRepository(nativeDbConnection);
-            DisconnectedAdditionalEventProfileRepository disconnectedAdditionalEventProfileRepository = new DisconnectedAdditionalEventProfileRepository(nativeDbConnection);
+            DisconnectedProfileAdditionalEventRepository disconnectedAdditionalEventProfileRepository = new DisconnectedProfileAdditionalEventRepository(nativeDbConnection);
             DisconnectedProfileRepository disconnectedProfileRepository = new DisconnectedProfileRepository(nativeDbConnection);
             DisconnectedProfileResultRepository disconnectedProfileResultRepository = new DisconnectedProfileResultRepository(nativeDbConnection);
             DisconnectedCompanyRepository disconnectedCompanyRepository = new DisconnectedCompanyRepository(nativeDbConnection);
