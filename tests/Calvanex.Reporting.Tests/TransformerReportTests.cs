@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using Calvanex.Reporting.Orl;
+using Npgsql;
+using Xunit;
+
+namespace Calvanex.Reporting.Tests
+{
+    /// <summary>
+    /// A report whose template names a model transformer (<c>[transform(Type)]</c>): the
+    /// interpreter creates it, and the template reads the rows it put into the model.
+    /// </summary>
+    public class TransformerReportTests
+    {
+        private const string Ss = "urn:schemas-microsoft-com:office:spreadsheet";
+
+        /// <summary>
+        /// The learning-center tables (as the module's automapping names them) that the employees
+        /// repository reads; the learning-center automapping is not built in these tests.
+        /// </summary>
+        private const string LearningCenterTables = @"
+CREATE TABLE IF NOT EXISTS company (id serial PRIMARY KEY, ""name"" text);
+CREATE TABLE IF NOT EXISTS ""group"" (id serial PRIMARY KEY, ""name"" text);
+CREATE TABLE IF NOT EXISTS placement (id serial PRIMARY KEY, ""name"" text);
+CREATE TABLE IF NOT EXISTS employee (id uuid PRIMARY KEY, surname text, ""name"" text, givenname text, isactive boolean,
+  groupid int, companyid int, placementid int);
+CREATE TABLE IF NOT EXISTS studyflow___employee (studyflowid uuid, employeeid uuid);";
+
+        [Fact]
+        public void EmployeeActualGroupStudyFlowTransformer_ListsTheActiveEmployeesOfTheGroupAndStudyFlow()
+        {
+            ReportingModule.Ensure();
+            ReportingModule.Execute(LearningCenterTables);
+            var groupName = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ReportingModule.Execute(@"INSERT INTO ""group"" (""name"") VALUES (@p0), (@p0 || '-other')", groupName);
+            ReportingModule.Execute(@"INSERT INTO company (""name"") VALUES ('Works')");
+            var flow = Guid.NewGuid();
+            var inFlow = Guid.NewGuid();
+            var notInFlow = Guid.NewGuid();
+            var inactive = Guid.NewGuid();
+            var otherGroup = Guid.NewGuid();
+            ReportingModule.Execute(@"INSERT INTO employee (id, surname, ""name"", givenname, isactive, groupid, companyid)
+SELECT e.id, e.surname, 'Ann', NULL, e.active, g.id + e.shift, (SELECT max(id) FROM company)
+  FROM ""group"" g,
+       (VALUES (@p0, 'Ash', true, 0), (@p1, 'Birch', true, 0), (@p2, 'Cedar', false, 0), (@p3, 'Dale', true, 1)) AS e(id, surname, active, shift)
+ WHERE g.""name"" = @p4", inFlow, notInFlow, inactive, otherGroup, groupName);
+            ReportingModule.Execute("INSERT INTO studyflow___employee (studyflowid, employeeid) VALUES (@p0, @p1), (@p0, @p2), (@p0, @p3)", flow, inFlow, inactive, otherGroup);
+            var groupId = GroupId(groupName);
+
+            var dom = new OrlParser().Parse(new MemoryStream(Encoding.UTF8.GetBytes(Template(
+                new[] { "[transform(Calvanex.Reporting.Reports.EmployeeActualGroupStudyFlowModelTransformer)]" },
+                new[] { "[foreach(@Employee|e)]" },
+                new[] { "[value(e.Surname)]", "[value(e.GroupName)]", "[value(e.CompanyName)]" },
+                new[] { "[end]" }))));
+            var model = new OrlModel();
+            model.Values["ActualGroups"] = new[] { "0", groupId + ",x" };
+            model.Values["StudyFlows"] = new[] { flow + "#" };
+
+            var output = new MemoryStream();
+            new OrlInterpreter(dom).Execute(model, output);
+
+            output.Position = 0;
+            var rows = XDocument.Load(output).Descendants(XName.Get("Row", Ss))
+                .Select(r => r.Elements(XName.Get("Cell", Ss)).Select(c => (string)c.Element(XName.Get("Data", Ss)) ?? "").ToArray())
+                .Where(r => r.Any(c => c != ""))
+                .ToArray();
+            Assert.Equal(new[] { new[] { "Ash", groupName, "Works" } }, rows);
+        }
+
+        private static int GroupId(string name)
+        {
+            using (var connection = new NpgsqlConnection(ReportingModule.ConnectionString))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT id FROM \"" + ReportingModule.Schema + "\".\"group\" WHERE \"name\" = @name";
+                    command.Parameters.AddWithValue("name", name);
+                    return (int)command.ExecuteScalar();
+                }
+            }
+        }
+
+        private static string Template(params string[][] rows)
+        {
+            var sb = new StringBuilder();
+            sb.Append("<?xml version=\"1.0\"?>\n<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">\n");
+            sb.Append(" <Worksheet ss:Name=\"Report\">\n  <Table>\n");
+            foreach (var row in rows)
+            {
+                sb.Append("   <Row>");
+                foreach (var cell in row) sb.Append("<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(cell) + "</Data></Cell>");
+                sb.Append("</Row>\n");
+            }
+            sb.Append("  </Table>\n  <WorksheetOptions xmlns=\"urn:schemas-microsoft-com:office:excel\"/>\n </Worksheet>\n</Workbook>\n");
+            return sb.ToString();
+        }
+    }
+}
