@@ -27,7 +27,10 @@ CREATE TABLE IF NOT EXISTS ""group"" (id serial PRIMARY KEY, ""name"" text);
 CREATE TABLE IF NOT EXISTS placement (id serial PRIMARY KEY, ""name"" text);
 CREATE TABLE IF NOT EXISTS employee (id uuid PRIMARY KEY, surname text, ""name"" text, givenname text, isactive boolean,
   groupid int, companyid int, placementid int);
-CREATE TABLE IF NOT EXISTS studyflow___employee (studyflowid uuid, employeeid uuid);";
+CREATE TABLE IF NOT EXISTS studyflow___employee (studyflowid uuid, employeeid uuid);
+CREATE TABLE IF NOT EXISTS prepareresult (id serial PRIMARY KEY, employeeid uuid, employeefullname text, employeecompanyname text,
+  employeeplacementname text, snils text, profilesname text, examareas text, coursecode text, coursenamewithcode text,
+  lasttimestamp timestamp, profileexamtype text);";
 
         [Fact]
         public void EmployeeActualGroupStudyFlowTransformer_ListsTheActiveEmployeesOfTheGroupAndStudyFlow()
@@ -62,12 +65,52 @@ SELECT e.id, e.surname, 'Ann', NULL, e.active, g.id + e.shift, (SELECT max(id) F
             var output = new MemoryStream();
             new OrlInterpreter(dom).Execute(model, output);
 
+            Assert.Equal(new[] { new[] { "Ash", groupName, "Works" } }, Rows(output));
+        }
+
+        [Fact]
+        public void PrepareResultTransformer_ListsTheResultsTheProtocolFilterKeeps()
+        {
+            ReportingModule.Ensure();
+            ReportingModule.Execute(LearningCenterTables);
+            var groupName = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ReportingModule.Execute(@"INSERT INTO ""group"" (""name"") VALUES (@p0), (@p0 || '-other')", groupName);
+            var groupId = GroupId(groupName);
+            var ash = Guid.NewGuid();
+            var birch = Guid.NewGuid();
+            var dale = Guid.NewGuid();
+            ReportingModule.Execute(@"INSERT INTO employee (id, surname, ""name"", isactive, groupid) VALUES
+  (@p0, 'Ash', 'Ann', true, @p3), (@p1, 'Birch', 'Bo', true, @p3), (@p2, 'Dale', 'Di', true, @p3 + 1)", ash, birch, dale, groupId);
+            ReportingModule.Execute(@"INSERT INTO prepareresult (employeeid, employeefullname, employeecompanyname, lasttimestamp, profileexamtype) VALUES
+  (@p0, 'Ash Ann', 'North Works', '2026-01-10 15:00', 'Unscheduled'),
+  (@p0, 'Ash Ann', 'South Yard', '2026-01-11 09:00', 'Unscheduled'),
+  (@p1, 'Birch Bo', 'North Works', '2026-01-10 15:00', 'First'),
+  (@p2, 'Dale Di', 'North Works', '2026-01-10 15:00', 'Unscheduled')", ash, birch, dale);
+
+            var dom = new OrlParser().Parse(new MemoryStream(Encoding.UTF8.GetBytes(Template(
+                new[] { "[transform(Calvanex.Reporting.Reports.PrepareResultModelTransformer)]" },
+                new[] { "[foreach(@PrepareResults|p)]" },
+                new[] { "[value(p.EmployeeFullName)]", "[value(p.EmployeeCompanyName)]" },
+                new[] { "[end]" }))));
+            var model = new OrlModel(new PrepareResultsProtocolModel
+            {
+                AllEntities = true, RangeBegin = 1, RangeEnd = 10, GroupIds = groupId + "_" + (groupId + 1) + "_",
+                CompanyName = " north ", IsUnscheduled = true, DateEnd = new DateTime(2026, 1, 10)
+            });
+
+            var output = new MemoryStream();
+            new OrlInterpreter(dom).Execute(model, output);
+
+            Assert.Equal(new[] { new[] { "Ash Ann", "North Works" }, new[] { "Dale Di", "North Works" } }, Rows(output));
+        }
+
+        private static string[][] Rows(Stream output)
+        {
             output.Position = 0;
-            var rows = XDocument.Load(output).Descendants(XName.Get("Row", Ss))
+            return XDocument.Load(output).Descendants(XName.Get("Row", Ss))
                 .Select(r => r.Elements(XName.Get("Cell", Ss)).Select(c => (string)c.Element(XName.Get("Data", Ss)) ?? "").ToArray())
                 .Where(r => r.Any(c => c != ""))
                 .ToArray();
-            Assert.Equal(new[] { new[] { "Ash", groupName, "Works" } }, rows);
         }
 
         private static int GroupId(string name)
