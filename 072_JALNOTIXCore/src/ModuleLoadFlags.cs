@@ -17,7 +17,11 @@ namespace JALNOTIX.Core
         Eclm = 32,
         EclxView = 64,
         Eclproj = 128,
-        LoadDatabase = 256,
+        /// <summary>
+        /// Only the database, in a process that serves no web request (070's scheduler loads the
+        /// Calvanex module so): a local load, so its sessions are not tied to a request.
+        /// </summary>
+        LoadDatabase = Local | 256,
         FullLoad = 512
     }
 }
