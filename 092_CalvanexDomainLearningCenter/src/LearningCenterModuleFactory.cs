@@ -1,4 +1,8 @@
 using Calvanex.Core;
+using Calvanex.Domain.Catalogue.Catalogue;
+using Calvanex.Domain.Catalogue.OrmLite;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using Calvanex.Reporting;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Web.Hosting.PHttp;
 
@@ -21,6 +25,10 @@ namespace Calvanex.Domain.LearningCenter
 			{
 				HttpServerFactory = new PHttpServerFactory()
 			};
+			// The report engine of the node that the program's /api/ services and report pages resolve.
+			kernel.Binder.Bind<IReportEngine>(() => new ReportEngine(context.NodeData, module.Database.UnitOfWorkFactory,
+				new OrmLiteWholeCatalogueProvider(DbConnectionFactoryFactoryResolver.ResolveBy(context.DatabaseProvider).Create(),
+					new DefaultCatalogueTreeBuilder(), CatalogueLockingPolicy.NoLocking, context.NodeData.Id)), JALNOTIX.Core.Initialization.Behavior.Singleton);
 
 			return module;
 		}

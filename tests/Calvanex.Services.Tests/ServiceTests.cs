@@ -25,7 +25,7 @@ namespace Calvanex.Services.Tests
     /// </summary>
     public sealed class ServiceTests : IDisposable
     {
-        private const string WebConfig = @"<?xml version=""1.0"" encoding=""utf-8""?>
+        internal const string WebConfig = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <configuration>
   <configSections>
     <sectionGroup name=""applicationSettings"" type=""System.Configuration.ApplicationSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"">
