@@ -161,7 +161,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                     var employeesFinallyTransfered = new List<Employee>();
                     var pResults = new List<FluentProfileResult>();
                     var epBuffer = new List<EmployeeProfile>();
-                    var noGlobalProfiles = new SaveResultMessage();
+                    var noGlobalProfiles = new SaveMessages();
                     foreach (var employee in employeesForMigration)
                     {
                         // Becomes false as soon as one of the employee's global profiles has no

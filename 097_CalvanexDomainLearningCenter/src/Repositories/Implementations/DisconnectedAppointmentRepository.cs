@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.LearningCenter.Entities;
@@ -37,6 +38,22 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                     Group = r.IsDBNull(4) ? null : new Group { Id = r.GetInt32(4) }
                 })
                 .ToList();
+        }
+
+        /// <summary>
+        /// Each appointment gets the Id its row is given.
+        /// </summary>
+        public void Insert(params Appointment[] entities)
+        {
+            foreach (var appointment in entities)
+            {
+                appointment.Id = _nativeDbConnection.UniqueResult($"INSERT INTO {_table} (Name, IsActive, IsPrivate, GroupId) VALUES (@name, @isactive, @isprivate, @groupid) RETURNING Id;",
+                    new Dictionary<string, object>
+                    {
+                        { "@name", (object)appointment.Name ?? DBNull.Value }, { "@isactive", appointment.IsActive }, { "@isprivate", appointment.IsPrivate },
+                        { "@groupid", (object)appointment.Group?.Id ?? DBNull.Value }
+                    });
+            }
         }
     }
 }

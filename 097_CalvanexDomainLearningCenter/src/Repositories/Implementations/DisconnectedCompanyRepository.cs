@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.LearningCenter.Entities;
@@ -32,6 +33,18 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                     IsActive = !r.IsDBNull(3) && r.GetBoolean(3)
                 })
                 .ToList();
+        }
+
+        /// <summary>
+        /// Each company gets the Id its row is given.
+        /// </summary>
+        public void Insert(params Company[] entities)
+        {
+            foreach (var company in entities)
+            {
+                company.Id = _nativeDbConnection.UniqueResult($"INSERT INTO {_table} (Name, INN, IsActive) VALUES (@name, @inn, @isactive) RETURNING Id;",
+                    new Dictionary<string, object> { { "@name", (object)company.Name ?? DBNull.Value }, { "@inn", (object)company.INN ?? DBNull.Value }, { "@isactive", company.IsActive } });
+            }
         }
     }
 }

@@ -35,5 +35,19 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                 })
                 .ToList();
         }
+
+        public void Insert(params EmployeeAppointment[] entities)
+        {
+            foreach (var link in entities)
+                _nativeDbConnection.ExecuteUpdate($"INSERT INTO {_table} (EmployeeId, AppointmentId) VALUES (@employeeid, @appointmentid)",
+                    new Dictionary<string, object> { { "@employeeid", link.EmployeeId }, { "@appointmentid", link.AppointmentId } });
+        }
+
+        public void Remove(params EmployeeAppointment[] entities)
+        {
+            foreach (var link in entities)
+                _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE EmployeeId = @employeeid AND AppointmentId = @appointmentid",
+                    new Dictionary<string, object> { { "@employeeid", link.EmployeeId }, { "@appointmentid", link.AppointmentId } });
+        }
     }
 }

@@ -35,5 +35,22 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                 .Select(e => new Employee { Id = e.EmployeeId, Company = companiesById[e.CompanyId] })
                 .ToList();
         }
+
+        /// <summary>
+        /// Adds each Company as a company row of the employee (its Id); the Company gets the Id of
+        /// the row.
+        /// </summary>
+        public void Insert(params Employee[] entities)
+        {
+            foreach (var e in entities)
+            {
+                e.Company.Id = _nativeDbConnection.UniqueResult($"INSERT INTO {_table} (Name, INN, IsActive, EmployeeId) VALUES (@name, @inn, @isactive, @employeeid) RETURNING Id;",
+                    new Dictionary<string, object>
+                    {
+                        { "@name", (object)e.Company.Name ?? DBNull.Value }, { "@inn", (object)e.Company.INN ?? DBNull.Value }, { "@isactive", e.Company.IsActive },
+                        { "@employeeid", e.Id }
+                    });
+            }
+        }
     }
 }

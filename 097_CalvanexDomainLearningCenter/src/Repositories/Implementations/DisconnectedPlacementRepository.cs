@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.LearningCenter.Entities;
@@ -31,6 +32,18 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                     IsActive = !r.IsDBNull(2) && r.GetBoolean(2)
                 })
                 .ToList();
+        }
+
+        /// <summary>
+        /// Each placement gets the Id its row is given.
+        /// </summary>
+        public void Insert(params Placement[] entities)
+        {
+            foreach (var placement in entities)
+            {
+                placement.Id = _nativeDbConnection.UniqueResult($"INSERT INTO {_table} (Name, IsActive) VALUES (@name, @isactive) RETURNING Id;",
+                    new Dictionary<string, object> { { "@name", (object)placement.Name ?? DBNull.Value }, { "@isactive", placement.IsActive } });
+            }
         }
     }
 }
