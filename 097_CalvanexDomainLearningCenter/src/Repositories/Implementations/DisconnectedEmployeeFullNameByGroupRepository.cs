@@ -11,9 +11,7 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
     /// </summary>
     public class DisconnectedEmployeeFullNameByGroupRepository
     {
-        private const string Sql = @"SELECT e.id, (e.surname || ' ' || e.""name"" || COALESCE(' ' || e.givenname::text, '')), pl.""name""
-  FROM employee e
-  LEFT JOIN placement pl ON pl.id = e.placementid
+        private const string Sql = DisconnectedEmployeeFullnameRepository.Select + @"
  WHERE e.groupid = @groupId AND e.isactive";
 
         private readonly INativeDbConnection _nativeDbConnection;
@@ -27,12 +25,7 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
 
         public ICollection<EmployeeFullName> GetAll(int groupId)
         {
-            return _nativeDbConnection.GetList(Sql, new Dictionary<string, object> { { "groupId", groupId } }, r => new EmployeeFullName
-                {
-                    Id = r.GetGuid(0),
-                    FullName = r.IsDBNull(1) ? null : r.GetString(1),
-                    PlacementName = r.IsDBNull(2) ? null : r.GetString(2)
-                })
+            return _nativeDbConnection.GetList(Sql, new Dictionary<string, object> { { "groupId", groupId } }, DisconnectedEmployeeFullnameRepository.Read)
                 .ToList();
         }
     }

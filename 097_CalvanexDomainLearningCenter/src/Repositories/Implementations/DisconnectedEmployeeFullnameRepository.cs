@@ -1,3 +1,4 @@
+using System.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,9 +12,11 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
     /// </summary>
     public class DisconnectedEmployeeFullnameRepository
     {
-        private const string Sql = @"SELECT e.id, (e.surname || ' ' || e.""name"" || COALESCE(' ' || e.givenname::text, '')), pl.""name""
+        internal const string Select = @"SELECT e.id, (e.surname || ' ' || e.""name"" || COALESCE(' ' || e.givenname::text, '')), pl.""name""
   FROM employee e
-  LEFT JOIN placement pl ON pl.id = e.placementid
+  LEFT JOIN placement pl ON pl.id = e.placementid";
+
+        private const string Sql = Select + @"
  WHERE e.id = ANY(@ids)";
 
         private readonly INativeDbConnection _nativeDbConnection;
@@ -30,13 +33,18 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
             if (employeeIds == null || employeeIds.Count == 0)
                 return new List<EmployeeFullName>();
 
-            return _nativeDbConnection.GetList(Sql, new Dictionary<string, object> { { "ids", employeeIds.ToArray() } }, r => new EmployeeFullName
-                {
-                    Id = r.GetGuid(0),
-                    FullName = r.IsDBNull(1) ? null : r.GetString(1),
-                    PlacementName = r.IsDBNull(2) ? null : r.GetString(2)
-                })
+            return _nativeDbConnection.GetList(Sql, new Dictionary<string, object> { { "ids", employeeIds.ToArray() } }, Read)
                 .ToList();
+        }
+
+        internal static EmployeeFullName Read(IDataReader r)
+        {
+            return new EmployeeFullName
+            {
+                Id = r.GetGuid(0),
+                FullName = r.IsDBNull(1) ? null : r.GetString(1),
+                PlacementName = r.IsDBNull(2) ? null : r.GetString(2)
+            };
         }
     }
 }
