@@ -1,0 +1,36 @@
+using System;
+using Calvanex.Core;
+using Xunit;
+
+namespace Calvanex.Plugins.Tests
+{
+    /// <summary>
+    /// Each view plugin of the installation: loaded by the module's PluginCollector from
+    /// modules/Calvanex.&lt;Area&gt;/ through the plugin factory its assembly names, and its views, loaded from
+    /// Calvanex.&lt;Area&gt;.Views.dll beside it, registered in CalvanexApplication.PrecompiledData under their
+    /// paths (a row a part: the plugin, one view path and the view's type).
+    /// </summary>
+    [Collection("installed program")]
+    public class PluginViewsTests
+    {
+        private readonly InstalledProgram _program;
+
+        public PluginViewsTests(InstalledProgram program)
+        {
+            _program = program;
+        }
+
+        [Theory]
+        [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
+        {
+            var module = _program.Plugin(plugin);
+            Assert.Equal("Calvanex." + plugin, module.Context.Name);
+
+            Type registered;
+            Assert.True(CalvanexApplication.PrecompiledData.TryGetValue(path, out registered), path + " is not registered");
+            Assert.Equal(viewType, registered.FullName);
+            Assert.Equal("Calvanex." + plugin + ".Views", registered.Assembly.GetName().Name);
+        }
+    }
+}
