@@ -14,7 +14,7 @@ namespace Calvanex.AdvertsSchedule.Views.Advert {
         public IndexPage() {
             this.AppRelativeVirtualPath = "~/Views/Advert/Index.aspx";
             if ((global::Calvanex.AdvertsSchedule.Views.Advert.IndexPage.__initialized == false)) {
-                object[] @__fileDependencies = new object[] {
+                string[] @__fileDependencies = new string[] {
                         "/Views/Shared/BriefingTouchWithSidebar.master",
                         "~/Views/Advert/Index.aspx"};
                 global::Calvanex.AdvertsSchedule.Views.Advert.IndexPage.__fileDependencies = this.GetWrappedFileDependencies(@__fileDependencies);

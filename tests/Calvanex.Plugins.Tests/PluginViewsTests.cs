@@ -22,6 +22,10 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
+        [InlineData("Placements", "/Calvanex.Placements/Views/Placement/Edit.ascx", "Calvanex.Placements.Views.Placement.EditUserControl")]
+        [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
+        [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
