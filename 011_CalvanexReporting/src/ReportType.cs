@@ -18,6 +18,8 @@ namespace Calvanex.Reporting
         Custom = 10,
         Xlsx = 11,
         TrainingRequestTemplate = 12,
-        BriefingResult = 13
+        BriefingResult = 13,
+        // Named by the report lookup (user reports); its stored number is not known from the code.
+        UserReport = 14
     }
 }

@@ -5,26 +5,16 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web.Mvc;
 using System.Web;
-using Calvanex.Core.Extensions;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
-using JALNOTIX.Core.Web.ModelBinders.IdArrayModelBinder;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Pseudo;
-using Calvanex.Domain.Catalogue.Entities.Pseudo.DisconnectedEntity;
-using Calvanex.Domain.Catalogue.Entities.Update;
 using Calvanex.Domain.Catalogue.Ldap;
 using Calvanex.Domain.Catalogue.Normatives;
 using Calvanex.Domain.Catalogue.OrmLite.Schema;
 using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.Common.Security;
-using Calvanex.Domain.Common.ViewModels;
-using Calvanex.Domain.Common.ViewModels.Admin;
-using Calvanex.Domain.Common.ViewModels.Admin.Splash;
-using Calvanex.Domain.Common.ViewModels.Authentication;
-using Calvanex.Domain.Common.ViewModels.Editing;
-using Calvanex.Domain.Common.ViewModels.ExamSystem;
 using Calvanex.Domain.Exam;
 using Calvanex.Domain.Exam.NHibernate.ProfileResults;
 using Calvanex.Domain.Exam.NHibernate.Repositories;
@@ -33,7 +23,6 @@ using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter.DataServices;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.Entities.Optional;
 using Calvanex.Domain.LearningCenter.Repositories;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using Calvanex.Domain.LearningCenter.Services;
@@ -41,20 +30,10 @@ using Calvanex.I18N;
 using Calvanex.Reporting;
 using Calvanex.Reporting.Entities;
 using Calvanex.Web.DataServices;
-using Calvanex.Web.ViewModels;
-using Calvanex.Web.ViewModels.Admin.Splash;
-using ProfileResult = Calvanex.Domain.LearningCenter.Entities.ProfileResult;
 using Calvanex.Core.Web;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
-using Calvanex.Domain.Common.Settings.Admin;
 using Calvanex.Domain.Exam.Attempts;
 using Calvanex.Domain.Exam.Entities;
-using Calvanex.Domain.LearningCenter.Extensions;
-using Calvanex.Reporting.CsvReading;
-using Calvanex.Reporting.OrlEntities.Extensions;
-using Calvanex.Web.ViewModels.Authentication;
-using Calvanex.Web.ViewModels.Reports;
-using Calvanex.Web.ViewModels.Settings;
 using ServiceStack;
 using ReportType = Calvanex.Reporting.ReportType;
 using Report = Calvanex.Reporting.Entities.Report;
@@ -64,16 +43,8 @@ using Node = Calvanex.Domain.Common.Nodes.Node;
 using IProfileResultArchiveProvider = Calvanex.Domain.Exam.NHibernate.ProfileResults.IProfileResultArchiveProvider;
 using System.Security;
 using System.IO;
-using Calvanex.Core.Web.Reporting;
-using Calvanex.Domain.Catalogue.Persons;
-using Calvanex.Domain.LearningCenter.Importing;
-using Calvanex.Web.Tree;
-using Calvanex.Reporting.OrlEntities;
 using JALNOTIX.Core.Extensions;
 using Calvanex.Core;
-using Calvanex.Web.ViewModels.Admin;
-using Calvanex.Configuration.Security;
-using Calvanex.Core.Nhibernate.Logging;
 using DomainStrings = Calvanex.I18N.Domain;
 using CalvanexStrings = Calvanex.I18N.Calvanex;
 
@@ -109,7 +80,7 @@ namespace Calvanex.Web.Controllers.Base
 
                 // The filter is matched as a case-insensitive substring and must not be null.
                 // Selected names are excluded only on an exact, case-sensitive match.
-                var companiesBeforeTunc = companyService.GetActive()
+                var companiesBeforeTunc = companyService.GetActiveCompanies()
                     .Where(e => e.Name.ToLower().Contains(filter.ToLower())
                                 && (!allowedCompanies.Any() || allowedCompanies.Contains(e.Id))
                                 && (!companiesArray.Any() || !companiesArray.Contains(e.Name))
@@ -1235,7 +1206,7 @@ namespace Calvanex.Web.Controllers.Base
 
                 // The name match is case-sensitive in the query, while ordering uses lower case.
                 // Up to 20 appointments are returned.
-                var appointments = appointmentService.GetActive();
+                var appointments = appointmentService.GetActiveAppointments();
 
                 appointments = appointments
                                 .Where(a => a.Name.Contains(filter) && !appointmentArray.Contains(a.Name))

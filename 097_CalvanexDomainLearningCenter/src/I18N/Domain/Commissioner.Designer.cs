@@ -74,5 +74,23 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Role", resourceCulture);
             }
         }
+
+        public static string ViceChairmanRole {
+            get {
+                return ResourceManager.GetString("ViceChairmanRole", resourceCulture);
+            }
+        }
+
+        public static string MemberRole {
+            get {
+                return ResourceManager.GetString("MemberRole", resourceCulture);
+            }
+        }
+
+        public static string SecretaryRole {
+            get {
+                return ResourceManager.GetString("SecretaryRole", resourceCulture);
+            }
+        }
     }
 }
