@@ -89,7 +89,7 @@ namespace Calvanex.Web.Controllers.Reporting
 					RangeBegin = model.RangeBegin,
 					RangeEnd = model.RangeEnd,
 					Attempts = attempts?.ToList(),
-					AttemptTypes = CastAttemptTypeViewModelToAttempTypeService.CastFromViewModel(model.SelectedAttemptTypes).Select(el => (Calvanex.Domain.LearningCenter.NotPersisted.AttemptType)el)
+					AttemptTypes = CastAttemptTypeViewModelToAttempTypeService.CastFromViewModel(model.SelectedAttemptTypes).Select(el => (Calvanex.Domain.Exam.AttemptType)el)
 											.ToList(),
 					GroupIds = GetGroupIdsFilter(model.GroupIds),
 					ProfileIds = model.ProfileIds,
