@@ -50,5 +50,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("RegisterLink", resourceCulture);
             }
         }
+
+        public static string Logout {
+            get {
+                return ResourceManager.GetString("Logout", resourceCulture);
+            }
+        }
+
+        public static string About {
+            get {
+                return ResourceManager.GetString("About", resourceCulture);
+            }
+        }
     }
 }

@@ -44,5 +44,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Unspecified", resourceCulture);
             }
         }
+
+        public static string DigitalId {
+            get {
+                return ResourceManager.GetString("DigitalId", resourceCulture);
+            }
+        }
     }
 }

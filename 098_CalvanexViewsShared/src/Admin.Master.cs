@@ -312,14 +312,14 @@ this.Platform.RenderNavigation("/admin/layout/navigation");
 		private void __Render__bctrl_7(System.Web.UI.HtmlTextWriter __output, global::System.Web.UI.Control parameterContainer)
 		{
 __output.Write("\n\t");
-global::Calvanex.Helpers.AdminHelpers.RenderLogoutLink(this.Html);
-global::Calvanex.Helpers.AdminHelpers.RenderAboutLink(this.Html, false);
+global::Calvanex.UI.Helpers.AdminHelpers.RenderLogoutLink(this.Html);
+global::Calvanex.UI.Helpers.AdminHelpers.RenderAboutLink(this.Html, false);
 
             // The node link is rendered only for enterprise installations. The logout and about
             // links are always rendered.
             if (ProductInfo.IsEnterprise())
             {
-global::Calvanex.Helpers.AdminHelpers.RenderNode(this.Html);
+global::Calvanex.UI.Helpers.AdminHelpers.RenderNode(this.Html);
 
             }
         }

@@ -10,5 +10,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
         NoReferer = 1,
         ContextInvalid = 2,
         InIntegrationContext = 3,
+
+        // The names the views give the valid integration context (signed in, authorized,
+        // integrated, isolated from the program's own navigation): one state under each name.
+        LoggedIn = InIntegrationContext,
+        Authorized = InIntegrationContext,
+        IntegrationTransaction = InIntegrationContext,
+        Integrated = InIntegrationContext,
+        IntegratedAndAuthorized = InIntegrationContext,
+        isolated = InIntegrationContext,
     }
 }

@@ -75,6 +75,37 @@ namespace Calvanex.UI.Helpers {
       writer.Write("</div>");
     }
 
+    /// <summary>
+    /// The status bar's logout link: a hidden form posting to Auth/Logout, submitted by the link.
+    /// </summary>
+    public static void RenderLogoutLink(this HtmlHelper html) {
+      var writer = html.ViewContext.Writer;
+      using (System.Web.Mvc.Html.FormExtensions.BeginForm(html, "Logout", "Auth", new { returnUrl = string.Empty }, FormMethod.Post, new { id = "logout-form" })) {
+      }
+      writer.Write("<script type=\"text/javascript\">\n\tfunction logout() { $('#logout-form')[0].submit() }\n\t</script>\n\t\n\t<a class=\"status-link\" href=\"javascript: logout()\">\n\t\t<div class=\"icon icon-exit\"></div>\n\t\t<div class=\"text\">");
+      writer.Write(Calvanex.I18N.Calvanex.Admin.Logout);
+      writer.Write("</div>\n\t</a>\t\n");
+    }
+
+    /// <summary>
+    /// The status bar's link to the About page. Only the admin page's form of the link is known:
+    /// it is written whatever isSplash says.
+    /// </summary>
+    public static void RenderAboutLink(this HtmlHelper html, bool isSplash) {
+      var writer = html.ViewContext.Writer;
+      var url = new UrlHelper(html.ViewContext.RequestContext).Action("Index", "About", new { area = "Admin" });
+      writer.Write("<a class=\"status-link\" href=\"" + url + "\">\n\t\t<div class=\"icon icon-about\"></div>\n\t\t<div class=\"text\">");
+      writer.Write(Calvanex.I18N.Calvanex.Admin.About);
+      writer.Write("</div>\n\t</a>\t\n");
+    }
+
+    /// <summary>
+    /// The node selector (the shared CalvanexDropdownMenu control), as the main header shows it.
+    /// </summary>
+    public static void RenderNode(this HtmlHelper html) {
+      System.Web.Mvc.Html.RenderPartialExtensions.RenderPartial(html, "CalvanexDropdownMenu");
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 
