@@ -9,8 +9,6 @@ namespace Calvanex.ReportGenerator.Views.Private
     using System.Web.UI;
     using Calvanex.Core.Mvc;
     using Calvanex.ReportGenerator.ViewModels;
-    using Calvanex.UI.Extensions;
-    using UI.LearningCenter.Controls;
     using UI.LearningCenter.Helpers;
 
     /// <summary>

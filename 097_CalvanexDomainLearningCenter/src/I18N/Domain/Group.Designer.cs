@@ -86,5 +86,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+
+        public static string TitleTreeDialog {
+            get {
+                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
+            }
+        }
     }
 }
