@@ -15,7 +15,7 @@ namespace Calvanex.LocalClusterManagement.Views.LocalClusterManagement
     
     #line default
     #line hidden
-    using Calvanex.Core.I18N;
+    using CalvanexCoreResources = Calvanex.I18N.Calvanex.LocalClusterManagement;
     using Calvanex.I18N;
     
     /// <summary>

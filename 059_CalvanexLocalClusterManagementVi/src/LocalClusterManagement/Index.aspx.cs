@@ -267,7 +267,7 @@ namespace Calvanex.LocalClusterManagement.Views.LocalClusterManagement
  // only edit path, and it is the one that can redirect.
  var options = new global::Calvanex.UI.Helpers.TableOptions() { 
                 SelectUrl = Url.Action("GetNodes"),
-                BodyTemplateEngine = Calvanex.UI.Helpers.TemplateEngines.Dot,
+                BodyTemplateEngine = Calvanex.UI.Helpers.TemplateEngines.DoT,
                 RowId = "Name",
                 RowLocked = "IsLocked",
                 RowLockedTemplate = "default-node-locked-template",
@@ -383,7 +383,7 @@ namespace Calvanex.LocalClusterManagement.Views.LocalClusterManagement
 
 		protected HttpApplication ApplicationInstance {
 			get {
-				return ((System.Web.UI.Page)this).Context.ApplicationInstance;
+				return this.Context.ApplicationInstance;
 			}
 		}
 
@@ -393,7 +393,7 @@ namespace Calvanex.LocalClusterManagement.Views.LocalClusterManagement
 		/// </summary>
 		protected System.Web.Profile.DefaultProfile Profile {
 			get {
-				return ((System.Web.Profile.DefaultProfile)(((System.Web.UI.Page)this).Context.Profile));
+				return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
 			}
 		}
 
