@@ -6,8 +6,6 @@ using Calvanex.ServerManagement.ViewModels;
 using Calvanex.UI.LearningCenter.Helpers;
 using Calvanex.Domain.LearningCenter.Entities;
 using System.Web.Mvc;
-using Calvanex.Core.Environment;
-using Calvanex.LearningCenter.Services;
 
 namespace Calvanex.ServerManagement.Views.AccessLevels
 {

@@ -12,8 +12,6 @@ namespace Calvanex.ServerManagement.Views.AuthScheme {
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using System.Web.Mvc.UI;
-    using System.Web.Mvc.UI.Html;
     
     
     public class AuthSchemeFormUserControl : Calvanex.Core.Mvc.CalvanexViewUserControl<Calvanex.ServerManagement.ViewModels.AuthSchemeViewModel> {

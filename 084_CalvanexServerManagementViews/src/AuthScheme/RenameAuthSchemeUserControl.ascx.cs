@@ -12,7 +12,6 @@ namespace Calvanex.ServerManagement.Views.AuthScheme {
     using Calvanex;
     using Calvanex.Core.Mvc;
     using Calvanex.ServerManagement;
-    using Calvanex.ServerManagement.Controllers;
     using Calvanex.ServerManagement.ViewModels;
     using Calvanex.I18N;
     using Calvanex.UI.Helpers;

@@ -8,7 +8,6 @@ namespace Calvanex.ServerManagement.Views.ModeRegistrations {
     using System.Web.UI.WebControls.WebParts;
     using System.Web.Profile;
     using Calvanex.Domain.Catalogue;
-    using Calvanex.Domain.Catalogue.DataLoader;
     using System.Web.SessionState;
     using System.Web.Caching;
     using System.Web.Routing;

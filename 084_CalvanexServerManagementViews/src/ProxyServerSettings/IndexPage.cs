@@ -1,14 +1,10 @@
 namespace Calvanex.ServerManagement.Views.ProxyServerSettings {
     using Calvanex.Core;
-    using Calvanex.Core.Extensions;
-    using Calvanex.Core.Utils;
     using Calvanex.Core.Mvc;
     using Calvanex.Domain;
     using Calvanex.Domain.Catalogue;
     using Calvanex.I18N;
     using Calvanex.UI.Mvc;
-    using Calvanex.UI.Mvc.Controls;
-    using Calvanex.UI.Mvc.Extensions;
     using System;
     using System.Net.Mail;
     using System.Web;

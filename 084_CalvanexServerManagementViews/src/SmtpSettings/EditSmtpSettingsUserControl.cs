@@ -30,14 +30,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings
     using Calvanex.Core;
     using Calvanex.Core.Cluster;
     using Calvanex.Core.Cluster.Local;
-    using Calvanex.Core.Diagnostic;
-    using Calvanex.Core.Dp2;
     using Calvanex.Core.Mvc;
-    using Calvanex.Core.Mvc.Grid;
-    using Calvanex.Core.Mvc.Schedule;
-    using Calvanex.Core.Scheduling;
-    using Calvanex.Core.UI;
-    using Calvanex.Core.Wpf.GridExtensions;
     using Calvanex.I18N;
     
     #line 5 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"

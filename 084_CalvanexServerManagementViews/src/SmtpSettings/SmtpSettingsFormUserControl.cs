@@ -52,14 +52,12 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
     
     
     #line 8 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.Core.Extensions;
     
     #line default
     #line hidden
     
     
     #line 9 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.Core.Mvc.ModelBinding;
     
     #line default
     #line hidden
@@ -73,7 +71,6 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
     
     
     #line 11 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.Core.Notifications;
     
     #line default
     #line hidden
@@ -94,7 +91,6 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
     
     
     #line 14 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.ServerManagement.Services;
     
     #line default
     #line hidden
@@ -108,21 +104,18 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
     
     
     #line 16 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.UI.Mvc.Html;
     
     #line default
     #line hidden
     
     
     #line 17 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.UI.Mvc.Script;
     
     #line default
     #line hidden
     
     
     #line 18 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-    using Calvanex.UI.Mvc.ToolTip;
     
     #line default
     #line hidden

@@ -1,0 +1,9 @@
+namespace Calvanex.ServerManagement.ViewModels
+{
+    /// <summary>
+    /// The access levels page.
+    /// </summary>
+    public class AccessLevelViewModel
+    {
+    }
+}
