@@ -526,5 +526,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("UserInvalidCredentialsError", resourceCulture);
             }
         }
+        
+        public static string Button_Cancel {
+            get {
+                return ResourceManager.GetString("Button_Cancel", resourceCulture);
+            }
+        }
+        
+        public static string SetSystemAuthButton {
+            get {
+                return ResourceManager.GetString("SetSystemAuthButton", resourceCulture);
+            }
+        }
     }
 }

@@ -53,5 +53,131 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Dcs", resourceCulture);
             }
         }
+        
+        public static string AddAuthScheme {
+            get {
+                return ResourceManager.GetString("AddAuthScheme", resourceCulture);
+            }
+        }
+        
+        public static string AddNewFilter {
+            get {
+                return ResourceManager.GetString("AddNewFilter", resourceCulture);
+            }
+        }
+        
+        public static string AuthScheme {
+            get {
+                return ResourceManager.GetString("AuthScheme", resourceCulture);
+            }
+        }
+        
+        public static string AuthSchemeTitle {
+            get {
+                return ResourceManager.GetString("AuthSchemeTitle", resourceCulture);
+            }
+        }
+        
+        public static string BaseDNPlaceholder {
+            get {
+                return ResourceManager.GetString("BaseDNPlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string BaseSettings {
+            get {
+                return ResourceManager.GetString("BaseSettings", resourceCulture);
+            }
+        }
+        
+        public static string ChooseAuthScheme {
+            get {
+                return ResourceManager.GetString("ChooseAuthScheme", resourceCulture);
+            }
+        }
+        
+        public static string DeleteLdapFilter {
+            get {
+                return ResourceManager.GetString("DeleteLdapFilter", resourceCulture);
+            }
+        }
+        
+        public static string DoNotSyncWithLDAP {
+            get {
+                return ResourceManager.GetString("DoNotSyncWithLDAP", resourceCulture);
+            }
+        }
+        
+        public static string EditAuthScheme {
+            get {
+                return ResourceManager.GetString("EditAuthScheme", resourceCulture);
+            }
+        }
+        
+        public static string FieldsCorrespondence {
+            get {
+                return ResourceManager.GetString("FieldsCorrespondence", resourceCulture);
+            }
+        }
+        
+        public static string FilterIsNotValid {
+            get {
+                return ResourceManager.GetString("FilterIsNotValid", resourceCulture);
+            }
+        }
+        
+        public static string FilterNamePlaceholder {
+            get {
+                return ResourceManager.GetString("FilterNamePlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string FilterSettings {
+            get {
+                return ResourceManager.GetString("FilterSettings", resourceCulture);
+            }
+        }
+        
+        public static string GroupDNPlaceholder {
+            get {
+                return ResourceManager.GetString("GroupDNPlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string Hide {
+            get {
+                return ResourceManager.GetString("Hide", resourceCulture);
+            }
+        }
+        
+        public static string LdapSchemeNotSelectedError {
+            get {
+                return ResourceManager.GetString("LdapSchemeNotSelectedError", resourceCulture);
+            }
+        }
+        
+        public static string LoginPlaceholder {
+            get {
+                return ResourceManager.GetString("LoginPlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string SchemaField {
+            get {
+                return ResourceManager.GetString("SchemaField", resourceCulture);
+            }
+        }
+        
+        public static string ServiceSettings {
+            get {
+                return ResourceManager.GetString("ServiceSettings", resourceCulture);
+            }
+        }
+        
+        public static string Show {
+            get {
+                return ResourceManager.GetString("Show", resourceCulture);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Web.Mvc;
+using System.Web;
 
 namespace Calvanex.ServerManagement.ViewModels
 {
@@ -31,5 +32,7 @@ namespace Calvanex.ServerManagement.ViewModels
         public bool IncludePrepareResults { get; set; }
 
         public bool IncludeSystemUsers { get; set; }
+
+        public IEnumerable<HttpPostedFileBase> files { get; set; }
     }
 }

@@ -18,5 +18,9 @@ namespace Calvanex.ServerManagement.ViewModels
         public bool IsPassphraseFileExist { get; set; }
 
         public string PublicIK4Script { get; set; }
+
+        public bool UseNetworkProxyServerSettings { get; set; }
+
+        public bool AutoDetectSystemProxyServer { get; set; }
     }
 }

@@ -173,5 +173,48 @@ namespace Calvanex.Domain.LearningCenter
 
         [ConfigKey("calvanex/config-login/exam-access-type")]
         public ExamAccessType ExamAccessType { get; set; }
+
+        /// <summary>
+        /// The registration form's settings that the registration mode page shows (no stored key of their own).
+        /// </summary>
+        public bool RequiredRegistrationForPreparation { get; set; }
+
+        public PreparationCourseDisplayType PreparationCourseDisplayType { get; set; }
+
+        public bool InheritIndirectProfiles { get; set; }
+
+        public string ProfileActivationCodeMessage { get; set; }
+
+        public string AllowedCompaniesWhenRegistration { get; set; }
+
+        public bool VisibleAppointmentField { get; set; }
+
+        public bool RequiredFieldAppointment { get; set; }
+
+        public bool OnlyFromListAppointment { get; set; }
+
+        public bool VisibleCompanyField { get; set; }
+
+        public bool RequiredFieldCompany { get; set; }
+
+        public bool OnlyFromListCompany { get; set; }
+
+        public bool VisiblePlacementField { get; set; }
+
+        public bool RequiredFieldPlacement { get; set; }
+
+        public bool OnlyFromListPlacement { get; set; }
+
+        public bool VisibleSnilsField { get; set; }
+
+        public bool RequiredFieldSnils { get; set; }
+
+        public bool VisibleNumberField { get; set; }
+
+        public bool RequiredFieldNumber { get; set; }
+
+        public string VisibleEmployeeAdditionalFieldsJSON { get; set; }
+
+        public string RequiredFieldsEmployeeAdditionalJSON { get; set; }
 }
 }

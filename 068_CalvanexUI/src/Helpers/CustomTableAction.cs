@@ -32,6 +32,11 @@ namespace Calvanex.UI.Helpers
             Style = HtmlHelper.AnonymousObjectToHtmlAttributes(style);
         }
 
+        public CustomTableAction(string handler, string confirm, string text)
+            : this(handler, confirm, text, null)
+        {
+        }
+
         public CustomTableAction(string handler, string confirm, string text, object style, object htmlAttributes)
             : this(handler, confirm, text, style)
         {

@@ -280,7 +280,7 @@ namespace Calvanex.ServerManagement.Views.AuthScheme
                 #line 39 "../../Views/AuthScheme/EditAuthScheme.ascx"
                 __output.Write("</div>\n                ");
                 #line 40 "../../Views/AuthScheme/EditAuthScheme.ascx"
-                __output.Write((Html.TextBoxFor(m => m.BaseDN, new { data_bind = "value: currentEditFormAuthScheme().BaseDN", placeholder = I18N.Calvanex.LdapAuthSchemes.BaseDNPlaceholder })));
+                __output.Write((Html.TextBoxFor(m => m.BaseDN, new { data_bind = "value: currentEditFormAuthScheme().BaseDN", placeholder = Calvanex.I18N.Calvanex.LdapAuthSchemes.BaseDNPlaceholder })));
 
                 #line default
                 #line hidden
@@ -301,7 +301,7 @@ namespace Calvanex.ServerManagement.Views.AuthScheme
                 #line 44 "../../Views/AuthScheme/EditAuthScheme.ascx"
                 __output.Write("</div>\n                ");
                 #line 45 "../../Views/AuthScheme/EditAuthScheme.ascx"
-                __output.Write((Html.TextBoxFor(m => m.Login, new { data_bind = "value: currentEditFormAuthScheme().Login", placeholder = I18N.Calvanex.LdapAuthSchemes.LoginPlaceholder })));
+                __output.Write((Html.TextBoxFor(m => m.Login, new { data_bind = "value: currentEditFormAuthScheme().Login", placeholder = Calvanex.I18N.Calvanex.LdapAuthSchemes.LoginPlaceholder })));
 
                 #line default
                 #line hidden

@@ -14,6 +14,7 @@ namespace Calvanex.ServerManagement.Views.AuthScheme
     using Calvanex;
     using Calvanex.Core.Mvc;
     using Calvanex.ServerManagement;
+    using System.Web.Mvc.Html;
     using Calvanex.ServerManagement.ViewModels;
     using Calvanex.I18N;
     using Calvanex.UI.Helpers;

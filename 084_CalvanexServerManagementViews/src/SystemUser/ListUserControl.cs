@@ -143,7 +143,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser
             // The custom action name matches the global function window.sysUsrMassEdit defined by
             // the bulk dialog script. Keep the two names identical.
             System.Collections.Generic.List<Calvanex.UI.Helpers.TableAction> tableActions = new System.Collections.Generic.List<Calvanex.UI.Helpers.TableAction>();
-            tableActions.Add(new Calvanex.UI.Helpers.CustomTableAction("sysUsrMassEdit", null, I18N.Calvanex.SystemUser.MassEditButton));
+            tableActions.Add(new Calvanex.UI.Helpers.CustomTableAction("sysUsrMassEdit", null, Calvanex.I18N.Calvanex.SystemUser.MassEditButton));
             // Checkboxes let rows be selected for the bulk action. The Adding.New object is the
             // starting row for a new user. Its Id of 0 is what onOpen checks before asking the
             // server for hidden roles. Nodes starts with just the current node.
@@ -154,7 +154,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser
                     Checkboxes = true,
                     Adding = new Calvanex.UI.Helpers.AddingOptions()
                         {
-                            Text = I18N.Calvanex.ServerManagement.Add,
+                            Text = Calvanex.I18N.Calvanex.ServerManagement.Add,
                             New = new
                             {
                                 Id = 0,

@@ -86,5 +86,17 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+        
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
     }
 }

@@ -68,5 +68,35 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Password", resourceCulture);
             }
         }
+        
+        public static string AccessLevel {
+            get {
+                return ResourceManager.GetString("AccessLevel", resourceCulture);
+            }
+        }
+        
+        public static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+        
+        public static string PasswordDoesNotMatchPasswordPolicy {
+            get {
+                return ResourceManager.GetString("PasswordDoesNotMatchPasswordPolicy", resourceCulture);
+            }
+        }
+        
+        public static string Roles {
+            get {
+                return ResourceManager.GetString("Roles", resourceCulture);
+            }
+        }
+        
+        public static string RosMinTrudApiKeyTooltip {
+            get {
+                return ResourceManager.GetString("RosMinTrudApiKeyTooltip", resourceCulture);
+            }
+        }
     }
 }
