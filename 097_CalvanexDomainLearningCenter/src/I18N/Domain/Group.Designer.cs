@@ -92,5 +92,17 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
             }
         }
+
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
     }
 }
