@@ -44,5 +44,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Unspecified", resourceCulture);
             }
         }
+        
+        public static string PrepareResultTitle {
+            get {
+                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
+            }
+        }
+        
+        public static string Protocol {
+            get {
+                return ResourceManager.GetString("Protocol", resourceCulture);
+            }
+        }
     }
 }

@@ -20,6 +20,8 @@ namespace Calvanex.Domain.LearningCenter.NotPersisted
         RequestForRegistration,
         OAuth,
         SelfRegistration,
-        W2PersonalKeys
+        W2PersonalKeys,
+        Employee,
+        UrfoClosed
     }
 }

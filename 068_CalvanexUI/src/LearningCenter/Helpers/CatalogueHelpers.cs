@@ -40,8 +40,14 @@ namespace Calvanex.UI.LearningCenter.Helpers
                 options.TemplateEngine == TemplateEngines.DoT ? "_doTEngine" : "",
                 options.TemplateEngine == TemplateEngines.DoT ? "" : "foreach: nodes, ");
             output.Write("<div style=\"clear:both;\"></div>");
-            if (options.TemplateEngine == TemplateEngines.DoT) html.RenderPartial("CatalogueTemplates_doT");
-            else html.RenderPartial("CatalogueTemplates");
+            if (options.IsRenderTemplateEngine)
+            {
+                if (options.TemplateEngine == TemplateEngines.DoT) html.RenderPartial("CatalogueTemplates_doT");
+                else html.RenderPartial("CatalogueTemplates");
+            }
+            // The page that sets this off builds the tree's view model and applies its bindings itself.
+            if (!options.IsCreateMaterialsTreeViewModelAndApplyBindings)
+                return;
 
             output.Write("<script type=\"text/javascript\">");
             output.Write("$(function(){");
@@ -92,6 +98,8 @@ namespace Calvanex.UI.LearningCenter.Helpers
         {
             ShowCheckBoxes = true;
             InitialExpanded = true;
+            IsCreateMaterialsTreeViewModelAndApplyBindings = true;
+            IsRenderTemplateEngine = true;
         }
 
         /// <summary>
@@ -191,6 +199,16 @@ namespace Calvanex.UI.LearningCenter.Helpers
 
 
         public TemplateEngines? TemplateEngine { get; set; }
+
+        /// <summary>
+        /// Whether the component's script creates the tree's view model and applies its bindings.
+        /// </summary>
+        public bool IsCreateMaterialsTreeViewModelAndApplyBindings { get; set; }
+
+        /// <summary>
+        /// Whether the component renders the templates of its template engine.
+        /// </summary>
+        public bool IsRenderTemplateEngine { get; set; }
 
 
         public override string ToString()

@@ -19,7 +19,6 @@ using System.Web.Helpers;
 using JALNOTIX.Core;
 using Calvanex;
 using Calvanex.UI.Mvc;
-using Calvanex.Classic;
 using Calvanex.UI;
 using Calvanex.Prepare;
 

@@ -2,13 +2,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Calvanex;
-using Calvanex.Api.Commons;
 using Calvanex.Core.Mvc;
 using Calvanex.I18N;
 using Calvanex.Prepare.ViewModels.Content;
 using Calvanex.UI;
 using Calvanex.UI.Helpers;
-using Calvanex.UI.Resources;
 
 namespace Calvanex.Prepare.Views.Shared
 {

@@ -11,28 +11,18 @@ namespace Calvanex.Prepare.Views.StHome {
     using System.Web.UI.WebControls.WebParts;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
     using System.Web.WebPages;
     using Calvanex;
     using Calvanex.I18N;
     using Calvanex.Domain.Common;
     using Calvanex.Core.Mvc;
     using Calvanex.Core.Web;
-    using Calvanex.Core.Web.Security;
     using Calvanex.Core.Data;
-    using Calvanex.Domain.Locking;
-    using Calvanex.Core.Extensions;
     
     using Calvanex.Prepare;
     using Calvanex.Prepare.ViewModels;
-    using Calvanex.Prepare.Data;
-    using Calvanex.Web.Controls;
     
-    using Calvanex.Core.Collections;
-    using Calvanex.Core.Data.Criterions;
-    using Calvanex.Core.Data.Evaluators;
-    using Calvanex.Core.Observable.ChangeTracking.Collections;
-    using Calvanex.Dashboard;
-    using Calvanex.Dashboard.ViewModels;
     using System.Web.Profile;
     using System.ComponentModel.DataAnnotations;
     using Calvanex.Web.Controllers;
@@ -44,13 +34,8 @@ namespace Calvanex.Prepare.Views.StHome {
     using Calvanex.UI.Helpers;
     using Calvanex.Web;
     using Calvanex.Domain.Exam;
-    using Calvanex.Domain.Exam.Models;
-    using Calvanex.Domain.Mq.NotPersisted;
-    using Calvanex.UI.Helpers.ResourceProviders;
     
     using Calvanex.Prepare.ViewModels;
-    using Calvanex.Core.Extensions;
-    using Calvanex.Login;
 
 
     /// <summary>

@@ -883,7 +883,7 @@ namespace Calvanex.Prepare.Views.StHome
     function showEmployeeName() {
         $.Calvanex.HeaderTooltip.ShowEmployeeName('");
             // The name is placed inside a single-quoted script literal.
-            writer.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.EmployeeFullName));
+            writer.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.EmployeeFullName));
             // PagesGenerator(1, 3, 1) lists every page when there are at most 5, and always at
             // least page 1, even with no rows. Beyond 5 pages it shows page 1, a three-page window
             // and the last page, with a separator wherever there is a gap. With 10 pages: current

@@ -5,7 +5,6 @@ using Calvanex.Domain.Exam;
 using Calvanex.Core;
 using Calvanex.Core.Mvc;
 using Calvanex.I18N.Domain;
-using Calvanex.I18N.Domain.Exam;
 
 namespace Calvanex.Prepare.Views.StHome
 {

@@ -1,0 +1,9 @@
+namespace Calvanex.Prepare.ViewModels
+{
+    /// <summary>
+    /// The breadcrumb in its alternative layout (the home link first unless integrated).
+    /// </summary>
+    public class ContentShowAlternativeBreadcrumbViewModel : ContentShowBreadcrumbViewModel
+    {
+    }
+}

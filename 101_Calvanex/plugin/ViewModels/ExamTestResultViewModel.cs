@@ -1,0 +1,75 @@
+using System;
+using Calvanex.Domain.LearningCenter.NotPersisted;
+
+namespace Calvanex.Prepare.ViewModels
+{
+    /// <summary>
+    /// The result of a practice test: the employee, the course, the attempt and its answers table.
+    /// </summary>
+    public class ExamTestResultViewModel
+    {
+        public Guid EmployeeId { get; set; }
+
+        public string EmployeeFullName { get; set; }
+
+        public string Job { get; set; }
+
+        public string Company { get; set; }
+
+        public int ProfileId { get; set; }
+
+        public int MaterialId { get; set; }
+
+        public Guid MaterialUniqueId { get; set; }
+
+        public int MaterialVersion { get; set; }
+
+        public string MaterialCode { get; set; }
+
+        public string MaterialFullName { get; set; }
+
+        public string MaterialFullNameWithCode { get; set; }
+
+        public string Icon { get; set; }
+
+        public string KnowledgeAreaImage { get; set; }
+
+        public string KnowledgeAreaName { get; set; }
+
+        public string ExamAreaCode { get; set; }
+
+        public Guid AttemptId { get; set; }
+
+        public AttemptType AttemptType { get; set; }
+
+        public int TicketNumber { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public TimeSpan TimeSpent { get; set; }
+
+        public int ErrorsCount { get; set; }
+
+        public int MaxErrorsCount { get; set; }
+
+        public bool Finished { get; set; }
+
+        public bool Passed { get; set; }
+
+        public object TableData { get; set; }
+
+        public bool AllowHeatmaps { get; set; }
+
+        public bool EnableUserTracking { get; set; }
+
+        public int MouseMovementIntervalSeconds { get; set; }
+
+        public int UserActivityIntervalSeconds { get; set; }
+
+        public Guid NodeId { get; set; }
+
+        public string ClientId { get; set; }
+
+        public string ClientVersion { get; set; }
+    }
+}
