@@ -22,6 +22,7 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Prepare", "/Calvanex.Prepare/Views/StHome/Index.aspx", "Calvanex.Prepare.Views.StHome.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
