@@ -50,5 +50,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("DigitalId", resourceCulture);
             }
         }
+
+        public static string PrepareResultTitle {
+            get {
+                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
+            }
+        }
+
+        public static string Protocol {
+            get {
+                return ResourceManager.GetString("Protocol", resourceCulture);
+            }
+        }
     }
 }
