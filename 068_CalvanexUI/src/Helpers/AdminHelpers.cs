@@ -75,6 +75,13 @@ namespace Calvanex.UI.Helpers {
       writer.Write("</div>");
     }
 
+    /// <summary>
+    /// The Internet Explorer banner, called beside the subscription banner. Its markup and text are
+    /// not in the checkout, so it writes nothing.
+    /// </summary>
+    public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 

@@ -13,18 +13,16 @@ namespace Calvanex.Splash.Views.Splash
     using System.Web.UI.WebControls;
     using System.Xml.Linq;
     using Helpers;
-    using Models;
+    using Calvanex.Models;
     using Calvanex;
     using Calvanex.Configuration;
     using Calvanex.Core;
-    using Calvanex.Core.Extensions;
     using Calvanex.Core.Mvc;
     using Calvanex.Helpers;
     using Calvanex.I18N;
     using Calvanex.Splash;
     using Calvanex.Splash.ViewModels;
     using Calvanex.UI.Helpers;
-    using Calvanex.Validation;
     using Views.Shared;
     
     
