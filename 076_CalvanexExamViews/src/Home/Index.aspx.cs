@@ -22,7 +22,6 @@ namespace Calvanex.Exam.Views.Home
     using Calvanex.I18N;
     using Calvanex.UI.LearningCenter.Helpers;
     using Calvanex.Exam.ViewModels.LmsIntegration;
-    using Calvanex.Web.Controllers.LmsIntegration;
     
     
     public partial class IndexPage : IntegratableViewPage<Calvanex.Exam.ViewModels.HomeIndexViewModel>
