@@ -22,6 +22,9 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Test", "/Calvanex.Test/Views/Exam/Prepare.aspx", "Calvanex.Test.Views.Exam.PreparePage")]
+        [InlineData("Splash", "/Calvanex.Splash/Views/Splash/Index.aspx", "Calvanex.Splash.Views.Splash.IndexPage")]
+        [InlineData("Exam", "/Calvanex.Exam/Views/Test/Test.aspx", "Calvanex.Exam.Views.Test.TestPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

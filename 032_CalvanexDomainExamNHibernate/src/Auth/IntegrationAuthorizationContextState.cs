@@ -10,5 +10,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
         NoReferer = 1,
         ContextInvalid = 2,
         InIntegrationContext = 3,
+        AttemptCompleted = 4,
+        Exited = 5,
     }
 }

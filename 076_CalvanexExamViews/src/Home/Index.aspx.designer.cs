@@ -52,7 +52,7 @@ namespace Calvanex.Exam.Views.Home
         void @__Render_Content1(global::System.Web.UI.HtmlTextWriter @__output, global::System.Web.UI.Control @__parameterContainer)
         {
             @__output.Write("\n    ");
-            if ((this.@IntegrationContext.IntegrationState == global::Calvanex.Web.Controllers.Learning.IntegrationContextState.AttemptCompleted))
+            if ((this.@IntegrationContext.IntegrationState == global::Calvanex.Domain.Exam.NHibernate.Auth.IntegrationAuthorizationContextState.AttemptCompleted))
             {
                 global::System.Web.Mvc.Html.FormExtensions.@BeginForm(this.@Html, "ReturnToRefereingSystem", "Home", new { area = "Exam" }, global::System.Web.Mvc.FormMethod.Post, new { @id = "logout-form", @autocomplete = "off" }).Dispose();
             }

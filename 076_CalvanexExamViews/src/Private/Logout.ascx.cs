@@ -45,7 +45,7 @@ namespace Calvanex.Exam.Views.Private
             // The form target depends on the integration state: Exited posts to
             // ReturnToRefereingSystem, anything else posts to Logout. Both branches use the id
             // logout-form, which the script below relies on.
-            if (IntegrationContext.IntegrationState == Web.Controllers.Learning.IntegrationContextState.Exited)
+            if (IntegrationContext.IntegrationState == Calvanex.Domain.Exam.NHibernate.Auth.IntegrationAuthorizationContextState.Exited)
             {
 #line 24 "d:\projects\calvanex\main_v5\calvanex.exam\views\Private\Logout.ascx"
             // Disposing at once closes the form, so it stays empty and serves only as a POST

@@ -46,7 +46,7 @@ namespace Calvanex.Exam.Views.Shared
         {
             // When the integration state is Exited, the form posts to ReturnToRefereingSystem.
             // Otherwise it posts to Logout. Either way the form id stays logout-form.
-            if (IntegrationContext.IntegrationState == Web.Controllers.Learning.IntegrationContextState.Exited)
+            if (IntegrationContext.IntegrationState == Calvanex.Domain.Exam.NHibernate.Auth.IntegrationAuthorizationContextState.Exited)
             {
 #line 21 "d:\projects\calvanex\main_v5\calvanex.exam\views\Shared\ExamLogout.ascx"
             // The form is closed at once and holds no fields, so it serves only as a POST target.
