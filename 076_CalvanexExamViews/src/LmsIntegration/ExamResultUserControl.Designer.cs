@@ -758,7 +758,7 @@ namespace Calvanex.Exam.Views.LmsIntegration {
                Html.Table(new TableOptions
          {
              TableData = Model.RealModel.TableData, 
-             BodyTemplateEngine = TemplateEngines.Doht, 
+             BodyTemplateEngine = TemplateEngines.DoT, 
              Sorting = false,
              Paging=false,
              Columns = new[]

@@ -69,6 +69,18 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Job {
+            get {
+                return ResourceManager.GetString("Job", resourceCulture);
+            }
+        }
+
+        public static string MaxErrors {
+            get {
+                return ResourceManager.GetString("MaxErrors", resourceCulture);
+            }
+        }
+
         public static string NotAnswered {
             get {
                 return ResourceManager.GetString("NotAnswered", resourceCulture);
@@ -102,6 +114,12 @@ namespace Calvanex.I18N.Domain {
         public static string ResultReceived {
             get {
                 return ResourceManager.GetString("ResultReceived", resourceCulture);
+            }
+        }
+
+        public static string Ticket {
+            get {
+                return ResourceManager.GetString("Ticket", resourceCulture);
             }
         }
     }
