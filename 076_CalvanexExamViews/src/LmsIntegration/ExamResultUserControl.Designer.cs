@@ -771,7 +771,7 @@ namespace Calvanex.Exam.Views.LmsIntegration {
                    TemplateId = "answer-result"
                 }
              }
-         }, htmlAttibutes: new {id = "test-results"});
+         }, htmlAttributes: new {id = "test-results"});
             
             #line default
             #line hidden
