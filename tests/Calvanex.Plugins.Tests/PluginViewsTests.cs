@@ -22,6 +22,7 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+<<<<<<< HEAD
         [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
         [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
         [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
@@ -29,6 +30,11 @@ namespace Calvanex.Plugins.Tests
         [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
         [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
         [InlineData("Prepare", "/Calvanex.Prepare/Views/StHome/Index.aspx", "Calvanex.Prepare.Views.StHome.IndexPage")]
+=======
+        [InlineData("Test", "/Calvanex.Test/Views/Exam/Prepare.aspx", "Calvanex.Test.Views.Exam.PreparePage")]
+        [InlineData("Splash", "/Calvanex.Splash/Views/Splash/Index.aspx", "Calvanex.Splash.Views.Splash.IndexPage")]
+        [InlineData("Exam", "/Calvanex.Exam/Views/Test/Test.aspx", "Calvanex.Exam.Views.Test.TestPage")]
+>>>>>>> i24
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

@@ -106,6 +106,13 @@ namespace Calvanex.UI.Helpers {
       System.Web.Mvc.Html.RenderPartialExtensions.RenderPartial(html, "CalvanexDropdownMenu");
     }
 
+    /// <summary>
+    /// The Internet Explorer banner, called beside the subscription banner. Its markup and text are
+    /// not in the checkout, so it writes nothing.
+    /// </summary>
+    public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 
