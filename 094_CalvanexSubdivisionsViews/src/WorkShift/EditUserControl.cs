@@ -13,7 +13,6 @@ namespace Calvanex.Subdivisions.Views.WorkShift
     using Calvanex.Subdivisions;
     using Calvanex.Subdivisions.ViewModels;
     using Calvanex.I18N.Briefing;
-    using Calvanex.Core.Models;
     using Calvanex.Core.Mvc;
 
 

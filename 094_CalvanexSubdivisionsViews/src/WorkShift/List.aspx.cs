@@ -11,7 +11,6 @@ namespace Calvanex.Subdivisions.Views.WorkShift {
     using System.Web.Mvc.Html;
 
     using Calvanex.Subdivisions;
-    using Calvanex.Core.Models;
     using Calvanex.Core.Mvc;
     using Calvanex.UI.Helpers;
 
