@@ -141,7 +141,7 @@ namespace Calvanex.Internship.Views.Internship
             var tableOptions = new TableOptions
             {
                 SelectUrl = Url.Action("GetInternships"),
-                BodyTemplateEngine = TemplateEngines.Dot,
+                BodyTemplateEngine = TemplateEngines.DoT,
                 DefaultSortColumn = "StartDate",
                 ManualLoad = true,
                 Columns = new[]

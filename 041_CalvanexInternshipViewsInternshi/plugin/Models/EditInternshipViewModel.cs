@@ -1,0 +1,30 @@
+using System;
+
+namespace Calvanex.Internship.Models
+{
+    /// <summary>
+    /// The internship that Internship/Edit changes.
+    /// </summary>
+    public class EditInternshipViewModel
+    {
+        public int Id { get; set; }
+
+        public int WorkerId { get; set; }
+
+        public string Profession { get; set; }
+
+        public DateTime StartDate { get; set; }
+
+        public DateTime EndDate { get; set; }
+
+        public int ShiftCount { get; set; }
+
+        public int MentorId { get; set; }
+
+        public string ResponsibleInstructors { get; set; }
+
+        public DateTime ExamPlannedDate { get; set; }
+
+        public bool Finished { get; set; }
+    }
+}
