@@ -22,6 +22,9 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Internship", "/Calvanex.Internship/Views/Internship/Index.aspx", "Calvanex.Internship.Views.Internship.IndexPage")]
+        [InlineData("Subdivisions", "/Calvanex.Subdivisions/Views/Subdivision/List.aspx", "Calvanex.Subdivisions.Views.Subdivision.ListPage")]
+        [InlineData("ShowIncident", "/Calvanex.ShowIncident/Views/ShowIncident/Index.aspx", "Calvanex.ShowIncident.Views.ShowIncident.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
