@@ -15,7 +15,6 @@ namespace Calvanex.Auth.Views.AuthUser
     using System.Web.UI.WebControls.WebParts;
     using Calvanex.Auth.ViewModels;
     using Calvanex.Core.Mvc;
-    using Calvanex.UI.Mvc.Grid;
     
     
     /// <summary>

@@ -15,7 +15,6 @@ namespace Calvanex.Auth.Views.Shared
     using System.Web.UI.WebControls.WebParts;
     using Calvanex;
     using Calvanex.Core;
-    using Calvanex.Core.Extensions;
     using Calvanex.Core.Mvc;
 	using Calvanex.UI.Helpers;
 		

@@ -33,19 +33,16 @@ namespace Calvanex.Auth.Views.UserPersonalData
     #line hidden
     
     #line 7 "..\..\Views\UserPersonalData\Index.aspx"
-    using Calvanex.Core.Mvc.Extensions;
     
     #line default
     #line hidden
     
     #line 8 "..\..\Views\UserPersonalData\Index.aspx"
-    using Calvanex.Curators.Domain;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Views\UserPersonalData\Index.aspx"
-    using Calvanex.Curators.Domain.ReportMailings;
     
     #line default
     #line hidden
