@@ -50,5 +50,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("RegisterLink", resourceCulture);
             }
         }
+        
+        public static string ManagementLink {
+            get {
+                return ResourceManager.GetString("ManagementLink", resourceCulture);
+            }
+        }
     }
 }

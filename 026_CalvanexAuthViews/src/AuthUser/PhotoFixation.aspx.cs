@@ -15,6 +15,7 @@ namespace Calvanex.Auth.Views.AuthUser
     using System.Web.UI.WebControls.WebParts;
     using Calvanex.Auth.ViewModels;
     using Calvanex.Core.Mvc;
+    using System.Web.Mvc.Html;
     
     
     /// <summary>

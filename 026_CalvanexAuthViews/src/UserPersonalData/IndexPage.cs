@@ -1340,28 +1340,28 @@ Html.RenderPartial("AuthKeyboard");
             __output.Write("\' === \'True\' ? true : false),\r\n                Name: ko.observable(\'");
             
             #line 557 "..\..\Views\UserPersonalData\Index.aspx"
-                            __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Name));
+                            __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Name));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                Surname: ko.observable(\'");
             
             #line 558 "..\..\Views\UserPersonalData\Index.aspx"
-                               __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Surname));
+                               __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Surname));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                GivenName: ko.observable(\'");
             
             #line 559 "..\..\Views\UserPersonalData\Index.aspx"
-                                __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.GivenName));
+                                __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.GivenName));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                Login: ko.observable(\'");
             
             #line 560 "..\..\Views\UserPersonalData\Index.aspx"
-                               __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Login));
+                               __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Login));
 
 #line default
 #line hidden
@@ -1369,7 +1369,7 @@ Html.RenderPartial("AuthKeyboard");
                     "o.observable(\'");
             
             #line 562 "..\..\Views\UserPersonalData\Index.aspx"
-                                  __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Email));
+                                  __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Email));
 
 #line default
 #line hidden
@@ -1383,21 +1383,21 @@ Html.RenderPartial("AuthKeyboard");
             __output.Write("\'),\r\n                PlacementName: ko.observable(\'");
             
             #line 564 "..\..\Views\UserPersonalData\Index.aspx"
-                                       __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.PlacementName));
+                                       __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.PlacementName));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                CompanyName: ko.observable(\'");
             
             #line 565 "..\..\Views\UserPersonalData\Index.aspx"
-                                    __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.CompanyName));
+                                    __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.CompanyName));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                EmployeeNumber: ko.observable(\'");
             
             #line 566 "..\..\Views\UserPersonalData\Index.aspx"
-                                        __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.EmployeeNumber));
+                                        __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.EmployeeNumber));
 
 #line default
 #line hidden
@@ -1446,35 +1446,35 @@ Html.RenderPartial("AuthKeyboard");
             __output.Write("\'),\r\n                AdditionalProperty_0: ko.observable(\'");
             
             #line 573 "..\..\Views\UserPersonalData\Index.aspx"
-                                         __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_0));
+                                         __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_0));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                AdditionalProperty_1: ko.observable(\'");
             
             #line 574 "..\..\Views\UserPersonalData\Index.aspx"
-                                         __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_1));
+                                         __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_1));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                AdditionalProperty_2: ko.observable(\'");
             
             #line 575 "..\..\Views\UserPersonalData\Index.aspx"
-                                         __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_2));
+                                         __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_2));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                AdditionalProperty_3: ko.observable(\'");
             
             #line 576 "..\..\Views\UserPersonalData\Index.aspx"
-                                         __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_3));
+                                         __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_3));
 
 #line default
 #line hidden
             __output.Write("\'),\r\n                AdditionalProperty_4: ko.observable(\'");
             
             #line 577 "..\..\Views\UserPersonalData\Index.aspx"
-                                         __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_4));
+                                         __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.AdditionalProperty_4));
 
 #line default
 #line hidden
@@ -1884,7 +1884,7 @@ Html.RenderPartial("AuthKeyboard");
             __output.Write("\r\n            viewModel.Password(\'");
             
             #line 635 "..\..\Views\UserPersonalData\Index.aspx"
-                          __output.Write(Calvanex.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Password));
+                          __output.Write(Calvanex.UI.Helpers.AdminHelpers.ReplaceQuotesAndBackslashes(Model.Password));
 
 #line default
 #line hidden

@@ -428,6 +428,18 @@ namespace Calvanex.Briefing.UI
         /// <param name="text">Текст кнопки.</param>
         /// <param name="name">Идентификатор кнопки.</param>
         /// <param name="value">Значение.</param>
+        public static void BriefingSubmit(this HtmlHelper htmlHelper, String text, String name, Object value)
+        {
+            BriefingSubmit(htmlHelper, text, name, value, ButtonStyle.Default, (IDictionary<String, Object>)null);
+        }
+
+        /// <summary>
+        /// Добавляет кнопку отправки формы.
+        /// </summary>
+        /// <param name="htmlHelper">Объект.</param>
+        /// <param name="text">Текст кнопки.</param>
+        /// <param name="name">Идентификатор кнопки.</param>
+        /// <param name="value">Значение.</param>
         /// <param name="style">Стиль кнопки.</param>
         /// <param name="attributes">Значения атрибутов в качестве анонимного объекта.</param>
         public static void BriefingSubmit(this HtmlHelper htmlHelper, String text, String name, Object value, ButtonStyle style, Object attributes)

@@ -39,6 +39,11 @@ namespace Calvanex.Briefing.UI
             helper.ButtonsList(items, ButtonListType.TwoColumn, attributes);
         }
 
+        public static void ButtonsList<TItem>(this HtmlHelper helper, IEnumerable<TItem> items, IDictionary<string, object> attributes, IDictionary<string, object> extraAttributes)
+        {
+            helper.ButtonsList(items, null, null, null, ButtonListType.TwoColumn, attributes, null, extraAttributes);
+        }
+
         public static void ButtonsList<TItem>(this HtmlHelper helper, IEnumerable<TItem> items, ButtonListType type, IDictionary<string, object> attributes)
         {
             helper.ButtonsList<TItem>(items, null, type, attributes);

@@ -4,6 +4,11 @@ namespace Calvanex.Briefing.UI
 {
     public static class TabExtensions
     {
+        public static void Tab(this HtmlHelper html, bool isActive, string name)
+        {
+            html.Tab(isActive, name, null, "javascript: void(0);");
+        }
+
         public static void Tab(this HtmlHelper html, bool isActive, string name, string tip, string href)
         {
             var writer = html.ViewContext.Writer;

@@ -75,6 +75,16 @@ namespace Calvanex.UI.Helpers {
       writer.Write("</div>");
     }
 
+    /// <summary>
+    /// The value with its backslashes and quotes escaped, to stand inside a JavaScript string literal.
+    /// </summary>
+    public static string ReplaceQuotesAndBackslashes(string value) {
+      if (value == null)
+        return null;
+
+      return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 

@@ -146,5 +146,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+        
+        public static string ProcessingPersonalDataPolicyUrlText {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataPolicyUrlText", resourceCulture);
+            }
+        }
     }
 }

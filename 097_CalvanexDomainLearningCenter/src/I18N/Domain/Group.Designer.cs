@@ -86,5 +86,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+        
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
     }
 }
