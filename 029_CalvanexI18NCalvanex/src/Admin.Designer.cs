@@ -62,5 +62,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("About", resourceCulture);
             }
         }
+
+        public static string ManagementLink {
+            get {
+                return ResourceManager.GetString("ManagementLink", resourceCulture);
+            }
+        }
     }
 }

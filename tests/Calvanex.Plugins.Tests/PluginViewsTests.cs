@@ -22,7 +22,6 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
-<<<<<<< HEAD
         [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
         [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
         [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
@@ -30,11 +29,12 @@ namespace Calvanex.Plugins.Tests
         [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
         [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
         [InlineData("Prepare", "/Calvanex.Prepare/Views/StHome/Index.aspx", "Calvanex.Prepare.Views.StHome.IndexPage")]
-=======
         [InlineData("Test", "/Calvanex.Test/Views/Exam/Prepare.aspx", "Calvanex.Test.Views.Exam.PreparePage")]
         [InlineData("Splash", "/Calvanex.Splash/Views/Splash/Index.aspx", "Calvanex.Splash.Views.Splash.IndexPage")]
         [InlineData("Exam", "/Calvanex.Exam/Views/Test/Test.aspx", "Calvanex.Exam.Views.Test.TestPage")]
->>>>>>> i24
+        [InlineData("Internship", "/Calvanex.Internship/Views/Internship/Index.aspx", "Calvanex.Internship.Views.Internship.IndexPage")]
+        [InlineData("Subdivisions", "/Calvanex.Subdivisions/Views/Subdivision/List.aspx", "Calvanex.Subdivisions.Views.Subdivision.ListPage")]
+        [InlineData("ShowIncident", "/Calvanex.ShowIncident/Views/ShowIncident/Index.aspx", "Calvanex.ShowIncident.Views.ShowIncident.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

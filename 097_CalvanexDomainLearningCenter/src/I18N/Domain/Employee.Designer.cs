@@ -164,5 +164,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("ProcessingPersonalDataSettingsTitle", resourceCulture);
             }
         }
+
+        public static string ProcessingPersonalDataPolicyUrlText {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataPolicyUrlText", resourceCulture);
+            }
+        }
     }
 }
