@@ -39,6 +39,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Group {
+            get {
+                return ResourceManager.GetString("Group", resourceCulture);
+            }
+        }
+
         public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);

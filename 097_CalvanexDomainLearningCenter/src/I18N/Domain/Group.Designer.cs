@@ -39,6 +39,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
         public static string Description {
             get {
                 return ResourceManager.GetString("Description", resourceCulture);
@@ -54,6 +60,12 @@ namespace Calvanex.I18N.Domain {
         public static string ExamEndDate {
             get {
                 return ResourceManager.GetString("ExamEndDate", resourceCulture);
+            }
+        }
+
+        public static string FriendlyName {
+            get {
+                return ResourceManager.GetString("FriendlyName", resourceCulture);
             }
         }
 
@@ -84,6 +96,18 @@ namespace Calvanex.I18N.Domain {
         public static string Profile {
             get {
                 return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
+
+        public static string TitleTreeDialog {
+            get {
+                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
             }
         }
     }

@@ -93,6 +93,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Profiles {
+            get {
+                return ResourceManager.GetString("Profiles", resourceCulture);
+            }
+        }
+
         public static string RandomAnswersOrder {
             get {
                 return ResourceManager.GetString("RandomAnswersOrder", resourceCulture);
