@@ -1,7 +1,10 @@
 namespace Calvanex.I18N.Calvanex {
+    using System;
+    
+    
     /// <summary>
-    ///   A strongly-typed resource class for looking up localized strings (missing from the checkout:
-    ///   Group.resx holds each key the views read, its value the key's own name).
+    ///   A strongly-typed resource class for looking up localized strings (the Group strings of Calvanex.I18N.Calvanex;
+    ///   Group.resx holds each key the program reads, its value the key's own name).
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -45,6 +48,12 @@ namespace Calvanex.I18N.Calvanex {
         public static string SelectGroup {
             get {
                 return ResourceManager.GetString("SelectGroup", resourceCulture);
+            }
+        }
+
+        public static string UploadFileTitle {
+            get {
+                return ResourceManager.GetString("UploadFileTitle", resourceCulture);
             }
         }
     }

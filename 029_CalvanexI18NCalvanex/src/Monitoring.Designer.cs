@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string ResultsSearch {
+            get {
+                return ResourceManager.GetString("ResultsSearch", resourceCulture);
+            }
+        }
+
+        public static string Snils {
+            get {
+                return ResourceManager.GetString("Snils", resourceCulture);
+            }
+        }
+
         public static string Unspecified {
             get {
                 return ResourceManager.GetString("Unspecified", resourceCulture);

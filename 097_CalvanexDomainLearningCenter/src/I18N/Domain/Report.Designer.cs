@@ -39,9 +39,21 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string MinTrudRequiredFieldsTitle {
+            get {
+                return ResourceManager.GetString("MinTrudRequiredFieldsTitle", resourceCulture);
+            }
+        }
+
         public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string RequiredField {
+            get {
+                return ResourceManager.GetString("RequiredField", resourceCulture);
             }
         }
     }

@@ -1099,7 +1099,7 @@ namespace Calvanex.Activity.Views.Report
                         fullName = Model.FullName,
                         profilesList = Model.Link.Profiles
                     }),
-                    BodyTemplateEngine = TemplateEngines.doT,
+                    BodyTemplateEngine = TemplateEngines.DoT,
                     GroupBy = "EmployeeIdAsString", 
                     PagingAllowAll = false, 
                     PagingDefaultSize = 50, 
