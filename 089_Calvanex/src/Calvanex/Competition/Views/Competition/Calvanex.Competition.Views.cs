@@ -236,7 +236,7 @@ PlatformExtensions.RenderExtensions(this.Platform, "/valritia-webcomponents");
     #line 35 "Views/Competition/Index.aspx"
 // Only synchronous competitions need the sync-test script. The asynchronous path starts without
 // waiting for a server-side start signal.
-if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.Synchronous) {
+if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.SyncCompetition) {
         PlatformExtensions.RenderExtensions(this.Platform, "/calvanex/competition/sync-test/js"); 
 }
         
@@ -308,7 +308,7 @@ if (!string.IsNullOrWhiteSpace(this.Model.Error)) {
     #line 67 "Views/Competition/Index.aspx"
 // For synchronous competitions, the button is gated on the server's start flag. Asynchronous
 // competitions skip this whole block and keep an enabled button.
-if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.Synchronous) {
+if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.SyncCompetition) {
             
     
     #line default
@@ -386,12 +386,12 @@ private void @__Render_Content2(System.Web.UI.HtmlTextWriter @__output, System.W
     #line 92 "Views/Competition/Index.aspx"
 // A type that is neither Synchronous nor Asynchronous renders no start link at all. The script's
 // button calls then find nothing to act on.
-if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.Synchronous) {
+if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.SyncCompetition) {
                 // Synchronous competitions start through SyncAnswerCompetitionTest. That matches
                 // the sync-test script and the start check that only this type loads.
                 __output.Write(this.Html.ActionLink(global::Calvanex.I18N.Calvanex.CompetitionSettings.CompetitionStartLink, "Index", new { controller = "SyncAnswerCompetitionTest" }, new { @class = "big-button" }));
                 __output.Write("\n\t                ");
-} else if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.Asynchronous) {
+} else if (this.Model.CompetitionType == Calvanex.Domain.LearningCenter.Entities.CompetitionType.Default) {
                 __output.Write(this.Html.ActionLink(global::Calvanex.I18N.Calvanex.CompetitionSettings.CompetitionStartLink, "Index", new { controller = "CompetitionTest" }, new { @class = "big-button" }));
                 __output.Write("\n                    ");
 }

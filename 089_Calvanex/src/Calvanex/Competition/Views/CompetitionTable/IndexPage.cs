@@ -1,8 +1,5 @@
-using Calvanex.Competition.Models.ViewModels;
 using Calvanex.Competition.ViewModels;
-using Calvanex.Core.Contracts;
 using Calvanex.I18N;
-using Calvanex.Platform.Domain;
 using System.Web.Mvc.Html;
 using Calvanex.UI.Helpers;
 
@@ -51,7 +48,7 @@ namespace Calvanex.Competition.Views.CompetitionTable
             }
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Competition.Views.CompetitionTable.IndexPage @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Competition.Views.CompetitionTable.IndexPage @__ctrl) {
 
         #line 1 "~/Views/CompetitionTable/Index.aspx"
         // Each name passed to AddContentTemplate below must match a ContentPlaceHolder ID in this

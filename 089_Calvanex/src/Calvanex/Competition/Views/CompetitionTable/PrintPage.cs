@@ -48,7 +48,7 @@ namespace Calvanex.Competition.Views.CompetitionTable
             }
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Competition.Views.CompetitionTable.PrintPage @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Competition.Views.CompetitionTable.PrintPage @__ctrl) {
 
         #line 1 "~/Views/CompetitionTable/Print.aspx"
         // Calvanex_Head, Calvanex_Css and Calvanex_Body must each match a ContentPlaceHolder ID in

@@ -48,7 +48,7 @@ namespace Calvanex.Competition.Views.CompetitionTest
             }
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Competition.Views.CompetitionTest.FinalPagePage @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Competition.Views.CompetitionTest.FinalPagePage @__ctrl) {
 
         #line 1 "~/Views/CompetitionTest/FinalPage.aspx"
         // The title is set before the master is assigned and the culture initialised. The content

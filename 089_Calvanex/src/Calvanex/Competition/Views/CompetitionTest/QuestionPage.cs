@@ -46,7 +46,7 @@ namespace Calvanex.Competition.Views.CompetitionTest
             }
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Competition.Views.CompetitionTest.QuestionPage @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Competition.Views.CompetitionTest.QuestionPage @__ctrl) {
 
         #line 1 "~/Views/CompetitionTest/Question.aspx"
             base.Title = "ПРОФЭКЗАМЕН";

@@ -19,11 +19,7 @@ namespace Calvanex.Competition.Views.Shared
     using Calvanex.Core.Mvc;
     using Calvanex.Domain;
     using Calvanex.Domain.Catalogue;
-    using Calvanex.Domain.Lingua;
-    using Calvanex.Domain.Files;
-    using Calvanex.Domain.Identity;
     using Calvanex.UI;
-    using Calvanex.Domain.Offering;
 
 
 

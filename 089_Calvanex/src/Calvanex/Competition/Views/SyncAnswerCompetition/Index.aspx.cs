@@ -2,10 +2,8 @@ using System.Web;
 using System.Web.Profile;
 using System.Web.SessionState;
 using System.Web.UI;
-using CT_Messages;
 using Calvanex.Competition.ViewModels;
 using Calvanex.Core.Mvc;
-using Calvanex.Domain.Catalog;
 using Calvanex.I18N;
 using Calvanex.UI.Helpers;
 
@@ -109,7 +107,7 @@ namespace Calvanex.Competition.Views.SyncAnswerCompetition
             output.Write("',\n                        errorEndpoint: '");
             // The localized CompetitionIsNotSpent text is passed as a route value to the error
             // page.
-            output.Write(Url.Action("Table", "AuthCompetitionTable", new o<string>(global::Calvanex.I18N.Calvanex.Competition.CompetitionIsNotSpent)));
+            output.Write(Url.Action("Table", "AuthCompetitionTable", new { message = global::Calvanex.I18N.Calvanex.Competition.CompetitionIsNotSpent }));
             output.Write("'\n                    });\n                });\n        });\n    </script>\n");
         }
 

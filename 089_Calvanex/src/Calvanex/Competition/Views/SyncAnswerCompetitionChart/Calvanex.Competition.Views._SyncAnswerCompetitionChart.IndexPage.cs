@@ -14,7 +14,6 @@ namespace Calvanex.Competition.Views.SyncAnswerCompetitionChart {
     using System.Web.Profile;
     using Calvanex.Competition.ViewModels;
     using Calvanex.UI.Helpers;
-    using Monolithium;
     using Calvanex.Core.Mvc;
     using Calvanex.I18N;
 
