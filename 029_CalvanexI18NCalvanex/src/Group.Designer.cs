@@ -350,5 +350,6 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Year", resourceCulture);
             }
         }
+
     }
 }
