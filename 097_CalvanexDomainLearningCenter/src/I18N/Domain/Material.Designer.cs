@@ -39,9 +39,33 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Category {
+            get {
+                return ResourceManager.GetString("Category", resourceCulture);
+            }
+        }
+
         public static string ClearEllipsis {
             get {
                 return ResourceManager.GetString("ClearEllipsis", resourceCulture);
+            }
+        }
+
+        public static string Code {
+            get {
+                return ResourceManager.GetString("Code", resourceCulture);
+            }
+        }
+
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string UploadDateTime {
+            get {
+                return ResourceManager.GetString("UploadDateTime", resourceCulture);
             }
         }
     }

@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string ColumnName {
+            get {
+                return ResourceManager.GetString("ColumnName", resourceCulture);
+            }
+        }
+
+        public static string ColumnPercent {
+            get {
+                return ResourceManager.GetString("ColumnPercent", resourceCulture);
+            }
+        }
+
         public static string MaxErrors {
             get {
                 return ResourceManager.GetString("MaxErrors", resourceCulture);
