@@ -1223,7 +1223,7 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests {
         // DefaultSortColumn refers to the first of them.
         Calvanex.UI.Helpers.TableHelpers.Table(Html, new Calvanex.UI.Helpers.TableOptions
         {
-            BodyTemplateEngine = Calvanex.UI.Helpers.TemplateEngines.Jsrender,
+            BodyTemplateEngine = Calvanex.UI.Helpers.TemplateEngines.JsRender,
             DefaultSortColumn = "Name",
             SelectUrl = Url.Action("GetTemplates"),
             Checkboxes = Model.AllowGenerateUserTests,

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Calvanex.CoursesManager.ViewModels;
-using Calvanex.Data.I18N;
 using Calvanex.I18N;
 using Calvanex.UI;
 using Calvanex.UI.Helpers;

@@ -5,8 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Calvanex.Data.I18N;
-using Calvanex.Data.I18N.Common;
 using Calvanex.CoursesManager.ViewModels;
 using Calvanex.I18N;
 using Calvanex.I18N.Domain;

@@ -2,6 +2,7 @@ using JALNOTIX.Core;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Text;
 using System;
 using System.Web.Mvc;
 using ServiceStack.Text;
@@ -16,6 +17,21 @@ namespace Calvanex.UI.LearningCenter.Helpers
     /// </summary>
     public static class CatalogueHelpers
     {
+        private static string GetCatalogueInitializationScriptKey(string catalogueId)
+        {
+            return string.Format("___catalogue-initialization-script-for-{0}___", catalogueId);
+        }
+
+        /// <summary>
+        /// Writes the script that Catalogue stored when DeferredInitializationScriptRendering was set.
+        /// </summary>
+        public static void CatalogueInitializationScript(this HtmlHelper html, string catalogueId)
+        {
+            object value;
+            if (html.ViewContext.Controller.ViewData.TryGetValue(GetCatalogueInitializationScriptKey(catalogueId), out value))
+                html.ViewContext.Writer.Write(value);
+        }
+
         public static void Catalogue<TModel>(
             this HtmlHelper<TModel> html, CatalogueOptions options)
         {
@@ -42,6 +58,10 @@ namespace Calvanex.UI.LearningCenter.Helpers
             output.Write("<div style=\"clear:both;\"></div>");
             if (options.TemplateEngine == TemplateEngines.DoT) html.RenderPartial("CatalogueTemplates_doT");
             else html.RenderPartial("CatalogueTemplates");
+
+            var writerBuilder = new StringBuilder();
+            if (options.DeferredInitializationScriptRendering)
+                output = new StringWriter(writerBuilder);
 
             output.Write("<script type=\"text/javascript\">");
             output.Write("$(function(){");
@@ -80,6 +100,12 @@ namespace Calvanex.UI.LearningCenter.Helpers
 
             output.Write("});");
             output.Write("</script>");
+
+            if (options.DeferredInitializationScriptRendering)
+            {
+                html.ViewContext.Controller.ViewData[GetCatalogueInitializationScriptKey(options.Id)] = writerBuilder.ToString();
+                output.Dispose();
+            }
         }
     }
 
@@ -150,6 +176,16 @@ namespace Calvanex.UI.LearningCenter.Helpers
         public string CheckBoxesName { get; set; }
 
         /// <summary>
+        /// Поле материала, которое содержат элементы управления выбора материалов.
+        /// </summary>
+        public string CheckBoxesValue { get; set; }
+
+        /// <summary>
+        /// Сценарий инициализации не выводится сразу, а выводится через CatalogueInitializationScript.
+        /// </summary>
+        public bool DeferredInitializationScriptRendering { get; set; }
+
+        /// <summary>
         /// УРЛ страницы для выбранного материала.
         /// </summary>
         public string MaterialLink { get; set; }
@@ -215,6 +251,8 @@ namespace Calvanex.UI.LearningCenter.Helpers
             if (!ShowCheckBoxes) options.Add("checkboxes:false");
             else if (!string.IsNullOrEmpty(CheckBoxesName))
                 options.Add(string.Format("checkboxesName:'{0}'", CheckBoxesName));
+            if (ShowCheckBoxes && !string.IsNullOrEmpty(CheckBoxesValue))
+                options.Add(string.Format("checkboxesValue:'{0}'", CheckBoxesValue));
             if (!string.IsNullOrEmpty(MaterialLinkFunction))
                 options.Add("materialsLink:" + MaterialLinkFunction);
             else if (!string.IsNullOrEmpty(MaterialLink))

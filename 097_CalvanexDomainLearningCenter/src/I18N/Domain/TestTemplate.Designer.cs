@@ -39,6 +39,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Category {
+            get {
+                return ResourceManager.GetString("Category", resourceCulture);
+            }
+        }
+
         public static string ColumnName {
             get {
                 return ResourceManager.GetString("ColumnName", resourceCulture);
@@ -51,15 +57,75 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string CourseState {
+            get {
+                return ResourceManager.GetString("CourseState", resourceCulture);
+            }
+        }
+
+        public static string CourseType {
+            get {
+                return ResourceManager.GetString("CourseType", resourceCulture);
+            }
+        }
+
+        public static string CurrentTickets {
+            get {
+                return ResourceManager.GetString("CurrentTickets", resourceCulture);
+            }
+        }
+
+        public static string CurrentVersions {
+            get {
+                return ResourceManager.GetString("CurrentVersions", resourceCulture);
+            }
+        }
+
+        public static string DataChanged {
+            get {
+                return ResourceManager.GetString("DataChanged", resourceCulture);
+            }
+        }
+
+        public static string MassEditTitle {
+            get {
+                return ResourceManager.GetString("MassEditTitle", resourceCulture);
+            }
+        }
+
         public static string MaxErrors {
             get {
                 return ResourceManager.GetString("MaxErrors", resourceCulture);
             }
         }
 
+        public static string MaxErrorsConstraint {
+            get {
+                return ResourceManager.GetString("MaxErrorsConstraint", resourceCulture);
+            }
+        }
+
         public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string NoSelectedElements {
+            get {
+                return ResourceManager.GetString("NoSelectedElements", resourceCulture);
+            }
+        }
+
+        public static string ParentCategory {
+            get {
+                return ResourceManager.GetString("ParentCategory", resourceCulture);
+            }
+        }
+
+        public static string SelectedCount {
+            get {
+                return ResourceManager.GetString("SelectedCount", resourceCulture);
             }
         }
 
@@ -72,6 +138,18 @@ namespace Calvanex.I18N.Domain {
         public static string TicketsAmount {
             get {
                 return ResourceManager.GetString("TicketsAmount", resourceCulture);
+            }
+        }
+
+        public static string TiketAmountConstraint {
+            get {
+                return ResourceManager.GetString("TiketAmountConstraint", resourceCulture);
+            }
+        }
+
+        public static string TiketSizeConstraint {
+            get {
+                return ResourceManager.GetString("TiketSizeConstraint", resourceCulture);
             }
         }
     }
