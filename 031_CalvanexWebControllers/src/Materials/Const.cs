@@ -9,8 +9,8 @@ namespace Calvanex.Web.Controllers.Materials
 
     public enum MaterialHeaderEnum
     {
-        Course,
-        Training,
-        Normative
+        Courses,
+        Trainings,
+        Normatives
     }
 }

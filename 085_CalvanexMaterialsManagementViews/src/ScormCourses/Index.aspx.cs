@@ -214,7 +214,7 @@ namespace Calvanex.MaterialsManagement.Views.ScormCourses
             var options = new TableOptions
             {
                 SelectUrl = Url.Action("GetMaterials"),
-                BodyTemplateEngine = TemplateEngines.Dot,
+                BodyTemplateEngine = TemplateEngines.DoT,
                 DefaultSortColumn = "Name",
                 Paging = true,
                 PagingDefaultSize = 10,

@@ -13,7 +13,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls.WebParts;
 using Calvanex.UI.Helpers;
-using Calvanex.UI.Controls;
 
 
 namespace Calvanex.MaterialsManagement.Views.Shared {

@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls.WebParts;
 using Calvanex.Web.Controllers.Materials;
-using Calvanex.UI.Controls;
 
 
 namespace Calvanex.MaterialsManagement.Views.Shared {
