@@ -44,5 +44,17 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("InstalledNormatives", resourceCulture);
             }
         }
+
+        public static string Title {
+            get {
+                return ResourceManager.GetString("Title", resourceCulture);
+            }
+        }
+
+        public static string WorkingWithCatalogue {
+            get {
+                return ResourceManager.GetString("WorkingWithCatalogue", resourceCulture);
+            }
+        }
     }
 }

@@ -16,16 +16,10 @@ namespace Calvanex.Normative.Views.ManageDataSet
     using Calvanex.UI.LearningCenter.Helpers;
     using Calvanex.I18N;
     using Calvanex.Web.Controllers;
-    using Calvanex.Web.ModelBinders;
     using Calvanex.Core.Mvc;
     using Calvanex.UI;
     using Calvanex.UI.Helpers;
     using Calvanex.UI.Mvc;
-    using Calvanex.UI.Mvc.Controls;
-    using Calvanex.UI.Mvc.Controls.Editors;
-    using Calvanex.UI.Mvc.Controls.SummaryProperty;
-    using Calvanex.UI.Mvc.JavaScript;
-    using Calvanex.UI.Model;
     using Calvanex.Normative.ViewModels;
     
     
@@ -100,7 +94,7 @@ namespace Calvanex.Normative.Views.ManageDataSet
             // keep that name or the id binds as null.
             global::Calvanex.UI.LearningCenter.Helpers.CatalogueHelpers.Catalogue<global::Calvanex.Normative.ViewModels.QuestionsTreeViewModel>(base.Html, new global::Calvanex.UI.LearningCenter.Helpers.CatalogueOptions {
                         TreeData = base.Model.Items, 
-                        TemplateEngine = global::Calvanex.UI.Helpers.TemplateEngines.DOT, 
+                        TemplateEngine = global::Calvanex.UI.Helpers.TemplateEngines.DoT, 
                         DynamicContentUrl = base.Url.Action("GetTopicQuestionsForDocument", new {questionId = base.Model.TopicId}), 
                         DynamicContentTemplate = "questionsTableTemplate", 
                         InitialExpanded = false, 

@@ -20,11 +20,6 @@ namespace Calvanex.Normative.Views.NormativeInfo
     using Calvanex.UI;
     using Calvanex.UI.Helpers;
     using Calvanex.UI.Mvc;
-    using Calvanex.UI.Mvc.Controls;
-    using Calvanex.UI.Mvc.Controls.Editors;
-    using Calvanex.UI.Mvc.Controls.SummaryProperty;
-    using Calvanex.UI.Mvc.JavaScript;
-    using Calvanex.UI.Model;
     using Calvanex.UI.LearningCenter.Helpers;
     using Calvanex.Normative.ViewModels;
     

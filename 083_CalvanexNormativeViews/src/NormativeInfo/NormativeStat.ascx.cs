@@ -16,10 +16,6 @@ namespace Calvanex.Normative.Views.NormativeInfo
     using Calvanex.Core.Mvc;
     using Calvanex.UI;
     using Calvanex.UI.Mvc;
-    using Calvanex.UI.Mvc.Controls;
-    using Calvanex.UI.Mvc.Controls.Editors;
-    using Calvanex.UI.Mvc.Controls.SummaryProperty;
-    using Calvanex.UI.Model;
     using Calvanex.Normative.ViewModels;
     
     

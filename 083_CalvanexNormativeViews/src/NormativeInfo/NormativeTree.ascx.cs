@@ -15,16 +15,10 @@ namespace Calvanex.Normative.Views.NormativeInfo
     using Calvanex;
     using Calvanex.UI.LearningCenter.Helpers;
     using Calvanex.Web.Controllers;
-    using Calvanex.Web.ModelBinders;
     using Calvanex.Core.Mvc;
     using Calvanex.UI;
     using Calvanex.UI.Helpers;
     using Calvanex.UI.Mvc;
-    using Calvanex.UI.Mvc.Controls;
-    using Calvanex.UI.Mvc.Controls.Editors;
-    using Calvanex.UI.Mvc.Controls.SummaryProperty;
-    using Calvanex.UI.Mvc.JavaScript;
-    using Calvanex.UI.Model;
     using Calvanex.I18N;
     using Calvanex.Normative.ViewModels;
     
@@ -92,7 +86,7 @@ namespace Calvanex.Normative.Views.NormativeInfo
                         // the tree's element id.
                         Id = "normatives", 
                         SelectUrl = base.Url.Action("GetNormatives"), 
-                        TemplateEngine = global::Calvanex.UI.Helpers.TemplateEngines.DOT, 
+                        TemplateEngine = global::Calvanex.UI.Helpers.TemplateEngines.DoT, 
                         InitialExpanded = false, 
                         ShowCheckBoxes = false, 
                         Activatable = true, 

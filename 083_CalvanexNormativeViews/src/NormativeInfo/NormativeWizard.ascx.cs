@@ -65,7 +65,7 @@ namespace Calvanex.Normative.Views.NormativeInfo {
             // template, which therefore has to exist on the page. The tree starts fully expanded.
             Calvanex.UI.LearningCenter.Helpers.CatalogueHelpers.Catalogue(Html, new Calvanex.UI.LearningCenter.Helpers.CatalogueOptions {
                 TreeData = Model.Items,
-                TemplateEngine = Calvanex.UI.Helpers.TemplateEngines.Knockout,
+                TemplateEngine = Calvanex.UI.Helpers.TemplateEngines.Native,
                 DynamicContentUrl = Url.Action("GetQuestions", new { normativeId = Model.NormativeId }),
                 DynamicContentTemplate = "questionsTableTemplate",
                 InitialExpanded = true,

@@ -2,6 +2,8 @@
 
 namespace Calvanex.Normative.Views.NormativeTest
 {
+    using System.Web.Mvc.Html;
+
     /// <summary>
     /// Edit form for a test template. Each field posts under its model property name, while its
     /// data-bind attribute ties it to a client-side observable that may be named differently.

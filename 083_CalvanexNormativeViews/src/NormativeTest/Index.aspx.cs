@@ -179,7 +179,7 @@ namespace Calvanex.Normative.Views.NormativeTest
             // and editing both load their model from GetTemplate.
             var options = new TableOptions
             {
-                BodyTemplateEngine = TemplateEngines.Dot,
+                BodyTemplateEngine = TemplateEngines.DoT,
                 SelectUrl = Url.Action("GetTemplates"),
                 Adding = new AddingOptions
                 {

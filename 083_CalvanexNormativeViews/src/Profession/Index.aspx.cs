@@ -160,7 +160,7 @@ Html.RenderPartial("Edit");@__output.Write("</div>\n\t\n    <script id=\"delete-
 var actions = new List<RowAction> { new EditAction("edit-dialog", new DialogOptions { Title = Calvanex.I18N.Calvanex.Profession.Edit, Width = "600px", AddingTitle = Calvanex.I18N.Calvanex.Profession.Create }), new TemplateAction("delete-action") };Html.Table( 
 		new TableOptions
 		{
-		    BodyTemplateEngine = TemplateEngines.TEXT_PLAIN,
+		    BodyTemplateEngine = TemplateEngines.DoT,
 			SelectUrl = Url.Action("GetProfessions"),
 			Adding = new AddingOptions { Text = Calvanex.I18N.Calvanex.Profession.Add, New = new { Id = 0, Name = String.Empty } },
 			DefaultSortColumn = "Name",

@@ -129,6 +129,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Selection {
+            get {
+                return ResourceManager.GetString("Selection", resourceCulture);
+            }
+        }
+
         public static string TicketSize {
             get {
                 return ResourceManager.GetString("TicketSize", resourceCulture);
