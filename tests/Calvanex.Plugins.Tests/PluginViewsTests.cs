@@ -22,6 +22,10 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("CoursesCreator", "/Calvanex.CoursesCreator/Views/CreateCourse/Index.aspx", "Calvanex.CoursesCreator.Views.CreateCourse.IndexPage")]
+        [InlineData("CoursesManager", "/Calvanex.CoursesManager/Views/GeneratorTests/Index.aspx", "Calvanex.CoursesManager.Views.GeneratorTests.IndexPage")]
+        [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
+        [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
