@@ -74,5 +74,35 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Protocol", resourceCulture);
             }
         }
+
+        public static string Month {
+            get {
+                return ResourceManager.GetString("Month", resourceCulture);
+            }
+        }
+
+        public static string PeriodBegin {
+            get {
+                return ResourceManager.GetString("PeriodBegin", resourceCulture);
+            }
+        }
+
+        public static string PeriodEnd {
+            get {
+                return ResourceManager.GetString("PeriodEnd", resourceCulture);
+            }
+        }
+
+        public static string Week {
+            get {
+                return ResourceManager.GetString("Week", resourceCulture);
+            }
+        }
+
+        public static string Year {
+            get {
+                return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
     }
 }

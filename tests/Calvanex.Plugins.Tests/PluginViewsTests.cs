@@ -35,6 +35,10 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Internship", "/Calvanex.Internship/Views/Internship/Index.aspx", "Calvanex.Internship.Views.Internship.IndexPage")]
         [InlineData("Subdivisions", "/Calvanex.Subdivisions/Views/Subdivision/List.aspx", "Calvanex.Subdivisions.Views.Subdivision.ListPage")]
         [InlineData("ShowIncident", "/Calvanex.ShowIncident/Views/ShowIncident/Index.aspx", "Calvanex.ShowIncident.Views.ShowIncident.IndexPage")]
+        [InlineData("CoursesCreator", "/Calvanex.CoursesCreator/Views/CreateCourse/Index.aspx", "Calvanex.CoursesCreator.Views.CreateCourse.IndexPage")]
+        [InlineData("CoursesManager", "/Calvanex.CoursesManager/Views/GeneratorTests/Index.aspx", "Calvanex.CoursesManager.Views.GeneratorTests.IndexPage")]
+        [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
+        [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
