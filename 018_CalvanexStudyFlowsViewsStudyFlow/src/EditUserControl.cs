@@ -9,10 +9,8 @@ namespace Calvanex.StudyFlows.Views.StudyFlow {
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using JALNOTIX.Core.Web.Mvc.Html;
     using Calvanex;
     using Calvanex.Core;
-    using Calvanex.UI.jQuery.Components;
     using Calvanex.UI;
     
     

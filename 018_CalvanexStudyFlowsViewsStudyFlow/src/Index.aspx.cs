@@ -6,7 +6,6 @@ namespace Calvanex.StudyFlows.Views.StudyFlow
     using System.Web.UI;
 
     using Calvanex.Core.Mvc;
-    using Calvanex.Domain.Catalogue.UI;
     using Calvanex.I18N;
     using Calvanex.UI.Helpers;
 

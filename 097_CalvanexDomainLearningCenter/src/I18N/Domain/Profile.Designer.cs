@@ -99,6 +99,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Tooltip {
+            get {
+                return ResourceManager.GetString("Tooltip", resourceCulture);
+            }
+        }
+
         public static string UILocale {
             get {
                 return ResourceManager.GetString("UILocale", resourceCulture);

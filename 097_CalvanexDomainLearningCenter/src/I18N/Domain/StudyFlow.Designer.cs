@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string BeginDate {
+            get {
+                return ResourceManager.GetString("BeginDate", resourceCulture);
+            }
+        }
+
+        public static string CloudUrl {
+            get {
+                return ResourceManager.GetString("CloudUrl", resourceCulture);
+            }
+        }
+
         public static string CompanyInfoIsEmpty {
             get {
                 return ResourceManager.GetString("CompanyInfoIsEmpty", resourceCulture);
@@ -48,6 +60,12 @@ namespace Calvanex.I18N.Domain {
         public static string DefaultStudyFlow {
             get {
                 return ResourceManager.GetString("DefaultStudyFlow", resourceCulture);
+            }
+        }
+
+        public static string EndDate {
+            get {
+                return ResourceManager.GetString("EndDate", resourceCulture);
             }
         }
 
