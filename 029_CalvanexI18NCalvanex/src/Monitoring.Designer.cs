@@ -39,6 +39,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string NoStreamSelected {
+            get {
+                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
+            }
+        }
+
         public static string Unspecified {
             get {
                 return ResourceManager.GetString("Unspecified", resourceCulture);

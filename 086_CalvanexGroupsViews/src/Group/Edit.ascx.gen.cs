@@ -1,4 +1,5 @@
 namespace Calvanex.Groups.Views.Group {
+    using System.Web.Mvc.Html;
     
     /// <summary>
     /// Editor view for GroupEditViewModel. Field names come from the server model paths (for

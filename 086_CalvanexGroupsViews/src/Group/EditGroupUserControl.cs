@@ -10,7 +10,6 @@ namespace Calvanex.Groups.Views.Group
     using System.Web.Profile;
     using System.Web.UI;
     using Calvanex.Core.Mvc;
-    using Calvanex.Domain.Identity;
     using Calvanex.Groups.ViewModels;
     using Calvanex.UI.LearningCenter.Helpers;
     using JALNOTIX.Core;

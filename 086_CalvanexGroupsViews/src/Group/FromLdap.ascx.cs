@@ -1,6 +1,8 @@
 #pragma warning disable 1591
 
 namespace Calvanex.Groups.Views.Group {
+    using System.Web.Mvc.Html;
+    using Calvanex.UI.Helpers;
     
     
     public class FromLdapUserControl : Calvanex.Core.Mvc.CalvanexViewUserControl<Calvanex.Groups.ViewModels.GroupEmployeeFromLdapViewModel> {

@@ -119,6 +119,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual String ResponsibleEmail { get; set; }
 
+		/// <summary>
+		/// The group's sorting order, as the Group/EditGroup form edits it.
+		/// </summary>
+		public virtual Int32 SortingOrder { get; set; }
+
 		public override string ToString() {
 			return Name;
 		}

@@ -15,6 +15,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
             mapping.Map(g => g.EmployeesCount)
                 .Formula("(SELECT COUNT(e.Id) FROM Calvanex_Domain__Calvanex_Domain_LearningCenter_Entities_Employee e WHERE e.GroupId=Id AND e.IsActive=1)")
                 .Access.ReadOnlyPropertyThroughCamelCaseField(Prefix.Underscore);
+            // The group table has no column for it.
+            mapping.IgnoreProperty(g => g.SortingOrder);
         }
     }
 }

@@ -135,6 +135,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Print {
+            get {
+                return ResourceManager.GetString("Print", resourceCulture);
+            }
+        }
+
         public static string ProcessingPersonalDataConsentedTextDefault {
             get {
                 return ResourceManager.GetString("ProcessingPersonalDataConsentedTextDefault", resourceCulture);

@@ -39,9 +39,51 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string AllowExam {
+            get {
+                return ResourceManager.GetString("AllowExam", resourceCulture);
+            }
+        }
+
+        public static string AllowExamPreparation {
+            get {
+                return ResourceManager.GetString("AllowExamPreparation", resourceCulture);
+            }
+        }
+
+        public static string AuthSchemes {
+            get {
+                return ResourceManager.GetString("AuthSchemes", resourceCulture);
+            }
+        }
+
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
+        public static string ChooseGroupBtn {
+            get {
+                return ResourceManager.GetString("ChooseGroupBtn", resourceCulture);
+            }
+        }
+
         public static string Description {
             get {
                 return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExam {
+            get {
+                return ResourceManager.GetString("DurationOfExam", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExamShort {
+            get {
+                return ResourceManager.GetString("DurationOfExamShort", resourceCulture);
             }
         }
 
@@ -57,9 +99,21 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string ExamPeriod {
+            get {
+                return ResourceManager.GetString("ExamPeriod", resourceCulture);
+            }
+        }
+
         public static string GroupNotExist {
             get {
                 return ResourceManager.GetString("GroupNotExist", resourceCulture);
+            }
+        }
+
+        public static string IsEmployeeVerificationRequired {
+            get {
+                return ResourceManager.GetString("IsEmployeeVerificationRequired", resourceCulture);
             }
         }
 
@@ -75,6 +129,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string ParentGroup {
+            get {
+                return ResourceManager.GetString("ParentGroup", resourceCulture);
+            }
+        }
+
         public static string Prefix {
             get {
                 return ResourceManager.GetString("Prefix", resourceCulture);
@@ -84,6 +144,42 @@ namespace Calvanex.I18N.Domain {
         public static string Profile {
             get {
                 return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+
+        public static string RequireConfirmationPersonalData {
+            get {
+                return ResourceManager.GetString("RequireConfirmationPersonalData", resourceCulture);
+            }
+        }
+
+        public static string RequireConsentProcessingPersonalData {
+            get {
+                return ResourceManager.GetString("RequireConsentProcessingPersonalData", resourceCulture);
+            }
+        }
+
+        public static string ResponsibleEmail {
+            get {
+                return ResourceManager.GetString("ResponsibleEmail", resourceCulture);
+            }
+        }
+
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
+
+        public static string SortingOrder {
+            get {
+                return ResourceManager.GetString("SortingOrder", resourceCulture);
+            }
+        }
+
+        public static string TitleTreeDialog {
+            get {
+                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
             }
         }
     }
