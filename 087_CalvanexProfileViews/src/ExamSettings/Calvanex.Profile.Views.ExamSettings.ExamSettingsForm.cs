@@ -404,7 +404,7 @@ namespace Calvanex.Profile.Views.ExamSettings {
             __output.Write("");
             // showTimeLimit is true for every mode except None. Any mode other than None and
             // Question therefore shows the whole-exam limit input.
-            __output.Write(Calvanex.Domain.LearningCenter.NotPersisted.ExamTimeLimit.None);
+            __output.Write(Calvanex.Domain.LearningCenter.NotPersisted.ExamTimeLimit.NoLimit);
             
             #line 122 "~/../Calvanex.Web.Publisher/Views/ExamSettings/ExamSettingsForm.ascx"
             __output.Write("\";\n        }, examTimeViewModel);\n        examTimeViewModel.showQuestionLimit = ko.computed(function() {\n            return this.examTimeRestriction() == \'");
@@ -413,7 +413,7 @@ namespace Calvanex.Profile.Views.ExamSettings {
             __output.Write("");
             // showQuestionLimit is true only for the Question mode. It decides which of the two
             // limit inputs is visible.
-            __output.Write(Calvanex.Domain.LearningCenter.NotPersisted.ExamTimeLimit.Question);
+            __output.Write(Calvanex.Domain.LearningCenter.NotPersisted.ExamTimeLimit.TimeForQuestion);
             
             #line 125 "~/../Calvanex.Web.Publisher/Views/ExamSettings/ExamSettingsForm.ascx"
             // The rule is "first" when a limit row follows, otherwise "first last", so the table's

@@ -8,10 +8,6 @@ namespace Calvanex.Profile.Views.ManageProfile {
     using System.Web.SessionState;
     using System.Web.Security;
     using Calvanex.Core.Mvc;
-    using Calvanex.UI.LearningCenter.Controls.Dialog;
-    using Calvanex.UI.LearningCenter.Interfaces;
-    using Calvanex.UI.LearningCenter.Grids;
-    using Calvanex.UI.LearningCenter.Controls;
     using Calvanex.UI.Helpers;
     using Calvanex.I18N;
     using Calvanex.Profile.ViewModels;

@@ -35,5 +35,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
         public virtual string ProctoringTemplate { get; set; }
 
         public virtual bool ExamPhotoFixation { get; set; }
+
+        public virtual string ResponsibleForExam { get; set; }
 }
 }

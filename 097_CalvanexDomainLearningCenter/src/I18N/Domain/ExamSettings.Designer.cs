@@ -44,5 +44,11 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("PreliminaryExamRequired", resourceCulture);
             }
         }
+
+        public static string ProctoringBlockTitle {
+            get {
+                return ResourceManager.GetString("ProctoringBlockTitle", resourceCulture);
+            }
+        }
     }
 }
