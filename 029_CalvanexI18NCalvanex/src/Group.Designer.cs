@@ -351,5 +351,82 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string Allowed {
+            get {
+                return ResourceManager.GetString("Allowed", resourceCulture);
+            }
+        }
+
+        public static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExamShort {
+            get {
+                return ResourceManager.GetString("DurationOfExamShort", resourceCulture);
+            }
+        }
+
+        public static string Examination {
+            get {
+                return ResourceManager.GetString("Examination", resourceCulture);
+            }
+        }
+
+        public static string ExaminationDisabledTitle {
+            get {
+                return ResourceManager.GetString("ExaminationDisabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExaminationEnabledTitle {
+            get {
+                return ResourceManager.GetString("ExaminationEnabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparation {
+            get {
+                return ResourceManager.GetString("ExamPreparation", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparationDisabledTitle {
+            get {
+                return ResourceManager.GetString("ExamPreparationDisabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparationEnabledTitle {
+            get {
+                return ResourceManager.GetString("ExamPreparationEnabledTitle", resourceCulture);
+            }
+        }
+
+        public static string Forbidden {
+            get {
+                return ResourceManager.GetString("Forbidden", resourceCulture);
+            }
+        }
+
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string SelectedEmployees {
+            get {
+                return ResourceManager.GetString("SelectedEmployees", resourceCulture);
+            }
+        }
+
+        public static string StudyFlowToSend {
+            get {
+                return ResourceManager.GetString("StudyFlowToSend", resourceCulture);
+            }
+        }
     }
 }

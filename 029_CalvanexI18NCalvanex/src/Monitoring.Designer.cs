@@ -104,5 +104,11 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Year", resourceCulture);
             }
         }
+
+        public static string NoStreamSelected {
+            get {
+                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
+            }
+        }
     }
 }
