@@ -117,10 +117,5 @@ namespace Calvanex.I18N.Domain {
             }
         }
         
-        public static string Tooltip {
-            get {
-                return ResourceManager.GetString("Tooltip", resourceCulture);
-            }
-        }
     }
 }
