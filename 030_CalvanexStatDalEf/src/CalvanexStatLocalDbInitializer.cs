@@ -40,7 +40,8 @@ WHERE ""IsAggregated"" = True;
         await using var context = new CalvanexStatLocalDbContext(_dbContextOptions);
 
         // This is true when EF created the database or its tables here, and false when the
-        // database already held tables. The view and the indexes are made in both cases.
+        // database already held tables. Where the schema already exists only the view is made (and
+        // the method returns there); the indexes are made only with the tables.
         var isCreated = await context.Database.EnsureCreatedAsync();
 
         // The connection is opened through the context so the raw commands below share it.
