@@ -13,6 +13,15 @@ using JALNOTIX.Core.Web.Hosting;
 namespace Calvanex.Web.Tests
 {
     /// <summary>
+    /// The test classes sharing the one web program of the test process (the installed module can be
+    /// created once in a process).
+    /// </summary>
+    [Xunit.CollectionDefinition("web program")]
+    public class WebProgramCollection : Xunit.ICollectionFixture<WebProgram>
+    {
+    }
+
+    /// <summary>
     /// The web program installed by the README's layout command into a folder of its own and
     /// started in this process as the platform starts it: the installed module assembly's factory
     /// creates the module and its runner (CalvanexRunner), which serves it on a free port of

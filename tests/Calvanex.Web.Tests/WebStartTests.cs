@@ -21,7 +21,8 @@ namespace Calvanex.Web.Tests
     /// request with the runtime error of that refusal. The installed module's database is exported on
     /// a node (so a schema) of the test's own.
     /// </summary>
-    public class WebStartTests : IClassFixture<WebProgram>
+    [Collection("web program")]
+    public class WebStartTests
     {
         private readonly WebProgram _program;
 
