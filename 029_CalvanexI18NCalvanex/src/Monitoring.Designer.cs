@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string ResultsSearch {
+            get {
+                return ResourceManager.GetString("ResultsSearch", resourceCulture);
+            }
+        }
+
+        public static string Snils {
+            get {
+                return ResourceManager.GetString("Snils", resourceCulture);
+            }
+        }
+
         public static string Unspecified {
             get {
                 return ResourceManager.GetString("Unspecified", resourceCulture);
@@ -48,6 +60,54 @@ namespace Calvanex.I18N.Calvanex {
         public static string DigitalId {
             get {
                 return ResourceManager.GetString("DigitalId", resourceCulture);
+            }
+        }
+
+        public static string PrepareResultTitle {
+            get {
+                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
+            }
+        }
+
+        public static string Protocol {
+            get {
+                return ResourceManager.GetString("Protocol", resourceCulture);
+            }
+        }
+
+        public static string Month {
+            get {
+                return ResourceManager.GetString("Month", resourceCulture);
+            }
+        }
+
+        public static string PeriodBegin {
+            get {
+                return ResourceManager.GetString("PeriodBegin", resourceCulture);
+            }
+        }
+
+        public static string PeriodEnd {
+            get {
+                return ResourceManager.GetString("PeriodEnd", resourceCulture);
+            }
+        }
+
+        public static string Week {
+            get {
+                return ResourceManager.GetString("Week", resourceCulture);
+            }
+        }
+
+        public static string Year {
+            get {
+                return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
+
+        public static string NoStreamSelected {
+            get {
+                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
     }

@@ -106,6 +106,13 @@ namespace Calvanex.UI.Helpers {
       System.Web.Mvc.Html.RenderPartialExtensions.RenderPartial(html, "CalvanexDropdownMenu");
     }
 
+    /// <summary>
+    /// The Internet Explorer banner, called beside the subscription banner. Its markup and text are
+    /// not in the checkout, so it writes nothing.
+    /// </summary>
+    public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 
@@ -136,6 +143,16 @@ namespace Calvanex.UI.Helpers {
       }
 
       return "осталось";
+    }
+
+    /// <summary>
+    /// The text for a single- or double-quoted script string: backslashes and quotes escaped.
+    /// </summary>
+    public static string ReplaceQuotesAndBackslashes(string text) {
+      if (string.IsNullOrEmpty(text))
+        return text;
+
+      return text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
     }
   }
 }

@@ -93,9 +93,21 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Profiles {
+            get {
+                return ResourceManager.GetString("Profiles", resourceCulture);
+            }
+        }
+
         public static string RandomAnswersOrder {
             get {
                 return ResourceManager.GetString("RandomAnswersOrder", resourceCulture);
+            }
+        }
+
+        public static string Tooltip {
+            get {
+                return ResourceManager.GetString("Tooltip", resourceCulture);
             }
         }
 
@@ -104,5 +116,6 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("UILocale", resourceCulture);
             }
         }
+        
     }
 }
