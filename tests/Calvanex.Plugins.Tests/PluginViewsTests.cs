@@ -39,6 +39,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("CoursesManager", "/Calvanex.CoursesManager/Views/GeneratorTests/Index.aspx", "Calvanex.CoursesManager.Views.GeneratorTests.IndexPage")]
         [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
         [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
+        [InlineData("ReportGenerator", "/Calvanex.ReportGenerator/Views/Private/Model.ascx", "Calvanex.ReportGenerator.Views.Private.ModelUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
