@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string Unspecified {
+            get {
+                return ResourceManager.GetString("Unspecified", resourceCulture);
+            }
+        }
+
+        public static string DigitalId {
+            get {
+                return ResourceManager.GetString("DigitalId", resourceCulture);
+            }
+        }
+
         public static string Month {
             get {
                 return ResourceManager.GetString("Month", resourceCulture);
@@ -54,12 +66,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string PeriodEnd {
             get {
                 return ResourceManager.GetString("PeriodEnd", resourceCulture);
-            }
-        }
-
-        public static string Unspecified {
-            get {
-                return ResourceManager.GetString("Unspecified", resourceCulture);
             }
         }
 
