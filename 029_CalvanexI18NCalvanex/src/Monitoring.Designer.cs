@@ -39,6 +39,18 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string ResultsSearch {
+            get {
+                return ResourceManager.GetString("ResultsSearch", resourceCulture);
+            }
+        }
+
+        public static string Snils {
+            get {
+                return ResourceManager.GetString("Snils", resourceCulture);
+            }
+        }
+
         public static string Unspecified {
             get {
                 return ResourceManager.GetString("Unspecified", resourceCulture);
@@ -48,6 +60,18 @@ namespace Calvanex.I18N.Calvanex {
         public static string DigitalId {
             get {
                 return ResourceManager.GetString("DigitalId", resourceCulture);
+            }
+        }
+
+        public static string PrepareResultTitle {
+            get {
+                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
+            }
+        }
+
+        public static string Protocol {
+            get {
+                return ResourceManager.GetString("Protocol", resourceCulture);
             }
         }
 
@@ -78,6 +102,12 @@ namespace Calvanex.I18N.Calvanex {
         public static string Year {
             get {
                 return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
+
+        public static string NoStreamSelected {
+            get {
+                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
     }
