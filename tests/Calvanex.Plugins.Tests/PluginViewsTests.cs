@@ -28,6 +28,10 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Placements", "/Calvanex.Placements/Views/Placement/Edit.ascx", "Calvanex.Placements.Views.Placement.EditUserControl")]
         [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
         [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
+        [InlineData("Results", "/Calvanex.Results/Views/Results/WorkerInfoDialog.ascx", "Calvanex.Results.Views.Results.WorkerInfoDialogUserControl")]
+        [InlineData("Appointments", "/Calvanex.Appointments/Views/Appointment/Index.aspx", "Calvanex.Appointments.Views.Appointment.IndexPage")]
+        [InlineData("Activity", "/Calvanex.Activity/Views/Report/Report.aspx", "Calvanex.Activity.Views.Report.ReportPage")]
+        [InlineData("Competition", "/Calvanex.Competition/Views/CompetitionSettings/CompetitionSettingsForm.ascx", "Calvanex.Competition.Views.CompetitionSettings.CompetitionSettingsFormUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
