@@ -39,9 +39,111 @@ namespace Calvanex.I18N.Calvanex {
         }
         
         
+        public static string FileNotFound {
+            get {
+                return ResourceManager.GetString("FileNotFound", resourceCulture);
+            }
+        }
+        
         public static string All {
             get {
                 return ResourceManager.GetString("All", resourceCulture);
+            }
+        }
+        
+        public static string AttemptType {
+            get {
+                return ResourceManager.GetString("AttemptType", resourceCulture);
+            }
+        }
+        
+        public static string Clear {
+            get {
+                return ResourceManager.GetString("Clear", resourceCulture);
+            }
+        }
+        
+        public static string Course {
+            get {
+                return ResourceManager.GetString("Course", resourceCulture);
+            }
+        }
+        
+        public static string DateFinish {
+            get {
+                return ResourceManager.GetString("DateFinish", resourceCulture);
+            }
+        }
+        
+        public static string DateStart {
+            get {
+                return ResourceManager.GetString("DateStart", resourceCulture);
+            }
+        }
+        
+        public static string ExamHistory {
+            get {
+                return ResourceManager.GetString("ExamHistory", resourceCulture);
+            }
+        }
+        
+        public static string ExamNotPassed {
+            get {
+                return ResourceManager.GetString("ExamNotPassed", resourceCulture);
+            }
+        }
+        
+        public static string ExamPassed {
+            get {
+                return ResourceManager.GetString("ExamPassed", resourceCulture);
+            }
+        }
+        
+        public static string ExamResults {
+            get {
+                return ResourceManager.GetString("ExamResults", resourceCulture);
+            }
+        }
+        
+        public static string NoExamSelected {
+            get {
+                return ResourceManager.GetString("NoExamSelected", resourceCulture);
+            }
+        }
+        
+        public static string NoPrintExamSelected {
+            get {
+                return ResourceManager.GetString("NoPrintExamSelected", resourceCulture);
+            }
+        }
+        
+        public static string Profiles {
+            get {
+                return ResourceManager.GetString("Profiles", resourceCulture);
+            }
+        }
+        
+        public static string Result {
+            get {
+                return ResourceManager.GetString("Result", resourceCulture);
+            }
+        }
+        
+        public static string ResultsSearch {
+            get {
+                return ResourceManager.GetString("ResultsSearch", resourceCulture);
+            }
+        }
+        
+        public static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
+        
+        public static string Selected {
+            get {
+                return ResourceManager.GetString("Selected", resourceCulture);
             }
         }
 
@@ -54,12 +156,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string ApplyProtocolNumerator {
             get {
                 return ResourceManager.GetString("ApplyProtocolNumerator", resourceCulture);
-            }
-        }
-
-        public static string AttemptType {
-            get {
-                return ResourceManager.GetString("AttemptType", resourceCulture);
             }
         }
 
@@ -81,12 +177,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string Clear {
-            get {
-                return ResourceManager.GetString("Clear", resourceCulture);
-            }
-        }
-
         public static string Commission {
             get {
                 return ResourceManager.GetString("Commission", resourceCulture);
@@ -105,18 +195,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string DateFinish {
-            get {
-                return ResourceManager.GetString("DateFinish", resourceCulture);
-            }
-        }
-
-        public static string DateStart {
-            get {
-                return ResourceManager.GetString("DateStart", resourceCulture);
-            }
-        }
-
         public static string EmployeeFullName {
             get {
                 return ResourceManager.GetString("EmployeeFullName", resourceCulture);
@@ -126,30 +204,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string Exam {
             get {
                 return ResourceManager.GetString("Exam", resourceCulture);
-            }
-        }
-
-        public static string ExamNotPassed {
-            get {
-                return ResourceManager.GetString("ExamNotPassed", resourceCulture);
-            }
-        }
-
-        public static string ExamPassed {
-            get {
-                return ResourceManager.GetString("ExamPassed", resourceCulture);
-            }
-        }
-
-        public static string ExamResults {
-            get {
-                return ResourceManager.GetString("ExamResults", resourceCulture);
-            }
-        }
-
-        public static string FileNotFound {
-            get {
-                return ResourceManager.GetString("FileNotFound", resourceCulture);
             }
         }
 
@@ -216,12 +270,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string Month {
             get {
                 return ResourceManager.GetString("Month", resourceCulture);
-            }
-        }
-
-        public static string NoExamSelected {
-            get {
-                return ResourceManager.GetString("NoExamSelected", resourceCulture);
             }
         }
 
@@ -330,24 +378,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string RequiredField {
             get {
                 return ResourceManager.GetString("RequiredField", resourceCulture);
-            }
-        }
-
-        public static string Result {
-            get {
-                return ResourceManager.GetString("Result", resourceCulture);
-            }
-        }
-
-        public static string ResultsSearch {
-            get {
-                return ResourceManager.GetString("ResultsSearch", resourceCulture);
-            }
-        }
-
-        public static string Search {
-            get {
-                return ResourceManager.GetString("Search", resourceCulture);
             }
         }
 

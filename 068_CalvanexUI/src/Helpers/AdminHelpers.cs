@@ -106,6 +106,23 @@ namespace Calvanex.UI.Helpers {
       System.Web.Mvc.Html.RenderPartialExtensions.RenderPartial(html, "CalvanexDropdownMenu");
     }
 
+    /// <summary>
+    /// The Internet Explorer banner, called beside the subscription banner. Its markup and text are
+    /// not in the checkout, so it writes nothing.
+    /// </summary>
+    public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
+    }
+
+    /// <summary>
+    /// The value with its backslashes and quotes escaped, to stand inside a JavaScript string literal.
+    /// </summary>
+    public static string ReplaceQuotesAndBackslashes(string value) {
+      if (value == null)
+        return null;
+
+      return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
+    }
+
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 
@@ -136,6 +153,16 @@ namespace Calvanex.UI.Helpers {
       }
 
       return "осталось";
+    }
+
+    /// <summary>
+    /// The text for a single- or double-quoted script string: backslashes and quotes escaped.
+    /// </summary>
+    public static string ReplaceQuotesAndBackslashes(string text) {
+      if (string.IsNullOrEmpty(text))
+        return text;
+
+      return text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
     }
   }
 }

@@ -135,6 +135,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Print {
+            get {
+                return ResourceManager.GetString("Print", resourceCulture);
+            }
+        }
+
         public static string ProcessingPersonalDataConsentedTextDefault {
             get {
                 return ResourceManager.GetString("ProcessingPersonalDataConsentedTextDefault", resourceCulture);
@@ -144,6 +150,30 @@ namespace Calvanex.I18N.Domain {
         public static string Profile {
             get {
                 return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+        
+        public static string Print {
+            get {
+                return ResourceManager.GetString("Print", resourceCulture);
+            }
+        }
+        
+        public static string ProcessingPersonalDataConfirmedTextDefault {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataConfirmedTextDefault", resourceCulture);
+            }
+        }
+        
+        public static string ProcessingPersonalDataSettingsTitle {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataSettingsTitle", resourceCulture);
+            }
+        }
+
+        public static string ProcessingPersonalDataPolicyUrlText {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataPolicyUrlText", resourceCulture);
             }
         }
     }

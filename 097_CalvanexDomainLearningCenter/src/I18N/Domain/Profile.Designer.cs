@@ -105,9 +105,21 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Tooltip {
+            get {
+                return ResourceManager.GetString("Tooltip", resourceCulture);
+            }
+        }
+
         public static string UILocale {
             get {
                 return ResourceManager.GetString("UILocale", resourceCulture);
+            }
+        }
+        
+        public static string Tooltip {
+            get {
+                return ResourceManager.GetString("Tooltip", resourceCulture);
             }
         }
     }
