@@ -40,6 +40,10 @@ namespace Calvanex.Plugins.Tests
         [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
         [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         [InlineData("ReportGenerator", "/Calvanex.ReportGenerator/Views/Private/Model.ascx", "Calvanex.ReportGenerator.Views.Private.ModelUserControl")]
+        [InlineData("Results", "/Calvanex.Results/Views/Results/WorkerInfoDialog.ascx", "Calvanex.Results.Views.Results.WorkerInfoDialogUserControl")]
+        [InlineData("Appointments", "/Calvanex.Appointments/Views/Appointment/Index.aspx", "Calvanex.Appointments.Views.Appointment.IndexPage")]
+        [InlineData("Activity", "/Calvanex.Activity/Views/Report/Report.aspx", "Calvanex.Activity.Views.Report.ReportPage")]
+        [InlineData("Competition", "/Calvanex.Competition/Views/CompetitionSettings/CompetitionSettingsForm.ascx", "Calvanex.Competition.Views.CompetitionSettings.CompetitionSettingsFormUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
