@@ -42,6 +42,16 @@ namespace Calvanex.Auth.Tests
         }
 
         [Fact]
+        public void ProctorEdu_token_carries_two_labels_and_two_tags_as_arrays()
+        {
+            var signed = _service.Post("api-auth/proctor-edu/jwt-tokens/sign", new { AttemptId = Guid.NewGuid(), Username = "alice", Nickname = "Alice Smith", Lang = "en", ApiUrl = "http://127.0.0.1/api", Material = "Safety", Labels = new[] { "l1", "l2" }, Tags = new[] { "t1", "t2" } });
+
+            var claims = JsonNode.Parse(Base64UrlEncoder.Decode(signed["token"]!.GetValue<string>().Split('.')[1]))!;
+            Assert.Equal(new[] { "l1", "l2" }, claims["labels"]!.AsArray().Select(l => l!.GetValue<string>()));
+            Assert.Equal(new[] { "t1", "t2" }, claims["tags"]!.AsArray().Select(t => t!.GetValue<string>()));
+        }
+
+        [Fact]
         public void Employee_token_is_refused_without_the_installations_distribution_info()
         {
             var response = _service.Http.PostAsJsonAsync("api-auth/employee/access-tokens/sign", new { EmployeeId = Guid.NewGuid() }).Result;

@@ -40,12 +40,12 @@ namespace Calvanex.Auth.Domain.ProctorEdu.Implementations
 
                                 if (payload.Labels is {Length: > 0})
                                 {
-                                        proctorEduJwtBuilder.AddClaims(payload.Labels.Select(l => new KeyValuePair<string,object>("labels", l)));
+                                        proctorEduJwtBuilder.AddClaim("labels", payload.Labels);
                                 }
 
                                 if (payload.Tags is {Length: > 0})
                                 {
-                                        proctorEduJwtBuilder.AddClaims(payload.Tags.Select(l => new KeyValuePair<string, object>("tags", l)));
+                                        proctorEduJwtBuilder.AddClaim("tags", payload.Tags);
                                 }
 
                                 return proctorEduJwtBuilder
