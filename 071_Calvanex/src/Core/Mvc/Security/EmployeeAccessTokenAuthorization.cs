@@ -12,7 +12,7 @@ namespace Calvanex.Core.Mvc.Security
     /// <summary>
     /// Checks the employee access token the browser holds in a cookie. The Calvanex.Auth service
     /// signs it (api-auth/employee/access-tokens/sign): a JWT written without its header,
-    /// "payload.signature", HS256 under the distribution's public identity key, with the employee
+    /// "payload.signature", HS256 under the distribution's private identity key, with the employee
     /// id in base64 (claim "ei") and its expiry (claim "exp", Unix seconds).
     /// </summary>
     public static class EmployeeAccessTokenAuthorization
@@ -32,7 +32,7 @@ namespace Calvanex.Core.Mvc.Security
             if (parts.Length != 2)
                 return EmployeeAccessTokenAuthorizationResult.AsUnauthorized("Access token is malformed", true);
 
-            var key = PContext.ExecutingModule.Context.DistributionInfoProvider.Get().PublicIK;
+            var key = PContext.ExecutingModule.Context.DistributionInfoProvider.Get().PrivateIK;
             var signed = Encoding.ASCII.GetBytes(ToBase64Url(Encoding.UTF8.GetBytes(Header)) + "." + parts[0]);
             string signature;
             using (var hmac = new HMACSHA256(key))
