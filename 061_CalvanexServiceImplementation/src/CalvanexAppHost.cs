@@ -2,6 +2,7 @@ using Calvanex.Reporting;
 using Calvanex.Service.Contract.AppointmentService.GetAllAppointmentsProfilesBunch;
 using Calvanex.Service.Contract.AppointmentService.GetAppointmentsProfiles;
 using Calvanex.Service.Contract.EmployeeService.Exists;
+using Calvanex.Service.Contract.KnowledgeControl.Journal;
 using Calvanex.Service.Contract.KnowledgeControl.Schedule.FilterSchedule;
 using Calvanex.Service.Contract.KnowledgeControl.Schedule.ForEmployee;
 using Calvanex.Service.Contract.KnowledgeControl.Shift;
@@ -56,6 +57,8 @@ namespace Calvanex.Service.Implementation
                 .Add<GetKnowledgeControlForEmployees>("/knowledge-control/employees/schedule-for", "POST")
                 .Add<CountKnowledgeControlForEmployees>("/knowledge-control/employees/count-schedule-for", "POST")
                 .Add<FilterSchedule>("/knowledge-control/schedule/filter", "POST")
+                .Add<JournalData>("/knowledge-control/journal/filter", "POST")
+                .Add<DeleteFromJournal>("/knowledge-control/journal/delete", "POST")
                 .Add<ShiftProfileByName>("/knowledge-control/shift/profile", "POST")
                 .Add<ShiftProfilesByPosition>("/knowledge-control/shift/position", "POST")
                 .Add<ShiftProfileResultById>("/knowledge-control/shift/profile-result", "POST")

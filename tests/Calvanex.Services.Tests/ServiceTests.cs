@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using Calvanex.Service.Client;
 using Calvanex.Service.Contract.PingService;
@@ -8,6 +9,11 @@ using Calvanex.Domain.LearningCenter;
 using Calvanex.Service.Contract.EmployeeService.Exists;
 using Calvanex.Service.Contract.EmployeeService.Position;
 using Calvanex.Service.Contract.SyncService.Employee;
+using Calvanex.Service.Contract.KnowledgeControl.Journal;
+using Calvanex.Domain.Exam.NHibernate.Schema;
+using JALNOTIX.Core;
+using LearningCenterEmployee = Calvanex.Domain.LearningCenter.Entities.Employee;
+using LearningCenterProfile = Calvanex.Domain.LearningCenter.Entities.Profile;
 using JALNOTIX.Core.Data.NHibernate;
 using JALNOTIX.Core.Web.Hosting;
 using JALNOTIX.Core.Web.Hosting.PHttp;
@@ -49,6 +55,7 @@ namespace Calvanex.Services.Tests
         private readonly IHttpServer _server;
         private readonly string _baseUri;
         private readonly string _schema;
+        private readonly IModule _module;
 
         public ServiceTests()
         {
@@ -56,7 +63,7 @@ namespace Calvanex.Services.Tests
             // A node (and so a schema) of the test's own, its tables exported from the module's mappings.
             var node = Guid.NewGuid() + "|svc" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Environment.SetEnvironmentVariable(AppHostStarter.NodeVariable, node);
-            var module = AppHostStarter.CreateModule(node);
+            var module = _module = AppHostStarter.CreateModule(node);
             _schema = module.Context.Name + "." + module.Context.NodeData.Name;
             new SchemaExport(((LearningCenterModuleDatabaseContext)module.Database).GetConfiguration()).Create(false, true);
             ((ISessionManagerProvider)module.Database).GetSessionManager().Release();
@@ -123,6 +130,41 @@ namespace Calvanex.Services.Tests
 
             // A position of an employee that is not stored is refused, nothing is written.
             var error = Assert.Throws<WebServiceException>(() => employees.Post(new AddEmployeePosition { EmployeeId = Guid.NewGuid(), Position = "Operator" }));
+            Assert.Equal(500, error.StatusCode);
+            Assert.Contains("Employee doesn't exist", error.ErrorMessage ?? error.Message);
+        }
+
+        [Fact]
+        public void Journal_AnswersPassedKnowledgeControls_DeleteTakesOneOut_AndAnUnknownEmployeeIsRefused()
+        {
+            var employee = new LearningCenterEmployee { Name = "Ivan", Surname = "Ivanov" };
+            var profile = new LearningCenterProfile { Name = "Fire safety" };
+            var sessionManager = ((ISessionManagerProvider)_module.Database).GetSessionManager();
+            var session = sessionManager.Get();
+            session.Save(employee);
+            session.Save(profile);
+            var passed = new[] { DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1) }.Select(date => new ProfileResultSchema
+            {
+                ConcreteEmployeeId = employee.Id, ConcreteProfileId = profile.Id, DatePassed = date, IsPassed = true, Timestamp = date
+            }).ToArray();
+            foreach (var result in passed) session.Save(result);
+            // Scheduled, not passed: not in the journal.
+            session.Save(new ProfileResultSchema { ConcreteEmployeeId = employee.Id, ConcreteProfileId = profile.Id, NextDate = DateTime.Today, IsTemporary = true, Timestamp = DateTime.Now });
+            session.Flush();
+            sessionManager.Release();
+
+            var client = new JournalServiceClient(_baseUri);
+            var byEmployee = new JournalData { Filter = new Filter { Employees = new[] { employee.Id } } };
+            var records = client.Post(byEmployee).Records;
+            Assert.Equal(passed.Select(r => r.Id), records.Select(r => r.ProfileResultId));
+            Assert.All(records, r => Assert.Equal("Fire safety", r.KnowledgeControlTitle));
+            Assert.All(records, r => Assert.Equal(employee.Id, r.Employee.Id));
+
+            Assert.Equal(new[] { DeletionResult.Deleted, DeletionResult.NotFound },
+                client.Post(new DeleteFromJournal { ProfileResultIds = new[] { passed[0].Id, -1 } }).DeletionResults);
+            Assert.Equal(new[] { passed[1].Id }, client.Post(byEmployee).Records.Select(r => r.ProfileResultId));
+
+            var error = Assert.Throws<WebServiceException>(() => client.Post(new JournalData { Filter = new Filter { Employees = new[] { Guid.NewGuid() } } }));
             Assert.Equal(500, error.StatusCode);
             Assert.Contains("Employee doesn't exist", error.ErrorMessage ?? error.Message);
         }
