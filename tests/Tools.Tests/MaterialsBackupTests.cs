@@ -127,4 +127,22 @@ public class MaterialsBackupTests
         Assert.Equal(255, code);
         Assert.Contains("FileNotFoundException", output);
     }
+
+    [Fact]
+    public void BackupOfALaidOutInstallationTakesTheModulesWebConfig()
+    {
+        var repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+        var root = ToolRunner.TempDir();
+        var layout = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("bash") { ArgumentList = { Path.Combine(repo, ".ci/calvanex/layout"), root } })!;
+        layout.WaitForExit();
+        Assert.Equal(0, layout.ExitCode);
+        // The files of an installation that the layout does not make (the other services' and the supervisor's).
+        foreach (var f in RequiredFiles.Where(f => f != "modules/Calvanex/web.config"))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, f))!);
+            File.WriteAllText(Path.Combine(root, f), f);
+        }
+
+        Assert.Contains("modules/Calvanex/web.config", Backup(root, ToolRunner.TempDir()));
+    }
 }
