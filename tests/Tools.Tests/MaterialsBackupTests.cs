@@ -143,6 +143,10 @@ public class MaterialsBackupTests
             File.WriteAllText(Path.Combine(root, f), f);
         }
 
-        Assert.Contains("modules/Calvanex/web.config", Backup(root, ToolRunner.TempDir()));
+        var dest = ToolRunner.TempDir();
+        var entries = Backup(root, dest);
+        Directory.Delete(root, true);
+        Directory.Delete(dest, true);
+        Assert.Contains("modules/Calvanex/web.config", entries);
     }
 }
