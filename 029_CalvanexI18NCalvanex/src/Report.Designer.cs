@@ -111,6 +111,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string NoItemSelected {
+            get {
+                return ResourceManager.GetString("NoItemSelected", resourceCulture);
+            }
+        }
+        
         public static string NoPrintExamSelected {
             get {
                 return ResourceManager.GetString("NoPrintExamSelected", resourceCulture);

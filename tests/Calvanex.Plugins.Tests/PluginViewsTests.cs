@@ -40,6 +40,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
         [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         [InlineData("ReportGenerator", "/Calvanex.ReportGenerator/Views/Private/Model.ascx", "Calvanex.ReportGenerator.Views.Private.ModelUserControl")]
+        [InlineData("ReportManager", "/Calvanex.ReportManager/Views/ReportManager/Index.ascx", "Calvanex.ReportManager.Views.ReportManager.IndexUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
