@@ -154,15 +154,5 @@ namespace Calvanex.UI.Helpers {
 
       return "осталось";
     }
-
-    /// <summary>
-    /// The text for a single- or double-quoted script string: backslashes and quotes escaped.
-    /// </summary>
-    public static string ReplaceQuotesAndBackslashes(string text) {
-      if (string.IsNullOrEmpty(text))
-        return text;
-
-      return text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
-    }
   }
 }

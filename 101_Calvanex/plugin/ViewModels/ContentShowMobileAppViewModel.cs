@@ -6,7 +6,7 @@ namespace Calvanex.Prepare.ViewModels
     /// The mobile app page of a course: the course and the QR codes that load it (or its training)
     /// into the app.
     /// </summary>
-    public class ContentShowMobileAppViewModel : MobileAppViewModel
+    public class ContentShowMobileAppViewModel : MobileAppViewModel, IRefererViewModel
     {
         public int ProfileId { get; set; }
 

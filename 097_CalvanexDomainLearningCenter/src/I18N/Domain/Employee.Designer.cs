@@ -153,12 +153,6 @@ namespace Calvanex.I18N.Domain {
             }
         }
         
-        public static string Print {
-            get {
-                return ResourceManager.GetString("Print", resourceCulture);
-            }
-        }
-        
         public static string ProcessingPersonalDataConfirmedTextDefault {
             get {
                 return ResourceManager.GetString("ProcessingPersonalDataConfirmedTextDefault", resourceCulture);

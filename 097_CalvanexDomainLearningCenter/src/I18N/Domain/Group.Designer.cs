@@ -111,18 +111,6 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string Cancel {
-            get {
-                return ResourceManager.GetString("Cancel", resourceCulture);
-            }
-        }
-
-        public static string Select {
-            get {
-                return ResourceManager.GetString("Select", resourceCulture);
-            }
-        }
-
         public static string AllowExam {
             get {
                 return ResourceManager.GetString("AllowExam", resourceCulture);

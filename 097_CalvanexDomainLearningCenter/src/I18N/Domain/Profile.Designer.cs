@@ -116,11 +116,5 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("UILocale", resourceCulture);
             }
         }
-        
-        public static string Tooltip {
-            get {
-                return ResourceManager.GetString("Tooltip", resourceCulture);
-            }
-        }
     }
 }
