@@ -113,16 +113,6 @@ namespace Calvanex.UI.Helpers {
     public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
     }
 
-    /// <summary>
-    /// The value with its backslashes and quotes escaped, to stand inside a JavaScript string literal.
-    /// </summary>
-    public static string ReplaceQuotesAndBackslashes(string value) {
-      if (value == null)
-        return null;
-
-      return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
-    }
-
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 
@@ -153,6 +143,16 @@ namespace Calvanex.UI.Helpers {
       }
 
       return "осталось";
+    }
+
+    /// <summary>
+    /// The text for a single- or double-quoted script string: backslashes and quotes escaped.
+    /// </summary>
+    public static string ReplaceQuotesAndBackslashes(string text) {
+      if (string.IsNullOrEmpty(text))
+        return text;
+
+      return text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
     }
   }
 }
