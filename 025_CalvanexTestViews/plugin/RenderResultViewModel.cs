@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Calvanex.Auth.ViewModels;
 using Calvanex.Briefing.Domain.Entities;
 using Calvanex.Briefing.Domain.Repositories;
 
@@ -28,5 +29,10 @@ namespace Calvanex.Test.ViewModels
         public bool PreshiftShowQuestionHelp { get; set; }
 
         public IList<GivenAnswer> Answers { get; set; }
+
+        /// <summary>
+        /// The form by which the worker confirms a passed briefing (when no web camera confirms it).
+        /// </summary>
+        public AuthUserRenderConfirmViewModel ModelConfirm { get; set; }
     }
 }
