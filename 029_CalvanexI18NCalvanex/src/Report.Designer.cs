@@ -39,9 +39,69 @@ namespace Calvanex.I18N.Calvanex {
         }
         
         
+        public static string All {
+            get {
+                return ResourceManager.GetString("All", resourceCulture);
+            }
+        }
+
+        public static string AllResults {
+            get {
+                return ResourceManager.GetString("AllResults", resourceCulture);
+            }
+        }
+
+        public static string ApplyProtocolNumerator {
+            get {
+                return ResourceManager.GetString("ApplyProtocolNumerator", resourceCulture);
+            }
+        }
+
         public static string FileNotFound {
             get {
                 return ResourceManager.GetString("FileNotFound", resourceCulture);
+            }
+        }
+
+        public static string ProctoringResult {
+            get {
+                return ResourceManager.GetString("ProctoringResult", resourceCulture);
+            }
+        }
+
+        public static string ProtocolNumber {
+            get {
+                return ResourceManager.GetString("ProtocolNumber", resourceCulture);
+            }
+        }
+
+        public static string ProtocolNumbers {
+            get {
+                return ResourceManager.GetString("ProtocolNumbers", resourceCulture);
+            }
+        }
+
+        public static string ProtocolNumeratorPlaceholder {
+            get {
+                return ResourceManager.GetString("ProtocolNumeratorPlaceholder", resourceCulture);
+            }
+        }
+
+        public static string ProtocolTemplate {
+            get {
+                return ResourceManager.GetString("ProtocolTemplate", resourceCulture);
+            }
+        }
+
+        public static string RangeBeginName {
+            get {
+                return ResourceManager.GetString("RangeBeginName", resourceCulture);
+            }
+        }
+
+        public static string Result {
+            get {
+                return ResourceManager.GetString("Result", resourceCulture);
             }
         }
     }

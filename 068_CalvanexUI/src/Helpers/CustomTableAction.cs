@@ -22,7 +22,7 @@ namespace Calvanex.UI.Helpers
         
         public bool Disabled { get; set; }
 
-        public CustomTableAction(string handler, string confirm, string text, object style)
+        public CustomTableAction(string handler, string confirm = null, string text = null, object style = null)
         {
             Handler = handler;
             Confirm = confirm;

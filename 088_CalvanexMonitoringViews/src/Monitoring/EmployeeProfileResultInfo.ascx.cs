@@ -1,6 +1,5 @@
 namespace Calvanex.Monitoring.Views.Monitoring {
     using Calvanex.Core.Mvc;
-    using Calvanex.Domain.Catalogue.Web.UI;
     using Calvanex.I18N;
     using Calvanex.Monitoring.ViewModels;
     using Calvanex.UI.Helpers;

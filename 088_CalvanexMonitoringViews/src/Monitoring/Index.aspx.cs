@@ -16,13 +16,7 @@ using Calvanex.Core.Mvc;
 using Calvanex.Monitoring.ViewModels;
 using Calvanex.UI.Helpers;
 using Calvanex.UI.LearningCenter.Helpers;
-using Calvanex.UI.Localization;
-using JALNOTIX.Core.Configuration;
-using JALNOTIX.Core.Resources.Localization;
-using Calvanex.UI.Resources;
-using Calvanex.UI.Helpers.Impl;
 using Calvanex.Reporting;
-using Calvanex.UI.Monitoring.Helpers;
 
 namespace Calvanex.Monitoring.Views.Monitoring
 {

@@ -131,7 +131,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
 #line 31 "..\..\ProfileArchive\Index.aspx"
             // Client validation is switched on before the range text boxes are written, so they
             // get the validation attributes that the valid() calls in the script test.
-            global::System.Web.Mvc.Html.FormExtensions.EnableClientValidation(((global::System.Web.Mvc.HtmlHelper)(this.@Html)));
+            ((global::System.Web.Mvc.HtmlHelper)(this.@Html)).EnableClientValidation();
 
 #line default
 #line hidden

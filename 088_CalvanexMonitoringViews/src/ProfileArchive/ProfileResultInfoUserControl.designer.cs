@@ -1,6 +1,7 @@
 #pragma warning disable 1591
 
 namespace Calvanex.Monitoring.Views.ProfileArchive {
+    using Calvanex.UI.Helpers;
 
     public class ProfileResultInfoUserControl : System.Web.Mvc.ViewUserControl {
         static ProfileResultInfoUserControl() {
@@ -134,7 +135,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
             @__output.Write("\" data-bind=\"click: function () { showProfileResults($data); }\"></a>\n</script>");
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Monitoring.Views.ProfileArchive.ProfileResultInfoUserControl @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Monitoring.Views.ProfileArchive.ProfileResultInfoUserControl @__ctrl) {
             @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(@__RenderTree));
         }
 

@@ -1,6 +1,7 @@
 #pragma warning disable 1591
 
 namespace Calvanex.Monitoring.Views.ProfileArchive {
+    using Calvanex.UI.Helpers;
 
     public class ProfilesTableUserControl : Calvanex.Core.Mvc.CalvanexViewUserControl {
         static ProfilesTableUserControl() {
@@ -68,7 +69,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
             @__output.Write("');\n        table.multiselect = true;\n\n        var profileTableModel = {\n            searchData: {\n                ProfileName: ko.observable(''),\n                ProfileTags: ko.observable('')\n            },\n            applyFilter: function () {\n                this.searchData.ProfileTags = $('#profiles-tags-list').data('ui-multiselect').getInputValueAsText();\n                var data = ko.mapping.toJS(this.searchData);\n                data.updateCachedTableData = true;\n                var selected = table.selectedIds().slice(0);\n                table.requestData(data);\n                table.selectedIds(selected);\n                table.load();\n            },\n            clearFilter: function () {\n                this.searchData.ProfileName('');\n                $('#profiles-tags-list').data('ui-multiselect').clear();\n\n                var data = ko.mapping.toJS(this.searchData);\n                table.requestData(data);\n                table.load();\n            }\n        };\n\n        ko.applyBindings(profileTableModel, $('#profiles-table-form')[0]);\n    });\n</script>");
         }
 
-        private void @__BuildControlTree(@global::Calvanex.Monitoring.Views.ProfileArchive.ProfilesTableUserControl @__ctrl) {
+        private void @__BuildControlTree(global::Calvanex.Monitoring.Views.ProfileArchive.ProfilesTableUserControl @__ctrl) {
             @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(@__RenderTree));
         }
 

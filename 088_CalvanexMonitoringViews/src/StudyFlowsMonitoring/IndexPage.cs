@@ -19,7 +19,6 @@ namespace Calvanex.Monitoring.Views.StudyFlowsMonitoring {
     using Calvanex.I18N;
     
     #line 4 "..\Calvanex.Monitoring.Views\Views\StudyFlowsMonitoring\Index.aspx"
-    using Calvanex.Monitoring.Controllers;
     
     #line default
     #line hidden

@@ -105,6 +105,24 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string NotPassedProfiles {
+            get {
+                return ResourceManager.GetString("NotPassedProfiles", resourceCulture);
+            }
+        }
+
+        public static string OnlyEmployeesWithAllPassedProfiles {
+            get {
+                return ResourceManager.GetString("OnlyEmployeesWithAllPassedProfiles", resourceCulture);
+            }
+        }
+
+        public static string OnlyUnscheduledProfiles {
+            get {
+                return ResourceManager.GetString("OnlyUnscheduledProfiles", resourceCulture);
+            }
+        }
+
         public static string ProfessionProfileNameTemplate {
             get {
                 return ResourceManager.GetString("ProfessionProfileNameTemplate", resourceCulture);
