@@ -37,6 +37,13 @@ namespace Calvanex.I18N.Calvanex {
                 resourceCulture = value;
             }
         }
+        
+        
+        public static string SelectGroup {
+            get {
+                return ResourceManager.GetString("SelectGroup", resourceCulture);
+            }
+        }
 
         public static string Add {
             get {
@@ -47,12 +54,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string AllExamSettings {
             get {
                 return ResourceManager.GetString("AllExamSettings", resourceCulture);
-            }
-        }
-
-        public static string Allowed {
-            get {
-                return ResourceManager.GetString("Allowed", resourceCulture);
             }
         }
 
@@ -110,21 +111,9 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string Description {
-            get {
-                return ResourceManager.GetString("Description", resourceCulture);
-            }
-        }
-
         public static string DownloadFile {
             get {
                 return ResourceManager.GetString("DownloadFile", resourceCulture);
-            }
-        }
-
-        public static string DurationOfExamShort {
-            get {
-                return ResourceManager.GetString("DurationOfExamShort", resourceCulture);
             }
         }
 
@@ -146,42 +135,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string Examination {
-            get {
-                return ResourceManager.GetString("Examination", resourceCulture);
-            }
-        }
-
-        public static string ExaminationDisabledTitle {
-            get {
-                return ResourceManager.GetString("ExaminationDisabledTitle", resourceCulture);
-            }
-        }
-
-        public static string ExaminationEnabledTitle {
-            get {
-                return ResourceManager.GetString("ExaminationEnabledTitle", resourceCulture);
-            }
-        }
-
-        public static string ExamPreparation {
-            get {
-                return ResourceManager.GetString("ExamPreparation", resourceCulture);
-            }
-        }
-
-        public static string ExamPreparationDisabledTitle {
-            get {
-                return ResourceManager.GetString("ExamPreparationDisabledTitle", resourceCulture);
-            }
-        }
-
-        public static string ExamPreparationEnabledTitle {
-            get {
-                return ResourceManager.GetString("ExamPreparationEnabledTitle", resourceCulture);
-            }
-        }
-
         public static string ExamSettings {
             get {
                 return ResourceManager.GetString("ExamSettings", resourceCulture);
@@ -200,12 +153,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string Forbidden {
-            get {
-                return ResourceManager.GetString("Forbidden", resourceCulture);
-            }
-        }
-
         public static string FullNameColum {
             get {
                 return ResourceManager.GetString("FullNameColum", resourceCulture);
@@ -218,6 +165,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string GroupSuccessfulyDeleted {
+            get {
+                return ResourceManager.GetString("GroupSuccessfulyDeleted", resourceCulture);
+            }
+        }
+
         public static string Groups {
             get {
                 return ResourceManager.GetString("Groups", resourceCulture);
@@ -227,12 +180,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string GroupsSuccessfulyDeleted {
             get {
                 return ResourceManager.GetString("GroupsSuccessfulyDeleted", resourceCulture);
-            }
-        }
-
-        public static string GroupSuccessfulyDeleted {
-            get {
-                return ResourceManager.GetString("GroupSuccessfulyDeleted", resourceCulture);
             }
         }
 
@@ -275,12 +222,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string Month {
             get {
                 return ResourceManager.GetString("Month", resourceCulture);
-            }
-        }
-
-        public static string Name {
-            get {
-                return ResourceManager.GetString("Name", resourceCulture);
             }
         }
 
@@ -338,18 +279,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string SelectedEmployees {
-            get {
-                return ResourceManager.GetString("SelectedEmployees", resourceCulture);
-            }
-        }
-
-        public static string SelectGroup {
-            get {
-                return ResourceManager.GetString("SelectGroup", resourceCulture);
-            }
-        }
-
         public static string SelectParentGroup {
             get {
                 return ResourceManager.GetString("SelectParentGroup", resourceCulture);
@@ -371,12 +300,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string Start {
             get {
                 return ResourceManager.GetString("Start", resourceCulture);
-            }
-        }
-
-        public static string StudyFlowToSend {
-            get {
-                return ResourceManager.GetString("StudyFlowToSend", resourceCulture);
             }
         }
 
@@ -425,6 +348,84 @@ namespace Calvanex.I18N.Calvanex {
         public static string Year {
             get {
                 return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
+
+        public static string Allowed {
+            get {
+                return ResourceManager.GetString("Allowed", resourceCulture);
+            }
+        }
+
+        public static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExamShort {
+            get {
+                return ResourceManager.GetString("DurationOfExamShort", resourceCulture);
+            }
+        }
+
+        public static string Examination {
+            get {
+                return ResourceManager.GetString("Examination", resourceCulture);
+            }
+        }
+
+        public static string ExaminationDisabledTitle {
+            get {
+                return ResourceManager.GetString("ExaminationDisabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExaminationEnabledTitle {
+            get {
+                return ResourceManager.GetString("ExaminationEnabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparation {
+            get {
+                return ResourceManager.GetString("ExamPreparation", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparationDisabledTitle {
+            get {
+                return ResourceManager.GetString("ExamPreparationDisabledTitle", resourceCulture);
+            }
+        }
+
+        public static string ExamPreparationEnabledTitle {
+            get {
+                return ResourceManager.GetString("ExamPreparationEnabledTitle", resourceCulture);
+            }
+        }
+
+        public static string Forbidden {
+            get {
+                return ResourceManager.GetString("Forbidden", resourceCulture);
+            }
+        }
+
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string SelectedEmployees {
+            get {
+                return ResourceManager.GetString("SelectedEmployees", resourceCulture);
+            }
+        }
+
+        public static string StudyFlowToSend {
+            get {
+                return ResourceManager.GetString("StudyFlowToSend", resourceCulture);
             }
         }
     }

@@ -255,12 +255,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string DigitalId {
-            get {
-                return ResourceManager.GetString("DigitalId", resourceCulture);
-            }
-        }
-
         public static string DoNotInheritIndirectProfiles {
             get {
                 return ResourceManager.GetString("DoNotInheritIndirectProfiles", resourceCulture);
@@ -435,12 +429,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string Month {
-            get {
-                return ResourceManager.GetString("Month", resourceCulture);
-            }
-        }
-
         public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
@@ -474,12 +462,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string NoProfilesSelected {
             get {
                 return ResourceManager.GetString("NoProfilesSelected", resourceCulture);
-            }
-        }
-
-        public static string NoStreamSelected {
-            get {
-                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
 
@@ -531,18 +513,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
-        public static string PeriodBegin {
-            get {
-                return ResourceManager.GetString("PeriodBegin", resourceCulture);
-            }
-        }
-
-        public static string PeriodEnd {
-            get {
-                return ResourceManager.GetString("PeriodEnd", resourceCulture);
-            }
-        }
-
         public static string Periodicity {
             get {
                 return ResourceManager.GetString("Periodicity", resourceCulture);
@@ -582,12 +552,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string PrepareResults {
             get {
                 return ResourceManager.GetString("PrepareResults", resourceCulture);
-            }
-        }
-
-        public static string PrepareResultTitle {
-            get {
-                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
             }
         }
 
@@ -654,12 +618,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string Progress {
             get {
                 return ResourceManager.GetString("Progress", resourceCulture);
-            }
-        }
-
-        public static string Protocol {
-            get {
-                return ResourceManager.GetString("Protocol", resourceCulture);
             }
         }
 
@@ -849,6 +807,42 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
 
+        public static string DigitalId {
+            get {
+                return ResourceManager.GetString("DigitalId", resourceCulture);
+            }
+        }
+
+        public static string PrepareResultTitle {
+            get {
+                return ResourceManager.GetString("PrepareResultTitle", resourceCulture);
+            }
+        }
+
+        public static string Protocol {
+            get {
+                return ResourceManager.GetString("Protocol", resourceCulture);
+            }
+        }
+
+        public static string Month {
+            get {
+                return ResourceManager.GetString("Month", resourceCulture);
+            }
+        }
+
+        public static string PeriodBegin {
+            get {
+                return ResourceManager.GetString("PeriodBegin", resourceCulture);
+            }
+        }
+
+        public static string PeriodEnd {
+            get {
+                return ResourceManager.GetString("PeriodEnd", resourceCulture);
+            }
+        }
+
         public static string Week {
             get {
                 return ResourceManager.GetString("Week", resourceCulture);
@@ -858,6 +852,12 @@ namespace Calvanex.I18N.Calvanex {
         public static string Year {
             get {
                 return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
+
+        public static string NoStreamSelected {
+            get {
+                return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
     }

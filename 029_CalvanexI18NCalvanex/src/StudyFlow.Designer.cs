@@ -37,6 +37,12 @@ namespace Calvanex.I18N.Calvanex {
                 resourceCulture = value;
             }
         }
+        
+        public static string StudyFlowPlaceholder {
+            get {
+                return ResourceManager.GetString("StudyFlowPlaceholder", resourceCulture);
+            }
+        }
 
         public static string AppointmentContact {
             get {
@@ -209,12 +215,6 @@ namespace Calvanex.I18N.Calvanex {
         public static string SelectStudyFlow {
             get {
                 return ResourceManager.GetString("SelectStudyFlow", resourceCulture);
-            }
-        }
-
-        public static string StudyFlowPlaceholder {
-            get {
-                return ResourceManager.GetString("StudyFlowPlaceholder", resourceCulture);
             }
         }
 

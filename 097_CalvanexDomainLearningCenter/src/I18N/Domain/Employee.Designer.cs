@@ -152,5 +152,23 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+
+        public static string ProcessingPersonalDataConfirmedTextDefault {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataConfirmedTextDefault", resourceCulture);
+            }
+        }
+        
+        public static string ProcessingPersonalDataSettingsTitle {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataSettingsTitle", resourceCulture);
+            }
+        }
+
+        public static string ProcessingPersonalDataPolicyUrlText {
+            get {
+                return ResourceManager.GetString("ProcessingPersonalDataPolicyUrlText", resourceCulture);
+            }
+        }
     }
 }

@@ -39,6 +39,78 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
+        public static string Description {
+            get {
+                return ResourceManager.GetString("Description", resourceCulture);
+            }
+        }
+
+        public static string ExamBeginDate {
+            get {
+                return ResourceManager.GetString("ExamBeginDate", resourceCulture);
+            }
+        }
+
+        public static string ExamEndDate {
+            get {
+                return ResourceManager.GetString("ExamEndDate", resourceCulture);
+            }
+        }
+
+        public static string FriendlyName {
+            get {
+                return ResourceManager.GetString("FriendlyName", resourceCulture);
+            }
+        }
+
+        public static string GroupNotExist {
+            get {
+                return ResourceManager.GetString("GroupNotExist", resourceCulture);
+            }
+        }
+
+        public static string LoginType {
+            get {
+                return ResourceManager.GetString("LoginType", resourceCulture);
+            }
+        }
+
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        public static string Prefix {
+            get {
+                return ResourceManager.GetString("Prefix", resourceCulture);
+            }
+        }
+
+        public static string Profile {
+            get {
+                return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+
+        public static string Select {
+            get {
+                return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
+
+        public static string TitleTreeDialog {
+            get {
+                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
+            }
+        }
+
         public static string AllowExam {
             get {
                 return ResourceManager.GetString("AllowExam", resourceCulture);
@@ -57,21 +129,9 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string Cancel {
-            get {
-                return ResourceManager.GetString("Cancel", resourceCulture);
-            }
-        }
-
         public static string ChooseGroupBtn {
             get {
                 return ResourceManager.GetString("ChooseGroupBtn", resourceCulture);
-            }
-        }
-
-        public static string Description {
-            get {
-                return ResourceManager.GetString("Description", resourceCulture);
             }
         }
 
@@ -87,27 +147,9 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string ExamBeginDate {
-            get {
-                return ResourceManager.GetString("ExamBeginDate", resourceCulture);
-            }
-        }
-
-        public static string ExamEndDate {
-            get {
-                return ResourceManager.GetString("ExamEndDate", resourceCulture);
-            }
-        }
-
         public static string ExamPeriod {
             get {
                 return ResourceManager.GetString("ExamPeriod", resourceCulture);
-            }
-        }
-
-        public static string GroupNotExist {
-            get {
-                return ResourceManager.GetString("GroupNotExist", resourceCulture);
             }
         }
 
@@ -117,33 +159,9 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string LoginType {
-            get {
-                return ResourceManager.GetString("LoginType", resourceCulture);
-            }
-        }
-
-        public static string Name {
-            get {
-                return ResourceManager.GetString("Name", resourceCulture);
-            }
-        }
-
         public static string ParentGroup {
             get {
                 return ResourceManager.GetString("ParentGroup", resourceCulture);
-            }
-        }
-
-        public static string Prefix {
-            get {
-                return ResourceManager.GetString("Prefix", resourceCulture);
-            }
-        }
-
-        public static string Profile {
-            get {
-                return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
 
@@ -165,21 +183,9 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
-        public static string Select {
-            get {
-                return ResourceManager.GetString("Select", resourceCulture);
-            }
-        }
-
         public static string SortingOrder {
             get {
                 return ResourceManager.GetString("SortingOrder", resourceCulture);
-            }
-        }
-
-        public static string TitleTreeDialog {
-            get {
-                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
             }
         }
     }
