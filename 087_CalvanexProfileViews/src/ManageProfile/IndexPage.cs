@@ -279,7 +279,7 @@ namespace Calvanex.Profile.Views.ManageProfile {
 
     </style>
     ");
-            if ((global::Calvanex.Profile.ProductInfo.IsNeedSubscriptionBanner() == true)) {
+            if ((global::Calvanex.ProductInfo.IsNeedSubscriptionBanner() == true)) {
                 @__output.Write(@"<style>
         html, body, .wrapper {
             height: 100% !important;
