@@ -44,6 +44,10 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Appointments", "/Calvanex.Appointments/Views/Appointment/Index.aspx", "Calvanex.Appointments.Views.Appointment.IndexPage")]
         [InlineData("Activity", "/Calvanex.Activity/Views/Report/Report.aspx", "Calvanex.Activity.Views.Report.ReportPage")]
         [InlineData("Competition", "/Calvanex.Competition/Views/CompetitionSettings/CompetitionSettingsForm.ascx", "Calvanex.Competition.Views.CompetitionSettings.CompetitionSettingsFormUserControl")]
+        [InlineData("StudyFlows", "/Calvanex.StudyFlows/Views/StudyFlow/Index.aspx", "Calvanex.StudyFlows.Views.StudyFlow.IndexPage")]
+        [InlineData("Groups", "/Calvanex.Groups/Views/Group/Index.aspx", "Calvanex.Groups.Views.Group.IndexPage")]
+        [InlineData("Profile", "/Calvanex.Profile/Views/ManageProfile/Index.aspx", "Calvanex.Profile.Views.ManageProfile.IndexPage")]
+        [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
