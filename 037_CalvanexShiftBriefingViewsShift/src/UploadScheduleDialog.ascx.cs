@@ -14,7 +14,6 @@ using System.Web.Routing;
 using System.Web.Mvc;
 using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
-using System.Web.Mvc.UI;
 
 using Calvanex.ShiftBriefing;
 using Calvanex.Core.Mvc;
@@ -174,12 +173,10 @@ __output.Write("<input type=\"hidden\" name=\"X-Requested-With\" value=\"IFrame\
             #line hidden
         }
         
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.BuildProviderCodeGenerator", "4.0.0.0")]
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         private static object @__stringResource;
         
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.BuildProviderCodeGenerator", "4.0.0.0")]
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         [global::System.ObsoleteAttribute()]

@@ -49,6 +49,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Groups", "/Calvanex.Groups/Views/Group/Index.aspx", "Calvanex.Groups.Views.Group.IndexPage")]
         [InlineData("Profile", "/Calvanex.Profile/Views/ManageProfile/Index.aspx", "Calvanex.Profile.Views.ManageProfile.IndexPage")]
         [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
+        [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

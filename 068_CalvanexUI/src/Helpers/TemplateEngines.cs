@@ -3,5 +3,5 @@ namespace Calvanex.UI.Helpers
     /// <summary>
     /// Native is the first member, so default(TemplateEngines) selects Native.
     /// </summary>
-    public enum TemplateEngines { Native, DoT, UnderscoreTt, UnderscoreJs, JsRender }
+    public enum TemplateEngines { Native, DoT, UnderscoreTt, UnderscoreJs, JsRender, Knockout, CustomTemplate }
 }
