@@ -3,7 +3,6 @@ using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Calvanex.Core.Extensions;
 using Calvanex.Core.Mvc;
 using Calvanex.PreshiftBriefing.ViewModels;
 using Calvanex.Briefing.UI;
