@@ -51,6 +51,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
         [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         [InlineData("PreshiftBriefing", "/Calvanex.PreshiftBriefing/Views/PreshiftBriefing/EnterNumber.aspx", "Calvanex.PreshiftBriefing.Views.PreshiftBriefing.EnterNumberPage")]
+        [InlineData("ShowInstruction", "/Calvanex.ShowInstruction/Views/ShowBriefing/Index.aspx", "Calvanex.ShowInstruction.Views.ShowBriefing.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

@@ -14,9 +14,7 @@ namespace Calvanex.ShowInstruction.Views.Shared.ShowInstruction
     using System.Web.UI.WebControls.WebParts;
     using System.Web.Routing;
     using Calvanex.Core.Mvc;
-    using Calvanex.Core.Utils;
     using Calvanex.ShowInstruction.ViewModels;
-    using Calvanex.UI.Mvc.ActionMessage;
 
 
     public class IndexPage : Calvanex.Core.Mvc.CalvanexViewPage<Calvanex.ShowInstruction.ViewModels.ShowInstructionViewModel>, System.Web.SessionState.IRequiresSessionState, System.Web.IHttpHandler
