@@ -69,12 +69,12 @@ namespace Calvanex.Cabinet.Views.Cabinet
                 __output.Write("<center>\n        <h1>По Вашему запросу ничего не найдено.</h1>\n    </center>\n");
             }
         }
-        private void __BuildControlTree(@global::Calvanex.Cabinet.Views.Cabinet.InstructionsItemsUserControl @__ctrl) {
+        private void __BuildControlTree(global::Calvanex.Cabinet.Views.Cabinet.InstructionsItemsUserControl @__ctrl) {
             @__ctrl.SetRenderMethodDelegate(this.__RenderTree);
         }
         protected override void FrameworkInitialize() {
             base.FrameworkInitialize();
-            this.SetStringResourcePointer(@global::Calvanex.Cabinet.Views.Cabinet.InstructionsItemsUserControl.@__stringResource, 0);
+            this.SetStringResourcePointer(global::Calvanex.Cabinet.Views.Cabinet.InstructionsItemsUserControl.@__stringResource, 0);
             this.__BuildControlTree(this);
         }
     }

@@ -55,12 +55,12 @@ namespace Calvanex.Cabinet.Views.Cabinet
             Calvanex.Briefing.UI.CollapsibleSessionParticipantsExtensions.CollapsibleSessionParticipants(base.Html, base.Model.Logins);
             __output.Write("\n\n");
         }
-        private void __BuildControlTree(@global::Calvanex.Cabinet.Views.Cabinet.ParticipantsListUserControl @__ctrl) {
+        private void __BuildControlTree(global::Calvanex.Cabinet.Views.Cabinet.ParticipantsListUserControl @__ctrl) {
             @__ctrl.SetRenderMethodDelegate(this.__RenderTree);
         }
         protected override void FrameworkInitialize() {
             base.FrameworkInitialize();
-            this.SetStringResourcePointer(@global::Calvanex.Cabinet.Views.Cabinet.ParticipantsListUserControl.@__stringResource, 0);
+            this.SetStringResourcePointer(global::Calvanex.Cabinet.Views.Cabinet.ParticipantsListUserControl.@__stringResource, 0);
             this.__BuildControlTree(this);
         }
     }

@@ -52,6 +52,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         [InlineData("PreshiftBriefing", "/Calvanex.PreshiftBriefing/Views/PreshiftBriefing/EnterNumber.aspx", "Calvanex.PreshiftBriefing.Views.PreshiftBriefing.EnterNumberPage")]
         [InlineData("ShowInstruction", "/Calvanex.ShowInstruction/Views/ShowBriefing/Index.aspx", "Calvanex.ShowInstruction.Views.ShowBriefing.IndexPage")]
+        [InlineData("Cabinet", "/Calvanex.Cabinet/Views/Cabinet/Briefings.aspx", "Calvanex.Cabinet.Views.Cabinet.BriefingsPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

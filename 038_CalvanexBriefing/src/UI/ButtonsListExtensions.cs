@@ -64,6 +64,26 @@ namespace Calvanex.Briefing.UI
             helper.ButtonsList<TItem>(items, getUrl, null, null, type, attributes);
         }
 
+        public static void ButtonsList<TItem>(this HtmlHelper helper, IEnumerable<TItem> items, Func<TItem, String> builder, IDictionary<string, object> attributes)
+        {
+            helper.ButtonsList(items, builder, ButtonListType.TwoColumn, attributes);
+        }
+
+        /// <summary>
+        /// The unscheduled items first, each list with its URL builder, all named by the caller.
+        /// </summary>
+        public static void ButtonsList<TItem>(this HtmlHelper helper,
+                                       IEnumerable<TItem> unscheduledItems,
+                                       IEnumerable<TItem> items,
+                                       Func<TItem, String> builder,
+                                       Func<TItem, String> buttonUrlBuilder,
+                                       ButtonListType listType,
+                                       IDictionary<string, object> attributes,
+                                       Func<TItem, String> classifier)
+        {
+            helper.ButtonsList(items, buttonUrlBuilder, unscheduledItems, builder, listType, attributes, classifier);
+        }
+
         private static ICollection<ICollection<BriefingButtonDescriptor<TTItem>>> SplitCollection<TTItem>(ICollection<BriefingButtonDescriptor<TTItem>> collection, int batchSize = 1)
         {
             var list = collection.ToList();

@@ -133,7 +133,7 @@ namespace Calvanex.Cabinet.Views.Shared {
                 return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
-        private void __BuildControlTree(@global::Calvanex.Cabinet.Views.Shared.CabinetLayoutMasterPage @__ctrl) {
+        private void __BuildControlTree(global::Calvanex.Cabinet.Views.Shared.CabinetLayoutMasterPage @__ctrl) {
             @__ctrl.MasterPageFile = "~/Views/Shared/BriefingTouchWithSidebar.master";
             @__ctrl.AddContentTemplate("Briefing_Head", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.@__BuildControl__bctrl_26)));
             System.Web.UI.IParserAccessor @__parser = ((System.Web.UI.IParserAccessor)(@__ctrl));
@@ -397,7 +397,7 @@ namespace Calvanex.Cabinet.Views.Shared {
         
         protected override void FrameworkInitialize() {
             base.FrameworkInitialize();
-            this.SetStringResourcePointer(@global::Calvanex.Cabinet.Views.Shared.CabinetLayoutMasterPage.@__stringResource, 0);
+            this.SetStringResourcePointer(global::Calvanex.Cabinet.Views.Shared.CabinetLayoutMasterPage.@__stringResource, 0);
             this.__BuildControlTree(this);
         }
     }
