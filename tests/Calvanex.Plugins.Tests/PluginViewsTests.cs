@@ -22,6 +22,8 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("LocalClusterManagement", "/Calvanex.LocalClusterManagement/Views/LocalClusterManagement/Index.aspx", "Calvanex.LocalClusterManagement.Views.LocalClusterManagement.IndexPage")]
+        [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
