@@ -22,6 +22,12 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
+        [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
+        [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
+        [InlineData("Placements", "/Calvanex.Placements/Views/Placement/Edit.ascx", "Calvanex.Placements.Views.Placement.EditUserControl")]
+        [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
+        [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
         [InlineData("LocalClusterManagement", "/Calvanex.LocalClusterManagement/Views/LocalClusterManagement/Index.aspx", "Calvanex.LocalClusterManagement.Views.LocalClusterManagement.IndexPage")]
         [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
