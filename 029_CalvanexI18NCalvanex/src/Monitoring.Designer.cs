@@ -110,5 +110,23 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
+        
+        public static string ChooseProfile {
+            get {
+                return ResourceManager.GetString("ChooseProfile", resourceCulture);
+            }
+        }
+        
+        public static string Company {
+            get {
+                return ResourceManager.GetString("Company", resourceCulture);
+            }
+        }
+        
+        public static string Profile {
+            get {
+                return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
     }
 }

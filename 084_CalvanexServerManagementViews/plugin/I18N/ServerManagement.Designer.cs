@@ -74,5 +74,11 @@ namespace Calvanex.ServerManagement.I18N {
                 return ResourceManager.GetString("SslTip", resourceCulture);
             }
         }
+        
+        public static string ListSystemUsers {
+            get {
+                return ResourceManager.GetString("ListSystemUsers", resourceCulture);
+            }
+        }
     }
 }

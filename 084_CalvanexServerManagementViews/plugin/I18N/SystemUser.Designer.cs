@@ -56,5 +56,89 @@ namespace Calvanex.ServerManagement.I18N {
                 return ResourceManager.GetString("Edit", resourceCulture);
             }
         }
+        
+        public static string UserSuccessfullyUpdated {
+            get {
+                return ResourceManager.GetString("UserSuccessfullyUpdated", resourceCulture);
+            }
+        }
+        
+        public static string UserSuccessfullyDeleted {
+            get {
+                return ResourceManager.GetString("UserSuccessfullyDeleted", resourceCulture);
+            }
+        }
+        
+        public static string UserSuccessfullyAdded {
+            get {
+                return ResourceManager.GetString("UserSuccessfullyAdded", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterSubdivsionPart {
+            get {
+                return ResourceManager.GetString("UserFilterSubdivsionPart", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterShow {
+            get {
+                return ResourceManager.GetString("UserFilterShow", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterRollback {
+            get {
+                return ResourceManager.GetString("UserFilterRollback", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterNamePart {
+            get {
+                return ResourceManager.GetString("UserFilterNamePart", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterHide {
+            get {
+                return ResourceManager.GetString("UserFilterHide", resourceCulture);
+            }
+        }
+        
+        public static string UserFilterApply {
+            get {
+                return ResourceManager.GetString("UserFilterApply", resourceCulture);
+            }
+        }
+        
+        public static string UserFilter {
+            get {
+                return ResourceManager.GetString("UserFilter", resourceCulture);
+            }
+        }
+        
+        public static string Subdivisions {
+            get {
+                return ResourceManager.GetString("Subdivisions", resourceCulture);
+            }
+        }
+        
+        public static string Login {
+            get {
+                return ResourceManager.GetString("Login", resourceCulture);
+            }
+        }
+        
+        public static string InvalidEmail {
+            get {
+                return ResourceManager.GetString("InvalidEmail", resourceCulture);
+            }
+        }
+        
+        public static string ConfirmDelete {
+            get {
+                return ResourceManager.GetString("ConfirmDelete", resourceCulture);
+            }
+        }
     }
 }

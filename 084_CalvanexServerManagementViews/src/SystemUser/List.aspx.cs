@@ -6,7 +6,7 @@ using Calvanex.UI.Helpers;
 
 namespace Calvanex.ServerManagement.Views.SystemUser
 {
-    public class ListPage : CalvanexViewPage<SystemUserViewModel>
+    public partial class ListPage : CalvanexViewPage<SystemUserViewModel>
     {
     }
 }
