@@ -22,6 +22,7 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Auth", "/Calvanex.Auth/Views/AuthUser/Index.aspx", "Calvanex.Auth.Views.AuthUser.IndexPage")]
         [InlineData("Internship", "/Calvanex.Internship/Views/Internship/Index.aspx", "Calvanex.Internship.Views.Internship.IndexPage")]
         [InlineData("Subdivisions", "/Calvanex.Subdivisions/Views/Subdivision/List.aspx", "Calvanex.Subdivisions.Views.Subdivision.ListPage")]
         [InlineData("ShowIncident", "/Calvanex.ShowIncident/Views/ShowIncident/Index.aspx", "Calvanex.ShowIncident.Views.ShowIncident.IndexPage")]
