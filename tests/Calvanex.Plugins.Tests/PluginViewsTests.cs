@@ -23,9 +23,23 @@ namespace Calvanex.Plugins.Tests
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
         [InlineData("Auth", "/Calvanex.Auth/Views/AuthUser/Index.aspx", "Calvanex.Auth.Views.AuthUser.IndexPage")]
+        [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
+        [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
+        [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
+        [InlineData("Placements", "/Calvanex.Placements/Views/Placement/Edit.ascx", "Calvanex.Placements.Views.Placement.EditUserControl")]
+        [InlineData("BriefingsSchedule", "/Calvanex.BriefingsSchedule/Views/Schedule/Index.aspx", "Calvanex.BriefingsSchedule.Views.Schedule.IndexPage")]
+        [InlineData("LmsIntegration", "/Calvanex.LmsIntegration/Views/LmsIntegrationSettings/Index.aspx", "Calvanex.LmsIntegration.Views.LmsIntegrationSettings.IndexPage")]
+        [InlineData("Prepare", "/Calvanex.Prepare/Views/StHome/Index.aspx", "Calvanex.Prepare.Views.StHome.IndexPage")]
+        [InlineData("Test", "/Calvanex.Test/Views/Exam/Prepare.aspx", "Calvanex.Test.Views.Exam.PreparePage")]
+        [InlineData("Splash", "/Calvanex.Splash/Views/Splash/Index.aspx", "Calvanex.Splash.Views.Splash.IndexPage")]
+        [InlineData("Exam", "/Calvanex.Exam/Views/Test/Test.aspx", "Calvanex.Exam.Views.Test.TestPage")]
         [InlineData("Internship", "/Calvanex.Internship/Views/Internship/Index.aspx", "Calvanex.Internship.Views.Internship.IndexPage")]
         [InlineData("Subdivisions", "/Calvanex.Subdivisions/Views/Subdivision/List.aspx", "Calvanex.Subdivisions.Views.Subdivision.ListPage")]
         [InlineData("ShowIncident", "/Calvanex.ShowIncident/Views/ShowIncident/Index.aspx", "Calvanex.ShowIncident.Views.ShowIncident.IndexPage")]
+        [InlineData("CoursesCreator", "/Calvanex.CoursesCreator/Views/CreateCourse/Index.aspx", "Calvanex.CoursesCreator.Views.CreateCourse.IndexPage")]
+        [InlineData("CoursesManager", "/Calvanex.CoursesManager/Views/GeneratorTests/Index.aspx", "Calvanex.CoursesManager.Views.GeneratorTests.IndexPage")]
+        [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
+        [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

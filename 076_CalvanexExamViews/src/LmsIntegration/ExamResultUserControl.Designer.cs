@@ -758,7 +758,7 @@ namespace Calvanex.Exam.Views.LmsIntegration {
                Html.Table(new TableOptions
          {
              TableData = Model.RealModel.TableData, 
-             BodyTemplateEngine = TemplateEngines.Doht, 
+             BodyTemplateEngine = TemplateEngines.DoT, 
              Sorting = false,
              Paging=false,
              Columns = new[]
@@ -771,7 +771,7 @@ namespace Calvanex.Exam.Views.LmsIntegration {
                    TemplateId = "answer-result"
                 }
              }
-         }, htmlAttibutes: new {id = "test-results"});
+         }, htmlAttributes: new {id = "test-results"});
             
             #line default
             #line hidden

@@ -39,6 +39,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
         public static string Description {
             get {
                 return ResourceManager.GetString("Description", resourceCulture);
@@ -54,6 +60,12 @@ namespace Calvanex.I18N.Domain {
         public static string ExamEndDate {
             get {
                 return ResourceManager.GetString("ExamEndDate", resourceCulture);
+            }
+        }
+
+        public static string FriendlyName {
+            get {
+                return ResourceManager.GetString("FriendlyName", resourceCulture);
             }
         }
 
@@ -86,10 +98,94 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
-        
+
         public static string Select {
             get {
                 return ResourceManager.GetString("Select", resourceCulture);
+            }
+        }
+
+        public static string TitleTreeDialog {
+            get {
+                return ResourceManager.GetString("TitleTreeDialog", resourceCulture);
+            }
+        }
+
+        public static string AllowExam {
+            get {
+                return ResourceManager.GetString("AllowExam", resourceCulture);
+            }
+        }
+
+        public static string AllowExamPreparation {
+            get {
+                return ResourceManager.GetString("AllowExamPreparation", resourceCulture);
+            }
+        }
+
+        public static string AuthSchemes {
+            get {
+                return ResourceManager.GetString("AuthSchemes", resourceCulture);
+            }
+        }
+
+        public static string ChooseGroupBtn {
+            get {
+                return ResourceManager.GetString("ChooseGroupBtn", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExam {
+            get {
+                return ResourceManager.GetString("DurationOfExam", resourceCulture);
+            }
+        }
+
+        public static string DurationOfExamShort {
+            get {
+                return ResourceManager.GetString("DurationOfExamShort", resourceCulture);
+            }
+        }
+
+        public static string ExamPeriod {
+            get {
+                return ResourceManager.GetString("ExamPeriod", resourceCulture);
+            }
+        }
+
+        public static string IsEmployeeVerificationRequired {
+            get {
+                return ResourceManager.GetString("IsEmployeeVerificationRequired", resourceCulture);
+            }
+        }
+
+        public static string ParentGroup {
+            get {
+                return ResourceManager.GetString("ParentGroup", resourceCulture);
+            }
+        }
+
+        public static string RequireConfirmationPersonalData {
+            get {
+                return ResourceManager.GetString("RequireConfirmationPersonalData", resourceCulture);
+            }
+        }
+
+        public static string RequireConsentProcessingPersonalData {
+            get {
+                return ResourceManager.GetString("RequireConsentProcessingPersonalData", resourceCulture);
+            }
+        }
+
+        public static string ResponsibleEmail {
+            get {
+                return ResourceManager.GetString("ResponsibleEmail", resourceCulture);
+            }
+        }
+
+        public static string SortingOrder {
+            get {
+                return ResourceManager.GetString("SortingOrder", resourceCulture);
             }
         }
     }

@@ -93,9 +93,21 @@ namespace Calvanex.I18N.Domain {
             }
         }
 
+        public static string Profiles {
+            get {
+                return ResourceManager.GetString("Profiles", resourceCulture);
+            }
+        }
+
         public static string RandomAnswersOrder {
             get {
                 return ResourceManager.GetString("RandomAnswersOrder", resourceCulture);
+            }
+        }
+
+        public static string Tooltip {
+            get {
+                return ResourceManager.GetString("Tooltip", resourceCulture);
             }
         }
 
