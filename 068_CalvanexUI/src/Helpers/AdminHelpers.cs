@@ -113,16 +113,6 @@ namespace Calvanex.UI.Helpers {
     public static void RenderIEBanner(this HtmlHelper html, bool isAdminPage = true) {
     }
 
-    /// <summary>
-    /// The value with its backslashes and quotes escaped, to stand inside a JavaScript string literal.
-    /// </summary>
-    public static string ReplaceQuotesAndBackslashes(string value) {
-      if (value == null)
-        return null;
-
-      return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
-    }
-
     private static bool IsNeedBanner(int subscriptionDays) {
       var daysToWarning = 30;
 

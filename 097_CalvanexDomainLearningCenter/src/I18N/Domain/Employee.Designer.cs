@@ -152,7 +152,7 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
-        
+
         public static string ProcessingPersonalDataConfirmedTextDefault {
             get {
                 return ResourceManager.GetString("ProcessingPersonalDataConfirmedTextDefault", resourceCulture);

@@ -116,5 +116,6 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("UILocale", resourceCulture);
             }
         }
+        
     }
 }
