@@ -374,13 +374,13 @@ namespace Calvanex.UI.Helpers
 
     public class ColumnOptions
     {
-        public ColumnOptions(string name, string caption = null, string width = null, bool enableSorting = true, string headerClass = null)
+        public ColumnOptions(string name, string caption = null, string width = null, bool sortable = true, string headerClass = null)
         {
             Name = name;
             // A null caption falls back to the column name.
             Caption = caption ?? name;
             Width = width;
-            EnableSorting = enableSorting;
+            EnableSorting = sortable;
             HeaderClass = headerClass;
         }
 

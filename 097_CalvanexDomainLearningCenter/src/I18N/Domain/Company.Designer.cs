@@ -50,5 +50,23 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Name", resourceCulture);
             }
         }
+
+        public static string INN {
+            get {
+                return ResourceManager.GetString("INN", resourceCulture);
+            }
+        }
+
+        public static string Address {
+            get {
+                return ResourceManager.GetString("Address", resourceCulture);
+            }
+        }
+
+        public static string RosMinTrudApiKeyTooltip {
+            get {
+                return ResourceManager.GetString("RosMinTrudApiKeyTooltip", resourceCulture);
+            }
+        }
     }
 }
