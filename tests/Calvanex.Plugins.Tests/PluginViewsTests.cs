@@ -51,6 +51,8 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
         [InlineData("LocalClusterManagement", "/Calvanex.LocalClusterManagement/Views/LocalClusterManagement/Index.aspx", "Calvanex.LocalClusterManagement.Views.LocalClusterManagement.IndexPage")]
         [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
+        [InlineData("Companies", "/Calvanex.Companies/Views/Company/Index.aspx", "Calvanex.Companies.Views.Company.IndexPage")]
+        [InlineData("Professions", "/Calvanex.Professions/Views/Profession/Index.aspx", "Calvanex.Professions.Views.Profession.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
