@@ -41,6 +41,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
         [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         [InlineData("ReportGenerator", "/Calvanex.ReportGenerator/Views/Private/Model.ascx", "Calvanex.ReportGenerator.Views.Private.ModelUserControl")]
+        [InlineData("ReportManager", "/Calvanex.ReportManager/Views/ReportManager/Index.ascx", "Calvanex.ReportManager.Views.ReportManager.IndexUserControl")]
         [InlineData("Results", "/Calvanex.Results/Views/Results/WorkerInfoDialog.ascx", "Calvanex.Results.Views.Results.WorkerInfoDialogUserControl")]
         [InlineData("Appointments", "/Calvanex.Appointments/Views/Appointment/Index.aspx", "Calvanex.Appointments.Views.Appointment.IndexPage")]
         [InlineData("Activity", "/Calvanex.Activity/Views/Report/Report.aspx", "Calvanex.Activity.Views.Report.ReportPage")]
@@ -53,6 +54,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
         [InlineData("Companies", "/Calvanex.Companies/Views/Company/Index.aspx", "Calvanex.Companies.Views.Company.IndexPage")]
         [InlineData("Professions", "/Calvanex.Professions/Views/Profession/Index.aspx", "Calvanex.Professions.Views.Profession.IndexPage")]
+        [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
