@@ -867,16 +867,6 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
-        public static string Company {
-            get {
-                return ResourceManager.GetString("Company", resourceCulture);
-            }
-        }
         
-        public static string Profile {
-            get {
-                return ResourceManager.GetString("Profile", resourceCulture);
-            }
-        }
     }
 }
