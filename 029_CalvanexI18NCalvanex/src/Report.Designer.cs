@@ -123,6 +123,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string ProtocolNumbers {
+            get {
+                return ResourceManager.GetString("ProtocolNumbers", resourceCulture);
+            }
+        }
+
         public static string Result {
             get {
                 return ResourceManager.GetString("Result", resourceCulture);
