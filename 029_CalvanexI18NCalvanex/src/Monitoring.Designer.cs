@@ -866,7 +866,6 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("ChooseProfile", resourceCulture);
             }
         }
-        
-        
+
     }
 }
