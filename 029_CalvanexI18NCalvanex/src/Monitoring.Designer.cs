@@ -860,5 +860,12 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("NoStreamSelected", resourceCulture);
             }
         }
+        
+        public static string ChooseProfile {
+            get {
+                return ResourceManager.GetString("ChooseProfile", resourceCulture);
+            }
+        }
+
     }
 }

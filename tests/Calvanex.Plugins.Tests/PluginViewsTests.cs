@@ -22,6 +22,7 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Auth", "/Calvanex.Auth/Views/AuthUser/Index.aspx", "Calvanex.Auth.Views.AuthUser.IndexPage")]
         [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
         [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
         [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
@@ -49,6 +50,10 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Groups", "/Calvanex.Groups/Views/Group/Index.aspx", "Calvanex.Groups.Views.Group.IndexPage")]
         [InlineData("Profile", "/Calvanex.Profile/Views/ManageProfile/Index.aspx", "Calvanex.Profile.Views.ManageProfile.IndexPage")]
         [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
+        [InlineData("LocalClusterManagement", "/Calvanex.LocalClusterManagement/Views/LocalClusterManagement/Index.aspx", "Calvanex.LocalClusterManagement.Views.LocalClusterManagement.IndexPage")]
+        [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
+        [InlineData("Companies", "/Calvanex.Companies/Views/Company/Index.aspx", "Calvanex.Companies.Views.Company.IndexPage")]
+        [InlineData("Professions", "/Calvanex.Professions/Views/Profession/Index.aspx", "Calvanex.Professions.Views.Profession.IndexPage")]
         [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         [InlineData("PreshiftBriefing", "/Calvanex.PreshiftBriefing/Views/PreshiftBriefing/EnterNumber.aspx", "Calvanex.PreshiftBriefing.Views.PreshiftBriefing.EnterNumberPage")]
         [InlineData("ShowInstruction", "/Calvanex.ShowInstruction/Views/ShowBriefing/Index.aspx", "Calvanex.ShowInstruction.Views.ShowBriefing.IndexPage")]
