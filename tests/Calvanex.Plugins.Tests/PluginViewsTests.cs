@@ -58,6 +58,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("PreshiftBriefing", "/Calvanex.PreshiftBriefing/Views/PreshiftBriefing/EnterNumber.aspx", "Calvanex.PreshiftBriefing.Views.PreshiftBriefing.EnterNumberPage")]
         [InlineData("ShowInstruction", "/Calvanex.ShowInstruction/Views/ShowBriefing/Index.aspx", "Calvanex.ShowInstruction.Views.ShowBriefing.IndexPage")]
         [InlineData("Cabinet", "/Calvanex.Cabinet/Views/Cabinet/Briefings.aspx", "Calvanex.Cabinet.Views.Cabinet.BriefingsPage")]
+        [InlineData("Briefing.Intro", "/Calvanex.Briefing.Intro/Views/View/Select.aspx", "Calvanex.Briefing.Intro.Views.View.SelectPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

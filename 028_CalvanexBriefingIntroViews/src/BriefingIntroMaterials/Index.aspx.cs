@@ -15,7 +15,6 @@ namespace Calvanex.Briefing.Intro.Views.BriefingIntroMaterials
     using Calvanex.Briefing.Intro.ViewModels;
     using Calvanex.Core.Mvc;
     using Calvanex.I18N.Calvanex.BriefingIntro;
-    using Calvanex.UI.Controls;
     using Calvanex.UI.Helpers;
     using Calvanex.UI.LearningCenter.Helpers;
 

@@ -3,6 +3,7 @@ namespace Calvanex.Briefing.Intro.Views.BriefingIntroSettings
     using System;
     using System.Collections.Generic;
     using System.Web;
+    using System.Web.Mvc.Html;
 
     /// <summary>
     /// Renders the intro briefing settings form into the briefing master page. It covers the

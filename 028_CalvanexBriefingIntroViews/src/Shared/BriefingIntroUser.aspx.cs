@@ -16,7 +16,7 @@ namespace Calvanex.Briefing.Intro.Views.Shared {
     /// <summary>
     /// BriefingIntroUserMasterPage
     /// </summary>
-    [CompilerGlobalScopeAttribute()]
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class BriefingIntroUserMasterPage : Calvanex.Core.Mvc.CalvanexViewMasterPage {
         
         /// <summary>
