@@ -47,6 +47,15 @@ namespace Calvanex.Briefing.Domain.NotPersisted {
         /// <summary>
         /// Unscheduled briefing with test
         /// </summary>
-        UnscheduledInstructionSetWithTest = 8
+        UnscheduledInstructionSetWithTest = 8,
+
+        /// <summary>
+        /// The kinds the worker's briefing dialogs post as BriefingType: by profession, by chosen
+        /// instructions, by chosen instructions with an examination, directed by chosen instructions.
+        /// </summary>
+        Profession,
+        Instruction,
+        Examination,
+        DirectedByInstructions
     }
 }
