@@ -47,6 +47,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Companies", "/Calvanex.Companies/Views/Company/Index.aspx", "Calvanex.Companies.Views.Company.IndexPage")]
         [InlineData("Professions", "/Calvanex.Professions/Views/Profession/Index.aspx", "Calvanex.Professions.Views.Profession.IndexPage")]
         [InlineData("Workers", "/Calvanex.Workers/Views/Worker/Index.aspx", "Calvanex.Workers.Views.Worker.IndexPage")]
+        [InlineData("Programs", "/Calvanex.Programs/Views/Incidents/Index.aspx", "Calvanex.Programs.Views.Incidents.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
