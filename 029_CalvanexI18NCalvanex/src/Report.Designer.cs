@@ -111,6 +111,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string NoItemSelected {
+            get {
+                return ResourceManager.GetString("NoItemSelected", resourceCulture);
+            }
+        }
+        
         public static string NoPrintExamSelected {
             get {
                 return ResourceManager.GetString("NoPrintExamSelected", resourceCulture);
@@ -123,6 +129,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string ProtocolNumbers {
+            get {
+                return ResourceManager.GetString("ProtocolNumbers", resourceCulture);
+            }
+        }
+
         public static string Result {
             get {
                 return ResourceManager.GetString("Result", resourceCulture);

@@ -22,6 +22,7 @@ namespace Calvanex.Plugins.Tests
 
         [Theory]
         [InlineData("Debug", "/Calvanex.Debug/Views/DebugHeaders/Index.aspx", "Calvanex.Debug.Views.DebugHeaders.IndexPage")]
+        [InlineData("Auth", "/Calvanex.Auth/Views/AuthUser/Index.aspx", "Calvanex.Auth.Views.AuthUser.IndexPage")]
         [InlineData("Analytics", "/Calvanex.Analytics/Views/AnswerStatistics/QuestionsStatistics.aspx", "Calvanex.Analytics.Views.AnswerStatistics.QuestionsStatisticsPage")]
         [InlineData("Instructors", "/Calvanex.Instructors/Views/Instructors/Edit.ascx", "Calvanex.Instructors.Views.Instructors.EditUserControl")]
         [InlineData("AdvertsSchedule", "/Calvanex.AdvertsSchedule/Views/Advert/Index.aspx", "Calvanex.AdvertsSchedule.Views.Advert.IndexPage")]
@@ -40,14 +41,22 @@ namespace Calvanex.Plugins.Tests
         [InlineData("MaterialsManagement", "/Calvanex.MaterialsManagement/Views/ScormCourses/Index.aspx", "Calvanex.MaterialsManagement.Views.ScormCourses.IndexPage")]
         [InlineData("Normative", "/Calvanex.Normative/Views/NormativeTest/Index.aspx", "Calvanex.Normative.Views.NormativeTest.IndexPage")]
         [InlineData("ReportGenerator", "/Calvanex.ReportGenerator/Views/Private/Model.ascx", "Calvanex.ReportGenerator.Views.Private.ModelUserControl")]
+        [InlineData("ReportManager", "/Calvanex.ReportManager/Views/ReportManager/Index.ascx", "Calvanex.ReportManager.Views.ReportManager.IndexUserControl")]
         [InlineData("Results", "/Calvanex.Results/Views/Results/WorkerInfoDialog.ascx", "Calvanex.Results.Views.Results.WorkerInfoDialogUserControl")]
         [InlineData("Appointments", "/Calvanex.Appointments/Views/Appointment/Index.aspx", "Calvanex.Appointments.Views.Appointment.IndexPage")]
         [InlineData("Activity", "/Calvanex.Activity/Views/Report/Report.aspx", "Calvanex.Activity.Views.Report.ReportPage")]
         [InlineData("Competition", "/Calvanex.Competition/Views/CompetitionSettings/CompetitionSettingsForm.ascx", "Calvanex.Competition.Views.CompetitionSettings.CompetitionSettingsFormUserControl")]
+        [InlineData("StudyFlows", "/Calvanex.StudyFlows/Views/StudyFlow/Index.aspx", "Calvanex.StudyFlows.Views.StudyFlow.IndexPage")]
+        [InlineData("Groups", "/Calvanex.Groups/Views/Group/Index.aspx", "Calvanex.Groups.Views.Group.IndexPage")]
+        [InlineData("Profile", "/Calvanex.Profile/Views/ManageProfile/Index.aspx", "Calvanex.Profile.Views.ManageProfile.IndexPage")]
+        [InlineData("Monitoring", "/Calvanex.Monitoring/Views/Monitoring/Index.aspx", "Calvanex.Monitoring.Views.Monitoring.IndexPage")]
+        [InlineData("LocalClusterManagement", "/Calvanex.LocalClusterManagement/Views/LocalClusterManagement/Index.aspx", "Calvanex.LocalClusterManagement.Views.LocalClusterManagement.IndexPage")]
+        [InlineData("ServerManagement", "/Calvanex.ServerManagement/Views/SmtpSettings/Index.aspx", "Calvanex.ServerManagement.Views.SmtpSettings.IndexPage")]
         [InlineData("Companies", "/Calvanex.Companies/Views/Company/Index.aspx", "Calvanex.Companies.Views.Company.IndexPage")]
         [InlineData("Professions", "/Calvanex.Professions/Views/Profession/Index.aspx", "Calvanex.Professions.Views.Profession.IndexPage")]
         [InlineData("Workers", "/Calvanex.Workers/Views/Worker/Index.aspx", "Calvanex.Workers.Views.Worker.IndexPage")]
         [InlineData("Programs", "/Calvanex.Programs/Views/Incidents/Index.aspx", "Calvanex.Programs.Views.Incidents.IndexPage")]
+        [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
