@@ -470,5 +470,23 @@ namespace Calvanex.I18N.Calvanex {
                 return ResourceManager.GetString("Year", resourceCulture);
             }
         }
+
+        public static string ExamAreas {
+            get {
+                return ResourceManager.GetString("ExamAreas", resourceCulture);
+            }
+        }
+
+        public static string ExamAreasSelect {
+            get {
+                return ResourceManager.GetString("ExamAreasSelect", resourceCulture);
+            }
+        }
+
+        public static string RegistryNumberTitle2 {
+            get {
+                return ResourceManager.GetString("RegistryNumberTitle2", resourceCulture);
+            }
+        }
     }
 }

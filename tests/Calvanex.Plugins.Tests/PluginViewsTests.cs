@@ -57,6 +57,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Workers", "/Calvanex.Workers/Views/Worker/Index.aspx", "Calvanex.Workers.Views.Worker.IndexPage")]
         [InlineData("Programs", "/Calvanex.Programs/Views/Incidents/Index.aspx", "Calvanex.Programs.Views.Incidents.IndexPage")]
         [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
+        [InlineData("Archive", "/Calvanex.Archive/Views/Archive/Reports.aspx", "Calvanex.Archive.Views.Archive.ReportsPage")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

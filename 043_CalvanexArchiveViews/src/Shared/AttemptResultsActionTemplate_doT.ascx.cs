@@ -10,6 +10,8 @@ namespace Calvanex.Archive.Views.Shared {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
+    using Calvanex.UI.Helpers;
+    using Calvanex.UI.LearningCenter.Helpers;
     
     
     /// <summary>

@@ -10,6 +10,7 @@ namespace Calvanex.Archive.Views.Shared {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
+    using Calvanex.UI.Helpers;
     
     
     /// <summary>

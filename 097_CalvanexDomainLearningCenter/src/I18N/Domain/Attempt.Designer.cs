@@ -122,5 +122,23 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("Ticket", resourceCulture);
             }
         }
+
+        public static string NotPassedV2 {
+            get {
+                return ResourceManager.GetString("NotPassedV2", resourceCulture);
+            }
+        }
+
+        public static string PassedV2 {
+            get {
+                return ResourceManager.GetString("PassedV2", resourceCulture);
+            }
+        }
+
+        public static string SeePhoto {
+            get {
+                return ResourceManager.GetString("SeePhoto", resourceCulture);
+            }
+        }
     }
 }

@@ -116,6 +116,12 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("UILocale", resourceCulture);
             }
         }
+
+        public static string ExamArea {
+            get {
+                return ResourceManager.GetString("ExamArea", resourceCulture);
+            }
+        }
         
     }
 }
