@@ -111,6 +111,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string NoItemSelected {
+            get {
+                return ResourceManager.GetString("NoItemSelected", resourceCulture);
+            }
+        }
+        
         public static string NoPrintExamSelected {
             get {
                 return ResourceManager.GetString("NoPrintExamSelected", resourceCulture);
@@ -123,6 +129,12 @@ namespace Calvanex.I18N.Calvanex {
             }
         }
         
+        public static string ProtocolNumbers {
+            get {
+                return ResourceManager.GetString("ProtocolNumbers", resourceCulture);
+            }
+        }
+
         public static string Result {
             get {
                 return ResourceManager.GetString("Result", resourceCulture);
@@ -456,6 +468,24 @@ namespace Calvanex.I18N.Calvanex {
         public static string Year {
             get {
                 return ResourceManager.GetString("Year", resourceCulture);
+            }
+        }
+
+        public static string ExamAreas {
+            get {
+                return ResourceManager.GetString("ExamAreas", resourceCulture);
+            }
+        }
+
+        public static string ExamAreasSelect {
+            get {
+                return ResourceManager.GetString("ExamAreasSelect", resourceCulture);
+            }
+        }
+
+        public static string RegistryNumberTitle2 {
+            get {
+                return ResourceManager.GetString("RegistryNumberTitle2", resourceCulture);
             }
         }
     }
