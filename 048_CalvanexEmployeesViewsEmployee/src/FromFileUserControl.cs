@@ -13,20 +13,14 @@ namespace Calvanex.Employees.Views.Employee {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using System.Web.Mvc.UI;
-    using Microsoft.Web.Mvc;
     using System.Collections.Generic;
     using FluentNHibernate.Conventions;
     using Calvanex;
     using Calvanex.Core;
     using Calvanex.Core.Mvc;
-    using Calvanex.Core.Mvc.Ajax;
-    using Calvanex.Core.Mvc.Factories;
     using Calvanex.Domain;
     using Calvanex.I18N;
-    using Calvanex.LAD.Operations;
     using Calvanex.UI;
-    using Calvanex.UI.Extensions;
     using CalvanexStaticStrings = global::Calvanex.I18N.Calvanex;
     
     

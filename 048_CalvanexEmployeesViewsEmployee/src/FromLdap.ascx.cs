@@ -364,7 +364,7 @@ Html.ScrollingTab(new ScrollingTabOptions
 __output.Write("\n    });\n</script>");
 }
         
-        private void __BuildControlTree(@global::Calvanex.Employees.Views.Employee.FromLdapUserControl __ctrl) {
+        private void __BuildControlTree(global::Calvanex.Employees.Views.Employee.FromLdapUserControl __ctrl) {
             // Output comes from __RenderTree instead of child controls.
             __ctrl.SetRenderMethodDelegate(new global::System.Web.UI.RenderMethod(this.__RenderTree));
         }

@@ -12,7 +12,6 @@ namespace Calvanex.Employees.Views.Employee {
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using Calvanex.Core.Mvc;
-    using Calvanex.Employees.Controllers;
     using Calvanex.Employees.ViewModels;
     using Calvanex.UI.LearningCenter.Helpers;
 

@@ -48,7 +48,6 @@ namespace Calvanex.Employees.Views.Employee {
     #line 1 "..\..\Employee\Print.aspx"
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "14.0.0.0")]
-    [global::System.Web.UI.PageVirtualPathAttribute("~/Views/Employee/Print.aspx")]
     public class PrintPage : CalvanexViewPage<EmployeePrintViewModel>, System.Web.SessionState.IRequiresSessionState, System.Web.IHttpHandler {
 
         #line hidden

@@ -2,7 +2,6 @@
 
 namespace Calvanex.Employees.Views.Employee {
     #line 1 "..\..\Employee\Transfer.ascx"
-    using LinqKit;
     
     #line default
     #line hidden
@@ -31,14 +30,12 @@ namespace Calvanex.Employees.Views.Employee {
     
     
     #line 3 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Core.Phone.Html;
     
     #line default
     #line hidden
     
     
     #line 4 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Core.Extensions;
     
     #line default
     #line hidden
@@ -59,21 +56,18 @@ namespace Calvanex.Employees.Views.Employee {
     
     
     #line 8 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Domain.Catalogue.Roles.Operations;
     
     #line default
     #line hidden
     
     
     #line 9 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Domain.Catalogue.Services;
     
     #line default
     #line hidden
     
     
     #line 10 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Domain.LearningCenter.Entities.Query;
     
     #line default
     #line hidden
@@ -88,21 +82,18 @@ namespace Calvanex.Employees.Views.Employee {
     
     
     #line 12 "..\..\Employee\Transfer.ascx"
-    using Calvanex.UI.LearningCenter.Mvc;
     
     #line default
     #line hidden
     
     
     #line 13 "..\..\Employee\Transfer.ascx"
-    using Calvanex.UI.Options;
     
     #line default
     #line hidden
     
     
     #line 14 "..\..\Employee\Transfer.ascx"
-    using Calvanex.UI.Views.Tree;
     
     #line default
     #line hidden
@@ -124,7 +115,6 @@ namespace Calvanex.Employees.Views.Employee {
     
     
     #line 6 "..\..\Employee\Transfer.ascx"
-    using Calvanex.Core.Mvc.Tree;
     
     #line default
     #line hidden
@@ -133,7 +123,6 @@ namespace Calvanex.Employees.Views.Employee {
     
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "14.0.0.0")]
-    [global::System.Web.UI.PageVirtualPathAttribute("~/Views/Employee/Transfer.ascx")]
     public class TransferUserControl : CalvanexViewUserControl<EmployeeTransferViewModel> {
         
         #line hidden

@@ -58,6 +58,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Programs", "/Calvanex.Programs/Views/Incidents/Index.aspx", "Calvanex.Programs.Views.Incidents.IndexPage")]
         [InlineData("ShiftBriefing", "/Calvanex.ShiftBriefing/Views/Shift/Index.aspx", "Calvanex.ShiftBriefing.Views.Shift.IndexPage")]
         [InlineData("Archive", "/Calvanex.Archive/Views/Archive/Reports.aspx", "Calvanex.Archive.Views.Archive.ReportsPage")]
+        [InlineData("Employees", "/Calvanex.Employees/Views/Employee/Edit.ascx", "Calvanex.Employees.Views.Employee.EditUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);

@@ -101,5 +101,11 @@ namespace Calvanex.I18N.Core {
                 return ResourceManager.GetString("WrongPin", resourceCulture);
             }
         }
+
+        public static string SelectFromList {
+            get {
+                return ResourceManager.GetString("SelectFromList", resourceCulture);
+            }
+        }
     }
 }

@@ -93,6 +93,10 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		public virtual String AdditionalProperty_4 { get; set; }
 		public virtual Int32? LdapSchemeId { get; set; }
 		public virtual Boolean IsAbsent { get; set; }
+		/// <summary>
+		/// Why the employee is absent, as the Employee/Edit form edits it.
+		/// </summary>
+		public virtual String AbsentReason { get; set; }
 		public virtual Boolean BlockExam { get; set; }
 		public virtual Boolean BlockExamPreparation { get; set; }
 		public virtual Boolean IsVerified { get; set; }

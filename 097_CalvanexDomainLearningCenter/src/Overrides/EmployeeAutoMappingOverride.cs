@@ -19,6 +19,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
             mapping.HasManyToMany(e => e.Profiles).Table("Employee___Profile").ParentKeyColumn("EmployeeId").ChildKeyColumn("ProfileId").Inverse();
             mapping.HasManyToMany(e => e.Appointments).Table("Appointment___Employee").ParentKeyColumn("EmployeeId").ChildKeyColumn("AppointmentId").Inverse();
             mapping.HasManyToMany(e => e.StudyFlows).Table("Studyflow___Employee").ParentKeyColumn("EmployeeId").ChildKeyColumn("StudyflowId").Inverse();
+            // The employee table has no column for it.
+            mapping.IgnoreProperty(e => e.AbsentReason);
         }
     }
 }

@@ -28,6 +28,26 @@ namespace Calvanex.UI.LearningCenter.Helpers
         }
 
         /// <summary>
+        /// A vertical tab strip (ul.tabs of li.tab, each with its data-index and the anchor of its
+        /// section, which the page's script scrolls to): the active tab is marked "active", a hidden
+        /// one "hidden".
+        /// </summary>
+        public static void VerticalTabs(this HtmlHelper html, IEnumerable<TabAnchorItem> tabs)
+        {
+            var builder = new StringBuilder();
+            builder.Append("<ul class=\"tabs\">");
+            foreach (var tab in tabs)
+            {
+                builder.Append($"<li class=\"tab{(tab.IsActive ? " active" : string.Empty)}{(tab.IsHidden ? " hidden" : string.Empty)}\" data-index=\"{tab.Index}\"");
+                builder.Append($" anchor=\"{HttpUtility.HtmlAttributeEncode(tab.Anchor)}\">");
+                builder.Append($"<i class=\"{HttpUtility.HtmlAttributeEncode(tab.IconClass)}\"></i>");
+                builder.Append($"<span>{HttpUtility.HtmlEncode(tab.Title)}</span></li>");
+            }
+            builder.Append("</ul>");
+            html.ViewContext.Writer.WriteLine(builder.ToString());
+        }
+
+        /// <summary>
         /// The script that switches the tabs: a click on a tab makes it the active one, shows the
         /// tab-block of its data-index and calls its loader function, if the page defines it.
         /// </summary>

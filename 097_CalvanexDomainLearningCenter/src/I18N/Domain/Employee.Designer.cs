@@ -170,5 +170,23 @@ namespace Calvanex.I18N.Domain {
                 return ResourceManager.GetString("ProcessingPersonalDataPolicyUrlText", resourceCulture);
             }
         }
+
+        public static string FullName {
+            get {
+                return ResourceManager.GetString("FullName", resourceCulture);
+            }
+        }
+
+        public static string NameOfGroup {
+            get {
+                return ResourceManager.GetString("NameOfGroup", resourceCulture);
+            }
+        }
+
+        public static string Placement {
+            get {
+                return ResourceManager.GetString("Placement", resourceCulture);
+            }
+        }
     }
 }
