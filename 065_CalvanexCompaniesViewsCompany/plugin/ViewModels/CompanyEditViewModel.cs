@@ -1,3 +1,5 @@
+using Calvanex.Domain.LearningCenter.Entities;
+
 namespace Calvanex.Companies.ViewModels
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace Calvanex.Companies.ViewModels
     /// </summary>
     public class CompanyEditViewModel
     {
-        public CompanyViewModel Company { get; set; }
+        public Company Company { get; set; }
 
         public string ProfilesList { get; set; }
     }

@@ -30,6 +30,21 @@ namespace Calvanex.Domain.LearningCenter.Entities
         /// </summary>
         public virtual ICollection<Profile> Profiles { get; set; } = new List<Profile>();
 
+        /// <summary>
+        /// The company's address, as the Company/Edit form edits it.
+        /// </summary>
+        public virtual String Address { get; set; }
+
+        /// <summary>
+        /// The company's description, as the Company/Edit form edits it.
+        /// </summary>
+        public virtual String Description { get; set; }
+
+        /// <summary>
+        /// The company's key of the labour ministry's registry, as the Company/Edit form edits it.
+        /// </summary>
+        public virtual String RosMinTrudApiKey { get; set; }
+
         #endregion
 
         public override string ToString() {

@@ -10,6 +10,10 @@ namespace Calvanex.Domain.LearningCenter.Overrides
         {
             // The link table the schema initializer's and the reports' SQL name.
             mapping.HasManyToMany(c => c.Profiles).Table("Company___Profile").ParentKeyColumn("CompanyId").ChildKeyColumn("ProfileId");
+            // The company table has no columns for them.
+            mapping.IgnoreProperty(c => c.Address);
+            mapping.IgnoreProperty(c => c.Description);
+            mapping.IgnoreProperty(c => c.RosMinTrudApiKey);
         }
     }
 }
