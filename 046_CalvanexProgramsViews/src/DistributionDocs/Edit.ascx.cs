@@ -4,6 +4,6 @@ using System.Web.Mvc;
 
 namespace Calvanex.Programs.Views.DistributionDocs 
 {
-    public class EditUserControl : ViewUserControl<DistributionDocsEditViewModel>
+    public partial class EditUserControl : ViewUserControl<DistributionDocsEditViewModel>
     { }
 }
