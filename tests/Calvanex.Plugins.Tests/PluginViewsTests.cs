@@ -62,6 +62,7 @@ namespace Calvanex.Plugins.Tests
         [InlineData("Cabinet", "/Calvanex.Cabinet/Views/Cabinet/Briefings.aspx", "Calvanex.Cabinet.Views.Cabinet.BriefingsPage")]
         [InlineData("Briefing.Intro", "/Calvanex.Briefing.Intro/Views/View/Select.aspx", "Calvanex.Briefing.Intro.Views.View.SelectPage")]
         [InlineData("Archive", "/Calvanex.Archive/Views/Archive/Reports.aspx", "Calvanex.Archive.Views.Archive.ReportsPage")]
+        [InlineData("Employees", "/Calvanex.Employees/Views/Employee/Edit.ascx", "Calvanex.Employees.Views.Employee.EditUserControl")]
         public void InstalledPlugin_IsLoadedAndItsViewsRegistered(string plugin, string path, string viewType)
         {
             var module = _program.Plugin(plugin);
