@@ -88,7 +88,10 @@ namespace Calvanex.Core
 
             var modAssemblyPath = Path.Combine(PlatformPaths.Default.Modules, moduleName, moduleName + ".dll");
 
-            ResolveEventHandler resolveHandler = (sender, args) => Assembly.Load(args.Name);
+            // A reflection-only load takes its references reflection-only too: from the ASP.NET domain's
+            // bin, which holds every assembly that domain resolves (a plugin's views reference the module's
+            // assemblies and other plugins' from their own folders), else by name.
+            ResolveEventHandler resolveHandler = (sender, args) => ReflectionOnlyLoad(args.Name, compiledDir);
             AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += resolveHandler;
 
             var moduleAssembly = PModule.LoadEclAssemblyReflectionOnly(modAssemblyPath);
@@ -99,6 +102,13 @@ namespace Calvanex.Core
                 CreateViewCompiled(appView, compiledDir);
 
             AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve -= resolveHandler;
+        }
+
+        private static Assembly ReflectionOnlyLoad(string name, string binDir)
+        {
+            var file = Path.Combine(binDir, new AssemblyName(name).Name + ".dll");
+            return AppDomain.CurrentDomain.ReflectionOnlyGetAssemblies().FirstOrDefault(a => a.FullName == name)
+                ?? (File.Exists(file) ? Assembly.ReflectionOnlyLoadFrom(file) : Assembly.ReflectionOnlyLoad(name));
         }
 
         public void EnsureCompiledRequirements()
