@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Calvanex.Domain.Exam.Entities.Pseudo;
 
 namespace Calvanex.Exam.ViewModels
 {
@@ -24,5 +26,13 @@ namespace Calvanex.Exam.ViewModels
         public string ClientId { get; set; }
 
         public string ClientVersion { get; set; }
+
+        public ExamPassedMaterials PassedMaterials { get; set; }
+
+        public ICollection<string> RequiredCoursesCodes { get; set; }
+
+        public ICollection<string> PassedCourseCodesWithoutVersion { get; set; }
+
+        public string ProfileActivationMessage { get; set; }
     }
 }

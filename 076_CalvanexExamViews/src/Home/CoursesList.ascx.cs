@@ -6,7 +6,7 @@ namespace Calvanex.Exam.Views.Home
     /// <summary>
     /// Страница, отображающая список курсов
     /// </summary>
-    public class CoursesListUserControl : CalvanexViewUserControl<HomeIndexViewModel>
+    public partial class CoursesListUserControl : CalvanexViewUserControl<HomeIndexViewModel>
     {
     }
 }
