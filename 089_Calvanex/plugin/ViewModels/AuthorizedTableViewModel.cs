@@ -1,3 +1,5 @@
+using Calvanex.Domain.LearningCenter.Entities;
+
 namespace Calvanex.Competition.ViewModels
 {
     /// <summary>
@@ -5,5 +7,12 @@ namespace Calvanex.Competition.ViewModels
     /// </summary>
     public class AuthorizedTableViewModel
     {
+        public string ErrorMessage { get; set; }
+
+        public bool IsTrainingMaterial { get; set; }
+
+        public CompetitionType CompetitionType { get; set; }
+
+        public CompetitionTableViewModel Table { get; set; }
     }
 }

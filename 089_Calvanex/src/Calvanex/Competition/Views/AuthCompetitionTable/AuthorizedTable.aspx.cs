@@ -6,9 +6,10 @@ using Calvanex.Domain.LearningCenter.Entities;
 namespace Calvanex.Competition.Views.AuthCompetitionTable
 {
     /// <summary>
-    /// Only sets the page's Model type to AuthorizedTableViewModel; rendering lives in markup.
+    /// Only sets the page's Model type to AuthorizedTableViewModel; its compiled form is beside the markup
+    /// (Views/AuthCompetitionTable/AuthorizedTable.aspx.generated.cs).
     /// </summary>
-    public class AuthorizedTablePage : CalvanexViewPage<AuthorizedTableViewModel>
+    public partial class AuthorizedTablePage : CalvanexViewPage<AuthorizedTableViewModel>
     {
     }
 }
