@@ -1,3 +1,5 @@
+using Calvanex.Domain.LearningCenter.Entities;
+
 namespace Calvanex.Appointments.ViewModels
 {
     /// <summary>
@@ -5,5 +7,8 @@ namespace Calvanex.Appointments.ViewModels
     /// </summary>
     public class AppointmentEditViewModel
     {
+        public Appointment Appointment { get; set; }
+
+        public string ProfilesList { get; set; }
     }
 }

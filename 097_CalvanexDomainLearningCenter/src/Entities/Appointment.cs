@@ -37,6 +37,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 		[StringLength(300, ErrorMessageResourceType = typeof(I18N.PlatformShared), ErrorMessageResourceName = "StringLengthInvalid")]
 		public virtual String Name { get; set; }
 
+		/// <summary>
+		/// The appointment's description, as the Appointment/Edit form edits it.
+		/// </summary>
+		public virtual String Description { get; set; }
+
 
 		#region IPermanent Members
 

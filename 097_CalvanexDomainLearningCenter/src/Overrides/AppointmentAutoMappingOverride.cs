@@ -11,6 +11,8 @@ namespace Calvanex.Domain.LearningCenter.Overrides
             // The link tables the schema initializer's and the reports' SQL name.
             mapping.HasManyToMany(a => a.Employees).Table("Appointment___Employee").ParentKeyColumn("AppointmentId").ChildKeyColumn("EmployeeId");
             mapping.HasManyToMany(a => a.Profiles).Table("Appointment___Profile").ParentKeyColumn("AppointmentId").ChildKeyColumn("ProfileId");
+            // The appointment table has no column for it.
+            mapping.IgnoreProperty(a => a.Description);
         }
     }
 }
