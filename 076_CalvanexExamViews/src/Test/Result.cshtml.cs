@@ -9,7 +9,7 @@ namespace Calvanex.Exam.Views.Test
     /// <summary>
     /// IRequiresSessionState is a marker that gives this page read-write session state access.
     /// </summary>
-    public class ResultPage: IntegratableViewPage<TestResultsViewModel>,  IRequiresSessionState
+    public partial class ResultPage: IntegratableViewPage<TestResultsViewModel>,  IRequiresSessionState
     {
     }
 }
