@@ -6,5 +6,17 @@ namespace Calvanex.Briefing.Intro.ViewModels
     public class ReportViewModel
     {
         public bool AllowGenerateReport { get; set; }
+
+        public string InstructorName { get; set; }
+
+        public string Company { get; set; }
+
+        public string CompanySubdivisionForBriefing { get; set; }
+
+        public bool AllEntities { get; set; }
+
+        public int? RangeBegin { get; set; }
+
+        public int? RangeEnd { get; set; }
     }
 }

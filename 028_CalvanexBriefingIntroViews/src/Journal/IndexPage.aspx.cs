@@ -10,7 +10,7 @@ namespace Calvanex.Briefing.Intro.Views.Journal
     /// Typed to ReportViewModel; the markup shows the report form only when AllowGenerateReport is
     /// set.
     /// </summary>
-    public class IndexPage : CalvanexViewPage<ReportViewModel>
+    public partial class IndexPage : CalvanexViewPage<ReportViewModel>
     {
     }
 }

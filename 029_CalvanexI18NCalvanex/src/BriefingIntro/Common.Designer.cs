@@ -36,6 +36,24 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string AllResults {
+            get {
+                return ResourceManager.GetString("AllResults", resourceCulture);
+            }
+        }
+
+        public static string Appointment {
+            get {
+                return ResourceManager.GetString("Appointment", resourceCulture);
+            }
+        }
+
+        public static string AuthEvidence {
+            get {
+                return ResourceManager.GetString("AuthEvidence", resourceCulture);
+            }
+        }
+
         public static string BirthDate {
             get {
                 return ResourceManager.GetString("BirthDate", resourceCulture);
@@ -48,15 +66,39 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string BriefingBeginDate {
+            get {
+                return ResourceManager.GetString("BriefingBeginDate", resourceCulture);
+            }
+        }
+
         public static string BriefingCommonSettings {
             get {
                 return ResourceManager.GetString("BriefingCommonSettings", resourceCulture);
             }
         }
 
+        public static string BriefingDate {
+            get {
+                return ResourceManager.GetString("BriefingDate", resourceCulture);
+            }
+        }
+
+        public static string BriefingDateText {
+            get {
+                return ResourceManager.GetString("BriefingDateText", resourceCulture);
+            }
+        }
+
         public static string BriefingDisabled {
             get {
                 return ResourceManager.GetString("BriefingDisabled", resourceCulture);
+            }
+        }
+
+        public static string BriefingEndDate {
+            get {
+                return ResourceManager.GetString("BriefingEndDate", resourceCulture);
             }
         }
 
@@ -72,9 +114,69 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string BriefingInfo {
+            get {
+                return ResourceManager.GetString("BriefingInfo", resourceCulture);
+            }
+        }
+
         public static string BriefingMaterialsSettings {
             get {
                 return ResourceManager.GetString("BriefingMaterialsSettings", resourceCulture);
+            }
+        }
+
+        public static string BriefingName {
+            get {
+                return ResourceManager.GetString("BriefingName", resourceCulture);
+            }
+        }
+
+        public static string BriefingReportCompany {
+            get {
+                return ResourceManager.GetString("BriefingReportCompany", resourceCulture);
+            }
+        }
+
+        public static string BriefingReportCompanySubdivision {
+            get {
+                return ResourceManager.GetString("BriefingReportCompanySubdivision", resourceCulture);
+            }
+        }
+
+        public static string BriefingReportInstructorName {
+            get {
+                return ResourceManager.GetString("BriefingReportInstructorName", resourceCulture);
+            }
+        }
+
+        public static string BriefingText {
+            get {
+                return ResourceManager.GetString("BriefingText", resourceCulture);
+            }
+        }
+
+        public static string BriefingsSuccessfullyDeleted {
+            get {
+                return ResourceManager.GetString("BriefingsSuccessfullyDeleted", resourceCulture);
+            }
+        }
+
+        public static string Clear {
+            get {
+                return ResourceManager.GetString("Clear", resourceCulture);
+            }
+        }
+
+        public static string Company {
+            get {
+                return ResourceManager.GetString("Company", resourceCulture);
+            }
+        }
+
+        public static string ConfirmMassDelete {
+            get {
+                return ResourceManager.GetString("ConfirmMassDelete", resourceCulture);
             }
         }
 
@@ -87,6 +189,12 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
         public static string ConfirmTitle {
             get {
                 return ResourceManager.GetString("ConfirmTitle", resourceCulture);
+            }
+        }
+
+        public static string Delete {
+            get {
+                return ResourceManager.GetString("Delete", resourceCulture);
             }
         }
 
@@ -126,9 +234,33 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string GenerateButton {
+            get {
+                return ResourceManager.GetString("GenerateButton", resourceCulture);
+            }
+        }
+
+        public static string HireDate {
+            get {
+                return ResourceManager.GetString("HireDate", resourceCulture);
+            }
+        }
+
         public static string IsLearnt {
             get {
                 return ResourceManager.GetString("IsLearnt", resourceCulture);
+            }
+        }
+
+        public static string Journal {
+            get {
+                return ResourceManager.GetString("Journal", resourceCulture);
+            }
+        }
+
+        public static string Month {
+            get {
+                return ResourceManager.GetString("Month", resourceCulture);
             }
         }
 
@@ -138,9 +270,45 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string NoBriefingsSelected {
+            get {
+                return ResourceManager.GetString("NoBriefingsSelected", resourceCulture);
+            }
+        }
+
+        public static string Number {
+            get {
+                return ResourceManager.GetString("Number", resourceCulture);
+            }
+        }
+
         public static string PageTitle {
             get {
                 return ResourceManager.GetString("PageTitle", resourceCulture);
+            }
+        }
+
+        public static string PeriodBegin {
+            get {
+                return ResourceManager.GetString("PeriodBegin", resourceCulture);
+            }
+        }
+
+        public static string PeriodEnd {
+            get {
+                return ResourceManager.GetString("PeriodEnd", resourceCulture);
+            }
+        }
+
+        public static string Placement {
+            get {
+                return ResourceManager.GetString("Placement", resourceCulture);
+            }
+        }
+
+        public static string ResultEvidence {
+            get {
+                return ResourceManager.GetString("ResultEvidence", resourceCulture);
             }
         }
 
@@ -150,15 +318,45 @@ namespace Calvanex.I18N.Calvanex.BriefingIntro {
             }
         }
 
+        public static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
+
         public static string SelectTitle {
             get {
                 return ResourceManager.GetString("SelectTitle", resourceCulture);
             }
         }
 
+        public static string Subdivision {
+            get {
+                return ResourceManager.GetString("Subdivision", resourceCulture);
+            }
+        }
+
+        public static string Template {
+            get {
+                return ResourceManager.GetString("Template", resourceCulture);
+            }
+        }
+
         public static string Title {
             get {
                 return ResourceManager.GetString("Title", resourceCulture);
+            }
+        }
+
+        public static string Week {
+            get {
+                return ResourceManager.GetString("Week", resourceCulture);
+            }
+        }
+
+        public static string Year {
+            get {
+                return ResourceManager.GetString("Year", resourceCulture);
             }
         }
     }
