@@ -62,7 +62,7 @@ namespace Calvanex.Plugins.Tests
         /// The ASP.NET application folder and path of the installed module, as the program's runner
         /// hosts it, for the pages that read their configuration when they are created.
         /// </summary>
-        public void HostAspNetApplication()
+        private void HostAspNetApplication()
         {
             AppDomain.CurrentDomain.SetData(".appPath", Path.Combine(Root, "modules", "Calvanex") + Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
