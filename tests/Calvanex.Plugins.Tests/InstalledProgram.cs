@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,8 +8,6 @@ using System.Web;
 using System.Web.Hosting;
 using System.Web.Mvc;
 using System.Web.Routing;
-using System.Web.UI;
-using System.Xml.Linq;
 using Calvanex.Core;
 using Calvanex.Core.Mvc;
 using Calvanex.Domain.Catalogue.OrmLite;
@@ -75,15 +72,12 @@ namespace Calvanex.Plugins.Tests
         /// is not in the repository, would be): a page's master page is found through the precompilation
         /// files, written by the program's FileGenerator as CalvanexRunner writes them before ASP.NET starts,
         /// and reads its settings from the module's tables (NHibernate's export of its mappings) and the
-        /// catalogue's (OrmLiteCatalogueSchemaInitializer).
+        /// catalogue's (OrmLiteCatalogueSchemaInitializer); the routes are mapped as the program's start maps them.
         /// </summary>
-        public string Render(string path, object model, string masterPath = null)
+        public string Render(string path, object model)
         {
             if (!_hosted)
             {
-                new XElement("preserve", new XAttribute("resultType", 3), new XAttribute("virtualPath", ContentsMasterPage.VirtualPath),
-                    new XAttribute("assembly", typeof(ContentsMasterPage).Assembly.GetName().Name), new XAttribute("type", typeof(ContentsMasterPage).FullName))
-                    .Save(Path.Combine(Root, "modules", "Calvanex", "bin", "ContentsMasterPage.compiled"));
                 HostAspNetApplication();
 #pragma warning disable 612, 618
                 AppDomain.CurrentDomain.AppendPrivatePath("bin");
@@ -93,6 +87,8 @@ namespace Calvanex.Plugins.Tests
                 new OrmLiteCatalogueSchemaInitializer().CreateSchema(new PostgreSqlConnectionFactoryFactory(), false);
                 ViewEngines.Engines.Clear();
                 ViewEngines.Engines.Add(new CalvanexViewEngine());
+                ControllerBuilder.Current.SetControllerFactory(new CalvanexControllerFactory());
+                CalvanexApplication.RegisterRoutes(Module, RouteTable.Routes);
                 _hosted = true;
             }
 
@@ -104,31 +100,9 @@ namespace Calvanex.Plugins.Tests
             route.Values["controller"] = segments[3];
             route.Values["action"] = Path.GetFileNameWithoutExtension(path);
             var controllerContext = new ControllerContext(new HttpContextWrapper(http), route, PluginController(segments[1], segments[3]));
-            var view = new CalvanexCompiledView(controllerContext, path, masterPath);
+            var view = new CalvanexCompiledView(controllerContext, path, null);
             view.Render(new ViewContext(controllerContext, view, new ViewDataDictionary(model), new TempDataDictionary(), output), output);
             return output.ToString();
-        }
-
-        /// <summary>
-        /// A master page of the test's own, given to a page the way the view engine gives a controller's master
-        /// name: it writes each content template of the page after a comment naming its placeholder. For the
-        /// pages on the admin layout, whose navigation asks the program's role provider for the user's roles
-        /// (a role manager the installed web.config does not configure).
-        /// </summary>
-        public class ContentsMasterPage : MasterPage
-        {
-            public const string VirtualPath = "/Views/Shared/Contents.master";
-
-            protected override void Render(HtmlTextWriter writer)
-            {
-                foreach (DictionaryEntry content in ContentTemplates)
-                {
-                    var container = new Control();
-                    ((ITemplate)content.Value).InstantiateIn(container);
-                    writer.Write("<!--" + content.Key + "-->");
-                    container.RenderControl(writer);
-                }
-            }
         }
 
         private static Controller PluginController(string plugin, string name)

@@ -6,7 +6,6 @@ using Calvanex.Activity.ViewModels;
 using Calvanex.Appointments.ViewModels;
 using Calvanex.Competition.ViewModels;
 using Calvanex.Core;
-using Calvanex.Core.Mvc;
 using Calvanex.Core.Routing;
 using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.LearningCenter.Entities;
@@ -58,16 +57,12 @@ namespace Calvanex.Plugins.Tests
         }
 
         /// <summary>
-        /// The child actions' controllers and the default route, as CalvanexApplication.OnApplicationStart
-        /// registers the module's.
+        /// The child actions' controllers, as the main module's area that CalvanexApplication.OnApplicationStart
+        /// registers.
         /// </summary>
         private static void RegisterChildActions()
         {
-            if (AreasTable.Areas.ContainsKey("*"))
-                return;
             AreasTable.Areas.Add("*", new CalvanexArea("*", RouteTable.Routes, new[] { typeof(CompetitionSettingsController), typeof(BriefingIntroReportManagerController), typeof(ProtocolManagerController) }));
-            ControllerBuilder.Current.SetControllerFactory(new CalvanexControllerFactory());
-            RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Home", action = "Index", id = UrlParameter.Optional });
         }
 
         [Fact]
@@ -147,11 +142,10 @@ namespace Calvanex.Plugins.Tests
         [Fact]
         public void CompetitionResults_ShowsThePrintLinkAndResultsTable()
         {
-            var html = _program.Render("/Calvanex.Competition/Views/CompetitionTable/GetResults.aspx", null, InstalledProgram.ContentsMasterPage.VirtualPath);
+            var html = _program.Render("/Calvanex.Competition/Views/CompetitionTable/GetResults.aspx", null);
 
             Assert.Contains("<div class=\"print-block\" style=\"height: 19px;\">", html);
             Assert.Contains("<div class=\"icon icon-print\"></div>", html);
-            Assert.Contains("<!--Calvanex_Competition_Content-->", html);
         }
 
         [Fact]
@@ -159,7 +153,7 @@ namespace Calvanex.Plugins.Tests
         {
             RegisterChildActions();
 
-            var html = _program.Render("/Calvanex.Competition/Views/CompetitionSettings/GetSettings.aspx", null, InstalledProgram.ContentsMasterPage.VirtualPath);
+            var html = _program.Render("/Calvanex.Competition/Views/CompetitionSettings/GetSettings.aspx", null);
 
             Assert.Contains("id=\"competitionForm\"", html);
             Assert.Contains("enctype=\"multipart/form-data\"", html);
@@ -169,7 +163,7 @@ namespace Calvanex.Plugins.Tests
         [Fact]
         public void BriefingIntroJournal_ShowsTheJournalTableWithoutTheReportForm()
         {
-            var html = _program.Render("/Calvanex.Briefing.Intro/Views/Journal/Index.aspx", new Calvanex.Briefing.Intro.ViewModels.ReportViewModel { AllowGenerateReport = false }, InstalledProgram.ContentsMasterPage.VirtualPath);
+            var html = _program.Render("/Calvanex.Briefing.Intro/Views/Journal/Index.aspx", new Calvanex.Briefing.Intro.ViewModels.ReportViewModel { AllowGenerateReport = false });
 
             Assert.Contains("<h1>Journal</h1>", html);
             Assert.Contains("id=\"archive-results\"", html);
@@ -185,7 +179,7 @@ namespace Calvanex.Plugins.Tests
             {
                 AllowGenerateReport = true,
                 InstructorName = "Petrov & Sons",
-            }, InstalledProgram.ContentsMasterPage.VirtualPath);
+            });
 
             Assert.Contains("id=\"briefingintro-form\"", html);
             Assert.Contains("<select id=\"report-templates\"></select>", html);
@@ -203,7 +197,7 @@ namespace Calvanex.Plugins.Tests
                 CreateDate = "01.02.2024",
                 Message = "Saved & done",
                 SaveSuccess = true,
-            }, InstalledProgram.ContentsMasterPage.VirtualPath);
+            });
 
             Assert.Contains("ko.observable('Exam board &lt;A&gt;')", html);
             Assert.Contains("$.Calvanex.showSuccess('Saved &amp; done');", html);
@@ -212,14 +206,15 @@ namespace Calvanex.Plugins.Tests
         }
 
         [Fact]
-        public void ActivityLibrary_RendersTheProtocolManager()
+        public void ActivityLibrary_RendersTheProtocolManagerInTheAdminLayout()
         {
             RegisterChildActions();
 
-            var html = _program.Render("/Calvanex.Activity/Views/Report/Library.aspx", null, InstalledProgram.ContentsMasterPage.VirtualPath);
+            var html = _program.Render("/Calvanex.Activity/Views/Report/Library.aspx", null);
 
             Assert.Contains("<div id=\"protocol-manager\"></div>", html);
-            Assert.Contains("<!--Calvanex_Monitoring_Content-->", html);
+            Assert.Contains("<calvanex-notify id=\"notify-calvanex-admin\"", html);
+            Assert.Contains("<div class=\"links\"><a id=\"left-scroll-links\"", html);
         }
 
         [Fact]

@@ -90,22 +90,30 @@ namespace Calvanex.Core
                 .Where(t => !t.IsAbstract && typeof(IController).IsAssignableFrom(t));
             AreasTable.Areas.Add("*", new CalvanexArea("*", RouteTable.Routes, controllers));
 
-            // The /!/ modules and handlers of Web.config answer their paths, not MVC.
-            RouteTable.Routes.IgnoreRoute("!/{*path}");
-            RouteTable.Routes.MapRoute("AuthAdmin", "AuthAdmin/{action}",
-                new { controller = "AuthAdmin", action = "Admin" }).DataTokens["area"] = "Auth";
-            RouteTable.Routes.MapRoute("Prepare_SelectCourse", "Prepare/SelectCourse/{id}",
-                new { controller = "StHome", action = "SelectCourse", id = UrlParameter.Optional }).DataTokens["area"] = "Prepare";
-
-            module.Plugins.RegisterRoutes(AreasTable.Areas, RouteTable.Routes);
-
-            // Last: it matches any path of up to three segments.
-            RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",
-                new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+            RegisterRoutes(module, RouteTable.Routes);
 
             GlobalFilters.Filters.Add(new HandleMvcErrorsAttribute());
 
             new CalvanexAppHost(module.Database, module.Kernel.Resolver.Resolve<IReportEngine>()).Init();
+        }
+
+        /// <summary>
+        /// The module's routes, the plugins' areas with theirs, and the default route last.
+        /// </summary>
+        public static void RegisterRoutes(CalvanexModule module, RouteCollection routes)
+        {
+            // The /!/ modules and handlers of Web.config answer their paths, not MVC.
+            routes.IgnoreRoute("!/{*path}");
+            routes.MapRoute("AuthAdmin", "AuthAdmin/{action}",
+                new { controller = "AuthAdmin", action = "Admin" }).DataTokens["area"] = "Auth";
+            routes.MapRoute("Prepare_SelectCourse", "Prepare/SelectCourse/{id}",
+                new { controller = "StHome", action = "SelectCourse", id = UrlParameter.Optional }).DataTokens["area"] = "Prepare";
+
+            module.Plugins.RegisterRoutes(AreasTable.Areas, routes);
+
+            // Last: it matches any path of up to three segments.
+            routes.MapRoute("Default", "{controller}/{action}/{id}",
+                new { controller = "Home", action = "Index", id = UrlParameter.Optional });
         }
     }
 }
