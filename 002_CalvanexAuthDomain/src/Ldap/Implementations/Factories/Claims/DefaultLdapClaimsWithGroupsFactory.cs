@@ -78,7 +78,7 @@ namespace Calvanex.Auth.Domain.Ldap.Implementations.Factories.Claims
                 {
                     LdapClaim.Groups, new LdapClaim
                     {
-                        StringValueArray = groups.StringValueArray
+                        StringValueArray = groups?.StringValueArray ?? new string[0]
                     }
                 }
             };
