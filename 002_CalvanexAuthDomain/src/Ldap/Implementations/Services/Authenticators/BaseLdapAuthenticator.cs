@@ -50,7 +50,14 @@ public abstract class BaseLdapAuthenticator : ILdapAuthenticator
             throw new UserInvalidCredentialsException($"Unknown login [{login}]");
         }
 
-        await accessor.BindAsync(userLdapEntry.Dn, Security.DecryptPassword(password));
+        string decryptedPassword = Security.DecryptPassword(password);
+
+        if (string.IsNullOrEmpty(decryptedPassword))
+        {
+            throw new UserInvalidCredentialsException($"Empty password for login [{login}]");
+        }
+
+        await accessor.BindAsync(userLdapEntry.Dn, decryptedPassword);
 
         return userLdapEntry;
     }
