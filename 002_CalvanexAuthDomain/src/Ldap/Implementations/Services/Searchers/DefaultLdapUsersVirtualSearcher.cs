@@ -79,6 +79,7 @@ public class DefaultLdapUsersVirtualSearcher : ILdapUsersVirtualSearcher
         // directory is not queried again.
         if (count > 0 && selectedRecordsClaims.Count == 0)
         {
+            response.TotalCount = count;
             return response;
         }
 
