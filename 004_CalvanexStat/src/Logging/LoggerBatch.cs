@@ -40,11 +40,10 @@ public class LoggerBatch : ILoggerBatch
 
             if (batch.Count > 0)
             {
-                _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                 batch.Count = 0;
             }
-            message = batch.ReplaceBatchCount(message);
-            _log.LogError(message + " Ex: [" + exceptionMessage + "]");
+            _log.LogError(batch.ReplaceBatchCount(message) + " Ex: [" + exceptionMessage + "]");
 
             batch.LastException = exceptionMessage;
             batch.LastMessage = message;
