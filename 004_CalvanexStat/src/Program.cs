@@ -114,8 +114,8 @@ else
             log.LogError(
                 $"Unhandled exception while processing {context.Request.Method} {context.Request.Path}{context.Request.QueryString}: [{exceptionMessage}].");
 
-            // The full exception text, including the stack trace, becomes the response body.
-            await context.Response.WriteAsync(exceptionMessage);
+            // The full exception text is only logged; the response body carries a generic message.
+            await context.Response.WriteAsync("An unexpected error occurred.");
         });
     });
 }
