@@ -98,7 +98,7 @@ namespace Calvanex.Docx.Elements
             int padtest;
             if (Padding.StartMargin != null && Padding.StartMargin.Width != null && int.TryParse(Padding.StartMargin.Width.Value, out padtest))
             {
-                result.AppendFormat($" padding-left: {System.Math.Round(padtest / 20 * 1.3)}px;");
+                result.AppendFormat($" padding-left: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
             }
             else
             {
@@ -107,7 +107,7 @@ namespace Calvanex.Docx.Elements
 
             if (Padding.TopMargin != null && Padding.TopMargin.Width != null && int.TryParse(Padding.TopMargin.Width.Value, out padtest))
             {
-                result.AppendFormat($" padding-top: {System.Math.Round(padtest / 20 * 1.3)}px;");
+                result.AppendFormat($" padding-top: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
             }
             else
             {
@@ -116,7 +116,7 @@ namespace Calvanex.Docx.Elements
             
             if (Padding.EndMargin != null && Padding.EndMargin.Width != null && int.TryParse(Padding.EndMargin.Width.Value, out padtest))
             {
-                result.AppendFormat($" padding-right: {System.Math.Round(padtest / 20 * 1.3)}px;");
+                result.AppendFormat($" padding-right: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
             }
             else
             {
@@ -125,7 +125,7 @@ namespace Calvanex.Docx.Elements
             
             if (Padding.BottomMargin != null && Padding.BottomMargin.Width != null && int.TryParse(Padding.BottomMargin.Width.Value, out padtest))
             {
-                result.AppendFormat($" padding-bottom: {System.Math.Round(padtest / 20 * 1.3)}px;");
+                result.AppendFormat($" padding-bottom: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
             }
             else
             {
