@@ -54,9 +54,9 @@ namespace Calvanex.Docx.Factories
                 var isHeight = keyValue[0].Equals("height", StringComparison.OrdinalIgnoreCase);
                 if (isWidth || isHeight)
                 {
-                    // With a null provider the current culture's decimal separator applies, and
+                    // The invariant culture's decimal separator applies, and
                     // AllowDecimalPoint rejects any sign, so negative sizes are ignored.
-                    if (keyValue[1].EndsWith("pt", StringComparison.OrdinalIgnoreCase) && double.TryParse(keyValue[1].Substring(0, keyValue[1].Length - 2), NumberStyles.AllowDecimalPoint, null, out var value))
+                    if (keyValue[1].EndsWith("pt", StringComparison.OrdinalIgnoreCase) && double.TryParse(keyValue[1].Substring(0, keyValue[1].Length - 2), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var value))
                     {
                         if (isWidth)
                         {
@@ -639,11 +639,11 @@ namespace Calvanex.Docx.Factories
         /// <summary>
         /// Supplies start/end margins from the left/right margins, which are taken as dxa
         /// (twentieths of a point; 108 dxa = 5.4 pt). If the left/right margin is absent as well,
-        /// the width value is null.
+        /// no start/end margin is added.
         /// </summary>
         private static void SetStartEndMargin(TableCellMarginDefault tableCellMarginDefault)
         {
-            if (tableCellMarginDefault.StartMargin == null)
+            if (tableCellMarginDefault.StartMargin == null && tableCellMarginDefault.TableCellLeftMargin != null)
             {
                 tableCellMarginDefault.StartMargin = new StartMargin()
                 {
@@ -655,7 +655,7 @@ namespace Calvanex.Docx.Factories
                 };
             }
 
-            if (tableCellMarginDefault.EndMargin == null)
+            if (tableCellMarginDefault.EndMargin == null && tableCellMarginDefault.TableCellRightMargin != null)
             {
                 tableCellMarginDefault.EndMargin = new EndMargin()
                 {
