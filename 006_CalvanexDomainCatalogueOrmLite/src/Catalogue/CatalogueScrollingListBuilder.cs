@@ -24,9 +24,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             {
                 return new List<CatalogueScrollItem>();
             }
-            // The collection returned is this same static list, so each call clears and refills
-            // anything returned by an earlier call.
-            _items.Clear();
+            // Each call fills a new list, so a list returned by an earlier call is left as it was.
+            _items = new List<CatalogueScrollItem>();
             var level = 0;
             foreach (var catalogueContainerBranchDtoWrapper in catalogue.Nodes)
             {
@@ -107,6 +106,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// <summary>
         /// Создает список с простых данных материла из каталога
         /// </summary>
-        private static readonly List<CatalogueScrollItem> _items = new List<CatalogueScrollItem>();
+        [System.ThreadStatic]
+        private static List<CatalogueScrollItem> _items;
     }
 }
