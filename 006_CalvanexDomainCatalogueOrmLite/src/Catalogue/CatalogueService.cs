@@ -99,11 +99,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             {
                 // Without a dot, the code is leading letters, underscores or spaces followed by
                 // three digits. Whatever is left is the version: "ABC1232" gives ("ABC123", 2). No
-                // match gives ("", 0). A bare "ABC123" leaves an empty string, which int.Parse
-                // rejects.
+                // match gives ("", 0). A bare "ABC123" leaves an empty string and gives version
+                // 0.
                 var codePart = _codeRegex.Match(courseNumber).Value;
                 var versionPart = 0;
-                if (!string.IsNullOrWhiteSpace(codePart))
+                if (!string.IsNullOrWhiteSpace(codePart) && courseNumber.Replace(codePart, string.Empty).Length > 0)
                 { versionPart = int.Parse(courseNumber.Replace(codePart, string.Empty)); }
                 return (codePart, versionPart);
             }
@@ -226,8 +226,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             // Returns the number of materials in the subtree and stores each node's own total in
             // MaterialsCount. A node with 3 materials and children holding 2 and 4 gets 9.
             var sum = 0;
+            var parentImgClass = imgClass;
+            var parentBranchName = branchName;
             foreach (var item in catalogue)
             {
+                imgClass = parentImgClass;
+                branchName = parentBranchName;
                 // The image and area name are passed down by value. A matching branch therefore
                 // sets them for its whole subtree but not for its later siblings.
                 if (ExamAreaImageProvider.GetValues().TryGetValue(item.Name, out var classImg))
@@ -321,6 +325,7 @@ FROM (
         AND m.coursesource = 'Commercial'
         AND b.UniqueId = m.materialid
 ) t
+WHERE t.code IS NOT NULL
 ORDER BY code, uploaddate DESC
 ";
             // DISTINCT ON returns one row per code, which keeps ToDictionary from meeting a
