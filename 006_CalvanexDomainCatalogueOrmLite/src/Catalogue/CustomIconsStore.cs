@@ -48,7 +48,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
         /// </summary>
         public void ResizeAndSave(HttpPostedFileBase file, string iconFileName, string oldFileName)
         {
-            var fileExt = Path.GetExtension(file.FileName).Replace(".", "");
+            var fileExt = Path.GetExtension(file.FileName).Replace(".", "").ToLowerInvariant();
             var format = GetImageFormatGuid(fileExt);
             if (format == Guid.Empty && fileExt != "svg")
             {
@@ -83,12 +83,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 }
                 else
                 {
-                    Image image = Image.FromStream(stream);
-                    var bitmap = ResizeImage(image, WidthIcon, HeightIcon);
-                    // The bitmap is saved in the format that matches the upload's extension, so a
-                    // png upload stays png.
-                    bitmap.Save(destinationFilePath, new ImageFormat(format));
-                    bitmap.Dispose();
+                    using (Image image = Image.FromStream(stream))
+                    using (var bitmap = ResizeImage(image, WidthIcon, HeightIcon))
+                    {
+                        // The bitmap is saved in the format that matches the upload's extension, so a
+                        // png upload stays png.
+                        bitmap.Save(destinationFilePath, new ImageFormat(format));
+                    }
                 }
             }
             // The cache is updated only after the file has been written. A failed load or save
