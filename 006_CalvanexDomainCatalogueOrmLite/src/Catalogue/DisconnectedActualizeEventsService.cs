@@ -119,6 +119,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 return new PreparationAdditionalEvent[]{};
             }
 
+            // Without a node, a missing course leaves the events of every node as they are.
+            if (course == null)
+                return new PreparationAdditionalEvent[]{};
+
             // Trainings and courses take their themes from different providers. Both lists are
             // reduced to IPassedMaterialTheme.
             if (course.IsTraining) 
@@ -214,18 +218,18 @@ SELECT pc.profileid
 FROM ""{nodeName}"".profilecourse pc
 JOIN ""{nodeName}"".profile p ON pc.profileid = p.id AND p.autoprerareaditionaleventscreation
 WHERE pc.materialid = '{material.MaterialId}'
-	AND NOT EXISTS (SELECT 1 FROM ""{nodeName}"".additionalevent___profile ap WHERE ap.profileid = pc.profileid)
+	AND NOT EXISTS (SELECT 1 FROM ""{nodeName}"".additionalevent___profile ap WHERE ap.profileid = pc.profileid AND ap.additionaleventid = ANY(@eventIds))
 ";
-            // A profile already linked to any additional event is left out, so repeated runs never
-            // link it a second time.
-            List<int> eventProfiles = db.Query<int>(eventProfileQuery);
+            // A profile already linked to an additional event of this material is left out, so
+            // repeated runs never link it a second time.
+            List<int> eventProfiles = db.Query<int>(eventProfileQuery, new { eventIds = events.Select(e => e.Id).ToArray() });
             #endregion
 
             // Training events are judged only by their first theme. Course events compare themes
             // sorted by ThemeId with IdAndModulesComparer, so the stored theme order does not
             // matter.
             var actualizedEvents = (material.IsTraining
-                ? events.Where(e => e.Settings.MaterialThemes.First().IsNotRequireToPasse == themes.First().IsNotRequireToPasse || 
+                ? events.Where(e => e.Settings.MaterialThemes.First().IsNotRequireToPasse != themes.First().IsNotRequireToPasse || 
                                     !(e.Settings.MaterialThemes.OfType<PrepareTrainingMaterialTheme>().First().IsTrainingHasScorm == themes.OfType<PrepareTrainingMaterialTheme>().First().IsTrainingHasScorm))
                 : events.Where(
                     e =>
@@ -238,7 +242,9 @@ WHERE pc.materialid = '{material.MaterialId}'
             {
                 /*Если есть профили, для которых создается авто доп мероприятите, и нет события, которое учитывает изменения параметра - 
                  создаем новое событие для связанных профилей, не актуализируем безуспешные*/
-                var insertEventsCmd = db.CreateCommand();
+                int eventId;
+                using (var insertEventsCmd = db.CreateCommand())
+                {
                 insertEventsCmd.CommandText = $@"
 INSERT INTO ""{nodeName}"".additionalevent (type, name)
 VALUES (
@@ -247,7 +253,8 @@ VALUES (
 )
 RETURNING ID
 ";
-                int eventId = (int)insertEventsCmd.ExecuteScalar();
+                eventId = (int)insertEventsCmd.ExecuteScalar();
+                }
                 var newEvent = new AdditionalEventShort()
                 {
                     Settings = new AdditionalEventSettings()
