@@ -146,7 +146,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto
             var cmpCrsCode = String.Compare(this.Code, other.Code);
             if (cmpCrsCode != 0) return cmpCrsCode;
             var cmpCrsName = String.Compare(Name, other.Name);
-            return cmpCrsName == 0 ? 1 : cmpCrsName;
+            return cmpCrsName;
         }
     }
 }
