@@ -14,9 +14,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
             using (var db = factory.Create().OpenDbConnection())
             {
-                // Runs even when createNew is false, so stored events and offsets are always
-                // discarded.
-                db.DropAndCreateTables(typeof(EsEvent), typeof(EsOffset));
+                // Creates the tables only when they are missing, so stored events and offsets
+                // are kept.
+                if (db.SqlScalar<bool>("SELECT to_regclass('events') IS NULL", null))
+                    db.DropAndCreateTables(typeof(EsEvent));
+                if (db.SqlScalar<bool>("SELECT to_regclass('offsets') IS NULL", null))
+                    db.DropAndCreateTables(typeof(EsOffset));
             }
         }
     }
