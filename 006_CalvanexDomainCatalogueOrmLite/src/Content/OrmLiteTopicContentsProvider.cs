@@ -186,7 +186,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Content
 			{
 				var facade = _facadeRepository.Load(course.FileName);
 				var trainingPath = "/itrainings/" + reference.Code;
-				if ( facade.CourseDirectory.HasDirectory(trainingPath) )
+				if ( facade != null && facade.CourseDirectory.HasDirectory(trainingPath) )
 				{
 					url = string.Join("/", course.Id, reference.Code, course.Version);
 					return new ContentLink(course.FileName, url, true, false, false, reference.UniqueId, false, false, reference.MaterialNotRequireConfirm);
