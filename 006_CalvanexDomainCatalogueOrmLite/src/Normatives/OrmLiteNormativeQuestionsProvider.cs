@@ -74,7 +74,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             var item = facade.Items.GetById(itemId);
             // Returns null when the item's root id is not among the facade's Items. GetQuestions
             // then yields nothing.
-            if (!facade.Items.Contains(item.Root.Id))
+            if (item == null || !facade.Items.Contains(item.Root.Id))
             {
                 item = null;
             }
