@@ -27,7 +27,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives {
                 return 0;
             }
 
-            return x.Name.CompareTo(y.Name);
+            return string.Compare(x.Name, y.Name);
         }
         #endregion
 
