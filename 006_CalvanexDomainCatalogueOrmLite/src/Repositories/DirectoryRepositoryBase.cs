@@ -196,6 +196,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 						// UpdateNonDefaults writes only fields that differ from their defaults,
 						// here just IsActive. The id comes from a row already scoped to this node.
 						db.UpdateNonDefaults(schemaToUpdate, p => p.Id.Equals(id));
+						entity.IsActive = true;
 					}
 
 					transaction.Commit();
@@ -258,7 +259,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             using (IDbConnection db = ConnectionFactory.OpenDbConnection()) {
                 using (var transaction = db.OpenTransaction()) {
                     var dtos = db.SqlList<TSchema>(query, new {nodeId = userId}).Select(MapEntity).ToList();
-                    int rowsCount = db.SqlScalar<int>(_getTotalQuestionsCountQuery, new { nodeId = userId });
+                    int rowsCount = db.SqlScalar<int>(_getTotalActiveCategoriesCount, new { nodeId = userId });
 					return new EntitiesPage<TEntity>{Entities = dtos, TotalCount = rowsCount};
                 }
             }
