@@ -211,6 +211,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                     newVersion,
                     extension);
 
+                if (!Platform.IsDefaultNodeName(_nodeData.Name))
+                {
+                    newFileName = Path.Combine(_nodeData.Name, newFileName);
+                }
+
                 var newFullFilePath = Path.Combine(CalvanexPaths.Default.Courses, newFileName);
 
                 ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> generator
@@ -237,6 +242,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                     {
                         fileNameToBeGenerated = string.Format("{0}_{1}.{2}.{3}", CourseSource.CreatedByUser, userCourse.UniqueId, i,
                         extension);
+                    }
+
+                    if (!Platform.IsDefaultNodeName(_nodeData.Name))
+                    {
+                        fileNameToBeGenerated = Path.Combine(_nodeData.Name, fileNameToBeGenerated);
                     }
 
                     if (!fileNamesOnDisk.Contains(fileNameToBeGenerated))
