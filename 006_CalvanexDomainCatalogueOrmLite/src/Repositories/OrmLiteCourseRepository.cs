@@ -548,10 +548,10 @@ AND m.CourseSource != 'CreatedByUser'
             
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<Course>(query, new
+                var data = db.Query<SelectCourseByIdDto>(query, new
                 {
                     nodeId = this._nodeData.Id, materialType = MaterialType.Course.ToString(), filter = "%" + filter + "%"
-                });
+                }).Select(MapEntity).ToList();
                 return data;
             }
         }
@@ -563,8 +563,8 @@ AND m.CourseSource != 'CreatedByUser'
             
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<Course>(query.SqlFormat(new SqlInValues(materialIds)), new { nodeId = this._nodeData.Id, 
-                    materialType = MaterialType.Course.ToString() });
+                var data = db.Query<SelectCourseByIdDto>(query.SqlFormat(new SqlInValues(materialIds)), new { nodeId = this._nodeData.Id, 
+                    materialType = MaterialType.Course.ToString() }).Select(MapEntity).ToList();
                 return data;
             }
         }
