@@ -355,7 +355,7 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
 
         /// <summary>
         /// Maps public sort names to column names of the derived table t in GetAll. A SortColumn
-        /// not listed here gets no ORDER BY.
+        /// not listed here is ordered by Id alone.
         /// </summary>
         private readonly Dictionary<string, string> _fieldsMatching = new Dictionary<string, string>()
         {
@@ -505,6 +505,10 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
                 if (this._fieldsMatching.TryGetValue(filter.SortColumn, out sortColumn))
                 {
                     countQuery.Append($" ORDER BY {sortColumn} {sortOption}, Id ");
+                }
+                else
+                {
+                    countQuery.Append($" ORDER BY Id {sortOption}");
                 }
             }
 
