@@ -284,6 +284,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 // Read before the update so the joined fields, such as the ticket count, stay
                 // available. UpdateWith then patches only the edited values.
                 GeneratedFromNormativesMaterialBranchDto result = SelectById(db, id);
+                if (result == null)
+                    throw new KeyNotFoundException($"Branch {id} was not found for the current node.");
                 var dto = new UpdateGeneratedFromNormativesBranchDto
                 {
                     MaterialBranchCode = code,
