@@ -223,6 +223,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		    using (IDbTransaction transaction = db.OpenTransaction())
 		    {
 		        var node = this.SelectByName(db, name);
+		        if (node == null)
+		        {
+		            return;
+		        }
+
 		        DeleteNodeById(db, node.Id);
 		        transaction.Commit();
 
