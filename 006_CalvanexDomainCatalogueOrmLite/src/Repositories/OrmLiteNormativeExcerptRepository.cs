@@ -30,7 +30,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 	/// </summary>
 	public class OrmLiteNormativeExcerptRepository : OrmLiteDeleteOnlyRepository<NormativeExcerpt, Schema.NormativeExcerpt, int>, INormativeExcerptRepository
 	{
-		private const string SelectByTopicIdQuery = @"SELECT e.* FROM NormativeExcerpts e INNER JOIN NormativeExcerptTopics t ON t.ExcerptId = e.Id WHERE t.Id = @topicId";
+		private const string SelectByTopicIdQuery = @"SELECT e.* FROM NormativeExcerpts e INNER JOIN NormativeExcerptTopics t ON t.ExcerptId = e.Id WHERE t.Id = @topicId AND e.NodeId = @nodeId";
 		/// <summary>
 		/// Removes topic questions, then topic percents, then the topics themselves, so child rows
 		/// go before the topics they reference. Each step is limited to the excerpt with id {0} on
@@ -130,7 +130,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		{
 			using (IDbConnection db = this.ConnectionFactory.OpenDbConnection())
 			{
-				return MapEntity(db.Query<Schema.NormativeExcerpt>(SelectByTopicIdQuery, new { topicId }).FirstOrDefault());
+				Schema.NormativeExcerpt row = db.Query<Schema.NormativeExcerpt>(SelectByTopicIdQuery, new { topicId, nodeId = this._node.Id }).FirstOrDefault();
+				return row == null ? null : MapEntity(row);
 			}
 		}
 
@@ -179,7 +180,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 				db.UpdateNonDefaults(new Schema.NormativeExcerpt
 				{
 					Name = excerptName
-				}, (Schema.NormativeExcerpt e) => e.Id == excerptId);
+				}, (Schema.NormativeExcerpt e) => e.Id == excerptId && e.NodeId == _node.Id);
 				transaction.Commit();
 			}
 		}
