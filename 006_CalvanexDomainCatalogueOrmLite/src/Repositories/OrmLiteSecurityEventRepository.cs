@@ -210,17 +210,17 @@ LEFT OUTER JOIN
 
             if (filter.TimeBegin.HasValue)
             {
-                sb.Add("se.timestamp::time > @TimeBegin::time");
-                // The strict > is widened by one second so that the given second itself matches:
-                // 10:00:00 becomes "> 09:59:59".
-                queryParams.Add(nameof(filter.TimeBegin), filter.TimeBegin.Value.Subtract(TimeSpan.FromSeconds(1)).ToString("hh\\:mm\\:ss"));
+                sb.Add("se.timestamp::time >= @TimeBegin::time");
+                // The bound is inclusive so that the given second itself matches:
+                // 10:00:00 becomes ">= 10:00:00".
+                queryParams.Add(nameof(filter.TimeBegin), filter.TimeBegin.Value.ToString("hh\\:mm\\:ss"));
             }
 
             if (filter.TimeEnd.HasValue)
             {
-                sb.Add("se.timestamp::time < @TimeEnd::time");
-                // In the same way, 18:00:00 becomes "< 18:00:01", so events during 18:00:00 match.
-                queryParams.Add(nameof(filter.TimeEnd), filter.TimeEnd.Value.Add(TimeSpan.FromSeconds(1)).ToString("hh\\:mm\\:ss"));
+                sb.Add("date_trunc('second', se.timestamp)::time <= @TimeEnd::time");
+                // In the same way, the whole end second is included, so events during 18:00:00 match.
+                queryParams.Add(nameof(filter.TimeEnd), filter.TimeEnd.Value.ToString("hh\\:mm\\:ss"));
             }
 
             if (filter.EventTypes != null && filter.EventTypes.Any())
@@ -245,7 +245,7 @@ LEFT OUTER JOIN
                 }
                 else
                 {
-                    sb.Add($"(LOWER(se.ipaddress) like(@IpAddress))");
+                    sb.Add($"(LOWER(se.ipaddress) like lower(@IpAddress))");
                     queryParams.Add(nameof(filter.IpAddress), "%" + filter.IpAddress.Trim() + "%");
                 }
             }
