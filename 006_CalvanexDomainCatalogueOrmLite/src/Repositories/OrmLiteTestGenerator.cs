@@ -117,6 +117,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             var courseAreaReference = GetCourseAreaReference(db, branch);
 
             var test = new CourseBasedTest(branch.Name, id, version, courseAreaReference);
+            TestGenerationResult generationInfo;
+            string fileName;
+            try
+            {
             foreach (var testEntry in testEntries)
             {
                 if (!testEntry.IsActive)
@@ -142,17 +146,22 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             // For branch id X and version 3 the name is "Designer_X.3.ecp", placed in the node's
             // courses folder. A node that is not the default also gets its name as a leading
             // folder.
-            string fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.GeneratedByUser, id, version);
+            fileName = string.Format("{0}_{1}.{2}.ecp", CourseSource.GeneratedByUser, id, version);
             fileName = Path.Combine(CalvanexPaths.OfNode(_nodeData.Name).Courses, fileName);
             if(!Platform.IsDefaultNodeName(_nodeData.Name))
                 fileName = Path.Combine(_nodeData.Name, fileName);
 
             // A null TopicsDistributionType falls back to the enum's default value.
             var ticketGenerator = _ticketGeneratorAggregatable.Create(branch, branch.TopicsDistributionType.GetValueOrDefault());
-            var generationInfo = _courseService.GenerateTest(test, fileName, ticketGenerator);
-            // The loaded facades are disposed only after GenerateTest has read them.
-            foreach (var facade in test.Facades.Select(f => f.RealFacade))
-                facade.Dispose();
+            generationInfo = _courseService.GenerateTest(test, fileName, ticketGenerator);
+            }
+            finally
+            {
+                // The loaded facades are disposed after GenerateTest has read them, or when
+                // loading or generation fails.
+                foreach (var facade in test.Facades.Select(f => f.RealFacade))
+                    facade.Dispose();
+            }
             // The ticket count comes from the branch setting and the question count from the
             // generation result.
             var createDto = CreateDto(generationInfo, fileName, branch.TicketsAmount);
