@@ -114,10 +114,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 										 b.Type == BranchType &&
 										 b.UserMaterialBranchCreatorNodeId == NodeData.Id);
 
-				// Copies the current node's activation row to every node that has no row for this
+				// When sharing, copies the current node's activation row to every node that has no row for this
 				// material, with IsTurnedOn set. If the current node has no row, the join is empty
 				// and nothing is inserted. Nodes that already have a row, on or off, are left
 				// unchanged.
+				if (shareState)
 				db.ExecuteSql(
 					(@"INSERT INTO ActiveMaterialsOnNodes " +
 					@"(MaterialUniqueId, ConcreteMaterialId, NodeId, CatalogueType, IsTurnedOn) " +
