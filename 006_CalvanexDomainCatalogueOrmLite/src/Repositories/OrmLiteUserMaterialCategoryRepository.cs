@@ -41,7 +41,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             "UPDATE usermaterialcategories SET name={0}, \"iconfilename\"={1}, parentId={2}, isActive=true WHERE id = {3};";
 
         private readonly string _updateParentCategory =
-            "UPDATE usermaterialcategories SET parentId={0} WHERE id = {1};";
+            "UPDATE usermaterialcategories SET parentId={0} WHERE parentId = {1};";
 
         /// <summary>
         /// Placeholders: {0} node id, {1} sort column, {2} direction, {3} offset, {4} page size.
