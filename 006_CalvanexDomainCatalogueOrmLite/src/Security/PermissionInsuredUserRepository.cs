@@ -137,6 +137,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
 			// The stored user is checked rather than just the id, because the rules depend on its
 			// nodes and permissions.
 			User user = _userRepository.GetById(id);
+			if (user == null)
+				throw new OptimisticLockingException();
 			EnsureCanManage(user);
 			_userRepository.DeleteByIdAndVersion(id, version);
 		}
