@@ -176,7 +176,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
                 var traningCode = Convert.ToString(match.Groups["traningCode"]);
                 // The course package is loaded, and then the training inside it is picked by code.
                 // A null result reaches the 404 check below.
-                material = _facadeRepository.Load(course.FileName).GetTrainingFacadeByCode(traningCode);               
+                material = _facadeRepository.Load(course.FileName)?.GetTrainingFacadeByCode(traningCode);               
             }
             else
             {
@@ -273,6 +273,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
             {
                 result.AsyncWaitHandle.WaitOne();
             }
+
+            _processRequest.EndInvoke(result);
         }
 
         /// <summary>
@@ -386,7 +388,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
             // On concurrent first requests the factory may run more than once, but only one result
             // is stored. Nothing in this class removes entries, so a result stays for the life of
             // the process.
-            return MaterialMapping.GetOrAdd(id, n => _courseRepository.GetById(id));
+            Course course;
+            if (MaterialMapping.TryGetValue(id, out course))
+            {
+                return course;
+            }
+
+            course = _courseRepository.GetById(id);
+            return course == null ? null : MaterialMapping.GetOrAdd(id, course);
         }
     }
 }
