@@ -592,7 +592,7 @@ if (Model.Logins.Count > 0)
 		else
         {
             Html.BriefingSubmit("Перейти к вопросам", new { @class="sidebar-system-button" });
-            Html.BriefingButton("Назад", "javascript: window.history.go(-1);", new { @class = "go-back-button", @id = "sidebar-system-button margin-top-middle show-briefing-btn" }); 
+            Html.BriefingButton("Назад", "javascript: window.history.go(-1);", new { @class = "sidebar-system-button margin-top-middle show-briefing-btn", @id = "go-back-button" }); 
         } 
 }    
 
