@@ -68,13 +68,14 @@ namespace Calvanex.Reporting.Orl
 
         public virtual object GetConstant(string name)
         {
-            // The cache key is the scope dictionary itself, so each loop scope gets its own
-            // constant, and a new EnterForeach starts a new one.
+            // The cache key is the scope dictionary with the name, so each loop scope gets its own
+            // constant per name, and a new EnterForeach starts a new one.
             var currentIterator = _lifetimeStack.Peek();
-            if (!_constantsCache.TryGetValue(currentIterator, out var constant))
+            var key = Tuple.Create(currentIterator, name);
+            if (!_constantsCache.TryGetValue(key, out var constant))
             {
                 constant = new ConstantExpression(name);
-                _constantsCache.Add(currentIterator, constant);
+                _constantsCache.Add(key, constant);
             }
 
             return constant.Compile(this);
@@ -118,7 +119,9 @@ namespace Calvanex.Reporting.Orl
             // This must pair with EnterForeach. Dropping the cached constant stops the finished
             // scope from being held.
             var popped = _lifetimeStack.Pop();
-            _constantsCache.Remove(popped);
+            foreach (var key in _constantsCache.Keys.OfType<Tuple<IDictionary<string, object>, string>>().Where(k => k.Item1 == popped).ToList())
+                _constantsCache.Remove(key);
+            _localCounterCache.Remove(popped);
         }
 
         public void IncrementRows()
