@@ -129,10 +129,11 @@ namespace Calvanex.Reporting.Orl.Expressions
 
                 var chunks = name.Split('.');
                 variable = ResolveFields(variable, chunks);
+                variable = ApplyModification(variable, modName);
             }
 
             if (variable == null)
-                return prefix + name;
+                return Convert.ToString(m.Groups["prefix"]) + name;
 
             args.Add(variable);
             return "@" + (args.Count - 1).ToString();
