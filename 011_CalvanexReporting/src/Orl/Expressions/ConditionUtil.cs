@@ -204,7 +204,7 @@ namespace Calvanex.Reporting.Orl.Expressions
                 value = ResolveFields(value, parts);
             }
 
-            if (value == null) return prefix + name;
+            if (value == null) return Convert.ToString(m.Groups["prefix"]) + name;
             args.Add(value);
             // E.g. "@Age > 18" with Age 30 becomes "@0 > 18", and args gets 30.
             return string.Format("@{0}", args.Count - 1);
