@@ -43,7 +43,7 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         public override string CompileDisplay()
         {
-            var result = Compile(null);
+            var result = typeof(Counter).Equals(_value) ? Name : Compile(null);
             if (Name.Equals("Today", StringComparison.OrdinalIgnoreCase))
             {
                 return string.Format("{0:d}", result);
