@@ -36,7 +36,7 @@ namespace Calvanex.Reporting.Orl.Expressions
                     var method = GetMethod(item, part.Substring(0, part.Length - 2));
                     if (method == null)
                         throw new InvalidOperationException("Undeclared method " + part);
-                    item = method.Invoke(null, new[] { item });
+                    item = method.Invoke(method.IsStatic ? null : item, new[] { item });
                     if (item == null) return null;
                 }
                 else {
