@@ -18,6 +18,6 @@ namespace Calvanex.Reporting.Orl.Expressions
         }
 
         public override string ToString() 
-            => $"[Primitive: ({Value.GetType().Name}) {Value}]";        
+            => $"[Primitive: ({Value?.GetType().Name ?? "null"}) {Value}]";        
     }
 }
