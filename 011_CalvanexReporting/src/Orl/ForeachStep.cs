@@ -182,7 +182,7 @@ namespace Calvanex.Reporting.Orl
 				elementType = GetEnumerableElementType(coll as IEnumerable);
 				if (elementType != null)
 				{
-					var lambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(elementType, typeof(Boolean), condition, new object[] { args });
+					var lambda = System.Linq.Dynamic.DynamicExpression.ParseLambda(elementType, typeof(Boolean), condition, args.ToArray());
 					return CreateFilterEnumerable((IEnumerable)coll, lambda);
 				}
 			}
