@@ -33,7 +33,7 @@ namespace Calvanex.Reporting.Orl
 
         private bool TryGetCollectionType(Type collection, out Type type) {
             type = null;
-            if (typeof(ICollection<>).IsAssignableFrom(collection.GetGenericTypeDefinition()) == false)
+            if (collection.GetInterfaces().Concat(new[] { collection }).Any(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(ICollection<>)) == false)
                 return false;
             type = collection.GetGenericArguments().First();
 
@@ -121,7 +121,8 @@ namespace Calvanex.Reporting.Orl
                         Type collectionType;
                         if (TryGetCollectionType(variable.Type, out collectionType)) {
                             var repo = Repository.Of(collectionType);
-                            value = requestValues.Where(v => v != "0").Select(v => repo.LoadById(int.Parse(v)));
+                            int parsedId;
+                            value = requestValues.Where(v => v != "0" && int.TryParse(v, out parsedId)).Select(v => repo.LoadById(int.Parse(v)));
                         }
                     }
                     orlModel.Values[variable.Name] = value;
