@@ -272,7 +272,7 @@ namespace Calvanex.Reporting.Orl
                 else
                 {
                     if (orlModel.Values.ContainsKey("AttemptQuestionTasks")) //Выписка из протокола
-                        orlModel.ScheduleModel.KnowledgeControlSchedule = (string[])orlModel.Values["KnowledgeControlSchedule"];
+                        orlModel.ScheduleModel.KnowledgeControlSchedule = (string[])orlModel.Values["AttemptQuestionTasks"];
 
                     if (orlModel.Values.ContainsKey("KnowledgeControlSchedule")) //Отчет по графику контроля знаний
                         orlModel.ScheduleModel.KnowledgeControlSchedule = (string[])orlModel.Values["KnowledgeControlSchedule"];
@@ -446,9 +446,10 @@ namespace Calvanex.Reporting.Orl
                     else orlModel.ProtocolModel.GroupIds = orlModel.ProtocolModel.GroupIdsForUser;
                 }
                 var studyFlowGuid = Guid.Empty;
-                // Here the study flow string is parsed as one Guid. An unparsable value gives an
-                // empty list rather than an error.
-                orlModel.ProtocolModel.StudyFlowIds = Guid.TryParse(orlModel.ProtocolModel.StudyFlowIdString, out studyFlowGuid) ? new List<Guid> { studyFlowGuid } : new List<Guid>();
+                // Here the study flow string is split on "#*#" and each part parsed as a Guid. An
+                // unparsable part is skipped rather than raising an error.
+                orlModel.ProtocolModel.StudyFlowIds = string.IsNullOrWhiteSpace(orlModel.ProtocolModel.StudyFlowIdString) ? new List<Guid>()
+                    : orlModel.ProtocolModel.StudyFlowIdString.Split(new[] { "#*#" }, StringSplitOptions.RemoveEmptyEntries).Where(s => Guid.TryParse(s, out studyFlowGuid)).Select(Guid.Parse).ToList();
                 if (orlModel.ProtocolModel.StudyFlowIdsForUser != null && orlModel.ProtocolModel.StudyFlowIdsForUser.Any())
                 {
                     if (orlModel.ProtocolModel.StudyFlowIds.Any())
@@ -500,11 +501,12 @@ namespace Calvanex.Reporting.Orl
                 else
                     a.AttemptTypes = new List<AttemptType> { AttemptType.Exam, AttemptType.ProfTrening, AttemptType.PracticalTask };
 
-                // An explicit group string replaces the user's groups here instead of being
-                // intersected with them. The user's groups apply only when no groups are chosen.
+                // An explicit group string is intersected with the user's groups when the user has
+                // any. The user's groups apply when no groups are chosen or none of them is allowed.
                 a.GroupIds = string.IsNullOrEmpty(orlModel.ProtocolModel.GroupIdsString)
                 ? orlModel.ProtocolModel.GroupIdsForUser
-                : orlModel.ProtocolModel.GroupIdsString.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                : FilterDataService.GetIntersectedIds(orlModel.ProtocolModel.GroupIdsForUser,
+                    orlModel.ProtocolModel.GroupIdsString.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()).ToList();
                 if (!string.IsNullOrEmpty(orlModel.ProtocolModel.ProfileIdsString))
                 {
                     a.ProfileIds = orlModel.ProtocolModel.ProfileIdsString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
