@@ -70,7 +70,7 @@ namespace Calvanex.Reporting.Orl
                 //write current cell to xml
                 writer.WriteStartElement("Cell", childCell.Name.Namespace.NamespaceName);
                 foreach (var attr in childCell.Attributes())
-                    writer.WriteAttributeString(OrlParser.NamespaceDict[attr.Name.Namespace.NamespaceName], attr.Name.LocalName,null, attr.Value);
+                    WriteCellAttribute(writer, attr);
                 
                 var s = Statements[j].ExecuteString(ctx, childCell);
                 if (s != null)
@@ -79,7 +79,7 @@ namespace Calvanex.Reporting.Orl
                     var data = childCell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"));
                     writer.WriteStartElement("Data", data.Name.Namespace.NamespaceName);
                     foreach (var at in data.Attributes())
-                        writer.WriteAttributeString(OrlParser.NamespaceDict[at.Name.Namespace.NamespaceName], at.Name.LocalName, null, at.Value);
+                        WriteCellAttribute(writer, at);
 
                     writer.WriteValue(s);
                     writer.WriteEndElement();
@@ -124,6 +124,17 @@ namespace Calvanex.Reporting.Orl
                    Statements.Count(st => st is ForeachStatementBase || st is EndStatement) == columnsCount;
         }
 
+
+        private static void WriteCellAttribute(System.Xml.XmlWriter writer, XAttribute attr)
+        {
+            if (attr.IsNamespaceDeclaration)
+                return;
+            string prefix;
+            if (OrlParser.NamespaceDict.TryGetValue(attr.Name.NamespaceName, out prefix))
+                writer.WriteAttributeString(prefix, attr.Name.LocalName, null, attr.Value);
+            else
+                writer.WriteAttributeString(attr.Name.LocalName, attr.Name.NamespaceName, attr.Value);
+        }
 
         public XElement Row { get; private set; }
         public IList<OrlStatement> Statements { get { return _statements.Value; } }
