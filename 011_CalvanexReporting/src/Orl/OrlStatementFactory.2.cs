@@ -64,9 +64,9 @@ namespace Calvanex.Reporting.Orl
         private string GetValue(XElement cell) {
             var data = cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"));
             if (data == null) return null;
-            var text = data.Nodes().Where(n => n.NodeType == System.Xml.XmlNodeType.Text).SingleOrDefault() as XText;
-            if (text == null) return null;
-            return text.Value.Trim();
+            var texts = data.Nodes().Where(n => n.NodeType == System.Xml.XmlNodeType.Text).Cast<XText>().ToList();
+            if (texts.Count == 0) return null;
+            return string.Concat(texts.Select(t => t.Value)).Trim();
         }
 
         private bool TryParseStatementParts(string text, out string name, out string args, out string condition) {
@@ -81,6 +81,7 @@ namespace Calvanex.Reporting.Orl
             if (name == null) return false;
             var statementArgs = Convert.ToString(match.Groups["args"]);
             if (string.IsNullOrEmpty(statementArgs) == false) args = statementArgs.Trim('(', ')');
+            else args = string.Empty;
             var statementCondition = Convert.ToString(match.Groups["condition"]);
             if (string.IsNullOrEmpty(statementCondition) == false) condition = statementCondition.TrimStart(':');
             return true;
