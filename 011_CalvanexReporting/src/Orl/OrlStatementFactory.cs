@@ -134,8 +134,8 @@ namespace Calvanex.Reporting.Orl
             if (data == null)
                 return null;
 
-            // SingleOrDefault throws when Data has more than one direct text node.
-            var firstTextNode = data.Nodes().Where(n => n.NodeType == XmlNodeType.Text).SingleOrDefault() as XText;
+            // When Data has more than one direct text node, the first one is used.
+            var firstTextNode = data.Nodes().Where(n => n.NodeType == XmlNodeType.Text).FirstOrDefault() as XText;
 
             if (firstTextNode == null)
                 return null;
@@ -195,8 +195,8 @@ namespace Calvanex.Reporting.Orl
             if (collection == null)
             {
                 collection = CreateValueExpression(parts[0]);
-                // A $constant cannot be iterated.
-                if (collection is ConstantExpression)
+                // A $constant, or text that is no value expression, cannot be iterated.
+                if (collection == null || collection is ConstantExpression)
                     return CreateConstantCellStatement(row.Elements(XName.Get("Cell", "urn:schemas-microsoft-com:office:spreadsheet")).First());
             }
 
@@ -534,7 +534,7 @@ namespace Calvanex.Reporting.Orl
             DeclarationStatementMode declareMode = DeclarationStatementMode.None;
             if (variableMatch.Success)
             {
-                string[] byMode = Convert.ToString(variableMatch.Groups["mode"])?.Split(new char[] { '.' });
+                string[] byMode = Convert.ToString(variableMatch.Groups["mode"])?.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                 if (variableType.EndsWith("[]"))
                 {
                     if (byMode?.Any() == true)
