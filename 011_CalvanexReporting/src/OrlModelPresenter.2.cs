@@ -127,7 +127,6 @@ namespace Calvanex.Reporting
             writer.Write("$('#report-field-{0}').combobox()", count - 1);
             writer.Write("})");
             writer.Write("</script>");
-            writer.Write("</td></tr>");
         }
 
         protected virtual void RenderCheckBoxList(TextWriter writer, IVariableDeclaration variable, Type type, int count)
