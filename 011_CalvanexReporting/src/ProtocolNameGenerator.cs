@@ -38,7 +38,7 @@ namespace Calvanex.Reporting
             {
                 protocolNumerator = Repository.Of<ProtocolNumerator, Guid>().GetById(protNumId);
                 if (protocolNumerator == null)
-                    throw new ArgumentNullException("Could not generate protocol name, the numerator with such id does not exist. ", "protNumId");
+                    throw new ArgumentNullException("protNumId", "Could not generate protocol name, the numerator with such id does not exist. ");
 
                 // Only templates containing i advance the counter. Date-only templates give the
                 // same name all day.
