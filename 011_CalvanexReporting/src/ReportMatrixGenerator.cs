@@ -49,7 +49,7 @@ namespace Calvanex.Reporting
         /// </summary>
         public void GenerateExcelFromMatrix(MemoryStream stream, ProfilesAppoinmentsMatrix[,] matrix, string matrixTemplatePath)
         {
-            using (var fileStream = File.Open(matrixTemplatePath, FileMode.OpenOrCreate))
+            using (var fileStream = File.Open(matrixTemplatePath, FileMode.Open, FileAccess.Read))
             {
                 fileStream.CopyTo(stream);
                 stream.Position = 0;
@@ -90,7 +90,7 @@ namespace Calvanex.Reporting
                             cell = (Cell)cellsStyleTemplate[matrix[i, j].NumberStyleCell].CloneNode(true);
                         // Only the header row and the header column carry text. Every other cell
                         // carries just its style.
-                        if (j == 0 || i == 0)
+                        if ((j == 0 || i == 0) && matrix[i, j] != null)
                         {
                             cell.DataType = CellValues.String;
                             cell.CellValue = new CellValue(matrix[i, j].Text);
@@ -304,7 +304,8 @@ namespace Calvanex.Reporting
                     // 45 characters gives ceil(2.25) * 15 = 45.
                     if (cellTextLength > maxColCount)
                     {
-                        row.Height = Math.Ceiling(cellTextLength / (double) maxColCount) * minRowHeight;
+                        row.Height = Math.Max(row.Height == null ? 0 : row.Height.Value,
+                            Math.Ceiling(cellTextLength / (double) maxColCount) * minRowHeight);
                         cellTextLength = maxColCount;
                     }
                     
@@ -348,7 +349,7 @@ namespace Calvanex.Reporting
                 var stringItem = workbookPart.SharedStringTablePart.SharedStringTable
                     .Elements<SharedStringItem>()
                     .ElementAt(int.Parse(c.CellValue.InnerText));
-                cellInnerText = stringItem.Text.Text;
+                cellInnerText = stringItem.Text?.Text ?? stringItem.InnerText;
             }
             else
                 cellInnerText = c.InnerText;
