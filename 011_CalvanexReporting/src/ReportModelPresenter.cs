@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Web;
 using System.Web.Mvc;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
@@ -69,9 +70,9 @@ namespace Calvanex.Reporting
             
             var enumerable = GetEnumerableOfType(property.PropertyType);
 
-            writer.Write("<select id=\"{0}.Id\" name=\"{0}\">", id);
+            writer.Write("<select id=\"{0}\" name=\"{0}\">", id);
             foreach (var item in enumerable)
-                writer.Write("<option value=\"{0}\">{1}</option>", item.Id, item);
+                writer.Write("<option value=\"{0}\">{1}</option>", item.Id, HttpUtility.HtmlEncode(Convert.ToString(item)));
             writer.Write("</select>");
 
             writer.Write("<script type=\"text/javascript\">");
@@ -113,7 +114,7 @@ namespace Calvanex.Reporting
 
                 writer.Write(
                     "<tr {3}><td style=\"width: 1px\" class=\"checkbox\"><input type=\"checkbox\" id=\"{0}{1}\" name=\"{0}\" value=\"{1}\" /></td><td><label for=\"{0}{1}\">{2}</label></td></tr>",
-                    id, idProperty.GetValue(v, null), v, cls);
+                    id, idProperty.GetValue(v, null), HttpUtility.HtmlEncode(Convert.ToString(v)), cls);
             }
 
             writer.Write("</table>");
@@ -129,6 +130,8 @@ namespace Calvanex.Reporting
         protected virtual void RenderField(TextWriter writer, PropertyInfo property)
         {
             var displayAttr = (DisplayTypeAttribute)property.GetCustomAttributes(typeof(DisplayTypeAttribute), false).FirstOrDefault();
+            if (displayAttr == null)
+                return;
 
             var cls = "";
             if (_total == 1)
@@ -179,7 +182,7 @@ namespace Calvanex.Reporting
         {
             var writer = html.ViewContext.Writer;
 
-            var modelType = typeof(T);
+            var modelType = typeof(TModel);
             var properties = modelType.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
 
             _cnt = 0;
