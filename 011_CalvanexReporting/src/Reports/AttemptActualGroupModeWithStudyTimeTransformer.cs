@@ -91,7 +91,7 @@ namespace Calvanex.Reporting.Reports
             {
                 // The first entry that is not "0" holds the comma-separated ids. Parts that are
                 // not numbers are skipped.
-                var groupIdsArray = ((string[])result.Values["ActualGroups"]).FirstOrDefault(v => v != "0").Split(',');
+                var groupIdsArray = (((string[])result.Values["ActualGroups"]).FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
 
                 foreach (var id in groupIdsArray)
                 {
@@ -120,7 +120,8 @@ namespace Calvanex.Reporting.Reports
                     var splited = orderBy.Split(new string[] { "#*#" });
 
                     fullName = splited[0];
-                    sortingOrder = splited[1].ToLower() == "asc";
+                    if (splited.Length > 1)
+                        sortingOrder = splited[1].ToLower() == "asc";
                 }
             }
 
