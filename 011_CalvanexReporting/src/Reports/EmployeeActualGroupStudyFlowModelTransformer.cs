@@ -31,7 +31,7 @@ namespace Calvanex.Reporting.Reports
             {
                 // The first entry that is not "0" holds comma-separated group ids. Parts that are
                 // not numbers are skipped.
-                var groupIdsArray = ((string[])result.Values["ActualGroups"]).FirstOrDefault(v => v != "0").Split(',');
+                var groupIdsArray = (((string[])result.Values["ActualGroups"]).FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
 
                 foreach (var id in groupIdsArray)
                 {
