@@ -93,8 +93,8 @@ namespace Calvanex.Reporting.Reports
             {
                 // Takes the first value that is not "0" and splits it on commas; pieces that are
                 // not integers are dropped.
-                var actualGroupsQueryValue = ((string[]) model.Values["ActualGroups"])
-                    .FirstOrDefault(v => v != "0").Split(',');
+                var actualGroupsQueryValue = (((string[]) model.Values["ActualGroups"])
+                    .FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
                 int key;
                 foreach (var actualGroupsQueryValueItem in actualGroupsQueryValue)
                 {
