@@ -72,7 +72,7 @@ namespace Calvanex.Reporting.Reports
 			{
 				// Entries equal to "0" are passed over. Only the first other entry is read, as a
 				// comma-separated list, and tokens that are not integers are dropped.
-				var actualGroupIdsParams = ((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0").Split(',');
+				var actualGroupIdsParams = (((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
 				foreach (var actualGroupIdsParam in actualGroupIdsParams)
 				{
 					if (Int32.TryParse(actualGroupIdsParam, out outGroupId)) groupIds.Add(outGroupId);
@@ -209,7 +209,7 @@ namespace Calvanex.Reporting.Reports
 			Int32 outGroupId;
 			if (newModel.Values.ContainsKey("ActualGroups"))
 			{
-				var actualGroupIdsParams = ((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0").Split(',');
+				var actualGroupIdsParams = (((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
 				foreach (var actualGroupIdsParam in actualGroupIdsParams)
 				{
 					if (Int32.TryParse(actualGroupIdsParam, out outGroupId)) groupIds.Add(outGroupId);
@@ -327,7 +327,7 @@ namespace Calvanex.Reporting.Reports
 			Int32 outGroupId;
 			if (newModel.Values.ContainsKey("ActualGroups"))
 			{
-				var actualGroupIdsParams = ((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0").Split(',');
+				var actualGroupIdsParams = (((string[])newModel.Values["ActualGroups"]).FirstOrDefault(v => v != "0") ?? string.Empty).Split(',');
 				foreach (var actualGroupIdsParam in actualGroupIdsParams)
 				{
 					if (Int32.TryParse(actualGroupIdsParam, out outGroupId)) groupIds.Add(outGroupId);
