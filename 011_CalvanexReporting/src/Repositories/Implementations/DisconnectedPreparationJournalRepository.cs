@@ -136,7 +136,7 @@ ORDER BY
 				}).ToList();
 				
 			// The last journal is never closed by a following row, so it is added here.
-			if (totalCount > 0)
+			if (currentEmployeeId != Guid.Empty)
 				results.Add(currentPreparationJournal);
 
 			return new PreparationJournalResult
@@ -293,7 +293,7 @@ ORDER BY fe.employeeFullName, fe.id, pmr.startpreparationdate DESC, pmr.id
 			{
 				// The same range applies in both places. An employee must have a period in range,
 				// and only the periods in range are returned.
-				var filterExpression = "((pmr.startPreparationDate >= @DateBegin AND pmr.startPreparationDate < @DateEnd) OR (pmr.endpreparationdate >= @DateBegin AND pmr.endpreparationdate < @DateEnd))";
+				var filterExpression = "(pmr.startPreparationDate < @DateEnd AND (pmr.endpreparationdate IS NULL OR pmr.endpreparationdate >= @DateBegin))";
 
 				employeeWhereSql.Add(filterExpression);
 
@@ -328,13 +328,13 @@ ORDER BY fe.employeeFullName, fe.id, pmr.startpreparationdate DESC, pmr.id
 			if (!string.IsNullOrEmpty(filter.CompanyName))
 			{
 				employeeWhereSql.Add("(LOWER(c.Name) like('%' || @companyName || '%'))");
-				queryParams.Add("@CompanyName", _nativeDbConnection.EscapeSymbolsForSQLParameter(filter.CompanyName));
+				queryParams.Add("@CompanyName", _nativeDbConnection.EscapeSymbolsForSQLParameter(filter.CompanyName.ToLower()));
 			}
 
 			if (!string.IsNullOrEmpty(filter.PlacementName))
 			{
 				employeeWhereSql.Add("(LOWER(p.Name) like('%' || @placementName || '%'))");
-				queryParams.Add("@PlacementName", _nativeDbConnection.EscapeSymbolsForSQLParameter(filter.PlacementName));
+				queryParams.Add("@PlacementName", _nativeDbConnection.EscapeSymbolsForSQLParameter(filter.PlacementName.ToLower()));
 			}
 
 			// Ids are joined by '_'. Any part that is not an integer makes int.Parse throw.
@@ -378,6 +378,9 @@ ORDER BY fe.employeeFullName, fe.id, pmr.startpreparationdate DESC, pmr.id
 				// Requested flows are narrowed to those allowed for the user. With no request, all
 				// of the user's flows are used.
 				sIds = sIds.Any() ? filter.StudyFlowIdsForUser.Intersect(sIds).ToList() : filter.StudyFlowIdsForUser.ToList();
+
+				if (!sIds.Any())
+					employeeWhereSql.Add("false");
 			}
 
 			if (sIds != null && sIds.Any())
