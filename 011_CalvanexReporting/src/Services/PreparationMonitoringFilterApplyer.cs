@@ -118,7 +118,7 @@ namespace Calvanex.Reporting.Services
 					studyFlowIds = _filter.StudyFlowIdsForUser.ToList();
 			}
 
-			if (studyFlowIds.Count > 0)
+			if (studyFlowIds.Count > 0 || (_filter.StudyFlowIdsForUser != null && _filter.StudyFlowIdsForUser.Any()))
 				set = set.Where(obj => obj.e.StudyFlows.Any(st => studyFlowIds.Contains(st.Id)));
 
 			return set.Select(obj => obj.pmr);
