@@ -55,7 +55,7 @@ namespace Calvanex.Reporting.Services
 
             //Список отдельных идентификаторов групп
             IList<int> groupIds = !string.IsNullOrWhiteSpace(_filter.GroupIds)
-                ? _filter.GroupIds.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()
+                ? _filter.GroupIds.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Where(id => _filter.GroupIdsForUser == null || _filter.GroupIdsForUser.Contains(id)).ToList()
                 : _filter.GroupIdsForUser;
 
             // Groups are restricted only when ids were requested or the user is limited to groups,
@@ -85,14 +85,14 @@ namespace Calvanex.Reporting.Services
             {
                 // Requested flows are narrowed to those the user may see, and with none requested
                 // all permitted flows are used. An empty intersection leaves the list empty, so no
-                // flow condition is added below.
+                // flow matches the condition below.
                 studyFlowIds = studyFlowIds.Any()
                     ? _filter.StudyFlowIdsForUser.Intersect(studyFlowIds).ToList()
                     : _filter.StudyFlowIdsForUser.ToList();
             }
 
             // если в фильтре есть идентификаторы сопрягаемых потоков (подразделений)
-            if (studyFlowIds.Count > 0)
+            if (studyFlowIds.Count > 0 || (_filter.StudyFlowIdsForUser != null && _filter.StudyFlowIdsForUser.Any()))
             {
                 // добавляем в фильтр идентификаторы сопрягаемых потоков (подразделений)
                 prepareResults = prepareResults.Where(obj => obj.e.StudyFlows.Any(st => studyFlowIds.Contains(st.Id)));
