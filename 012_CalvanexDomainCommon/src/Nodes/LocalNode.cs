@@ -35,7 +35,7 @@ namespace Calvanex.Domain.Common.Nodes
 				return paramsChanged;
 			}
 
-			paramsChanged = Quota != node.Quota;
+			paramsChanged |= Quota != node.Quota;
 			ActivationKey = node.ActivationKey;
 			DistributionLabel = node.DistributionLabel;
 			Quota = node.Quota;
