@@ -20,7 +20,7 @@ namespace Calvanex.Domain.Common.Nodes
 		{
 			if (obj == null) return 0;
 
-			return obj.Id.GetHashCode() ^ obj.Name.GetHashCode() ^ obj.GetType().GetHashCode();
+			return obj.Id.GetHashCode() ^ StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Name) ^ obj.GetType().GetHashCode();
 		}
 	}
 }
