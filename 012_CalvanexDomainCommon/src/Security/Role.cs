@@ -38,6 +38,6 @@ namespace Calvanex.Domain.Common.Security
 			return string.Equals(Id, right.Id, StringComparison.OrdinalIgnoreCase);
 		}
 
-		public override int GetHashCode() => (Id ?? string.Empty).GetHashCode();
+		public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(Id ?? string.Empty);
 	}
 }
