@@ -43,7 +43,7 @@ namespace Calvanex.Domain.Common.Security
 			// Exclude permissions
 			if (ExcludedPermissions != null && ExcludedPermissions.Any())
 			{
-				permissions = permissions.Except(ExcludedPermissions);
+				permissions = permissions.Except(ExcludedPermissions, StringComparer.OrdinalIgnoreCase);
 			}
 			return permissions;
 		}
