@@ -43,6 +43,8 @@ namespace Calvanex.Domain.Common.Services.Monitoring
 				}
 			}
 
+			try
+			{
 			// Calvanex root
 			var path = PlatformPaths.Default.Root;
 
@@ -57,17 +59,22 @@ namespace Calvanex.Domain.Common.Services.Monitoring
 				{
 					Directory.CreateDirectory(node.Value);
 				}
-				var process = StartModuleInNewProcess(
+				using (var process = StartModuleInNewProcess(
 					path,
 					"Calvanex.Monitoring.Exam.Scheduler /dataPath:\"" + EscapeArgument(node.Value) + "\" /nodeName:\"Calvanex" + (node.Key != "(default)" ? ("." + EscapeArgument(node.Key)) : "") + "\""
-				);
-
-				process.WaitForExit();
+				))
+				{
+					process.WaitForExit();
+				}
 			}
+			}
+			finally
+			{
 
 			lock (_lock)
 			{
 				_isStarted = false;
+			}
 			}
 		}
 
@@ -90,7 +97,7 @@ namespace Calvanex.Domain.Common.Services.Monitoring
 				args
 			) {
 				CreateNoWindow = true,
-				UseShellExecute = true
+				UseShellExecute = false
 			};
 
 			var process = new Process {StartInfo = startInfo};
