@@ -34,14 +34,14 @@ namespace Calvanex.Supervisor.Logging
                 // закрываем ранее остававшийся незафиксированным в лог блок ошибочных сообщений
                 if (batch.Count > 0)
                 {
-                    _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                    _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                     batch.Count = 0;
                 }
 
+                batch.LastMessage = message;
                 message = batch.ReplaceBatchCount(message);
                 _log.LogError(message + " Ex: [" + exceptionText + "]");
                 batch.LastException = exceptionText;
-                batch.LastMessage = message;
                 return;
             }
 
