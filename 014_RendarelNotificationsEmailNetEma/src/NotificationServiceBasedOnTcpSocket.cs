@@ -22,7 +22,10 @@ namespace Rendarel.Notifications.Email.NetEmail
 
         public void Send(EmailNotificationSmtpSettings notificationSettings, params EmailNotification[] notifications)
         {
+            var originalPassword = notificationSettings.Password;
             notificationSettings.Password = System.Convert.ToBase64String(new RijndaelEncryptor().Encrypt(notificationSettings.Password.GetBytes()));
+            try
+            {
             using (var tcpClient = new TcpClient())
             {
                 tcpClient.Connect(_host, _port);
@@ -39,6 +42,11 @@ namespace Rendarel.Notifications.Email.NetEmail
                 	var bytes = Encoding.UTF8.GetBytes(jsonBatch);
                     netStream.Write(bytes,0,bytes.Length);
                 }
+            }
+            }
+            finally
+            {
+                notificationSettings.Password = originalPassword;
             }
         }
     }
