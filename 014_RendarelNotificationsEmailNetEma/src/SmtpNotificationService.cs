@@ -9,12 +9,13 @@ namespace Rendarel.Notifications.Email.NetEmail
 	{
 		public void Send(Contracts.EmailNotificationSmtpSettings notificationSettings, params Contracts.EmailNotification[] notifications)
 		{
-			var client = new SmtpClient
+			using (var client = new SmtpClient
 			{
 				Port = notificationSettings.ServerPort,
 				Host = notificationSettings.ServerName,
 				EnableSsl = notificationSettings.UseSsl,
-			};
+			})
+			{
 
             if (!string.IsNullOrWhiteSpace(notificationSettings.Login) && !string.IsNullOrWhiteSpace(notificationSettings.Password))
             {
@@ -39,6 +40,7 @@ namespace Rendarel.Notifications.Email.NetEmail
 			    ServicePointManager.ServerCertificateValidationCallback = (object s, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
 				client.Send(mail);
+			}
 			}
 		}
 
