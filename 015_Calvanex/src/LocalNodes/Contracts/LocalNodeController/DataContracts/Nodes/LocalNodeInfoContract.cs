@@ -73,7 +73,7 @@ namespace Calvanex.LocalNodes.Contracts.LocalNodeController.DataContracts.Nodes
 		public override Int32 GetHashCode()
 		{
 			// A null Name hashes like an empty string instead of throwing.
-			return (this.Name ?? String.Empty).GetHashCode() ^ this.Id.GetHashCode();
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(this.Name ?? String.Empty) ^ this.Id.GetHashCode();
 		}
 	}
 }
