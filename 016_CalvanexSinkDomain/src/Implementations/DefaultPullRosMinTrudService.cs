@@ -106,7 +106,7 @@ namespace Calvanex.Sink.Domain.Implementations
                 return (response.StatusCode, body);
             }
             
-            await using FileStream output = File.OpenWrite(filePath);
+            await using FileStream output = File.Create(filePath);
             await receiveStream.CopyToAsync(output, cancellationToken);
             return (response.StatusCode, response.StatusDescription);
         }
