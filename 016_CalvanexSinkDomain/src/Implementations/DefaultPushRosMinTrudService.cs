@@ -48,7 +48,7 @@ namespace Calvanex.Sink.Domain.Implementations
 
                 // The archive sits beside the source under the .olot extension, so a/p.xml becomes
                 // a/p.olot.
-                var dataFilePath = e.FilePath.Replace(".xml", ".olot");
+                var dataFilePath = Path.ChangeExtension(e.FilePath, ".olot");
                 
                 // A leftover archive from an earlier run is removed before a new one is written.
                 if (File.Exists(dataFilePath))
