@@ -27,7 +27,7 @@ namespace Calvanex.Sink.Domain.Implementations
         {
             var exchangeService = new ExchangeService(ConvertProtocolToExchangeVersion(notificationSettings.Transport))
             {
-                TraceEnabled = true, 
+                TraceEnabled = false, 
                 TraceFlags = TraceFlags.All,
                 Url = new Uri(notificationSettings.ServerName),
                 Credentials = new WebCredentials(notificationSettings.Login, notificationSettings.GetDecryptedPassword())
