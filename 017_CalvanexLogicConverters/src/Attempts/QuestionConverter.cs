@@ -31,9 +31,10 @@ namespace Calvanex.Logic.Converters.Attempts
                 throw new ArgumentNullException(nameof(source));
             }
 
-            // The key uses only the question's UniqueId. The search filter also requires the
-            // owning course's UniqueId, Version, Checksum and FileName to match.
-            return $"Calvanex.Question({source.Question.UniqueId})";
+            // The key combines the question's UniqueId with the owning course's UniqueId, Version,
+            // Checksum and FileName, matching the search filter.
+            var course = source.Question.Topic.Course;
+            return $"Calvanex.Question({source.Question.UniqueId},{course.UniqueId},{course.Version},{course.Checksum},{course.FileName})";
         }
 
         protected override Expression<Func<CachedQuestionSchema, bool>> GetEntitySearchFilter(DataModel.QuestionTask source)
