@@ -388,7 +388,7 @@ namespace Calvanex.StudyFlows.Views.StudyFlow {
             // still rejected by allowedvaluerange.
             __output.Write("</div>\r\n            <input\r\n                id=\"StudyFlow_DurationInHour\"\r\n        " +
                     "        name=\"StudyFlow.DurationInHour\"\r\n                type=\"text\"\r\n      " +
-                    "          class=\"input-validation-error\"\r\n                data-bind=\"value: D" +
+                    "          data-bind=\"value: D" +
                     "urationInHour\"\r\n                data-val=\"true\"\r\n                data-val-" +
                     "regex-pattern=\"^-?[0-9]+$\"\r\n                data-val-regex=\"");
 
