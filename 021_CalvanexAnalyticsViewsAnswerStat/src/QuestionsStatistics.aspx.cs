@@ -238,7 +238,7 @@ namespace Calvanex.Analytics.Views.AnswerStatistics
         }
 
         function generateInstructionLink(code, setName) {
-            return '/Admin/ShowInstructionAdmin/WithAuthByName?instructionName=' + code + (setName ? '&instructionSetName=' + setName : '');
+            return '/Admin/ShowInstructionAdmin/WithAuthByName?instructionName=' + encodeURIComponent(code) + (setName ? '&instructionSetName=' + encodeURIComponent(setName) : '');
         }
 
         $(function () {
@@ -275,7 +275,9 @@ namespace Calvanex.Analytics.Views.AnswerStatistics
 
             var subdivisonFilterList = $('#subdivison-filter-list');
             subdivisonFilterList.multiselect({
-                separator: separator,
+                separator: '");
+            output.Write(Model.ListSeparator);
+            output.Write(@"',
                 createOnEnter: false,
                 selectWithFilter: true
             });
