@@ -58,6 +58,7 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexCatalogue
             await using var command = connection.CreateCommand();
             command.CommandText = _sql;
             await using var reader = await command.ExecuteReaderAsync().ConfigureAwait(false);
+            var branchDictionary = new Dictionary<Guid, ValueTuple<string, string>>(_branchDictionary);
             while (await reader.ReadAsync().ConfigureAwait(false) && reader.HasRows)
             {
                 var uniqueId = reader.GetGuid(0);
@@ -68,11 +69,12 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexCatalogue
                     imgClass = _defaultImgClass;
                 }
                 // For a duplicate id, the first row read is kept.
-                if (!_branchDictionary.ContainsKey(uniqueId))
+                if (!branchDictionary.ContainsKey(uniqueId))
                 {
-                    _branchDictionary.Add(uniqueId, (materialBranchArea, imgClass));
+                    branchDictionary.Add(uniqueId, (materialBranchArea, imgClass));
                 }
             }
+            _branchDictionary = branchDictionary;
         }
 
         /// <summary>
