@@ -31,8 +31,8 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexCatalogue
                 command.CommandText =
                     $"SELECT params FROM \"CalvanexCatalogue\".Nodes WHERE id = '{calvanexNodeId}'";
                 using DbDataReader result = await command.ExecuteReaderAsync().ConfigureAwait(false);
-                await result.ReadAsync().ConfigureAwait(false);
-                nodeParams = (string)result["params"];
+                if (await result.ReadAsync().ConfigureAwait(false) && result["params"] != DBNull.Value)
+                    nodeParams = (string)result["params"];
             }
 
             return nodeParams.Contains("iddqd");
