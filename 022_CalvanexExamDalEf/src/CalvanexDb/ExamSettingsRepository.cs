@@ -44,14 +44,14 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexDb
                 // A raw DbCommand needs an open connection, so the connection is opened here
                 // before the command runs.
                 await context.Database.OpenConnectionAsync().ConfigureAwait(false);
-                using (_command = context.Database.GetDbConnection().CreateCommand())
+                using (var command = context.Database.GetDbConnection().CreateCommand())
                 {
                     // The default group id is the setting value cast to integer. If the setting or
                     // the group row is absent, no row is read and 0 is returned.
-                    _command.CommandText =
+                    command.CommandText =
                         $"SELECT durationofexam FROM \"{GroupRepository.EscapeIdentifier(scope)}\".group WHERE Id = ({GroupRepository.SQLForLmsDefaultGroup(scope)})";
 
-                    using (var reader = await _command.ExecuteReaderAsync().ConfigureAwait(false))
+                    using (var reader = await command.ExecuteReaderAsync().ConfigureAwait(false))
                     {
                         while (await reader.ReadAsync().ConfigureAwait(false))
                         {
