@@ -23,6 +23,9 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexDb
         private const string ActivationCodeMessage = "calvanex/config-profile/profile-activation-code-message";
         private DbContextOptions<CalvanexNodeDbContext> _dbContextOptions;
         private DbCommand _command;
+        private readonly string _profileWithMaterialsSqlTemplate;
+        private readonly string _settingSqlTemplate;
+        private readonly string _additionalEventResultsSqlTemplate;
 
         private string _profileWithMaterialsSql = @"
 select
@@ -88,6 +91,9 @@ WHERE
         public ProfileRepository(DbContextOptions<CalvanexNodeDbContext> dbContextOptions)
         {
             _dbContextOptions = dbContextOptions;
+            _profileWithMaterialsSqlTemplate = _profileWithMaterialsSql;
+            _settingSqlTemplate = _settingSql;
+            _additionalEventResultsSqlTemplate = _additionalEventResultsSql;
         }
 
         /// <summary>
@@ -99,9 +105,9 @@ WHERE
         /// <returns>Flat-профиль</returns>
         public async Task<FlatProfile> GetFlatProfileAsync(int profileId, Guid employeeId, string scope)
         {
-            _profileWithMaterialsSql = _profileWithMaterialsSql.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
-            _settingSql = _settingSql.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
-            _additionalEventResultsSql = _additionalEventResultsSql.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
+            _profileWithMaterialsSql = _profileWithMaterialsSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
+            _settingSql = _settingSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
+            _additionalEventResultsSql = _additionalEventResultsSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
             var fp = new FlatProfile();
             using (var context = new CalvanexNodeDbContext(_dbContextOptions, scope))
             {
@@ -134,14 +140,14 @@ WHERE
         /// </summary>
         public async Task<ICollection<Guid>> GetMaterialIdsAsync(int profileId, string scope)
         {
-            _profileSql = _profileSql.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
+            var profileSql = _profileSql.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
             using (var context = new CalvanexNodeDbContext(_dbContextOptions, scope))
             {
                 var ids = new List<Guid>();
                 using (_command = context.Database.GetDbConnection().CreateCommand())
                 {
                     await context.Database.OpenConnectionAsync().ConfigureAwait(false);
-                    _command.CommandText = _profileSql;
+                    _command.CommandText = profileSql;
                     _command.Parameters.Add(new NpgsqlParameter("@profileId", NpgsqlDbType.Integer)
                     {
                         Value = profileId
