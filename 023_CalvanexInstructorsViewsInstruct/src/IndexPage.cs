@@ -158,7 +158,8 @@ __ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.__Render__bct
                                                        Id = 0,
                                                        FullName = string.Empty,
                                                        Position = string.Empty,
-                                                       SubdivisionsToString = string.Empty
+                                                       SubdivisionsToString = string.Empty,
+                                                       SubdivisionsList = string.Empty
                                                    }
                                      },
                         DefaultSortColumn = "FullName",
