@@ -65,7 +65,7 @@ namespace Calvanex.Auth.Views.AuthUser {
             Platform.RenderExtensions("/calvanex/auth/aes");
             // The script posts through authentication() to the AuthUser controller's User action,
             // while the form targets the Auth controller.
-            output.Write("<script>\n        $(function () {\n            $('#mobile-login-button').on('click', function (event) {\n                $('#authEx').valid();\n                event.preventDefault();\n                authentication('");
+            output.Write("<script>\n        $(function () {\n            $('#mobile-login-button').on('click', function (event) {\n                event.preventDefault();\n                if (!$('#authEx').valid()) {\n                    return;\n                }\n                authentication('");
             output.Write(Url.Action("User", "AuthUser"));
             output.Write("');\n            });\n        });\n    </script>\n");
         }
