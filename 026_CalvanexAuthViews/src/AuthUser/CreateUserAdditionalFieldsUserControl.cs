@@ -674,9 +674,12 @@ namespace Calvanex.Auth.Views.AuthUser {
                     "                });\n" +
                     "\n" +
                     "                const virtualScroll = document.getElementById('virtual-scroll-employee-appointment');\n" +
-                    "                virtualScroll.addEventListener('createItemRequest', (event) => {\n" +
+                    "                if (virtualScroll.createItemRequestHandler)\n" +
+                    "                    virtualScroll.removeEventListener('createItemRequest', virtualScroll.createItemRequestHandler);\n" +
+                    "                virtualScroll.createItemRequestHandler = (event) => {\n" +
                     "                    virtualScroll.externalCreateItemFromSearch(event.detail?.name);\n" +
-                    "                });\n" +
+                    "                };\n" +
+                    "                virtualScroll.addEventListener('createItemRequest', virtualScroll.createItemRequestHandler);\n" +
                     "            },\n" +
                     "            onClose: function () {\n" +
                     "                var appointment_label = $('#appointment-select-label');\n" +
@@ -841,7 +844,7 @@ namespace Calvanex.Auth.Views.AuthUser {
                     "        $('#calvanex-header-simple').hide();\n" +
                     "        $(tabSelector).show();\n" +
                     "        $(tabSelector + ' button').removeClass('d-none');\n" +
-                    "        $(tabSelector + 'button.cancel-button, ' + tabSelector + ' button.confirm-button').off('click');\n" +
+                    "        $(tabSelector + ' button.cancel-button, ' + tabSelector + ' button.confirm-button').off('click');\n" +
                     "        $('.background-m').addClass('no-background');\n" +
                     "\n" +
                     "        $(tabSelector + ' button.cancel-button, .virtual-scrolling-back').on('click', function () {\n" +
