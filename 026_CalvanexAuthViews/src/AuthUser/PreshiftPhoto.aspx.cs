@@ -138,7 +138,7 @@ namespace Calvanex.Auth.Views.AuthUser
                     "\n        var _webcamAttachAttempt = 0;\n\n        Webcam.on(\"error\", function () {\n " +
                     "           _webcamAttachAttempt++;\n            if (_webcamAttachAttempt > 2) {\n   " +
                     "             $(\"#submit\").enable().click();\n            }\n        });\n\n        " +
-                    "Webcam.on(\"live\", function () {\n            $(\"#take-snapshot\").enable();\n         " +
+                    "Webcam.on(\"live\", function () {\n            $(\"#take-preshift-snapshot\").enable();\n         " +
                     "   StartTimer();\n        });\n\n        function StartTimer() {\n            InitTi" +
                     "mer(5, \'#timer-container\');\n            $(\"#authPreshift\").disable();\n\n          " +
                     "  var timerInterval = setInterval(function() {\n                this.passedSeconds =" +
