@@ -159,7 +159,8 @@ namespace Calvanex.Auth.Views.AuthUser
         private void __Render__bctrl_34(global::System.Web.UI.HtmlTextWriter __output, global::System.Web.UI.Control parameterContainer)
         {
             __output.Write("\n");
-            if ((((global::Calvanex.Auth.ViewModels.AuthUserRedirectToSubdivisionViewModel)(Model)).Destination != global::Calvanex.UI.Mvc.SplashscreenButtons.AdminPanelAppealsByDates))
+            if (((((global::Calvanex.Auth.ViewModels.AuthUserRedirectToSubdivisionViewModel)(Model)).Destination != global::Calvanex.UI.Mvc.SplashscreenButtons.PreshiftBriefingPassageManagmentSelect) 
+                        && (((global::Calvanex.Auth.ViewModels.AuthUserRedirectToSubdivisionViewModel)(Model)).Destination != global::Calvanex.UI.Mvc.SplashscreenButtons.AdminPanelAppealsByDates)))
             {
                 global::Calvanex.Briefing.UI.BottomMenuExtensions.BottomMenu(this.Html, new Action<HtmlHelper<AuthUserSubdivisionViewModel>>((m) => { global::Calvanex.Briefing.UI.BottomMenuExtensions.MenuForm(m, "ResetSession", "AuthUser", new AuthUserResetSessionViewModel() { IsAboutToExit = true }, () => { global::Calvanex.Briefing.UI.ButtonExtensions.BriefingSubmit(m, global::Calvanex.Auth.I18N.Auth.Exit, new { id = "go-back-button" }); }); }));
             }
