@@ -1305,7 +1305,7 @@ namespace Calvanex.Auth.Views.AuthUser
                 }
 
                 changeHeight();
-                screen.orientation.addEventListener('change', changeHeight);
+                screen.orientation.onchange = changeHeight;
             }
 
             function getAppointments() {
@@ -1420,10 +1420,12 @@ namespace Calvanex.Auth.Views.AuthUser
             for (var i = 0; i < items.length; i++) {
                 var li = '';
                 if (items[i].id) {
-                    li = $('<li><div data-item-id=' + items[i].id + ' class=""tag-text"">' + items[i].name + '</div></li>');
+                    li = $('<li><div class=""tag-text""></div></li>');
+                    li.children().attr('data-item-id', items[i].id).text(items[i].name);
       ");
             __output.Write(@"          } else {
-                    li = $('<li><div class=""tag-text"">' + items[i].name + '</div></li>');
+                    li = $('<li><div class=""tag-text""></div></li>');
+                    li.children().text(items[i].name);
                 }
 
                 if (withDelete) {
