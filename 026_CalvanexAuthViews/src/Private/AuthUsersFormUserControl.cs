@@ -480,6 +480,7 @@ namespace Calvanex.Auth.Views.Private {
             
             #line 597 "..\..\Views\Private\AuthUsersForm.ascx"
                             __output.Write(Html.TextBoxFor(m => m.Login, new {
+                                id = "AuthLogin",
                                 AutoComplete = "AuthLogin",
                                 @class = "calvanex-auth-users-form-login-input",
                                 placeholder = Calvanex.I18N.Calvanex.Auth.TypeLogin,
@@ -506,6 +507,7 @@ namespace Calvanex.Auth.Views.Private {
             
             #line 609 "..\..\Views\Private\AuthUsersForm.ascx"
                                __output.Write(Html.TextBoxFor(m => m.Password, new {
+                                                        id = "AuthPassword",
                                                         AutoComplete = "AuthPassword",
                                                         type = "password", 
                                                         @class="calvanex-auth-users-form-password-input",
