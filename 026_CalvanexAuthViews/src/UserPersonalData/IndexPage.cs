@@ -1865,14 +1865,14 @@ Html.RenderPartial("AuthKeyboard");
             
             #line default
 #line hidden
-            __output.Write("\r\n            Password: ko.observable(\'");
+            __output.Write("\r\n            viewModel.Password(\'");
             
             #line 631 "..\..\Views\UserPersonalData\Index.aspx"
                                 __output.Write(Calvanex.I18N.Ldap.Messages.PasswordFromAD);
 
 #line default
 #line hidden
-            __output.Write("\')\r\n            ");
+            __output.Write("\');\r\n            ");
             
             #line 632 "..\..\Views\UserPersonalData\Index.aspx"
             }
@@ -2480,7 +2480,7 @@ Html.RenderPartial("AuthKeyboard");
                                 if (validationError.Field === 'email') {
                                     $.Calvanex.InputValidationError({
                                         inputElement: $(""#Email""),
-                                        errorElement: $(""email-validation-error>span""),
+                                        errorElement: $(""#Email-error>span""),
                                         message: validationError.Message
                                     });
 
@@ -2636,7 +2636,7 @@ Html.RenderPartial("AuthKeyboard");
                 }
 
                 changeHeight();
-                screen.orientation.addEventListener('change', changeHeight);
+                $(screen.orientation).off('change.appointmentTree').on('change.appointmentTree', changeHeight);
             }
 
             function getAppointments() {
@@ -2704,7 +2704,7 @@ Html.RenderPartial("AuthKeyboard");
             $(tabSelector).show();
             changeWindowHeader(false, mainHeader);
             $(tabSelector + ' button').removeClass('d-none');
-            $(tabSelector + 'button.cancel-button, ' + tabSelector + ' button.confirm-button').off('click');
+            $(tabSelector + ' button.cancel-button, .virtual-scrolling-back, ' + tabSelector + ' button.confirm-button').off('click');
             $(tabSelector + ' button.cancel-button, .virtual-scrolling-back').on('click', function () {
                 $('.not-main-tab').hide();
                 $('.calvanex-auth-users-form-main').show();
