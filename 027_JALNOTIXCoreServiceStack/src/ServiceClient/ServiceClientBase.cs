@@ -56,7 +56,7 @@ public class ServiceClientBase : XmlServiceClient {
       // Unknown placeholders stay as written, e.g. {Foo} remains in the URI.
       if (propertyInfo == null) { return m.ToString(); }
       // A null value becomes an empty string.
-      return Convert.ToString(propertyInfo.GetValue(request, null));
+      return Uri.EscapeDataString(Convert.ToString(propertyInfo.GetValue(request, null)));
     });
   }
 
