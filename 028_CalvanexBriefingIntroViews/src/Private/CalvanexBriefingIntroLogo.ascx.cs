@@ -68,15 +68,17 @@ namespace Calvanex.Briefing.Intro.Views.Private
         }
         
         /// <summary>
-        /// Only the image URL is computed per request. Url.Content maps "~" to the application
+        /// The home link and image URL are computed per request. Url.Content maps "~" to the application
         /// root, so with the application at /training the src becomes
         /// /training/Content/Images/briefing_logo.png.
         /// </summary>
         private void @__RenderTree(global::System.Web.UI.HtmlTextWriter @__output, global::System.Web.UI.Control parameterContainer)
         {
-            // The href is the literal "/" and is not passed through Url.Content. It therefore
-            // points at the server root even when the application runs under a virtual directory.
-            @__output.Write("<div id=\"briefing-intro-logo\">\n    <a href=\"/\">\n        <img src=\"");
+            // The href is passed through Url.Content, so it points at the application root
+            // even when the application runs under a virtual directory.
+            @__output.Write("<div id=\"briefing-intro-logo\">\n    <a href=\"");
+            @__output.Write(Url.Content("~/"));
+            @__output.Write("\">\n        <img src=\"");
             
             #line 3 "..\..\Views\Private\CalvanexBriefingIntroLogo.ascx"
    @__output.Write(Url.Content("~/Content/Images/briefing_logo.png"));
