@@ -581,6 +581,7 @@ namespace Calvanex.Web.Controllers.Base
             // after projection.
             return Json(roles
                 .Where(r => 
+                    (string.IsNullOrEmpty(filter) || r.Title.ToLower().Contains(filter.ToLower())) &&
                     !selectedRoles.Contains(r.Title) && 
                     r.CanBeAddedWithPermissions(currentUserPermissions))
                 .Select(r => new {
@@ -931,6 +932,10 @@ namespace Calvanex.Web.Controllers.Base
                 var studyFlow = ((IQueryable<StudyFlow>)studyFlowRepo)
                     .Where(c => c.Id == studyFlowId)
                     .FirstOrDefault();
+                if (studyFlow == null)
+                {
+                    return Json(new List<Employee>(), JsonRequestBehavior.AllowGet);
+                }
 
                 // Employee.ToString() is both the matched text and the returned text. The filter
                 // is trimmed and lower-cased first.
