@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
@@ -277,12 +278,22 @@ namespace Calvanex.Web.Controllers.Base
         protected JavaScriptResult JsonpContent(string jsonpCallback, string content)
         {
             var encoded = HttpUtility.JavaScriptStringEncode(content, true);
-            return new JavaScriptResult { Script = jsonpCallback + "(" + encoded + ");" };
+            return new JavaScriptResult { Script = CheckedJsonpCallback(jsonpCallback) + "(" + encoded + ");" };
+        }
+
+        private static string CheckedJsonpCallback(string jsonpCallback)
+        {
+            if (string.IsNullOrEmpty(jsonpCallback)) { return jsonpCallback; }
+            if (!Regex.IsMatch(jsonpCallback, @"^[A-Za-z_$][\w$]*(\.[A-Za-z_$][\w$]*)*$"))
+            {
+                throw new ArgumentException("Invalid JSONP callback name.", "jsonpCallback");
+            }
+            return jsonpCallback;
         }
 
         protected static JavaScriptResult Jsonp(string jsonpCallback, object json)
         {
-            return new JavaScriptResult { Script = jsonpCallback + "(" + JsonSerializer.SerializeToString(json) + ");" };
+            return new JavaScriptResult { Script = CheckedJsonpCallback(jsonpCallback) + "(" + JsonSerializer.SerializeToString(json) + ");" };
         }
 
         protected JavaScriptResult JsonpAction(string jsonpCallback, string actionName)
