@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -7,6 +8,7 @@ namespace Calvanex.Web.Controllers.Reporting
 {
 	public class AuthorizeReportingAttribute : AuthorizeAttribute
 	{
+		private readonly object _rolesLock = new object();
 		public override void OnAuthorization(AuthorizationContext filterContext)
 		{
 			// Only valid on ReportManagerControllerBase subclasses. The cast throws on any other
@@ -15,19 +17,22 @@ namespace Calvanex.Web.Controllers.Reporting
 			var allowManageRole = rController.AllowManagePermission;
 			// Appends the controller's manage permission to the comma-separated Roles once,
 			// keeping any roles already listed.
-			if (!Roles.Contains(allowManageRole))
+			lock (_rolesLock)
 			{
-				Roles += (string.IsNullOrWhiteSpace(Roles) ? "" : ",") +
-						allowManageRole;
+				if (!Roles.Split(',').Any(r => r.Trim() == allowManageRole))
+				{
+					Roles += (string.IsNullOrWhiteSpace(Roles) ? "" : ",") +
+							allowManageRole;
+				}
 			}
 			base.OnAuthorization(filterContext);
 		}
 
 		protected override void HandleUnauthorizedRequest(AuthorizationContext filterContext)
 		{
-			// Unauthorized requests go to the AuthAdmin route with the encoded original URL as
-			// ReturnUrl.
-			var url = HttpUtility.UrlEncode(filterContext.RequestContext.HttpContext.Request.RawUrl);
+			// Unauthorized requests go to the AuthAdmin route with the original URL as ReturnUrl,
+			// which route generation encodes.
+			var url = filterContext.RequestContext.HttpContext.Request.RawUrl;
 			var values = new RouteValueDictionary { { "ReturnUrl", url } };
 			filterContext.Result =
 				new RedirectToRouteResult("AuthAdmin",
