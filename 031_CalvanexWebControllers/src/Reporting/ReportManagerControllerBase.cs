@@ -172,6 +172,10 @@ namespace Calvanex.Web.Controllers.Reporting
 			using (UnitOfWork.Create())
 			{
 				var report = Repository.Of<Report>().GetById(id);
+				if (report == null)
+				{
+					return ActionResults.PrefabApiHttpResults.NotFound(Calvanex.I18N.Calvanex.Report.FileNotFound);
+				}
 				// TemplatePath is relative to the configured Reports folder.
 				var filePath = Path.Combine(CalvanexPaths.Default.Reports, report.TemplatePath);
 				if (!System.IO.File.Exists(filePath))
