@@ -21,6 +21,7 @@ namespace Calvanex.Web.Controllers.Security
                     }
                 );
                 filterContext.Result = new RedirectToRouteResult(resultDictionary);
+                return;
             }
 
             base.OnAuthorization(filterContext);
