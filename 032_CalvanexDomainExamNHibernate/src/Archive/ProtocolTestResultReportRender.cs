@@ -117,11 +117,16 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
                     // With Take 100 the batches read rows 0–99, then 100–199, and so on.
                     repositoryParams.Skip += repositoryParams.Take;
 
-                    sw.Write(FillPrintEmployeeTemplate(results, splitResultsByPages));
+                    if (splitResultsByPages && results.Count > 0 && entriesCount > results.Count)
+                    {
+                        sw.Write(_pageBreakTag);
+                    }
+
+                    sw?.Write(FillPrintEmployeeTemplate(results, splitResultsByPages));
                 }
                 while (entriesCount < repositoryParams.Filter.AttemptIds.Count && results.Count != 0);
                 // The footer closes the document opened by the top template.
-                sw.Write(Properties.Resources.ProtocolPrintPageFooterTemplate);
+                sw?.Write(Properties.Resources.ProtocolPrintPageFooterTemplate);
             }
             finally
             {
