@@ -112,7 +112,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 			}
 
 			var groupChains = employeeDto.Appointments
-				.Select(x => x.GroupChain).ToList();
+				.Select(x => x.GroupChain ?? string.Empty).ToList();
 
 			var appointmentNames = employeeDto.Appointments.Select(x => x.Name).ToList();
 
