@@ -88,7 +88,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                 existingEmployees = existingEmployees
                    .Where(e => e.CompanyMapped != null &&
                             e.CompanyMapped.Name == company.Name &&
-                            e.CompanyMapped.INN == companyINN);
+                            (e.CompanyMapped.INN ?? string.Empty) == companyINN);
             }
             else
             {
@@ -110,22 +110,28 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                     .Where(e => e.PlacementMapped == null);
             }
 
-            // Only appointments with a non-blank name take part in the lookup.
-            var appointmentIds = employee.Appointments.Where(a=>!String.IsNullOrWhiteSpace(a.Name)).Select(a => a.Id).ToList();
-            var appointmentGroups = _appointmentGroupRepository.GetAll(new AppoinmentGroupFilter() {AppointmentIds = appointmentIds});
-            var appointmentGroupsPairs = appointmentGroups.Select(x => new { Group = x.GroupPath, Appointment = x.AppointmentName}).ToList();
+            // Every appointment takes part in the lookup, with the chain a new position would get.
+            var appointmentGroupsPairs = employee.Appointments
+                .Select(a => new
+                {
+                    Group = _appointmentGroupRepository.GetAll(new AppoinmentGroupFilter() { AppointmentIds = new List<int>() { a.Id } })
+                        .Select(x => x.GroupPath).FirstOrDefault(),
+                    Appointment = a.Name
+                }).ToList();
 
             var groupChains = appointmentGroupsPairs.Select(x => x.Group).ToList();
             var appointmentNames = appointmentGroupsPairs.Select(x => x.Appointment).ToList();
+            var hasNullChain = groupChains.Contains(null);
+            var hasNullName = appointmentNames.Contains(null);
 
-            // Positions match as sets, not pairs. The count must equal the number of group rows
-            // returned. Each stored name must appear among the appointment names, and each chain
+            // Positions match as sets, not pairs. The count must equal the number of appointments.
+            // Each stored name must appear among the appointment names, and each chain
             // among the chains, irrespective of order.
             existingEmployees = existingEmployees
                 .Where(e =>
                     e.PositionsListMapped.Count == groupChains.Count &&
-                    e.PositionsListMapped.All(x => appointmentNames.Contains(x.Name)) &&
-                    e.PositionsListMapped.All(x => groupChains.Contains(x.GroupChain))
+                    e.PositionsListMapped.All(x => appointmentNames.Contains(x.Name) || (x.Name == null && hasNullName)) &&
+                    e.PositionsListMapped.All(x => groupChains.Contains(x.GroupChain) || (x.GroupChain == null && hasNullChain))
                 );
 
             // A null number is treated as equal to an empty one.
@@ -199,8 +205,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             }
 
             var positionsRepository = _repositoryFactory.CreateFor<CachedEmployeePositionSchema, int>();
-            // All appointments are added here, including those with blank names that the lookup
-            // ignores.
+            // All appointments are added here, including those with blank names, as the lookup
+            // counts them all.
             foreach (var appointment in employee.Appointments)
             {
                 var cachedPosition = GetOrCreateCachedPosition(positionsRepository, appointment);
@@ -216,7 +222,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             var companyINN = company.INN ?? string.Empty;
 
             var organization = repository
-                .FirstOrDefault(c => c.Name == company.Name && c.INN == companyINN);
+                .FirstOrDefault(c => c.Name == company.Name && (c.INN ?? string.Empty) == companyINN);
             if (organization != null)
                 return organization;
 
@@ -229,7 +235,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             // so the caller gets the instance from the passed repository.
             _optimisticLockDisconnectedCachedCompanySchemaRepository.Insert(organization);
             return repository
-                .FirstOrDefault(c => c.Name == company.Name && c.INN == companyINN);
+                .FirstOrDefault(c => c.Name == company.Name && (c.INN ?? string.Empty) == companyINN);
         }
 
         protected virtual CachedPlacementSchema GetOrCreateCachedPlacement(IRepository<CachedPlacementSchema, int> repository,
