@@ -430,7 +430,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                                 // integer division: 20 tasks with 3 mistakes give 17 / 20 * 100 =
                                 // 85, and 2 of 3 right gives "66.7" with the "0.#" format. A null
                                 // result shows as "-".
-                                var rightAnswersPercent = (float?)(fr.TasksCount - fr.MistakesCount) / fr.TasksCount * 100;
+                                var rightAnswersPercent = fr.TasksCount == 0 ? null : (float?)(fr.TasksCount - fr.MistakesCount) / fr.TasksCount * 100;
                                 // Ids are collected while the page is materialized by the ToList
                                 // calls below, so the list is complete only after the page object
                                 // is built.
@@ -483,7 +483,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             var repo = _repoFactory.CreateFor<AttemptQuestionTaskSchema, int>();
             // Ids go to the database in chunks of 500 to keep the Contains list of each query
             // bounded.
-            foreach (var chunk in attemptIds.ChunkBy(500))
+            foreach (var chunk in attemptIds.Distinct().ToList().ChunkBy(500))
             {
                 var chunkResult = repo.Fetch(aqt => aqt.QuestionMapped)
                     .Where(aqt => chunk.Contains(aqt.AttemptMapped.Id) && (aqt.AttemptMapped.IsFinished || aqt.IsAnswered))
