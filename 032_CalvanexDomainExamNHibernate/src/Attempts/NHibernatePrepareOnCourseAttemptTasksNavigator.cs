@@ -192,6 +192,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 				// Так как шаффлинг происходит на основании seed он будет одинаков
 				// при нескольких проходах
 				nextQuestionIndex = 0;
+				answersCount = 0;
 				// Keeps the question seed below in step with the topic that was just opened.
 				topicsCount += 1;
 			}
