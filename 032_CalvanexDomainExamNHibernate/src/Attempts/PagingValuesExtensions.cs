@@ -176,9 +176,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
             // Grouping runs in memory on the materialised query with a compiled key selector, so
             // it sees only the rows left after paging.
+            var keySelector = Expression.Lambda<Func<T, object>>(
+                Expression.Convert(groupingLambda.Body, typeof(object)), groupingLambda.Parameters);
             return (IEnumerable<IGrouping<object, T>>)EnumerableGroupBy
-                .MakeGenericMethod(typeof(T), groupingLambda.ReturnType)
-                .Invoke(null, new object[] {query.AsEnumerable(), groupingLambda.Compile()});
+                .MakeGenericMethod(typeof(T), typeof(object))
+                .Invoke(null, new object[] {query.AsEnumerable(), keySelector.Compile()});
         }
 
         public static IQueryable<T> ApplyTo<T>(this PagingValues paging, IQueryable<T> query,
