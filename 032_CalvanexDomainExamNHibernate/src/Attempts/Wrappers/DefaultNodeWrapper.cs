@@ -37,6 +37,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers
             if (nodeRepository == null)
                 throw new ArgumentNullException(nameof(nodeRepository));
             _nodeRepository = nodeRepository;
+            Id = nodeId;
         }
 
         public override string DistributionLabel
