@@ -96,9 +96,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 
                 var isOauthRegistration = config.RegistrationType == RegistrationType.OAuth;
 
-                if (IsAuthenticated(requestContext, employee) == false &&
-                    IsRequestFromBriefing(requestContext) == false &&
-                    isOauthRegistration)
+                if (isOauthRegistration &&
+                    IsAuthenticated(requestContext, employee) == false &&
+                    IsRequestFromBriefing(requestContext) == false)
                 {
                     return retVal;
                 }
@@ -194,9 +194,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 
                 var isOauthRegistration = config.RegistrationType == RegistrationType.OAuth;
 
-                if (IsAuthenticated(requestContext, employee, workplaceToken) == false &&
-                    isScormIntegration == false &&
+                if (isScormIntegration == false &&
                     isOauthRegistration &&
+                    IsAuthenticated(requestContext, employee, workplaceToken) == false &&
                     IsRequestFromBriefing(requestContext) == false)
                 {
                     return retVal;
