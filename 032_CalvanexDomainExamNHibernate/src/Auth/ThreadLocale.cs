@@ -105,13 +105,21 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 				return;
 
 			var current = Thread.CurrentThread;
-			var info = new CultureInfo(culture)
+			CultureInfo info;
+			try
 			{
-				DateTimeFormat =
+				info = new CultureInfo(culture)
 				{
-					ShortDatePattern = "dd.MM.yyyy"
-				}
-			};
+					DateTimeFormat =
+					{
+						ShortDatePattern = "dd.MM.yyyy"
+					}
+				};
+			}
+			catch (CultureNotFoundException)
+			{
+				return;
+			}
 
 			current.CurrentCulture = info;
 			Thread.CurrentThread.CurrentUICulture = info;
