@@ -49,7 +49,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 				{
 					if (!System.String.IsNullOrWhiteSpace(monitoringFlattenedProfileResult.ProfileResponsibleEmail))
 					{
-						string[] emailsList = monitoringFlattenedProfileResult.ProfileResponsibleEmail.Split(new [] { _emailSeparator });
+						string[] emailsList = monitoringFlattenedProfileResult.ProfileResponsibleEmail.Split(new [] { _emailSeparator }).Select(em => em.Trim()).Where(em => em.Length > 0).ToArray();
 
 						foreach (string e in emailsList)
 						{
@@ -308,7 +308,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 			}
 
 			System.Collections.Generic.List<string> items =
-				exams.GroupBy(pe=>pe.ProfileName).Select(pg => System.String.Join(System.String.Empty, pg.GroupBy(getTime).Where(g=>g.Key.HasValue).Select(g => MakeExamLine(notificationsTemplates, function, g.Key.Value, pg.Key, g.ToList(), settings)))).ToList();
+				exams.GroupBy(pe=>pe.ProfileName).Select(pg => System.String.Join(System.String.Empty, pg.GroupBy(pe => getTime(pe).HasValue ? getTime(pe).Value.Date : (System.DateTime?)null).Where(g=>g.Key.HasValue).Select(g => MakeExamLine(notificationsTemplates, function, g.Key.Value, pg.Key, g.ToList(), settings)))).ToList();
 			return System.String.Join(System.String.Empty, items);
 		}
 
@@ -334,6 +334,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 			System.Collections.ObjectModel.Collection<string> profileCourses = new System.Collections.ObjectModel.Collection<string>();
 
 			string courseTemplate = notificationsTemplates.Preprocess(notificationsTemplates.CourseTemplate, profileExamNotificationTemplateFunctionBase);
+			if (firstExam.Courses != null)
 			foreach (Calvanex.Domain.Catalogue.Catalogue.CourseTaskItem course in firstExam.Courses)
 			{
 				courses.Add(courseTemplate.Replace("[course-code]", System.Net.WebUtility.HtmlEncode(course.Code)).Replace("[course-name]", System.Net.WebUtility.HtmlEncode(course.Name)));
