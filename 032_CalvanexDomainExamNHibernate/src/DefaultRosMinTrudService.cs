@@ -282,7 +282,7 @@ namespace Calvanex.Domain.Exam.NHibernate
         /// </summary>
         private void MakeFile(string path, Company organization, ICollection<AttemptRegistryItem> entities, string protocolNumber, IDictionary<string, ExamAreaEntry> examAreasMapByCode, IDictionary<string, string> citizenshipsMapByCode, ExamAttemptSchemaRepositoryParams examAttemptFilter, OccupationalSafetyAndHealthPackageMakeResult result)
         {
-            using (var fs = new StreamWriter(path, true, System.Text.Encoding.Default))
+            using (var fs = new StreamWriter(path, true, new System.Text.UTF8Encoding(false)))
             {
                 fs.WriteLine(@"<?xml version=""1.0"" encoding=""utf-8""?>");
                 fs.WriteLine(
