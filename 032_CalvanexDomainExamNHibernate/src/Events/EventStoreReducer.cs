@@ -225,7 +225,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
                         e.EmployeeId == onceSentNotificationItem.EmployeeId &&
                         e.ProfileId == onceSentNotificationItem.ProfileId))
                     {
-                        return;
+                        continue;
                     }
                     _onceSentNotificationRepository.Save(new OnceSentNotification()
                     {
