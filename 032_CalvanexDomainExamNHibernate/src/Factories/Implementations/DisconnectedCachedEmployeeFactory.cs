@@ -175,23 +175,28 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
                 enumerableOfEmployees = enumerableOfEmployees.Where(e => e.PlacementMapped == null);
             }
                 
-            // Appointments with blank names are left out of the lookup.
+            // Every appointment takes part in the lookup, as every one gets a position on creation.
             var allIdentifiers = employee.Appointments
-                                             .Where(a => !string.IsNullOrWhiteSpace(a.Name))
                                              .Select(a => a.Id)
                                              .ToList();
 
-            // Each returned group record supplies one group path and one appointment name for the
-            // position comparison.
-            var groups = this._appointmentGroupRepository.GetAll(new AppoinmentGroupFilter { AppointmentIds = allIdentifiers });
+            // Each appointment supplies its name and the path of its first group record, or null
+            // when it has none, for the position comparison.
+            var groups = this._appointmentGroupRepository.GetAll(new AppoinmentGroupFilter { AppointmentIds = allIdentifiers }).ToList();
 
-            var pairs = groups.Select(x => new { x.GroupPath, x.AppointmentName }).ToList();
+            var pairs = employee.Appointments
+                                .Select(a => new
+                                                 {
+                                                     GroupPath = groups.Where(g => g.AppointmentId == a.Id).Select(g => g.GroupPath).FirstOrDefault(),
+                                                     AppointmentName = a.Name
+                                                 })
+                                .ToList();
 
             var groupChains = pairs.Select(x => x.GroupPath).ToList();
 
             var appointmentNames = pairs.Select(x => x.AppointmentName).ToList();
 
-            // The stored position count must equal the number of group records. Each stored name
+            // The stored position count must equal the number of appointments. Each stored name
             // must appear among the appointment names, and each chain among the group paths. Names
             // and chains are checked separately, not as pairs.
             enumerableOfEmployees =
@@ -228,7 +233,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
 
             var company = employee.Company;
 
-            if (company != null)
+            if (company != null && !string.IsNullOrWhiteSpace(company.Name))
             {
                 // Companies and placements go through their factories, so employees with the same
                 // company or placement share one record.
@@ -237,7 +242,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Factories.Implementations
 
             var placement = employee.Placement;
 
-            if (placement != null)
+            if (placement != null && !string.IsNullOrWhiteSpace(placement.Name))
             {
                 cachedEmployeeSchema.PlacementMapped = this._cachedPlacementFactory.GetOrCreateCachedPlacement(placement);
             }
