@@ -85,7 +85,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Notifications.Preprocessing
                 // The else belongs to this block only if no other if-calvanex and no other
                 // brace-closed text lies in between. Any text that does lie in between is replaced
                 // along with the block.
-                if (!substr.Contains(PreprocessIfOperator) && substr.Split(new []{"}"}, System.StringSplitOptions.RemoveEmptyEntries).Length == 1)
+                if (!substr.Contains(PreprocessIfOperator) && substr.Split(new []{"}"}, System.StringSplitOptions.None).Length == 2)
                 {
                     var elseBodyStartIndex = FetchIndex(template, PreprocessIfOperatorBodyStart, elseIndex);
 
