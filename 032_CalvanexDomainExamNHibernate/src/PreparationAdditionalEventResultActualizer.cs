@@ -91,11 +91,13 @@ namespace Calvanex.Domain.Exam.NHibernate
             if (training.IsTrainingHasScorm == trainingEmpty.IsTrainingHasScorm)
                 return false;
 
+            var trainingResult = aer.Settings.MaterialThemes.OfType<PrepareTrainingMaterialTheme>().First();
+
             aer.JsonSettings = ae.JsonSettings;
 
             // && binds tighter than ||, so this holds when both modules are passed, or whenever
             // the training has SCORM.
-            if (training.IsTrainingModulePassed && training.IsScormModulePassed || training.IsTrainingHasScorm)
+            if (trainingResult.IsTrainingModulePassed && trainingResult.IsScormModulePassed || training.IsTrainingHasScorm)
             {
                 var aerSettings = aer.Settings;
                 if (resetPrepareResults)
