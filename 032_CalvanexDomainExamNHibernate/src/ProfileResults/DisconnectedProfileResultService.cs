@@ -882,10 +882,21 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                     // Only temporary results of this employee, profile and exam type are reused.
                     // The query is re-evaluated for each event.
                     AdditionalEventResultSchema result = temporaryEventResults.FirstOrDefault(e => e.ConcreteAdditionalEvent == additionalEvent.Id);
+                    AdditionalEventSettings reusedSettings = result?.Settings;
 
                     if (result != null)
                     {
-                        result.IsPassed = true;
+                        // The temporary row is marked Deleted and replaced by a new passed row
+                        // that keeps its timestamp and settings.
+                        additionalEventsResults.First(e => ReferenceEquals(e.Entity, result)).State = EntityState.Deleted;
+                        result = new AdditionalEventResultSchema
+                        {
+                            ConcreteAdditionalEvent = additionalEvent.Id,
+                            ConcreteEmployeeId = passProfile.EmployeeId,
+                            ConcreteProfileId = passProfile.ProfileId,
+                            Timestamp = result.Timestamp,
+                            IsPassed = true
+                        };
                     }
                     else
                     {
@@ -907,7 +918,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                     if (additionalEvent.Type == AdditionalEventType.ControlPassive)
                     {
                         // Settings already on the reused result win over the event's own settings.
-                        AdditionalEventSettings finishProfileSettings = result.Settings ?? additionalEvent.Settings;
+                        AdditionalEventSettings finishProfileSettings = reusedSettings ?? additionalEvent.Settings;
 
                         if (finishProfileSettings != null && result.IsPassed)
                         {
@@ -917,8 +928,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                         result.UpdateSettings(finishProfileSettings);
                     }
 
-                    // A reused result is appended as Added too, alongside its original Unchanged
-                    // entry.
+                    // The result is appended as Added. A reused temporary row was marked Deleted
+                    // above.
                     additionalEventsResults.Add(new EntityEntry<AdditionalEventResultSchema>
                     {
                         Entity = result,
