@@ -52,6 +52,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
         public void FinishAttemptsAndProfiles(int take, DateTime startTimeBorder, DateTime now)
         {
             var count = 0;
+            var skipped = 0;
             var profiles = new HashSet<(Guid AttemptId, Guid EmployeeId)>();
 
             do
@@ -59,6 +60,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 using (var uow = _unitOfWorkFactory.Create())
                 {
                     var ids = _attemptRepo.Where(x => x.StartTime >= startTimeBorder && !x.IsFinished && !x.IsDeleted)
+                        .OrderBy(x => x.Id)
+                        .Skip(skipped)
                         .Take(take)
                         .Select(x => x.Id)
                         .ToArray();
@@ -141,6 +144,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 
                             _disconnectedExceededAttemptsRepository.Update(attempt);
                         }
+                        else
+                            skipped++;
                     }
 
                     uow.Commit();
