@@ -305,7 +305,9 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 // если итогового теста нет среди курсов программы, его нужно подгрузить отдельно
                 if (profile.CoursesMapped.All(c => (Guid) c.UniqueId != profile.FinalTestId))
                 {
-                    cachedCourses.Insert(0, FetchFinalTestBy(profile.FinalTestId.Value));
+                    var fetchedFinalTest = FetchFinalTestBy(profile.FinalTestId.Value);
+                    if (fetchedFinalTest != null)
+                        cachedCourses.Insert(0, fetchedFinalTest);
                 }
                 else
                 {
