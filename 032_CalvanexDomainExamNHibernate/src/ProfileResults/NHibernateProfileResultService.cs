@@ -622,7 +622,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 {
                     nonClosedTrainingResult.IsClosed = true;
                     _profileResultRepository.Save(nonClosedTrainingResult);
-                    attemptsFromTrainings = nonClosedTrainingResult.AttemptsMapped.Select(a => a.Id).ToList();
+                    attemptsFromTrainings.AddRange(nonClosedTrainingResult.AttemptsMapped.Select(a => a.Id));
                 }
 
                 List<Guid> attemptsIdsForOpeningSchema =
@@ -1553,11 +1553,11 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                     continue;
                 }
 
-                var examDate = DateTime.Today.AddDays(element.delay);
+                var examDate = DateTime.Today.AddDays(-element.delay);
 
                 var lastDataPassed = GetLastDataPassed(element.lastResult, element.materialId);
 
-                if (element.lastResult == null || element.lastResult.ExamType != ProfileExamType.Trainings || lastDataPassed > examDate)
+                if (element.lastResult == null || element.lastResult.ExamType != ProfileExamType.Trainings || lastDataPassed <= examDate)
                 {
                     result.Add(element.materialId, 0);
                     continue;
