@@ -58,7 +58,7 @@ SELECT p.id
    AND aon.concretematerialid = m.id 
    AND m.coursesource = 'GeneratedFromTag'
    AND b.tagid = t.id 
-   AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| t.""name"" ||'#**#%')";
+   AND POSITION(('#**#'|| t.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0";
       var profilesIds = _nativeDbConnection.GetList<int>(
         sql,
         parameters,
