@@ -30,6 +30,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
         {
             var monitoringResults = TryGetDisorderedParamOrDefault<ICollection<MonitoringFinishProfile>>(@params);
 
+            if (monitoringResults != null && monitoringResults.Count == 0)
+            {
+                return new List<AdditionalEventResultSchema>();
+            }
+
             // Profile and employee ids are matched separately, not as pairs, so any listed profile
             // combined with any listed employee is returned. Employee ids are Guids and are
             // quoted.
