@@ -89,7 +89,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 			}
 
 			// Attempts of type 6 are listed by profile name and all other attempts by course name.
-			// UNION ALL keeps a name that appears in both branches twice. The filter is applied on
+			// UNION merges a name that appears in both branches into one. The filter is applied on
 			// the outer alias t because MaterialFullName exists only there. For example, code "A1"
 			// and name "Safety" give "A1 Safety".
 			string query = @"
@@ -101,7 +101,7 @@ SELECT *  FROM (
     WHERE a.attempttype != 6 
 	AND a.isdeleted = false
     " + joinAnd + @"
-    UNION ALL
+    UNION
     SELECT DISTINCT cprof.name AS MaterialFullName  
     FROM attempts a
     JOIN profileresultattempts pra ON pra.examattemptschemaid = a.id
