@@ -57,7 +57,7 @@ SELECT coalesce(ca.mname, pa.mname )
       var attemps = _nativeDbConnection.GetList<string>(
         sql,
         parameters,
-        reader => reader.GetString(0))
+        reader => reader.IsDBNull(0) ? null : reader.GetString(0))
         .ToList();
 
       return attemps.FirstOrDefault();
