@@ -41,26 +41,26 @@ COALESCE(aqt.GivenAnswerNumbersMapped::text, 'empty') || '#*#' ||
 COALESCE(aqt.AttemptId::text, 'empty') || '#*#' || 
 
 COALESCE(cq.Id::text, 'empty') || '#*#' || 
-cq.UniqueId || '#*#' || 
-cq.AnswerType || '#*#' || 
-cq.Text || '#*#' || 
+COALESCE(cq.UniqueId::text, 'empty') || '#*#' || 
+COALESCE(cq.AnswerType::text, 'empty') || '#*#' || 
+COALESCE(cq.Text::text, 'empty') || '#*#' || 
 COALESCE(cq.QuestionMainImg::text, 'empty') || '#*#' || 
 
 COALESCE(ct.Id::text, 'empty') || '#*#' || 
-ct.UniqueId || '#*#' || 
-ct.Name || '#*#' || 
-ct.ScormsCount || '#*#' || 
-ct.DocumentsCount || '#*#' || 
+COALESCE(ct.UniqueId::text, 'empty') || '#*#' || 
+COALESCE(ct.Name::text, 'empty') || '#*#' || 
+COALESCE(ct.ScormsCount::text, 'empty') || '#*#' || 
+COALESCE(ct.DocumentsCount::text, 'empty') || '#*#' || 
 
 COALESCE(cc.Id::text, 'empty') || '#*#' || 
-cc.Code || '#*#' || 
-cc.FileName || '#*#' || 
-cc.Name || '#*#' || 
-cc.UniqueId || '#*#' || 
-cc.Version || '#*#' || 
-cc.Checksum || '#*#' || 
-cc.IsCommercial || '#*#' || 
-cc.MaxErrors
+COALESCE(cc.Code::text, 'empty') || '#*#' || 
+COALESCE(cc.FileName::text, 'empty') || '#*#' || 
+COALESCE(cc.Name::text, 'empty') || '#*#' || 
+COALESCE(cc.UniqueId::text, 'empty') || '#*#' || 
+COALESCE(cc.Version::text, 'empty') || '#*#' || 
+COALESCE(cc.Checksum::text, 'empty') || '#*#' || 
+COALESCE(cc.IsCommercial::text, 'empty') || '#*#' || 
+COALESCE(cc.MaxErrors::text, 'empty')
 ) AS Value 
 FROM {_table} aqt
 LEFT JOIN CachedQuestions cq ON aqt.QuestionId = cq.Id
@@ -94,7 +94,7 @@ LEFT JOIN CachedCourses cc ON ct.CourseId = cc.Id
                     var attemptSchema = attemptId == Guid.Empty 
                         ? null 
                         : !attemptsMappedById.ContainsKey(attemptId) 
-                            ? new ExamAttemptSchema { Id = Guid.Parse(entity[7]) }
+                            ? attemptsMappedById[attemptId] = new ExamAttemptSchema { Id = Guid.Parse(entity[7]) }
                             : attemptsMappedById[attemptId];
 
                     // A topic is built only along with a new question, and a course only along
@@ -129,7 +129,7 @@ LEFT JOIN CachedCourses cc ON ct.CourseId = cc.Id
                                             courseSchema = coursesMappedById[courseId] = new CachedCourseSchema
                                             {
                                                 Id = courseId,
-                                                Code = entity[19],
+                                                Code = entity[19] != "empty" ? entity[19] : null,
                                                 FileName = entity[20],
                                                 Name = entity[21],
                                                 UniqueId = Guid.Parse(entity[22]),
@@ -162,8 +162,8 @@ LEFT JOIN CachedCourses cc ON ct.CourseId = cc.Id
                                 AnswerType = entity[10] != "empty" 
                                     ? (Common.Questions.CourseAnswerType)Enum.Parse(typeof(Common.Questions.CourseAnswerType), entity[10]) 
                                     : default(Common.Questions.CourseAnswerType),
-                                Text = entity[11],
-                                QuestionMainImg = entity[12],
+                                Text = entity[11] != "empty" ? entity[11] : null,
+                                QuestionMainImg = entity[12] != "empty" ? entity[12] : null,
                                 TopicMapped = topicSchema
                             };
                         }
