@@ -197,36 +197,37 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
             // appends their fields. Nullable columns are wrapped in COALESCE with 'empty' because
             // in PostgreSQL concatenating a NULL makes the whole row NULL; columns left bare are
             // assumed never to be NULL. The inner query also joins employee positions, so an
-            // attempt yields one row for each position and task pair, and OFFSET and LIMIT count
-            // those inner rows, not distinct attempts. Only Exam and Preliminary attempts among
+            // attempt yields one row for each position and task pair, and paging ranks distinct
+            // attempts, not those inner rows. Only Exam and Preliminary attempts among
             // the given ids are selected.
             var q = $@"
 SELECT 
 a.val || '{_delimeter}' || 
 
-{_attemptQuestionTasksTable}.Id || '{_delimeter}' || 
-{_attemptQuestionTasksTable}.IsCorrect || '{_delimeter}' || 
-{_attemptQuestionTasksTable}.IsAnswered || '{_delimeter}' || 
-{_attemptQuestionTasksTable}.""order"" || '{_delimeter}' || 
+COALESCE({_attemptQuestionTasksTable}.Id::text, 'empty') || '{_delimeter}' || 
+COALESCE({_attemptQuestionTasksTable}.IsCorrect::text, 'empty') || '{_delimeter}' || 
+COALESCE({_attemptQuestionTasksTable}.IsAnswered::text, 'empty') || '{_delimeter}' || 
+COALESCE({_attemptQuestionTasksTable}.""order""::text, 'empty') || '{_delimeter}' || 
 COALESCE({_attemptQuestionTasksTable}.AnswerTimestamp::text, 'empty') || '{_delimeter}' || 
 COALESCE({_attemptQuestionTasksTable}.AnswerText::text, 'empty') || '{_delimeter}' || 
 COALESCE({_attemptQuestionTasksTable}.GivenAnswerNumbersMapped::text, 'empty') || '{_delimeter}' || 
 COALESCE({_attemptQuestionTasksTable}.AttemptId::text, 'empty') || '{_delimeter}' || 
 
 COALESCE({_cachedQuestionsTable}.Id::text, 'empty') || '{_delimeter}' || 
-{_cachedQuestionsTable}.UniqueId || '{_delimeter}' || 
-{_cachedQuestionsTable}.AnswerType || '{_delimeter}' || 
-{_cachedQuestionsTable}.Text || '{_delimeter}' || 
+COALESCE({_cachedQuestionsTable}.UniqueId::text, 'empty') || '{_delimeter}' || 
+COALESCE({_cachedQuestionsTable}.AnswerType::text, 'empty') || '{_delimeter}' || 
+COALESCE({_cachedQuestionsTable}.Text::text, 'empty') || '{_delimeter}' || 
 COALESCE({_cachedQuestionsTable}.QuestionMainImg::text, 'empty') || '{_delimeter}' || 
 
 COALESCE({_cachedTopicsTable}.Id::text, 'empty') || '{_delimeter}' || 
-{_cachedTopicsTable}.UniqueId || '{_delimeter}' || 
-{_cachedTopicsTable}.Name || '{_delimeter}' || 
-{_cachedTopicsTable}.ScormsCount || '{_delimeter}' ||
-{_cachedTopicsTable}.DocumentsCount
+COALESCE({_cachedTopicsTable}.UniqueId::text, 'empty') || '{_delimeter}' || 
+COALESCE({_cachedTopicsTable}.Name::text, 'empty') || '{_delimeter}' || 
+COALESCE({_cachedTopicsTable}.ScormsCount::text, 'empty') || '{_delimeter}' ||
+COALESCE({_cachedTopicsTable}.DocumentsCount::text, 'empty')
 
 FROM 
  ( select 
+ * from ( select d.*, dense_rank() over (order by {sortClause}, d.aid) as attemptrank from ( select
  {_table}.Id AS aid,
  ({_cachedEmployeesTable}.surname || ' ' || {_cachedEmployeesTable}.""name"" || COALESCE(' ' || {_cachedEmployeesTable}.thirdname, '')) AS fullName,
  ({_cachedCoursesTable}.Code || ' ' || {_cachedCoursesTable}.Name) AS MaterialFullName,
@@ -317,8 +318,8 @@ LEFT JOIN {_cachedTicketsTable} ON {_table}.TicketId = {_cachedTicketsTable}.Id
 LEFT JOIN {_cachedCoursesTable} ON {_table}.CourseId = {_cachedCoursesTable}.Id
 
 WHERE {_table}.Id IN ('{string.Join("', '", @params.Filter.AttemptIds)}') AND (AttemptType = {(int)AttemptType.Exam} OR AttemptType = {(int)AttemptType.Preliminary}) 
-ORDER BY {sortClause}
-OFFSET {@params.Skip} LIMIT {@params.Take}
+) as d ) as r
+WHERE attemptrank > {@params.Skip} AND attemptrank - {@params.Skip} <= {@params.Take}
 ) as a
 
 LEFT JOIN {_attemptQuestionTasksTable} ON {_attemptQuestionTasksTable}.AttemptId = a.aId
@@ -480,6 +481,10 @@ ORDER BY {sortClause}
         /// </summary>
         private void FillAttemptQuestionTasks(string[] properties, AttemptSchema attempt)
         {
+            if (properties[_aqtId] == "empty")
+            {
+                return;
+            }
             var attemptQuestionTaskId = int.Parse(properties[_aqtId]);
             // The same task repeats once for each employee position row, so a task that was
             // already added is skipped.
@@ -695,7 +700,7 @@ ORDER BY {sortClause}
                 var value = int.Parse(match.Value.Substring(match.Value.LastIndexOf('/') + 1));
                 if (_imagesMappedById.TryGetValue(value, out var cachedImage) && cachedImage != null)
                 {
-                    content = content.Replace(match.Value, $"{_startSrcBase64}{Convert.ToBase64String(cachedImage.Data)}");
+                    content = Regex.Replace(content, Regex.Escape(match.Value) + "(?![0-9])", $"{_startSrcBase64}{Convert.ToBase64String(cachedImage.Data)}");
                 }
             }
             return content;
