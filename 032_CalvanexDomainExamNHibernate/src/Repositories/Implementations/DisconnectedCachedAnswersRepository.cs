@@ -53,7 +53,10 @@ ORDER BY QuestionId, Number";
                 }
             }
             // The last group has no later row to close it, so it is added after the loop.
-            answers.Add(previousRelatedTicketQuestionId, answerGroup);
+            if (answerGroup.Any())
+            {
+                answers.Add(previousRelatedTicketQuestionId, answerGroup);
+            }
 
             return answers;
         }
