@@ -86,7 +86,7 @@ VALUES (@code, @filename, @name, @uniqueid, @version, @checksum, @iscommercial, 
             {
                 var arguments = new Dictionary<string, object>
                 {
-                    {"@code", !string.IsNullOrWhiteSpace(entity.Code) ? entity.Code : "''"},
+                    {"@code", !string.IsNullOrWhiteSpace(entity.Code) ? entity.Code : string.Empty},
                     {"@filename", entity.FileName},
                     {"@name", entity.Name},
                     {"@uniqueid", entity.UniqueId},
