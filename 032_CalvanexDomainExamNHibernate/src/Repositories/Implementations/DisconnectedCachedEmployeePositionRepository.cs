@@ -27,6 +27,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
             {
                 if (@params.First() is IList<System.Guid> ids)
                 {
+                    if (ids.Count == 0)
+                        return new List<CachedEmployeePositionSchema>();
                     // The WHERE clause lives inside this join text, so an unfiltered query has no
                     // WHERE at all. The Guids are inlined as quoted literals.
                     joinCache = $@"
