@@ -51,8 +51,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                 }
                 if (employeesFilter.AllowedGroupIds != null && employeesFilter.AllowedGroupIds.Any())
                 {
-                    joinEmployeeSection = " JOIN employee ee ON a.concreteemployeeid = ee.id ";
-                    whereSection += $@" AND ee.groupid IN ({string.Join(", ", employeesFilter.AllowedGroupIds)}) ";
+                    joinEmployeeSection = $@" JOIN (SELECT DISTINCT a.employeeid FROM attempts a JOIN employee e ON a.concreteemployeeid = e.id WHERE e.groupid IN ({string.Join(", ", employeesFilter.AllowedGroupIds)})) ee ON ee.employeeid = ce.id ";
                 }
             }
 
