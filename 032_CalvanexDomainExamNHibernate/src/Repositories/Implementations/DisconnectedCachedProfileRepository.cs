@@ -64,7 +64,7 @@ FROM {_table} cp
                         AlternativeName = properties[3] != "empty" ? properties[3] : null,
                         ExamArea = properties[4] != "empty" ? properties[4] : null,
                         LastModified = DateTime.Parse(properties[5]),
-                        CourseLastReswitched = DateTime.Parse(properties[6]),
+                        CourseLastReswitched = properties[6] != "empty" ? DateTime.Parse(properties[6]) : default(DateTime),
                         Periodicity = int.Parse(properties[7]),
                         IsPreliminaryExamRequired = properties[8] == "true",
                         FinalTestId = properties[9] != "empty" ? (Guid?)Guid.Parse(properties[9]) : null
