@@ -121,7 +121,7 @@ profilesNotInTag AS (
      AND NOT EXISTS (SELECT 1 FROM ""CalvanexCatalogue"".branches b WHERE b.uniqueid = p.finaltestid AND b.tagid IS NOT NULL)
      AND p.id = pc.profileid
      {profilesIdsCondition}
-)
+),
 tagCourses AS (
   SELECT DISTINCT pc.materialid 
     FROM tagN, profile p, profilecourse pc, ""CalvanexCatalogue"".tags t, ""CalvanexCatalogue"".branches b, ""CalvanexCatalogue"".materials m, ""CalvanexCatalogue"".activematerialsonnodes aon
@@ -138,7 +138,7 @@ tagCourses AS (
 )
 SELECT CASE WHEN tagN IS NULL THEN NULL ELSE @nodeId END FROM tagN
 UNION ALL
-SELECT materialid FROM tagCourses LIMIT 1
+(SELECT materialid FROM tagCourses LIMIT 1)
 UNION ALL
 SELECT materialid FROM tagCourses WHERE NOT EXISTS (SELECT 1 FROM profilesNotInTag pt WHERE materialid = pt.materialid)";
 			
@@ -149,7 +149,7 @@ SELECT materialid FROM tagCourses WHERE NOT EXISTS (SELECT 1 FROM profilesNotInT
 				list.AddLast(materilaId);
 			}
 
-			return null;
+			return list;
 		}
 
 
