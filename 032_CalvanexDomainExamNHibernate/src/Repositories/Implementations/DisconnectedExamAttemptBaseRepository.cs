@@ -117,9 +117,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
 
                             case CompanyFilterType.MultiplyCompanies:
                                 sb.AppendLine(
-                                    " AND LOWER(employeecompanyname) IN (" + string.Join(
+                                    " AND LOWER(employeecompanyname) IN (" + (companies.Any() ? string.Join(
                                         ", ",
-                                        Enumerable.Range(0, companies.Count()).Select(k => string.Format("@cname{0}", k))) + ")");
+                                        Enumerable.Range(0, companies.Count()).Select(k => string.Format("@cname{0}", k))) : "@employeecompany") + ")");
                                 break;
 
                             case CompanyFilterType.EqualWithoutTrim:
