@@ -171,7 +171,7 @@ FROM {_table} a
                     AttemptType = (AttemptType)reader.GetInt32(24),
                     Group = new CachedGroupSchema()
                     {
-                        Id = reader.GetInt32(43),
+                        Id = reader.IsDBNull(43) ? 0 : reader.GetInt32(43),
                         Name = GetStringOrEmpty(reader, 27),
                     },
                     ProctoringReportLink = GetStringOrEmpty(reader, 34),
@@ -194,10 +194,10 @@ FROM {_table} a
                     },
                     Ticket = new CachedTicketSchema
                     {
-                        Id = reader.GetInt32(57),
-                        Number = reader.GetInt32(58),
-                        QuestionsCount = reader.GetInt32(59),
-                        UniqueId = reader.GetGuid(60),
+                        Id = reader.IsDBNull(57) ? 0 : reader.GetInt32(57),
+                        Number = reader.IsDBNull(58) ? 0 : reader.GetInt32(58),
+                        QuestionsCount = reader.IsDBNull(59) ? 0 : reader.GetInt32(59),
+                        UniqueId = reader.IsDBNull(60) ? Guid.Empty : reader.GetGuid(60),
                     }
                 };
 
