@@ -52,7 +52,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
             }
 
             // DISTINCT ON with ORDER BY starttime DESC keeps one attempt per employee: the latest
-            // one of type 1. Grouping by that attempt's id makes the counts cover only its
+            // one of type 1 for the course. Grouping by that attempt's id makes the counts cover only its
             // question tasks. The "cc.uniqueid IS NULL" branch keeps employees for whom the outer
             // joins found nothing.
             string sql =
@@ -73,6 +73,7 @@ FROM {_table} e
 	    SELECT DISTINCT ON (a.concreteemployeeid) concreteemployeeid, a.id, a.courseid, a.starttime, a.finishtime
 	    FROM attempts a
         WHERE a.isdeleted = false AND a.attempttype = 1
+            AND a.courseid IN (SELECT c.id FROM {cachedcourses} c WHERE c.uniqueid = @courseId)
             {(cometitionIsStarted ? " AND date(a.starttime) >= date(@competitionStartDate)" : string.Empty)}
 	    ORDER BY a.concreteemployeeid, a.starttime DESC
     ) last_attempt_table ON last_attempt_table.concreteemployeeid = e.id
