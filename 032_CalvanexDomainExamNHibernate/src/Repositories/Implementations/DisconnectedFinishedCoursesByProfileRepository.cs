@@ -39,6 +39,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
         public ICollection<FinishedCoursesByProfile> GetAll(params object[] @params)
         {
             var crit = "";
+            var onlyPassed = false;
             // Only FinishedCoursesByProfileFilterParams items are used and anything else is
             // ignored. The employee list of a later item replaces that of an earlier one.
             foreach (var param in @params)
@@ -48,9 +49,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     if (filterParams.Employees != null && filterParams.Employees.Count > 0)
                     {
                         crit = $"ConcreteEmployeeId IN ({string.Join(", ", filterParams.Employees.Select(e => string.Format("'{0}'", e)))})";
+                        if (onlyPassed)
+                        {
+                            crit = crit + " AND " + " t.IsPassed = true ";
+                        }
                     }
                     if (filterParams.IncludeOnlyPassed)
                     {
+                        onlyPassed = true;
                         // The table is aliased t in the query below.
                         var c = $" t.IsPassed = true ";
                         if(string.IsNullOrEmpty(crit))
