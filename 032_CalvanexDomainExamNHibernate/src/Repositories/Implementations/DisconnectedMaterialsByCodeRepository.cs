@@ -100,12 +100,15 @@ FROM (
             {
                 var code = codes[i].Link;
                 // If the link contains a slash, only the text between the first and second slash
-                // is kept; "a/CODE/b" gives "CODE". A second slash is then required.
+                // is kept; "a/CODE/b" gives "CODE". Without a second slash the link is kept as is.
                 var slash = code.IndexOf('/');
                 if (slash >= 0)
                 {
                     var secondNumber = code.IndexOf('/', slash + 1);
-                    code = code.Substring(slash + 1, secondNumber - slash - 1);
+                    if (secondNumber >= 0)
+                    {
+                        code = code.Substring(slash + 1, secondNumber - slash - 1);
+                    }
                 }
 
                 int version;
