@@ -60,7 +60,11 @@ SELECT
     EmployeeId,
     GroupId,
     ProtocolPath,
-    IsPassed
+    IsPassed,
+    ProtocolNumber,
+    NotApprovedByProctoring,
+    AttemptsScores,
+    ManualFinish
 FROM {_table} {crit};";
             var cachedProfilesById = TryGetDisorderedParamOrDefault<Dictionary<int, CachedProfileSchema>>(@params);
             var cachedEmployeesById = TryGetDisorderedParamOrDefault<Dictionary<int, CachedEmployeeSchema>>(@params);
@@ -103,7 +107,7 @@ FROM {_table} {crit};";
 
                 // Columns 0 to 4 and 9 to 11 are read without a null check, so they must hold
                 // values. ProtocolNumber, NotApprovedByProctoring, AttemptsScores and ManualFinish
-                // are not selected, and loaded entities keep their defaults for them.
+                // are read from columns 17 to 20.
                 return new ProfileResultSchema
                 {
                     Id = reader.GetInt32(0),
@@ -123,6 +127,10 @@ FROM {_table} {crit};";
                     GroupMapped = cachedGroup,
                     ProtocolPath = reader.IsDBNull(15) ? null : reader.GetString(15),
                     IsPassed = reader.IsDBNull(16) ? null : (bool?)reader.GetBoolean(16),
+                    ProtocolNumber = reader.IsDBNull(17) ? null : reader.GetString(17),
+                    NotApprovedByProctoring = reader.IsDBNull(18) ? null : (bool?)reader.GetBoolean(18),
+                    AttemptsScores = reader.IsDBNull(19) ? null : reader.GetString(19),
+                    ManualFinish = !reader.IsDBNull(20) && reader.GetBoolean(20),
                 };
             }).ToList();
         }
@@ -198,7 +206,7 @@ SET
     IsPassed = {{{21}}}
 WHERE Id = {{{1}}}";
             // _table is passed as argument 0 only to keep the indices aligned, since the template
-            // has no {0}. Every column is overwritten, including those GetAll does not load. Text
+            // has no {0}. Every column is overwritten. Text
             // is trimmed and its single quotes doubled, and blank text becomes NULL, unlike in
             // Insert. Dates are written without fractions of a second. NotApprovedByProctoring is
             // written as 'True' or 'False', which PostgreSQL accepts as a boolean.
