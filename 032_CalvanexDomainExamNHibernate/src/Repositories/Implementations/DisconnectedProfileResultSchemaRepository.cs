@@ -129,7 +129,7 @@ LEFT JOIN cachedgroups AS cg ON cg.Id = pr.groupid
                           ProtocolNumber = !reader.IsDBNull(12) ? reader.GetString(12) : string.Empty,
                           GroupMapped = new CachedGroupSchema
                           {
-                              Id = reader.GetInt32(24),
+                              Id = !reader.IsDBNull(24) ? reader.GetInt32(24) : default(int),
                               Prefix = !reader.IsDBNull(25) ? reader.GetString(25) : string.Empty,
                               Name = !reader.IsDBNull(26) ? reader.GetString(26) : string.Empty,
                               Description = !reader.IsDBNull(27) ? reader.GetString(27) : string.Empty,
