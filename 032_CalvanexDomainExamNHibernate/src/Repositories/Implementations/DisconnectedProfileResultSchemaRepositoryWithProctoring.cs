@@ -99,7 +99,7 @@ LEFT JOIN attempts AS a ON a.id = pa.examattemptschemaid AND a.proctoringstatus 
             // into NotApprovedByProctoring, and NULL stays null. Column 9 is read without a null
             // check because the query wraps it in COALESCE.
             return _nativeDbConnection
-                .GetList<ProfileResultSchema>($"{query} {MakeWhereClause(filter)} {groupByClause} {MakeOrderByClause(filter.SortColumn, filter.SortAsc)} {range}",
+                .GetList<ProfileResultSchema>($"{query} {MakeWhereClause(filter)} {groupByClause} {MakeOrderByClause(filter?.SortColumn, filter != null && filter.SortAsc)} {range}",
                     (reader) => new ProfileResultSchema
                     {
                         Id = reader.GetInt32(0),
