@@ -159,7 +159,7 @@ allProfileEvents AS (
 employeeEvents AS (
   SELECT concreteemployeeid, count(*) AS cnt, max(cachedemployeeid) filter (where rn = 1) AS cachedemployeeid
     FROM (
-      SELECT DISTINCT ON (aer.concreteemployeeid, aer.concreteadditionalevent) aer.concreteemployeeid, aer.cachedemployeeid, row_number() over (partition by concreteadditionalevent order by aer.""timestamp"" desc) as rn
+      SELECT DISTINCT ON (aer.concreteemployeeid, aer.concreteadditionalevent) aer.concreteemployeeid, aer.cachedemployeeid, row_number() over (partition by aer.concreteemployeeid order by aer.""timestamp"" desc, aer.id desc) as rn
 	    FROM additionaleventresults aer
 	   WHERE aer.concreteprofileid = @profileId      
 	     AND EXISTS (SELECT 1 FROM groupEmployee WHERE id = aer.concreteemployeeid )
