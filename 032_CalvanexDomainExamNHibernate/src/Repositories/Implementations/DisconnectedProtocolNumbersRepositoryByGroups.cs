@@ -48,7 +48,7 @@ WHERE
     NOT att.isdeleted = TRUE
     AND att.lastprotocolnumber IS NOT NULL
         { (@params.GroupIds?.Any() != true ? (@params.StudyFlowIds?.Any() == true ? " AND att.ConcreteEmployeeId IN (SELECT e.Id\r\n            FROM Employee e\r\n            JOIN studyflow___employee sfe ON e.id = sfe.employeeid\r\n            WHERE e.IsActive = TRUE AND sfe.studyflowid IN ('" + string.Join("', '", @params.StudyFlowIds) + "'))" : string.Empty) : " AND cg.Id IS NOT NULL AND att.ConcreteEmployeeId IN (\r\n                SELECT Id FROM Employee WHERE IsActive = TRUE AND GroupId IN (" + string.Join(", ", @params.GroupIds) + "))") }
-        { (hasFilter ? " AND lower(att.lastprotocolnumber) LIKE '%' || @filter || '%'" : string.Empty) }
+        { (hasFilter ? " AND lower(att.lastprotocolnumber) LIKE '%' || lower(@filter) || '%'" : string.Empty) }
 ORDER BY r DESC
 { (@params.Take > 0 ? string.Format(" LIMIT {0}", @params.Take) : string.Empty) }
 )
