@@ -12,6 +12,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
         public ProfileResultSchema()
         {
             AttemptsMapped = new List<ExamAttemptSchema>();
+            AdditionalEventResultsMapped = new List<AdditionalEventResultSchema>();
         }
 
         public virtual int Id { get; set; }
