@@ -51,11 +51,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                 isINNDif = true;
             }
 
-            // Positions are compared by name only. The count check plus "every name of employee1
-            // is found in employee2" treats {A, A, B} and {A, B, B} as equal.
+            // Positions are compared by name only, as sorted lists, so repeated names must match in
+            // number too.
             if (employee1.PositionsListMapped.Count != employee2.PositionsListMapped.Count ||
-                employee1.PositionsListMapped.Any(p =>
-                    employee2.PositionsListMapped.All(p2 => p.Name != p2.Name)))
+                !employee1.PositionsListMapped.Select(p => p.Name).OrderBy(n => n, System.StringComparer.Ordinal)
+                    .SequenceEqual(employee2.PositionsListMapped.Select(p => p.Name).OrderBy(n => n, System.StringComparer.Ordinal)))
             {
                 isPositionsDif = true;
             }
