@@ -57,6 +57,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                 // ignored.
                 var wsPart = wbPart.WorksheetParts.First();
                 bool isNewRow = false;
+                bool rowHasCells = false;
                 var registryDto = new RegistryDto();
                 // The forward-only reader streams elements without loading the whole sheet, so
                 // memory does not grow with the number of registry rows.
@@ -64,19 +65,23 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                 int recordsCount = 0;
                 int rowsRead = 0;
                 var dtos = new List<RegistryDto>();
+                using (reader)
                 while (reader.Read())
                 {
-                    // Rows are not taken from Row elements. A record ends when its column O cell
-                    // is read, so cells from a row with no O cell in the file are carried into the
-                    // next record.
-                    if (reader.ElementType != typeof(Cell)) continue;
+                    // A record ends when its column O cell is read, or at the end of its Row
+                    // element when the row has no O cell in the file.
+                    if (reader.ElementType != typeof(Cell) && !(reader.ElementType == typeof(Row) && reader.IsEndElement && rowHasCells)) continue;
 
-                    var c = (Cell)reader.LoadCurrentElement();
+                    var c = reader.ElementType == typeof(Cell) ? (Cell)reader.LoadCurrentElement() : null;
                     // The value is fetched for every cell, including columns that are never used.
-                    string cellValue = FetchCellValue(c, wbPart);
+                    string cellValue = c != null ? FetchCellValue(c, wbPart) : null;
                     // The digit after the letter stops two-letter columns such as AB or NA from
                     // matching the one-letter patterns.
-                    if (_aRef.IsMatch(c.CellReference.Value))
+                    if (c == null)
+                    {
+                        isNewRow = true;
+                    }
+                    else if (_aRef.IsMatch(c.CellReference.Value))
                     {
                         // определение регистрационного номера
                         registryDto.RegistryNumber = cellValue;
@@ -126,6 +131,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                         isNewRow = true;
                     }
 
+                    rowHasCells = true;
                     // rowsRead is pre-incremented before validation, so the first row passed to
                     // IsValid is 1. Every closed row counts, header included.
                     if (isNewRow)
@@ -149,6 +155,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
                             dtos.Clear();
                         }
                         isNewRow = false;
+                        rowHasCells = false;
                     }
                 }
 
@@ -174,7 +181,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Services
             // 	https://stackoverflow.com/questions/5754606/interpreting-an-excel-sheet-using-openxml-where-some-cellscolumns-are-empty-on-t
             var cellValue = c.DataType != null && c.DataType == CellValues.SharedString
                 ? workbookPart.SharedStringTablePart.SharedStringTable.Elements<SharedStringItem>().ElementAt(
-                    int.Parse(c.CellValue.InnerText)).Text.Text
+                    int.Parse(c.CellValue.InnerText)).InnerText
                 : c.InnerText;
             // A shared-string cell holds only an index into the workbook's shared string table.
             // Other cells return their raw text, so numbers and dates come back unformatted.
