@@ -272,12 +272,12 @@ namespace Calvanex.Domain.Exam.NHibernate
                 return Array.Empty<string>();
             }
 
-            return emails.Split(new[] { emailSeparator }).Select(e => e.Trim()).Where(e => !string.IsNullOrWhiteSpace(e)).ToArray();
+            return emails.Split(new[] { emailSeparator }, StringSplitOptions.None).Select(e => e.Trim()).Where(e => !string.IsNullOrWhiteSpace(e)).ToArray();
         }
 
         private static string GetStudyFlowEmployeeNotificationSubjectDefaultByLocale(string local)
         {
-            var res = global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowEmployeeNotificationSubjectDefault", new CultureInfo(local));
+            var res = global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowEmployeeNotificationSubjectDefault", new CultureInfo(local ?? "ru-RU"));
             return res;
         }
 
