@@ -23,8 +23,10 @@ namespace Calvanex.Courses.Generation
 
 		public static byte[] ComputeForStream(Stream stream)
 		{
-			var sha = SHA256.Create();
-			return sha.ComputeHash(stream);
+			using(var sha = SHA256.Create())
+			{
+				return sha.ComputeHash(stream);
+			}
 		}
 
 
