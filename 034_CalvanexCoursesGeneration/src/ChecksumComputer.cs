@@ -65,18 +65,22 @@ namespace Calvanex.Courses.Generation
 
 		public void AddStream(Stream stream)
 		{
-			var currentSha = SHA256.Create();
-			var newHash = currentSha.ComputeHash(stream);
-			_hashes.AddLast(newHash);
+			using(var currentSha = SHA256.Create())
+			{
+				var newHash = currentSha.ComputeHash(stream);
+				_hashes.AddLast(newHash);
+			}
 		}
 
 
 		public byte[] ComputeHash()
 		{
-			var totalSha = SHA256.Create();
-			// Parts are joined in insertion order with no separators. With no parts, this hashes
-			// empty input.
-			return totalSha.ComputeHash(_hashes.SelectMany(b => b).ToArray());
+			using(var totalSha = SHA256.Create())
+			{
+				// Parts are joined in insertion order with no separators. With no parts, this hashes
+				// empty input.
+				return totalSha.ComputeHash(_hashes.SelectMany(b => b).ToArray());
+			}
 		}
 
 
