@@ -46,8 +46,11 @@ namespace Calvanex.Courses.Generation.DocumentConversion
                                 RedirectStandardOutput = true
                             };
 
-                        Process.Start(procInfo)
-                                .WaitForExit();
+                        using(var proc = Process.Start(procInfo))
+                        {
+                            proc.StandardOutput.ReadToEnd();
+                            proc.WaitForExit();
+                        }
                         i++;
                     }
                     catch 
