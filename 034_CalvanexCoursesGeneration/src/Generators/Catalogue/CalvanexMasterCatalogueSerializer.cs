@@ -22,6 +22,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 	public class CalvanexMasterCatalogueSerializer : InfoPathCatalogueSerializer, IDisposable
 	{
 		private IDbConnection _db;
+		private readonly object _dbLock = new object();
 
 		public CalvanexMasterCatalogueSerializer(IDbConnectionFactory connectionFactory)
 			: base(MaterialType.Normative)
@@ -78,10 +79,16 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 		public override Domain.Catalogue.Entities.Catalogue Deserialize(Stream stream)
 		{
 			// The document lookups made while parsing run inside this serializable transaction.
-			_db.Open();
-			using (_db.OpenTransaction(IsolationLevel.Serializable))
+			lock (_dbLock)
 			{
-				return base.Deserialize(stream);
+				if (_db.State != ConnectionState.Open)
+				{
+					_db.Open();
+				}
+				using (_db.OpenTransaction(IsolationLevel.Serializable))
+				{
+					return base.Deserialize(stream);
+				}
 			}
 
 		}
