@@ -80,10 +80,11 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 
 		protected override void AddMaterials(IList<CatalogueDto> materials, IEnumerable<XElement> elements, CourseArea parentArea, int activationNumber)
 		{
-			// An area that already has a node is skipped, including when it was added as the
-			// ancestor of an earlier sub-object. Its own elements then add no memberships.
+			// An area that already has a node, including when it was added as the ancestor of an
+			// earlier sub-object, only adds the memberships of its own elements.
 			if (_areaNodes.ContainsKey(parentArea.Id))
 			{
+				FillMaterialMembership(elements, parentArea.Id);
 				return;
 			}
 
