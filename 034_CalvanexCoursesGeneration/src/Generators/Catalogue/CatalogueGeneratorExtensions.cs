@@ -41,7 +41,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 
 				var fs = new FileStream(tempFileName, FileMode.Open, FileAccess.Read, FileShare.None,
 					65536, FileOptions.DeleteOnClose);
-				toDispose[originalFile] = fs;
+				toDispose[tempFileName] = fs;
 				streams.Add(fs);
 			}
 			return streams;
