@@ -35,7 +35,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 			if (titleNode == null)
 				throw new InvalidDataException("Course has no title");
 
-			var title = titleNode.ToString().TrimStart();
+			var title = titleNode.Value.TrimStart();
 
 			if(title.StartsWith(revision.Code))
 				title = title.Substring(revision.Code.Length).Trim(new[] { ' ', '.' });
