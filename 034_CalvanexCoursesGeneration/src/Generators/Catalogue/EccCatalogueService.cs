@@ -27,7 +27,7 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 		public void Create(string output, string input, Domain.Catalogue.MaterialType type, StorageInfo storageInfo)
 		{
 			string path = Path.GetDirectoryName(output);
-			if (!Directory.Exists(path))
+			if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
 			{
 				Directory.CreateDirectory(path);
 			}
