@@ -99,7 +99,7 @@ namespace Calvanex.Courses.Generation.Generators.Course
 						if (includeScorm)
 						{
 							var scormCoursesPath = new DirectoryInfo(Path.Combine(scormsPath.FullName, "data"));
-							foreach (var course in scormCoursesPath.GetDirectories("*", SearchOption.TopDirectoryOnly))
+							foreach (var course in scormCoursesPath.Exists ? scormCoursesPath.GetDirectories("*", SearchOption.TopDirectoryOnly) : new DirectoryInfo[0])
 							{
 								courseWriter.WriteDirectory(PackagePartitionType.Course, course.FullName, "/scorms/data/" + course.Name);
 							}
