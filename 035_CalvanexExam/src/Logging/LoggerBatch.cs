@@ -45,14 +45,14 @@ public class LoggerBatch : ILoggerBatch
             {
                 // Flushes pending repeats of the previous exception under its own message before
                 // the new one is logged.
-                _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                 batch.Count = 0;
             }
+            batch.LastMessage = message;
             message = batch.ReplaceBatchCount(message);
 
             _log.LogError(message + " Ex: [" + exceptionString + "]");
             batch.LastException = exceptionString;
-            batch.LastMessage = message;
         }
         else
         {

@@ -38,17 +38,16 @@ namespace Calvanex.Auth.Logging
             {
                 if (batch.Count > 0) // if previous exception was repeated, flush it
                 {
-                    // Uses the message stored at first occurrence, so no repeat count appears.
-                    _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                    _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                     batch.Count = 0;
                 }
 
+                batch.LastMessage = message;
                 message = batch.ReplaceBatchCount(message);
 
                 _log.LogError(message + " Ex: [" + exceptionMessage + "]"); // log current exception
 
                 batch.LastException = exceptionMessage;
-                batch.LastMessage = message;
                 return;
             }
 

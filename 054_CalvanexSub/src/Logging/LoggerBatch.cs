@@ -41,14 +41,14 @@ namespace Calvanex.Sub.Logging
             {
                 if (batch.Count > 0)
                 {
-                    _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                    _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                     batch.Count = 0;
                 }
 
+                batch.LastMessage = message;
                 message = batch.ReplaceBatchCount(message);
                 _log.LogError(message + " Ex: [" + e + "]");
                 batch.LastException = e;
-                batch.LastMessage = message;
             }
             else // Такое исключение уже было до этого
             {

@@ -33,17 +33,17 @@ public class LoggerBatch : ILoggerBatch
         {
             if (batch.Count > 0)
             {
-                _log.LogError(batch.LastMessage + " Ex: [" + batch.LastException + "]");
+                _log.LogError(batch.ReplaceBatchCount(batch.LastMessage) + " Ex: [" + batch.LastException + "]");
                 
                 batch.Count = 0;
             }
 
+            batch.LastMessage = message;
             message = batch.ReplaceBatchCount(message);
             _log.LogError(message + " Ex: [" + currentException + "]");
 
             
             batch.LastException = currentException;
-            batch.LastMessage = message;
 
             return;
         }
