@@ -142,7 +142,7 @@ namespace Calvanex.Supervisor
             }
             else
             {
-                // Outside development, an unhandled exception is logged and its full text is
+                // Outside development, an unhandled exception is logged in full and only its message is
                 // written into the response body.
                 app.UseExceptionHandler(builder =>
                 {
@@ -155,7 +155,7 @@ namespace Calvanex.Supervisor
                         }
 
                         _log.LogError($"Unhandled exception: [{exceptionHandlerFeature.Error}].");
-                        await context.Response.WriteAsync(exceptionHandlerFeature.Error.ToString()).ConfigureAwait(false);
+                        await context.Response.WriteAsync(exceptionHandlerFeature.Error.Message).ConfigureAwait(false);
                     });
                 });
             }

@@ -150,7 +150,7 @@ internal class Program
                         var exceptionText = exceptionHandlerFeature.Error.ToString();
 
                         log.LogError($"Unhandled exception while processing {context.Request.Method} {context.Request.Path}{context.Request.QueryString}: [{exceptionText}].");
-                        await context.Response.WriteAsync(exceptionText);
+                        await context.Response.WriteAsync("An internal server error occurred.");
                     }
                 )
             );
