@@ -147,6 +147,8 @@ namespace Calvanex.Briefing
             {
                 result.AsyncWaitHandle.WaitOne();
             }
+
+            _processRequest.EndInvoke(result);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Calvanex.Domain.LearningCenter.Mvc
 
         static string GetScormPathById(int id)
         {
-            return _scormMapping.GetOrAdd(id, (n) =>
+            string scormPath = _scormMapping.GetOrAdd(id, (n) =>
             {
                 IUnitOfWork uow = null;
                 if (_uowFactory != null)
@@ -61,6 +61,10 @@ namespace Calvanex.Domain.LearningCenter.Mvc
                     }
                 }
             });
+            // A course not found yet is not kept, so it is looked up again once it exists.
+            if (scormPath == null)
+                _scormMapping.TryRemove(id, out scormPath);
+            return scormPath;
         }
 
         void TransmitFile(HttpContext context, ICourseFacade course, string fullPath, DateTime lastModified)
@@ -160,6 +164,7 @@ namespace Calvanex.Domain.LearningCenter.Mvc
         {
             if (!result.IsCompleted)
                 result.AsyncWaitHandle.WaitOne();
+            _processRequest.EndInvoke(result);
         }
     }
 }
