@@ -23,7 +23,10 @@ namespace Calvanex.Courses
 
         public static byte[] ComputeForStream(Stream stream)
         {
-            return SHA256.Create().ComputeHash(stream);
+            using (var sha = SHA256.Create())
+            {
+                return sha.ComputeHash(stream);
+            }
         }
 
         /// <summary>
@@ -118,13 +121,19 @@ namespace Calvanex.Courses
 
         public void AddStream(Stream stream)
         {
-            _hashes.AddLast(SHA256.Create().ComputeHash(stream));
+            using (var sha = SHA256.Create())
+            {
+                _hashes.AddLast(sha.ComputeHash(stream));
+            }
         }
 
         public byte[] ComputeHash()
         {
             var bytes = _hashes.SelectMany(b => b).ToArray();
-            return SHA256.Create().ComputeHash(bytes);
+            using (var sha = SHA256.Create())
+            {
+                return sha.ComputeHash(bytes);
+            }
         }
     }
 
