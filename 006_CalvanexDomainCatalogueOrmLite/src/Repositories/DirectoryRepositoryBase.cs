@@ -32,7 +32,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         /// target the schema's own table.
         /// </summary>
         protected readonly string _getTotalQuestionsCountQuery = "SELECT COUNT(c.Id) FROM UserMaterialCategories c WHERE c.NodeId = @nodeId;";
-        private readonly string _getTotalActiveCategoriesCount = "SELECT COUNT(c.Id) FROM UserMaterialCategories c WHERE c.NodeId = @nodeId AND c.IsActive = true;";
+        protected readonly string _getTotalActiveCategoriesCount = "SELECT COUNT(c.Id) FROM UserMaterialCategories c WHERE c.NodeId = @nodeId AND c.IsActive = true;";
 
         /// <summary>
         /// Constructor

@@ -67,7 +67,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             using (db.OpenTransaction())
             {
                 var entities = db.SqlList<OrmLite.Schema.UserMaterialCategory>(query, new { nodeId = _node.Id }).Select(p => MapEntity(p)).ToList(); ;
-                var totalCount = db.SqlScalar<int>(_getTotalQuestionsCountQuery, new { nodeId = _node.Id });
+                var totalCount = db.SqlScalar<int>(_getTotalActiveCategoriesCount, new { nodeId = _node.Id });
                 return new EntitiesPage<UserMaterialCategory>
                 {
                     Entities = entities,
