@@ -320,7 +320,7 @@ LEFT OUTER JOIN
                     sqlSort = "COALESCE(NULLIF(se.systemuserlogin, '-'), '') {0}, se.timestamp::date desc, se.timestamp::time desc";
                     break;
                 case "NodeName":
-                    sqlSort = "COALESCE(NULLIF(n.name, '-'), '') {0}, se.timestamp::date desc, se.timestamp::time desc";
+                    sqlSort = "COALESCE(NULLIF(n.localnodedistributionlabel, '-'), '') {0}, se.timestamp::date desc, se.timestamp::time desc";
                     break;
                 default:
                     sqlSort = "se.timestamp::date {0}, se.timestamp::time {0}";
