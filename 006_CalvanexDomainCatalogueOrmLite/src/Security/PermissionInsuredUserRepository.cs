@@ -153,6 +153,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
 			// "8" or a foreign node.
 			EnsureCanManage(user);
 			User savedUser = _userRepository.GetById(user.Id);
+			if (savedUser == null)
+				throw new OptimisticLockingException();
 			EnsureCanManage(savedUser);
 
 			_userRepository.UpdateGivenVersion(user);
