@@ -389,7 +389,7 @@ namespace Calvanex.Reporting.Orl
 						if (sortRow[j] == prev.Item1[j])
 						{
 							var text = colIndex?.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))
-								?.Nodes().SingleOrDefault(n => n is XText);
+								?.Nodes().FirstOrDefault(n => n is XText);
 							if (text == null)
 							{
 								j++;

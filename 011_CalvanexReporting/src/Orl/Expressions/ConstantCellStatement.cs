@@ -20,10 +20,10 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         public override string ExecuteString(ExecutionContext ctx, XElement cell)
         {
-            // Returns null when there is no Data element or no text node; the text comes back in
-            // XML form, with & and < escaped.
+            // Returns null when there is no Data element or no text node; with several text nodes
+            // the first one is used. The text comes back in XML form, with & and < escaped.
             string text = cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))?.Nodes()
-                .SingleOrDefault(n => n is XText)?.ToString();
+                .FirstOrDefault(n => n is XText)?.ToString();
             return text;
         }
 

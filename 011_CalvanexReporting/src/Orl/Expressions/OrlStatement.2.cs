@@ -16,7 +16,7 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         protected virtual void SetNewValue(XElement cell, object value)
         {
-            var textNode = cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet")).Nodes().SingleOrDefault(n => n is XText) as XText;
+            var textNode = cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet")).Nodes().FirstOrDefault(n => n is XText) as XText;
             if (textNode == null)
                 return;
 

@@ -18,12 +18,12 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         protected virtual void SetNewValue(XElement cell, object value)
         {
-            // SingleOrDefault throws if Data holds several text nodes; with none, the cell is left
-            // unchanged.
+            // When Data holds several text nodes, the first one takes the value; with none, the
+            // cell is left unchanged.
             var dataNode =
                 cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))
                     .Nodes()
-                    .SingleOrDefault(n => n is XText);
+                    .FirstOrDefault(n => n is XText);
 
             if (dataNode == null) return;
             var newValue = Convert.ToString(value);
