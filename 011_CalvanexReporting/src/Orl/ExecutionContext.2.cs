@@ -40,12 +40,13 @@ namespace Calvanex.Reporting.Orl
         public virtual object GetConstant(string name)
         {
             var lifetime = _lifetimeStack.Peek();
+            var key = Tuple.Create(lifetime, name);
             ConstantExpression constant;
 
-            if (!_constantsCache.TryGetValue(lifetime, out constant))
+            if (!_constantsCache.TryGetValue(key, out constant))
             {
                 constant = new ConstantExpression(name);
-                _constantsCache.Add(lifetime, constant);
+                _constantsCache.Add(key, constant);
             }
 
             return constant.Compile(this);
@@ -76,7 +77,13 @@ namespace Calvanex.Reporting.Orl
         {
             var lifetime = _lifetimeStack.Pop();
 
-            _constantsCache.Remove(lifetime);
+            foreach (var key in new List<object>(_constantsCache.Keys))
+            {
+                var scoped = key as Tuple<IDictionary<string, object>, string>;
+                if (scoped != null && scoped.Item1 == lifetime)
+                    _constantsCache.Remove(key);
+            }
+            _localCounterCache.Remove(lifetime);
         }
 
         #endregion
