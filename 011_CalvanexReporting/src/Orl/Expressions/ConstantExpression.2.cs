@@ -39,7 +39,7 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         public override string CompileDisplay()
         {
-            var value = Compile(null);
+            var value = typeof(Counter).Equals(_value) ? Name : Compile(null);
 
             if (Name.Equals("Today", StringComparison.OrdinalIgnoreCase))
             {

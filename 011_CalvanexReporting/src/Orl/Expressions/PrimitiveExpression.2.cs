@@ -16,7 +16,7 @@ namespace Calvanex.Reporting.Orl.Expressions
 
         public override string ToString()
         {
-            return string.Format("[Primitive: ({1}) {0}]", Value, Value.GetType().Name);
+            return string.Format("[Primitive: ({1}) {0}]", Value, Value != null ? Value.GetType().Name : "null");
         }
     }
 }
