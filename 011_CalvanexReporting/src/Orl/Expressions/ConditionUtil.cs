@@ -202,6 +202,7 @@ namespace Calvanex.Reporting.Orl.Expressions
                 string[] parts = name.Split('.');
 
                 value = ResolveFields(value, parts);
+                value = ApplyCommonModification(value, modificationName);
             }
 
             if (value == null) return Convert.ToString(m.Groups["prefix"]) + name;
