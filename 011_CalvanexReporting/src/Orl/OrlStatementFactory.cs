@@ -160,6 +160,8 @@ namespace Calvanex.Reporting.Orl
             var argsValue = Convert.ToString(match.Groups["args"]);
             if (!string.IsNullOrEmpty(argsValue))
                 args =argsValue.Trim(new[] { '(', ')' });
+            else
+                args = string.Empty;
 
             var xx = Convert.ToString(match.Groups["condition"]);
             if (!string.IsNullOrEmpty(xx))
