@@ -109,7 +109,7 @@ namespace Calvanex.Reporting.Orl
             // The element type is written to the out parameter even when the method then returns
             // false.
             type = null;
-            if (!typeof(ICollection<>).IsAssignableFrom(collection.GetGenericTypeDefinition())) return false;
+            if (!collection.GetInterfaces().Concat(new[] { collection }).Any(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(ICollection<>))) return false;
             type = collection.GetGenericArguments().First();
             // True only when the element type is an entity keyed by int, string or Guid, which are
             // the id types TryGetIdFromValues accepts.
