@@ -354,9 +354,17 @@ ORDER BY fe.employeeFullName, fe.id, pmr.startpreparationdate DESC, pmr.id
 				employeeWhereSql.Add($"(ae.AppointmentId IN ({string.Join(",", Enumerable.Range(0, aIds.Count).Select(j => $"@aId{j}"))}))");
 			}
 
-			// Explicit GroupIds replace the user's group list. When GroupIds is empty, the user's
-			// list is used.
+			// Explicit GroupIds are narrowed to the user's group list. When GroupIds is empty, the
+			// user's list is used.
 			var gIds = string.IsNullOrWhiteSpace(filter.GroupIds) ? filter.GroupIdsForUser : filter.GroupIds.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+
+			if (!string.IsNullOrWhiteSpace(filter.GroupIds) && filter.GroupIdsForUser != null && filter.GroupIdsForUser.Any())
+			{
+				gIds = filter.GroupIdsForUser.Intersect(gIds).ToList();
+
+				if (!gIds.Any())
+					employeeWhereSql.Add("false");
+			}
 
 			if (gIds != null && gIds.Any())
 			{

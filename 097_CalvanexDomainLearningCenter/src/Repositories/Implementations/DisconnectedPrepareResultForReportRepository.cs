@@ -71,7 +71,7 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
         }
 
         /// <summary>
-        /// The protocol's filter: the employee's groups (the requested ones, else the user's; then
+        /// The protocol's filter: the employee's groups (the requested ones within the user's, else the user's; then
         /// active employees only), appointments and study flows (the requested ones within the
         /// user's), the courses, name, company, placement, profile and SNILS parts (trimmed, any
         /// case), the exam area, the days of the last work and the unscheduled flag.
@@ -81,7 +81,7 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
             var where = new StringBuilder("EXISTS (SELECT 1 FROM employee e WHERE e.id = pr.employeeid");
 
             IList<int> groupIds = !string.IsNullOrWhiteSpace(model.GroupIds)
-                ? model.GroupIds.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()
+                ? model.GroupIds.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Where(id => model.GroupIdsForUser == null || model.GroupIdsForUser.Contains(id)).ToList()
                 : model.GroupIdsForUser;
             if (groupIds != null)
             {
@@ -105,7 +105,7 @@ namespace Calvanex.Domain.LearningCenter.Repositories.Implementations
                 studyFlowIds = studyFlowIds.Any()
                     ? model.StudyFlowIdsForUser.Intersect(studyFlowIds).ToList()
                     : model.StudyFlowIdsForUser.ToList();
-            if (studyFlowIds.Count > 0)
+            if (studyFlowIds.Count > 0 || (model.StudyFlowIdsForUser != null && model.StudyFlowIdsForUser.Any()))
             {
                 where.Append(@"
    AND EXISTS (SELECT 1 FROM studyflow___employee sfe WHERE sfe.employeeid = e.id AND sfe.studyflowid = ANY(@studyFlowIds))");
