@@ -84,7 +84,7 @@ namespace Calvanex.Courses.Generation.InfoPath
         public string StringOrNull(XElement element, string name)
         {
             var node = element.Elements(XName.Get(name, My)).Nodes().SingleOrDefault(n => n is XText);
-            return node == null ? null : node.ToString();
+            return node == null ? null : ((XText)node).Value;
         }
 
         public XElement ElementOrNullChain(XElement element, params string[] names)

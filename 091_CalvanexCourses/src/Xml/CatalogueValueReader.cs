@@ -96,7 +96,7 @@ namespace Calvanex.Courses.Xml
             if (xv == null)
                 return null;
 
-            return xv.ToString();
+            return ((XText)xv).Value;
         }
 
         public XElement ElementOrNullChain(XElement element, params string[] names)

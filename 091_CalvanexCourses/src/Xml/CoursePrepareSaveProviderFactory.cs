@@ -30,7 +30,7 @@ namespace Calvanex.Courses.Xml {
     protected virtual string ParseCourseName(StorageCourseInfo revision) {
       var nameNode = XDocument.Load(revision.XmlPath).Root.Elements(XName.Get("curs", "http://schemas.microsoft.com/office/infopath/2003/myXSD/2005-09-12T06:50:44")).Nodes().OfType<XText>().FirstOrDefault();
       if (nameNode == null) throw new System.IO.InvalidDataException("Course has no title");
-      var name = nameNode.ToString().TrimStart();
+      var name = nameNode.Value.TrimStart();
       if(name.StartsWith(revision.Code)) {
         name = name.Substring(revision.Code.Length).Trim(new char[] { ' ', '.' });
       }
