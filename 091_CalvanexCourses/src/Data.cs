@@ -276,8 +276,10 @@ namespace Calvanex.Courses
 						writer.WriteFile (PackagePartitionType.Course, file.FullName, "/scorms/" + file.Name);
 					// Write contents of scorm packages
 					if (includeScorm) {
-						var scormContents = new DirectoryInfo (Path.Combine (compressedDir.FullName, "data"))
-							.GetDirectories ("*", SearchOption.TopDirectoryOnly);
+						var scormData = new DirectoryInfo (Path.Combine (compressedDir.FullName, "data"));
+						var scormContents = scormData.Exists
+							? scormData.GetDirectories ("*", SearchOption.TopDirectoryOnly)
+							: new DirectoryInfo[0];
 						foreach (var c in scormContents)
 							writer.WriteDirectory (PackagePartitionType.Course, c.FullName, "/scorms/data/" + c.Name);
 					}

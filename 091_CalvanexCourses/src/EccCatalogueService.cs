@@ -37,7 +37,7 @@ namespace Calvanex.Courses
 		public void Create(string output, Stubs.CatalogueStub catalogue)
 		{
 			string d = Path.GetDirectoryName (output);
-			if (!Directory.Exists (d))
+			if (!string.IsNullOrEmpty (d) && !Directory.Exists (d))
 				Directory.CreateDirectory (d);
 			using (var writer = CreateWriter (output)) {
 				writer.WriteObject (
