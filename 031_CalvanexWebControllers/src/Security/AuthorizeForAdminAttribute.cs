@@ -47,7 +47,7 @@ namespace Calvanex.Web.Controllers.Security
         protected override void HandleUnauthorizedRequest(AuthorizationContext filterContext)
         {
             var url = HttpUtility.UrlEncode(filterContext.RequestContext.HttpContext.Request.RawUrl);
-            var values = new RouteValueDictionary { { "ReturnUrl", url } };
+            var values = new RouteValueDictionary { { "ReturnUrl", filterContext.RequestContext.HttpContext.Request.RawUrl } };
             var m = Calvanex.I18N.Core.Messages.UnauthorizedAjax;
 
             

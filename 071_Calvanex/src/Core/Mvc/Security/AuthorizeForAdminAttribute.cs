@@ -8,7 +8,7 @@ namespace Calvanex.Core.Mvc.Security
 	{
 		protected override void HandleUnauthorizedRequest(System.Web.Mvc.AuthorizationContext filterContext)
 		{
-			var redirectUrl = HttpUtility.UrlEncode(filterContext.RequestContext.HttpContext.Request.RawUrl);
+			var redirectUrl = filterContext.RequestContext.HttpContext.Request.RawUrl;
 			var redirectTargetDictionary = new RouteValueDictionary();
 			redirectTargetDictionary.Add("ReturnUrl", redirectUrl);
 			filterContext.Result = new RedirectToRouteResult("AuthAdmin", redirectTargetDictionary);
