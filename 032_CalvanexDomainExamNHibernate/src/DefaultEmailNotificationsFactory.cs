@@ -66,7 +66,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 
 					if (!System.String.IsNullOrWhiteSpace(monitoringFlattenedProfileResult.GroupResponsibleEmail))
 					{
-						string[] emailsList = monitoringFlattenedProfileResult.GroupResponsibleEmail.Split(new[] { _emailSeparator });
+						string[] emailsList = monitoringFlattenedProfileResult.GroupResponsibleEmail.Split(new[] { _emailSeparator }).Select(em => em.Trim()).Where(em => em.Length > 0).ToArray();
 
 						foreach (string e in emailsList)
 						{
