@@ -508,7 +508,7 @@ ORDER BY {sortClause}
             // ExamAttemptSchema if one exists for the id, otherwise a new one holding only the id.
             ExamAttemptSchema examAttempt = attemptId != default ?
                                             !_examAttemptsMappedById.ContainsKey(attemptId) ?
-                                            new ExamAttemptSchema()
+                                            _examAttemptsMappedById[attemptId] = new ExamAttemptSchema()
                                             {
                                                 Id = Guid.Parse(properties[_aqtAttemptId])
                                             } :
