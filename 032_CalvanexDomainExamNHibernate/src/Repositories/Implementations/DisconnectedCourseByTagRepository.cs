@@ -58,7 +58,7 @@ SELECT m.filename
        ""CalvanexCatalogue"".materials m, 
        ""CalvanexCatalogue"".activematerialsonnodes aon
  WHERE  t.id = @tagId
-   AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| t.""name"" ||'#**#%')
+   AND POSITION(('#**#'|| t.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
    AND pc.profileid = p.id 
    AND pc.materialid = b.uniqueid  
    AND b.uniqueid = aon.materialuniqueid 
@@ -117,7 +117,7 @@ SELECT t.""name""
 profilesNotInTag AS (
   SELECT pc.materialid
     FROM profile p, tagN, profilecourse pc
-   WHERE NOT ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| tagN.""name"" ||'#**#%')
+   WHERE NOT POSITION(('#**#'|| tagN.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
      AND NOT EXISTS (SELECT 1 FROM ""CalvanexCatalogue"".branches b WHERE b.uniqueid = p.finaltestid AND b.tagid IS NOT NULL)
      AND p.id = pc.profileid
      {profilesIdsCondition}
@@ -132,7 +132,7 @@ tagCourses AS (
      AND m.coursesource != 'GeneratedFromTag'
      AND m.materialtype = 'Course'
      AND m.filename IS NOT NULL
-     AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| tagN.""name"" ||'#**#%')
+     AND POSITION(('#**#'|| tagN.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
      AND p.id = pc.profileid
      AND COALESCE(p.finaltestid, '00000000-0000-0000-0000-000000000000') != pc.materialid     
 )
@@ -214,7 +214,7 @@ SELECT t.""name"", t.id, p.finaltestid
 profilesInTag AS (
   SELECT p.id AS pid, tagN.id AS tid
     FROM profile p, tagN
-   WHERE ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| tagN.""name"" ||'#**#%')
+   WHERE POSITION(('#**#'|| tagN.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
      AND (EXISTS (SELECT 1 FROM activeMateterials am WHERE am.uniqueid = p.finaltestid AND am.tagid IS NULL)
      	  OR 
      	  EXISTS (SELECT 1 FROM activeMateterials am, profilecourse pc WHERE am.uniqueid = pc.materialid AND p.id = pc.profileid))     
@@ -405,7 +405,7 @@ SELECT t.""name"", t.id, p.finaltestid, p.id AS spid
 )
 SELECT tagN.spid, p.id AS pid
   FROM profile p, tagN
- WHERE ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| tagN.""name"" ||'#**#%')
+ WHERE POSITION(('#**#'|| tagN.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
    AND p.id IN ({condition})
    AND (EXISTS (SELECT 1 FROM activeMaterials am WHERE am.uniqueid = p.finaltestid AND am.tagid IS NULL)
    	    OR 
@@ -455,7 +455,7 @@ SELECT DISTINCT m.filename
        ""CalvanexCatalogue"".activematerialsonnodes aon
  WHERE t.id = @tagId
    AND p.id IN ({condition})
-   AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| t.""name"" ||'#**#%')
+   AND POSITION(('#**#'|| t.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
    AND pc.profileid = p.id 
    AND pc.materialid = b.uniqueid  
    AND b.uniqueid = aon.materialuniqueid 
@@ -515,7 +515,7 @@ SELECT DISTINCT p.id
    AND aon.concretematerialid = m.id 
    AND m.coursesource = 'GeneratedFromTag'
    AND b.tagid = t.id 
-   AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| t.""name"" ||'#**#%')";
+   AND POSITION(('#**#'|| t.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0";
 			return _nativeDbConnection.GetList(query, parameters, (IDataReader reader) => reader.GetInt32(0)).ToList();
 		}
 
@@ -569,7 +569,7 @@ profileWithFianlTest AS (
   SELECT tagN.spid AS pid, tagN.Periodicity
     FROM profile p, tagN
    WHERE p.id = @profileId
-     AND ('#**#' || p.tags || '#**#') LIKE ('%#**#'|| tagN.""name"" ||'#**#%')
+     AND POSITION(('#**#'|| tagN.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0
 ),
 tagprofileWithNextDate AS (
   SELECT pwt.pid, 
