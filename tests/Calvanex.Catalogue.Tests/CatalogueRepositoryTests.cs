@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.Catalogue.OrmLite.GlobalStorage;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
+using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
+using Calvanex.Domain.Catalogue;
+using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Domain.Catalogue.Entities.Filters;
 using Calvanex.Domain.Common;
 using SmtpSettings = Calvanex.Domain.Catalogue.Entities.SmtpSettings;
 using Calvanex.Domain.Common.Nodes;
@@ -10,6 +14,8 @@ using JALNOTIX.Core;
 using Xunit;
 using Profession = Calvanex.Domain.Catalogue.Entities.Profession;
 using Tag = Calvanex.Domain.Catalogue.OrmLite.Schema.Tag;
+using UserMaterialCategory = Calvanex.Domain.Catalogue.Entities.UserMaterialCategory;
+using SecurityEvent = Calvanex.Domain.Catalogue.Entities.SecurityEvent;
 
 namespace Calvanex.Catalogue.Tests
 {
@@ -160,6 +166,65 @@ namespace Calvanex.Catalogue.Tests
             var professions = new OrmLiteProfessionRepository(_db.Create(), AddNode());
 
             Assert.Throws<ArgumentException>(() => professions.GetSortedPage(10, 1, "Name; DROP TABLE Professions", false));
+        }
+
+        [Fact]
+        public void Directory_PageTotals_CountOnlyActiveEntries_AndARevivedEntryIsActive()
+        {
+            var node = AddNode();
+            var professions = new OrmLiteProfessionRepository(_db.Create(), node);
+            var welderId = professions.Add(new Profession { Name = "Welder" });
+            professions.Add(new Profession { Name = "Fitter" });
+            var categories = new OrmLiteUserMaterialCategoryRepository(_db.Create(), node, new CustomIconsStore());
+            var safetyId = categories.GetOrCreate("Safety").Id;
+            categories.GetOrCreate("Electrics");
+
+            professions.DeleteById(welderId);
+            categories.DeleteById(safetyId);
+
+            Assert.Equal(1, professions.GetSortedPage(10, 1, "Name", false).TotalCount);
+            Assert.Equal(1, categories.GetSortedPage(10, 1, "Name", false).TotalCount);
+
+            var welder = professions.GetOrCreate("Welder");
+            Assert.Equal(welderId, welder.Id);
+            Assert.True(welder.IsActive);
+        }
+
+        [Fact]
+        public void Categories_DeletingACategory_MakesItsChildrenTopLevel()
+        {
+            var categories = new OrmLiteUserMaterialCategoryRepository(_db.Create(), AddNode(), new CustomIconsStore());
+            var parentId = categories.GetOrCreate("Energy").Id;
+            var childId = categories.GetOrCreate("Substations").Id;
+            categories.Update(new UserMaterialCategory { Id = childId, Name = "Substations", ParentId = parentId });
+            Assert.Equal(parentId, categories.GetById(childId).ParentId);
+
+            categories.DeleteById(parentId);
+
+            var child = categories.GetById(childId);
+            Assert.True(child.IsActive);
+            Assert.Null(child.ParentId);
+        }
+
+        [Fact]
+        public void SecurityEvents_AreFoundForTheWholeDay_AndByAnAddressInCapitals()
+        {
+            var events = new OrmLiteSecurityEventRepository(_db.Create());
+            var address = "fe80::" + Guid.NewGuid().ToString("N").Substring(0, 4);
+            var day = new DateTime(2024, 5, 6);
+            events.Add(new SecurityEvent { TimeStamp = day, EventType = SecurityEventType.ServiceStart, IpAddress = address });
+            events.Add(new SecurityEvent { TimeStamp = day.AddHours(12), EventType = SecurityEventType.ServiceStart, IpAddress = address });
+            events.Add(new SecurityEvent { TimeStamp = day.AddSeconds(24 * 3600 - 0.5), EventType = SecurityEventType.ServiceStop, IpAddress = address });
+
+            var found = events.GetAll(new SecurityEventFilter
+            {
+                IpAddress = address.ToUpperInvariant(),
+                TimeBegin = TimeSpan.Zero,
+                TimeEnd = new TimeSpan(23, 59, 59)
+            });
+
+            Assert.Equal(3, found.Count);
+            Assert.Equal(3, found.Entities.Count());
         }
 
         [Fact]

@@ -84,6 +84,29 @@ namespace Calvanex.Catalogue.Tests
         }
 
         [Fact]
+        public void Courses_FoundByFilterOrMaterialIds_CarryTheirCountsAndKind()
+        {
+            var commercial = AddCourse("F1", CourseSource.Commercial, _node.Id);
+            var created = AddCourse("F2", CourseSource.CreatedByUser, _node.Id, tickets: 5);
+
+            var byFilter = _courses.GetAll("F1").Single();
+            Assert.Equal(commercial, byFilter.Id);
+            Assert.Equal(3, byFilter.TicketsCount);
+            Assert.Equal(10, byFilter.QuestionsCount);
+            Assert.True(byFilter.HasDocuments);
+
+            var userCourse = _courses.GetAll(null).Single(c => c.Id == created);
+            Assert.IsAssignableFrom<UserCourse>(userCourse);
+            Assert.Equal(5, userCourse.TicketsCount);
+
+            var materialIds = new[] { commercial, created }.Select(id => _courses.GetById(id).MaterialId).ToList();
+            var byIds = _courses.GetCoursesByMaterialIds(materialIds).OrderBy(c => c.Id).ToList();
+            Assert.Equal(new[] { commercial, created }, byIds.Select(c => c.Id));
+            Assert.Equal(new[] { 3, 5 }, byIds.Select(c => c.TicketsCount));
+            Assert.Equal(new[] { 10, 10 }, byIds.Select(c => c.QuestionsCount));
+        }
+
+        [Fact]
         public void Courses_AreSwitchedOffAndOn_AndRemovedFromTheNode()
         {
             var id = AddCourse("S1", CourseSource.Commercial, _node.Id);

@@ -53,5 +53,19 @@ namespace Calvanex.Catalogue.Tests
                 Assert.Throws<InvalidOperationException>(() => stranger.Commit(events[0]));
             }
         }
+
+        [Fact]
+        public void StoredEvents_AreKeptWhenTheSchemaIsInitializedAgainWithoutCreateNew()
+        {
+            using (var connection = _db.Create().OpenDbConnection())
+            {
+                new DefaultEventStoreProducer(connection).Produce("kept", "k1");
+                new OrmLiteEventStoreSchemaInitializer().CreateSchema(_db, false);
+
+                var consumer = new DefaultEventStoreConsumer(connection);
+                consumer.Subscribe("keeper", "kept");
+                Assert.Equal(new[] { "k1" }, consumer.Consume(10).Select(e => e.Content));
+            }
+        }
     }
 }
