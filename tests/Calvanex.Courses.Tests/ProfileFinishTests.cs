@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Core;
 using Calvanex.Courses.Security;
@@ -6,6 +7,7 @@ using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Exam.NHibernate.ProfileResults;
+using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter;
@@ -108,6 +110,29 @@ namespace CoursesTests
             Assert.Equal(DateTime.Today, result.DatePassed);
             Assert.Equal("P-1", result.ProtocolNumber);
             Assert.Equal(Calvanex.Domain.Exam.KnowledgeControlReason.Periodical, result.KnowledgeControlReason);
+        }
+
+        [Fact]
+        public void A_result_read_and_written_back_keeps_its_protocol_number_and_manual_finish()
+        {
+            _service.FinishProfile(new[] { Finish(_profileId) }, false, true, null, "P-1", true);
+
+            using (var uow = _database.UnitOfWorkFactory.Create())
+            {
+                var repository = new DisconnectedProfileResultRepository(new NativeDbConnectionBasedOnExternalSessionManager(_database.GetSessionManager()));
+                var loaded = repository.GetAll(new List<Guid> { _employeeId }).ToArray();
+                foreach (var result in loaded)
+                {
+                    result.NextDate = null;
+                }
+                repository.Update(loaded);
+                uow.Commit();
+            }
+
+            var stored = Assert.Single(Results());
+            Assert.Equal("P-1", stored.ProtocolNumber);
+            Assert.True(stored.ManualFinish);
+            Assert.True(stored.IsClosed);
         }
 
         [Fact]
