@@ -252,5 +252,22 @@ namespace Calvanex.ExamDomain.Tests
             _database.Release();
             Assert.True(Finalize(attemptId).AlreadyFinalized);
         }
+
+        [Fact]
+        public void Tasks_ReadInBulk_ShareTheirAttempt_AndAQuestionWithoutImageHasNone()
+        {
+            var attemptId = CreateAttempt(maxErrors: 1);
+
+            var tasks = new DisconnectedAttemptQuestionTasksRepository(
+                    new NativeDbConnectionBasedOnExternalSessionManager(_database.Sessions.GetSessionManager()))
+                .GetAll(new[] { attemptId }).OrderBy(t => t.Order).ToList();
+
+            Assert.Equal(2, tasks.Count);
+            Assert.Equal(attemptId, tasks[0].AttemptMapped.Id);
+            Assert.Same(tasks[0].AttemptMapped, tasks[1].AttemptMapped);
+            Assert.Equal(new[] { "Current", "Voltage" }, tasks.Select(t => t.QuestionMapped.Text));
+            Assert.All(tasks, t => Assert.Null(t.QuestionMapped.QuestionMainImg));
+            Assert.Equal("C-1", tasks[0].QuestionMapped.TopicMapped.CourseMapped.Code);
+        }
     }
 }
