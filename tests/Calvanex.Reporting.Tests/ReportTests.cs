@@ -104,6 +104,23 @@ namespace Calvanex.Reporting.Tests
         }
 
         [Fact]
+        public void Interpreter_FillsRichTextCells_AndKeepsStatementsWithoutArgumentsAsText()
+        {
+            ReportingModule.Ensure();
+            var template = Template(
+                new[] { "[declare(@Title|string|'Untitled'|'Title')]" },
+                new[] { "RICH", "[value]", "[if]" })
+                .Replace("<Cell><Data ss:Type=\"String\">RICH</Data></Cell>",
+                    "<Cell><ss:Data ss:Type=\"String\" xmlns=\"http://www.w3.org/TR/REC-html40\">[value(@Title)]<B>!</B>.</ss:Data></Cell>");
+            var dom = Parse(template);
+
+            var output = new MemoryStream();
+            new OrlInterpreter(dom).Execute(Model(Value("Title", "Annual data")), output);
+
+            Assert.Equal(new[] { "Annual data!.", "[value]", "[if]" }, Rows(output)[0]);
+        }
+
+        [Fact]
         public void ReportEngine_GeneratesTheNodesReport_FromTheCompaniesInTheDatabase()
         {
             ReportingModule.Ensure();

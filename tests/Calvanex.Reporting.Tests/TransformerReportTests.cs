@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -102,6 +103,69 @@ SELECT e.id, e.surname, 'Ann', NULL, e.active, g.id + e.shift, (SELECT max(id) F
             new OrlInterpreter(dom).Execute(model, output);
 
             Assert.Equal(new[] { new[] { "Ash Ann", "North Works" }, new[] { "Dale Di", "North Works" } }, Rows(output));
+        }
+
+        [Fact]
+        public void EmployeeActualGroupStudyFlowTransformer_WithNoGroupChosen_ListsTheActiveEmployeesOfTheStudyFlow()
+        {
+            ReportingModule.Ensure();
+            ReportingModule.Execute(LearningCenterTables);
+            var groupName = "N" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ReportingModule.Execute(@"INSERT INTO ""group"" (""name"") VALUES (@p0), (@p0 || '-other')", groupName);
+            var flow = Guid.NewGuid();
+            var ash = Guid.NewGuid();
+            var cedar = Guid.NewGuid();
+            var dale = Guid.NewGuid();
+            ReportingModule.Execute(@"INSERT INTO employee (id, surname, ""name"", isactive, groupid) VALUES
+  (@p0, 'Ash', 'Ann', true, @p3), (@p1, 'Cedar', 'Cy', false, @p3), (@p2, 'Dale', 'Di', true, @p3 + 1)", ash, cedar, dale, GroupId(groupName));
+            ReportingModule.Execute("INSERT INTO studyflow___employee (studyflowid, employeeid) VALUES (@p0, @p1), (@p0, @p2), (@p0, @p3)", flow, ash, cedar, dale);
+
+            var dom = new OrlParser().Parse(new MemoryStream(Encoding.UTF8.GetBytes(Template(
+                new[] { "[transform(Calvanex.Reporting.Reports.EmployeeActualGroupStudyFlowModelTransformer)]" },
+                new[] { "[foreach(@Employee|e)]" },
+                new[] { "[value(e.Surname)]" },
+                new[] { "[end]" }))));
+            var model = new OrlModel();
+            model.Values["ActualGroups"] = new[] { "0" };
+            model.Values["StudyFlows"] = new[] { flow + "#" };
+
+            var output = new MemoryStream();
+            new OrlInterpreter(dom).Execute(model, output);
+
+            Assert.Equal(new[] { "Ash", "Dale" }, Rows(output).Select(r => r[0]).OrderBy(n => n).ToArray());
+        }
+
+        [Fact]
+        public void PrepareResultTransformer_KeepsTheRequestedGroupsWithinTheUsersGroups()
+        {
+            ReportingModule.Ensure();
+            ReportingModule.Execute(LearningCenterTables);
+            var groupName = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ReportingModule.Execute(@"INSERT INTO ""group"" (""name"") VALUES (@p0), (@p0 || '-other')", groupName);
+            var groupId = GroupId(groupName);
+            var ash = Guid.NewGuid();
+            var dale = Guid.NewGuid();
+            ReportingModule.Execute(@"INSERT INTO employee (id, surname, ""name"", isactive, groupid) VALUES
+  (@p0, 'Ash', 'Ann', true, @p2), (@p1, 'Dale', 'Di', true, @p2 + 1)", ash, dale, groupId);
+            ReportingModule.Execute(@"INSERT INTO prepareresult (employeeid, employeefullname, employeecompanyname, lasttimestamp, profileexamtype) VALUES
+  (@p0, 'Ash Ann', @p2, '2026-01-10 15:00', 'Unscheduled'),
+  (@p1, 'Dale Di', @p2, '2026-01-10 15:00', 'Unscheduled')", ash, dale, groupName);
+
+            var dom = new OrlParser().Parse(new MemoryStream(Encoding.UTF8.GetBytes(Template(
+                new[] { "[transform(Calvanex.Reporting.Reports.PrepareResultModelTransformer)]" },
+                new[] { "[foreach(@PrepareResults|p)]" },
+                new[] { "[value(p.EmployeeFullName)]" },
+                new[] { "[end]" }))));
+            var model = new OrlModel(new PrepareResultsProtocolModel
+            {
+                AllEntities = true, RangeBegin = 1, RangeEnd = 10, GroupIds = groupId + "_" + (groupId + 1) + "_",
+                GroupIdsForUser = new List<int> { groupId }, CompanyName = groupName
+            });
+
+            var output = new MemoryStream();
+            new OrlInterpreter(dom).Execute(model, output);
+
+            Assert.Equal(new[] { new[] { "Ash Ann" } }, Rows(output));
         }
 
         private static string[][] Rows(Stream output)
