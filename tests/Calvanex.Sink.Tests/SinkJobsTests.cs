@@ -40,6 +40,21 @@ public class SinkJobsTests : IClassFixture<SinkFixture>
     }
 
     [Fact]
+    public async Task Push_of_a_package_with_an_upper_case_extension_sends_its_records()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        var written = WritePackage("P-upper");
+        var path = Path.ChangeExtension(written, ".XML");
+        File.Move(written, path);
+        await _f.ProduceAsync(26, PushJson(id, path, SinkFixture.EncryptApiKey("key")));
+
+        var result = Payload(await _f.WaitSinkEventAsync(Dashed(id)), 11);
+        Assert.Equal(0, (int) result["Status"]);
+        Assert.Contains("<Accepted>1</Accepted>", (string) result["Message"]);
+        Assert.False(File.Exists(Path.ChangeExtension(path, ".olot")));
+    }
+
+    [Fact]
     public async Task Push_refused_by_the_registry_answers_failed_with_its_message()
     {
         var id = Guid.NewGuid().ToString("N");
@@ -65,6 +80,21 @@ public class SinkJobsTests : IClassFixture<SinkFixture>
         Assert.Equal(0, (int) result["Status"]);
         Assert.Equal(path, (string) result["FilePath"]);
         Assert.Contains("<ProtocolNumber>P-pull</ProtocolNumber>", File.ReadAllText(path));
+    }
+
+    [Fact]
+    public async Task Pull_over_an_older_longer_file_leaves_only_the_registry_reply()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        var path = Path.Combine(Path.GetTempPath(), $"Register-package-{id}.xml");
+        File.WriteAllText(path, "<OlderReply>" + new string('x', 100000) + "</OlderReply>");
+        await _f.ProduceAsync(27, PullJson(id, path, SinkFixture.EncryptApiKey("key")));
+
+        var result = Payload(await _f.WaitSinkEventAsync(Dashed(id)), 28);
+        Assert.Equal(0, (int) result["Status"]);
+        var saved = File.ReadAllText(path);
+        Assert.StartsWith("<RegistrySet", saved);
+        Assert.DoesNotContain("OlderReply", saved);
     }
 
     [Fact]
