@@ -55,7 +55,9 @@ namespace Calvanex.UI.Tests
                     new Style(new StyleName { Val = "heading 1" }, new LinkedStyle { Val = "Heading1Char" },
                         new StyleParagraphProperties(new OutlineLevel { Val = 0 }), new StyleRunProperties(new Bold())) { StyleId = "Heading1", Type = StyleValues.Paragraph },
                     new Style(new StyleName { Val = "heading 2" }, new StyleParagraphProperties(new OutlineLevel { Val = 1 })) { StyleId = "Heading2", Type = StyleValues.Paragraph },
-                    new Style(new StyleName { Val = "heading 1 char" }, new LinkedStyle { Val = "Heading1" }) { StyleId = "Heading1Char", Type = StyleValues.Character });
+                    new Style(new StyleName { Val = "heading 1 char" }, new LinkedStyle { Val = "Heading1" }) { StyleId = "Heading1Char", Type = StyleValues.Character },
+                    new Style(new StyleName { Val = "Table Grid" }, new StyleTableProperties(new TableCellMarginDefault(
+                        new StartMargin { Width = "108", Type = TableWidthUnitValues.Dxa }, new EndMargin { Width = "108", Type = TableWidthUnitValues.Dxa }))) { StyleId = "TableGrid", Type = StyleValues.Table });
                 main.Document = new Document(new Body(body(main)));
             }
 
@@ -152,6 +154,23 @@ namespace Calvanex.UI.Tests
                 Assert.Equal("<p style=\"\"><span style=\"font-weight:bold\">Run heading</span></p>", runHeading.GetHtml());
                 Assert.Equal(DocumentStructureElementType.RunItem, runHeading.Type);
                 Assert.Equal("p(0):Run heading [Under it]", Outline(new[] { runHeading }, images));
+            }
+        }
+
+        [Fact]
+        public void Cell_padding_comes_from_the_table_style_margins_in_whole_pixels()
+        {
+            using (var doc = WriteAndParse(main => new OpenXmlElement[]
+            {
+                new Table(new TableProperties(new TableStyle { Val = "TableGrid" }), new TableGrid(new GridColumn { Width = "3000" }),
+                    new TableRow(new TableCell(new TableCellProperties(new TableCellMargin(new TopMargin { Width = "108", Type = TableWidthUnitValues.Dxa })), P("a")))),
+            }, out _))
+            {
+                var html = ((DocumentStructureElement)doc.EnumerateTree().Single()).GetHtml();
+                // 108 dxa = 5.4 pt, shown as 5.4 * 1.3 = 7 px.
+                Assert.Contains("padding-left: 7px;", html);
+                Assert.Contains("padding-top: 7px;", html);
+                Assert.Contains("padding-right: 7px;", html);
             }
         }
 
