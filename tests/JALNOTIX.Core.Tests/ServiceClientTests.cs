@@ -70,6 +70,48 @@ namespace JALNOTIX.Core.Tests
             }
         }
 
+        public class NamedItemRequest
+        {
+            public string Name { get; set; }
+        }
+
+        private class NamedItemClient : ServiceClientBase
+        {
+            public NamedItemClient(string baseUri) : base(baseUri, "items/{Name}") { }
+
+            public byte[] Fetch(NamedItemRequest request)
+            {
+                return MakeRequest(request, (uri, r) => Get<byte[]>(FormatUri(uri, r)));
+            }
+        }
+
+        [Fact]
+        public void Request_CarriesAValueWithSlashSpaceAndQuestionMarkAsOnePathSegment()
+        {
+            var port = FreePort();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/api/");
+            listener.Start();
+            var server = Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                var body = Encoding.UTF8.GetBytes(context.Request.RawUrl);
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            });
+            try
+            {
+                var client = new NamedItemClient("http://127.0.0.1:" + port + "/api");
+
+                Assert.Equal("/api/items/a%2Fb%20c%3Fd", Encoding.UTF8.GetString(client.Fetch(new NamedItemRequest { Name = "a/b c?d" })));
+                server.Wait();
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
         private static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
