@@ -308,7 +308,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 			}
 
 			System.Collections.Generic.List<string> items =
-				exams.GroupBy(pe=>pe.ProfileName).Select(pg => System.String.Join(System.String.Empty, pg.GroupBy(pe => getTime(pe).HasValue ? getTime(pe).Value.Date : (System.DateTime?)null).Where(g=>g.Key.HasValue).Select(g => MakeExamLine(notificationsTemplates, function, g.Key.Value, pg.Key, g.ToList(), settings)))).ToList();
+				exams.GroupBy(pe=>pe.ProfileName).Select(pg => System.String.Join(System.String.Empty, pg.GroupBy(pe => getTime(pe)?.Date).Where(g=>g.Key.HasValue).Select(g => MakeExamLine(notificationsTemplates, function, g.Key.Value, pg.Key, g.ToList(), settings)))).ToList();
 			return System.String.Join(System.String.Empty, items);
 		}
 

@@ -111,11 +111,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             }
 
             // Every appointment takes part in the lookup, with the chain a new position would get.
+            var appointmentGroups = _appointmentGroupRepository.GetAll(new AppoinmentGroupFilter() { AppointmentIds = employee.Appointments.Select(a => a.Id).ToList() });
             var appointmentGroupsPairs = employee.Appointments
                 .Select(a => new
                 {
-                    Group = _appointmentGroupRepository.GetAll(new AppoinmentGroupFilter() { AppointmentIds = new List<int>() { a.Id } })
-                        .Select(x => x.GroupPath).FirstOrDefault(),
+                    Group = appointmentGroups.Where(x => x.AppointmentId == a.Id).Select(x => x.GroupPath).FirstOrDefault(),
                     Appointment = a.Name
                 }).ToList();
 
