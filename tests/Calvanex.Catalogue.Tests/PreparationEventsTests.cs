@@ -12,6 +12,7 @@ using Calvanex.Domain.Exam.Entities;
 using JALNOTIX.Core;
 using JALNOTIX.Core.Data;
 using ServiceStack.OrmLite;
+using ServiceStack.Text;
 using Xunit;
 using Schema = Calvanex.Domain.Catalogue.OrmLite.Schema;
 
@@ -27,6 +28,9 @@ namespace Calvanex.Catalogue.Tests
         private readonly LocalNode _node;
         private readonly string _nodeSchema;
         private readonly DisconnectedActualizeEventsService _service;
+        // The service turns ServiceStack's global IncludeTypeInfo on; it is put back after each
+        // test so that the other test classes of this process read their JSON as before.
+        private readonly bool _includeTypeInfo = JsConfig.IncludeTypeInfo;
 
         public PreparationEventsTests(Database db)
         {
@@ -47,6 +51,7 @@ CREATE TABLE ""{_nodeSchema}"".additionalevent___profile (additionaleventid INTE
 
         public void Dispose()
         {
+            JsConfig.IncludeTypeInfo = _includeTypeInfo;
             _db.Scalar($@"DROP SCHEMA ""{_nodeSchema}"" CASCADE");
         }
 
