@@ -89,7 +89,7 @@ namespace Calvanex.Courses.Generation.Generators.Normative
 					// The text before "base64" gives the extension from after its last '/'. The
 					// text after it, without the comma, is stored as the image payload.
 					var parts = path.Split(new [] {"base64"}, StringSplitOptions.RemoveEmptyEntries);
-					var extenson = parts[0].Trim(new[] {',', ' '}).Split('/').Last();
+					var extenson = parts[0].Trim(new[] {',', ' ', ';'}).Split('/').Last();
 					id = Guid.NewGuid().ToString()+ "." + extenson;
 					images.Add(id, parts[1].TrimStart(','));
 					src.SetValue(prefix + id);
@@ -99,7 +99,7 @@ namespace Calvanex.Courses.Generation.Generators.Normative
 			}
 			// Relative paths get a leading '/' and the HTTP prefix, so "img/a.png" becomes
 			// "<prefix>/img/a.png".
-			if (!path.StartsWith("http://"))
+			if (!path.StartsWith("http://") && !path.StartsWith("https://"))
 			{
 				if (!path.StartsWith("/"))
 				{
@@ -122,7 +122,19 @@ namespace Calvanex.Courses.Generation.Generators.Normative
 						using (var stream = response.GetResponseStream())
 						using (var reader = new BinaryReader(stream))
 						{
-							var img = reader.ReadBytes((int)response.ContentLength);
+							byte[] img;
+							if (response.ContentLength >= 0)
+							{
+								img = reader.ReadBytes((int)response.ContentLength);
+							}
+							else
+							{
+								using (var ms = new MemoryStream())
+								{
+									stream.CopyTo(ms);
+									img = ms.ToArray();
+								}
+							}
 							string ext = null;
 							try { ext = System.IO.Path.GetExtension(path); }
 							catch
