@@ -97,14 +97,23 @@ namespace Calvanex.Courses.Generation.Generators.Trainings
             
 			var unarchivedPath = Path.Combine(scormTemp, scormModuleFolderName);
 		    
-			// The module is extracted into a folder named after the archive file without its
-			// extension. "course.zip" gives "course".
-			new FastZipOverride().ExtractZip(trainingInfo.Scorm.Path, unarchivedPath);
+			try
+			{
+				// The module is extracted into a folder named after the archive file without its
+				// extension. "course.zip" gives "course".
+				new FastZipOverride().ExtractZip(trainingInfo.Scorm.Path, unarchivedPath);
 
-			// write folder structure to package
-			WriteDirectory(scormTemp, scormsHighPartitionPath, "", packageWriter);
-			// The entire temporary root is deleted, including anything else placed there.
-			Directory.Delete(scormTemp, true);
+				// write folder structure to package
+				WriteDirectory(scormTemp, scormsHighPartitionPath, "", packageWriter);
+			}
+			finally
+			{
+				// The entire temporary root is deleted, including anything else placed there.
+				if (Directory.Exists(scormTemp))
+				{
+					Directory.Delete(scormTemp, true);
+				}
+			}
 
 			// A new id is made on every write, so the reference path differs on each run.
 			var scormId = Guid.NewGuid();
