@@ -99,7 +99,7 @@ namespace Calvanex.Courses.Generation.Html
                 }
                 else
                 {
-                    src.SetValue(string.Format("data:image;base64,{0}", iml));
+                    src.SetValue(string.Format("data:{0};base64,{1}", ext == "svg" ? "image/svg+xml" : "image", iml));
                 }
             }
 
