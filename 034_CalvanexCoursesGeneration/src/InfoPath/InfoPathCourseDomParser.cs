@@ -22,7 +22,7 @@ namespace Calvanex.Courses.Generation.InfoPath
 
         static InfoPathCourseDomParser()
         {
-            _clearTagsRegex = new Regex(@"<[^(img)].*?>", RegexOptions.IgnoreCase);
+            _clearTagsRegex = new Regex(@"<(?!img\b).*?>", RegexOptions.IgnoreCase);
         }
         public InfoPathCourseDomParser()
         {
@@ -75,6 +75,10 @@ namespace Calvanex.Courses.Generation.InfoPath
 
         protected virtual string GetText(XElement element, IDictionary<string, string> images, bool restricted)
         {
+            if (element == null)
+            {
+                return string.Empty;
+            }
             var reader = element.CreateReader();
             reader.MoveToContent();
             string text = reader.ReadInnerXml();
@@ -95,11 +99,17 @@ namespace Calvanex.Courses.Generation.InfoPath
         protected virtual CourseQuestionAnswer[] GetAnswers(XElement question, IDictionary<string, string> images)
         {
             var answers = question.Elements(XName.Get("answer", My))
-                .Select((a, i) => new CourseQuestionAnswer(
-                    i,
-                    GetText(a.Element(XName.Get("atext", My)), images, true), 
-                    AnswerIsCorrect(a.Element(XName.Get("astatus", My)))))
-                .Where(a => !string.IsNullOrWhiteSpace(a.Text) && (!string.IsNullOrWhiteSpace(_clearTagsRegex.Replace(a.Text, "")) || images.Count > 0));
+                .Select((a, i) =>
+                {
+                    var imagesBefore = images.Count;
+                    var answer = new CourseQuestionAnswer(
+                        i,
+                        GetText(a.Element(XName.Get("atext", My)), images, true), 
+                        AnswerIsCorrect(a.Element(XName.Get("astatus", My))));
+                    return new { Answer = answer, HasImages = images.Count > imagesBefore };
+                })
+                .Where(x => !string.IsNullOrWhiteSpace(x.Answer.Text) && (!string.IsNullOrWhiteSpace(_clearTagsRegex.Replace(x.Answer.Text, "")) || x.HasImages))
+                .Select(x => x.Answer);
             return answers.ToArray();
         }
         private static CourseAnswerType SingleOrMultipleQuestionType(CourseQuestionAnswer[] answers)
@@ -179,7 +189,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                     continue;
                 }
 
-                if (Path.GetExtension(file) == ".pdf")
+                if (string.Equals(Path.GetExtension(file), ".pdf", StringComparison.OrdinalIgnoreCase))
                 {
                     pdfDocuments.Add(new CoursePdfDocumentReference(name, file));    
                 }
