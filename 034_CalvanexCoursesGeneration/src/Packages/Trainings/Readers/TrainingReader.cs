@@ -146,6 +146,13 @@ namespace Calvanex.Courses.Generation.Packages.Trainings.Readers
                     exerercise = JsonSerializer.DeserializeFromStream<ExerciseDto>(fileStream);
                 }
 
+                // Deserialization can yield null, for example for an empty file.
+                if (exerercise == null)
+                {
+                    var trainingNames = string.Join(", ", exerciseNames[exercisePath].Select(t => t.Name));
+                    throw new Exception($"Тренинг [{trainingNames}] не может быть собран, поскольку задание [{exercisePath}] не существует.");
+                }
+
                 // The folder name is what ExerciseValidator compares with Code.
                 exerercise.FolderName = Path.GetFileName(exercisePath);
             }
