@@ -30,7 +30,9 @@ namespace Calvanex.Courses.Generation.Storage.Stream
 
 		public override System.IO.Stream OpenCourseXml()
 		{
-			// Not rewound: a caller after parsing starts where the parser stopped.
+			// Rewound when seekable, so a caller after parsing reads from the start.
+			if (_courseStream.CanSeek)
+				_courseStream.Position = 0;
 			return new ReadOnlyNotDisposableStream(_courseStream);
 		}
 
