@@ -133,7 +133,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		public override IScormSourcesInfo GetScormInfo(string code)
 		{
 			string prefix = string.Join("/", _folderName, "scorms", code);
-			if (!_zipFile.Cast<ZipEntry>().Any(e => e.Name.StartsWith(prefix)))
+			if (!_zipFile.Cast<ZipEntry>().Any(e => e.Name.StartsWith(prefix + "/")))
 				return null;
 			return new ZipScormInfo(code, prefix, _zipFile);
 		}
@@ -152,7 +152,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 			// folder is recorded so ClearTempDirectory can remove it. The returned path mirrors
 			// the archive layout beneath it.
 			string prefix = string.Join("/", _folderName, "itrainings", trainingCode);
-			var zipEntityArray = _zipFile.Cast<ZipEntry>().Where(e => e.Name.StartsWith(prefix)).ToList();
+			var zipEntityArray = _zipFile.Cast<ZipEntry>().Where(e => e.Name.StartsWith(prefix + "/")).ToList();
 			if (!zipEntityArray.Any())
 				return null;
 			var path = PackagePaths.GetUserTrainingUnarchiveFolderPath();
@@ -164,12 +164,13 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 				if (entry.IsDirectory)
 				{
 					// For a directory entry the full path ends in a separator, so its "parent" is
-					// the directory itself. File.Create creates no parents, so a file's directory
-					// entry must come earlier in the archive.
+					// the directory itself. File.Create creates no parents, so a file's parent
+					// directory is created before the file.
 					TryCreateDirectory(resultPath);
 				}
 				else
 				{
+					TryCreateDirectory(resultPath);
 					using (var entryFile = File.Create(resultPath))
 						using (var stream = _zipFile.GetInputStream(entry))
 							stream.CopyTo(entryFile);
