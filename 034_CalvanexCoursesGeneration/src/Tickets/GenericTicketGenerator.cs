@@ -181,6 +181,9 @@ namespace Calvanex.Courses.Generation.Tickets
 					questionCountMustBeInTicketForTheme[id]++;
 				}
 			}
+			int quotaSum = questionCountMustBeInTicketForTheme.Sum(x => x.Value);
+			if (quotaSum < QuestionsInTicket)
+				throw new NotEnoughQuestionsException(quotaSum, QuestionsInTicket);
 			for (int currentTicketNumber = 0; currentTicketNumber < TicketsAmount; currentTicketNumber++)
 			{
 				// Per-group counts start again at zero for every ticket.
@@ -239,7 +242,7 @@ namespace Calvanex.Courses.Generation.Tickets
 
 		IEnumerable<object> ITicketGenerator.GenerateTickets(IList<object> topics, bool isQuestionnaire)
 		{
-			return GenerateTickets((IList<TInput>)topics, isQuestionnaire);
+			return GenerateTickets(topics as IList<TInput> ?? topics.Cast<TInput>().ToList(), isQuestionnaire);
 		}
 
 		IEnumerable<object> ITicketGenerator.GenerateTickets(IDictionary<IEnumerable<object>, double> distribution, bool isQuestionnaire)
