@@ -27,10 +27,7 @@ namespace Calvanex.Web.Controllers.Users
                        EmployeeStates.TryUpdate(login, newState, currentState);
             }
 
-            EmployeeStates.AddOrUpdate(login,
-                updateValueFactory: (id, currentState) => newState, addValue: newState);
-
-            return true;
+            return EmployeeStates.TryAdd(login, newState) || CheckActivityState(login, newState);
         }
 
         public void Release(string login)
