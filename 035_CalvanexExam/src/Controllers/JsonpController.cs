@@ -91,7 +91,7 @@ namespace Calvanex.Exam.Controllers
             // request host.
             if (proxyServerSettings.IsNotLocalDefautNodeUrl() && proxyServerSettings.UseProxyServer)
             {
-                return Path.Combine(proxyServerSettings.DefaultNodeUrlViaProxy, "api-exam") + "/";
+                return proxyServerSettings.DefaultNodeUrlViaProxy.TrimEnd('/') + "/api-exam/";
             }
 
             // The port and the api-exam prefix are added only when a proxy is used; otherwise the
