@@ -217,6 +217,11 @@ namespace Calvanex.Exam.Controllers
 					.AsNoTracking()
 					.FirstOrDefaultAsync();
 
+				if (employee == null)
+				{
+					throw new NotFoundEmployeeException();
+				}
+
 				(attempt, ticketQuestions) = await _attemptFactory
 					.CreateAttemptAsync(
 						employeeId,
@@ -591,6 +596,11 @@ namespace Calvanex.Exam.Controllers
 			   .Where(e => e.Id == employeeId)
 			   .AsNoTracking()
 			   .FirstOrDefaultAsync();
+
+			if (employee == null)
+			{
+				throw new NotFoundEmployeeException();
+			}
 
 			_employeeActivity.Release(employee.Login);
 
