@@ -20,8 +20,8 @@ namespace Calvanex.Exam
             {
                 Expires = DateTime.Now.AddYears(500),
                 HttpOnly = true,
-                Secure = false,
-                SameSite = SameSiteMode.None
+                Secure = filterContext.HttpContext.Request.IsHttps,
+                SameSite = filterContext.HttpContext.Request.IsHttps ? SameSiteMode.None : SameSiteMode.Unspecified
             });
         }
     }
