@@ -11,7 +11,6 @@ namespace Calvanex.Briefing
 {
     public class BriefingImageCacheFactory
     {
-        private static readonly MD5 _md5 = MD5.Create();
         private readonly IRepository<CachedImage, int> _cachedImagesRepo;
 
         public BriefingImageCacheFactory(IRepository<CachedImage, int> cachedImagesRepo)
@@ -31,7 +30,7 @@ namespace Calvanex.Briefing
             var sb = new StringBuilder();
             int lastIndex = 0;
             int dataBlockStartIndex = text.IndexOf(dataBlockStart);
-            while (dataBlockStartIndex > 0)
+            while (dataBlockStartIndex >= 0)
             {
                 int dataBlockEndIndex = text.IndexOf("\"", dataBlockStartIndex + dataBlockStart.Length);
                 if (dataBlockEndIndex < 0)
@@ -42,7 +41,15 @@ namespace Calvanex.Briefing
                 sb.Append(text, lastIndex, dataBlockStartIndex - lastIndex);
 
                 dataBlockStartIndex += dataBlockStart.Length;
-                var mimeTypeBlockEndIndex = text.IndexOf(";", dataBlockStartIndex);
+                var mimeTypeBlockEndIndex = text.IndexOf(";base64,", dataBlockStartIndex, dataBlockEndIndex - dataBlockStartIndex, StringComparison.Ordinal);
+                if (mimeTypeBlockEndIndex < 0)
+                {
+                    var unchangedBlockStartIndex = dataBlockStartIndex - dataBlockStart.Length;
+                    sb.Append(text, unchangedBlockStartIndex, dataBlockEndIndex + 1 - unchangedBlockStartIndex);
+                    lastIndex = dataBlockEndIndex + 1;
+                    dataBlockStartIndex = text.IndexOf(dataBlockStart, lastIndex);
+                    continue;
+                }
                 var mimeType = text.Substring(dataBlockStartIndex, mimeTypeBlockEndIndex - dataBlockStartIndex);
                 mimeTypeBlockEndIndex += 8;
 
@@ -113,7 +120,11 @@ namespace Calvanex.Briefing
                 return null;
             }
 
-            var hash = Convert.ToBase64String(_md5.ComputeHash(bytes));
+            string hash;
+            using (var md5 = MD5.Create())
+            {
+                hash = Convert.ToBase64String(md5.ComputeHash(bytes));
+            }
 
             // выборка сделана в два этапа, так как после присваивания Hash, у объекта pendingChanges становится непустым,
             // и дальнейшая выборка объектов внутри FirsyOrDefault вернет неверные значения
