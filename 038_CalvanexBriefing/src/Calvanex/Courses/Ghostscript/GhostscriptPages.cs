@@ -13,9 +13,12 @@ namespace Calvanex.Courses.Ghostscript
             }
             set 
             {
-                this._start = -1;
-                this._end = -1;
-                this._allPages = true;
+                if (value)
+                {
+                    this._start = -1;
+                    this._end = -1;
+                }
+                this._allPages = value;
             } 
         }
 
