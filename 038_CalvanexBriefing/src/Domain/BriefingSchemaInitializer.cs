@@ -692,7 +692,7 @@ ALTER TABLE instructor___internship ADD CONSTRAINT instructor___internship_pk PR
                         ON bse.BriefingId = b.Id AND bse.WorkerId = w.Id AND bse.BriefingType = 'Scheduled' AND bse.IsPassed = false
               WHERE
                   b.IsActive = true
-                  AND w.IsActive = false
+                  AND w.IsActive = true
               GROUP BY w.Id, w.CreateDate, b.Id, bp.ProfessionId, bp.ProfessionId, bse.ActualDate
               ) as q1;
             ", sessionManager);
