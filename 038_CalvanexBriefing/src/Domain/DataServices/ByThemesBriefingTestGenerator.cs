@@ -130,7 +130,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                 {
                     var notUsed = _result.Briefing.Questions
                                  .Where(e => !resultQuestionDictionary.Keys.Contains(e.Id))
-                                 .OrderByDescending(a => lastQuestions.Contains(a.Id)).ToArray();
+                                 .OrderBy(a => lastQuestions.Contains(a.Id)).ToArray();
                     var i = 0;
                     while (resultQuestionDictionary.Values.Count < _questionsCount)
                     {
