@@ -39,13 +39,12 @@ namespace Calvanex.Briefing.Domain.DataServices
                 }
             }
 
-            var countQuestions = themesQuestionsDictionary.Aggregate(0,
-                        (i, pair) => pair.Value.Count + i);
+            var countQuestions = themesQuestionsDictionary.Values.SelectMany(e => e).Distinct().Count();
 
             // Add all questions to ticket if questionsInTicket equals or greater than number by questions in briefing
             if (questionsInTicket >= countQuestions)
             {
-                ticket = themesQuestionsDictionary.Values.SelectMany(e => e).OrderBy(q => _rand.Next()).ToList();
+                ticket = themesQuestionsDictionary.Values.SelectMany(e => e).Distinct().OrderBy(q => _rand.Next()).ToList();
                 return ticket;
             }
             
@@ -61,7 +60,8 @@ namespace Calvanex.Briefing.Domain.DataServices
 
                 foreach (var theme in themesQuestions.OrderBy(e => e.Value.Percent).Where(e => e.Value.Percent != 0))
                 {
-                    var countQO = Math.Min(theme.Value.Percent, questionsInTicket);
+                    theme.Value.Questions.RemoveAll(q => ticket.Contains(q));
+                    var countQO = Math.Min(Math.Min(theme.Value.Percent, questionsInTicket), theme.Value.Questions.Count);
                     ticket.AddRange(theme.Value.Questions.Take(countQO));
                     theme.Value.Questions.RemoveRange(0, countQO);
                     questionsInTicket -= countQO;
@@ -75,6 +75,9 @@ namespace Calvanex.Briefing.Domain.DataServices
             {
                 foreach (var theme in themesQuestions.Where(e => e.Value.Questions.Count > 0))
                 {
+                    theme.Value.Questions.RemoveAll(q => ticket.Contains(q));
+                    if (theme.Value.Questions.Count == 0)
+                        continue;
                     ticket.Add(theme.Value.Questions.First());
                     theme.Value.Questions.RemoveAt(0);
                     questionsInTicket--;
