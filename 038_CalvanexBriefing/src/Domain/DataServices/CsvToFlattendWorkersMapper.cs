@@ -37,7 +37,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         private static readonly Regex _emailRegex =
-            new Regex(@"^((((\w+)(\.?\-?)){1,}@(([^<>()[\]\.,;:\s@\""]+\.)+[^<>()[\]\.,;:\s@\""]{2,})))+$",
+            new Regex(@"^((((?>(\w+)(\.?\-?))){1,}@(([^<>()[\]\.,;:\s@\""]+\.)+[^<>()[\]\.,;:\s@\""]{2,})))+$",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         private static readonly Regex _birthYearRegex =
@@ -141,7 +141,7 @@ namespace Calvanex.Briefing.Domain.DataServices
             if (string.IsNullOrWhiteSpace(subdivisionName))
                 throw new WorkerProcessingException(7, index + 1, UI.RequiredDataDoesNotExist);
 
-            if ((!workerStreamWithData.SystemUser.IsGlobal) && !parentSubdivisionsNames.Contains(subdivisionName))
+            if ((workerStreamWithData.SystemUser?.IsGlobal == false) && !parentSubdivisionsNames.Contains(subdivisionName))
                 throw new WorkerProcessingException(7, index + 1, UI.SubdivisionNotFound);
 
             var flattendProfiles = new List<WorkerProfile>();
