@@ -229,7 +229,7 @@ namespace Calvanex.Briefing.Domain.DataServices.PreshiftBriefingScheduler
                                 return true;
                             }
 
-                            return passedResults[o.WorkerId].LastPassDate == today;
+                            return passedResults[o.WorkerId].LastPassDate.Date == today;
                         }
 
                         // Не проводился ни разу.
