@@ -148,9 +148,10 @@ namespace Calvanex.Briefing.Domain
                     else if (entry.IsFile)
                     {
                         var buffer = new byte[4096];
+                        Directory.CreateDirectory(Path.GetDirectoryName(newPath));
                         using (var writer = File.Create(newPath))
                         {
-                            if (entry.Size > 0)
+                            if (entry.Size != 0)
                             {
                                 int read;
                                 do
