@@ -44,6 +44,7 @@ namespace Calvanex.Briefing.Domain
                 .OrderBy((q) => Next(random))
                 .Take(_questionsCount)
                 .ToList();
+            random.Dispose();
             _history.LastUpdated = DateTime.Now;
             _history.BriefingUniqueId = _result.Briefing.UniqueId;
             _history.LastQuestions = JsonSerializer.SerializeToString(lastQuestions.Union(questions.Select((e) => e.Id)).ToList());
