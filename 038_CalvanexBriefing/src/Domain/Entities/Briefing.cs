@@ -193,7 +193,10 @@ namespace Calvanex.Briefing.Domain.Entities
 				allQuestionsForAnswers = new List<BriefingQuestion>();
 				if (givenAnswers.Length != 0)
 				{
-					var objs = givenAnswers.Select(x => JsonSerializer.DeserializeFromString<InstructionReferenceInfo>(x.InstructionReferenceInfo)).ToList();
+					var objs = givenAnswers.Select(x => JsonSerializer.DeserializeFromString<InstructionReferenceInfo>(x.InstructionReferenceInfo))
+										   .GroupBy(x => new { x.BriefingId, InstructionId = x.BriefingId != null ? null : x.InstructionId })
+										   .Select(g => g.First())
+										   .ToList();
 
 					var instructions = Repository.Of<Instruction>();
 					var briefings = Repository.Of<Briefing>();
