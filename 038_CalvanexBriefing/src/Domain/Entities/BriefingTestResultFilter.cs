@@ -33,7 +33,9 @@ namespace Calvanex.Briefing.Domain.Entities
                    || SubdivisionId.HasValue
                    || (ProfessionNames != null && ProfessionNames.Any())
                    || (BriefingNames != null && BriefingNames.Any())
-                   || (BriefingTypes != null && BriefingTypes.Any());
+                   || (BriefingTypes != null && BriefingTypes.Any())
+                   || (SubdivisionsIds != null && SubdivisionsIds.Any())
+                   || (WorkShiftsIds != null && WorkShiftsIds.Any());
         }
     }
 }
