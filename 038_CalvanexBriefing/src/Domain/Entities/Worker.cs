@@ -29,7 +29,7 @@ namespace Calvanex.Briefing.Domain.Entities
 		public const string GivenNameRegex = @"^((?=.{2,50}$)(([\u0401\u0451\u0410-\u044F\ ]{1,})|([\u0041-\u005a\u0061-\u007a\ ]{1,}))$)|(^.{0})$";
 		public const string BirthYearRegex = @"\d{4}";
 		public const string NumberRegex = @"[^{}]*";
-		public const string EmailRegex = @"^((((\w+)(\.?\-?)){1,}@(([^<>()[\]\.,;:\s@\""]+\.)+[^<>()[\]\.,;:\s@\""]{2,})))+$";
+		public const string EmailRegex = @"^(\w+((\.\-?|\-)\w+)*(\.\-?|\-)?@(([^<>()[\]\.,;:\s@\""]+\.)+[^<>()[\]\.,;:\s@\""]{2,}))$";
 
 		public virtual Guid Guid { get; set; }
 
