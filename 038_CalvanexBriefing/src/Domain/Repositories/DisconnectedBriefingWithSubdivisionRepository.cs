@@ -51,7 +51,7 @@ SELECT b.BriefingId
    AND ps.SubdivisionId = s.Id
    AND su.SubdivisionId = s.Id 
    AND u.Id = su.SystemUserId
-   AND (s.id IN ({string.Join(",", filter.SubdivisionIds)}) OR s.id IS NULL)
+   AND (s.id IN ({(filter.SubdivisionIds.Any() ? string.Join(",", filter.SubdivisionIds) : "NULL")}) OR s.id IS NULL)
 )
 
 SELECT DISTINCT br.name
