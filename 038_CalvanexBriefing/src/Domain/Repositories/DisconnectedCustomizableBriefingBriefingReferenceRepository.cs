@@ -150,8 +150,12 @@ namespace Calvanex.Briefing.Domain.Repositories
         public void UpdateBriefingId(int oldId, int newId) =>
                      _nativeDbConnection.ExecuteUpdate($"UPDATE {_table} SET BriefingId = {newId} WHERE BriefingId = {oldId};");
 
-        public void RemoveByBriefingsIds(List<int> ids) =>
-                     _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE BriefingId IN ({string.Join(", ", ids)});");
+        public void RemoveByBriefingsIds(List<int> ids)
+        {
+            if (ids?.Count == 0)
+                return;
+            _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE BriefingId IN ({string.Join(", ", ids)});");
+        }
 
         public void RemoveByCustomizableBriefingsIds(List<int> ids) =>
                      _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE CustomizableBriefingId IN ({string.Join(", ", ids)});");
