@@ -150,11 +150,19 @@ namespace Calvanex.Briefing.Domain.Repositories
         public void UpdateInstructionId(int oldId, int newId) =>
                      _nativeDbConnection.ExecuteUpdate($"UPDATE {_table} SET InstructionId = {newId} WHERE InstructionId = {oldId};");
 
-        public void RemoveByInstructionsIds(List<int> ids) =>
-                     _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE InstructionId IN ({string.Join(", ", ids)});");
+        public void RemoveByInstructionsIds(List<int> ids)
+        {
+            if (ids.Count == 0)
+                return;
+            _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE InstructionId IN ({string.Join(", ", ids)});");
+        }
 
-        public void RemoveByCustomizableBriefingsIds(List<int> ids) =>
-                     _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE CustomizableBriefingId IN ({string.Join(", ", ids)});");
+        public void RemoveByCustomizableBriefingsIds(List<int> ids)
+        {
+            if (ids.Count == 0)
+                return;
+            _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE CustomizableBriefingId IN ({string.Join(", ", ids)});");
+        }
 
         private ICollection<CustomizableBriefingInstructionReference> GetAll(string sql) => base.GetAll(sql,
                     properties => new CustomizableBriefingInstructionReference
