@@ -62,7 +62,7 @@ INNER JOIN Session s ON lr.SessionId = s.Id";
                     ThirdName = properties[6] != "empty" ? properties[6] : string.Empty
                 };
 
-                foreach (var profession in (properties[7] != "empty" ? properties[7] : string.Empty).Split(';'))
+                foreach (var profession in (properties[7] != "empty" ? properties[7].Split(';') : new string[0]))
                 {
                     var refence = new ProfessionReference() { Profession = new Profession { Name = profession } };
                     professions.Add(refence);
