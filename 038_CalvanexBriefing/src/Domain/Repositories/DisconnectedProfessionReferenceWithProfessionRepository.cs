@@ -58,7 +58,8 @@ WHERE SubdivisionId IN ({1})", sql, string.Join(", ", filter.SubdivisionIds));
             {
                 sql =
                     string.Format(@" {0} 
-WHERE pr.workerid in ({1})", sql, string.Join(", ", filter.WorkerIds));
+{2} pr.workerid in ({1})", sql, string.Join(", ", filter.WorkerIds),
+                    filter.SubdivisionIds != null && filter.SubdivisionIds.Any() ? "AND" : "WHERE");
             }
 
             return GetAll(sql, properties => new ProfessionReference()
