@@ -73,7 +73,7 @@ WHERE w.IsActive = true AND p.IsActive = true {string.Join(" ", collectionWhereP
 					Name = properties[3] != "empty" ? properties[3] : string.Empty,
 					SecondName = properties[4] != "empty" ? properties[4] : string.Empty,
 					ThirdName = properties[5] != "empty" ? properties[5] : string.Empty,
-					BirthYear = int.Parse(properties[6]),
+					BirthYear = properties[6] != "empty" ? int.Parse(properties[6]) : 0,
 					Number = properties[7] != "empty" ? properties[7] : string.Empty,
 					IsActive = (properties[8] != "empty") && (properties[8] == "true"),
 					Subdivision = new Entities.Subdivision()
@@ -82,10 +82,10 @@ WHERE w.IsActive = true AND p.IsActive = true {string.Join(" ", collectionWhereP
 						Name = properties[10] != "empty" ? properties[10] : string.Empty,
 						OrderInSubdivisionsStructure = int.Parse(properties[11])
 					},
-					WorkShift = new WorkShift()
+					WorkShift = properties[13] != "empty" ? new WorkShift()
 					{
 						Id = int.Parse(properties[13])
-					}
+					} : null
 				},
 				ProfessionName = properties[12] != "empty" ? properties[12] : string.Empty
 			});
