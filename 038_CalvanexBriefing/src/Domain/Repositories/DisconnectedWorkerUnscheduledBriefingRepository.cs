@@ -129,6 +129,10 @@ FROM(";
                     ? string.Format(" WHERE LOWER(allData.WorkerFullName) LIKE '%{0}%' ", filter.FullName.ToLower().Replace("'", "''"))
                     : ""
                 );
+            if (!filter.IncludeUnscheduledBriefings && !filter.IncludeDirectedBriefings)
+            {
+                return new List<WorkerUnscheduledBriefing>();
+            }
             if (filter.IncludeUnscheduledBriefings)
             {
                 sql += @"
