@@ -25,7 +25,7 @@ public class FilteredInRespectToWorkerRepository<TEntity> : IFilteredRepository<
 
             if (!String.IsNullOrWhiteSpace(fullName))
             {
-                query2 = query2.Where(e => (e.TestResult.Worker.SecondName + " " + e.TestResult.Worker.Name + " " + (e.TestResult.Worker.ThirdName ?? "")).ToLower().Contains(fullName));
+                query2 = query2.Where(e => (e.TestResult.Worker.SecondName + " " + e.TestResult.Worker.Name + " " + (e.TestResult.Worker.ThirdName ?? "")).ToLower().Contains(fullName.ToLower()));
             }
 
             if (professionId.HasValue)
@@ -36,6 +36,11 @@ public class FilteredInRespectToWorkerRepository<TEntity> : IFilteredRepository<
             if (subdivisionId.HasValue)
             {
                 query2 = query2.Where(e => e.TestResult.Worker.Subdivision.Id == subdivisionId.Value);
+            }
+
+            if (workShiftId.HasValue)
+            {
+                query2 = query2.Where(e => e.TestResult.Worker.WorkShift.Id == workShiftId.Value);
             }
 
             return query2.Select(e => e.TestResult).Distinct().ToList();
@@ -61,7 +66,7 @@ public class FilteredInRespectToWorkerRepository<TEntity> : IFilteredRepository<
 
             if (!String.IsNullOrWhiteSpace(fullName))
             {
-                query = query.Where(e => (e.Worker.SecondName + " " + e.Worker.Name + " " + (e.Worker.ThirdName ?? "")).ToLower().Contains(fullName));
+                query = query.Where(e => (e.Worker.SecondName + " " + e.Worker.Name + " " + (e.Worker.ThirdName ?? "")).ToLower().Contains(fullName.ToLower()));
             }
 
             if (subdivisionId.HasValue)
@@ -90,7 +95,7 @@ public class FilteredInRespectToWorkerRepository<TEntity> : IFilteredRepository<
 
             if (!String.IsNullOrWhiteSpace(fullName))
             {
-                query2 = query2.Where(e => (e.TestResult.Worker.SecondName + " " + e.TestResult.Worker.Name + " " + (e.TestResult.Worker.ThirdName ?? "")).ToLower().Contains(fullName));
+                query2 = query2.Where(e => (e.TestResult.Worker.SecondName + " " + e.TestResult.Worker.Name + " " + (e.TestResult.Worker.ThirdName ?? "")).ToLower().Contains(fullName.ToLower()));
             }
 
             if (professionId.HasValue)
@@ -134,7 +139,7 @@ public class FilteredInRespectToWorkerRepository<TEntity> : IFilteredRepository<
 
             if (!String.IsNullOrWhiteSpace(fullName))
             {
-                query = query.Where(e => (e.Worker.SecondName + " " + e.Worker.Name + " " + (e.Worker.ThirdName ?? "")).ToLower().Contains(fullName));
+                query = query.Where(e => (e.Worker.SecondName + " " + e.Worker.Name + " " + (e.Worker.ThirdName ?? "")).ToLower().Contains(fullName.ToLower()));
             }
 
             if (subdivisionsIds != null && subdivisionsIds.Any())
