@@ -10,7 +10,7 @@ namespace Calvanex.Briefing.Domain.Utils
         public IEnumerable<TEntity> ApplyTo(IEnumerable<TEntity> data, string fullName, int? professionId, int? subdivisionId)
         {
             return data
-                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName))
+                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName.ToLower()))
                 .Where(e => !professionId.HasValue || e.Worker.Professions.Any(p => p.Profession.Id == professionId.Value))
                 .Where(e => !subdivisionId.HasValue || e.Worker.Subdivision.Id == subdivisionId.Value);
         }
@@ -18,7 +18,7 @@ namespace Calvanex.Briefing.Domain.Utils
         public IEnumerable<TEntity> ApplyToWithProfessionDivisions(IEnumerable<TEntity> data, string fullName, int[] subdivisionsIds, int[] workShiftIds)
         {
             return data
-                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName))
+                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName.ToLower()))
                 .Where(e => subdivisionsIds == null || !subdivisionsIds.Any() || subdivisionsIds.Contains(e.Worker.Subdivision.Id))
                 .Where(e => workShiftIds == null || !workShiftIds.Any() || (e.Worker.WorkShift != null && workShiftIds.Contains(e.Worker.WorkShift.Id)));
         }
@@ -26,7 +26,7 @@ namespace Calvanex.Briefing.Domain.Utils
         public IEnumerable<TEntity> ApplyTo(IEnumerable<TEntity> data, string fullName, string[] professionNames, int? subdivisionId)
         {
             return data
-                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName))
+                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName.ToLower()))
                 .Where(e => professionNames == null || !professionNames.Any() || e.Worker.Professions.Select(p => p.Profession.Name).Intersect(professionNames).Any())
                 .Where(e => !subdivisionId.HasValue || e.Worker.Subdivision.Id == subdivisionId.Value);
         }
@@ -34,7 +34,7 @@ namespace Calvanex.Briefing.Domain.Utils
         public IEnumerable<TEntity> ApplyToWithProfessionsSubdivisions(IEnumerable<TEntity> data, string fullName, string[] professionNames, int[] subdivisionsIds)
         {
             return data
-                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName))
+                .Where(e => string.IsNullOrWhiteSpace(fullName) || (e.Worker.SecondName + " " + e.Worker.Name + " " + e.Worker.ThirdName).ToLower().Contains(fullName.ToLower()))
                 .Where(e => professionNames == null || !professionNames.Any() || e.Worker.Professions.Select(p => p.Profession.Name).Intersect(professionNames).Any())
                 .Where(e => subdivisionsIds == null || !subdivisionsIds.Any() || subdivisionsIds.Contains(e.Worker.Subdivision.Id));
         }
