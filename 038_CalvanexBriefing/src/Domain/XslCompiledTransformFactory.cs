@@ -18,7 +18,7 @@ namespace Calvanex.Briefing.Domain
                 }
                 catch (System.Exception)
                 {
-                    return null;
+                    throw;
                 }
             }
         }
