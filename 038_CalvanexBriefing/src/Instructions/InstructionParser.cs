@@ -21,8 +21,6 @@ namespace Calvanex.Briefing.Instructions
 				WorkbookPart workbookPart = spreadsheetDocument.WorkbookPart;
 				WorksheetPart worksheetPart = workbookPart.WorksheetParts.First();
 
-				OpenXmlReader reader = OpenXmlReader.Create(worksheetPart);
-
 				ParsedQuestion parsedQuestion = null;
 				ParsedAnswer parsedAnswer = null;
 
@@ -32,6 +30,7 @@ namespace Calvanex.Briefing.Instructions
 				Dictionary<string, string> pictureDict = GetPicturesInfo(worksheetPart, erros);
 				int lastQuestionIndex = 0; //последний вопрос
 
+				using (OpenXmlReader reader = OpenXmlReader.Create(worksheetPart))
 				while (reader.Read())
 				{
 					if (reader.ElementType == typeof(Cell))
@@ -289,8 +288,8 @@ namespace Calvanex.Briefing.Instructions
 			string col = string.Empty;
 			while (colIndex > 0)
 			{
-				col += ((char)(colIndex + 64)).ToString();
-				colIndex = (colIndex - 26);
+				col = ((char)((colIndex - 1) % 26 + 65)).ToString() + col;
+				colIndex = (colIndex - 1) / 26;
 			}
 
 			return col + rowIndex;
@@ -305,10 +304,13 @@ namespace Calvanex.Briefing.Instructions
 		private string GetPicture(WorksheetPart workSheet, string id)
 		{
 			ImagePart imagePart = (ImagePart)workSheet.DrawingsPart.GetPartById(id);
-			Stream ts = imagePart.GetStream();
-			long length = ts.Length;
-			byte[] buffer = new byte[length];
-			ts.Read(buffer, 0, (Int32)length);
+			byte[] buffer;
+			using (Stream ts = imagePart.GetStream())
+			using (MemoryStream ms = new MemoryStream())
+			{
+				ts.CopyTo(ms);
+				buffer = ms.ToArray();
+			}
 			return String.Format("<div><img style=\"width: 550px;\" src=\"data:{0};base64,{1}\" />", imagePart.ContentType, Convert.ToBase64String(buffer));
 		} // GetPicture()
 
@@ -337,7 +339,7 @@ namespace Calvanex.Briefing.Instructions
 			var cellRef = match.Groups[1].Value.ToUpper();
 			for (int i = 0; i < cellRef.Length; i++)
 			{
-				col += (i * 26) + (cellRef[i] - 64);
+				col = (col * 26) + (cellRef[i] - 64);
 			}
 			--col; //сдвиг
 			return new Tuple<Int32, Int32>(int.Parse(match.Groups[2].Value) - 1, col); // -1 поскольку ексель не с нуля начинает ставить индексы
