@@ -54,10 +54,10 @@ namespace Calvanex.Briefing.Journal
 			xsltArgument.AddParam("subdivision", "", Convert.ToString(_subdivision));
 			xsltArgument.AddParam("dept", "", Config.Get<CalvanexConfiguration>(null).Department ?? "");
 
-			if (!_briefingTestResults.Any()) return xsltArgument;
-
 			var dates =
-				_briefingTestResults.Select(e => e.ActualDate).Union(_advertResults.Select(e => e.ActualDate)).ToList();
+				_briefingTestResults.Select(e => e.ActualDate).Union(_advertResults.Select(e => e.ActualDate))
+					.Union(_instructionResults.Select(e => e.ActualDate)).Union(_examResults.Select(e => e.ActualDate)).ToList();
+			if (!dates.Any()) return xsltArgument;
 			xsltArgument.AddParam("min-date", "", dates.Min().ToShortDateString());
 			xsltArgument.AddParam("max-date", "", dates.Max().ToShortDateString());
 
@@ -116,14 +116,14 @@ namespace Calvanex.Briefing.Journal
 			        result.ProfessionName = _onlyMainProfession ? result.Worker.GetPrimaryProfessionAsString() : result.Worker.GetAllProfessionsAsString();
 			    }
 			}
-            else unsortedResults = unsortedResults.SelectMany(r => r.Worker.Professions, (r, pr) => new BriefingResults()
+            else unsortedResults = unsortedResults.SelectMany(r => r.Worker.Professions.DefaultIfEmpty(), (r, pr) => new BriefingResults()
             {
                 Worker = r.Worker,
                 MaterialName = r.MaterialName,
                 ActualDate = r.ActualDate,
                 UnscheduledBriefingCause = r.UnscheduledBriefingCause,
                 MaterialType = r.MaterialType,
-                ProfessionName = pr.Profession.Name,
+                ProfessionName = pr != null ? pr.Profession.Name : "",
                 AttachedBriefings = r.AttachedBriefings,
                 AttachedInstructions = r.AttachedInstructions
             });
@@ -181,6 +181,7 @@ namespace Calvanex.Briefing.Journal
 										      new XAttribute("cause", b.Entity.UnscheduledBriefingCause),
 										      new XAttribute("name", b.Entity.MaterialName), 
 										      new XAttribute("type", b.Entity.MaterialType), 
+										      new XAttribute("profession", b.Entity.ProfessionName ?? ""), 
 										      b.Entity.AttachedBriefings.Select(ab => new XElement("attachedbriefings", new XAttribute("bname", ab))), 
 										      b.Entity.AttachedInstructions.Select(ai => new XElement("attachedinstructions", new XAttribute("iname", ai)))
 									      )
