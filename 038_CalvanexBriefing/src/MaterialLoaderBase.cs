@@ -13,8 +13,8 @@ namespace Calvanex.Briefing
     public abstract class MaterialLoaderBase<T> : IMaterialLoader<T>
         where T : class, IUnique
     {
-        static string _materialsDir;
-        static IDictionary<string, IUnique> _materialsCache;
+        string _materialsDir;
+        IDictionary<string, IUnique> _materialsCache;
         ICryptoService _cryptoService;
         protected abstract string MaterialsDirectory { get; }
         protected abstract string MaterialExtension { get; }
@@ -82,7 +82,7 @@ namespace Calvanex.Briefing
                 return default(T);
             }
 
-            var reader = new EcpCoursePackageReader(path, _cryptoService);
+            var reader = CreateReader(path);
 
             try
             {
