@@ -88,7 +88,7 @@ namespace Calvanex.Briefing.Package
                             ulOpened = true;
                         }
 
-                        wholeHeading.Write("<li class=\"level-{0}\"><div data-anchor=\"a{1}\">{2}</div>", heading.OutlineLevel, stub.Id, heading.Name);
+                        wholeHeading.Write("<li class=\"level-{0}\"><div data-anchor=\"a{1}\">{2}</div>", heading.OutlineLevel, stub.Id, System.Net.WebUtility.HtmlEncode(heading.Name));
                         anchorClass = "paragraph-anchor";
                     }
 
