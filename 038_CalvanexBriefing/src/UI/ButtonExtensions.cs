@@ -117,14 +117,14 @@ namespace Calvanex.Briefing.UI
         public static void BriefingButton(this HtmlHelper htmlHelper, String text, String name, Object value, ButtonStyle style,
                                           IDictionary<String, Object> attributes)
         {
-            attributes = attributes ?? new Dictionary<String, object>();
+            attributes = attributes != null ? new Dictionary<String, object>(attributes) : new Dictionary<String, object>();
             if (!String.IsNullOrWhiteSpace(name))
             {
-                attributes.Add("name", name);
+                attributes["name"] = name;
             }
             if (value != null)
             {
-                attributes.Add("value", value);
+                attributes["value"] = value;
             }
             BriefingButton(htmlHelper, text, null, style, attributes);
         }
@@ -213,7 +213,7 @@ namespace Calvanex.Briefing.UI
                 {
                     lostTags = btnText.Substring(matches[0].Index);
                 }
-                text = withoutTagText.Substring(0, MaxButtonTextSize - lostTags.Length) + "..." + lostTags;
+                text = withoutTagText.Substring(0, Math.Max(0, MaxButtonTextSize - lostTags.Length)) + "..." + lostTags;
             }
 
             writer.Write(tag.ToString(TagRenderMode.StartTag));
