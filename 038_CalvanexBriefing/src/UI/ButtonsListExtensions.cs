@@ -153,6 +153,10 @@ namespace Calvanex.Briefing.UI
                             {
                                 additionalParams["briefingCode"] = briefingWithCode.Code;
                             }
+                            else
+                            {
+                                additionalParams.Remove("briefingCode");
+                            }
                         }
 
                         if (additionalParams != null && additionalParams.WithCircleText())
@@ -162,6 +166,11 @@ namespace Calvanex.Briefing.UI
                             {
                                 additionalParams["circleText"] = briefingWithCircleInfo.CircleText;
                                 additionalParams["circleColor"] = briefingWithCircleInfo.CircleColor;
+                            }
+                            else
+                            {
+                                additionalParams.Remove("circleText");
+                                additionalParams.Remove("circleColor");
                             }
                         }
 
