@@ -2,6 +2,7 @@ extern alias webpages;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Web.Mvc;
 // MVC 3 forwards TagBuilder and TagRenderMode to System.Web.WebPages, referenced under this alias.
 using TagBuilder = webpages::System.Web.Mvc.TagBuilder;
@@ -71,7 +72,7 @@ namespace Calvanex.Briefing.UI
 			{
 				@class = newClass;
 			}
-			tag.MergeAttribute("class", (string)@class);
+			tag.MergeAttribute("class", (string)@class, true);
 
 			writer.Write(tag.ToString(TagRenderMode.StartTag));
 			writer.Write("<div class=\"briefing-checkbox-main\">");
@@ -81,7 +82,11 @@ namespace Calvanex.Briefing.UI
 
 
 			writer.Write("<div class=\"briefing-checkbox-text\">");
-			renderer(stream);
+			using (var buffer = new MemoryStream())
+			{
+				renderer(buffer);
+				writer.Write(Encoding.UTF8.GetString(buffer.ToArray()));
+			}
 			writer.Write("</div>");
 			writer.Write("</div>");
 			writer.Write("</div>");
