@@ -9,12 +9,7 @@ namespace Calvanex.Briefing.UI
 	{
 		public static void RenderQuestionText(this HtmlHelper html, GivenAnswer answer)
 		{
-			var stream = html.ViewContext.HttpContext.Response.OutputStream;
-			using (var writer = new StreamWriter(stream))
-			{
-				writer.Write(answer.QuestionText);
-				writer.Flush();
-			}
+			html.ViewContext.Writer.Write(answer.QuestionText);
 		}
 
 		public static void RenderAnswerText(this HtmlHelper html, GivenAnswer answer)
