@@ -15,7 +15,7 @@ namespace Calvanex.Briefing.UI
         public static void RenderQuestion(this HtmlHelper html, BriefingQuestion question)
         {
             var writer = html.ViewContext.Writer;
-            var output = html.ViewContext.HttpContext.Response.OutputStream;
+            var output = new System.IO.MemoryStream();
 
             var divId = string.Format("Question-{0}", question.Id);
             var divQuestion = new TagBuilder("div");
@@ -32,6 +32,7 @@ namespace Calvanex.Briefing.UI
                 {
                     writer.Write("<div class=\"question-text-wrapper\">");
                     question.RenderText(output);
+                    writer.Write(html.ViewContext.HttpContext.Response.ContentEncoding.GetString(output.ToArray()));
                     writer.Write("</div>");
                 }
                 writer.Write("</div>");
@@ -42,7 +43,7 @@ namespace Calvanex.Briefing.UI
                 writer.Write("<div class=\"question-answers\">");
                 {
                     writer.Write("<div class=\"question-answers-wrapper\">");
-                    foreach (var answerEntry in question.Answers.OrderBy(o => _rand.Next()))
+                    foreach (var answerEntry in question.Answers.OrderBy(o => { lock (_rand) return _rand.Next(); }))
                     {
                         var isCorrect = Calvanex.Core.CalvanexApplication.GodMode && !answerEntry.IsCorrect;
                         var answerClass = isCorrect ? "answer answer-incorrect" : "answer";
