@@ -33,7 +33,7 @@ namespace Calvanex.Briefing.UI
             {
                 cssClass = "step";
             }
-            tagBuilder.MergeAttribute("class", (string) cssClass);
+            tagBuilder.MergeAttribute("class", (string) cssClass, true);
 
             writer.Write(tagBuilder.ToString(TagRenderMode.StartTag));
             writer.Write("<div class=\"step-bullet\">{0}</div>", number);
