@@ -72,7 +72,7 @@ namespace Calvanex.Briefing.Web
                     if (briefingPath == null)
                         return null;
 
-                    briefingPath = briefingPath.Substring(0, briefingPath.IndexOf('.'));
+                    briefingPath = briefingPath.Substring(0, briefingPath.LastIndexOf('.'));
                 }
             }
 
