@@ -33,7 +33,7 @@ namespace Calvanex.Briefing.Web
                     ? filterContext.HttpContext.Request.Url.Query.TrimStart('?')
                     : string.Empty;
 
-                filterContext.Result = new RedirectResult($"~/RequestCookie/Index?returnUrl={returnUrl}&method={method}&query={query}");
+                filterContext.Result = new RedirectResult($"~/RequestCookie/Index?returnUrl={returnUrl}&method={method}&query={Uri.EscapeDataString(query)}");
                 return;
             }
 
@@ -54,6 +54,8 @@ namespace Calvanex.Briefing.Web
             if (terminal.Type == TerminalType.Pin && !terminal.AllowLoginFromMobile)
             {
                 //Check if another user have already logged in pin terminal
+                lock (AuthUserDict)
+                {
                 if (AuthUserDict.TryGetValue(bindingKey, out var loginDate))
                 {
                     if ((DateTime.Now - loginDate.Item2).TotalMilliseconds < userSessionLogoutInterval
@@ -65,6 +67,7 @@ namespace Calvanex.Briefing.Web
                 }
                 AuthUserDict[bindingKey] =
                     new Tuple<Guid, DateTime>(CurrentHost.GetUserGuid(), DateTime.Now);
+                }
             }
 
             CurrentHost.AddHostRegistrationCookies($"{terminal.Id}_{TerminalHelper.GenerateHostToken(bindingKey, terminal.RegistrationKey)}");
