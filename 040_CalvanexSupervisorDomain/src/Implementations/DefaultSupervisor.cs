@@ -100,14 +100,19 @@ namespace Calvanex.Supervisor.Domain.Implementations
                 }
             }
 
+            // The loops get this start's token and event, so a later Terminate or Start does not
+            // change what they wait on.
+            CancellationToken cancellationToken = _cancellationTokenSource.Token;
+            AutoResetEvent watchdogDelayEvent = _watchdogDelayEvent;
+
             // The returned task is not awaited. The loop runs until the token is cancelled, and it
             // never starts if the token is already cancelled.
-            Task.Factory.StartNew(WatchAsync, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning,
+            Task.Factory.StartNew(() => WatchAsync(cancellationToken, watchdogDelayEvent), cancellationToken, TaskCreationOptions.LongRunning,
                                   TaskScheduler.Default);
             
             if (_configuration.ResolvePgActivityLogging)
             {
-                Task.Factory.StartNew(PgActivityLoggingAsync, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning,
+                Task.Factory.StartNew(() => PgActivityLoggingAsync(cancellationToken, watchdogDelayEvent), cancellationToken, TaskCreationOptions.LongRunning,
                                       TaskScheduler.Default);
             }
         }
@@ -130,7 +135,12 @@ namespace Calvanex.Supervisor.Domain.Implementations
 
             foreach (CalvanexProcess process in processes)
             {
+                // Sync makes the stop wait for any restart of this node that is in progress.
+                process.Sync.Wait();
+
                 process.Stop(_calvanexProcessLifecycleManager);
+
+                process.Sync.Release();
             }
 
             _totalQuota = 0;
@@ -205,8 +215,13 @@ namespace Calvanex.Supervisor.Domain.Implementations
             {
                 throw new Exception($"Failed to start node [{newProcess.Id}, {newProcess.Name}, {newProcess.Port}]: no process has been started.");
             }
-            
-            _processes.TryAdd(newProcess.Name, newProcess);
+
+            if (!_processes.TryAdd(newProcess.Name, newProcess))
+            {
+                newProcess.Stop(_calvanexProcessLifecycleManager);
+
+                throw new Exception($"Process [{process}] has already activated and started.");
+            }
             
             _log.LogWarning($"Node [{newProcess.Id}, {newProcess.Name}, {newProcess.Port}] has been activated and started...");
         }
@@ -243,7 +258,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
         
         public bool IsAlive(string process)
         {
-            return _processes.ContainsKey(process) && !_processes[process].Process.HasExited;
+            return _processes.TryGetValue(process, out CalvanexProcess aliveProcess) && !aliveProcess.Process.HasExited;
         }
 
         /// <summary>
@@ -313,25 +328,25 @@ namespace Calvanex.Supervisor.Domain.Implementations
         /// The intervals are read once, so changing the configuration takes effect only on the next
         /// Start.
         /// </summary>
-        private async Task WatchAsync()
+        private async Task WatchAsync(CancellationToken cancellationToken, AutoResetEvent watchdogDelayEvent)
         {
             _log.LogWarning("Supervisor is watching...");
             
             int watchIntervalInMilliseconds = _configuration.WatchIntervalInMilliseconds;
             int watchIntervalInMillisecondsAfterRestartNode = _configuration.WatchIntervalInMillisecondsAfterRestartNode;
             
-            while (!_cancellationTokenSource.Token.IsCancellationRequested)
+            while (!cancellationToken.IsCancellationRequested)
             {
                 try
                 {
                     _log.LogInformation($"Supervisor is about to sleep for [{watchIntervalInMilliseconds}]...");
                 
                     // This blocks the thread. It returns early when Terminate calls Set.
-                    _watchdogDelayEvent.WaitOne(watchIntervalInMilliseconds);
+                    watchdogDelayEvent.WaitOne(watchIntervalInMilliseconds);
 
                     _log.LogInformation("Supervisor has awakes...");
                     
-                    if (_cancellationTokenSource.Token.IsCancellationRequested)
+                    if (cancellationToken.IsCancellationRequested)
                     {
                         return;
                     }
@@ -360,30 +375,30 @@ namespace Calvanex.Supervisor.Domain.Implementations
                             
                             // Cancellation is checked between steps so that Terminate can
                             // interrupt a restart partway.
-                            if (_cancellationTokenSource.Token.IsCancellationRequested)
+                            if (cancellationToken.IsCancellationRequested)
                             {
                                 return;
                             }
 
                             _log.LogInformation($"Process [{process.Id}, {process.Name}, {process.Port}] is about to be watched...");
 
-                            if (!await _availabilityChecker.PingAsync($"http://127.0.0.1:{process.Port}/!/watchdog", _cancellationTokenSource.Token))
+                            if (!await _availabilityChecker.PingAsync($"http://127.0.0.1:{process.Port}/!/watchdog", cancellationToken))
                             {
-                                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                                if (cancellationToken.IsCancellationRequested)
                                 {
                                     return;
                                 }
 
                             _log.LogInformation($"Process [{process.Id}, {process.Name}, {process.Port}] is not available and will be restarted.");
 
-                                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                                if (cancellationToken.IsCancellationRequested)
                                 {
                                     return;
                                 }
 
                                 process.Stop(_calvanexProcessLifecycleManager);
 
-                                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                                if (cancellationToken.IsCancellationRequested)
                                 {
                                     return;
                                 }
@@ -392,7 +407,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
 
                                 _log.LogWarning($"Process [{process.Id}, {process.Name}, {process.Port}] has been restarted.");
 
-                                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                                if (cancellationToken.IsCancellationRequested)
                                 {
                                     return;
                                 }
@@ -430,22 +445,22 @@ namespace Calvanex.Supervisor.Domain.Implementations
             }
         }
 
-        private async Task PgActivityLoggingAsync()
+        private async Task PgActivityLoggingAsync(CancellationToken cancellationToken, AutoResetEvent watchdogDelayEvent)
         {
             _log.LogWarning("Postgres logging is started...");
          
-            while (!_cancellationTokenSource.Token.IsCancellationRequested)
+            while (!cancellationToken.IsCancellationRequested)
             {
-                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                if (cancellationToken.IsCancellationRequested)
                 {
                     break;
                 }
                 
                 // Shares the watchdog event, so a Set meant for the watchdog can wake this loop
                 // instead.
-                _watchdogDelayEvent.WaitOne(PgLogIntervalInMilliseconds);
+                watchdogDelayEvent.WaitOne(PgLogIntervalInMilliseconds);
                 
-                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                if (cancellationToken.IsCancellationRequested)
                 {
                     break;
                 }
