@@ -403,7 +403,7 @@ namespace Calvanex.Ldap.Services
                 // ReadLine strips line breaks, so they never trip the control-character check.
                 while ((line = streamReader.ReadLine()) != null)
                 {
-                    if (!string.IsNullOrWhiteSpace(line) || line.Length == 0)
+                    if (!string.IsNullOrWhiteSpace(line))
                     {
                         // Repeats are skipped without advancing the counter, so the value is the
                         // position among distinct logins. For example, lines "a", "a", "b" give
