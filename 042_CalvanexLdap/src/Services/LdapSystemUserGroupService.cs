@@ -23,7 +23,7 @@ namespace Calvanex.Ldap.Services
         private readonly ILdapAdminScopeUserGroupsProvider _ldapAdminScopeUserGroupsProvider;
 
         /// <summary>
-        /// Used only to count active groups.
+        /// Used only to read the ids of active groups.
         /// </summary>
         private readonly IRepository<Group, int> _groups;
 
@@ -80,16 +80,15 @@ namespace Calvanex.Ldap.Services
                 }
             }
 
-            // Null is returned both when no group was found and when the found count equals the
-            // active count. The result does not tell these cases apart.
+            // Null is returned both when no group was found and when the found set equals the
+            // set of active groups. The result does not tell these cases apart.
             if (result.Count == 0)
                 return null;
 
-            // Only counts are compared. With 4 active groups, any 4 found ids give null, even if
-            // some of them are inactive.
-            var isActive = _groups.Count(g => g.IsActive);
+            // The found ids are compared with the ids of all active groups as sets.
+            var activeIds = _groups.Where(g => g.IsActive).Select(g => g.Id).ToList();
 
-            if (result.Count == isActive)
+            if (result.SetEquals(activeIds))
                 return null;
 
             return result.ToList();
