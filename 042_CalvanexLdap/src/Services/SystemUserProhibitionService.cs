@@ -241,14 +241,14 @@ namespace Calvanex.Ldap.Services
 
             ICollection<Guid> allousedStudyflows = GetAllowedToSystemUserStudyFlows(systemUser);
             ICollection<int> allowedGroups = GetAllowedGroupsForSystemUser(systemUser);
-            // Only active groups are counted. If a user's allowed groups number exactly this
-            // count, they are treated as allowed all groups. With 5 active groups and 5 allowed,
-            // all are allowed.
-            var activeGroupsCount = _groupRepository.Where(g => g.IsActive).ToList().Count;
+            // Only active groups are counted. If a user's allowed groups include every active
+            // group, they are treated as allowed all groups. With 5 active groups all among the
+            // allowed, all are allowed.
+            var activeGroupIds = _groupRepository.Where(g => g.IsActive).Select(g => g.Id).ToList();
 
             var hasAllowedStudyflows = allousedStudyflows != null && allousedStudyflows.Count > 0;
             // No group rows, or a null list, means no group limit.
-            var allGroupsAllowed = allowedGroups == null || allowedGroups.Count == 0 || allowedGroups.Count == activeGroupsCount;
+            var allGroupsAllowed = allowedGroups == null || allowedGroups.Count == 0 || activeGroupIds.All(id => allowedGroups.Contains(id));
 
             return hasAllowedStudyflows && allGroupsAllowed;
         }
