@@ -93,21 +93,21 @@ namespace Calvanex.ReportManager.Views.ReportManager {
             @__output.Write(",\n            uploadDialogContent:            \n                ");
             if (Model.AllowManage) {
                 @__output.Write("\n                    '");
-                @__output.Write(Html.Action("Upload", new { type = Model.Type }).ToString().Replace("\n", string.Empty));
+                @__output.Write(HttpUtility.JavaScriptStringEncode(Html.Action("Upload", new { type = Model.Type }).ToString()));
                 @__output.Write("'\n                ");
             } else {
                 @__output.Write("\n                    ''\n                ");
             }
             @__output.Write(",\n            uploadDialogTitle: '");
-            @__output.Write(Calvanex.I18N.Calvanex.Templates.UploadTitle);
+            @__output.Write(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Templates.UploadTitle));
             @__output.Write("',\n            confirmDeleteText: '");
-            @__output.Write(Calvanex.I18N.Calvanex.Templates.ConfirmDelete);
+            @__output.Write(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Templates.ConfirmDelete));
             @__output.Write("',\n            deleteUrl: '");
             @__output.Write(Url.Action("DeleteInPlace"));
             @__output.Write("',\n            uploadButtonText: '");
-            @__output.Write(Calvanex.I18N.PlatformShared.Save);
+            @__output.Write(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.PlatformShared.Save));
             @__output.Write("',\n            cancelButtonText: '");
-            @__output.Write(Calvanex.I18N.PlatformShared.Cancel);
+            @__output.Write(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.PlatformShared.Cancel));
             @__output.Write("'\n        });\n    })\n</script>\n\n");
         }
         #pragma warning disable 1591
