@@ -122,17 +122,19 @@ namespace Calvanex.ReportManager.Views.ReportManager {
                     "            $(\"#test\").appendTo(\"#test-group\");\n" +
                     "        });\n" +
                     "\n" +
-                    "        $(document).on(\"keypress\", \"form\", function (event) {\n" +
+                    "        $(document).off(\"keypress.reportGenerator\").on(\"keypress.reportGenerator\", \"form\", function (event) {\n" +
                     "            if (event.keyCode === 13) {\n" +
                     "                var validationStates = getFormValidationStates();\n" +
                     "                var isFormValid = $.map(validationStates, function (v) {\n" +
                     "                    manageMultiselectErrorMessage(v);\n" +
                     "                    if (!v.state)\n" +
                     "                        return false;\n" +
-                    "                }).length = 0;\n" +
+                    "                }).length === 0;\n" +
                     "                if (!isFormValid || validationStates.length == 0) {\n" +
                     "                    return false;\n" +
                     "                }\n" +
+                    "                submitForm();\n" +
+                    "                return false;\n" +
                     "            }\n" +
                     "        });\n" +
                     "\n" +
