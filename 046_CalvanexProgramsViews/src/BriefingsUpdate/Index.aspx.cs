@@ -355,7 +355,7 @@ namespace Calvanex.Programs.Views.BriefingsUpdate {
 
                 getDataForTrees();
 
-                $('input[type=radio][name=CustomizableBriefingType]').change(function () {
+                $('input[type=radio][name=CustomizableBriefingType]').off('change.briefingType').on('change.briefingType', function () {
                     setType();
                 });
 
