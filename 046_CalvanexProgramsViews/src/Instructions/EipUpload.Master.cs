@@ -98,9 +98,16 @@ namespace Calvanex.Programs.Views.Instructions
                             $.Calvanex.hideLoader();
                             localStorage.setItem('jobStatus', response.Success);
                             location.reload();
+                        } else {
+                            $.Calvanex.hideLoader();
                         }
+                    },
+                    error: function () {
+                        $.Calvanex.hideLoader();
                     }
                 });
+            } else {
+                $.Calvanex.hideLoader();
             }
         };
 
