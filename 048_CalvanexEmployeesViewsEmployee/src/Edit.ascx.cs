@@ -196,8 +196,8 @@ namespace Calvanex.Employees.Views.Employee
                     "\n                    <div data-bind=\"css: !IsReadOnlyPassword() && !DateOfConfirmPersonalData() == true ? 'regenerate-password' : 'regenerate-password-disabled'\">" +
                     "\n                    ");
                 output.Write(Html.TextBoxFor(m => m.Password, new { id = "login-password", data_bind = "value: Password, attr: { readonly: IsReadOnlyPassword }, enable: !IsReadOnlyPassword() && !DateOfConfirmPersonalData()" }));
-                // The regenerate icon calls the server even when it looks disabled. Only its class
-                // changes.
+                // The regenerate icon changes its class when disabled, and regeneratePassword then
+                // does nothing.
                 output.Write(
                     "\n                    <i id=\"regenerate-password\" onclick=\"regeneratePassword()\" data-bind=\"css: !IsReadOnlyPassword() && !DateOfConfirmPersonalData() == true ? 'synchronize-icon' : 'synchronize-icon-disabled'\"></i>" +
                     "\n                    </div>" +
@@ -669,6 +669,9 @@ namespace Calvanex.Employees.Views.Employee
                 "    }\n" +
                 "\n" +
                 "    function regeneratePassword() {\n" +
+                "        var passwordModel = ko.dataFor($('#employee-edit-form')[0]);\n" +
+                "        if (passwordModel.IsReadOnlyPassword() || passwordModel.DateOfConfirmPersonalData())\n" +
+                "            return;\n" +
                 "        $.post('");
             // The URL comes from Url.Action so it follows the application's routing.
             output.Write(Url.Action("RegeneratePassword", "Employee"));
@@ -799,8 +802,8 @@ namespace Calvanex.Employees.Views.Employee
                 "        $(errorElement).hide();\n" +
                 "        $(inputElement).removeClass(classForInputBorderValidationError);\n" +
                 "\n" +
-                "        var elLabelForName = $(editDialogSelector + 'label[for=\"' + $(inputElement[0].name) + '\"]');\n" +
-                "        var elLabelForId = $(editDialogSelector + 'label[for=\"' + $(inputElement[0].id) + '\"]');\n" +
+                "        var elLabelForName = $(editDialogSelector + ' label[for=\"' + $(inputElement)[0].name + '\"]');\n" +
+                "        var elLabelForId = $(editDialogSelector + ' label[for=\"' + $(inputElement)[0].id + '\"]');\n" +
                 "\n" +
                 "        if (!!elLabelForName && elLabelForName.length > 0)\n" +
                 "            elLabelForName.removeClass(classForLabelValidationError);\n" +
@@ -1159,7 +1162,7 @@ namespace Calvanex.Employees.Views.Employee
                 "            };\n" +
                 "            loadUserFromLdapByLogin(data);\n" +
                 "        });\n" +
-                "        $('.hide-elements').removeClass('hide_elements');\n" +
+                "        $('.hide-elements').removeClass('hide-elements');\n" +
                 "\n" +
                 "        var saveButtonIndex = 10;\n" +
                 "        $(ev.uiDialog.find('button')[saveButtonIndex]).prop(\"disabled\", false).removeClass(\"ui-olimpbutton-disabled\").removeClass(\"ui-state-disabled\");\n" +
@@ -1452,7 +1455,7 @@ namespace Calvanex.Employees.Views.Employee
                 "\n" +
                 "        function getGroup() {\n" +
                 "            var groupId = 0;\n" +
-                "            var itemId = $('#group-view .tag-text').data().itemId;\n" +
+                "            var itemId = $('#group-view .tag-text').data('itemId');\n" +
                 "            if (itemId)\n" +
                 "                groupId = itemId;\n" +
                 "\n" +
@@ -1497,7 +1500,7 @@ namespace Calvanex.Employees.Views.Employee
                 "        var data = ko.dataFor($(\"#employee-edit-form\")[0]);\n" +
                 "\n" +
                 "        var groupId = 0;\n" +
-                "        var itemId = $('#group-view .tag-text').data().itemId;\n" +
+                "        var itemId = $('#group-view .tag-text').data('itemId');\n" +
                 "        if (itemId)\n" +
                 "            groupId = itemId;\n" +
                 "\n" +
@@ -1855,8 +1858,8 @@ namespace Calvanex.Employees.Views.Employee
                 "        var studyTab = false;\n" +
                 "\n" +
                 "        $.each(fieldsWithValidateError, function (i, el) {\n" +
-                "            employeeDataTab = el != 'Group' && el != 'Appointment' && el != 'Number' && el != 'CompanyName' && el != 'StudyFlows' || employeeDataTab;\n" +
-                "            companyTab = el == 'Group' || el == 'Appointment' || el == 'Number' || el == 'CompanyName' || companyTab;\n" +
+                "            employeeDataTab = el != 'Group' && el != 'Appointment' && el != 'Number' && el != 'CompanyName' && el != 'StudyFlows' && el != 'PlacementName' || employeeDataTab;\n" +
+                "            companyTab = el == 'Group' || el == 'Appointment' || el == 'Number' || el == 'CompanyName' || el == 'PlacementName' || companyTab;\n" +
                 "            studyTab = el == 'StudyFlows' || studyTab;\n" +
                 "        });\n" +
                 "\n" +
@@ -1887,6 +1890,7 @@ namespace Calvanex.Employees.Views.Employee
                 "                    formData.DateOfConfirmPersonalData('');\n" +
                 "\n" +
                 "                    $('#title-personal-data-confirmation').remove();\n" +
+                "                    $('#employees-table').data('viewModel').reload();\n" +
                 "                }\n" +
                 "            });\n" +
                 "    }\n" +
@@ -1929,7 +1933,6 @@ namespace Calvanex.Employees.Views.Employee
                 "            }\n" +
                 "        });\n" +
                 "        dialog.olimpdialog('open');\n" +
-                "        $('#employees-table').data('viewModel').reload();\n" +
                 "    }\n" +
                 "\n" +
                 "    function showErrorInSelectWindow(inputElement, message, container) {\n" +
