@@ -124,8 +124,8 @@ namespace Calvanex.Employees.Views.Employee {
             
             #line default
             #line hidden
-            // Widgets are built only on the first call, and modelToSend keeps the model from that
-            // call. Later calls empty the group and job views and reset the view model instead.
+            // Widgets are built only on the first call, and modelToSend keeps the model of the
+            // latest call. Later calls empty the group and job views and reset the view model instead.
             // Read-only rules come from the current model.selectedIds. A field is locked when any
             // one selected employee has it read-only. With three employees, of which one has
             // isReadOnlyCompany, the company box, the clear-companies checkbox and the company
@@ -138,7 +138,7 @@ namespace Calvanex.Employees.Views.Employee {
             // widget option.
             __output.Write("\');\r\n                return;\r\n            }\r\n            if (isFirstOpen) {\r\n        " +
                     "        modelToSend = model;\r\n                initMassEditControls();\r\n              " +
-                    "  isFirstOpen = false;\r\n            } else {\r\n                var employeeGroupsV" +
+                    "  isFirstOpen = false;\r\n            } else {\r\n                modelToSend = model;\r\n                var employeeGroupsV" +
                     "iew = $(\"#scrolling-group-view-mass-edit\")[0];\r\n                employeeGroupsView.it" +
                     "ems = [];\r\n\r\n                var employeeAppointmentsView = $(\"#scrolling-appoint" +
                     "ments-view-mass-edit\")[0];\r\n                employeeAppointmentsView.items = [];\r\n\r" +
