@@ -325,7 +325,7 @@ namespace Calvanex.Employees.Views.Employee {
             #line 138 "..\..\Employee\Transfer.ascx"
             @__output.Write("\';\n\n                            $.isFunction(showDialogInfo) && showDialo" +
                     "gInfo(messages, res.title, successfullyMessageTitle, failedMessageTitle);\n          " +
-                    "              }\n                    });\n                },\n                \'");
+                    "              }\n                    }).fail(function () {\n                        toggleDialogButtons(dialog, false);\n                    });\n                },\n                \'");
 
             #line default
             #line hidden
