@@ -184,7 +184,7 @@ namespace Calvanex.Activity.Views.Shared
                          "                ProfileTags: ko.observable('')\n" +
                          "            },\n" +
                          "            applyFilter: function () {\n" +
-                         "                this.searchData.ProfileTags = $('#profiles-tags-list').data('ui-multiselect').getInputValueAsText();\n" +
+                         "                this.searchData.ProfileTags($('#profiles-tags-list').data('ui-multiselect').getInputValueAsText());\n" +
                          "                var data = ko.mapping.toJS(this.searchData);\n" +
                          "                data.updateCachedTableData = true;\n" +
                          "                var selected = table.selectedIds().slice(0);\n" +
@@ -194,6 +194,7 @@ namespace Calvanex.Activity.Views.Shared
                          "            },\n" +
                          "            clearFilter: function () {\n" +
                          "                this.searchData.ProfileName('');\n" +
+                         "                this.searchData.ProfileTags('');\n" +
                          "                $('#profiles-tags-list').data('ui-multiselect').clear();\n" +
                          "\n" +
                          "                var data = ko.mapping.toJS(this.searchData);\n" +
