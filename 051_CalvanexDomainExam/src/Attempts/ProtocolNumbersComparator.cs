@@ -19,11 +19,11 @@ namespace Calvanex.Domain.Exam.Attempts
 		/// <returns>Результат сравнения значения первого обьекта с объектом 2, орентировался интом также было реализовано на строковох представлении</returns>
 		public int Compare(string s1, string s2)
 		{
-			// A null on either side compares as equal to anything.
+			// A null sorts before any string; two nulls are equal.
 			if (s1 == null)
-				return 0;
+				return s2 == null ? 0 : -1;
 			if (s2 == null)
-				return 0;
+				return 1;
 
 			int len1 = s1.Length;
 			int len2 = s2.Length;
