@@ -139,6 +139,7 @@ namespace Calvanex.Domain.Exam.Auth
                 if (controller != null)
                 {
                     controllerType = controller.GetType();
+                    factory.ReleaseController(controller);
                 }
             }
 
