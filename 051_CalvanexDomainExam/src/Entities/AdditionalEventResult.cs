@@ -37,11 +37,13 @@ namespace Calvanex.Domain.Exam.Entities
                 JsonSettings = null;
             }
 
-            // IncludeTypeInfo is a global ServiceStack setting, so it also affects later
-            // serialization elsewhere in the process. Type info lets MaterialThemes items, typed
+            // IncludeTypeInfo is enabled in a scope of this call only, so the global ServiceStack
+            // setting is left alone. Type info lets MaterialThemes items, typed
             // as an interface, deserialize back to concrete types.
-            JsConfig.IncludeTypeInfo = true;
-            JsonSettings = JsonSerializer.SerializeToString(settings);
+            using (JsConfig.With(new Config { IncludeTypeInfo = true }))
+            {
+                JsonSettings = JsonSerializer.SerializeToString(settings);
+            }
         }
 
         public virtual AdditionalEventSettings GetEmptySettings()
