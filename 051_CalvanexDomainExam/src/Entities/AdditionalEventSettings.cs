@@ -67,7 +67,7 @@ namespace Calvanex.Domain.Exam.Entities
         {
             // ModulesCount(true) over ModulesCount(false), truncated: 3 of 8 gives 37. Zero
             // modules gives 0, while IsAllThemesPassed treats missing themes as done.
-            var allModulesCount = MaterialThemes.Sum(e => e.ModulesCount(false));
+            var allModulesCount = MaterialThemes?.Sum(e => e.ModulesCount(false)) ?? 0;
 
             if (allModulesCount == 0)
             {
