@@ -229,6 +229,7 @@ namespace Calvanex.Domain.Exam.Entities
                 return thmenes.GroupBy(e => e.ThemeId).Select(g => new PrepareCourseMaterialTheme
                 {
                     ThemeId = g.Key,
+                    IsNotRequireToPasse = g.All(t => t.IsNotRequireToPasse),
                     InstructionModules = g.SelectMany(t => t.InstructionModules).GroupBy(m => m.InstructionModuleId).Select(mg => new PrepareThemeInstructionModule
                     {
                         InstructionModuleId = mg.Key,
