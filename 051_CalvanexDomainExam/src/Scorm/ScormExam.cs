@@ -60,6 +60,6 @@ namespace Calvanex.Domain.Exam.Scorm
         /// <param name="courses">Список курсов профиля</param>
         public int GetPercent(bool isPreliminaryExam, ICollection<ScormCourse> courses)
             => (int)((double)(isPreliminaryExam ? PreliminaryExamAttempts : ExamAttempts)
-                 .Sum(e => (e.QuestionsCount - e.ErrorsCount)) / courses.Sum(course => course.QuestionsCount) * 100);
+                 .Sum(e => (e.QuestionsCount - e.ErrorsCount)) * 100 / courses.Sum(course => course.QuestionsCount));
     }
 }
