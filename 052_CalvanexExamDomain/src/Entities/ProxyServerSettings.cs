@@ -70,7 +70,7 @@ public class ProxyServerSettings
             return string.Empty;
         }
 
-        return _questionLinkRegex.Replace(content, Path.Combine(newLink, "QuestionImages"));
+        return _questionLinkRegex.Replace(content, newLink.TrimEnd('/') + "/QuestionImages");
     }
 
     /// <summary>
