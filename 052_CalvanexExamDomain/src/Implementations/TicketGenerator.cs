@@ -15,7 +15,7 @@ namespace Calvanex.Exam.Domain.Implementations
 {
     /// <summary>
     /// Picks a random ticket from a course, builds its questions and keeps built tickets in a
-    /// static cache keyed by ticket package file name, shared by all instances.
+    /// static cache keyed by ticket package file name and service link, shared by all instances.
     /// </summary>
     public class TicketGenerator : ITicketGenerator
     {
@@ -79,7 +79,10 @@ namespace Calvanex.Exam.Domain.Implementations
 
             bool isQuestionnaire = cachedCourse.IsQuestionnaire == true;
 
-            if (_ticketCache.TryGetValue(ticketPakage.Name, out var cachedTicket))
+            // Built questions carry links to the service link, so it is part of the cache key.
+            string cacheKey = ticketPakage.Name + "\0" + serviceLink;
+
+            if (_ticketCache.TryGetValue(cacheKey, out var cachedTicket))
             {
                 // Questionnaires keep their stored order. Other tickets are reshuffled on every
                 // request, even from the cache.
@@ -114,7 +117,7 @@ namespace Calvanex.Exam.Domain.Implementations
             await SaveImagesAsync(ticketQuestions, serviceLink).ConfigureAwait(false);
 
             // If another request cached this ticket first, this copy is returned but not stored.
-            _ = _ticketCache.TryAdd(ticketPakage.Name, new CachedTicket
+            _ = _ticketCache.TryAdd(cacheKey, new CachedTicket
             {
                 Timestamp = DateTime.UtcNow,
                 TicketNumber = ticket.Number,
