@@ -95,7 +95,7 @@ namespace Calvanex.Sub.BackgroundServices {
                         // Fail rule: more than 30 exceptions since the last progress (the 31st),
                         // two exceptions coded 1, or an immediate-stop code; the item fetched next
                         // is then failed, not retried.
-                        if (error > 30 || errorsCountInARow == 2 || immediatelyStop) {
+                        if (error > 30 || errorsCountInARow >= 2 || immediatelyStop) {
                             coursesUpdateQueueItem.RemoveZipArchiveAndMainDirectory();
                             coursesUpdateQueueItem.Status = CoursesUpdateQueueItemStatus.Failed;
                             // Stores the code of the last caught exception.
