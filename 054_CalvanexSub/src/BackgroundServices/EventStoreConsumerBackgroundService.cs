@@ -89,7 +89,7 @@ public class EventStoreConsumerBackgroundService : BackgroundService
                                 {
                                     await eventStoreReducer.ReduceAsync(eventType, parts[1], stoppingToken);
                                 }
-                                catch (OperationCanceledException)
+                                catch (OperationCanceledException) when (stoppingToken.IsCancellationRequested)
                                 {
                                     // ignore cancellation
                                 }
