@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Calvanex.Sub.Domain;
 using Calvanex.Sub.Domain.Entities;
 using Calvanex.Sub.Domain.Repositories;
@@ -47,8 +48,8 @@ public class DefaultSubConfigurationChangeService : ISubConfigurationChangeServi
         configContent.ProxyPassword = changeProxyConfigEvent.ProxyPassword;
         configContent.AutoDetectSystemProxyServer = changeProxyConfigEvent.AutoDetectSystemProxyServer;
 
-        // The whole file is rewritten from the model, so only properties declared on
-        // SubConfigurationFileContent survive.
+        // The whole file is rewritten from the model; keys not declared on
+        // SubConfigurationFileContent are carried through its extension data.
         var newConfigContent = JsonConvert.SerializeObject(configContent, Formatting.Indented);
         // Written before the restart event is queued, so a failed write throws and no restart is
         // requested.
@@ -59,8 +60,8 @@ public class DefaultSubConfigurationChangeService : ISubConfigurationChangeServi
 }
 
 /// <summary>
-/// Mirror of the settings file. Any setting not declared here is lost when ChangeAsync rewrites the
-/// file.
+/// Mirror of the settings file. Any setting not declared here is kept in extension data when
+/// ChangeAsync rewrites the file.
 /// </summary>
 public class SubConfigurationFileContent
 {
@@ -84,11 +85,17 @@ public class SubConfigurationFileContent
     public string? ProxyLogin { get; set; }
     public string? ProxyPassword { get; set; }
     public bool AutoDetectSystemProxyServer { get; set; }
+
+    [JsonExtensionData]
+    private IDictionary<string, JToken> AdditionalSettings { get; set; } = new Dictionary<string, JToken>();
 }
 
 public class Logging
 {
     public LoggingLevel LogLevel { get; set; } = null!;
+
+    [JsonExtensionData]
+    private IDictionary<string, JToken> AdditionalSettings { get; set; } = new Dictionary<string, JToken>();
 }
 
 public class LoggingLevel
@@ -105,4 +112,7 @@ public class LoggingLevel
     [JsonProperty(PropertyName = "Microsoft.AspNetCore")]
     [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
     public LogLevel MicrosoftAspNetCore { get; set; }
+
+    [JsonExtensionData]
+    private IDictionary<string, JToken> AdditionalSettings { get; set; } = new Dictionary<string, JToken>();
 }
