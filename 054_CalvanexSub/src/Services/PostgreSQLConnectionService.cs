@@ -14,7 +14,7 @@ namespace Calvanex.Sub.Services
             var pass = $"Password={env};";
             if (Regex.IsMatch(connectionString, "(Password=)[^;]*;"))
             {
-                connectionString = Regex.Replace(connectionString, "(Password=)[^;]*;", pass);
+                connectionString = Regex.Replace(connectionString, "(Password=)[^;]*;", _ => pass);
                 return connectionString;
             }
 
