@@ -24,7 +24,7 @@ namespace Calvanex.Domain.Catalogue.Entities.Pseudo
 
         public override Int32 GetHashCode()
         {
-            return base.GetHashCode();
+            return typeof(DefaultNormativeExcerptTopic).GetHashCode();
         }
 
         public override Int32 CompareTo(NormativeExcerptTopic other)
