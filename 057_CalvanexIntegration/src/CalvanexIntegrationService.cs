@@ -347,7 +347,7 @@ namespace Calvanex.Integration
                                                           Log.InfoFormat(
                                                               "Successfully retrieved worker's schedule entries ({0}) by filter: workers='{1}', professions='{2}', fromDate='{3}', toDate='{4}'",
                                                               result.Length,
-                                                              string.Join(",", workerGuids),
+                                                              workerGuids == null ? "null" : string.Join(",", workerGuids),
                                                               professions == null ? "null" : string.Join(",", professions),
                                                               Convert.ToString(fromDate),
                                                               Convert.ToString(toDate));
@@ -610,7 +610,7 @@ namespace Calvanex.Integration
                 Log.InfoFormat(
                     "Successfully retrieved worker's exam result entries ({0}): workers='{1}', professions='{2}', fromDate='{3}', toDate='{4}'",
                     result.Length,
-                    string.Join(",", workerGuids),                  
+                    workerGuids == null ? "null" : string.Join(",", workerGuids),                  
                     professions == null ? "null" : string.Join(",", professions),
                     Convert.ToString(fromDate),
                     Convert.ToString(toDate));
