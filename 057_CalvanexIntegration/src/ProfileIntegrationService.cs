@@ -101,6 +101,9 @@ namespace Calvanex.Integration
 
         public void ShiftProfiles(Worker worker, ICollection<string> profileNames, DateTime shiftToDate)
         {
+            if (_integrationService == null)
+                return;
+
             _integrationService.SyncWorker(worker, _companyName);
             foreach (var profile in profileNames)
                 _integrationService.ShiftExamByProfile(worker.Guid, profile, shiftToDate);
