@@ -81,7 +81,7 @@ namespace Calvanex.LocalClusterManagement.Views.LocalClusterManagement
                     "\n" +
                     "    <script type=\"text/html\" id=\"url-column-template\">\n" +
                     "        {{ var url = ko.utils.unwrapObservable(it.$data.Url); }}\n" +
-                    "        <a href=\"{{= url }}\" target=\"_blank\">{{= url }}</a>\n" +
+                    "        {{? /^https?:\\/\\//i.test(url || '') }}<a href=\"{{! url }}\" target=\"_blank\">{{! url }}</a>{{??}}{{! url }}{{?}}\n" +
                     "    </script>\n" +
                     "\n" +
                     "    <script type=\"text/javascript\">\n" +
