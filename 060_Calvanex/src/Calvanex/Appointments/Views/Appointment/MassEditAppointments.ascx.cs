@@ -86,8 +86,8 @@ namespace Calvanex.Appointments.Views.Appointment {
             output.Write(@"');
                 return;
             }
+            modelToSend = model;
             if (isFirstOpen) {
-                modelToSend = model;
                 initMassEditControls();
                 isFirstOpen = false;
             } else {
@@ -169,7 +169,7 @@ namespace Calvanex.Appointments.Views.Appointment {
                         { name: 'isClearGroup', value: viewModel.isClearGroup() }
                     ];
 
-                    if (modelToSend.selectedIds.length)
+                    if (modelToSend.selectedIds && modelToSend.selectedIds.length)
                         modelToSend.selectedIds.forEach(function (id) { data.push({ name: 'AppointmentIds', value: id }) });
 
                     $.post('");
