@@ -71,7 +71,7 @@ namespace Calvanex.Appointments.Views.AppointmentTable {
             output.Write(@"</span>
                         </a>
                         
-                        <input type=""hidden"" data-bind=""value: settings.ProfileIds""/>
+                        <input type=""hidden"" data-bind=""value: settings.profiles""/>
                     </td>
                 </tr>
                 <tr data-bind=""visible: profileCounterShow"">
@@ -145,13 +145,14 @@ namespace Calvanex.Appointments.Views.AppointmentTable {
                     ProfileTags: ko.observable('')
                 },
                 applyFilter: function () {
-                    this.searchData.ProfileTags = $('#profiles-tags-list').data('ui-multiselect').getInputValueAsText();
+                    this.searchData.ProfileTags($('#profiles-tags-list').data('ui-multiselect').getInputValueAsText());
                     var data = ko.mapping.toJS(this.searchData);
                     data.updateCachedTableData = true;
                     table.requestData(data);
                 },
                 clearFilter: function() {
                     this.searchData.ProfileName('');
+                    this.searchData.ProfileTags('');
                     $('#profiles-tags-list').data('ui-multiselect').clear();
 
                     var data = ko.mapping.toJS(this.searchData);
@@ -186,6 +187,7 @@ namespace Calvanex.Appointments.Views.AppointmentTable {
                     }
                 },
                 clearFilter: function() {
+                    this.profileCounterShow(false);
                     this.settings.profiles(''),
                     this.settings.useAlternativeName(false);
                 }
@@ -213,6 +215,8 @@ namespace Calvanex.Appointments.Views.AppointmentTable {
                         if (selectedIds.length > 0) {
                             appoitmentTableSettingsModel.profileCounterShow(true);
                             appoitmentTableSettingsModel.profileCount(selectedIds.length);
+                        } else {
+                            appoitmentTableSettingsModel.profileCounterShow(false);
                         }
 
                         var profileIds = selectedIds.join(',');
