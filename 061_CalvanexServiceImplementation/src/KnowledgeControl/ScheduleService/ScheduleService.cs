@@ -235,7 +235,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ScheduleService
                     // only the result with the highest Id, kept only when all its themes are
                     // passed.
                     var targetEvents = eventRepository.Where(e => request.Employees.Contains(e.ConcreteEmployeeId) && e.JsonSettings != null && e.JsonSettings.Trim() != "")
-                        .AsEnumerable().GroupBy(e => e.ConcreteEmployeeId).ToDictionary(e => e.Key, r => r.Where(x => data.ContainsKey(r.Key) && data[r.Key].Any(p => r.Any(v => v.ConcreteProfileId == p)))
+                        .AsEnumerable().GroupBy(e => e.ConcreteEmployeeId).ToDictionary(e => e.Key, r => r.Where(x => data.ContainsKey(r.Key) && data[r.Key].Any(p => x.ConcreteProfileId == p))
                                 .GroupBy(e => new {e.Settings.PrepareMaterialId, e.ConcreteProfileId}).Select(e => e.OrderByDescending(ed => ed.Id).First()).Where(a => a.Settings.IsAllThemesPassed()).Select(e => e.ConcreteAdditionalEvent).ToList());
 
                     // Maps employee to profile to a flag that is true only when every required
