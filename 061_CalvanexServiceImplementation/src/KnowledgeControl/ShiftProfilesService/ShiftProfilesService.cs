@@ -219,7 +219,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ShiftProfilesService
 
                 return new ShiftProfileResultByIdResponse
                 {
-                    ProfileResult = new ProfileResult { IsPrimary = !profileResult.IsTemporary, ProfileResultId = request.ProfileResultId }
+                    ProfileResult = new ProfileResult { IsPrimary = !profileResult.IsTemporary, ProfileResultId = profileResult.Id }
                 };
             }
         }
@@ -351,6 +351,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ShiftProfilesService
                     ErrorMessages = new List<string>()
                 };
 
+                if (request.Workers != null)
                 foreach (var worker in request.Workers)
                 {
                     #region Checking parameters and Worker edit
@@ -418,7 +419,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ShiftProfilesService
                         // name as given.
                         if (employeeCompany.Id == 0 && !newCompanies.ContainsKey(employeeCompany.Name))
                             newCompanies.Add(employeeCompany.Name, employeeCompany);
-                        else if (!existentCompanies.ContainsKey(employeeCompany.Name))
+                        else if (employeeCompany.Id != 0 && !existentCompanies.ContainsKey(employeeCompany.Name))
                             existentCompanies.Add(employeeCompany.Name, employeeCompany);
                     }
 
