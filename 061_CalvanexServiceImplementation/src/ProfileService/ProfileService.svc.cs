@@ -64,12 +64,12 @@ namespace Calvanex.Service.Implementation.ProfileService
                         .ToList();
 
                     // Splitting the stored tags cannot run in the database, so every candidate
-                    // profile's tags are loaded into memory here. Requested tags are trimmed but
-                    // stored tags are not, and the match is exact and case-sensitive.
+                    // profile's tags are loaded into memory here. Requested and stored tags are
+                    // both trimmed, and the match is exact and case-sensitive.
                     var tagKeys = query
                         .Select(e => new { tagKays = (e.Tags ?? string.Empty).Split(StringSplitOptions.RemoveEmptyEntries, Profile.ProfileTagsSeparator), pId = e.Id })
                         .ToList()
-                        .SelectMany(o => o.tagKays.Select(s => new { Key = s, Value = o.pId }))
+                        .SelectMany(o => o.tagKays.Select(s => new { Key = s.Trim(), Value = o.pId }))
                         .GroupBy(o => o.Key)
                         .Where(g => tags.Contains(g.Key))
                         .ToArray();
