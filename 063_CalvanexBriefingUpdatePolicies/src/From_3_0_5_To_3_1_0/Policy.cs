@@ -48,6 +48,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_0_5_To_3_1_0
             {
                 passwordStore.Add(reader.GetInt32(0), reader.GetString(1));
             }
+            reader.Dispose();
 
             foreach (var keyValuePair in passwordStore)
             {
@@ -75,7 +76,7 @@ WHERE Id = {keyValuePair.Key}", sessionManager);
                     sessionManager);
             }
 
-            var sqlCommand = $"UPDATE Calvanex_Briefing__Calvanex_Briefing_Domain_Entities_Worker SET SubdivisionId = {1} WHERE SubdivisionId IS NULL";
+            var sqlCommand = $"UPDATE Calvanex_Briefing__Calvanex_Briefing_Domain_Entities_Worker SET SubdivisionId = {(existingSubdivision == 0 ? 1 : existingSubdivision)} WHERE SubdivisionId IS NULL";
 
             Log.Info("Set default SubdivisionId for workers");
             Sql.ExecuteNonQuery(sqlCommand, sessionManager);
