@@ -23,7 +23,9 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_1_1_To_3_1_3
                     return new NamedEntity
                     {
                         Id = int.Parse(properties[0]),
-                        Name = properties[1] != "empty" ? properties[1] : string.Empty
+                        Name = properties.Length > 2
+                            ? (properties[2] == "1" ? string.Empty : properties[1])
+                            : (properties[1] != "empty" ? properties[1] : string.Empty)
                     };
                 })
                 .ToList();
@@ -36,7 +38,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_1_1_To_3_1_3
 
         protected virtual string GetSelectAllSql()
         {
-            return string.Format("SELECT (Id || '{0}' || ifnull(Name, 'empty')) AS Value FROM {1};", "#*#", _table);
+            return string.Format("SELECT (Id || '{0}' || ifnull(Name, 'empty') || '{0}' || (Name IS NULL)) AS Value FROM {1};", "#*#", _table);
         }
     }
 }
