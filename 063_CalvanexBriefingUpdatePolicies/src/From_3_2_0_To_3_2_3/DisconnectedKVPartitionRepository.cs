@@ -39,13 +39,18 @@ FROM {_table};
         {
             foreach (var e in entities)
             {
-                _nativeDbConnection.ExecuteUpdate($"INSERT INTO {_table} (Id, Value, Type) VALUES ('{EscapeSqlString(e.Key)}', '{EscapeSqlString(e.Value)}', '{EscapeSqlString(e.Type)}');");
+                _nativeDbConnection.ExecuteUpdate($"INSERT INTO {_table} (Id, Value, Type) VALUES ('{EscapeSqlString(e.Key)}', {ToSqlLiteral(e.Value)}, {ToSqlLiteral(e.Type)});");
             }
         }
 
         private static string EscapeSqlString(string value)
         {
             return value?.Replace("'", "''");
+        }
+
+        private static string ToSqlLiteral(string value)
+        {
+            return value == null ? "NULL" : $"'{EscapeSqlString(value)}'";
         }
     }
 }
