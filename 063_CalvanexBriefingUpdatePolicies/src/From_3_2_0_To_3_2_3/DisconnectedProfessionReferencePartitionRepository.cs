@@ -29,7 +29,7 @@ FROM Calvanex_Briefing__Calvanex_Briefing_Domain_Entities_ProfessionReference
                 return new ProfessionReferencePartition
                 {
                     Id = int.Parse(properties[0]),
-                    IsPrimary = (properties[1] != "empty") && (properties[1] == "true"),
+                    IsPrimary = (properties[1] != "empty") && (properties[1] == "1" || properties[1] == "true"),
                     WorkerId = (properties[2] != "empty") ? int.Parse(properties[2]) : 0
                 };
             }).ToList();
