@@ -83,14 +83,16 @@ PRAGMA foreign_keys = 1;
                     var nodes =ServiceStack.Text.XmlSerializer.DeserializeFromStream<NodeInfo[]>(stream);
                     nodesDictionary = nodes.ToDictionary(k => k.Name, StringComparer.OrdinalIgnoreCase);
                 }
+                if (nodesDictionary.Count > 0)
+                {
+                    JALNOTIX.Core.Data.Sql.ExecuteNonQuery(
+                        string.Format("UPDATE {0} SET Value = '{1}' WHERE Id = '{2}';",
+                            "Calvanex_Core__Calvanex_Configuration_Setting",
+                            nodesDictionary.First().Value.Port,
+                            "briefing/briefing-port"),
+                        sessionManager);
+                }
                 File.Delete(serviceStartupPath);
-
-                JALNOTIX.Core.Data.Sql.ExecuteNonQuery(
-                    string.Format("UPDATE {0} SET Value = '{1}' WHERE Id = '{2}';",
-                        "Calvanex_Core__Calvanex_Configuration_Setting",
-                        nodesDictionary.First().Value.Port,
-                        "briefing/briefing-port"),
-                    sessionManager);
                 
             }
             
