@@ -79,6 +79,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_4_3_To_3_5_0
                 Log.ErrorFormat("Failed to execute process {0} with args {1}. Terminating.", migrationUtilPath, loggedArguments);
                 Log.ErrorFormat("Output was: {0}", stdout);
                 Log.ErrorFormat("Error was: {0}", stderr);
+                throw new InvalidOperationException(string.Format("Failed to execute process {0}.", migrationUtilPath));
             }
         }
 
