@@ -84,9 +84,14 @@ namespace Calvanex.Briefing.UpdatePolicies
             var oldConfigSections = oldConfig.Elements("configuration").Elements("configSections").Descendants("section");
             foreach (var oldSection in oldConfigSections)
             {
-                var newConfigSection = newConfigSections.Elements(oldSection.Parent.Name).Elements("section").FirstOrDefault(os => (string)os.Attribute("name") == (string)oldSection.Attribute("name"));
+                var isTopLevelSection = oldSection.Parent.Name == "configSections";
+                var newConfigSection = (isTopLevelSection ? newConfigSections : newConfigSections.Elements(oldSection.Parent.Name)).Elements("section").FirstOrDefault(os => (string)os.Attribute("name") == (string)oldSection.Attribute("name"));
 
-                if(newConfigSection == null)
+                if (newConfigSection == null && isTopLevelSection)
+                {
+                    newConfigSections.First().Add(oldSection);
+                }
+                else if(newConfigSection == null)
                 {
                     var sectionGroups = newConfigSections.Elements().Where(os => (string)os.Attribute("name") == (string)oldSection.Parent.Attribute("name"));
                     if(sectionGroups.Any())
