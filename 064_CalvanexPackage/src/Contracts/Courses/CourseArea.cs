@@ -70,9 +70,9 @@ public class CourseArea : UniqueObject
     /// <summary>Создать область тестовых заданий.</summary>
     public static CourseArea CreateNormativeExamArea(string name)
     {
-        // The tick count is truncated to int, so the order can be negative and later areas do not
-        // always sort later.
-        return new CourseArea(Guid.NewGuid(), name, (int)DateTime.Now.Ticks, PersonalNormativeArea);
+        // The order is the number of whole minutes on the UTC clock, so it fits in int and later
+        // areas sort later.
+        return new CourseArea(Guid.NewGuid(), name, (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute), PersonalNormativeArea);
     }
 
     #region Конструкторы
