@@ -164,6 +164,10 @@ public class DefaultTicketsGenerator : ITicketsGenerator
                 questionsTotalCountToBalance++;
             }
         }
+        else if (questionCountMustBeInTicketForTheme.Sum(x => x.Value) < _questionsInTicket)
+        {
+            throw new NotEnoughQuestionsException(questionCountMustBeInTicketForTheme.Sum(x => x.Value), _questionsInTicket);
+        }
 
         for (var ticketIndex = 0; ticketIndex < _ticketsAmount; ticketIndex++)
         {
