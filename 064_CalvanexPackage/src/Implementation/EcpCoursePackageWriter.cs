@@ -133,11 +133,12 @@ public class EcpCoursePackageWriter : ICoursePackageWriter, IAsyncDisposable
                 var ticketsCatalogueLen = SerializeToBytes(_ticketsCatalogue);
                 await WriteUintAsync((uint) ticketsCatalogueLen.Length);
                 await _out.WriteAsync(ticketsCatalogueLen, _cancellationToken).ConfigureAwait(false);
-                // Position is left just after the tickets slot. DisposeAsync finalizes tickets
+                // Returns to the end afterwards, as for courses. DisposeAsync finalizes tickets
                 // after courses.
                 _out.Seek(_startPos + _posSize, SeekOrigin.Begin);
                 await WriteLongAsync(catalogueOffsetInFile).ConfigureAwait(false);
                 _ticketsFinalized = true;
+                _out.Seek(0, SeekOrigin.End);
                 break;
         }
     }
@@ -173,6 +174,11 @@ public class EcpCoursePackageWriter : ICoursePackageWriter, IAsyncDisposable
     {
         // A fresh transform for each copy, with leaveOpen set. Disposing it writes the final block
         // but keeps _out open, so every file is encrypted on its own.
+        if (_cryptoTransformFactory == null)
+        {
+            await stream.CopyToAsync(_out, _cancellationToken).ConfigureAwait(false);
+            return;
+        }
         await using var cs = WrapToCryptoStreamIfNeeded(_out);
         await stream.CopyToAsync(cs, _cancellationToken).ConfigureAwait(false);
     }
