@@ -130,7 +130,7 @@ namespace Calvanex.Companies.Views.Company
                     Adding = new AddingOptions
                     {
                         Text = CompanyResources.Add,
-                        New = new { Id = 0, Name = string.Empty, INN = string.Empty, ProfilesList = string.Empty, Address = string.Empty, NorthPlate = string.Empty, Description = string.Empty },
+                        New = new { Id = 0, Name = string.Empty, INN = string.Empty, ProfilesList = string.Empty, Address = string.Empty, NorthPlate = string.Empty, Description = string.Empty, RosMinTrudApiKey = string.Empty },
                         Disabled = Model.DisallowToAdd
                     },
                     PagingAllowAll = true,
