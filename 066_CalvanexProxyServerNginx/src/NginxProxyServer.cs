@@ -15,8 +15,20 @@ namespace Calvanex.ProxyServer.Nginx
 		/// count, so other nginx instances on the machine are ignored.
 		/// </summary>
 		public bool IsRunninig => Process.GetProcessesByName(ProcessName)
-			.Where(x => x.MainModule.FileName.Contains(CalvanexPaths.Default.Nginx))
+			.Where(IsLocalNginx)
 			.Any();
+
+		private static bool IsLocalNginx(Process process)
+		{
+			try
+			{
+				return process.MainModule.FileName.Contains(CalvanexPaths.Default.Nginx);
+			}
+			catch
+			{
+				return false;
+			}
+		}
 
 		private const string ProcessName = "nginx";
 		private readonly string _executablePath;
@@ -36,7 +48,7 @@ namespace Calvanex.ProxyServer.Nginx
 
 		public void Start()
 		{
-			ExecuteCommand(_executablePath, GetPrefix());
+			ExecuteCommand(_executablePath, GetPrefix()).Dispose();
 		}
 
 		public void Reload()
@@ -53,8 +65,10 @@ namespace Calvanex.ProxyServer.Nginx
 			// "-s stop" is nginx's fast shutdown and "-s quit" its graceful one; the same -p
 			// prefix is needed so the signal reaches this instance.
 			var args = GetPrefix() + (force ? " -s stop" : " -s quit");
-			ExecuteCommand(_executablePath, args)
-				.WaitForExit(1000);
+			using (var process = ExecuteCommand(_executablePath, args))
+			{
+				process.WaitForExit(1000);
+			}
 			// Runs whatever the signal did within the one-second wait, so leftover local processes
 			// are always killed.
 			KillAllLocalNginxProcesses();
@@ -80,7 +94,7 @@ namespace Calvanex.ProxyServer.Nginx
 		{
 			try
 			{
-				foreach (var process in Process.GetProcessesByName(ProcessName).Where(x => x.MainModule.FileName.Contains(CalvanexPaths.Default.Nginx)).ToList())
+				foreach (var process in Process.GetProcessesByName(ProcessName).Where(IsLocalNginx).ToList())
 				{
 					process.Kill();
 					process.WaitForExit(5000);
