@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using System.Web.Mvc;
 
 namespace Calvanex.UI.Helpers
@@ -63,15 +64,15 @@ namespace Calvanex.UI.Helpers
 
             return string.Format("new TableAction({0}, {1}, '{2}', {3})",
                 Handler,
-                string.IsNullOrEmpty(Confirm) ? "null" : "'" + Confirm + "'",
-                Text,
+                string.IsNullOrEmpty(Confirm) ? "null" : "'" + JsEncode(Confirm) + "'",
+                JsEncode(Text),
                 "{"+string.Join(",", opts)+"}");
         }
 
         private string GetAttributes()
         {
             if (Attributes != null && Attributes.Count > 0)
-                return "attrs:{" + string.Join(",", Attributes.Select(p => string.Format("'{0}':'{1}'", p.Key, p.Value))) + "}";
+                return "attrs:{" + string.Join(",", Attributes.Select(p => string.Format("'{0}':'{1}'", p.Key, JsEncode(p.Value)))) + "}";
 
             return null;
         }
@@ -79,9 +80,14 @@ namespace Calvanex.UI.Helpers
         private string GetStyles()
         {
             if (Style != null && Style.Count > 0)
-                return "style:{" + string.Join(",", Style.Select(p => string.Format("'{0}':'{1}'", p.Key, p.Value))) + "}";
+                return "style:{" + string.Join(",", Style.Select(p => string.Format("'{0}':'{1}'", p.Key, JsEncode(p.Value)))) + "}";
 
             return null;
+        }
+
+        private static string JsEncode(object value)
+        {
+            return HttpUtility.JavaScriptStringEncode(value == null ? null : value.ToString());
         }
     }
 }
