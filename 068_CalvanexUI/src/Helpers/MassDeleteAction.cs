@@ -37,8 +37,8 @@ namespace Calvanex.UI.Helpers
         {
             Dictionary<string, string> options = new Dictionary<string, string>();
             if (Disabled) options["disabled"] = "true";
-            if (!string.IsNullOrWhiteSpace(MessageIfNothingSelected)) options["msgifzeroselected"] = string.Format("'{0}'", MessageIfNothingSelected);
-            if (!string.IsNullOrWhiteSpace(SuccessMessage)) options["successMessage"] = string.Format("'{0}'", SuccessMessage);
+            if (!string.IsNullOrWhiteSpace(MessageIfNothingSelected)) options["msgifzeroselected"] = string.Format("'{0}'", HttpUtility.JavaScriptStringEncode(MessageIfNothingSelected));
+            if (!string.IsNullOrWhiteSpace(SuccessMessage)) options["successMessage"] = string.Format("'{0}'", HttpUtility.JavaScriptStringEncode(SuccessMessage));
             // Unlike the other options, notification is written unquoted, so its value must
             // already be a valid script expression.
             if (!string.IsNullOrWhiteSpace(Notification)) options["notification"] = string.Format("{0}", Notification);
@@ -47,8 +47,8 @@ namespace Calvanex.UI.Helpers
             var opts = string.Format("{{{0}}}", string.Join(",", options.Select(p => string.Format("{0}:{1}", p.Key, p.Value))));
             return string.Format("new MassDeleteAction('{0}', {1}, '{2}', null, {3})",
                 DeleteUrl,
-                string.IsNullOrEmpty(Confirm) ? "null" : "'" + Confirm + "'",
-                Text,
+                string.IsNullOrEmpty(Confirm) ? "null" : "'" + HttpUtility.JavaScriptStringEncode(Confirm) + "'",
+                HttpUtility.JavaScriptStringEncode(Text),
                 opts);
         }
     }
