@@ -95,6 +95,7 @@ namespace Calvanex.UI.Helpers
             this.OmitTemplates = false;
             this.Sorting = true;
             this.Paging = true;
+            this.PagingDefaultSize = 10;
             this.Checkboxes = false;
             this.DefaultSortAsc = true;
         }
@@ -566,7 +567,7 @@ namespace Calvanex.UI.Helpers
             if (CurrentPage != DefaultCurrentPage) list.Add($@"currentPage: '{CurrentPage}'");
             if (SortColumn != DefaultSortColumn) list.Add($@"sortColumn: '{SortColumn}'");
             if (SortAsc != DefaultSortAsc) list.Add($@"sortAsc: '{SortAsc}'");
-            return list.Count > 0 ? string.Format(",", list) : string.Empty;
+            return list.Count > 0 ? string.Format("{{{0}}}", string.Join(",", list)) : string.Empty;
         }
     }
 
