@@ -120,6 +120,7 @@ namespace Calvanex.UI.Helpers
             Sorting = true;
             MenuShuffling = false;
             Paging = true;
+            PagingDefaultSize = 10;
             Checkboxes = false;
             DefaultSortAsc = true;
             UseCachedTableData = false;
@@ -290,7 +291,7 @@ namespace Calvanex.UI.Helpers
             if (Adding != null)
             {
                 var adding = Adding.ToString();
-                options.Add("adding:" + adding);
+                options.Add("adding:" + (string.IsNullOrEmpty(adding) ? "{}" : adding));
             }
 
             if (!string.IsNullOrEmpty(RowId))
@@ -811,8 +812,9 @@ namespace Calvanex.UI.Helpers
             var buttons = Buttons ?? new DialogButtons();
             // dialogButtons is always added, so the result is never "{}".
             options.Add(string.Format("dialogButtons:{0}", buttons));
-            if (Options != null)
-                options.Add(string.Format("dialogOptions:{0}", Options));
+            var dialogOptions = Options != null ? Options.ToString() : null;
+            if (!string.IsNullOrEmpty(dialogOptions))
+                options.Add(string.Format("dialogOptions:{0}", dialogOptions));
 
             ExtendOptions(options);
 
