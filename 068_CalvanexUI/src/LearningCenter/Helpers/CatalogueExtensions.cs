@@ -55,7 +55,8 @@ namespace Calvanex.UI.LearningCenter.Helpers {
       var materials = Repository.Of<TMaterial>()
         .Where(m => m.IsActive && m.Source == CourseSource.Commercial);
       var installedMaterials =
-        materials.AsEnumerable().Distinct(new CourseEqualityComparer()).ToDictionary(
+        materials.AsEnumerable().Distinct(new CourseEqualityComparer())
+          .GroupBy(m => m.MaterialId).Select(g => g.OrderByDescending(m => m.Version).First()).ToDictionary(
           k => k.MaterialId, 
           v => new Tuple<int, DateTime, string>(v.Version, v.Timestamp, v.Checksum));
 
