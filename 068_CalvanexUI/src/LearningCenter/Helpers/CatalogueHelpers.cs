@@ -48,9 +48,9 @@ namespace Calvanex.UI.LearningCenter.Helpers
             if (options.Activatable) className += " activatable";
             if (!options.ShowCheckBoxes) className += " without-checkboxes";
 
-            output.Write("<ul id=\"{0}\" class=\"{1}\" ",
+            output.Write("<ul id=\"{0}\" class=\"{1} ",
                          options.Id, className);
-            output.Write("class=\"ui-widget ui-widget-content materials-tree\" ");
+            output.Write("ui-widget ui-widget-content materials-tree\" ");
             output.Write(
                 "data-bind=\"template: {{ name: 'nodeTemplate{0}', {1}templateEngine: $root.templateEngine }}\"></ul>",
                 options.TemplateEngine == TemplateEngines.DoT ? "_doTEngine" : "",
@@ -92,7 +92,11 @@ namespace Calvanex.UI.LearningCenter.Helpers
             else if (options.TreeDataRenderer != null)
             {
                 output.Write("viewModel = new MaterialsTree(element, ");
-                options.TreeDataRenderer(html.ViewContext.HttpContext.Response.OutputStream);
+                using (var buffer = new MemoryStream())
+                {
+                    options.TreeDataRenderer(buffer);
+                    output.Write(html.ViewContext.HttpContext.Response.ContentEncoding.GetString(buffer.ToArray()));
+                }
                 output.Write(", {{{0}}});", options);
                 output.Write("element.data('viewModel', viewModel);");
                 output.Write("ko.applyBindings(viewModel, element[0]);");
