@@ -108,7 +108,8 @@ namespace Calvanex.UI.LearningCenter.Helpers {
         if(Materials.Count > 0)
           return new NodeStub {
             name = Name,
-            materials = Materials.OrderBy(m => m.Order).Select(m => m.ToObject(policy))
+            materials = Materials.OrderBy(m => m.Order).Select(m => m.ToObject(policy)),
+            nodes = Nodes.Count > 0 ? Nodes.OrderBy(n => n.Order).Select(n => n.ToObject(policy)) : null
           };
 
         return new NodeStub {
