@@ -145,10 +145,10 @@ namespace Calvanex.UI.ViewModels
                 {
                     source = ApplySorting(source, GetOrderByExpression<T>(model),
                         model.SortAsc.Value
-                            ? hasGroup
+                            ? hasGroup && defaultSortGroups
                                 ? QueryableThenBy
                                 : QueryableOrderBy
-                            : hasGroup
+                            : hasGroup && defaultSortGroups
                                 ? QueryableThenByDescending
                                 : QueryableOrderByDescending);
                 }
@@ -208,8 +208,8 @@ namespace Calvanex.UI.ViewModels
             {
                 source = ApplySorting(source, GetOrderByExpression<T>(model),
                     model.SortAsc.Value
-                        ? hasGroup || isOdered ? EnumerableThenBy : EnumerableOrderBy
-                        : hasGroup || isOdered ? EnumerableThenByDescending : EnumerableOrderByDescending);
+                        ? isOdered ? EnumerableThenBy : EnumerableOrderBy
+                        : isOdered ? EnumerableThenByDescending : EnumerableOrderByDescending);
             }
 
             if (model.CurrentPage.HasValue && model.PageSize.HasValue)
@@ -313,7 +313,10 @@ namespace Calvanex.UI.ViewModels
         public static void DataBuilder<TObject>(this IEnumerable<TObject> source, TableViewModel model, Action<TObject> rowConstructor)
         {
             Type groupKey;
-            var data = (IEnumerable<TObject>)source.GetTablePage(model, false, out groupKey);
+            var page = source.GetTablePage(model, false, out groupKey);
+            var data = groupKey != null
+                ? page.Cast<IEnumerable<TObject>>().SelectMany(g => g)
+                : (IEnumerable<TObject>)page;
             foreach (var element in data)
                 rowConstructor(element);
         }
