@@ -305,15 +305,15 @@ namespace Calvanex.UI.ViewModels
             if (useGrouping)
             {
                 source = ApplySorting(source, groupBy, EnumerableOrderBy);
-                hasSortedField = true;
+                hasSortedField = groupBy != null;
             }
 
             if (!string.IsNullOrEmpty(model.SortColumn) && model.SortAsc.HasValue)
             {
                 source = ApplySorting(source, GetOrderByExpression<T>(model),
                    model.SortAsc == true
-                      ? (useGrouping ? EnumerableThenBy : EnumerableOrderBy)
-                      : (useGrouping ? EnumerableThenByDescending : EnumerableOrderByDescending));
+                      ? (hasSortedField ? EnumerableThenBy : EnumerableOrderBy)
+                      : (hasSortedField ? EnumerableThenByDescending : EnumerableOrderByDescending));
 
                 hasSortedField = true;
             }
