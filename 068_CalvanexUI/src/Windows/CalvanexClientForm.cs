@@ -21,10 +21,8 @@ namespace Calvanex.UI.Windows
         {
             _server = server;
 
-            // Port 0 takes any free port; the real port arrives with the Started event and builds
-            // the URL.
-            server.Start(ip, 0);
-            server.ServerStateChanged += (s, e) =>
+            var uiContext = System.Threading.SynchronizationContext.Current;
+            server.ServerStateChanged += (s, e) => uiContext.Post(_ =>
             {
                 // Error and CantStartThread show the exception text instead of opening the client.
                 if (e.State == HttpServerState.Error || e.State == HttpServerState.CantStartThread)
@@ -39,13 +37,17 @@ namespace Calvanex.UI.Windows
                     if (trayIconContextMenu.Items.Count > 0)
                         trayIconContextMenu.Items[0].Enabled = true;
                 }
-            };
+            }, null);
 
             InitializeComponent();
 
             // Enables Open here if Started was already handled before the menu existed.
             if (_url != null)
                 trayIconContextMenu.Items[0].Enabled = true;
+
+            // Port 0 takes any free port; the real port arrives with the Started event and builds
+            // the URL.
+            server.Start(ip, 0);
         }
 
         protected override void OnShown(EventArgs e)
@@ -109,9 +111,11 @@ namespace Calvanex.UI.Windows
 
         public virtual Icon GetIcon()
         {
-            var iconReader = PContext.ExecutingModule.Resources.GetReader().UnpackToStream("default:\\Content\\Images\\favicon.ico");
-            // A missing resource leaves both the tray icon and the window without an icon.
-            return iconReader == null ? null : new Icon(iconReader);
+            using (var iconReader = PContext.ExecutingModule.Resources.GetReader().UnpackToStream("default:\\Content\\Images\\favicon.ico"))
+            {
+                // A missing resource leaves both the tray icon and the window without an icon.
+                return iconReader == null ? null : new Icon(iconReader);
+            }
         }
 
         /// <summary>
