@@ -21,7 +21,7 @@ public class CourseDownloadRequestResponse
 
         var requestTimestamp = Timestamp.Value;
         var requestTimeout = requestTimestamp.AddMilliseconds(EstimatedTime.Value);
-        if (requestTimeout > now) return;
+        if (requestTimeout <= now) return;
 
         // The wait is EstimatedTime in milliseconds with a floor of 10000. For example, 2500 waits
         // 10 s and 30000 waits 30 s.
