@@ -121,8 +121,8 @@ namespace Calvanex.Sub.Domain.Implementations
                 var materialIndex = node.Materials.FindIndex(n => GetCodeWithoutVersion(n.Code) == GetCodeWithoutVersion(material.Code));
                 if (materialIndex != -1)
                 {
-                    currentPath.Add((material.Code, materialIndex));
-                    pathsWithArea.Add((currentPath, node.Materials[materialIndex].Area));
+                    var materialPath = new List<(string, int)>(currentPath) { (material.Code, materialIndex) };
+                    pathsWithArea.Add((materialPath, node.Materials[materialIndex].Area));
                 }
             }
 
