@@ -71,7 +71,7 @@ public class DefaultCourseUpdateStarter : ICourseUpdateStarter
 
         var courseDownloadRequestResponse = DeserializeCourseDownloadRequestResponse(responseContent);
 
-        if (courseDownloadRequestResponse == null)
+        if (courseDownloadRequestResponse?.Results == null || courseDownloadRequestResponse.Results.Length == 0)
             throw new CanNotDeserializeException(responseContent);
 
         coursesUpdateQueueItem.Response = courseDownloadRequestResponse.ToCourseDownloadRequestResponse();
