@@ -159,15 +159,23 @@ public class DefaultCoursesGenerator : ICoursesGenerator
 
         var courseOutPath = Path.Combine(coursesUpdateQueueItem.FetchOutDirectoryPath(), courseFileName);
         var stream = File.OpenRead(courseZipPath);
-        // On .NET 6, GetEncoding("cp866") throws unless CodePagesEncodingProvider has been
-        // registered. Because leaveOpen is true, the Course takes ownership of both the stream and
-        // the archive, and callers dispose it in finally.
-        var archive = new ZipArchive(stream, ZipArchiveMode.Read, true, Encoding.GetEncoding("cp866"));
-        return new Course(
-            stream,
-            archive,
-            courseFileName,
-            _courseOutFilePathTransformer.Transform(courseOutPath));
+        try
+        {
+            // On .NET 6, GetEncoding("cp866") throws unless CodePagesEncodingProvider has been
+            // registered. Because leaveOpen is true, the Course takes ownership of both the stream and
+            // the archive, and callers dispose it in finally.
+            var archive = new ZipArchive(stream, ZipArchiveMode.Read, true, Encoding.GetEncoding("cp866"));
+            return new Course(
+                stream,
+                archive,
+                courseFileName,
+                _courseOutFilePathTransformer.Transform(courseOutPath));
+        }
+        catch
+        {
+            stream.Dispose();
+            throw;
+        }
     }
 
     private async Task CopyTrainingAsync(
