@@ -48,7 +48,7 @@ public class UpdateModuleRunner : IUpdateModuleRunner
             UseShellExecute = false,
             WorkingDirectory = Path.GetFullPath(_configuration.JALNOTIXPath)
         };
-        var process = new Process {StartInfo = startInfo};
+        using var process = new Process {StartInfo = startInfo};
 
         // Returns once the process has started. Its exit and exit code are never observed here.
         process.Start();
