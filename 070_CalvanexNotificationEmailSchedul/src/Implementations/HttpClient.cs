@@ -47,8 +47,10 @@ namespace Calvanex.Notification.Email.Scheduler.Implementations
 
                     if (response.StatusCode != HttpStatusCode.OK)
                     {
-                        throw new Exception(string.Format("Response has status code: [{0}:{1}].", response.StatusCode,
-                            response.StatusDescription));
+                        var message = string.Format("Response has status code: [{0}:{1}].", response.StatusCode,
+                            response.StatusDescription);
+                        response.Close();
+                        throw new Exception(message);
                     }
 
                     using (var reader = new StreamReader(response.GetResponseStream()))
