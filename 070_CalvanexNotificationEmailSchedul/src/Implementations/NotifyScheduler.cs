@@ -65,7 +65,7 @@ namespace Calvanex.Notification.Email.Scheduler.Implementations
                                            baseConfig.BriefingPort +
                                            _notificationSettingsEndpoint);
 
-            _logger.Info(string.Format("Settings has been received [{0}].", response));
+            _logger.Info("Settings has been received.");
 
             EmailNotificationSmtpSettings settings;
             if (!_deserializer.TryDeserialize(response, out settings))
@@ -76,7 +76,7 @@ namespace Calvanex.Notification.Email.Scheduler.Implementations
 
             if (string.IsNullOrWhiteSpace(settings.ServerName) || settings.ServerPort == 0)
             {
-                _logger.Error(string.Format("Settings [{0}] are not valid.", response));
+                _logger.Error("Settings are not valid: no SMTP server name or port.");
                 return;
             }
 
