@@ -71,8 +71,8 @@ namespace Calvanex.Configuration
       entityIdType = GetEntityIdType(entityType);
       if (entityType == null || entityIdType == null) return null;
       var universalType = typeof(UniversalRepository<,>).MakeGenericType(entityType, entityIdType);
-      return sessionManager != null ? Activator.CreateInstance(universalType, sessionManager) as IRepository
-        : Activator.CreateInstance(universalType) as IRepository;
+      return Activator.CreateInstance(universalType,
+        sessionManager ?? PContext.ExecutingModule.Database.GetSessionManager()) as IRepository;
     }
 
     private static string GetSerializedValue(object value, Type propertyType)
@@ -218,8 +218,7 @@ namespace Calvanex.Configuration
 
       var provider = new ConfigurationProvider<T>(value);
 
-      _observables.TryAdd(typeof(T), provider);
-      return provider;
+      return (ConfigurationProvider<T>)_observables.GetOrAdd(typeof(T), provider);
     }
 
     public static T Get<T>(ISessionManager sessionManager = null) where T : class
