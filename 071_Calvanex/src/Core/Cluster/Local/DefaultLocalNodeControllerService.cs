@@ -90,8 +90,15 @@ namespace Calvanex.Core.Cluster.Local
 
                 if (_runningNodes.TryAdd(node, newProcess))
                 {
-                    if (!newProcess.Start())
+                    try
+                    {
+                        if (!newProcess.Start())
+                            _runningNodes.TryRemove(node, out newProcess);
+                    }
+                    catch
+                    {
                         _runningNodes.TryRemove(node, out newProcess);
+                    }
                 }
             }
         }
@@ -231,8 +238,8 @@ namespace Calvanex.Core.Cluster.Local
             _proxyServerManager.ProxyServer.Stop(false);
             StopAllNodes();
             var arguments = string.Format("Update /moduleName:Calvanex /provider:PostgreSql");
-            var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments));
-            process.WaitForExit();
+            using (var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments)))
+                process.WaitForExit();
             StartAllNodes();
             _proxyServerManager.ApplyProxyServerConfig();
             return new LocalNodeResult { IsSuccessful = true };
@@ -244,8 +251,12 @@ namespace Calvanex.Core.Cluster.Local
         public LocalNodeResult CreateBackup(bool IsBackupMaterials)
         {
             var arguments = string.Format("UtilityModules.Backup /create:create /isBackupMaterial:{0} /initFromUI:true", IsBackupMaterials);
-            var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments));
-            process.WaitForExit();
+            using (var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments)))
+            {
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    return new LocalNodeResult { IsSuccessful = false, Message = "Backup failed with exit code " + process.ExitCode };
+            }
             return new LocalNodeResult { IsSuccessful = true };
         }
 
@@ -278,12 +289,14 @@ namespace Calvanex.Core.Cluster.Local
 
             Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     TaskDelay.Delay(2000).Wait();
                     _proxyServerManager.ProxyServer.Stop(false);
                     StopAllNodes();
                     var args = string.Format("UtilityModules.Backup /restore: /folderName:\"{0}\"", selectedBackup.Replace("\"", ""));
-                    var restoreProcess = Process.Start(new ProcessStartInfo(_runnerPath, args));
-                    restoreProcess.WaitForExit();
+                    using (var restoreProcess = Process.Start(new ProcessStartInfo(_runnerPath, args)))
+                        restoreProcess.WaitForExit();
                     var migrationInfos = UpdatePolies.PolicyList.Where(p => VersionNumberComparer.Compare(p.CurrentVersion, snapshotVersionMatch.Value) >= 0).ToList();
                     //Data migration only after the blank node migration! Because there can be no system tables
                     migrationInfos.Sort();
@@ -292,17 +305,22 @@ namespace Calvanex.Core.Cluster.Local
                         if (migrationInfo.TargetVersion.IndexOf("RNB") > 0)
                             continue;
                         args = string.Format("UtilityModules.Update /policy:\"{0}=>{1}\" {2}", migrationInfo.CurrentVersion, migrationInfo.TargetVersion, migrationInfo.Args);
-                        var p = Process.Start(new ProcessStartInfo(_runnerPath, args));
-                        p.WaitForExit();
+                        using (var p = Process.Start(new ProcessStartInfo(_runnerPath, args)))
+                            p.WaitForExit();
                     }
                     _nodesRegistry.UpdateNodePortFromDB(Platform.DefaultNodeName);
                     StartAllNodes();
                     _proxyServerManager.ApplyProxyServerConfig();
                     System.Threading.Thread.Sleep(10000);
                     args = string.Format("UtilityModules.Backup /resetflag:");
-                    var rp = Process.Start(new ProcessStartInfo(_runnerPath, args));
-                    rp.WaitForExit();
-
+                    using (var rp = Process.Start(new ProcessStartInfo(_runnerPath, args)))
+                        rp.WaitForExit();
+                    }
+                    catch
+                    {
+                        StartAllNodes();
+                        _proxyServerManager.ApplyProxyServerConfig();
+                    }
                 }, TaskCreationOptions.LongRunning);
             return new LocalNodeResult { IsSuccessful = true };
         }
@@ -339,8 +357,8 @@ namespace Calvanex.Core.Cluster.Local
         public LocalNodeResult RemoveBackups()
         {
             var arguments = string.Format("UtilityModules.Backup /remove:");
-            var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments));
-            process.WaitForExit();
+            using (var process = Process.Start(new ProcessStartInfo(_runnerPath, arguments)))
+                process.WaitForExit();
             return new LocalNodeResult { IsSuccessful = true };
         }
 
