@@ -22,6 +22,7 @@ namespace Calvanex.Core.Cluster.Local
         /// <param name="transport">The type of transport. Pass <see cref="TransportType.SMTP"/> if SMTP worker isn't implemented.</param>
         public void StartLocalNotificationSchedulerAndWorker(TransportType transport)
         {
+            StopAllLocalNotificationProcesses();
             _emailNotificationSchedulerProcessId = StartModuleInNewProcess("Calvanex.Notification.Email.Scheduler");
             Thread.Sleep(500);
             _emailNotificationWorkerProcessId = StartLocalEmailNotificationWorker(transport);
@@ -33,7 +34,9 @@ namespace Calvanex.Core.Cluster.Local
         public void StopAllLocalNotificationProcesses()
         {
             TryKillProcessBy(_emailNotificationWorkerProcessId);
+            _emailNotificationWorkerProcessId = 0;
             TryKillProcessBy(_emailNotificationSchedulerProcessId);
+            _emailNotificationSchedulerProcessId = 0;
         }
 
         /// <summary>
@@ -44,6 +47,7 @@ namespace Calvanex.Core.Cluster.Local
         public void ChangeNotificationWorker(TransportType transport)
         {
             TryKillProcessBy(_emailNotificationWorkerProcessId);
+            _emailNotificationWorkerProcessId = 0;
             _emailNotificationWorkerProcessId = StartLocalEmailNotificationWorker(transport);
         }
 
@@ -64,15 +68,16 @@ namespace Calvanex.Core.Cluster.Local
 
         private static int StartNewLocalProcess(string path, string args)
         {
-            var process = new Process
+            using (var process = new Process
             {
                 StartInfo = args != null
                 ? new ProcessStartInfo(path, args) { CreateNoWindow = true, UseShellExecute = true, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
                 : new ProcessStartInfo(path) { CreateNoWindow = true, UseShellExecute = true, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
-            };
-
-            process.Start();
-            return process.Id;
+            })
+            {
+                process.Start();
+                return process.Id;
+            }
         }
 
         private int StartLocalEmailNotificationWorker(TransportType transport)
@@ -100,9 +105,11 @@ namespace Calvanex.Core.Cluster.Local
         {
             try
             {
-                var p = Process.GetProcessById(id);
-                p.Kill();
-                p.WaitForExit();
+                using (var p = Process.GetProcessById(id))
+                {
+                    p.Kill();
+                    p.WaitForExit();
+                }
             }
             catch (Exception)
             {
