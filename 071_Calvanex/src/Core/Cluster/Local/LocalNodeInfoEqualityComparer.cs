@@ -40,7 +40,7 @@ namespace Calvanex.Core.Cluster.Local
             if (obj == null)
                 return 0;
 
-            return obj.Name.GetHashCode() + obj.GetType().GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Name) + obj.GetType().GetHashCode();
         }
 
         #endregion
