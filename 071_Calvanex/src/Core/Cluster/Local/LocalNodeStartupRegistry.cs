@@ -14,6 +14,7 @@ namespace Calvanex.Core.Cluster.Local
 
         private IDictionary<string, NodeInfo> _nodesInfo;
         private IModule _module;
+        private ISessionManager _sessionManager;
 
         public LocalNodeStartupRegistry(IModule module)
         {
@@ -21,6 +22,7 @@ namespace Calvanex.Core.Cluster.Local
             _module = module;
 
             ISessionManager sessionManager = CreateSessionManager(module);
+            _sessionManager = sessionManager;
 
             BaseConfiguration baseConfiguration = Config.Get<BaseConfiguration>(sessionManager);
             if (baseConfiguration.BriefingPort == 0)
@@ -28,6 +30,7 @@ namespace Calvanex.Core.Cluster.Local
                 baseConfiguration.BriefingPort = Platform.DefaultPort;
                 Config.Set(baseConfiguration, sessionManager);
             }
+            sessionManager.Release();
 
             DefaultNodeInfo dni = new DefaultNodeInfo
             {
@@ -61,8 +64,16 @@ namespace Calvanex.Core.Cluster.Local
 
         public void UpdateNodePortFromDB(string nodeName)
         {
-            ISessionManager sessionManager = CreateSessionManager(_module);
-            var baseConfiguration = Config.GetWithoutCache<BaseConfiguration>(sessionManager);
+            ISessionManager sessionManager = _sessionManager;
+            BaseConfiguration baseConfiguration;
+            try
+            {
+                baseConfiguration = Config.GetWithoutCache<BaseConfiguration>(sessionManager);
+            }
+            finally
+            {
+                sessionManager.Release();
+            }
 
             DefaultNodeInfo dni = new DefaultNodeInfo
             {
