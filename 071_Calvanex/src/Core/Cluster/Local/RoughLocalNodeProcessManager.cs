@@ -54,7 +54,7 @@ namespace Calvanex.Core.Cluster.Local
             var psi = new ProcessStartInfo(executable, args)
             {
                 CreateNoWindow = true,
-                UseShellExecute = true,
+                UseShellExecute = false,
                 WorkingDirectory = root,
             };
 
