@@ -84,7 +84,7 @@ namespace Calvanex.Core.ComponentModel
         public override bool IsValid(object value)
         {
             double dValue;
-            if (double.TryParse(Convert.ToString(value).Replace('.', ','), out dValue) == false)
+            if (double.TryParse(Convert.ToString(value).Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out dValue) == false)
                 return false;
 
             return dValue >= GetMin() && dValue <= GetMax();
