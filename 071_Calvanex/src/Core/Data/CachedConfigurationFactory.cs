@@ -161,7 +161,9 @@ namespace Calvanex.Core.Data
                         psi.FileName = eclc;
                         psi.RedirectStandardOutput = true;
                         psi.Arguments = string.Format("/asm \"{0}\" \"{1}\"", mem.CompiledAssembly.Location, cachePath);
-                        System.Diagnostics.Process.Start(psi).WaitForExit();
+                        var process = System.Diagnostics.Process.Start(psi);
+                        process.StandardOutput.ReadToEnd();
+                        process.WaitForExit();
                     }
                 }
             }
