@@ -30,6 +30,8 @@ namespace Calvanex.Core.Data
         {
             string key = String.Format("{0}.Id", bindingContext.ModelName);
             var valueResult = bindingContext.ValueProvider.GetValue(key);
+            if (valueResult == null)
+                return null;
             var id = Convert.ChangeType(valueResult.AttemptedValue, _idType);
             Console.WriteLine(String.Format("key ({0}) => value ({1})", key, id));
 
