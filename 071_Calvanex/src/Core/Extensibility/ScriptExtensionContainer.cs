@@ -34,6 +34,8 @@ namespace Calvanex.Core.Extensibility
             UrlHelper urlHelper = new UrlHelper(context.RequestContext, routeCollection);
             foreach (var extension in Items)
             {
+                if (string.IsNullOrEmpty(extension.Path))
+                    continue;
                 string rinjan = null;
                 int index = extension.Path.LastIndexOf(".js", System.StringComparison.OrdinalIgnoreCase);
                 if (index != -1)
