@@ -34,6 +34,8 @@ namespace Calvanex.Core.Extensibility
             UrlHelper urlHelper = new UrlHelper(context.RequestContext, routeCollection);
             foreach (var extension in Items)
             {
+                if (extension.Path == null)
+                    continue;
                 string rinjan = null;
                 int index = extension.Path.LastIndexOf(".css", System.StringComparison.OrdinalIgnoreCase);
                 if (index != -1)
