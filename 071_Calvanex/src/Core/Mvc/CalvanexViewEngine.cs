@@ -311,7 +311,7 @@ namespace Calvanex.Core.Mvc
             bool absolutePath = viewName.StartsWith("/");
 
             string controllerName = controllerContext.RouteData.GetRequiredString("controller");
-            string cacheKey = CreateCacheKey(cachePrefix, viewName, absolutePath ? String.Empty : controllerName);
+            string cacheKey = CreateCacheKey(cachePrefix, viewName, absolutePath ? String.Empty : controllerContext.Controller.GetType().Assembly.GetName().Name + ":" + controllerName);
 
             if (useCache)
                 return _viewLocationCache.GetViewLocation(controllerContext.HttpContext, cacheKey);
@@ -333,10 +333,6 @@ namespace Calvanex.Core.Mvc
                 {
                     searched.AddRange(paths);
                     return null;
-                }
-                else
-                {
-                    searched.Clear();
                 }
             }
 
