@@ -35,7 +35,7 @@ namespace Calvanex.Core.Mvc
 					return member.Name;
 				if (attr.ResourceType != null)
 					return attr.GetName();
-				return member.Name;
+				return attr.GetName() ?? member.Name;
 		}
 
 		public static string EnumValueDisplayName<TEnum>(TEnum value)
