@@ -44,6 +44,7 @@ namespace Calvanex.Core.Routing
                 if (!typeof(IController).IsAssignableFrom(t))
                     throw new ArgumentException("Each element should inherit from IController", "controllerTypes");
                 _controllers.Add(t);
+                _cache.Clear();
             }
         }
 
