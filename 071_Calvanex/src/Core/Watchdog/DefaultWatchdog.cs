@@ -35,6 +35,7 @@ namespace Calvanex.Core.Watchdog
                 throw new ArgumentException("watchdogPath");
 
             _lock = new object();
+            _nodes = new Dictionary<string, int>();
 
             _controllerService = controllerService;
             _log = log;
