@@ -10,7 +10,7 @@ namespace Calvanex.Core.Web
 {
     public class CssStaticFileHandler : StaticFileHandler
     {
-        static readonly Regex _replaceUrl = new Regex(@"url\(\s*['""]?\s*(?<path>[^)]+)\s*['""]?\s*\)", RegexOptions.IgnoreCase);
+        static readonly Regex _replaceUrl = new Regex(@"url\(\s*['""]?\s*(?<path>[^)]+?)\s*['""]?\s*\)", RegexOptions.IgnoreCase);
         private static string _version;
 
         static CssStaticFileHandler()
@@ -42,7 +42,7 @@ namespace Calvanex.Core.Web
                 // single line is rewritten.
                 while (!reader.EndOfStream)
                 {
-                    response.Output.Write(_replaceUrl.Replace(reader.ReadLine(), Replacer));
+                    response.Output.WriteLine(_replaceUrl.Replace(reader.ReadLine(), Replacer));
                 }
                 response.OutputStream.Flush();
             }
