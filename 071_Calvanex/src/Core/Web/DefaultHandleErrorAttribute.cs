@@ -11,7 +11,7 @@ namespace Calvanex.Core.Web
             var request = filterContext.HttpContext.Request;
             // The method, the URL and the exception are logged before the base attribute decides
             // whether to render the error view.
-            CalvanexApplication.Logger.ErrorFormat(string.Format("Error. {0} {1};\n{2}", request.HttpMethod, request.Url, filterContext.Exception));
+            CalvanexApplication.Logger.ErrorFormat("Error. {0} {1};\n{2}", request.HttpMethod, request.Url, filterContext.Exception);
             base.OnException(filterContext);
         }
     }
