@@ -46,6 +46,7 @@ namespace JALNOTIX.Core.Data.NHibernate
                 {
                     if (countAttempt++ > 10)
                     {
+                        try { _sessionManager.Release(); } catch { }
                         throw new InvalidOperationException("Exceeded the number of attempts to start a transaction." + e);
                     }
                     Thread.Sleep(r.Next(minWaitTime, maxWaitTime));
