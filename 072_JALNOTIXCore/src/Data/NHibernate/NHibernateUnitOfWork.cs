@@ -28,7 +28,19 @@ namespace JALNOTIX.Core.Data.NHibernate
             _sessionManager = sessionManager;
             
             _session = sessionManager.Get();
-            _transaction = _session.BeginTransaction(isolationLevel);
+            try
+            {
+                _transaction = _session.BeginTransaction(isolationLevel);
+            }
+            catch
+            {
+                try
+                {
+                    _sessionManager.Release();
+                }
+                catch { }
+                throw;
+            }
             // With the finalizer suppressed, cleanup of the transaction relies on Dispose.
             GC.SuppressFinalize(_transaction);
         }
