@@ -35,14 +35,18 @@ namespace JALNOTIX.Core.Data
             using (var dbConnection = new NpgsqlConnection(cs.ToString())) {
                 dbConnection.Open();
                 using (var cmd = dbConnection.CreateCommand()) {
-                    var names = SchemaNames.ToList();
-                    var paramQuery = String.Join(" AND ", names.Select((e, i) => String.Format("schema_name = @schema{0}", i)));
+                    var names = SchemaNames.Distinct().ToList();
+                    var paramQuery = String.Join(" OR ", names.Select((e, i) => String.Format("schema_name = @schema{0}", i)));
                     cmd.CommandText = String.Format(CheckSchemaExistsSqlFormat, paramQuery);
                     for (int i = 0; i < names.Count; i++) {
                         cmd.Parameters.AddWithValue("schema" + i, (object)names[i] ?? DBNull.Value);
                     }
                     using (var dataReader = cmd.ExecuteReader()) {
-                        return dataReader.Read() && !dataReader.IsDBNull(0);
+                        var found = 0;
+                        while (dataReader.Read()) {
+                            found++;
+                        }
+                        return found == names.Count;
                     }
                 }
             }
