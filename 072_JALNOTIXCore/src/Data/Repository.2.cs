@@ -161,7 +161,8 @@ namespace JALNOTIX.Core.Data
 
         public static IRepository Of(Type entityType)
         {
-            return Of(entityType, typeof(int));
+            var entityInterface = entityType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEntity<>));
+            return Of(entityType, entityInterface != null ? entityInterface.GetGenericArguments()[0] : typeof(int));
         }
 
         static IRepository<TEntity, TId> GetRepository<TEntity, TId>() where TEntity : class, IEntity<TId>
