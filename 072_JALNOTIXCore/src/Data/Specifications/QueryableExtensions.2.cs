@@ -42,6 +42,11 @@ namespace JALNOTIX.Core.Data.Specifications
                 }
             }
 
+            if (composedSpec == null)
+            {
+                return source.Where(x => false);
+            }
+
             return source.Where(composedSpec);
         }
     }
