@@ -51,6 +51,9 @@ namespace JALNOTIX.Core.Data.Specifications
                 }
             }
             
+            if (spec == null)
+                return source.Where(x => false);
+
             return source.Where(spec);
         }
     }
