@@ -74,7 +74,7 @@ namespace JALNOTIX.Core
         {
             string pgReadyArgs = string.Format("-h {0} -p {1} -U {2}", GetHostname(), GetPort(), GetUsername());
             
-            System.Diagnostics.Process pgReadyProcess = new System.Diagnostics.Process
+            using(System.Diagnostics.Process pgReadyProcess = new System.Diagnostics.Process
                                          {
                                              StartInfo =
                                                  new ProcessStartInfo
@@ -85,7 +85,8 @@ namespace JALNOTIX.Core
                                                          RedirectStandardOutput = true,
                                                          CreateNoWindow = true
                                                      }
-                                         };
+                                         })
+            {
             // NOTE: to ensure the database is starting executes "pg_isready" command
             // but in the random number of attempts,
             // because if the launcher will launches DB and module processes consistently
@@ -121,6 +122,7 @@ namespace JALNOTIX.Core
 
             // something wrong
             return false;
+            }
         }
 
         /// <summary>
@@ -171,7 +173,7 @@ namespace JALNOTIX.Core
 
             // write password file
             var passRegEx = new Regex("Password=(?<pass>[^;]*)");
-            string pass = passRegEx.Match(Properties.Settings.Default.PostgreSqlConnectionString).Groups["pass"].Value;
+            string pass = passRegEx.Match(ConnectionString).Groups["pass"].Value;
             using(StreamWriter sw = new StreamWriter(PgPassFilePath))
                 sw.WriteLine(pass);
 
