@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.Specifications;
@@ -19,7 +20,7 @@ namespace JALNOTIX.Core
                 throw new ArgumentNullException("source");
             }
 
-            return source.Id.Equals(default(TId));
+            return EqualityComparer<TId>.Default.Equals(source.Id, default(TId));
         }
     }
 }
