@@ -26,7 +26,7 @@ namespace JALNOTIX.Core.Extensions
                 String line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    if (!string.IsNullOrWhiteSpace(line) || line.Length == 0)
+                    if (!string.IsNullOrWhiteSpace(line))
                     {
                         lines.Add(index, line);
                         index++;
