@@ -59,7 +59,7 @@ namespace JALNOTIX.Core.Initialization
 
 				// First, we need to look into the GAC
 				var f = Directory.GetFiles(PlatformPaths.Default.GAC, name, SearchOption.AllDirectories)
-					.SingleOrDefault();
+					.FirstOrDefault();
 
 				if(f is string)
 				{
