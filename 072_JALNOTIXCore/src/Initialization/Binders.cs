@@ -33,7 +33,14 @@ namespace JALNOTIX.Core.Initialization
 			var re = new Regex(regExInterfacePattern);
 
 			string assemblyFrom = AssemblyNameResolver.GetAssemblyNameFromTypeName(interfacePattern) ?? "module";
-			var interfaces = Assemblies.AssemblyResolver.Resolve(assemblyFrom, true).GetExportedTypes();
+			var assembly = Assemblies.AssemblyResolver.Resolve(assemblyFrom, true);
+
+			if(assembly == null)
+			{
+				yield break;
+			}
+
+			var interfaces = assembly.GetExportedTypes();
 
 			foreach(var t in interfaces)
 			{
