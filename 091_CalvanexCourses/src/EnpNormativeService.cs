@@ -78,7 +78,7 @@ namespace Calvanex.Courses
 					src.SetValue (_guid);
 				else {
 					var parts = uri.Split (new[] { "base64" }, StringSplitOptions.RemoveEmptyEntries);
-					var extSplits = parts[0].Trim (new [] { ',', ' ' } )
+					var extSplits = parts[0].Trim (new [] { ',', ' ', ';' } )
 						.Split (new[] { '/' });
 					var extension = extSplits.Last ();
 					_guid = Guid.NewGuid ().ToString () + "." + extension;
