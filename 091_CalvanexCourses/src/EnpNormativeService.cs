@@ -89,7 +89,7 @@ namespace Calvanex.Courses
 
 				return img.ToString ();
 			}
-			if (!uri.StartsWith ("http://")) {
+			if (!uri.StartsWith ("http://") && !uri.StartsWith ("https://")) {
 				if (!uri.StartsWith ("/"))
 					uri = "/" + uri;
 				uri = _httpPrefix + uri;
