@@ -106,7 +106,15 @@ namespace Calvanex.Courses
 						var webResponse = webRequest.GetResponse ();
 						using (var stream = webResponse.GetResponseStream ()) {
 							using (var reader = new BinaryReader (stream)) {
-								var bytes = reader.ReadBytes ((int)webResponse.ContentLength);
+								byte[] bytes;
+								if (webResponse.ContentLength >= 0)
+									bytes = reader.ReadBytes ((int)webResponse.ContentLength);
+								else {
+									using (var ms = new MemoryStream ()) {
+										stream.CopyTo (ms);
+										bytes = ms.ToArray ();
+									}
+								}
 								string ext = null;
 								try {
 									ext = Path.GetExtension (uri);
