@@ -71,10 +71,11 @@ namespace Calvanex.Courses.Xml {
 
 #region Вспомогательные методы
 		/// <summary>
-		/// Unlike GetValue, the element must be present. Inner XML is read so the filter can keep
+		/// A missing element gives an empty text. Inner XML is read so the filter can keep
 		/// allowed markup, whereas GetValue sees plain text only.
 		/// </summary>
 		protected virtual string GetText(XElement element, IDictionary<string, string> images, bool restricted) {
+			if (element == null) return string.Empty;
 			var reader = element.CreateReader();
 			reader.MoveToContent();
 			return _filter.FilterTags(reader.ReadInnerXml(), images, restricted).Trim();
