@@ -162,7 +162,7 @@ namespace Calvanex.Courses.Tickets
 
         IEnumerable<object> ITicketGenerator.GenerateTickets(IList<object> topics)
         {
-            return GenerateTickets((IList<TInput>)topics);
+            return GenerateTickets(topics as IList<TInput> ?? topics.Cast<TInput>().ToList());
         }
 
         IEnumerable<object> ITicketGenerator.GenerateTickets(IDictionary<IEnumerable<object>, double> distribution)
