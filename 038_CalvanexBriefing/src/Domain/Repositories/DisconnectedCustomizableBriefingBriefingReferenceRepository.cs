@@ -157,8 +157,12 @@ namespace Calvanex.Briefing.Domain.Repositories
             _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE BriefingId IN ({string.Join(", ", ids)});");
         }
 
-        public void RemoveByCustomizableBriefingsIds(List<int> ids) =>
-                     _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE CustomizableBriefingId IN ({string.Join(", ", ids)});");
+        public void RemoveByCustomizableBriefingsIds(List<int> ids)
+        {
+            if (ids.Count == 0)
+                return;
+            _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE CustomizableBriefingId IN ({string.Join(", ", ids)});");
+        }
 
         protected ICollection<CustomizableBriefingBriefingReference> GetAll(string sql) => base.GetAll(sql,
                     properties => new CustomizableBriefingBriefingReference
