@@ -134,6 +134,7 @@ namespace Calvanex.Reporting
                 int currentGroupId = 0;
                 int reverseRowIndex = 0;
                 Appointment currentAppointment = null;
+                using (reader)
                 while (reader.Read())
                 {
                     if (reader.ElementType != typeof(Cell))
