@@ -45,7 +45,7 @@ namespace Calvanex.Briefing.Domain.DataServices
 			} 
 			if (this._questionsCount >= questions.Count())
 			{
-				foreach (var q in questions.OrderBy(q => _random.Next()))
+				foreach (var q in questions.OrderBy(q => { lock (_random) return _random.Next(); }))
 				{
 					result.Questions.Add(q);
 				}
@@ -54,8 +54,8 @@ namespace Calvanex.Briefing.Domain.DataServices
 			{
 				List<Stack<BriefingQuestion>> questionsList = questions.Where(e => !lasts.Contains(e.Id))
 					.GroupBy(q => q.InstructionCode)
-					.OrderBy(g => _random.Next())
-					.Select(g => new Stack<BriefingQuestion>(g.OrderBy(q => _random.Next())))
+					.OrderBy(g => { lock (_random) return _random.Next(); })
+					.Select(g => new Stack<BriefingQuestion>(g.OrderBy(q => { lock (_random) return _random.Next(); })))
 					.ToList();
 
 				int listsCount = questionsList.Count;

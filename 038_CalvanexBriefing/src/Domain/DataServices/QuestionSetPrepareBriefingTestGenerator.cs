@@ -23,15 +23,15 @@ namespace Calvanex.Briefing.Domain.DataServices
             var qsts = GetQuestions();
             if (questionsCount >= qsts.Count())
             {
-                questions = qsts.OrderBy(q => _rand.Next()).ToList();
+                questions = qsts.OrderBy(q => { lock (_rand) return _rand.Next(); }).ToList();
             }
             else
             {
 
                 List<Stack<BriefingQuestion>> questionsList = qsts
                     .GroupBy(q => q.InstructionCode)
-                    .OrderBy(g => _rand.Next())
-                    .Select(g => new Stack<BriefingQuestion>(g.OrderBy(q => _rand.Next())))
+                    .OrderBy(g => { lock (_rand) return _rand.Next(); })
+                    .Select(g => new Stack<BriefingQuestion>(g.OrderBy(q => { lock (_rand) return _rand.Next(); })))
                     .ToList();
 
                 int listsCount = questionsList.Count;
