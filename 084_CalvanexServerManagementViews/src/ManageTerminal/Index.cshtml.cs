@@ -295,7 +295,9 @@ namespace Calvanex.ServerManagement.Views.ManageTerminal
 
         var subdivisonFilterList = $('#subdivison-filter-list');
         subdivisonFilterList.multiselect({
-            separator: separator,
+            separator: '");
+            @__output.Write(this.Model.ListSeparator);
+            @__output.Write(@"',
             createOnEnter: false,
             selectWithFilter: true
         });
