@@ -363,9 +363,9 @@ namespace Calvanex.ServerManagement.Views.SecurityEventLog
             // translation must not contain single quotes or line breaks. Earlier warnings are
             // closed first, so only one not-found warning shows at a time.
             output.Write(I18NCalvanex.SecurityEventLog.NotFoundSecurityEvent);
-            // applyFilter sends nothing while either time is invalid. After it runs,
-            // searchData.Nodes holds plain text instead of an observable, so nothing may call it
-            // as a function afterwards. Both times are re-read from the inputs so the request
+            // applyFilter sends nothing while either time is invalid. It sets searchData.Nodes
+            // through the observable, so clearFilter can empty it. Both times are re-read from the
+            // inputs so the request
             // carries what is on screen. clearFilter sets the checkboxes to false rather than
             // undefined, so after a clear they appear on the print link as "=false". Checkboxes
             // that were never touched stay undefined and are left out. timeIsValid is a computed
@@ -379,7 +379,7 @@ namespace Calvanex.ServerManagement.Views.SecurityEventLog
                         return;
                     }
 
-                    filterViewModel.searchData.Nodes = $('#nodes-list').data('ui-multiselect').getInputValueAsText();
+                    filterViewModel.searchData.Nodes($('#nodes-list').data('ui-multiselect').getInputValueAsText());
                     filterViewModel.searchData.TimeBegin($('#filter_time_begin').val());
                     filterViewModel.searchData.TimeEnd($('#filter_time_end').val());
                     tableModel.requestData(ko.mapping.toJS(this.searchData));
@@ -401,6 +401,7 @@ namespace Calvanex.ServerManagement.Views.SecurityEventLog
                     this.searchData.AccessDenied(false);
                     this.searchData.DeleteEmployeePersonalCard(false);
                     this.searchData.ChangePermissionsSystemUser(false);
+                    this.searchData.Nodes("""");
                     $('#nodes-list').data('ui-multiselect').clear();
                     $('#select-time input').val("""");
 

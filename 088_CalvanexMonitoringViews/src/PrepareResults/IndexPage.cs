@@ -498,8 +498,8 @@ namespace Calvanex.Monitoring.Views.PrepareResults {
                     "\"a#\".length, item.id.length) + \"#\";\n                        }\n\n               " +
                     "         appointmentIds = appointmentIds.substring(0, appointmentIds.length - 1);\n" +
                     "                    }\n                    this.searchData.AppointmentIds(appointm" +
-                    "entIds);\n                    this.searchData.CourseNameWithCode = $(\'#courses-list\'" +
-                    ").data(\'ui-multiselect\').getInputValueAsText();\n                    this.searchData" +
+                    "entIds);\n                    this.searchData.CourseNameWithCode($(\'#courses-list\'" +
+                    ").data(\'ui-multiselect\').getInputValueAsText());\n                    this.searchData" +
                     ".StudyFlowIds($(\'#study-flow-filter\').val());\n                    var data = ko.ma" +
                     "pping.toJS(this.searchData);\n                    searchResultsModel.requestData(da" +
                     "ta);\n                },\n                clearFilter: function () {\n                 " +
@@ -507,7 +507,7 @@ namespace Calvanex.Monitoring.Views.PrepareResults {
                     "nyName(\'\');\n                    this.searchData.PlacementName(\'\');\n              " +
                     "      this.searchData.StudyFlowIds(\'\');\n                    this.searchData.Appoin" +
                     "tmentIds(\'\');\n                    this.searchData.SnilsValue(\'\');\n                " +
-                    "    this.searchData.IsUnscheduled(false);\n                    $(\'#courses-list\').d" +
+                    "    this.searchData.IsUnscheduled(false);\n                    this.searchData.CourseNameWithCode(\'\');\n                    $(\'#courses-list\').d" +
                     "ata(\'ui-multiselect\').clear();\n                    this.searchData.ProfileName(\'\'" +
                     ");\n                    $(\'#exam-areas-list\').combobox(\'select\');\n\n                 " +
                     "   var groupFilter = $(\'#scrolling-groups-filter\')[0];\n                    groupFil" +

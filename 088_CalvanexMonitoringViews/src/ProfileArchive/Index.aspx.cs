@@ -1216,7 +1216,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
                     "                    if (groups.length > 0)\n" +
                     "                        groups = groups.substring(0, groups.length - 1);\n\n" +
                     "                    self.searchData.GroupIds(groups);\n\n" +
-                    "                    self.searchData.ProfileTags = $('#profiles-tags-list-filter').data('ui-multiselect').getInputValueAsText();\n" +
+                    "                    self.searchData.ProfileTags($('#profiles-tags-list-filter').data('ui-multiselect').getInputValueAsText());\n" +
                     "                    self.searchData.StudyFlowIds($('#study-flow-filter').val());\n" +
                     "                    var data = ko.mapping.toJS(self.searchData);\n" +
                     "                    data.Profiles = data.ProfileNames.join('#*#');\n" +
@@ -1237,6 +1237,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
                     "                    groupFilterView.items = [];\n\n" +
                     "                    $(\"#scrolling-groups-filter-view-container\").hide();\n" +
                     "                    $('#study-flow-filter').data('ui-multiselect').clear();\n" +
+                    "                    self.searchData.ProfileTags(\"\");\n" +
                     "                    $('#profiles-tags-list-filter').data('ui-multiselect').clear();\n" +
                     "                    $(\"#profile-type\").combobox(\"select\");\n" +
                     "                    $(\"#group-list\").combobox(\"select\");\n" +
