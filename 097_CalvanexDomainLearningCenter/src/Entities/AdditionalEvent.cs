@@ -35,8 +35,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
                 return;
             }
 
-            JsConfig.IncludeTypeInfo = true;
-            JsonSettings = JsonSerializer.SerializeToString(settings);
+            // Type info is enabled in a scope of this call only, not in the global ServiceStack setting.
+            using (JsConfig.With(new Config { IncludeTypeInfo = true }))
+            {
+                JsonSettings = JsonSerializer.SerializeToString(settings);
+            }
         }
     }
 }
