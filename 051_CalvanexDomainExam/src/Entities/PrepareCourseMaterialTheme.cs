@@ -260,13 +260,15 @@ namespace Calvanex.Domain.Exam.Entities
                 return modules;
             }
 
-            // Gives one entry per TrainigModuleId, and each flag is true if any copy has it set.
+            // Gives one entry per TrainigModuleId, and each flag is true if any copy has it set;
+            // IsNotRequireToPasse only if every copy has it set.
             return modules.GroupBy(x => x.TrainigModuleId).Select(g => new PrepareTrainingMaterialTheme
             {
                 TrainigModuleId = g.Key,
                 IsScormModulePassed = g.Any(e => e.IsScormModulePassed),
                 IsTrainingHasScorm = g.Any(e => e.IsTrainingHasScorm),
-                IsTrainingModulePassed = g.Any(e => e.IsTrainingModulePassed)
+                IsTrainingModulePassed = g.Any(e => e.IsTrainingModulePassed),
+                IsNotRequireToPasse = g.All(e => e.IsNotRequireToPasse)
             }).ToList();
         }
     }
