@@ -224,9 +224,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Profiles
                         // count results whose settings have every theme passed. Integer truncation
                         // applies: 2 of 3 gives 66, 3 of 4 gives 75.
                         if (e.PrepareIsAlwaysAvailable && !e.Shifted)
-                            done = (int)((double)registeredEvents.Count(er => er.IsPassed) / countAe * 100);
+                            done = (int)((double)registeredEvents.Count(er => er.IsPassed) * 100 / countAe);
                         else
-                            done = (int)((double)registeredEvents.Count(er => er.Settings.IsAllThemesPassed()) / countAe * 100);
+                            done = (int)((double)registeredEvents.Count(er => er.Settings.IsAllThemesPassed()) * 100 / countAe);
                     }
 
                     var preparationExamTestsAccess = profilesById[e.ProfileId].PreparationExamTestsAccess;

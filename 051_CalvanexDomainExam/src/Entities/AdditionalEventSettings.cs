@@ -75,7 +75,7 @@ namespace Calvanex.Domain.Exam.Entities
             }
             else
             {
-                return (int)(((double)MaterialThemes.Sum(e => e.ModulesCount(true)) / allModulesCount) * 100);
+                return (int)((double)MaterialThemes.Sum(e => e.ModulesCount(true)) * 100 / allModulesCount);
             }
         }
     }

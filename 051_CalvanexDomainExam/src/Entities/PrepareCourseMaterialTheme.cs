@@ -107,7 +107,7 @@ namespace Calvanex.Domain.Exam.Entities
             }
 
             // The cast truncates: 3 passed of 7 gives 42.857, reported as 42.
-            return (int)((double)ModulesCount(true) / total * 100);
+            return (int)((double)ModulesCount(true) * 100 / total);
         }
 
         /// <summary>

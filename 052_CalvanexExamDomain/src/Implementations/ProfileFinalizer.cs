@@ -89,7 +89,7 @@ public class ProfileFinalizer : IProfileFinalizer
 
         // Truncates, e.g. 37 of 40 correct gives 92. questionsCount must be above zero, since zero
         // gives a non-finite double before the cast.
-        profileState.Percent = (int)(((double)correctAnswersCount / questionsCount) * 100);
+        profileState.Percent = (int)((double)correctAnswersCount * 100 / questionsCount);
         profileState.Attempts = attempts;
 
         // Today's failed attempts are checked before completion, so they decide the status even
