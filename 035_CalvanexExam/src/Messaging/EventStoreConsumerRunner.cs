@@ -88,7 +88,7 @@ namespace Calvanex.Exam.Messaging
                                     {
                                         await eventStoreReducer.ReduceAsync(eventType, splittedEvent[1], _cancellationTokenSource.Token);
                                     }
-                                    catch (OperationCanceledException)
+                                    catch (OperationCanceledException) when (_cancellationTokenSource.IsCancellationRequested)
                                     {
                                         // token was cancelled. Ignore.
                                     }
