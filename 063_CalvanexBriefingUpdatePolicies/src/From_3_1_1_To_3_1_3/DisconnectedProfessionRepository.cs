@@ -11,7 +11,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_1_1_To_3_1_3
 
         protected override string GetSelectAllSql()
         {
-            return string.Format("SELECT (Id || '{0}' || ifnull(Name, 'empty')) AS Value FROM {1} WHERE IsActive = 1;", "#*#", _table);
+            return string.Format("SELECT (Id || '{0}' || ifnull(Name, 'empty') || '{0}' || (Name IS NULL)) AS Value FROM {1} WHERE IsActive = 1;", "#*#", _table);
         }
     }
 }
