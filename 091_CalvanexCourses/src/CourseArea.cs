@@ -55,7 +55,7 @@ namespace Calvanex.Courses
 
 		public static CourseArea CreateNormativeExamArea(string name)
 		{
-			return new CourseArea(Guid.NewGuid(), name, (int)DateTime.Now.Ticks, PersonalNormativeArea);
+			return new CourseArea(Guid.NewGuid(), name, (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute), PersonalNormativeArea);
 		}
 
 		private CourseArea()
