@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using Calvanex.Core.Mvc;
@@ -447,7 +448,7 @@ namespace Calvanex.UI.Helpers
 
         protected virtual string GetConfirm()
         {
-            return string.IsNullOrEmpty(Confirm) ? null : string.Format("confirm:'{0}'", Confirm);
+            return string.IsNullOrEmpty(Confirm) ? null : string.Format("confirm:'{0}'", HttpUtility.JavaScriptStringEncode(Confirm));
         }
 
         /// <summary>
@@ -461,7 +462,7 @@ namespace Calvanex.UI.Helpers
             {
                 var attributes =
                     string.Join(",",
-                        Attributes.Select(p => string.Format("'{0}':'{1}'", p.Key, p.Value)));
+                        Attributes.Select(p => string.Format("'{0}':'{1}'", p.Key, HttpUtility.JavaScriptStringEncode(Convert.ToString(p.Value)))));
                 options.Add(string.Format("attrs:{{{0}}}", attributes));
             }
 
@@ -549,7 +550,7 @@ namespace Calvanex.UI.Helpers
             // Confirm is written as ''.
             var getData = string.IsNullOrEmpty(GetData) ? "null" : GetData;
             var callback = string.IsNullOrEmpty(Callback) ? "null" : Callback;
-            return string.Format("new DeleteAction('{0}', '{1}', {2}, {3}, '{4}', {5})", DeleteUrl, Confirm, getData,
+            return string.Format("new DeleteAction('{0}', '{1}', {2}, {3}, '{4}', {5})", DeleteUrl, HttpUtility.JavaScriptStringEncode(Confirm), getData,
                 GetOptions(),
                 Icon, callback);
         }
@@ -751,7 +752,7 @@ namespace Calvanex.UI.Helpers
                 options.Add(string.Format("action:{0}", Action));
             if (Disabled) options.Add("disabled:true");
             if (!string.IsNullOrEmpty(Text))
-                options.Add(string.Format("text:'{0}'", Text));
+                options.Add(string.Format("text:'{0}'", HttpUtility.JavaScriptStringEncode(Text)));
             // LoadModelUrl takes precedence over New, which is serialized to JSON with
             // ServiceStack.
             if (LoadModelUrl != null)
@@ -800,7 +801,7 @@ namespace Calvanex.UI.Helpers
         protected override void ExtendOptions(IList<string> optionsList)
         {
             if (!string.IsNullOrEmpty(Caption))
-                optionsList.Add(string.Format("text: '{0}'", Caption));
+                optionsList.Add(string.Format("text: '{0}'", HttpUtility.JavaScriptStringEncode(Caption)));
             if (!string.IsNullOrWhiteSpace(OnUploaded))
                 optionsList.Add(string.Format("onUploaded:{0}", OnUploaded));
             if (Disabled) optionsList.Add("disabled:true");
