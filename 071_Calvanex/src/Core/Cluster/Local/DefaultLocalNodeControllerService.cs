@@ -171,11 +171,23 @@ namespace Calvanex.Core.Cluster.Local
                 return new LocalNodeResult { IsSuccessful = false, Message = exception.ToString() };
             }
 
-            if (_runningNodes.TryAdd(nodeInfo, nodeProcess)
-                && !nodeProcess.Start())
+            if (_runningNodes.TryAdd(nodeInfo, nodeProcess))
             {
-                _runningNodes.TryRemove(nodeInfo, out nodeProcess);
-                return new LocalNodeResult { IsSuccessful = false, Message = "Failed to start process " + nodeInfo.Name };
+                bool started;
+                try
+                {
+                    started = nodeProcess.Start();
+                }
+                catch
+                {
+                    _runningNodes.TryRemove(nodeInfo, out nodeProcess);
+                    throw;
+                }
+                if (!started)
+                {
+                    _runningNodes.TryRemove(nodeInfo, out nodeProcess);
+                    return new LocalNodeResult { IsSuccessful = false, Message = "Failed to start process " + nodeInfo.Name };
+                }
             }
 
             return new LocalNodeResult { IsSuccessful = true };
