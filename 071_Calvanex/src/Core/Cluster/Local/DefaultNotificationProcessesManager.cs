@@ -71,8 +71,8 @@ namespace Calvanex.Core.Cluster.Local
             using (var process = new Process
             {
                 StartInfo = args != null
-                ? new ProcessStartInfo(path, args) { CreateNoWindow = true, UseShellExecute = true, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
-                : new ProcessStartInfo(path) { CreateNoWindow = true, UseShellExecute = true, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
+                ? new ProcessStartInfo(path, args) { CreateNoWindow = true, UseShellExecute = false, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
+                : new ProcessStartInfo(path) { CreateNoWindow = true, UseShellExecute = false, WorkingDirectory = JALNOTIX.Core.PlatformPaths.Default.Root }
             })
             {
                 process.Start();
