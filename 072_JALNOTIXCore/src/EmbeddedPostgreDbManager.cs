@@ -66,7 +66,7 @@ namespace JALNOTIX.Core
         public bool IsStarted(int retry = 3)
         {
             var args = $"-h {PgConnStingBuilder.Host} -p {PgConnStingBuilder.Port} -U {PgConnStingBuilder.Username}";
-            var pgReady = new System.Diagnostics.Process
+            using (var pgReady = new System.Diagnostics.Process
             {
                 StartInfo = new ProcessStartInfo
                 {
@@ -76,7 +76,8 @@ namespace JALNOTIX.Core
                     RedirectStandardOutput = true,
                     CreateNoWindow = true
                 }
-            };
+            })
+            {
 
             var random = new Random();
 
@@ -107,6 +108,7 @@ namespace JALNOTIX.Core
             }
 
             return false;
+            }
         }
 
         /// <summary>
