@@ -102,7 +102,7 @@ namespace Calvanex.Briefing
         {
             var match = _urlRegex.Match(context.Request.RawUrl);
 
-            if (match == null)
+            if (match == null || !match.Success)
             {
                 throw new HttpException(404, "Path '" + context.Request.RawUrl + "' was not found.");
             }
