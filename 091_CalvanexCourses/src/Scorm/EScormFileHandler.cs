@@ -22,7 +22,7 @@ namespace Calvanex.Courses.Scorm {
 
 		public void ProcessRequest(HttpContext context) {
 			var match = _scormModuleUrl.Match(context.Request.RawUrl);
-			if (match == null) 
+			if (match == null || !match.Success) 
 				throw new HttpException(404, "Path '" + context.Request.RawUrl + "' was not found.");
 			var scormName = Convert.ToString(match.Groups["scormName"]);
 			// The loader treats a name containing a directory separator as a full path. Rejecting
