@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Calvanex.Core;
 using Calvanex.Courses;
 using Calvanex.Courses.Generation.Generators.Course;
@@ -233,6 +234,22 @@ namespace CoursesTests
             Assert.Throws<TopicDoesNotExistException>(() =>
                 service.GenerateTickets(path, newPath, 2, new DefaultTicketGenerator(2, 3, 1, TopicDistributionType.TicketsCountRatio),
                     new Dictionary<Guid, double> { { Guid.NewGuid(), 1 } }, TopicDistributionType.TicketsCountRatio));
+            Assert.False(File.Exists(newPath));
+        }
+
+        [Fact]
+        public void Ticket_generation_fails_when_the_topic_counts_fall_short_of_the_ticket()
+        {
+            var path = WriteCourse("quota");
+            var newPath = Path.Combine(_dir, "quota-generated.ecp");
+
+            // One question of each topic by count, for tickets of three.
+            var run = Task.Run(() => CreateService().GenerateTickets(path, newPath, 2,
+                new DefaultTicketGenerator(2, 3, 1, TopicDistributionType.TicketsCountRatio),
+                new Dictionary<Guid, double> { { _topicA, 1 }, { _topicB, 1 } }, TopicDistributionType.TicketsCountRatio));
+
+            Assert.Equal(0, Task.WaitAny(new Task[] { run }, TimeSpan.FromSeconds(30)));
+            Assert.IsType<NotEnoughQuestionsException>(run.Exception.InnerException);
             Assert.False(File.Exists(newPath));
         }
 
