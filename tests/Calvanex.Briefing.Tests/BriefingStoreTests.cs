@@ -20,7 +20,7 @@ namespace Calvanex.Briefing.Tests
     /// module's automapping, then its schema initializer (indexes, views, column changes and first data);
     /// entities saved and read back through the module's repositories and units of work.
     /// </summary>
-    public class BriefingStoreTests : IDisposable
+    public partial class BriefingStoreTests : IDisposable
     {
         private readonly NodeData _node = new NodeData(Guid.NewGuid(), "b" + Guid.NewGuid().ToString("N").Substring(0, 8), "test");
         private readonly BriefingModule _module;

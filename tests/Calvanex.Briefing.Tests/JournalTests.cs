@@ -34,19 +34,19 @@ namespace Calvanex.Briefing.Tests
             return new BriefingTestResult { Worker = worker, Briefing = new BriefingEntity { Name = briefing }, ActualDate = date, BriefingType = BriefingType.Primary };
         }
 
-        private static string Generate(ICollection<BriefingTestResult> results, bool everyWorkerOnNewPage)
+        private static string Generate(ICollection<BriefingTestResult> results, bool everyWorkerOnNewPage, bool groupProfessions = true, List<InstructionResult> instructionResults = null)
         {
             var generator = new JournalGenerator(new JournalGeneratorData
             {
                 JournalFileName = "test-journal.xslt",
                 BriefingTestResults = results,
                 AdvertResults = new List<AdvertResult>(),
-                InstructionResults = new List<InstructionResult>(),
+                InstructionResults = instructionResults ?? new List<InstructionResult>(),
                 ExamResults = new List<ExamResult>(),
                 MaxBriefingResultsPerPage = 2,
                 IsEveryWorkerOnNewPage = everyWorkerOnNewPage,
                 SortingDirection = SortingDirection.Ascending,
-                GroupProfessions = true
+                GroupProfessions = groupProfessions
             });
             using (var output = new MemoryStream())
             {
@@ -73,6 +73,22 @@ namespace Calvanex.Briefing.Tests
 
             Assert.Equal(period + "[1:Antonov Anton:Primary;2:Antonov Anton:Repeated;][3:Borisov Boris:Primary;]", Generate(results, false));
             Assert.Equal(period + "[Antonov Anton:1:Primary;2:Repeated;][Borisov Boris:1:Primary;]", Generate(results, true));
+        }
+
+        [Fact]
+        public void Journal_ByProfession_KeepsAWorkerWithoutProfessions_AndDatesItsInstructions()
+        {
+            Installation.Ensure();
+            File.WriteAllText(Path.Combine(BriefingPaths.Journals, "test-journal.xslt"), Template);
+            var petrov = new Worker { SecondName = "Petrov", Name = "Petr" };
+            var first = new DateTime(2026, 3, 1);
+            var instructions = new List<InstructionResult>
+            {
+                new InstructionResult { Worker = petrov, Instruction = new Instruction { Name = "Fire safety" }, ActualDate = first.AddDays(5) }
+            };
+
+            Assert.Equal(first.ToShortDateString() + ".." + first.AddDays(5).ToShortDateString() + "[1:Petrov Petr:Primary;2:Petrov Petr:Fire safety;]",
+                Generate(new List<BriefingTestResult> { Result(petrov, "Primary", first) }, false, false, instructions));
         }
     }
 }
