@@ -96,5 +96,13 @@ namespace Calvanex.Catalogue.Tests
 
             Assert.Null(engine.FindPartialView(Context(), "List", false).View);
         }
+
+        [Fact]
+        public void Engine_ReportsWhereItLookedForAMissingView_WhenItsMasterIsFound()
+        {
+            var missing = new CalvanexViewEngine().FindView(Context(), "Missing", "Frame", false);
+            Assert.Null(missing.View);
+            Assert.Contains("/Views/Shared/Missing.aspx", missing.SearchedLocations);
+        }
     }
 }
