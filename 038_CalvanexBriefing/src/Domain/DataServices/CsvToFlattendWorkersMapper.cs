@@ -37,7 +37,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         private static readonly Regex _emailRegex =
-            new Regex(@"^((((?>(\w+)(\.?\-?))){1,}@(([^<>()[\]\.,;:\s@\""]+\.)+[^<>()[\]\.,;:\s@\""]{2,})))+$",
+            new Regex(Worker.EmailRegex,
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         private static readonly Regex _birthYearRegex =
