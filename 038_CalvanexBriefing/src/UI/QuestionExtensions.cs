@@ -32,7 +32,7 @@ namespace Calvanex.Briefing.UI
                 {
                     writer.Write("<div class=\"question-text-wrapper\">");
                     question.RenderText(output);
-                    writer.Write(html.ViewContext.HttpContext.Response.ContentEncoding.GetString(output.ToArray()));
+                    writer.Write(System.Text.Encoding.UTF8.GetString(output.ToArray()));
                     writer.Write("</div>");
                 }
                 writer.Write("</div>");
