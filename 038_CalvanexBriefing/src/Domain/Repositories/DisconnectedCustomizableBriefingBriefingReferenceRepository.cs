@@ -152,7 +152,7 @@ namespace Calvanex.Briefing.Domain.Repositories
 
         public void RemoveByBriefingsIds(List<int> ids)
         {
-            if (ids?.Count == 0)
+            if (ids.Count == 0)
                 return;
             _nativeDbConnection.ExecuteUpdate($"DELETE FROM {_table} WHERE BriefingId IN ({string.Join(", ", ids)});");
         }
