@@ -32,4 +32,22 @@ public class GeneratorDocumentTests
         Assert.Equal("10", generator.GetInfo().Params["QuestionsInTicket"]);
         Assert.Null(await factory.MakeAsync(null, CancellationToken.None));
     }
+
+    [Fact]
+    public async Task Fixed_topic_counts_below_the_ticket_size_are_refused()
+    {
+        using var ms = new MemoryStream();
+        using (var archive = new ZipArchive(ms, ZipArchiveMode.Create, true))
+        using (var writer = new StreamWriter(archive.CreateEntry("tickets/PSB1012_.bgen").Open()))
+            writer.Write("""
+                <generator><params biletcount="1" vprcount="3" errcount="0" kurs="PSB1012" distributiontype="TicketsCountRatio"/>
+                <tema nd="1" persent="1"/><tema nd="2" persent="1"/></generator>
+                """);
+        using var read = new ZipArchive(ms, ZipArchiveMode.Read);
+        var generator = await new DefaultTicketGeneratorFactory(new DefaultGeneratorDocumentParser()).MakeAsync(read.Entries[0], CancellationToken.None);
+        var topics = new[] { new TopicDto { Questions = { Guid.NewGuid(), Guid.NewGuid() } }, new TopicDto { Questions = { Guid.NewGuid(), Guid.NewGuid() } } };
+
+        await Assert.ThrowsAsync<NotEnoughQuestionsException>(() =>
+            Task.Run(() => generator.GenerateTickets(topics).ToList()).WaitAsync(TimeSpan.FromSeconds(10)));
+    }
 }
