@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using System.Xml.Linq;
 
@@ -37,8 +39,10 @@ namespace JALNOTIX.Core.Initialization
 							}
 						}
 					}
-					catch
-					{}
+					catch(Exception ex)
+					{
+						Trace.TraceError("Failed to load assembly '{0}': {1}", name.Value, ex);
+					}
 				}
 			}
 
