@@ -157,7 +157,7 @@ namespace JALNOTIX.Core.Initialization
 
 			if(moment != ActivationMoment.Demand)
 			{
-				LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, key, m =>
+				LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, k, m =>
 				{
 					activator.Activate();
 				});
