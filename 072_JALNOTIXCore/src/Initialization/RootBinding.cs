@@ -26,7 +26,7 @@ namespace JALNOTIX.Core.Initialization
 
 		public void SetTopLevelBinding(object key, IBindingActivator activator)
 		{
-			if(AppDomain.CurrentDomain.Id == 0)
+			if(AppDomain.CurrentDomain.IsDefaultAppDomain())
 			{
 				this._childBindings[key] = activator;
 			}
@@ -53,7 +53,7 @@ namespace JALNOTIX.Core.Initialization
 			public static bool TryGetManualBindedActivator(object key, out IBindingActivator bindingActivator)
 			{
 				bindingActivator = null;
-				return AppDomain.CurrentDomain.Id != 0 && ManualBindings.TryGetValue(key, out bindingActivator);
+				return !AppDomain.CurrentDomain.IsDefaultAppDomain() && ManualBindings.TryGetValue(key, out bindingActivator);
 			}
 		}
 	}
