@@ -55,15 +55,18 @@ namespace JALNOTIX.Core
 
                 IResourceManager manager;
 
-                if (LoadedResources.TryGetValue(assemblyName, out manager))
+                lock (LoadedResources)
+                {
+                    if (LoadedResources.TryGetValue(assemblyName, out manager))
+                        return manager;
+
+                    var module = GetModule(callingAssembly);
+
+                    manager = module.Resources.GetManager();
+                    LoadedResources.Add(assemblyName, manager);
+
                     return manager;
-
-                var module = GetModule(callingAssembly);
-
-                manager = module.Resources.GetManager();
-                LoadedResources.Add(assemblyName, manager);
-
-                return manager;
+                }
             }
         }
     }
