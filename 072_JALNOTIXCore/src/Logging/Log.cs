@@ -129,7 +129,7 @@ namespace JALNOTIX.Core.Logging {
         }
 
         public static void SetThreadContextProperty(String key, String value) {
-            log4net.GlobalContext.Properties[key] = value;
+            log4net.ThreadContext.Properties[key] = value;
         }
 
         public static void TryLogOperation<TId>(this ILog log, TId id, RepositoryAction action) {
