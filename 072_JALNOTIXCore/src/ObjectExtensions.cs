@@ -53,7 +53,17 @@ namespace JALNOTIX.Core {
             public override bool TryInvokeMember(InvokeMemberBinder binder, object[] args, out object result) {
                 Type underlyingType = RealObject.GetType();
 
-                MethodInfo realMethod = underlyingType.GetMethod(binder.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                MethodInfo realMethod;
+                try {
+                    realMethod = underlyingType.GetMethod(binder.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                } catch(AmbiguousMatchException) {
+                    realMethod = null;
+                }
+
+                if(realMethod == null) {
+                    result = null;
+                    return false;
+                }
 
                 result = realMethod.Invoke(RealObject, args);
                 return true;
