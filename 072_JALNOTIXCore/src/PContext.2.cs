@@ -23,6 +23,8 @@ namespace JALNOTIX.Core
         {
             get
             {
+                if (IntPtr.Size == 8)
+                    return true;
                 bool isWow64Process;
                 if(IsWow64Process(Process.GetCurrentProcess().Handle, out isWow64Process))
                     return isWow64Process;
