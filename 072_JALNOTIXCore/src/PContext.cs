@@ -24,7 +24,7 @@ namespace JALNOTIX.Core
 
 
         /// <summary>
-        /// True only when the call succeeds and reports that this process runs under WOW64.
+        /// True when this process is 64-bit, or when the call succeeds and reports that this process runs under WOW64.
         /// </summary>
         public static bool Is64BitOperatingSystem
         {
@@ -34,7 +34,7 @@ namespace JALNOTIX.Core
                 var currentProcess = Process.GetCurrentProcess();
 
                 // The short-circuit leaves result unread when the call fails.
-                return IsWow64Process(currentProcess.Handle, out result) && result;
+                return Environment.Is64BitProcess || (IsWow64Process(currentProcess.Handle, out result) && result);
             }
         }
 
