@@ -93,7 +93,10 @@ namespace JALNOTIX.Core
         public Icon GetIcon(string path)
         {
             var stream = this._packageReader.UnpackToStream(path);
-            return stream == null ? null : new Icon(stream);
+            if (stream == null)
+                return null;
+            using (stream)
+                return new Icon(stream);
         }
 
 
