@@ -60,8 +60,9 @@ namespace JALNOTIX.Core
         public static PlatformPaths OfNode(string moduleName, string nodeName)
         {
             if (nodeName == null) throw new ArgumentNullException("nodeName");
-            // Instances are cached per node name and share the root of Default.
-            return _ofNodes.GetOrAdd(nodeName, (name) => { return new PlatformPaths(Default.Root, moduleName, name); });
+            // Instances are cached per module and node name and share the root of Default.
+            var key = (moduleName ?? string.Empty) + "\0" + nodeName;
+            return _ofNodes.GetOrAdd(key, (name) => { return new PlatformPaths(Default.Root, moduleName, nodeName); });
         }
         public static PlatformPaths OfNode(string nodeName)
         {
