@@ -5,7 +5,7 @@ namespace JALNOTIX.Core.Services
         /// <summary>
         /// Ё and ё are listed because the А-я range omits them; one alphabet per name.
         /// </summary>
-        public const string NameRegEx = @"^(([ЁёА-я]+[ -]?)*)$|^(([A-Za-z]+[ -]?)*)$";
+        public const string NameRegEx = @"^([ЁёА-я]+(?:[ -][ЁёА-я]+)*[ -]?)?$|^([A-Za-z]+(?:[ -][A-Za-z]+)*[ -]?)?$";
 
         /// <summary>
         /// Matches 123-456-789 01 and 123-456-789-01.
