@@ -83,9 +83,12 @@ namespace JALNOTIX.Core.Update
 		{
 			var formatter = new BinaryFormatter();
 			var request = CreateRequest(this.Source, "POST");
-			formatter.Serialize(request.GetRequestStream(), Activator.CreateInstance<T>());
-			var responseStream = request.GetResponse().GetResponseStream();
-			var packet = formatter.Deserialize(responseStream) as UpdateActionsPacket;
+			using (var requestStream = request.GetRequestStream())
+				formatter.Serialize(requestStream, Activator.CreateInstance<T>());
+			UpdateActionsPacket packet;
+			using (var response = request.GetResponse())
+			using (var responseStream = response.GetResponseStream())
+				packet = formatter.Deserialize(responseStream) as UpdateActionsPacket;
 			if(packet != null)
 			{
 				BeforeUpdate(packet);
