@@ -72,17 +72,20 @@ namespace JALNOTIX.Core.Web
 
 		protected virtual void HandleHttpServerServerStateChanged(object sender, HttpServerStateChangedEventArgs e)
 		{
-			if (e.State == HttpServerState.Error && e.ServerException is SocketException)
+			if (e.State == HttpServerState.Error)
 			{
 				var server = sender as IHttpServer;
-				if (this.AutoTryPort)
+				if (this.AutoTryPort && e.ServerException is SocketException)
 				{
-					if (this._attempts <= this.AutoTryAttempts)	{
+					if (this._attempts < this.AutoTryAttempts)	{
 						server.Start(ServerConfiguration.IP, (ushort)(++this._attempts + ServerConfiguration.Port));
 					}
 					else {
 						this.OnServerStartFailed(e);
 					}
+				}
+				else {
+					this.OnServerStartFailed(e);
 				}
 			}
 			if (e.State != HttpServerState.Started) return;
