@@ -51,7 +51,7 @@ namespace JALNOTIX.Core.Web.Hosting
 		protected void Initialize()
 		{
 			var kids = _reader.FileNames
-				.Where(f => f.StartsWith(VirtualPath))
+				.Where(f => f == VirtualPath || f.StartsWith(VirtualPath.EndsWith(@"\") ? VirtualPath : VirtualPath + @"\"))
 				.Select(f => GetChild(f));
 
 			_directories = kids
