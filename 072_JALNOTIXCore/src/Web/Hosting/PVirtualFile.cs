@@ -28,7 +28,7 @@ namespace JALNOTIX.Core.Web.Hosting
 		public override Stream Open()
 		{
 			//Put the file contents into an array and return in the response stream
-			var cacheResult = HostingEnvironment.Cache.Get(this.VirtualPath) as byte[];
+			var cacheResult = HostingEnvironment.Cache.Get(MakeCacheKey(this.VirtualPath)) as byte[];
 
 			if (cacheResult == null)
 			{
@@ -39,7 +39,7 @@ namespace JALNOTIX.Core.Web.Hosting
 					var br = new BinaryReader(fileStream);
 					var bytes = br.ReadBytes((int)fileStream.Length);
 
-					HostingEnvironment.Cache.Add(MakeCacheKey(this.VirtualPath), bytes, new CacheDependency(this.VirtualPath), Cache.NoAbsoluteExpiration, new TimeSpan(0, 5, 0), CacheItemPriority.Normal, null);
+					HostingEnvironment.Cache.Add(MakeCacheKey(this.VirtualPath), bytes, null, Cache.NoAbsoluteExpiration, new TimeSpan(0, 5, 0), CacheItemPriority.Normal, null);
 					
 					fileStream.Seek(0, SeekOrigin.Begin);
 
