@@ -36,7 +36,9 @@ namespace JALNOTIX.Core.Web.Hosting {
         }
 
         public static void LoadVirtualWebConfig() {
-            LoadWebConfigFromStream(VirtualPathProvider.OpenFile("/web.config"));
+            using (var s = VirtualPathProvider.OpenFile("/web.config")) {
+                LoadWebConfigFromStream(s);
+            }
         }
 
         /// <summary>
