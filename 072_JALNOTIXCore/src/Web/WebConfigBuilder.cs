@@ -12,7 +12,7 @@ namespace JALNOTIX.Core.Web
 
 		WebConfigBuilder()
 		{
-			_doc = new XDocument(new XElement(XName.Get("Configuration")));
+			_doc = new XDocument(new XElement(XName.Get("configuration")));
 		}
 
 		XElement Section(string path)
