@@ -34,6 +34,7 @@ namespace JALNOTIX.Core.Windows.Forms
 			using (_initialized = new EventWaitHandle(false, EventResetMode.ManualReset))
 			{
 				InitializeComponent();
+				_initialized.Set();
 			}
 			_initialized = null;
 		}
@@ -43,7 +44,18 @@ namespace JALNOTIX.Core.Windows.Forms
 		
 		protected virtual void OnServerStateChanged(HttpServerStateChangedEventArgs e)
 		{
-			if (_initialized != null) _initialized.WaitOne();
+			var initialized = _initialized;
+			if (initialized != null)
+			{
+				try { initialized.WaitOne(); }
+				catch (ObjectDisposedException) { }
+			}
+
+			if (InvokeRequired)
+			{
+				BeginInvoke(new Action(() => OnServerStateChanged(e)));
+				return;
+			}
 
 			switch (e.State)
 			{
