@@ -77,7 +77,7 @@ namespace Calvanex.Splash.Views.Splash
         
         private void __BuildControlTree(ClusterIndexPage __ctrl) {
             // A leading slash without "~" resolves from the site root, not the application root.
-            this.MasterPageFile = "/Views/Shared/Popup.master";
+            this.MasterPageFile = "~/Views/Shared/Popup.master";
             // Culture is set before any template renders, so the I18N resource strings below
             // follow the request culture.
             this.InitializeCulture();
@@ -187,7 +187,7 @@ namespace Calvanex.Splash.Views.Splash
             __output.Write(this.Url.Action("SectionsList", "Splash", new { format = "jsonp-html" }));
             // The 5000 ms warning timer is cleared only when the request succeeds.
             __output.Write("&callback=?',\n                        strUrl = data.Url + action,\n                        wrapper = $('#nodes-menu-wrapper'),\n                        timeout = setTimeout(function () { $.Calvanex.showWarning('");
-            __output.Write(Calvanex.I18N.Calvanex.Splash.NodeHasntRespond);
+            __output.Write(System.Web.HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Splash.NodeHasntRespond));
             // A node's UI locale is adopted only when no user-language cookie exists. The default
             // node's Id is compared with hyphens removed, so "ab-cd" matches "abcd". A blank
             // alternative name falls back to node.Text. linkRedirect drops the node Url's last
