@@ -48,7 +48,7 @@ namespace Calvanex.Core.Update
         protected string BuildIsColumnExistsQuery(string tableName, string columnName)
         {
             return string.Format(
-                "Select like('% {0} %', sql) from sqlite_master where type='table' and name='{1}';",
+                "Select like('% {0} %', ' ' || replace(replace(replace(replace(replace(sql, '(', ' '), ')', ' '), ',', ' '), char(10), ' '), char(13), ' ') || ' ') from sqlite_master where type='table' and name='{1}';",
                 EscapeSqlLiteral(columnName),
                 EscapeSqlLiteral(tableName)
             );
@@ -61,7 +61,14 @@ namespace Calvanex.Core.Update
 
         protected bool IsTableExist(ISession session, string table)
         {
-            var result = session.CreateSQLQuery(String.Format("SELECT name FROM sqlite_master WHERE type='table' AND name='{0}'", EscapeSqlLiteral(table)));
+            var result = _databaseProvider != ModuleDatabaseProvider.PostgreSql
+                ? session.CreateSQLQuery(String.Format("SELECT name FROM sqlite_master WHERE type='table' AND name='{0}'", EscapeSqlLiteral(table)))
+                : session.CreateSQLQuery("SELECT table_name as name FROM information_schema.tables WHERE table_schema = current_schema() AND table_name = :table");
+            if (_databaseProvider == ModuleDatabaseProvider.PostgreSql)
+            {
+                result.SetParameter("table", table);
+            }
+            result.AddScalar("name", NHibernateUtil.String);
 
             var list = result.List<string>();
             return list.Any();
