@@ -120,8 +120,8 @@ namespace Calvanex.UpdatePolicies.From_3_1_0_To_3_2_0
 					using(var reader = cmd.ExecuteReader()) {
 						while(reader.Read()) {
 							var commissioner = new Commissioner() {
-								FullName = (string)reader.GetValue(0),
-								Position = (string)reader.GetValue(1),
+								FullName = reader.GetValue(0) as string,
+								Position = reader.GetValue(1) as string,
 								IsChairman = (bool)reader.GetValue(2),
 								Commission = commission
 							};
