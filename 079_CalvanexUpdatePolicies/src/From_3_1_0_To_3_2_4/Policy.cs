@@ -71,7 +71,7 @@ namespace Calvanex.UpdatePolicies.From_3_1_0_To_3_2_4
 
                     foreach (var param in xel.Elements())
                     {
-                        var value = Convert.ToString(param.Nodes().OfType<XText>().FirstOrDefault());
+                        var value = param.Nodes().OfType<XText>().Select(t => t.Value).FirstOrDefault() ?? string.Empty;
 
                         if(param.Name.LocalName.Equals("port", StringComparison.OrdinalIgnoreCase))
                             nodeInfo.Port = int.Parse(value);
