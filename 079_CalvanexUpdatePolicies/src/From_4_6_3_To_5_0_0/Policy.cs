@@ -58,7 +58,7 @@ namespace Calvanex.UpdatePolicies.From_4_6_3_To_5_0_0
 
             NpgsqlConnectionStringBuilder psqlConnectionString = new NpgsqlConnectionStringBuilder(JALNOTIX.Core.Properties.Settings.Default.PostgreSqlConnectionString);
 
-            string pgconnstring = $"postgresql://{psqlConnectionString.Username}:{psqlConnectionString.Password}@{psqlConnectionString.Host}:{psqlConnectionString.Port}/{psqlConnectionString.Database}";
+            string pgconnstring = $"postgresql://{Uri.EscapeDataString(psqlConnectionString.Username ?? "")}:{Uri.EscapeDataString(psqlConnectionString.Password ?? "")}@{psqlConnectionString.Host}:{psqlConnectionString.Port}/{Uri.EscapeDataString(psqlConnectionString.Database ?? "")}";
 
             MigrateDb(migrationUtilExec, sqlite3exec, calvanexDb, psqlExec, pgconnstring, pgSchema);
 
@@ -127,8 +127,8 @@ namespace Calvanex.UpdatePolicies.From_4_6_3_To_5_0_0
             }
         }
         /// <summary>
-        /// This runs the external tool once per database file. A non-zero exit code is only logged,
-        /// together with the tool's output and error text.
+        /// This runs the external tool once per database file. A non-zero exit code is logged,
+        /// together with the tool's output and error text, and then stops the update.
         /// </summary>
         private void MigrateDb(string migrationUtilPath, string sqlite3Exe, string calvanexDb, string psqlExe, string pgconnstr, string pgSchema)
         {
@@ -154,6 +154,7 @@ namespace Calvanex.UpdatePolicies.From_4_6_3_To_5_0_0
                 Log.ErrorFormat("Failed to execute process {0} with args {1}. Terminating.", migrationUtilPath, loggedArguments);
                 Log.ErrorFormat("Output was: {0}", output);
                 Log.ErrorFormat("Error was: {0}", error);
+                throw new InvalidOperationException($"Migration of {calvanexDb} into schema {pgSchema} failed with exit code {errorCode}.");
             }
         }
 
