@@ -302,7 +302,16 @@ namespace Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5
             // -- Удаляем секцию в configSections, если присутствует
             if (configSections != null)
             {
-                configSections.Remove();
+                // Where JALNOTIX.Core.Properties.Settings is not declared, the declaration is
+                // renamed to it instead, so the settings moved below stay declared.
+                if (xmlDocument.Elements("configuration").Elements("configSections").Descendants("section").Any(os => (string) os.Attribute("name") == jalnotixCorePropertiesSectionName))
+                {
+                    configSections.Remove();
+                }
+                else
+                {
+                    configSections.SetAttributeValue("name", jalnotixCorePropertiesSectionName);
+                }
             }
 
             // -- Переносим секцию Calvanex.Notification.Email.Scheduler.Properties.Settings в JALNOTIX.Core.Properties.Settings, если присутствует
@@ -310,6 +319,12 @@ namespace Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5
             XElement notificationSchedulerSettings = xmlDocument.Elements("configuration").Elements("applicationSettings").Elements(jalnotixCorePropertiesSectionName).FirstOrDefault();
             if (notificationSettings != null)
             {
+                if (notificationSchedulerSettings == null)
+                {
+                    notificationSchedulerSettings = new XElement(jalnotixCorePropertiesSectionName);
+                    notificationSettings.AddBeforeSelf(notificationSchedulerSettings);
+                }
+
                 foreach (XElement section in notificationSettings.Descendants("setting"))
                 {
                     // An XElement that already has a parent is copied when added elsewhere. The
