@@ -35,13 +35,7 @@ namespace Calvanex.UpdatePolicies.From_5_2_3_To_5_2_4
 					var dirName = Path.GetFileName(dir);
 					var newPath = Path.Combine(CalvanexPaths.Default.Nginx, dirName);
 
-					// DirectoryCopy copies files with overwrite false and would throw on an
-					// existing file. The target subfolder is removed first for that reason.
-					if (Directory.Exists(newPath))
-					{
-						Directory.Delete(newPath, true);
-					}
-
+					// DirectoryCopy overwrites existing files and keeps files absent from the source.
 					DirectoryCopy(dir, newPath, true);
 				}
 
@@ -55,8 +49,8 @@ namespace Calvanex.UpdatePolicies.From_5_2_3_To_5_2_4
 		}
 
 		/// <summary>
-		/// Recursive copy. A missing source is ignored, and existing target files make CopyTo
-		/// throw.
+		/// Recursive copy. A missing source is ignored, and existing target files are
+		/// overwritten.
 		/// </summary>
 		private static void DirectoryCopy(string sourceDirName, string destDirName, bool copySubDirs)
 		{
@@ -74,7 +68,7 @@ namespace Calvanex.UpdatePolicies.From_5_2_3_To_5_2_4
 			foreach (FileInfo file in dir.GetFiles())
 			{
 				string temppath = Path.Combine(destDirName, file.Name);
-				file.CopyTo(temppath, false);
+				file.CopyTo(temppath, true);
 			}
 
 			if (!copySubDirs)
