@@ -85,7 +85,12 @@ namespace Calvanex.UpdatePolicies.From_5_2_7_To_5_3_0
 			// enough. Only the first readBytesCount bytes are returned.
 			var buffer = new byte[data.Length];
 
-			int readBytesCount = cryptoStream.Read(buffer, offset: 0, buffer.Length);
+			int readBytesCount = 0;
+			int read;
+			while ((read = cryptoStream.Read(buffer, readBytesCount, buffer.Length - readBytesCount)) > 0)
+			{
+				readBytesCount += read;
+			}
 			return buffer
 				.Take(readBytesCount)
 				.ToArray();
