@@ -150,8 +150,9 @@ namespace Calvanex.UpdatePolicies.From_5_4_1_To_5_4_3
 
                     courses.Update(course);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Log.Warn(ex);
                 }
             }
         }
