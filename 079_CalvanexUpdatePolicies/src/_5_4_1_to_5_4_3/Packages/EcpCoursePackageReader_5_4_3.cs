@@ -29,6 +29,8 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
             _cryptoService = cryptoService;
             _file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read, 0x8000, FileOptions.RandomAccess);
             _reader = new BinaryReader(_file);
+            try
+            {
             var bytes = _reader.ReadBytes(32);
             _isNewFormat = bytes.SequenceEqual(StreamExtensions_5_4_3.NewFormatMark);
             if (_isNewFormat)
@@ -44,6 +46,12 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
             }
             var encryptionFlag = _reader.ReadUInt16();
             _isEncrypted = !(encryptionFlag == _dontEncryptFlag);
+            }
+            catch
+            {
+                _file.Dispose();
+                throw;
+            }
             _coursesCatalogue = new Lazy<PackageDirectory_5_4_3>(() => ReadCatalogue(_coursesCatalogueOffsetLong));
             _ticketsCatalogue = new Lazy<PackageDirectory_5_4_3>(() => ReadCatalogue(_ticketsCatalogueOffsetLong));
         }
