@@ -40,7 +40,7 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
                     length = (int)reader.ReadUInt32();
                 }
 
-                var toRead = Math.Min(length, BlockSize);
+                var toRead = Math.Min(length, bufferSize);
                 int read = 0;
                 while (true)
                 {
@@ -49,8 +49,9 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
                     read += block.Length;
 
                     if (read == length) break;
+                    if (block.Length == 0) throw new EndOfStreamException();
 
-                    toRead = Math.Min(length - read, BlockSize);
+                    toRead = Math.Min(length - read, bufferSize);
                 }
 
                 dest.Flush();
