@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.UI;
@@ -122,11 +123,11 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests
                 // of the items in Distribution. The table hides for 'Tag' just like the
                 // distribution rows above.
                 writer.Write("\n    </span>\n</div>\n<div style=\"margin-top: 6px;\" id=\"materials-distribution\" data-bind=\"\r\n    visible: $data.MaterialCourseType() !== 'Tag',\r\n    table: { paging: false, sorting: false, bodyTemplateEngine: 'DoT'},\r\n    tableColumns: \r\n    [\r\n        { name: 'EntryName', caption: '");
-                writer.Write(Calvanex.I18N.Calvanex.Courses.CourseName);
+                writer.Write(HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Courses.CourseName)));
                 writer.Write("', width: '60%' },\r\n        { name: 'Percent', caption: '");
-                writer.Write(Calvanex.I18N.Calvanex.Courses.QuestionsPercentage);
+                writer.Write(HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Courses.QuestionsPercentage)));
                 writer.Write("', templateId: 'percent-template', width: '25%' },\r\n        { name: 'QuestionsCount', caption: '");
-                writer.Write(Calvanex.I18N.Calvanex.Courses.QuestionsCount);
+                writer.Write(HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Courses.QuestionsCount)));
                 writer.Write("', width: '15%' }\r\n    ],    \r\n    tableData: Distribution\">\n</div>\n");
             }
         }
