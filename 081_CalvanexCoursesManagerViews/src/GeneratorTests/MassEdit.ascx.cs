@@ -86,7 +86,7 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests
                 '");
             writer.Write(PlatformShared.Save);
             // isReady blocks a second post while one is pending. A failed check sets it back to
-            // true before returning, and a response sets it back when it arrives.
+            // true before returning, and the request sets it back when it succeeds or fails.
             writer.Write(@"': function () {
                     if (!isReady)
                         return;
@@ -198,6 +198,8 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests
             writer.Write(TestTemplate.DataChanged);
             writer.Write(@"');
                         }
+                    }).fail(function () {
+                        isReady = true;
                     });
                 },
                 '");
