@@ -16,7 +16,7 @@ namespace SQLiteToPostgre
             try
             {
                 var sqlitePath = Path.Combine(SQLitePostgreVariables.CurrentProcessRunPath, "sqlite3.exe");
-                var sqliteDbPath = @"Calvanex.db2";
+                var sqliteDbPath = Path.GetFullPath(@"Calvanex.db2");
                 var psqlPath = Path.Combine(SQLitePostgreVariables.CurrentProcessRunPath, "psql.exe");
                 var postgreConnectionString = @"postgresql://";
                 var postgreSchemaName = @"Calvanex";
@@ -140,7 +140,7 @@ namespace SQLiteToPostgre
                                     continue;
 
                                 var numbers = SQLitePostgreVariables.BlobDataRegExp.Match(s);
-                                var l = s.Replace(numbers.Value, numbers.Value.Replace(numbers.Groups[1].Value, "decode(") + ",'hex')").Replace("\"table\"", "\"" + postgreSchemaName + "\"." + tables[fileName].PgTableName, StringComparison.OrdinalIgnoreCase);
+                                var l = (numbers.Success ? s.Replace(numbers.Value, numbers.Value.Replace(numbers.Groups[1].Value, "decode(") + ",'hex')") : s).Replace("\"table\"", "\"" + postgreSchemaName + "\"." + tables[fileName].PgTableName, StringComparison.OrdinalIgnoreCase);
                                 sb.AppendLine(l);
 
                                 if (SQLitePostgreVariables.DefaultBulkSize == ++iter)
@@ -186,6 +186,7 @@ namespace SQLiteToPostgre
             var psqlOutputFile = Path.Combine(csvMigrationDumpPath, "psql_merge_output.log");
             var psqlInputfile = Path.Combine(csvMigrationDumpPath, "psql_merge_error.log");
             var streamError = new StreamWriter(psqlInputfile, true);
+            var exitCode = 0;
 
             using (var p = new Process())
             {
@@ -203,10 +204,14 @@ namespace SQLiteToPostgre
                 p.Start();
                 p.BeginErrorReadLine();
                 p.WaitForExit();
+                exitCode = p.ExitCode;
                 p.Close();
             }
 
             streamError?.Close();
+
+            if (exitCode != 0)
+                throw new InvalidOperationException($"psql exited with code {exitCode}");
         }
 
         private static async Task ExecuteSqliteCmd(string sqlitePath, string sqliteAgrs, string sqliteInput, string resultFilePath)
@@ -214,9 +219,8 @@ namespace SQLiteToPostgre
             resultFilePath = Path.GetFullPath(resultFilePath);
 
             var sqliteErrorFileLog = Path.Combine(Path.GetDirectoryName(resultFilePath), $"sqlite_error.log");
-            var streamResult = new StreamWriter(resultFilePath);
-            var streamError = new StreamWriter(sqliteErrorFileLog, true);
-
+            using (var streamResult = new StreamWriter(resultFilePath))
+            using (var streamError = new StreamWriter(sqliteErrorFileLog, true))
             using (var p = new Process())
             {
                 p.StartInfo.FileName = sqlitePath;
@@ -254,9 +258,6 @@ namespace SQLiteToPostgre
                 p.WaitForExit();
                 p.Close();
             }
-
-            streamResult?.Close();
-            streamError?.Close();
         }
 
         private static async Task<Dictionary<string, TableInfo>> DumpSQLiteDbAndGetTablesInfo(string sqliteExePath, string sqliteDbPath, string csvDumpPath)
@@ -284,7 +285,7 @@ namespace SQLiteToPostgre
                         throw new NullReferenceException(nameof(tableName));
                     }
 
-                    if (tableNames.ContainsKey(tableName))
+                    if (tableNames.ContainsKey(FixCalvanexDbTableName(tableName)))
                     {
                         throw new InvalidDataException(nameof(tableName));
                     }
