@@ -48,9 +48,9 @@ namespace Calvanex.Normative.Views.NormativeInfo
             {
                 string[] dependencies;
                 dependencies = new string[2];
-                // The master path is site-rooted while the page path is app-relative. Both must
+                // The master path and the page path are both app-relative. Both must
                 // stay in step with MasterPageFile below.
-                dependencies[0] = "/Views/Shared/Normative.master";
+                dependencies[0] = "~/Views/Shared/Normative.master";
                 dependencies[1] = "~/Views/NormativeInfo/Index.aspx";
                 global::Calvanex.Normative.Views.NormativeInfo.IndexPage.@__fileDependencies = this.GetWrappedFileDependencies(dependencies);
                 global::Calvanex.Normative.Views.NormativeInfo.IndexPage.@__initialized = true;
@@ -90,7 +90,7 @@ namespace Calvanex.Normative.Views.NormativeInfo
         {
             // The two content template names must match ContentPlaceHolder IDs in
             // Normative.master. A name that matches nothing is not rendered.
-            this.MasterPageFile = "/Views/Shared/Normative.master";
+            this.MasterPageFile = "~/Views/Shared/Normative.master";
             this.InitializeCulture();
             this.AddContentTemplate("Calvanex_Normative_Js", new global::System.Web.UI.CompiledTemplateBuilder(new global::System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_10)));
             global::System.Web.UI.IParserAccessor @__parser = ((global::System.Web.UI.IParserAccessor)(@__ctrl));
