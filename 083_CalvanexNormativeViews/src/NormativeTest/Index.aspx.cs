@@ -105,7 +105,7 @@ namespace Calvanex.Normative.Views.NormativeTest
             // .percentage field passes validation.
             output.Write("', { id: self.Id() }, function (data) {\n                    if (data && data.status === 'competitionIsStarted')\n                        $.Calvanex.showNewError(data.message);\n                    else\n                        $('#tests-table').data('viewModel').reload();\n                });\n\t\t\t}\n            $.Calvanex.showConfirmDialog('modalDeleteTestConfirm', action);\n        }\n\n\t\t$(function() {\n\t\t\t$('#edit-dialog').on('beforeSubmit', function() {\n\t\t\t\tvar textBoxes = $(this).find('.percentage');\n\t\t\t\tvar isValid = isValidPecentageFields(textBoxes);\n\t\t\t\tvar message = !isValid ? '");
             output.Write(NormativeTestStrings.InvalidPercentage);
-            output.Write("' : '';\n\t\t\t\t$('#percentage-validation').text(message);\n\t\t\t\ttextBoxes.off('.editDialog').on('change.editDialog', function() { $(self).triggerHandler('beforeSubmit'); });\n\t\t\t\treturn isValid;\n\t\t\t});\n\t\t});\t\n    </script>\n");
+            output.Write("' : '';\n\t\t\t\t$('#percentage-validation').text(message);\n\t\t\t\ttextBoxes.off('.editDialog').on('change.editDialog', function() { $('#edit-dialog').triggerHandler('beforeSubmit'); });\n\t\t\t\treturn isValid;\n\t\t\t});\n\t\t});\t\n    </script>\n");
         }
 
         private List<TableAction> CreateTableActions()
