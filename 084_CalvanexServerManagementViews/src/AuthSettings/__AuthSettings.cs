@@ -321,6 +321,7 @@ namespace Calvanex.ServerManagement.Views.AuthSettings {
                         l.element.val("""");
                     }
                     else {
+                        this.searchData.LoginName(l.textBox.val().trim());
                         for (var i = 0; i < l.dropDown[0].childElementCount; i++) {
                             if ((l.textBox.val().trim() === l.dropDown[0].children[i].textContent.trim())) {
                                 var listElementLabel = $(l.dropDown[0].children[i]).data()['uiAutocompleteItem'].label;
@@ -362,6 +363,7 @@ namespace Calvanex.ServerManagement.Views.AuthSettings {
                         a.element.val("""");
                     }
                     else {
+                        this.searchData.AccessLevelName(a.textBox.val().trim());
                         for (var i = 0; i < a.dropDown[0].childElementCount; i++) {
                             if ((a.textBox.val().trim() === a.dropDown[0].children[i].textContent.trim())) {
                                 var listElementLabel = $(a.dropDown[0].children[i]).data()['uiAutocompleteItem'].label;
