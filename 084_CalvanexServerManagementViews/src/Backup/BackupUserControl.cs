@@ -57,7 +57,7 @@ namespace Calvanex.ServerManagement.Views.Backup
              // The form closes at the end of this block, so the buttons written after it sit
              // outside it and submit nothing themselves. Saving goes through the saveSettings
              // script, which posts the fields one by one.
-             using (Html.BeginForm("SaveSettings", "Backup", FormMethod.Post, new { @class="backup-edit-form", autocomplete="off"})) {
+             using (Html.BeginForm("SaveSettings", "Backup", FormMethod.Post, new { @class="backup-edit-form", id="backup-edit-form", autocomplete="off"})) {
 
                 __output.Write("<table class=\"form-table\">\n    <tr class=\"first\">\n        <th>");
                 __output.Write(Html.LabelFor(m => m.IsBackup));
