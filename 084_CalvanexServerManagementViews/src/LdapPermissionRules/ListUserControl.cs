@@ -140,7 +140,7 @@ namespace Calvanex.ServerManagement.Views.LdapPermissionRules {
                     {
                         Disabled = !Model.CanManageLdapPermissions,
                         Text = Calvanex.I18N.Calvanex.ServerManagement.Add,
-                        New = new { Id = 0, RoleId = String.Empty, RoleName = String.Empty, NodeName = String.Empty, ExcludedPermissions = new String[0], AccessLevelId = 1, Description = String.Empty }
+                        New = new { Id = 0, RoleId = String.Empty, RoleName = String.Empty, NodeId = String.Empty, NodeName = String.Empty, LdapGroupDN = String.Empty, ExcludedPermissions = new String[0], AccessLevelId = 1, Description = String.Empty }
                     }, Columns = new Calvanex.UI.Helpers.ColumnOptions[] 
                 {
                     new Calvanex.UI.Helpers.ColumnOptions("RoleName", Calvanex.I18N.Domain.LdapPermissionRule.Role, null, true),
