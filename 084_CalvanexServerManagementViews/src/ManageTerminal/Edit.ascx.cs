@@ -245,11 +245,12 @@ namespace Calvanex.ServerManagement.Views.ManageTerminal
 
     $(""#AllowLoginFromMobile"").on('change', function () {
         setRadioButtonByAllowLoginFromMobile();
-        generatePin();
+        if ($(""#Pin"").val() == """")
+            generatePin();
     });
 
     $(""input[name='IsRemote']"").on('change', function () {
-        if ($('#IsRemote').attr('checked') != 'checked') 
+        if (!$('#IsRemote').prop('checked')) 
             $('#briefing-arrow').removeClass('icon-arrow-up').addClass('icon-arrow-down');
         else
             $('#briefing-arrow').removeClass('icon-arrow-down').addClass('icon-arrow-up');
@@ -312,7 +313,7 @@ namespace Calvanex.ServerManagement.Views.ManageTerminal
                 });
 
                 if (terminalName) {
-                    $(""#print-terminal-name"").html('");
+                    $(""#print-terminal-name"").text('");
             writer.Write(ManageTerminalResources.Terminal);
             writer.Write(@"' + ' ' + terminalName);
                 } else {
