@@ -1072,7 +1072,7 @@ namespace Calvanex.ServerManagement.Views.ModeRegistrations
                     "           ");
             
             #line 293 "..\..\Views\ModeRegistrations\ModeRegistrationForm.ascx"
-                       @__output.Write(Calvanex.I18N.Domain.Config.DetermineGroupsByExamPeriod);
+                       @__output.Write(Calvanex.I18N.Domain.Config.DetermineStudyFlowsByExamPeriod);
 
             #line default
             #line hidden

@@ -45,6 +45,12 @@ namespace Calvanex.I18N.Domain {
             }
         }
         
+        public static string DetermineStudyFlowsByExamPeriod {
+            get {
+                return ResourceManager.GetString("DetermineStudyFlowsByExamPeriod", resourceCulture);
+            }
+        }
+        
         public static string AppliesLmsCssToWholeSystem {
             get {
                 return ResourceManager.GetString("AppliesLmsCssToWholeSystem", resourceCulture);
