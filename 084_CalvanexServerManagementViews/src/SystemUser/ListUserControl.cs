@@ -216,8 +216,8 @@ namespace Calvanex.ServerManagement.Views.SystemUser
                     "s;\r\n            options.messages[\'requiredifbool\'] = options.message;\r\n        }\r" +
                     "\n    );\r\n    $.validator.addMethod(\'requiredifbool\', function (value, elem" +
                     "ent, params) {\r\n        var checked = $(\'input:hidden[name=\' + params.boolProp" +
-                    "erty + \']:checked\').length > 0;\r\n        if (!checked && value && value.length ==" +
-                    " 0)\r\n            return false;\r\n\r\n        return true;\r\n    }, \'\');\r\n\r\n    v" +
+                    "erty + \']:checked\').length > 0;\r\n        if (!checked && (!value || value.length ==" +
+                    " 0))\r\n            return false;\r\n\r\n        return true;\r\n    }, \'\');\r\n\r\n    v" +
                     "ar viewModel = {\r\n        roles: ko.observable(\'\'),\r\n        isBlocked: ko.ob" +
                     "servable(false)\r\n    }\r\n\r\n    function onOpen(ev) {\r\n        var itemModel = $" +
                     "(\'#system-user-edit-dialog\').data(\'itemModel\');\r\n\r\n        if (itemModel.hasOwn" +
@@ -226,7 +226,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser
                     "x.val(accessLevelName);\r\n        }\r\n\r\n        viewModel.roles(\'\');\r\n\r\n        if" +
                     " (itemModel.rolesString != \'\')\r\n            viewModel.roles(itemModel.rolesStrin" +
                     "g);\r\n        else if (itemModel.hiddenRoles != \'\')\r\n            viewModel.rol" +
-                    "es(itemModel.hiddenRoles);\r\n\r\n        $(\'#IsBlocked\').on(\'click\', { itemModel: i" +
+                    "es(itemModel.hiddenRoles);\r\n\r\n        $(\'#IsBlocked\').off(\'click.sysUser\').on(\'click.sysUser\', { itemModel: i" +
                     "temModel }, function (e) {\r\n            $(\'#roles-selector\').data().uiMultiselect.c" +
                     "lear();\r\n            var isBlocked = e.data.itemModel.IsBlocked();\r\n            vi" +
                     "ewModel.isBlocked(isBlocked);\r\n\r\n            if (isBlocked) {\r\n                var rol" +
@@ -262,11 +262,11 @@ namespace Calvanex.ServerManagement.Views.SystemUser
                     "nRoles);\r\n                            });\r\n                        }\r\n             " +
                     "       }\r\n                    else\r\n                        showRoles(viewModel.r" +
                     "oles());\r\n                }\r\n                else \r\n                    showRoles(hi" +
-                    "ddenRoles());\r\n            }\r\n        });\r\n\r\n        $(\'#roles-selector\').on(\'multi" +
-                    "select-selected\', function (e, v) {\r\n            if (!viewModel.isBlocked) {\r\n    " +
+                    "ddenRoles());\r\n            }\r\n        });\r\n\r\n        $(\'#roles-selector\').off(\'multiselect-selected.sysUser\').on(\'multi" +
+                    "select-selected.sysUser\', function (e, v) {\r\n            if (!viewModel.isBlocked) {\r\n    " +
                     "            var roles = $(\'#roles-selector\').data().uiMultiselect.getAllSelected" +
                     "ElementsAsPlainTextWithSeporators();\r\n                viewModel.roles(roles);\r\n   " +
-                    "         }\r\n        });\r\n\r\n        $(\'#roles-selector\').on(\'change\', function (e" +
+                    "         }\r\n        });\r\n\r\n        $(\'#roles-selector\').off(\'change.sysUser\').on(\'change.sysUser\', function (e" +
                     ", v) {\r\n            var roles = $(\'#roles-selector\').data().uiMultiselect.getAllSe" +
                     "lectedElementsAsPlainTextWithSeporators();\r\n            if (roles.indexOf(\"");
 #line default
