@@ -101,7 +101,8 @@ namespace Calvanex.ServerManagement.Views.SystemUser
                     "Model.selectedIds);\r\n                viewModel.selectedAccountsCount(sysUsrMass" +
                     "EditPageModel.selectedIds.length);\r\n                initMassEditControls();\r\n    " +
                     "        }\r\n\r\n            if (isFirstOpen !== true) {\r\n                viewModel.s" +
-                    "electedAccountsCount(sysUsrMassEditPageModel.selectedIds.length);\r\n            }" +
+                    "electedAccountsCount(sysUsrMassEditPageModel.selectedIds.length);\r\n" +
+                    "                viewModel.selectedSystemUsersIds(sysUsrMassEditPageModel.selectedIds);\r\n            }" +
                     "\r\n\r\n            dialog.olimpdialog(\'open\');\r\n            isFirstOpen = false;\r\n     " +
                     "   }\r\n\r\n        function initMassEditControls() {\r\n            var dataRoles = $" +
                     ".map($(\'#mass-edit-account-roles\').children(), function (o) {\r\n                var" +
