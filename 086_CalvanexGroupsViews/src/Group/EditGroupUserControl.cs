@@ -191,7 +191,7 @@ namespace Calvanex.Groups.Views.Group
                 @__output.Write("</div>\n            ");
                 
                 #line 46 "..\..\Views\Group\EditGroup.ascx"
-       @__output.Write(Html.DropDownListFor(m => m.ExamSettingsId, Model.AllExamSettings, new { value = "value: ExamSettingsId" })); 
+       @__output.Write(Html.DropDownListFor(m => m.ExamSettingsId, Model.AllExamSettings, new { data_bind = "value: ExamSettingsId" })); 
                 
                 #line default
                 #line hidden
