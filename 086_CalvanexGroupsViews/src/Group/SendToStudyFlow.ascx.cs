@@ -25,7 +25,7 @@ namespace Calvanex.Groups.Views.Group
 
         private void RenderForm(HtmlTextWriter writer, Control container)
         {
-            using (Html.BeginForm("SyncFromLdap", "Group", FormMethod.Post, new { id = "send-to-study-flow-dialog", autocomplete = "off" }))
+            using (Html.BeginForm("SendToStudyFlow", "Group", FormMethod.Post, new { id = "send-to-study-flow-dialog", autocomplete = "off" }))
             {
                 writer.Write("<div id=\"send-to-study-flow-form\">\n        <div id=\"send-to-study-flow-block\">\n");
                 writer.Write("            <table class=\"form-table\">\n            <tr>\n                <th>");
