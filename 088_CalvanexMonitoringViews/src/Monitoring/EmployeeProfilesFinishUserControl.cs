@@ -115,7 +115,7 @@ namespace Calvanex.Monitoring.Views.Monitoring {
             if (parseProfileDate(date)) {
                 $('#profiles-finish-datetime').datepicker('setDate', date);
 
-                if ($('#profiles-finish-datetime').val() === date)
+                if ($.datepicker.formatDate('dd.mm.yy', $('#profiles-finish-datetime').datepicker('getDate')) === date)
                     datetimeProfilesErrorHide();
                 else ");
             // onClose clears only the file and the protocol number. The date and the result carry
@@ -197,6 +197,12 @@ namespace Calvanex.Monitoring.Views.Monitoring {
             __output.Write(@"');
                         }
                     }).fail(function (r) {
+                        $(btnSave).removeClass('calvanex-button-disabled');
+                        $(btnSave).removeClass('calvanex-button-hover');
+                        $(btnSave).attr(""disabled"", false);
+                        $(btnClose).removeClass('calvanex-button-disabled');
+                        $(btnClose).attr(""disabled"", false);
+                        $(titleBarCloseButton).show();
                         $.Calvanex.showError(r.responseText);
                     });
                 },
