@@ -114,8 +114,8 @@ namespace Calvanex.Monitoring.Views.Monitoring {
             __output.Write(Calvanex.I18N.Calvanex.Monitoring.ChooseShiftDate);
             __output.Write("\',\r\n            buttons: {\r\n                \'");
             __output.Write(Calvanex.I18N.PlatformShared.Save);
-            // Buttons are locked as in the finish dialog, and they are unlocked only in the
-            // success callback. The body is "ShiftDate=<date>&" followed by the prepared objects
+            // Buttons are locked as in the finish dialog, and they are unlocked when the post
+            // succeeds or fails. The body is "ShiftDate=<date>&" followed by the prepared objects
             // pairs, so the repeated key binds to the objects collection.
             __output.Write(@"': function () {
                     var dialog = $('#profile-shift-dialog').data('ui-olimpdialog');
@@ -142,6 +142,12 @@ namespace Calvanex.Monitoring.Views.Monitoring {
                             $.Calvanex.showSuccess('");
             __output.Write(Calvanex.I18N.Calvanex.Monitoring.DataChanged);
             __output.Write(@"');
+                        }).fail(function () {
+                            $(btnSave).removeClass('calvanex-button-disabled');
+                            $(btnSave).attr(""disabled"", false);
+                            $(btnClose).removeClass('calvanex-button-disabled');
+                            $(btnClose).attr(""disabled"", false);
+                            $(titleBarCloseButton).show();
                         });
                 },
                 '");
