@@ -303,7 +303,7 @@ namespace Calvanex.Monitoring.Views.Monitoring
             __output.Write("');\n" +
 "                    $('#result').text('');\n" +
 "                    QrCodeData = [];\n" +
-"                    $.Calvanex.showError(response.Message);\n" +
+"                    $.Calvanex.showError(response.message);\n" +
 "                }\n" +
 "            }\n" +
 "        });\n" +
