@@ -72,10 +72,10 @@ namespace Calvanex.Monitoring.Views.Monitoring
                         }
                     });
                 },
-                ");
+                '");
             // The Close button resets the same fields as onClose before closing the dialog.
             writer.Write(Calvanex.I18N.Calvanex.Monitoring.Close);
-            writer.Write(@": function() {
+            writer.Write(@"': function() {
                     $('#mass-edit-studyflow-ids').val('');
 
                     $('#mass-edit-studyflow-ids').parent().find('.ui-autocomplete-input').val('');
