@@ -316,7 +316,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
             #line hidden
             __output.Write("\n                            </div>\n                        </td>\n                    </tr>\n" +
                     "                    <tr class=\"last\">\n                        <td colspan=\"2\">\n" +
-                    "                            <button type=\"button\" onclick =\"submitForm(this.form);this.form.submit();\">");
+                    "                            <button type=\"button\" onclick =\"submitForm(this.form);\">");
 
             
             #line default
@@ -856,7 +856,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
            new global::Calvanex.UI.Helpers.ColumnOptions("IsPassed", Calvanex.I18N.Calvanex.Report.Result, null, true)
                      };
                      if (!this.@Model.@ShowExamArea)
-                         columns = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Where(columns, c => c != columns[2]));
+                         columns = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Where(columns, c => c != columns[3]));
 
             
             #line default
@@ -1341,7 +1341,7 @@ namespace Calvanex.Monitoring.Views.ProfileArchive {
             
             #line default
             #line hidden
-            __output.Write("\n            $(\'#proctoringStatus-options\').combobox();\n            ");
+            __output.Write("\n            $(\'.proctoringStatus-options\').combobox();\n            ");
 
             
             #line default
