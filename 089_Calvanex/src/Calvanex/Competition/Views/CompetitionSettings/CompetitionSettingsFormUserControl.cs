@@ -234,7 +234,7 @@ namespace Calvanex.Competition.Views.CompetitionSettings {
             __output.Write(Url.Action("ClearData"));
             // The polling limit is Config.Time in minutes converted to milliseconds. For example,
             // a time of 15 gives 15 * 60 * 1000 = 900000 ms of polling at the 5000 ms interval.
-            __output.Write("\", function (res) {\n                        if (res && res.message != \"\") {\n                            $.Calvanex.showSuccess(res.message);\n                        }\n                    });\n                }\n            },\n            getStatusCompition: function () {\n                var self = this;\n                var maxPollingDuration = self.time() * 60 * 1000;\n                $.Calvanex.pollingEvent(function () {\n                    $.get(\"");
+            __output.Write("\", function (res) {\n                        if (res && res.message) {\n                            $.Calvanex.showSuccess(res.message);\n                        }\n                    });\n                }\n            },\n            getStatusCompition: function () {\n                var self = this;\n                var maxPollingDuration = self.time() * 60 * 1000;\n                $.Calvanex.pollingEvent(function () {\n                    $.get(\"");
             __output.Write(Url.Action("GetStatus"));
             // Once GetStatus reports inactive, polling is cancelled by its token and the inputs
             // are re-enabled. acceptChanges is called so that the reset to inactive does not count
