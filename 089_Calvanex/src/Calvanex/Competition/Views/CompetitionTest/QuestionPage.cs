@@ -151,11 +151,11 @@ namespace Calvanex.Competition.Views.CompetitionTest
                     "\n                    answers: answerRequest.ids,\n                    contents: answe" +
                     "rRequest.contents,\n                    type: answerRequest.type\n                });" +
                     "\n\n                makePostRequestToAnswerMethod(request, questionPlayer, response" +
-                    ", answerRequest);\n                $(\'.answer-button\').prop(\'disabled\', false);\n  " +
+                    ", answerRequest).always(function () {\n                    $(\'.answer-button\').prop(\'disabled\', false);\n                });\n  " +
                     "          };\n\n            questionPlayer.onStop = questionPlayer.onFinish = onFin" +
                     "ish;\n\n            setHeight();\n        });\n\n        function makePostRequestTo" +
                     "AnswerMethod(request, questionPlayer, response, answerRequest) {\n                " +
-                    "$.post(\'");
+                    "return $.post(\'");
             
         #line default
         #line hidden
