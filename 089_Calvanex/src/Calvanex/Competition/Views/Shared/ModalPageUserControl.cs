@@ -55,13 +55,13 @@ namespace Calvanex.Competition.Views.Shared {
                     "a.lastAnsweredTableName) {\n            var str = \'");
             
             // The localized text is written inside a single-quoted script literal.
-            __output.Write(Calvanex.I18N.Calvanex.Competition.HasAnswered);
+            __output.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Competition.HasAnswered));
             
             __output.Write("\';\n            message = str.replace(\'{0}\', data.lastAnsweredTableName);\n        }" +
                     " else {\n            message = \'");
             
             // Used when no lastAnsweredTableName is given, including an empty string.
-            __output.Write(Calvanex.I18N.Calvanex.Competition.ExpectTheNextQuestion);
+            __output.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.Competition.ExpectTheNextQuestion));
             
             // .LockOn covers the whole viewport at z-index 10000 so it sits above the question
             // panel. FreezeWithMessage turns a missing message into an empty one before locking.
