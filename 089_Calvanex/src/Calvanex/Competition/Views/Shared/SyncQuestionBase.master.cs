@@ -198,7 +198,7 @@ namespace Calvanex.Competition.Views.Shared
             }
             // The player script is loaded in both modes.
             Platform.RenderExtensions("/calvanex/angular-questions-player/js");
-            output.Write("</div>\n");
+            output.Write(Model.IsTraining ? "\n" : "</div>\n");
         }
 
         private void BuildBodyContent(Control container)
