@@ -55,9 +55,9 @@ namespace Calvanex.Cabinet.Views.Cabinet
             if (System.Linq.Enumerable.Any(base.Model.Items))
             {
                 Calvanex.Briefing.UI.ButtonsListExtensions.ButtonsList(base.Html, base.Model.Items, (i) => base.Url.Action("Index", "ShowInstruction", new {
-                                                                                                                       sessionID = string.Empty,
-                                                                                                                       instructionID = i.Id,
-                                                                                                                       positionInParticipants = base.Model.SessionId
+                                                                                                                       area = "",
+                                                                                                                       id = i.Id,
+                                                                                                                       sessionId = base.Model.SessionId
                                                                                                                    }), global::Calvanex.Briefing.UI.ButtonListType.Green, new System.Collections.Generic.Dictionary<string, object> {
                                        { "id", "instructions-list" },
                                        { "data-items-per-page", 4 },
