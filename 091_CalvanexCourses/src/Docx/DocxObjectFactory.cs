@@ -58,7 +58,7 @@ namespace Calvanex.Courses.Docx
 
                 double size;
                 if (!double.TryParse(tokens[1].Substring(0, tokens[1].Length - 2),
-                    System.Globalization.NumberStyles.AllowDecimalPoint, null, out size))
+                    System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out size))
                     continue;
 
                 if (isWidthProp)
@@ -144,7 +144,10 @@ namespace Calvanex.Courses.Docx
                 colspan = cell.TableCellProperties.GridSpan.Val.Value;
             }
 
-            int width = int.Parse(cell.TableCellProperties.TableCellWidth.Width.Value) / 20; //twips to points
+            int width = 0;
+            var cellWidth = cell.TableCellProperties.TableCellWidth;
+            if (cellWidth != null && cellWidth.Width != null && int.TryParse(cellWidth.Width.Value, out width))
+                width /= 20; //twips to points
             DocxTableCellVerticalAlign valign = TableCellHelper.GetVerticalAlign(cell.TableCellProperties.TableCellVerticalAlignment);
 
             return new DocxTableCell(border, valign, colspan, width, paragraphs);
@@ -190,8 +193,15 @@ namespace Calvanex.Courses.Docx
         public DocxHyperlink CreateHyperlink(DocumentFormat.OpenXml.Wordprocessing.Hyperlink hl)
         {
             IEnumerator<OpenXmlElement> oeEnumerator = hl.Elements().GetEnumerator();
-            var runs = hl.Elements<Run>().Where(r => !RunHelper.IsInvisible(r))
-                .SelectMany(r => CreateRuns(r, oeEnumerator)).ToList();
+            var runs = new List<IDocxElement>();
+            while (oeEnumerator.MoveNext())
+            {
+                var run = oeEnumerator.Current as Run;
+                if (run != null && !RunHelper.IsInvisible(run))
+                {
+                    runs.AddRange(CreateRuns(run, oeEnumerator));
+                }
+            }
 
             var rel = _mainDocumentPart.HyperlinkRelationships
                 .FirstOrDefault(r => r.Id.Equals(hl.Id));
