@@ -21,12 +21,21 @@ namespace Calvanex.Courses
 		{
 			_reader = reader;
 
-			var structurePartition = reader.OpenPartition(PackagePartitionType.Course);
-			var timeStampFile = structurePartition.GetFile("/.timeStamp");
-			if (timeStampFile != null)
-				TimeStamp = timeStampFile.AsObject<DateTime>();
+			try
+			{
+				var structurePartition = reader.OpenPartition(PackagePartitionType.Course);
+				var timeStampFile = structurePartition.GetFile("/.timeStamp");
+				if (timeStampFile != null)
+					TimeStamp = timeStampFile.AsObject<DateTime>();
 
-			_catalogue = structurePartition.GetFile("/.catalogue").AsObject<CatalogueStub>();
+				_catalogue = structurePartition.GetFile("/.catalogue").AsObject<CatalogueStub>();
+			}
+			catch
+			{
+				if (reader != null)
+					reader.Dispose();
+				throw;
+			}
 		}
 
 		#endregion
