@@ -369,9 +369,10 @@ namespace Calvanex.Courses
                     k => facade.Topics.GetById(k.Key).Questions.ToList() as IEnumerable<CourseQuestion>,
                     v => v.Value);
             }
+            ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> clc = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
+            if (clc == null) throw new ArgumentException("generator must generate course tickets", "generator");
             using (ICoursePackageWriter writer = CreateWriter(path, false))
             {
-                ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> clc = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
 
 
                 writer.WriteObject(PackagePartitionType.Tickets, "/.info", clc.GetInfo());
