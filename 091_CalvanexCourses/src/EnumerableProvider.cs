@@ -20,7 +20,13 @@ namespace Calvanex.Courses
 
         public virtual T GetAtIndex(int index)
         {
-            return _source.ElementAtOrDefault(index);
+            var source = _source;
+            if (_randSeed != null)
+            {
+                var rand = new Random(_randSeed.Value);
+                source = source.OrderBy(s => rand.Next());
+            }
+            return source.ElementAtOrDefault(index);
         }
 
         public ICourseMemberProvider<T> Randomize(int seed)
