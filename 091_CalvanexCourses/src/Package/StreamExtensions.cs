@@ -60,7 +60,7 @@ namespace Calvanex.Courses.Package
                 if (withLengthPrefix) length = (int)reader.ReadUInt32();
 
                 //read file data
-                int currentBlockSize = Math.Min(length, BlockSize);
+                int currentBlockSize = Math.Min(length, bufferSize);
                 int bytesRead = 0;
                 while (true)
                 {
@@ -68,10 +68,10 @@ namespace Calvanex.Courses.Package
                     dest.Write(data, 0, data.Length);
 
                     bytesRead += data.Length;
-                    if (bytesRead == length)
+                    if (bytesRead == length || data.Length == 0)
                         break;
 
-                    currentBlockSize = Math.Min(length - bytesRead, BlockSize);
+                    currentBlockSize = Math.Min(length - bytesRead, bufferSize);
                 }
 
                 dest.Flush();
