@@ -43,8 +43,8 @@ namespace Calvanex.Courses.Scorm {
 						response.OutputStream.Write(buffer, 0, read);
 					response.OutputStream.Flush();
 				}
-			} catch (Exception) {
-				throw new HttpException(403, "Forbidden.");
+			} catch (Exception ex) {
+				throw new HttpException(403, "Forbidden.", ex);
 			}
 		}
 
