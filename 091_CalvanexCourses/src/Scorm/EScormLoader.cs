@@ -38,19 +38,22 @@ namespace Calvanex.Courses.Scorm {
 				path = Path.Combine(_scormsDirectory, path);
 			if (!path.EndsWith(".escorm"))
 				path += ".escorm";
-			IScormFacade result = null;
-			if (_cache.TryGetValue(path, out result)) return result;
-			if (!File.Exists(path)) return null;
-			var reader = new EcpCoursePackageReader(path, _cryptoService);
-			try {
-				result = new EScormFacade(reader);
-			} catch (Exception e) {
-				CalvanexApplication.Logger.DebugFormat("Scorm is failed to load: {0};\n{1}", path, e);
-				if (result != null) result.Dispose();
-				return null;
+			lock (_cache) {
+				IScormFacade result = null;
+				if (_cache.TryGetValue(path, out result)) return result;
+				if (!File.Exists(path)) return null;
+				var reader = new EcpCoursePackageReader(path, _cryptoService);
+				try {
+					result = new EScormFacade(reader);
+				} catch (Exception e) {
+					CalvanexApplication.Logger.DebugFormat("Scorm is failed to load: {0};\n{1}", path, e);
+					if (result != null) result.Dispose();
+					else reader.Dispose();
+					return null;
+				}
+				_cache[path] = result;
+				return result;
 			}
-			_cache[path] = result;
-			return result;
 		}
 	}
 }
