@@ -76,6 +76,7 @@ namespace Calvanex.Courses.Tickets
 
             var queues = new CycledQueue<CycledQueue<TRepresentor>>(
                 topics
+                .Where(t => t.Questions.Any())
                 .Select(t => new CycledQueue<TRepresentor>(t.Questions))
                 .ToList()
             );
@@ -167,7 +168,7 @@ namespace Calvanex.Courses.Tickets
 
         IEnumerable<object> ITicketGenerator.GenerateTickets(IDictionary<IEnumerable<object>, double> distribution)
         {
-            return GenerateTickets((IDictionary<IEnumerable<TRepresentor>, double>)distribution);
+            return GenerateTickets(distribution.ToDictionary(k => k.Key.Cast<TRepresentor>(), v => v.Value));
         }
         #endregion
     }
