@@ -25,9 +25,13 @@ namespace Calvanex.Courses.Xml
             if (index == -1)
                 return false;
 
+            int parsed;
+            if (!int.TryParse(value.Substring(index + 1), out parsed))
+                return false;
+
             separator = value[index].ToString();
             code = value.Substring(0, index);
-            version = int.Parse(value.Substring(index + 1));
+            version = parsed;
 
             return true;
         }
