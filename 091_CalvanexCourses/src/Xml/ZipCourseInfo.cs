@@ -50,7 +50,7 @@ namespace Calvanex.Courses.Xml
     }
 
     public override IScormSourcesInfo GetScormInfo(string code) {
-      var prefix = string.Join("/", new string[] { _folderName, "scorms", code });
+      var prefix = string.Join("/", new string[] { _folderName, "scorms", code }) + "/";
       if (!_zipFile.Cast<ZipEntry>().Any(e => e.Name.StartsWith(prefix))) return null;
       return new ZipScormInfo(code, prefix, _zipFile);
     }
