@@ -117,16 +117,16 @@ namespace Calvanex.Domain.LearningCenter
 
                 AssignProfiles(assignedProfiles, assignProfiles4Employees);
 
-                // Built before the upload and before the lock, from profile results as they stand
-                // at that moment.
-                ICollection<MonitoringFinishProfile> forceFinishedProfiles = MakeFinishProfiles(assignedProfiles);
-
                 // The lock is static, so every instance in the process runs login generation,
                 // upload, the read of existing links, insertion and commit one call at a time.
                 // Because the read and the commit sit inside it, a concurrent call cannot insert
                 // links between this call's read and its commit.
                 lock (_lock)
                 {
+                    // Built inside the lock and before the upload, from profile results as they
+                    // stand at that moment.
+                    ICollection<MonitoringFinishProfile> forceFinishedProfiles = MakeFinishProfiles(assignedProfiles);
+
                     _loginGenerator.Generate(employees.ToArray());
                     result = _employeeBulkRepository.UploadAsStudyFlow(employees, false);
 
@@ -156,6 +156,9 @@ namespace Calvanex.Domain.LearningCenter
                                     : new List<EmployeeProfile>(),
                                 EmployeeProfile.EmployeeIdProfileIdComparer);
                         }
+
+                        forceFinishedProfiles = forceFinishedProfiles
+                            .Where(p => !result.DoNotUpdateEmployees.Contains(p.EmployeeId)).ToList();
 
                         // Built only from links that carry a pass date, so it is empty whenever
                         // nothing was linked.
@@ -332,7 +335,7 @@ namespace Calvanex.Domain.LearningCenter
                     // "fire safety". Every profile sharing that alternative name is linked.
                     assignedProfiles.AddRange(assignProfiles4Employee.AssignProfiles.Where(ap => ap != null && !String.IsNullOrWhiteSpace(ap.ProfileName))
                         .SelectMany(
-                            ap => profiles.Where(p => p.AlternativeName.Trim().ToLower() == ap.ProfileName.Trim().ToLower())
+                            ap => profiles.Where(p => p.AlternativeName != null && p.AlternativeName.Trim().ToLower() == ap.ProfileName.Trim().ToLower())
                                 .Select(p => new EmployeeProfile()
                                 {
                                     ProfileId = p.Id,
@@ -389,6 +392,8 @@ namespace Calvanex.Domain.LearningCenter
         {
             return assignedProfiles
                 .Where(e => e.DatePassed.HasValue)
+                .GroupBy(e => new { e.EmployeeId, e.ProfileId, e.DatePassed })
+                .Select(g => g.First())
                 .Where(e =>
                 {
                     // Only the date part is compared: a pass at 14:30 is matched against results
