@@ -151,7 +151,8 @@ namespace Calvanex.Domain.LearningCenter
                     // Employees the bulk upload refused to update are dropped from the inserts and
                     // from the unassigned-code report.
                     assignedProfiles = assignedProfiles
-                        .Where(a => !uploadResult.DoNotUpdateEmployees.Contains(a.EmployeeId))
+                        .Where(a => !uploadResult.DoNotUpdateEmployees.Contains(a.EmployeeId)
+                            && employeesFromFlow.Any(e => e.Id == a.EmployeeId))
                         .ToList();
 
                     unassignedProfiles = unassignedProfiles
