@@ -51,6 +51,7 @@ namespace Calvanex.Domain.LearningCenter
             {
                 // Failures are logged and swallowed; callers never see them.
                 _logger.Error(ex);
+                _sessionManager.Release();
             }
             finally
             {
