@@ -72,6 +72,8 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                 materialFacade = courseFacade;
             }
 
+            try
+            {
             // Only the listed multimedia extensions are copied and other package files stay
             // behind. Each entry's key is used as the path relative to the material folder.
             foreach (var mediafile in materialDirectory.GetAllFilesByExtensions(Courses.Extensions.MultimediaExtensions.mp4Extension,
@@ -86,17 +88,21 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                     // CreateDirectory does nothing if the folder already exists.
                     Directory.CreateDirectory(Path.GetDirectoryName(fileFullPath));
 
-                    using (FileStream destination = File.OpenWrite(fileFullPath))
+                    using (FileStream destination = File.Create(fileFullPath))
                     {
                         stream.CopyTo(destination);
                     }
                 }
             }
-            // The course facade is disposed only after every copy has finished, since the files
-            // were read from its directory.
-            if (course.IsTraining == false)
+            }
+            finally
             {
-                ((ICourseFacade)materialFacade).Dispose();
+                // The course facade is disposed once copying ends, also after a failure, since the files
+                // were read from its directory.
+                if (course.IsTraining == false)
+                {
+                    ((ICourseFacade)materialFacade).Dispose();
+                }
             }
 
             return new CalvanexJobVoid();
