@@ -1,6 +1,7 @@
 namespace Calvanex.Domain.LearningCenter.Jobs
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
 
     using JALNOTIX.Core.Data;
@@ -41,6 +42,8 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
         public CalvanexJobVoid Execute()
         {
+            var built = new Dictionary<string, Profile>();
+
             var entities = _materialBranchWithExamAreasRepository.GetAll().Select(
                 e =>
                 {
@@ -48,7 +51,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
                     // A profile with the generated name is reused, so rerunning the job does not
                     // create it again.
-                    var entity = _profileRepository.FirstOrDefault(p => p.Name == name);
+                    var entity = built.ContainsKey(name) ? built[name] : _profileRepository.FirstOrDefault(p => p.Name == name);
 
                     if (entity == null)
                     {
@@ -72,17 +75,23 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
                     var areas = entity.ExamAreas.ToList();
 
-                    // If the area is already listed, the profile is returned unchanged and the
-                    // material is not added again.
-                    if (areas.Contains(e.MaterialBranchArea))
+                    // If the area was already listed before this run, the profile is returned
+                    // unchanged and the material is not added again. A profile built earlier in
+                    // this run for the same area gets this branch's material too.
+                    if (areas.Contains(e.MaterialBranchArea) && !built.ContainsKey(name))
                     {
                         return entity;
                     }
 
-                    areas.Add(e.MaterialBranchArea);
+                    built[name] = entity;
 
-                    // ExamArea stores the serialized list, so the whole list is written back.
-                    entity.ExamArea = Profile.SerializeExamAreas(areas);
+                    if (!areas.Contains(e.MaterialBranchArea))
+                    {
+                        areas.Add(e.MaterialBranchArea);
+
+                        // ExamArea stores the serialized list, so the whole list is written back.
+                        entity.ExamArea = Profile.SerializeExamAreas(areas);
+                    }
 
                     entity.Courses.Add(
                         new ProfileCourse()
@@ -94,6 +103,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
                     return entity;
                 })
+                .Distinct()
                 .ToList();
 
             // All saves run in one unit of work, after every profile has been built.
