@@ -54,7 +54,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                         // after Update returns. If Update throws, the transaction is disposed
                         // without a commit, and Parallel.ForEach rethrows the error as an
                         // AggregateException.
-                        using (var connection = new PostgreSqlDbConntectionFactory("Calvanex").OpenDbConnection())
+                        using (var connection = new PostgreSqlDbConntectionFactory($"Calvanex.{n}").OpenDbConnection())
                         using (var tran = connection.OpenTransaction())
                         {
                             var repository = new DisconnectedPreparetionAdditionalEventRepositry(
