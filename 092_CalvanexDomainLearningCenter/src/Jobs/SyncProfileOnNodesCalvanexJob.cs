@@ -99,10 +99,9 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                         foreach (var ae in allProfileAdditionalEvents)
                         {
                             var aeSettings = string.IsNullOrWhiteSpace(ae.AdditionalEventJsonSettings) ? new AdditionalEventSettings() : ae.AdditionalEventJsonSettings.FromJson<AdditionalEventSettings>();
-                            // The key joins event name, prepare material id and profile name, e.g.
-                            // "Exam", 12 and "Welders" give "Exam12Welders". Add throws on a
-                            // duplicate key.
-                            localProfileAdditionalEvents.Add($"{ae.AdditionalEventName}{aeSettings.PrepareMaterialId}{ae.ProfileName}", ae);
+                            // The key joins event name, prepare material id and profile name with a
+                            // unit separator between them. Add throws on a duplicate key.
+                            localProfileAdditionalEvents.Add($"{ae.AdditionalEventName}\u001F{aeSettings.PrepareMaterialId}\u001F{ae.ProfileName}", ae);
                         }
 
                         foreach (var profile in _profiles)
@@ -161,7 +160,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                 foreach(var ae in profileAdditionalEvents[p.Name])
                                 {
                                     var aeSettings = string.IsNullOrWhiteSpace(ae.AdditionalEventJsonSettings) ? new AdditionalEventSettings() : ae.AdditionalEventJsonSettings.FromJson<AdditionalEventSettings>();
-                                    var lookupKey = $"{ae.AdditionalEventName}{aeSettings.PrepareMaterialId}{ae.ProfileName}";
+                                    var lookupKey = $"{ae.AdditionalEventName}\u001F{aeSettings.PrepareMaterialId}\u001F{ae.ProfileName}";
                                     // Reuses the node's own event row when name, material and
                                     // profile all match, keeping its node AdditionalEventId.
                                     if (localProfileAdditionalEvents.ContainsKey(lookupKey))
@@ -170,10 +169,10 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                     }
                                     else
                                     {
-                                        // Otherwise takes the first node event whose key contains
+                                        // Otherwise takes the first node event whose name equals
                                         // this event name, from any profile, and borrows its
                                         // AdditionalEventId and settings.
-                                        var alternativeAdditionalEventKey = localProfileAdditionalEvents.Keys.FirstOrDefault(k => k.Contains(ae.AdditionalEventName));
+                                        var alternativeAdditionalEventKey = localProfileAdditionalEvents.Keys.FirstOrDefault(k => localProfileAdditionalEvents[k].AdditionalEventName == ae.AdditionalEventName);
                                         if (alternativeAdditionalEventKey != null)
                                         {
                                             var alternativeAdditionalEvent = localProfileAdditionalEvents[alternativeAdditionalEventKey];
