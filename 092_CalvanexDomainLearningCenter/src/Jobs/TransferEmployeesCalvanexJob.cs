@@ -190,6 +190,8 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                             var ep = new EmployeeProfile { EmployeeId = employee.Id, ProfileId = (int)globalProfilesMap[profile.Id] };
                             epBuffer.Add(ep);
                         }
+                        if (!notGlobalExists)
+                            epBuffer.RemoveAll(x => x.EmployeeId == employee.Id);
                         //для тех сотрудников, у кот. есть связанная книжка, подготавливаем сдаваемые ими результаты сдачи книжки
                         if (examResultsOfTransferredEmployees.ContainsKey(employee.Id) && notGlobalExists)
                         {
@@ -379,8 +381,9 @@ namespace Calvanex.Domain.LearningCenter.Jobs
         //Вынес сравнение в метод, чтобы не засорять тело метода Execute
         private bool CompareFluentProfileResult(FluentProfileResult a, FluentProfileResult b)
         {
-            // Two results count as equal when all the fields below match. ConcreteEmployeeId,
+            // Two results count as equal when all the fields below match.
             // ProtocolPath and the cached ids are not compared.
+            if (a.ConcreteEmployeeId != b.ConcreteEmployeeId) return false;
             if (a.IsClosed != b.IsClosed) return false;
             if (a.Timestamp != b.Timestamp) return false;
 
