@@ -790,7 +790,10 @@ AS WITH RECURSIVE tree AS (
 
             int catalogueSchemaVersion = Properties.Settings.Default.CurrentCatalogueSchemaVersion;
             int examSchemaVersion = Properties.Settings.Default.CurrentExamSchemaVersion;
-            eventLogger.LogSchemaUpdated(dbConnectionFactory.OpenDbConnection(), catalogueSchemaVersion, examSchemaVersion);
+            using (var dbConnection = dbConnectionFactory.OpenDbConnection())
+            {
+                eventLogger.LogSchemaUpdated(dbConnection, catalogueSchemaVersion, examSchemaVersion);
+            }
         }
 
         /// <summary>
