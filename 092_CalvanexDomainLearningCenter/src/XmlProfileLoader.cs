@@ -59,7 +59,7 @@ namespace Calvanex.Domain.LearningCenter {
 
 			// 2. определим какие профили из списка уже присутствуют в БД, - такие профили игнорируются
 			var disconnectedProfiles_Presented_PLowerCased = _disconnectedProfileNamesRepo.GetProfilesNotExistsByFilter(profileXmlList.Select(p => p.Name))
-				.ToDictionary(p => p.TrimToLower(), p => p);     // профили, отсутствующие в БД, значения для сравнения без учета регистра 
+				.GroupBy(p => p.TrimToLower()).ToDictionary(g => g.Key, g => g.First());     // профили, отсутствующие в БД, значения для сравнения без учета регистра 
 
 			// 3. получим список курсов в базе 
 			var materialsCodesMap = GetMaterials();
@@ -95,6 +95,7 @@ namespace Calvanex.Domain.LearningCenter {
 				// a profile that has already been persisted.
 				_profileRepo.Save(newProfile);
 				result_Profiles.Add(newProfile);
+				disconnectedProfiles_Presented_PLowerCased.Remove(profileXml.Name.TrimToLower());
 
 				// 4.4. bind профиля с материалом обучения
 				foreach (var ec in existingMaterialsCodes.Keys) {
@@ -205,6 +206,7 @@ FROM
 	) t ON m.materialid = t.materialid
 	WHERE m.code IS NOT NULL AND TRIM(m.code) <> ''
 ) t
+ORDER BY t.version DESC NULLS LAST
 ").Select(e => new Calvanex.Domain.Catalogue.OrmLite.Schema.Material {
 	Code = e.Code,
 	Name = e.Name,
@@ -215,7 +217,7 @@ FROM
 				db.Close();
 
 				foreach (var mat in materials) {
-					// When several rows reduce to the same code, the first row returned wins.
+					// When several rows reduce to the same code, the row with the highest version wins.
 					materialMap.TryAdd(mat.Code, new Calvanex.Domain.Catalogue.OrmLite.Schema.Material() {
 						MaterialId = mat.MaterialId,
 						Code = mat.Code,
