@@ -42,7 +42,7 @@ namespace Calvanex.Supervisor.EfDal
             using (var fs = new FileStream(path, FileMode.CreateNew))
             using (var sw = new StreamWriter(fs))
             {
-                await sw.WriteLineAsync(columns);
+                await sw.WriteAsync(columns);
 
                 // Takes the word characters after a case-sensitive "Database=", so a name
                 // containing other characters is cut at the first one.
