@@ -8,11 +8,13 @@ namespace Calvanex.Domain.LearningCenter.Caching
     public class LockedFileStreamResult : FileStreamResult
     {
         private ReaderWriterLockSlim _fileAccessLock;
+        private string _path;
 
         public LockedFileStreamResult(string path, ReaderWriterLockSlim fileAccessLock, string contentType)
-            : base(File.OpenRead(path), contentType)
+            : base(Stream.Null, contentType)
         {
             _fileAccessLock = fileAccessLock;
+            _path = path;
         }
 
         protected override void WriteFile(HttpResponseBase response)
@@ -20,7 +22,10 @@ namespace Calvanex.Domain.LearningCenter.Caching
             _fileAccessLock.EnterReadLock();
             try
             {
-                base.WriteFile(response);
+                using (FileStream fileStream = File.OpenRead(_path))
+                {
+                    fileStream.CopyTo(response.OutputStream);
+                }
             }
             finally
             {
