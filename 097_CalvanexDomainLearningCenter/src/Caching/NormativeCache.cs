@@ -95,7 +95,17 @@ namespace Calvanex.Domain.LearningCenter.Caching
             string path = string.Format(_filePattern, id);
 
             NormativeStub entry;
-            if (_entries.TryGetValue(id, out entry) && File.Exists(path))
+            bool cached;
+            _fileAccessLock.EnterReadLock();
+            try
+            {
+                cached = _entries.TryGetValue(id, out entry) && File.Exists(path);
+            }
+            finally
+            {
+                _fileAccessLock.ExitReadLock();
+            }
+            if (cached)
                 return entry;
 
             entry = new NormativeStub(path, _fileAccessLock);
