@@ -32,6 +32,7 @@ namespace Calvanex.Domain.CalvanexClient {
 
 		private LearningCenter.Entities.Profile _profile;
         private IModule _module;
+        private IModuleContext _moduleContext;
 
 		#endregion
 
@@ -44,6 +45,7 @@ namespace Calvanex.Domain.CalvanexClient {
 
 		public CalvanexClientSchemaInitializer(IModuleContext moduleContext, IModuleMaterialsContext materialsContext, IModulePluginsContext pluginsContext)
 			: base(moduleContext, materialsContext, pluginsContext) {
+            _moduleContext = moduleContext;
 		}
 
 		#endregion
@@ -129,7 +131,7 @@ namespace Calvanex.Domain.CalvanexClient {
 		public override void Initialize(ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory, bool prevertInitAfterNodeCreated, bool insertPolicyMarks) {
 			base.Initialize(sessionManager, uowFactory, repositoryFactory, prevertInitAfterNodeCreated, insertPolicyMarks);
 
-            string fullViewsBinPath = Path.Combine(_module.Context.Location, "bin");
+            string fullViewsBinPath = Path.Combine(_module != null ? _module.Context.Location : _moduleContext.Location, "bin");
             FileGenerator.CreateViewsCompiled("Calvanex", fullViewsBinPath);
         }
 
