@@ -180,6 +180,7 @@ public static class Catalogue
 			Code = facade.NormativeInfo.Code, 
 			AreaCode = area.AreaCode, 
 			Name = facade.NormativeInfo.Name, 
+			Checksum = checksum,
 			QuestionsCount = facade.Questions.Count,
 			ItemsCount = facade.Items.Flatten().Count,
 			Order = area.Order
@@ -233,6 +234,8 @@ public static class Catalogue
 
 				NormativeCache.Blame(tmp.Id);
 				
+				var oldVersion = tmp.Version;
+				
 				tmp.Category.RemoveMaterial(tmp);
 				
 				tmp.AreaCode = matAdd.AreaCode;
@@ -241,6 +244,7 @@ public static class Catalogue
 				tmp.Code = matAdd.Code;
 				tmp.IsActive = true;
 				tmp.ItemsCount = matAdd.ItemsCount;
+				tmp.QuestionsCount = matAdd.QuestionsCount;
 				tmp.MaterialId = matAdd.MaterialId;
 				tmp.Name = matAdd.Name;
 				tmp.Order = matAdd.Order;
@@ -255,7 +259,7 @@ public static class Catalogue
 				updateContext.Session.CreateSQLQuery(@"DELETE FROM Calvanex_Domain__Calvanex_Domain_LearningCenter_DbCaching_NormativeQuestionCacheEntry 
 							WHERE NormativeId = :id AND NormativeVersion = :version;")
 					.SetParameter("id", tmp.MaterialId)
-					.SetParameter("version", tmp.Version)
+					.SetParameter("version", oldVersion)
 					.UniqueResult();
 			}
 
