@@ -203,8 +203,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
                 this.Login = string.Join("-", new object[] { group.Prefix, group.Employees.Count + 1 });
             }
 
+			if (this.Group != null && this.Group != group)
+				this.Group.Employees.Remove(this);
 			this.Group = group;
-			group.Employees.Add(this);
+			if (!group.Employees.Contains(this))
+				group.Employees.Add(this);
 		}
 
 		public override string ToString()
@@ -214,7 +217,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual string ToString(bool withCompany)
 		{
-			if (Company == null)
+			if (!withCompany || Company == null)
 				return this.ToString();
 			return string.Format("{0} ({1})", this, Company);
 		}
