@@ -93,8 +93,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 					employee.Profile = profile;
 					profile.Employees.Add(employee);
 				}
+			if (Profile != null && Profile.Id != profile.Id)
+				Profile.Groups.Remove(this);
 			this.Profile = profile;
-			profile.Groups.Add(this);
+			if (!profile.Groups.Contains(this))
+				profile.Groups.Add(this);
 		}
 
 		#endregion
