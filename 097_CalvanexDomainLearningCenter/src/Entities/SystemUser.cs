@@ -48,7 +48,7 @@ namespace Calvanex.Domain.LearningCenter.Entities
 
 		public virtual void SetGroups(IEnumerable<SystemGroup> groups) {
 			Groups.Clear();
-			foreach (var group in groups) group.Users.Add(this);
+			foreach (var group in groups) Groups.Add(group);
 		}
 	}
 }
