@@ -80,7 +80,9 @@ namespace Calvanex.Domain.LearningCenter.Services
                 var isEmpty = string.IsNullOrEmpty(value);
                 if (isEmpty)
                 {
-                    if (!c.StartsWith("\""))
+                    if (c == guid)
+                        yield return string.Empty;
+                    else if (!c.StartsWith("\""))
                         yield return c.Replace(guid, "\"");
                     else if (c.EndsWith("\""))
                         yield return c.Trim('\"').Replace(guid, "\"");
