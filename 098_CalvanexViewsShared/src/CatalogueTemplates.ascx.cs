@@ -172,7 +172,7 @@ namespace Calvanex.Views.Shared {
                         "\t\t\t<!-- /ko -->\n" +
                         "\t\n" +
                         "\t\t\t<!-- ko if: $root.materialTemplate -->\n" +
-                        "\t\t\t<div data-bind=\"template: { name: $root.materialTemplate, data: $data.materials }\" class=\"material-name\"></div>\n" +
+                        "\t\t\t<div data-bind=\"template: { name: $root.materialTemplate, data: $data }\" class=\"material-name\"></div>\n" +
                         "\t\t\t<!-- /ko -->\n" +
                         "\t\t</div>\n" +
                         "\t</li>\n" +
