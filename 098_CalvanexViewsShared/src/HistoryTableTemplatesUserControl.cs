@@ -602,7 +602,7 @@ namespace Calvanex.Views.Shared {
                     "        <!-- ko if: buttons -->\n" +
                     "        <div class=\"buttons\" data-bind=\"template: { name: 'tableButtonsTemplate', data: $data }\"></div>\n" +
                     "        <!-- /ko -->\n" +
-                    "        <!-- ko if: paging -->\n" +
+                    "        <!-- ko if: paging && alternativeView -->\n" +
                     "        <div class=\"paging paging-right\" data-bind=\"template: { name: 'tablePagingAlternativeTemplate', data: $data, afterRender: paging.reset }\"></div>\n" +
                     "        <!-- /ko -->\n" +
                     "    </div>\n" +
