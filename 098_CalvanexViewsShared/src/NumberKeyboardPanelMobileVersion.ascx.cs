@@ -284,7 +284,7 @@ namespace Calvanex.Views.Shared
             _afterClearFunc = null,
             _submited = false,
             _submit = function () {
-                var form = e.parent('form');
+                var form = _numberInputField.closest('form');
                 form.submit();
             };
         self.Init = function (numberInputField, maxNumberLength, submit, afterCorrectFunc, afterClearFunc) {
