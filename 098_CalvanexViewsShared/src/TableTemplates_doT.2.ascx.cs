@@ -58,7 +58,7 @@ namespace Calvanex.Views.Shared {
                     ") :group:gi }}\n\t\t{{ var groupContext = it.createChildContext(group); }}\n\t\t<" +
                     "tr class=\"odd\">\n\t\t\t<td class=\"grouping -has-dot-binding\" data-dot-context=\"{{" +
                     "= groupContext.$$contextId }}\" data-dot-bind=\"attr: { colSpan: $root.columnsCoun" +
-                    "t }\">{{= group.name() }}</td>\t\t\n\t\t</tr>\n\t\n\t\t{{= groupContext.renderTemplat" +
+                    "t }\">{{! group.name() }}</td>\t\t\n\t\t</tr>\n\t\n\t\t{{= groupContext.renderTemplat" +
                     "e(\'tableBodyTemplate_doTEngine\', group) }}\t\n\t{{~}}\n</script>\n\n<script id=" +
                     "\"tableBodyTemplate_doTEngine\" type=\"text/html\">\n\t{{~ it.$data.rows() :row:ri }}" +
                     "\t\t\n\t\t{{ var rowContext = it.createChildContext(row); }}\n\t\t<tr class=\"{{" +
