@@ -69,16 +69,19 @@ namespace Calvanex.Prepare.Views.Content
             {
                 __output.Write("<p>");
                 __output.Write(I18N.Calvanex.Prepare.MobileAppPreface);
-                // The course QR container is written whenever either value is present. With only a
-                // training code it stays an empty div under its caption, because the script below
-                // fills it only when QRcodeCourse is non-null.
-                __output.Write("</p>\n\n<div class=\"qrcode-wrap\">\n    <div>\n        <div id=\"qrcode-course-");
-                // Putting CourseId in the element ids keeps them distinct when panels for more
-                // than one course share a page.
-                __output.Write(Model.CourseId);
-                __output.Write("\"></div>\n        <p>");
-                __output.Write(I18N.Calvanex.Prepare.TestingModule);
-                __output.Write("</p>\n    </div>\n    ");
+                // The course QR container and its caption are written only when QRcodeCourse is
+                // non-null, matching the script below that fills it.
+                __output.Write("</p>\n\n<div class=\"qrcode-wrap\">\n    ");
+                if (Model.QRcodeCourse != null)
+                {
+                    __output.Write("<div>\n        <div id=\"qrcode-course-");
+                    // Putting CourseId in the element ids keeps them distinct when panels for more
+                    // than one course share a page.
+                    __output.Write(Model.CourseId);
+                    __output.Write("\"></div>\n        <p>");
+                    __output.Write(I18N.Calvanex.Prepare.TestingModule);
+                    __output.Write("</p>\n    </div>\n    ");
+                }
                 if (Model.QRcodeTraining != null)
                 {
                     __output.Write("<div>\n        <div id=\"qrcode-training-");
