@@ -170,7 +170,7 @@ namespace Calvanex.Prepare.Views.Examing
             // handler set earlier through that property.
             writer.Write(@"');
 
-            $('#Next').olimpbutton();
+            $('button[id=Next]').olimpbutton();
 
             resize();
 
