@@ -854,6 +854,7 @@ namespace Calvanex.Prepare.Views.StHome
                 "                    s.element.val('');\n" +
                 "                };\n\n" +
                 "                $('.selected-period').removeClass('selected-period');\n" +
+                "                self.ResetPeriod();\n" +
                 "            };\n" +
                 "        };\n\n" +
                 "        var viewModel = new vm();\n\n" +
