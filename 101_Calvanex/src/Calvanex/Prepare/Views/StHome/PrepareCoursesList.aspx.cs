@@ -553,22 +553,22 @@ namespace Calvanex.Prepare.Views.StHome
                     $(text).attr(""data-original-text"", original);
                 }
 
-                var result = original;
+                var result = """";
                 var originalLowerCase = original.toLowerCase();
 
                 var i = 0;
+                var from = 0;
                 do {
-                    i = originalLowerCase.indexOf(filterLowerCase);
+                    i = originalLowerCase.indexOf(filterLowerCase, from);
                     if (i >= 0) {
                         var insert = original.substring(i, i + filter.length);
-                        var insertWithTags = markTagStart + insert + markTagEnd;
+                        var insertWithTags = markTagStart + $('<div>').text(insert).html() + markTagEnd;
 
-                        result = result.substring(0, i) + insertWithTags + result.substring(i + insert.length);
-
-                        original = original.replace(insert, markTagStartSpace + filterSpace + markTagEndSpace);
-                        originalLowerCase = originalLowerCase.replace(filterLowerCase, markTagStartSpace + filterSpace + markTagEndSpace);
+                        result = result + $('<div>').text(original.substring(from, i)).html() + insertWithTags;
+                        from = i + insert.length;
                     }
                 } while (i >= 0)
+                result = result + $('<div>').text(original.substring(from)).html();
 
                 $(text).html(result);
             });
@@ -986,7 +986,7 @@ namespace Calvanex.Prepare.Views.StHome
                 };
 
                 self.pagesCount = ko.computed(function () {
-                    return Math.ceil(this.rowsCount / self.size());
+                    return Math.ceil(self.rowsCount() / self.size());
                 }, model);
 
                 this.rowsSpanAlternative = ko.computed(function () {
@@ -1693,6 +1693,8 @@ namespace Calvanex.Prepare.Views.StHome
         if (CurrentViewMode == viewMode.TableMode) {
             showSpinner($('div#table-content'));
             getCurrentViewPrepareData().Filter = viewFilter;
+            getCurrentViewPrepareData().CurrentPage = 1;
+            getCurrentViewPrepareData().PageSize = 10;
             initProfileTable($('div#table-content'), getCurrentViewPrepareData(), callback);
         } else if (CurrentViewMode == viewMode.TreeMode) {
             initCoursesTree();
@@ -1727,6 +1729,7 @@ namespace Calvanex.Prepare.Views.StHome
 
         swichModeModel.paging.rowsCount(total_rows);
         swichModeModel.paging.size(10);
+        swichModeModel.paging.current(1);
 
         ");
             }
@@ -1739,6 +1742,7 @@ namespace Calvanex.Prepare.Views.StHome
 
         cabinetModel.paging.rowsCount(total_rows);
         cabinetModel.paging.size(10);
+        cabinetModel.paging.current(1);
 
         ");
             }
