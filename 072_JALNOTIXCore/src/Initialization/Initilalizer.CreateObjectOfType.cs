@@ -109,7 +109,7 @@ namespace JALNOTIX.Core.Initialization {
             // Any moment other than Demand also schedules one activation at the matching lifecycle
             // moment.
             if(moment != ActivationMoment.Demand)
-                LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, key, m => a.Activate());
+                LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, n, m => a.Activate());
             return this;
         }
         #endregion
