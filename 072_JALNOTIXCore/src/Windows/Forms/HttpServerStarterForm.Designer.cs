@@ -176,7 +176,10 @@ namespace JALNOTIX.Core.Windows.Forms
 				.Assembly
 				.GetManifestResourceStream("JALNOTIX.Core.Resources.platform.ico");
 
-			return stream == null ? null : new Icon(stream);
+			if (stream == null)
+				return null;
+			using (stream)
+				return new Icon(stream);
 		}
 
 
