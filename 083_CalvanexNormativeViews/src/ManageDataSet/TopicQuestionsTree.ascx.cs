@@ -88,7 +88,7 @@ namespace Calvanex.Normative.Views.ManageDataSet
             @__output.Write("<script type=\"text/html\" id=\"question-info\">\n    <a href=\"#\"\n        data-bind=\"click: function() { \n            window.showQuestion({{= ko.utils.unwrapObservable(it.$data.Id) }}); \n        }\"\n        class=\"icon icon-info action\" title=\"");
             @__output.Write(global::Calvanex.I18N.Calvanex.Selection.ShowQuestion);
             @__output.Write("\"></a>\n</script>\n\n<script type=\"text/html\" id=\"questionsTableTemplate\">\n    <div style=\"clear: both;\"></div>\n    <div class=\"tree-table-wrapper table-with-topic-questions\" data-bind=\"\n    table: {\n        paging: false,\n        sorting: false,\n        checkboxes: true,\n        rowHighlighting: true,\n        bodyTemplateEngine: \'doTEngine\',\n        checkboxesInitialChecked: $data.nodeChecked(),\n        actions: [new RowAction(\'\', null, { templateId: \'question-info\' })]\n    },\n    tableColumns: [{ name: \'Text\', caption: \'");
-            @__output.Write(global::Calvanex.I18N.Calvanex.Selection.QuestionText);
+            @__output.Write(System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(global::Calvanex.I18N.Calvanex.Selection.QuestionText)));
             @__output.Write("\' }],\n    tableData: templateData,\n    tableRowsChecked: nodeChecked\">\n    </div>\n</script>\n<div id=\"question-dialog\"></div>\n\n<div class=\"catalogue-with-topic-questions\">\n    ");
             // The topic id is sent under the route key questionId. The action's parameter must
             // keep that name or the id binds as null.

@@ -146,7 +146,7 @@ namespace Calvanex.Normative.Views.NormativeInfo
             // groupBy 'TopicName' groups a document's rows under their topic. The table in
             // TopicQuestionsTree has no grouping because it shows a single topic.
             @__output.Write("\"></a>\n</script>\n\n<script type=\"text/html\" id=\"questionsTableTemplate\">\n    <div style=\"clear: both;\"></div>\n    <div class=\"tree-table-wrapper\" data-bind=\"\n        table: { \n            paging: false, \n            sorting: false, \n            checkboxes: true, \n            groupBy: \'TopicName\', \n            checkboxesInitialChecked: $data.nodeChecked(),\n            rowHighlighting: true,\n            bodyTemplateEngine: \'doTEngine\',\n            actions:[new RowAction(\'\', null, { templateId:\'question-info\' })]\n        },\n        tableColumns: [{ name: \'Text\', caption: \'");
-            @__output.Write(global::Calvanex.I18N.Calvanex.NormativeTest.Question);
+            @__output.Write(System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(global::Calvanex.I18N.Calvanex.NormativeTest.Question)));
             @__output.Write("\' }],\n        tableData: templateData,\n        tableRowsChecked: nodeChecked\">\n    </div>\n</script>\n    \n");
             base.Html.RenderPartial("AnswerResultTemplate");
             @__output.Write("<div class=\"block\" style=\"margin-bottom: 80px;\">\n    <table style=\"width: 100%;\">\n        <tr>\n            <td style=\"width: 350px; vertical-align: top; padding-right: 20px;\">\n                <div id=\'normative-tree\'> \n                    ");

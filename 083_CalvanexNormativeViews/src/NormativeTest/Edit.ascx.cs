@@ -230,17 +230,16 @@ namespace Calvanex.Normative.Views.NormativeTest
             __output.Write("\t\t\t\t\n\t\t\t</td>\n\t\t</tr>\t\n\t</table>\t\n\n\t<div id=\"percentage-validation\" class=\"validation-message\"></div>\n\t\n\t<div style=\"margin-top: 6px;\" id=\"topics-distribution\" data-bind=\"\r\n\t\ttable: { paging: false, sorting: false },\r\n\t\ttableColumns: [\r\n\t\t\t{ name: \'Name\', caption: \'");
             
             #line 55 "..\..\NormativeTest\Edit.ascx"
-            // Captions go unencoded into a single-quoted string inside the data-bind attribute. A
-            // translation that contains an apostrophe or a double quote would break the binding
-            // expression.
-            __output.Write(Calvanex.I18N.Calvanex.NormativeTest.TopicName);
+            // Captions go into a single-quoted string inside the data-bind attribute, so they are
+            // encoded for the script string and then for the attribute.
+            __output.Write(System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.NormativeTest.TopicName)));
             
             #line default
             #line hidden
             __output.Write("\', templateId: \'topic-name\' },\r\n\t\t\t{ name: \'Percent\', caption: \'");
             
             #line 56 "..\..\NormativeTest\Edit.ascx"
-            __output.Write(Calvanex.I18N.Calvanex.NormativeTest.PercentTemplate);
+            __output.Write(System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(Calvanex.I18N.Calvanex.NormativeTest.PercentTemplate)));
             
             #line default
             #line hidden
