@@ -64,7 +64,7 @@ namespace Calvanex.UpdatePolicies.From_3_1_0_To_3_2_0
 					continue;
 
 				foreach(var child in entry.Elements()) {
-					var nodeValue = Convert.ToString(child.Nodes().OfType<XText>().FirstOrDefault());
+					var nodeValue = child.Nodes().OfType<XText>().Select(t => t.Value).FirstOrDefault() ?? string.Empty;
 
 					if(child.Name.LocalName.Equals("port", StringComparison.OrdinalIgnoreCase)) {
 						localNodeInfo.Add(new XElement(
