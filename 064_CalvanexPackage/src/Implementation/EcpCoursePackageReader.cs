@@ -52,27 +52,35 @@ public class EcpCoursePackageReader : ICoursePackageReader, IAsyncDisposable
         _in = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read, bufferSize, FileOptions.RandomAccess);
         _reader = new BinaryReader(_in);
 
-        var mark = _reader.ReadBytes(_newFormatMark.Length);
-        _isNewFormat = mark.SequenceEqual(_newFormatMark);
-
-        if (_isNewFormat)
+        try
         {
-            // In the new layout, two 64-bit catalogue offsets follow the mark.
-            _coursesCatalogueOffsetLong = _reader.ReadInt64();
-            _ticketsCatalogueOffsetLong = _reader.ReadInt64();
-        }
-        else
-        {
-            // The old layout has no mark, so the bytes just read are reread from the start as two
-            // 32-bit offsets.
-            _reader.BaseStream.Seek(0, SeekOrigin.Begin);
-            _coursesCatalogueOffsetLong = (int)_reader.ReadUInt32();
-            _ticketsCatalogueOffsetLong = (int)_reader.ReadUInt32();
-        }
+            var mark = _reader.ReadBytes(_newFormatMark.Length);
+            _isNewFormat = mark.SequenceEqual(_newFormatMark);
 
-        // In both layouts a 16-bit flag follows the offsets. Any value other than 0x1111 marks the
-        // package as encrypted.
-        _isEncrypted = _reader.ReadUInt16() != 0x1111;
+            if (_isNewFormat)
+            {
+                // In the new layout, two 64-bit catalogue offsets follow the mark.
+                _coursesCatalogueOffsetLong = _reader.ReadInt64();
+                _ticketsCatalogueOffsetLong = _reader.ReadInt64();
+            }
+            else
+            {
+                // The old layout has no mark, so the bytes just read are reread from the start as
+                // two 32-bit offsets.
+                _reader.BaseStream.Seek(0, SeekOrigin.Begin);
+                _coursesCatalogueOffsetLong = (int)_reader.ReadUInt32();
+                _ticketsCatalogueOffsetLong = (int)_reader.ReadUInt32();
+            }
+
+            // In both layouts a 16-bit flag follows the offsets. Any value other than 0x1111 marks
+            // the package as encrypted.
+            _isEncrypted = _reader.ReadUInt16() != 0x1111;
+        }
+        catch
+        {
+            _in.Dispose();
+            throw;
+        }
 
         // Each directory is read on first use and its task cached, so later calls share the
         // result, including a failure.

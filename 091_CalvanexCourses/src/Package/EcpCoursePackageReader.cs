@@ -32,8 +32,16 @@ namespace Calvanex.Courses.Package
             _file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read, 32768, FileOptions.RandomAccess);
             _reader = new BinaryReader(_file);
 
-            _coursesCatalogueOffset = _reader.ReadUInt32();
-            _ticketsCatalogueOffset = _reader.ReadUInt32();
+            try
+            {
+                _coursesCatalogueOffset = _reader.ReadUInt32();
+                _ticketsCatalogueOffset = _reader.ReadUInt32();
+            }
+            catch
+            {
+                _file.Dispose();
+                throw;
+            }
 
             _coursesCatalogue = new Lazy<PackageDirectory>(() => ReadCatalogue((int)_coursesCatalogueOffset));
             _ticketsCatalogue = new Lazy<PackageDirectory>(() => ReadCatalogue((int)_ticketsCatalogueOffset));
