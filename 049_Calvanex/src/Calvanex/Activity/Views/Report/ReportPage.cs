@@ -1407,7 +1407,7 @@ namespace Calvanex.Activity.Views.Report
             
             #line default
             #line hidden
-            @__output.Write("\n            $(\'#proctoringStatus-options\').combobox();\n            ");
+            @__output.Write("\n            $(\'.proctoringStatus-options\').combobox();\n            ");
             
             #line 822 "..\..\Views\Report\Report.aspx"
             }
