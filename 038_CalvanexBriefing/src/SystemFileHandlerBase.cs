@@ -81,9 +81,9 @@ namespace Calvanex.Briefing
                 stream.CopyTo(response.OutputStream, 65535);
                 response.OutputStream.Flush();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw new HttpException(403, "Forbidden.");
+                throw new HttpException(403, "Forbidden.", ex);
             }
         }
         /// <summary>

@@ -327,9 +327,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
                     context.Response.OutputStream.Flush();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw new HttpException(403, "Forbidden.");
+                throw new HttpException(403, "Forbidden.", ex);
             }
         }
 

@@ -91,9 +91,9 @@ namespace Calvanex.Domain.LearningCenter.Mvc
                     context.Response.OutputStream.Flush();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw new HttpException(403, "Forbidden.");
+                throw new HttpException(403, "Forbidden.", ex);
             }
         }
 
