@@ -59,10 +59,16 @@ namespace Calvanex.Courses.Generation.Generators.Catalogue
 			}
 			else
 			{
+				int v;
+
+				if (!int.TryParse(value.Substring(i + 1), out v))
+				{
+					return false;
+				}
+
 				separator = value[i].ToString();
 				code = value.Substring(0, i);
-				// Throws instead of returning false when the tail is not a number, as in "a.b".
-				version = int.Parse(value.Substring(i + 1));
+				version = v;
 			}
 
 			return true;
