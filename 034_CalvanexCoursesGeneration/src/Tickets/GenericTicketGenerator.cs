@@ -123,7 +123,7 @@ namespace Calvanex.Courses.Generation.Tickets
 			{
 				// Takes one question from each topic queue in turn. Questions already in the
 				// ticket are skipped and do not count.
-				var queue = new CycledQueue<CycledQueue<TRepresentor>>(topics.Select(t => new CycledQueue<TRepresentor>(t.Questions)).ToList());
+				var queue = new CycledQueue<CycledQueue<TRepresentor>>(topics.Where(t => t.Questions.Any()).Select(t => new CycledQueue<TRepresentor>(t.Questions)).ToList());
 
 				for (int currentTicketNumber = 0; currentTicketNumber < TicketsAmount; currentTicketNumber++)
 				{
