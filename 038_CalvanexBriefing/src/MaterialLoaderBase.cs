@@ -91,6 +91,7 @@ namespace Calvanex.Briefing
             catch (Exception)
             {
                 (facade as IDisposable)?.Dispose();
+                reader.Dispose();
                 return default(T);
             }
             _materialsCache[path] = new UniqueObject(facade.Id, facade.Version);

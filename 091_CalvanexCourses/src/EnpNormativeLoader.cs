@@ -73,6 +73,8 @@ namespace Calvanex.Courses
 				CalvanexApplication.Logger.DebugFormat("Normative is failed to load: {0};\n{1}", path, ex);
 				if (result != null)
 					result.Dispose();
+				else
+					packageReader.Dispose();
 				return null;
 			}
 
