@@ -45,7 +45,7 @@ namespace Calvanex.Courses
 			PersonalGeneratedExamArea = new CourseArea(
 					new Guid("e4baa1ce-1d7c-4f70-8268-9b04fe4ddd47"),
 					I18N.Courses.Courses.PersonalGeneratedExamArea,
-					2000, PersonalGeneratedExamArea);
+					2000, PersonalKnowledgeArea);
 		}
 
 		#endregion
