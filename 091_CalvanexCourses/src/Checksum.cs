@@ -62,7 +62,7 @@ namespace Calvanex.Courses
             // lists files.
             var files = Directory.GetFiles(directory, "*.*", SearchOption.AllDirectories)
                 .Where(n => !exceptSet.Contains(n))
-                .OrderBy(n => n)
+                .OrderBy(n => n, StringComparer.Ordinal)
                 .ToArray();
             return ComputeForFiles(files);
         }
