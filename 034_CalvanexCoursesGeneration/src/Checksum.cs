@@ -55,7 +55,7 @@ namespace Calvanex.Courses.Generation
 			// full path keeps the input order stable.
 			var excepted = new HashSet<string>(except.Select(e => Path.Combine(directory, e)), StringComparer.OrdinalIgnoreCase);
 			return ComputeForFiles(Directory.GetFiles(directory, "*.*", SearchOption.AllDirectories)
-				.Where(n => !excepted.Contains(n)).OrderBy(n => n).ToArray());
+				.Where(n => !excepted.Contains(n)).OrderBy(n => n, StringComparer.Ordinal).ToArray());
 		}
 	}
 }

@@ -158,7 +158,7 @@ namespace Calvanex.Courses.Xml {
 
     public byte[] ComputeDocumentsHash() {
       if (!Directory.Exists(DocumentsDirectoryPath)) return null;
-      var foundFiles = Directory.GetFiles(DocumentsDirectoryPath, "*.*", SearchOption.TopDirectoryOnly).OrderBy(f => f).ToArray();
+      var foundFiles = Directory.GetFiles(DocumentsDirectoryPath, "*.*", SearchOption.TopDirectoryOnly).OrderBy(f => f, StringComparer.Ordinal).ToArray();
       return Checksum.ComputeForFiles(foundFiles);
     }
 

@@ -197,7 +197,7 @@ namespace Calvanex.Courses.Generation.Storage.FileSystem
 			}
 			// Sorted by path so the hash does not depend on enumeration order. Subfolders are not
 			// included.
-			return Checksum.ComputeForFiles(Directory.GetFiles(DocumentsDirectoryPath, "*.*", SearchOption.TopDirectoryOnly).OrderBy(f => f).ToArray());
+			return Checksum.ComputeForFiles(Directory.GetFiles(DocumentsDirectoryPath, "*.*", SearchOption.TopDirectoryOnly).OrderBy(f => f, StringComparer.Ordinal).ToArray());
 		}
 
 		public byte[] ComputeCourseHash()
