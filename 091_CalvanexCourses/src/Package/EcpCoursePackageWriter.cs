@@ -56,7 +56,7 @@ namespace Calvanex.Courses.Package
         {
             _fileName = fileName;
             string directory = Path.GetDirectoryName(_fileName);
-            if (!Directory.Exists(directory))
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 Directory.CreateDirectory(directory);
 
             _new = createNew || !File.Exists(fileName);
