@@ -146,9 +146,10 @@ namespace Calvanex.Domain.LearningCenter.Mvc
                 string path = Convert.ToString(match.Groups["path"]);
                 if (string.IsNullOrWhiteSpace(path))
                     throw new HttpException(404, "Path '" + context.Request.RawUrl + "' was not found.");
-                var idx = path.LastIndexOf("?");
+                var idx = path.IndexOf("?");
                 if (idx != -1)
                     path = path.Substring(0, idx);
+                path = Uri.UnescapeDataString(path);
                 string filePath = string.Format("/scorms/data/{0}", path);
                 this.TransmitFile(context, scorm, filePath, lastWriteTime);
             }
