@@ -237,7 +237,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
 
             // This cuts off the query string. For example, "res/index.html?x=1" becomes
             // "res/index.html".
-            var lastSlash = fullPath.LastIndexOf("?");
+            var lastSlash = fullPath.IndexOf("?");
             if (lastSlash != -1)
             {
                 fullPath = fullPath.Substring(0, lastSlash);
