@@ -32,7 +32,7 @@ namespace Calvanex.Courses.Scorm {
 			var scorm = _loader.Load(scormName);
 			if (scorm == null) 
 				throw new HttpException(404, "Path '" + scormName + "' was not found.");
-			var path = Convert.ToString(match.Groups["path"]);
+			var path = Uri.UnescapeDataString(Convert.ToString(match.Groups["path"]));
 			scorm.TransmitFileIfModified(context, path);
 		}
 
