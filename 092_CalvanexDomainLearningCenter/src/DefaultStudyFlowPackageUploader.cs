@@ -307,6 +307,7 @@ namespace Calvanex.Domain.LearningCenter
             // Several profiles can share one code, so one code may assign several courses.
             var profilesMap = _disconnectedProfileWithOnlyAlternativeNameRepository
                 .GetAll(null)
+                .Where(p => p.AlternativeName != null)
                 .GroupBy(p => MaterialVersionService.FetchCourseCodeWithoutVersion(p.AlternativeName.Trim().ToLower()))
                 .ToDictionary(g => g.Key, g => g.ToList());
 
