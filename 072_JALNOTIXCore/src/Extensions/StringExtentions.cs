@@ -73,6 +73,11 @@ namespace JALNOTIX.Core.Extensions
                     }
                     continue;
                 }
+                if (column == guid)
+                {
+                    columns.Add(string.Empty);
+                    continue;
+                }
                 if (!column.StartsWith("\""))
                 {
                     columns.Add(column.Replace(guid, "\""));
