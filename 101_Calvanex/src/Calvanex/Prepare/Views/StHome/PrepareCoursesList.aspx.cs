@@ -991,7 +991,7 @@ namespace Calvanex.Prepare.Views.StHome
 
                 this.rowsSpanAlternative = ko.computed(function () {
                     var size = self.size(),
-                        rows = model.rowsCount,
+                        rows = self.rowsCount(),
                         end = self.current() * size,
                         start = end - size + 1;
 
