@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using JALNOTIX.Core.Web;
 using JALNOTIX.Core.Web.Hosting;
 using JALNOTIX.Core.Web.Hosting.PHttp;
 using Xunit;
@@ -53,6 +54,52 @@ namespace JALNOTIX.Core.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return (ushort)port;
+        }
+
+        [Fact]
+        public void Runner_WithPortRetrying_TriesAsManyOtherPortsAsConfigured_ThenReportsTheFailure()
+        {
+            var runner = new RecordingRunner { AutoTryPort = true, AutoTryAttempts = 2, ServerConfiguration = new DefaultServerConfiguration { IP = IPAddress.Loopback, Port = 9000 } };
+            var server = new BusyServer(runner);
+            server.Start(IPAddress.Loopback, 9000);
+            Assert.Equal(new ushort[] { 9000, 9001, 9002 }, server.Ports.ToArray());
+            Assert.Equal(1, runner.Failures);
+        }
+
+        [Fact]
+        public void Runner_WithoutPortRetrying_ReportsABusyPort()
+        {
+            var runner = new RecordingRunner { ServerConfiguration = new DefaultServerConfiguration { IP = IPAddress.Loopback, Port = 9000 } };
+            var server = new BusyServer(runner);
+            server.Start(IPAddress.Loopback, 9000);
+            Assert.Equal(new ushort[] { 9000 }, server.Ports.ToArray());
+            Assert.Equal(1, runner.Failures);
+        }
+
+        private class RecordingRunner : AspNetModuleRunner
+        {
+            public int Failures;
+            public void Handle(object sender, HttpServerStateChangedEventArgs e) { HandleHttpServerServerStateChanged(sender, e); }
+            protected override void OnServerStartFailed(HttpServerStateChangedEventArgs e) { Failures++; }
+        }
+
+        /// <summary>Every port is taken: each start reports an error, as PHttpServer does.</summary>
+        private class BusyServer : IHttpServer
+        {
+            private readonly RecordingRunner _runner;
+            public readonly System.Collections.Generic.List<ushort> Ports = new System.Collections.Generic.List<ushort>();
+            public BusyServer(RecordingRunner runner) { _runner = runner; }
+            public bool IsRunning { get { return false; } }
+            public bool Start(IPAddress ip, ushort port)
+            {
+                Ports.Add(port);
+                _runner.Handle(this, new HttpServerStateChangedEventArgs(HttpServerState.Error, ip, port, new SocketException((int)SocketError.AddressAlreadyInUse)));
+                return false;
+            }
+            public void Stop() { }
+            public void Dispose() { }
+            public event EventHandler<HttpServerStateChangedEventArgs> ServerStateChanged { add { } remove { } }
+            public event EventHandler<HttpServerStateChangedEventArgs> ServerStateChangedAsync { add { } remove { } }
         }
     }
 }

@@ -32,5 +32,15 @@ namespace JALNOTIX.Core.Tests
             Assert.Throws<System.ArgumentException>(() => NodeData.GetNodeNameBy("Other.n2", "Calvanex"));
             Assert.Throws<System.ArgumentNullException>(() => NodeData.GetSchemaNameBy((string)null, "Calvanex"));
         }
+
+        [Fact]
+        public void PathsOfOneNode_AreKeptApartPerModule()
+        {
+            var first = PlatformPaths.OfNode("ModuleA", "n3");
+            var second = PlatformPaths.OfNode("ModuleB", "n3");
+            Assert.Equal(System.IO.Path.Combine(PlatformPaths.Default.LogDirectory, "ModuleA", "n3"), first.Logs);
+            Assert.Equal(System.IO.Path.Combine(PlatformPaths.Default.LogDirectory, "ModuleB", "n3"), second.Logs);
+            Assert.Same(first, PlatformPaths.OfNode("ModuleA", "n3"));
+        }
     }
 }

@@ -17,5 +17,11 @@ namespace JALNOTIX.Core.Tests
 
             Assert.Equal(new[] { "a;1", "b;2" }, lines.OrderBy(l => l.Key).Select(l => l.Value));
         }
+
+        [Fact]
+        public void GetColumns_ReadsAnEmptyQuotedFieldAsEmpty()
+        {
+            Assert.Equal(new[] { "a", "", "b" }, "a;\"\";b".GetColumns(';'));
+        }
     }
 }
