@@ -82,4 +82,29 @@ public class SQLiteToPostgreTests
         var (code, _) = ToolRunner.Run("SQLiteToPostgre", "--pgschema");
         Assert.Equal(255, code);
     }
+
+    [Fact]
+    public void CopiesCachedImagesRowsWithoutABlob()
+    {
+        var (_, db, schema) = Prepare(
+            "CREATE TABLE CachedImages(Id INTEGER PRIMARY KEY, Data BLOB);" +
+            "INSERT INTO CachedImages VALUES (3, X'00FF10'), (4, NULL);",
+            "CREATE TABLE cachedimages(id serial PRIMARY KEY, data bytea);");
+
+        var (code, output) = Migrate(db, schema);
+
+        Assert.True(code == 0, output);
+        Assert.Equal("3|00ff10\n4|", Psql($"SELECT id, encode(data, 'hex') FROM {schema}.cachedimages ORDER BY id"));
+    }
+
+    [Fact]
+    public void AFailedPsqlRunFailsWithMinusOne()
+    {
+        var (_, db, schema) = Prepare("CREATE TABLE Employees(Id INTEGER PRIMARY KEY, Name TEXT);", "CREATE TABLE employees(id serial PRIMARY KEY, name text);");
+
+        var (code, _) = ToolRunner.Run("SQLiteToPostgre", "--sqlite3exec", "/usr/bin/sqlite3", "--calvanexDb", db,
+            "--psqlexec", "/usr/bin/psql", "--pgconnstr", "postgresql://postgres:postgres@127.0.0.1:1/Calvanex", "--pgschema", schema);
+
+        Assert.Equal(255, code);
+    }
 }
