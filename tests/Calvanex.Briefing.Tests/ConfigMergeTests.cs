@@ -9,6 +9,11 @@ namespace Calvanex.Briefing.Tests
     /// </summary>
     public class ConfigMergeTests
     {
+        public ConfigMergeTests()
+        {
+            Installation.Ensure();
+        }
+
         private class MergingPolicy : Calvanex.Briefing.UpdatePolicies.PolicyBase
         {
             public void Merge(XDocument newConfig, XDocument oldConfig) => MergeSections(newConfig, oldConfig);

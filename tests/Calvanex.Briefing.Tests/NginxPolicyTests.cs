@@ -88,5 +88,24 @@ namespace Calvanex.Briefing.Tests
             Assert.Equal(HttpTemplate551, Read(paths.NginxConfTemplate));
             Assert.Equal(NodeTemplate551, Read(paths.NginxNodeConfTemplate));
         }
+
+        [Fact]
+        public void Policy_5_2_3_To_5_2_4_CopiesTheNginxFolders_AndKeepsTheInstallationsCertificate()
+        {
+            Installation.Ensure();
+            var paths = CalvanexPaths.Default;
+            var source = Path.Combine(Installation.Root, "nginx");
+            Directory.CreateDirectory(Path.Combine(source, "conf"));
+            File.WriteAllText(Path.Combine(source, "conf", "mime.types"), "types {}");
+            Directory.CreateDirectory(paths.NginxConfCertCatalogue);
+            File.WriteAllText(paths.SslCertFile, "certificate");
+
+            IUpdatePolicy policy = new Calvanex.UpdatePolicies.From_5_2_3_To_5_2_4.Policy(null);
+            policy.ModifyConfigApplicationSettings(null);
+            Directory.Delete(source, true);
+
+            Assert.Equal("types {}", File.ReadAllText(Path.Combine(paths.Nginx, "conf", "mime.types")));
+            Assert.Equal("certificate", File.ReadAllText(paths.SslCertFile));
+        }
     }
 }
