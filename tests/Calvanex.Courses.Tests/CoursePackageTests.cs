@@ -268,5 +268,76 @@ namespace CoursesTests
                 Assert.Equal(5, facade.Questions.Count);
             }
         }
+
+        [Fact]
+        public void Copying_a_truncated_package_file_ends_with_what_there_is()
+        {
+            // The length prefix promises ten bytes, two follow.
+            var source = new MemoryStream(new byte[] { 10, 0, 0, 0, 1, 2 });
+            var dest = new MemoryStream();
+
+            var copy = Task.Run(() => source.CopyToWithLengthPrefix(dest, 0));
+
+            Assert.True(copy.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(new byte[] { 1, 2 }, dest.ToArray());
+        }
+
+        [Fact]
+        public void Catalogue_named_by_a_bare_file_name_is_written_into_the_current_folder()
+        {
+            var current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            try
+            {
+                new EccCatalogueService(_crypto).Create("catalogue.ecc", new Calvanex.Courses.Stubs.CatalogueStub());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Assert.True(File.Exists(Path.Combine(_dir, "catalogue.ecc")));
+        }
+
+        private static List<CourseTopic> TopicsWithAQuestionlessOneFirst()
+        {
+            var questions = Enumerable.Range(1, 3)
+                .Select(i => new CourseQuestion(null, "Question " + i, null, CourseAnswerType.Single, new CourseQuestionAnswer[0], null));
+            return new List<CourseTopic>
+            {
+                new CourseTopic("Documents only", null, new CourseQuestion[0], new CourseDocumentReference[0], new CourseScormReference[0]),
+                new CourseTopic("Exits", null, questions.ToList(), new CourseDocumentReference[0], new CourseScormReference[0]),
+            };
+        }
+
+        [Fact]
+        public void Course_tickets_are_dealt_past_a_topic_without_questions()
+        {
+            var tickets = new Calvanex.Courses.Tickets.DefaultTicketGenerator(2, 2, 1)
+                .GenerateTickets(TopicsWithAQuestionlessOneFirst()).ToList();
+
+            Assert.Equal(2, tickets.Count);
+            Assert.All(tickets, t => Assert.Equal(2, t.Questions.Count));
+        }
+
+        [Fact]
+        public void Generated_tickets_are_dealt_past_a_topic_without_questions()
+        {
+            var tickets = new DefaultTicketGenerator(2, 2, 1, TopicDistributionType.TicketsCountRatio)
+                .GenerateTickets(TopicsWithAQuestionlessOneFirst(), false).ToList();
+
+            Assert.Equal(2, tickets.Count);
+            Assert.All(tickets, t => Assert.Equal(2, t.Questions.Count));
+        }
+
+        [Fact]
+        public void Randomized_questions_are_read_by_index_in_their_shuffled_order()
+        {
+            var questions = Enumerable.Range(1, 10)
+                .Select(i => new CourseQuestion(null, "Question " + i, null, CourseAnswerType.Single, new CourseQuestionAnswer[0], null));
+            var provider = new EnumerableProvider<CourseQuestion>(questions.ToList()).Randomize(7);
+
+            Assert.Equal(provider.ToList(), Enumerable.Range(0, 10).Select(provider.GetAtIndex).ToList());
+        }
     }
 }

@@ -66,5 +66,25 @@ namespace CoursesTests
                 sources.ClearTempDirectory();
             }
         }
+
+        [Fact]
+        public void Scorm_of_a_zip_holds_only_the_files_of_its_own_code()
+        {
+            var zip = new MemoryStream();
+            using (var output = new ZipOutputStream(zip) { IsStreamOwner = false })
+            {
+                foreach (var name in new[] { "E/", "E/E.xml", "E/scorms/1/index.html", "E/scorms/10/index.html" })
+                {
+                    output.PutNextEntry(new ZipEntry(name));
+                    var bytes = Encoding.UTF8.GetBytes(name);
+                    output.Write(bytes, 0, bytes.Length);
+                }
+            }
+            zip.Position = 0;
+
+            var scorm = new Calvanex.Courses.Xml.ZipCourseInfo(zip, Guid.NewGuid()).GetScormInfo("1");
+
+            Assert.Equal("index.html", Assert.Single(scorm.GetEntries()).RelativePath);
+        }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite;
+using Calvanex.Domain.Catalogue.OrmLite.Repositories;
+using Calvanex.Domain.Common.Nodes;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.Domain.LearningCenter.Jobs;
@@ -122,6 +124,29 @@ namespace CoursesTests
             Assert.IsType<ArgumentException>(failure.InnerException);
             Assert.Equal(0L, Installation.Scalar($"SELECT count(*) FROM \"Calvanex.{branch}\".profilecourse"));
             Assert.Empty(shared.Shared);
+        }
+
+        private class Nodes : OrmLiteNodeRepository
+        {
+            private readonly string[] _names;
+
+            public Nodes(params string[] names) : base(new PostgreSqlDbConntectionFactory("unused")) => _names = names;
+
+            public override IEnumerable<Node> GetAll() => _names.Select(n => new LocalNode(Guid.NewGuid(), n));
+        }
+
+        [Fact]
+        public void Event_settings_sync_writes_the_settings_on_every_node_but_the_excepted_one()
+        {
+            string central = CreateNode(), branch = CreateNode();
+            foreach (var node in new[] { central, branch })
+                Installation.Scalar($"INSERT INTO \"Calvanex.{node}\".additionalevent (Name, Type, JsonSettings) VALUES ('Briefing', 0, 'old')");
+
+            new SyncAdditionalEventJsonSettingsByNameCalvanexJob(central,
+                new[] { new PreparationAdditionalEvent { Name = "Briefing", JsonSettings = "new" } }, new Nodes(central, branch)).Execute();
+
+            Assert.Equal("new", Installation.Scalar($"SELECT jsonsettings FROM \"Calvanex.{branch}\".additionalevent"));
+            Assert.Equal("old", Installation.Scalar($"SELECT jsonsettings FROM \"Calvanex.{central}\".additionalevent"));
         }
     }
 }
