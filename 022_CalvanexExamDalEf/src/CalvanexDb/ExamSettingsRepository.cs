@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Calvanex.Exam.Domain.Repositories;
 using Calvanex.Exam.Domain.ValueObjects;
-using System.Data.Common;
 using System.Threading.Tasks;
 
 namespace Calvanex.Exam.Dal.Ef.CalvanexDb
@@ -12,7 +11,6 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexDb
     public class ExamSettingsRepository : IExamSettingsRepository
     {
         private DbContextOptions<CalvanexNodeDbContext> _dbContextOptions;
-        private DbCommand _command;
 
         public ExamSettingsRepository(DbContextOptions<CalvanexNodeDbContext> dbContextOptions)
         {
