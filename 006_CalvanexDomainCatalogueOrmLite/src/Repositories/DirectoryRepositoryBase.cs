@@ -28,10 +28,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private NodeData _node;
         private readonly string _getPageDataQuery;
         /// <summary>
-        /// The constructor always replaces this and the next initial query with versions that
-        /// target the schema's own table.
+        /// The constructor always replaces this initial query with a version that targets the
+        /// schema's own table.
         /// </summary>
-        protected readonly string _getTotalQuestionsCountQuery = "SELECT COUNT(c.Id) FROM UserMaterialCategories c WHERE c.NodeId = @nodeId;";
         protected readonly string _getTotalActiveCategoriesCount = "SELECT COUNT(c.Id) FROM UserMaterialCategories c WHERE c.NodeId = @nodeId AND c.IsActive = true;";
 
         /// <summary>
@@ -49,7 +48,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             // has run, so overrides of these builders must not read subclass fields.
             var tableName = GetTableName();
 			_getPageDataQuery = GetGetPageDataQuery(tableName);
-            _getTotalQuestionsCountQuery = GetGetTotalQuestionsCountQuery(tableName);
             _getTotalActiveCategoriesCount = GetAllActiveCategoriesCount(tableName);
         }
         protected virtual string GetTableName()
@@ -68,10 +66,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
             // column, {1} the direction, {2} the offset and {3} the page size. Sorting on LOWER
             // makes the order ignore case.
             return string.Format("SELECT c.Id, c.Name FROM {0} c WHERE IsActive = true AND c.NodeId = @nodeId ORDER BY LOWER(c.{{0}}) {{1}} LIMIT {{3}} OFFSET {{2}}", tableName);
-        }
-
-        protected virtual string GetGetTotalQuestionsCountQuery(string tableName){
-            return string.Format("SELECT COUNT(c.Id) FROM {0} c WHERE c.NodeId = @nodeId;", tableName);
         }
 
         protected virtual string GetAllActiveCategoriesCount(string tableName){
