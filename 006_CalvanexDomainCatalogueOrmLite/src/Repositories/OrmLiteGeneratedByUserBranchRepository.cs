@@ -494,22 +494,15 @@ WHERE b.UserMaterialBranchCreatorNodeId = @nodeId AND b.Id = @id";
                 sortOption = "DESC";
             }
 
-            if (string.IsNullOrWhiteSpace(filter.SortColumn))
+            string sortColumn = string.Empty;
+
+            if (!string.IsNullOrWhiteSpace(filter.SortColumn) && this._fieldsMatching.TryGetValue(filter.SortColumn, out sortColumn))
             {
-                countQuery.Append($" ORDER BY Id {sortOption}");
+                countQuery.Append($" ORDER BY {sortColumn} {sortOption}, Id ");
             }
             else
             {
-                string sortColumn = string.Empty;
-
-                if (this._fieldsMatching.TryGetValue(filter.SortColumn, out sortColumn))
-                {
-                    countQuery.Append($" ORDER BY {sortColumn} {sortOption}, Id ");
-                }
-                else
-                {
-                    countQuery.Append($" ORDER BY Id {sortOption}");
-                }
+                countQuery.Append($" ORDER BY Id {sortOption}");
             }
 
             // The NULLS clause binds to the last ORDER BY key written, which is Id in both
