@@ -25,7 +25,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                 return new List<CatalogueScrollItem>();
             }
             // Each call fills a new list, so a list returned by an earlier call is left as it was.
-            _items = new List<CatalogueScrollItem>();
+            var items = new List<CatalogueScrollItem>();
             var level = 0;
             foreach (var catalogueContainerBranchDtoWrapper in catalogue.Nodes)
             {
@@ -39,20 +39,21 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                     Parent = "",
                     Enabled = true
                 };
-                _items.Add(root);
-                AddItems(catalogueContainerBranchDtoWrapper, root, level, selectMaterials);
+                items.Add(root);
+                AddItems(items, catalogueContainerBranchDtoWrapper, root, level, selectMaterials);
             }
-            return _items;
+            return items;
         }
 
         /// <summary>
         /// Добавить элементы из контейнера
         /// </summary>
+        /// <param name="items">Список, в который добавляются элементы</param>
         /// <param name="node">Контейнер из дерева каталога</param>
         /// <param name="item">Рут узел</param>
         /// <param name="level">Уровень вложенности</param>
         /// <param name="selected">Флаг выделения материала</param>
-        private void AddItems(ContainerBranchDto node, CatalogueScrollItem item, int level, bool selected)
+        private void AddItems(List<CatalogueScrollItem> items, ContainerBranchDto node, CatalogueScrollItem item, int level, bool selected)
         {
             // Only the local copy is incremented, so siblings share a level. For example, a root
             // at 0 has its children at 1 and its grandchildren at 2.
@@ -76,7 +77,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         HasTickets = !child.Locked
                     };
                     item.Children.Add(itemChild);
-                    _items.Add(itemChild);
+                    items.Add(itemChild);
                 }
             }
 
@@ -96,17 +97,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                         HasTickets = false,
                     };
                     item.Children.Add(itemChild);
-                    _items.Add(itemChild);
+                    items.Add(itemChild);
 
-                    AddItems(child, itemChild, level, selected);
+                    AddItems(items, child, itemChild, level, selected);
                 }
             }
         }
-
-        /// <summary>
-        /// Создает список с простых данных материла из каталога
-        /// </summary>
-        [System.ThreadStatic]
-        private static List<CatalogueScrollItem> _items;
     }
 }
