@@ -269,11 +269,6 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Web
         public void EndProcessRequest(IAsyncResult result)
         {
             // This blocks until the delegate started in BeginProcessRequest has finished.
-            if (result.IsCompleted == false)
-            {
-                result.AsyncWaitHandle.WaitOne();
-            }
-
             _processRequest.EndInvoke(result);
         }
 
