@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
 using Calvanex.Reporting;
