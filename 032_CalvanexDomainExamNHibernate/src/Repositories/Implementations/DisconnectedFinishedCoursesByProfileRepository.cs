@@ -49,25 +49,21 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     if (filterParams.Employees != null && filterParams.Employees.Count > 0)
                     {
                         crit = $"ConcreteEmployeeId IN ({string.Join(", ", filterParams.Employees.Select(e => string.Format("'{0}'", e)))})";
-                        if (onlyPassed)
-                        {
-                            crit = crit + " AND " + " t.IsPassed = true ";
-                        }
                     }
-                    if (filterParams.IncludeOnlyPassed)
-                    {
-                        onlyPassed = true;
-                        // The table is aliased t in the query below.
-                        var c = $" t.IsPassed = true ";
-                        if(string.IsNullOrEmpty(crit))
-                        {
-                            crit = c;
-                        }
-                        else
-                        {
-                            crit = crit + " AND " + c;
-                        }
-                    }
+                    onlyPassed |= filterParams.IncludeOnlyPassed;
+                }
+            }
+            if (onlyPassed)
+            {
+                // The table is aliased t in the query below.
+                var c = $" t.IsPassed = true ";
+                if(string.IsNullOrEmpty(crit))
+                {
+                    crit = c;
+                }
+                else
+                {
+                    crit = crit + " AND " + c;
                 }
             }
 
