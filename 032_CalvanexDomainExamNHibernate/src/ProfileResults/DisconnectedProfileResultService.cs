@@ -881,34 +881,23 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 
                     // Only temporary results of this employee, profile and exam type are reused.
                     // The query is re-evaluated for each event.
-                    AdditionalEventResultSchema result = temporaryEventResults.FirstOrDefault(e => e.ConcreteAdditionalEvent == additionalEvent.Id);
-                    AdditionalEventSettings reusedSettings = result?.Settings;
+                    AdditionalEventResultSchema reused = temporaryEventResults.FirstOrDefault(e => e.ConcreteAdditionalEvent == additionalEvent.Id);
 
-                    if (result != null)
+                    if (reused != null)
                     {
                         // The temporary row is marked Deleted and replaced by a new passed row
                         // that keeps its timestamp and settings.
-                        additionalEventsResults.First(e => ReferenceEquals(e.Entity, result)).State = EntityState.Deleted;
-                        result = new AdditionalEventResultSchema
-                        {
-                            ConcreteAdditionalEvent = additionalEvent.Id,
-                            ConcreteEmployeeId = passProfile.EmployeeId,
-                            ConcreteProfileId = passProfile.ProfileId,
-                            Timestamp = result.Timestamp,
-                            IsPassed = true
-                        };
+                        additionalEventsResults.First(e => ReferenceEquals(e.Entity, reused)).State = EntityState.Deleted;
                     }
-                    else
+
+                    AdditionalEventResultSchema result = new AdditionalEventResultSchema
                     {
-                        result = new AdditionalEventResultSchema
-                        {
-                            ConcreteAdditionalEvent = additionalEvent.Id,
-                            ConcreteEmployeeId = passProfile.EmployeeId,
-                            ConcreteProfileId = passProfile.ProfileId,
-                            Timestamp = passProfile.FinishDateTime,
-                            IsPassed = false
-                        };
-                    }
+                        ConcreteAdditionalEvent = additionalEvent.Id,
+                        ConcreteEmployeeId = passProfile.EmployeeId,
+                        ConcreteProfileId = passProfile.ProfileId,
+                        Timestamp = reused != null ? reused.Timestamp : passProfile.FinishDateTime,
+                        IsPassed = reused != null
+                    };
 
                     result.IsTemporary = false;
                     result.AdditionalEventMapped = cachedAdditionalEvent;
@@ -918,7 +907,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                     if (additionalEvent.Type == AdditionalEventType.ControlPassive)
                     {
                         // Settings already on the reused result win over the event's own settings.
-                        AdditionalEventSettings finishProfileSettings = reusedSettings ?? additionalEvent.Settings;
+                        AdditionalEventSettings finishProfileSettings = reused?.Settings ?? additionalEvent.Settings;
 
                         if (finishProfileSettings != null && result.IsPassed)
                         {
