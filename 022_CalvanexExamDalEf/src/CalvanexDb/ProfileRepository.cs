@@ -23,9 +23,7 @@ namespace Calvanex.Exam.Dal.Ef.CalvanexDb
         private const string ActivationCodeMessage = "calvanex/config-profile/profile-activation-code-message";
         private DbContextOptions<CalvanexNodeDbContext> _dbContextOptions;
         private DbCommand _command;
-        private readonly string _profileWithMaterialsSqlTemplate;
-        private readonly string _settingSqlTemplate;
-        private readonly string _additionalEventResultsSqlTemplate;
+        private string _escapedScope;
 
         private string _profileWithMaterialsSql = @"
 select
@@ -91,9 +89,6 @@ WHERE
         public ProfileRepository(DbContextOptions<CalvanexNodeDbContext> dbContextOptions)
         {
             _dbContextOptions = dbContextOptions;
-            _profileWithMaterialsSqlTemplate = _profileWithMaterialsSql;
-            _settingSqlTemplate = _settingSql;
-            _additionalEventResultsSqlTemplate = _additionalEventResultsSql;
         }
 
         /// <summary>
@@ -105,9 +100,7 @@ WHERE
         /// <returns>Flat-профиль</returns>
         public async Task<FlatProfile> GetFlatProfileAsync(int profileId, Guid employeeId, string scope)
         {
-            _profileWithMaterialsSql = _profileWithMaterialsSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
-            _settingSql = _settingSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
-            _additionalEventResultsSql = _additionalEventResultsSqlTemplate.Replace("@scope", GroupRepository.EscapeIdentifier(scope));
+            _escapedScope = GroupRepository.EscapeIdentifier(scope);
             var fp = new FlatProfile();
             using (var context = new CalvanexNodeDbContext(_dbContextOptions, scope))
             {
@@ -171,7 +164,7 @@ WHERE
         /// </summary>
         private async Task ExecuteProfileSql(int profileId, FlatProfile fp)
         {
-            _command.CommandText = _profileWithMaterialsSql;
+            _command.CommandText = _profileWithMaterialsSql.Replace("@scope", _escapedScope);
             _command.Parameters.Add(new NpgsqlParameter("@profileId", NpgsqlDbType.Integer)
             {
                 Value = profileId
@@ -198,7 +191,7 @@ WHERE
             Guid employeeId,
             FlatProfile fp)
         {
-            _command.CommandText = _additionalEventResultsSql;
+            _command.CommandText = _additionalEventResultsSql.Replace("@scope", _escapedScope);
             _command.Parameters.Add(new NpgsqlParameter("@profileId", NpgsqlDbType.Integer)
             {
                 Value = profileId
@@ -227,7 +220,7 @@ WHERE
         /// </summary>
         private async Task ExecuteSettingSql(FlatProfile fp)
         {
-            _command.CommandText = _settingSql;
+            _command.CommandText = _settingSql.Replace("@scope", _escapedScope);
             using (var result = await _command.ExecuteReaderAsync().ConfigureAwait(false))
             {
                 while (await result.ReadAsync().ConfigureAwait(false))
