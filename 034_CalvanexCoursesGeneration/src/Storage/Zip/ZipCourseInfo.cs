@@ -132,8 +132,8 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 
 		public override IScormSourcesInfo GetScormInfo(string code)
 		{
-			string prefix = string.Join("/", _folderName, "scorms", code);
-			if (!_zipFile.Cast<ZipEntry>().Any(e => e.Name.StartsWith(prefix + "/")))
+			string prefix = string.Join("/", _folderName, "scorms", code) + "/";
+			if (!_zipFile.Cast<ZipEntry>().Any(e => e.Name.StartsWith(prefix)))
 				return null;
 			return new ZipScormInfo(code, prefix, _zipFile);
 		}

@@ -23,7 +23,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		/// </summary>
 		public IEnumerable<IScormEntry> GetEntries()
 		{
-			var files = _zipFile.Cast<ZipEntry>().Where(IsUnderPrefix);
+			var files = _zipFile.Cast<ZipEntry>().Where(e => e.Name.StartsWith(_prefix) && !e.IsDirectory);
 			foreach (ZipEntry f in files)
 			{
 				var relativePath = f.Name.Substring(_prefix.Length).TrimStart('/');
@@ -37,7 +37,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		public byte[] ComputeScormHash()
 		{
 			var checkSumComputer = new ChecksumComputer();
-			foreach (ZipEntry zipEntry in _zipFile.Cast<ZipEntry>().Where(IsUnderPrefix))
+			foreach (ZipEntry zipEntry in _zipFile.Cast<ZipEntry>().Where(e => e.Name.StartsWith(_prefix) && !e.IsDirectory))
 			{
 				using (var stream = _zipFile.GetInputStream(zipEntry))
 				{
@@ -54,11 +54,5 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		/// </summary>
 		public bool IncludeIntoCourse => true;
 		#endregion
-
-		private bool IsUnderPrefix(ZipEntry e)
-		{
-			var dir = _prefix.TrimEnd('/');
-			return !e.IsDirectory && (dir.Length == 0 || e.Name.StartsWith(dir + "/"));
-		}
 	}
 }
