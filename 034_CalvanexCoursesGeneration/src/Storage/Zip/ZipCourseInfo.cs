@@ -161,16 +161,12 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 			{
 				// Throws if an entry resolves outside the temp folder, e.g. "../x".
 				var resultPath = GetExtractionPath(path, entry.Name);
-				if (entry.IsDirectory)
+				// For a directory entry the full path ends in a separator, so its "parent" is
+				// the directory itself. File.Create creates no parents, so a file's parent
+				// directory is created before the file.
+				TryCreateDirectory(resultPath);
+				if (!entry.IsDirectory)
 				{
-					// For a directory entry the full path ends in a separator, so its "parent" is
-					// the directory itself. File.Create creates no parents, so a file's parent
-					// directory is created before the file.
-					TryCreateDirectory(resultPath);
-				}
-				else
-				{
-					TryCreateDirectory(resultPath);
 					using (var entryFile = File.Create(resultPath))
 						using (var stream = _zipFile.GetInputStream(entry))
 							stream.CopyTo(entryFile);
