@@ -50,8 +50,6 @@ namespace Calvanex.Briefing.UI
 			IDictionary<string, object> attributes)
 		{
 			var writer = htmlHelper.ViewContext.Writer;
-			var response = htmlHelper.ViewContext.HttpContext.Response;
-			var stream = response.OutputStream;
 
 			var tag = new TagBuilder("button");
 			tag.MergeAttributes(attributes);
