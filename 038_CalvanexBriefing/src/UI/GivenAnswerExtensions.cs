@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Web.Mvc;
 using Calvanex.Briefing.Domain.Entities;
