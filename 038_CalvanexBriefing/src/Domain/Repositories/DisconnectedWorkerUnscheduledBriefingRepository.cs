@@ -36,6 +36,10 @@ namespace Calvanex.Briefing.Domain.Repositories
         /// </summary>
         public ICollection<WorkerUnscheduledBriefing> GetAll(UnscheduledFilter filter)
         {
+            if (!filter.IncludeUnscheduledBriefings && !filter.IncludeDirectedBriefings)
+            {
+                return new List<WorkerUnscheduledBriefing>();
+            }
             const string query = @"
 WITH datat AS 
 (SELECT *
@@ -129,10 +133,6 @@ FROM(";
                     ? string.Format(" WHERE LOWER(allData.WorkerFullName) LIKE '%{0}%' ", filter.FullName.ToLower().Replace("'", "''"))
                     : ""
                 );
-            if (!filter.IncludeUnscheduledBriefings && !filter.IncludeDirectedBriefings)
-            {
-                return new List<WorkerUnscheduledBriefing>();
-            }
             if (filter.IncludeUnscheduledBriefings)
             {
                 sql += @"
