@@ -39,12 +39,12 @@ namespace Calvanex.Briefing.Domain.DataServices
                 }
             }
 
-            var countQuestions = themesQuestionsDictionary.Values.SelectMany(e => e).Distinct().Count();
+            var distinctQuestions = themesQuestionsDictionary.Values.SelectMany(e => e).Distinct().ToList();
 
             // Add all questions to ticket if questionsInTicket equals or greater than number by questions in briefing
-            if (questionsInTicket >= countQuestions)
+            if (questionsInTicket >= distinctQuestions.Count)
             {
-                ticket = themesQuestionsDictionary.Values.SelectMany(e => e).Distinct().OrderBy(q => _rand.Next()).ToList();
+                ticket = distinctQuestions.OrderBy(q => _rand.Next()).ToList();
                 return ticket;
             }
             
