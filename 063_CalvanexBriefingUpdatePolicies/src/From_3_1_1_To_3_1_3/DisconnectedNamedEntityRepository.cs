@@ -23,9 +23,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_1_1_To_3_1_3
                     return new NamedEntity
                     {
                         Id = int.Parse(properties[0]),
-                        Name = properties.Length > 2
-                            ? (properties[2] == "1" ? string.Empty : properties[1])
-                            : (properties[1] != "empty" ? properties[1] : string.Empty)
+                        Name = properties[2] == "1" ? string.Empty : properties[1]
                     };
                 })
                 .ToList();
