@@ -13,13 +13,11 @@ namespace Calvanex.Core.Cluster.Local
         private const int FileWriteRetriesDelay = 100;
 
         private IDictionary<string, NodeInfo> _nodesInfo;
-        private IModule _module;
         private ISessionManager _sessionManager;
 
         public LocalNodeStartupRegistry(IModule module)
         {
             _nodesInfo = new Dictionary<string, NodeInfo>( StringComparer.OrdinalIgnoreCase );
-            _module = module;
 
             ISessionManager sessionManager = CreateSessionManager(module);
             _sessionManager = sessionManager;
