@@ -11,16 +11,6 @@ namespace Calvanex.UI.LearningCenter.Helpers {
   using Calvanex.Domain.LearningCenter.Entities;
 
   public static class CatalogueExtensions {
-    private class CourseEqualityComparer : IEqualityComparer<Material> {
-      public bool Equals(Material x, Material y) {
-        return x.MaterialId.Equals(y.MaterialId) && x.Version.Equals(y.Version);
-      }
-
-      public int GetHashCode(Material obj) {
-        return obj.MaterialId.GetHashCode() + obj.Version;
-      }
-    }
-
     private static bool UpdateAllowed(IDictionary<Guid, Tuple<int, DateTime, string>> current, Calvanex.Courses.CourseInfo candidate, int currentActivation) {
       int activation;
       string value;
@@ -55,7 +45,7 @@ namespace Calvanex.UI.LearningCenter.Helpers {
       var materials = Repository.Of<TMaterial>()
         .Where(m => m.IsActive && m.Source == CourseSource.Commercial);
       var installedMaterials =
-        materials.AsEnumerable().Distinct(new CourseEqualityComparer())
+        materials.AsEnumerable()
           .GroupBy(m => m.MaterialId).Select(g => g.OrderByDescending(m => m.Version).First()).ToDictionary(
           k => k.MaterialId, 
           v => new Tuple<int, DateTime, string>(v.Version, v.Timestamp, v.Checksum));
