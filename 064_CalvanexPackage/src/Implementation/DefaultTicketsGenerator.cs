@@ -142,9 +142,9 @@ public class DefaultTicketsGenerator : ITicketsGenerator
             .Where(q => q != null)
             .ToList());
 
+        var questionsTotalCountToBalance = questionCountMustBeInTicketForTheme.Sum(x => x.Value);
         if (_topicDistributionType == TopicDistributionType.Default)
         {
-            var questionsTotalCountToBalance = questionCountMustBeInTicketForTheme.Sum(x => x.Value);
             // Balancing adds at most one question per group. A shortfall larger than the group
             // count cannot be filled, and the Dequeue below would run dry.
             if (_questionsInTicket - questionsTotalCountToBalance > queues.Count)
@@ -164,9 +164,9 @@ public class DefaultTicketsGenerator : ITicketsGenerator
                 questionsTotalCountToBalance++;
             }
         }
-        else if (questionCountMustBeInTicketForTheme.Sum(x => x.Value) < _questionsInTicket)
+        else if (questionsTotalCountToBalance < _questionsInTicket)
         {
-            throw new NotEnoughQuestionsException(questionCountMustBeInTicketForTheme.Sum(x => x.Value), _questionsInTicket);
+            throw new NotEnoughQuestionsException(questionsTotalCountToBalance, _questionsInTicket);
         }
 
         for (var ticketIndex = 0; ticketIndex < _ticketsAmount; ticketIndex++)
