@@ -136,9 +136,9 @@ namespace Calvanex.Employees.Views.Employee {
             // isAppointmentRequirementEnabled is true, even when jobs are editable. For the reason
             // and locale comboboxes, the inner calvanex-combobox-input is toggled as well as the
             // widget option.
-            __output.Write("\');\r\n                return;\r\n            }\r\n            if (isFirstOpen) {\r\n        " +
-                    "        modelToSend = model;\r\n                initMassEditControls();\r\n              " +
-                    "  isFirstOpen = false;\r\n            } else {\r\n                modelToSend = model;\r\n                var employeeGroupsV" +
+            __output.Write("\');\r\n                return;\r\n            }\r\n            modelToSend = model;\r\n            if (isFirstOpen) {\r\n        " +
+                    "        initMassEditControls();\r\n              " +
+                    "  isFirstOpen = false;\r\n            } else {\r\n                var employeeGroupsV" +
                     "iew = $(\"#scrolling-group-view-mass-edit\")[0];\r\n                employeeGroupsView.it" +
                     "ems = [];\r\n\r\n                var employeeAppointmentsView = $(\"#scrolling-appoint" +
                     "ments-view-mass-edit\")[0];\r\n                employeeAppointmentsView.items = [];\r\n\r" +
