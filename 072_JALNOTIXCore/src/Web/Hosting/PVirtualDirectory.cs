@@ -27,10 +27,8 @@ namespace JALNOTIX.Core.Web.Hosting
 			Initialize();
 		}
 
-		private object GetChild(string fullPath)
+		private object GetChild(string fullPath, string absolutePath)
 		{
-			var absolutePath = VirtualPath.EndsWith(@"\") ? VirtualPath : string.Format(@"{0}\", VirtualPath);
-
 			if (VirtualPath == fullPath)
 			{
 				return new PVirtualFile(fullPath, _reader);
@@ -50,9 +48,10 @@ namespace JALNOTIX.Core.Web.Hosting
 
 		protected void Initialize()
 		{
+			var absolutePath = VirtualPath.EndsWith(@"\") ? VirtualPath : string.Format(@"{0}\", VirtualPath);
 			var kids = _reader.FileNames
-				.Where(f => f == VirtualPath || f.StartsWith(VirtualPath.EndsWith(@"\") ? VirtualPath : VirtualPath + @"\"))
-				.Select(f => GetChild(f));
+				.Where(f => f == VirtualPath || f.StartsWith(absolutePath))
+				.Select(f => GetChild(f, absolutePath));
 
 			_directories = kids
 				.OfType<PVirtualDirectory>()
