@@ -75,14 +75,8 @@ namespace JALNOTIX.Core.Web
 			if (e.State == HttpServerState.Error)
 			{
 				var server = sender as IHttpServer;
-				if (this.AutoTryPort && e.ServerException is SocketException)
-				{
-					if (this._attempts < this.AutoTryAttempts)	{
-						server.Start(ServerConfiguration.IP, (ushort)(++this._attempts + ServerConfiguration.Port));
-					}
-					else {
-						this.OnServerStartFailed(e);
-					}
+				if (this.AutoTryPort && e.ServerException is SocketException && this._attempts < this.AutoTryAttempts)	{
+					server.Start(ServerConfiguration.IP, (ushort)(++this._attempts + ServerConfiguration.Port));
 				}
 				else {
 					this.OnServerStartFailed(e);
