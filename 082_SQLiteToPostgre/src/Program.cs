@@ -285,12 +285,12 @@ namespace SQLiteToPostgre
                         throw new NullReferenceException(nameof(tableName));
                     }
 
-                    if (tableNames.ContainsKey(FixCalvanexDbTableName(tableName)))
+                    var pgTableName = FixCalvanexDbTableName(tableName);
+                    if (tableNames.ContainsKey(pgTableName))
                     {
                         throw new InvalidDataException(nameof(tableName));
                     }
 
-                    var pgTableName = FixCalvanexDbTableName(tableName);
                     tableNames.Add(pgTableName, new TableInfo() { TableName = tableName, PgTableName = pgTableName });
 
                     var quotedTableName = tableName.Replace("\"", "\"\"");
