@@ -96,13 +96,10 @@ namespace Calvanex.ServerManagement.Views.SystemUser
             
             #line default
             #line hidden
-            @__output.Write("\');\r\n                return;\r\n            }\r\n\r\n            if (isFirstOpen =" +
-                    "== true) {\r\n                viewModel.selectedSystemUsersIds(sysUsrMassEditPage" +
-                    "Model.selectedIds);\r\n                viewModel.selectedAccountsCount(sysUsrMass" +
-                    "EditPageModel.selectedIds.length);\r\n                initMassEditControls();\r\n    " +
-                    "        }\r\n\r\n            if (isFirstOpen !== true) {\r\n                viewModel.s" +
-                    "electedAccountsCount(sysUsrMassEditPageModel.selectedIds.length);\r\n" +
-                    "                viewModel.selectedSystemUsersIds(sysUsrMassEditPageModel.selectedIds);\r\n            }" +
+            @__output.Write("\');\r\n                return;\r\n            }\r\n\r\n            viewModel.selectedSystemUsersIds(sysUsrMassEditPage" +
+                    "Model.selectedIds);\r\n            viewModel.selectedAccountsCount(sysUsrMass" +
+                    "EditPageModel.selectedIds.length);\r\n\r\n            if (isFirstOpen =" +
+                    "== true) {\r\n                initMassEditControls();\r\n            }" +
                     "\r\n\r\n            dialog.olimpdialog(\'open\');\r\n            isFirstOpen = false;\r\n     " +
                     "   }\r\n\r\n        function initMassEditControls() {\r\n            var dataRoles = $" +
                     ".map($(\'#mass-edit-account-roles\').children(), function (o) {\r\n                var" +
