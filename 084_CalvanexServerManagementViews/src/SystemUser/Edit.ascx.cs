@@ -70,7 +70,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser {
                 @__output.Write(Html.ValidationMessageFor(m => m.Password));
                 @__output.Write("</div>\n                ");
 
-                @__output.Write(Html.PasswordFor(m => m.Password, new { data_bind = "value: Password", type = "password" }));
+                @__output.Write(Html.PasswordFor(m => m.Password, new { data_bind = "value: Password" }));
                 @__output.Write("\n            </td>\n        </tr>\n        <tr>\n            <th>");
 
                 @__output.Write(Html.LabelFor(m => m.ConfirmPassword));
@@ -80,7 +80,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser {
                 @__output.Write(Html.ValidationMessageFor(m => m.ConfirmPassword));
                 @__output.Write("</div>\n                ");
 
-                @__output.Write(Html.PasswordFor(m => m.ConfirmPassword, new { data_bind = "value: ConfirmPassword", type = "password" }));
+                @__output.Write(Html.PasswordFor(m => m.ConfirmPassword, new { data_bind = "value: ConfirmPassword" }));
                 @__output.Write("\n            </td>\n        </tr>\n        <tr>\n            <th>");
 
                 @__output.Write(Html.LabelFor(m => m.Email));

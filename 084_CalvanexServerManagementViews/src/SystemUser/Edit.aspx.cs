@@ -117,7 +117,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser
 @__output.Write("\n            </div>\n            ");
 
             
-@__output.Write(Html.PasswordFor(m => m.Password, new { data_bind="value: Password", type="password", autocomplete="new-password"}));
+@__output.Write(Html.PasswordFor(m => m.Password, new { data_bind="value: Password", autocomplete="new-password"}));
 
             
 @__output.Write("\n        </td>\n    </tr>\n    <tr>\n        <th>");
@@ -135,7 +135,7 @@ namespace Calvanex.ServerManagement.Views.SystemUser
 @__output.Write("</div>\n            ");
 
             
-@__output.Write(Html.PasswordFor(m => m.ConfirmPassword, new { data_bind="value: ConfirmPassword", type="password", autocomplete="new-password"}));
+@__output.Write(Html.PasswordFor(m => m.ConfirmPassword, new { data_bind="value: ConfirmPassword", autocomplete="new-password"}));
 
             
 @__output.Write("\n        </td>\n    </tr>\n    <tr>\n        <th>");
