@@ -43,12 +43,8 @@ namespace Calvanex.Courses.Xml {
     }
     
     protected override void AddMaterials(IList<CatalogueStub> materials, IEnumerable<XElement> elements, CourseArea parentArea, int activationNumber) {
-      if (_areaNodes.ContainsKey(parentArea.Id)) {
-        FillMaterialMembership(elements, parentArea.Id);
-        return;
-      }
-      if (!elements.Any()) return;
       FillMaterialMembership(elements, parentArea.Id);
+      if (_areaNodes.ContainsKey(parentArea.Id) || !elements.Any()) return;
       CourseAreaNode lastAreaNode = null;
       while (parentArea.Parent != null) {
         CourseAreaNode parentCAN = new CourseAreaNode(parentArea);
