@@ -121,10 +121,7 @@ namespace Calvanex.Courses
 
         public void AddStream(Stream stream)
         {
-            using (var sha = SHA256.Create())
-            {
-                _hashes.AddLast(sha.ComputeHash(stream));
-            }
+            _hashes.AddLast(Checksum.ComputeForStream(stream));
         }
 
         public byte[] ComputeHash()
