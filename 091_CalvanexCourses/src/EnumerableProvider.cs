@@ -20,13 +20,7 @@ namespace Calvanex.Courses
 
         public virtual T GetAtIndex(int index)
         {
-            var source = _source;
-            if (_randSeed != null)
-            {
-                var rand = new Random(_randSeed.Value);
-                source = source.OrderBy(s => rand.Next());
-            }
-            return source.ElementAtOrDefault(index);
+            return this.ElementAtOrDefault(index);
         }
 
         public ICourseMemberProvider<T> Randomize(int seed)
