@@ -172,11 +172,9 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                         // Otherwise takes the first node event whose name equals
                                         // this event name, from any profile, and borrows its
                                         // AdditionalEventId and settings.
-                                        var alternativeAdditionalEventKey = localProfileAdditionalEvents.Keys.FirstOrDefault(k => localProfileAdditionalEvents[k].AdditionalEventName == ae.AdditionalEventName);
-                                        if (alternativeAdditionalEventKey != null)
+                                        var alternativeAdditionalEvent = localProfileAdditionalEvents.Values.FirstOrDefault(v => v.AdditionalEventName == ae.AdditionalEventName);
+                                        if (alternativeAdditionalEvent != null)
                                         {
-                                            var alternativeAdditionalEvent = localProfileAdditionalEvents[alternativeAdditionalEventKey];
-
                                             profileAdditionalEventsToInsert.Add(new ProfileAdditionalEvent 
                                             { 
                                                 AdditionalEventId = alternativeAdditionalEvent.AdditionalEventId, 
