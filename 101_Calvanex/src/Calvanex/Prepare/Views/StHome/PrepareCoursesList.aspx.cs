@@ -538,11 +538,6 @@ namespace Calvanex.Prepare.Views.StHome
             var markTagStart = ""<span class=\""search-selection\"">"";
             var markTagEnd = ""</span>"";
 
-            var space = "" "";
-            var markTagStartSpace = space.repeat(markTagStart.length);
-            var markTagEndSpace = space.repeat(markTagEnd.length);
-            var filterSpace = space.repeat(filter.length);
-
             var filterLowerCase = filter.toLowerCase();
 
             $(element).find(""[search-content-mark]"").each(function (i, text) {
