@@ -853,7 +853,6 @@ namespace Calvanex.Prepare.Views.StHome
                 "                    s.textBox.val('');\n" +
                 "                    s.element.val('');\n" +
                 "                };\n\n" +
-                "                $('.selected-period').removeClass('selected-period');\n" +
                 "                self.ResetPeriod();\n" +
                 "            };\n" +
                 "        };\n\n" +
