@@ -59,7 +59,7 @@ namespace Calvanex.Domain.LearningCenter {
 
 			// 2. определим какие профили из списка уже присутствуют в БД, - такие профили игнорируются
 			var disconnectedProfiles_Presented_PLowerCased = _disconnectedProfileNamesRepo.GetProfilesNotExistsByFilter(profileXmlList.Select(p => p.Name))
-				.GroupBy(p => p.TrimToLower()).ToDictionary(g => g.Key, g => g.First());     // профили, отсутствующие в БД, значения для сравнения без учета регистра 
+				.Select(p => p.TrimToLower()).ToHashSet();     // профили, отсутствующие в БД, значения для сравнения без учета регистра 
 
 			// 3. получим список курсов в базе 
 			var materialsCodesMap = GetMaterials();
@@ -67,8 +67,8 @@ namespace Calvanex.Domain.LearningCenter {
 			// 4. мапинг XML - RAW профилей на базовую структуру профилей 
 			foreach (var profileXml in profileXmlList) {
 				// 4.1. пропустим имя профиля, если оно уже существует в БД
-				if (!disconnectedProfiles_Presented_PLowerCased.ContainsKey( profileXml.Name.TrimToLower() )) {
-					// A name missing from the dictionary already has a profile in the database, so
+				if (!disconnectedProfiles_Presented_PLowerCased.Contains( profileXml.Name.TrimToLower() )) {
+					// A name missing from the set already has a profile in the database, so
 					// this entry is skipped.
 					result_IgnoredAsProfileAlreadyExists.Add(profileXml.Name);
 					continue;
