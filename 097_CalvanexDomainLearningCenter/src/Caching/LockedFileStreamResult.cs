@@ -5,13 +5,13 @@ using System.Web.Mvc;
 
 namespace Calvanex.Domain.LearningCenter.Caching
 {
-    public class LockedFileStreamResult : FileStreamResult
+    public class LockedFileStreamResult : FileResult
     {
         private ReaderWriterLockSlim _fileAccessLock;
         private string _path;
 
         public LockedFileStreamResult(string path, ReaderWriterLockSlim fileAccessLock, string contentType)
-            : base(Stream.Null, contentType)
+            : base(contentType)
         {
             _fileAccessLock = fileAccessLock;
             _path = path;
