@@ -49,7 +49,6 @@ namespace Calvanex.Courses.Scorm {
 		}
 
 		public void EndProcessRequest(IAsyncResult result) {
-			if (!result.IsCompleted) result.AsyncWaitHandle.WaitOne();
 			_processRequest.EndInvoke(result);
 		}
 	}

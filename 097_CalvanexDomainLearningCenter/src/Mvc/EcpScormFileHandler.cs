@@ -163,8 +163,6 @@ namespace Calvanex.Domain.LearningCenter.Mvc
         }
         public void EndProcessRequest(IAsyncResult result)
         {
-            if (!result.IsCompleted)
-                result.AsyncWaitHandle.WaitOne();
             _processRequest.EndInvoke(result);
         }
     }
