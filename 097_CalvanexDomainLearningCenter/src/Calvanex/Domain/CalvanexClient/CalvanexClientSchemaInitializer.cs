@@ -31,7 +31,6 @@ namespace Calvanex.Domain.CalvanexClient {
 		#region fields
 
 		private LearningCenter.Entities.Profile _profile;
-        private IModule _module;
         private IModuleContext _moduleContext;
 
 		#endregion
@@ -40,7 +39,7 @@ namespace Calvanex.Domain.CalvanexClient {
 
 		public CalvanexClientSchemaInitializer(CalvanexMaterialsModule module)
 			: base(module) {
-            _module = module;
+            _moduleContext = module.Context;
 		}
 
 		public CalvanexClientSchemaInitializer(IModuleContext moduleContext, IModuleMaterialsContext materialsContext, IModulePluginsContext pluginsContext)
@@ -131,7 +130,7 @@ namespace Calvanex.Domain.CalvanexClient {
 		public override void Initialize(ISessionManager sessionManager, IUnitOfWorkFactory uowFactory, IRepositoryFactory repositoryFactory, bool prevertInitAfterNodeCreated, bool insertPolicyMarks) {
 			base.Initialize(sessionManager, uowFactory, repositoryFactory, prevertInitAfterNodeCreated, insertPolicyMarks);
 
-            string fullViewsBinPath = Path.Combine(_module != null ? _module.Context.Location : _moduleContext.Location, "bin");
+            string fullViewsBinPath = Path.Combine(_moduleContext.Location, "bin");
             FileGenerator.CreateViewsCompiled("Calvanex", fullViewsBinPath);
         }
 
