@@ -5,7 +5,6 @@ using Calvanex.Domain.Catalogue.OrmLite.GlobalStorage;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue;
-using Calvanex.Domain.Catalogue.Entities;
 using Calvanex.Domain.Catalogue.Entities.Filters;
 using Calvanex.Domain.Common;
 using SmtpSettings = Calvanex.Domain.Catalogue.Entities.SmtpSettings;

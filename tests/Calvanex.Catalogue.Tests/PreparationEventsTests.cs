@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Calvanex.Core;
 using Calvanex.Domain.Catalogue;
 using Calvanex.Domain.Catalogue.Entities;

@@ -5,7 +5,6 @@ using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
 using Calvanex.Domain.LearningCenter.Entities;
-using Calvanex.Domain.LearningCenter.NotPersisted;
 using Calvanex.Domain.LearningCenter.Repositories.Implementations;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;

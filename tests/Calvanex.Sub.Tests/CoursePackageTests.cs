@@ -1,4 +1,3 @@
-using System.IO.Compression;
 using Calvanex.Package;
 using Calvanex.Package.Contracts.Courses.Tickets;
 using Calvanex.Package.Contracts.Packages;
