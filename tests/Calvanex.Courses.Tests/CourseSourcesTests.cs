@@ -38,13 +38,15 @@ namespace CoursesTests
             Assert.Equal(form, again.ToArray());
         }
 
-        [Fact]
-        public void Training_of_a_zip_is_extracted_alone_from_file_entries_only()
+        /// <summary>
+        /// A zip of the entries named, each holding its own name.
+        /// </summary>
+        private static MemoryStream Zip(params string[] names)
         {
             var zip = new MemoryStream();
             using (var output = new ZipOutputStream(zip) { IsStreamOwner = false })
             {
-                foreach (var name in new[] { "E/E.xml", "E/itrainings/T1/training.json", "E/itrainings/T10/training.json" })
+                foreach (var name in names)
                 {
                     output.PutNextEntry(new ZipEntry(name));
                     var bytes = Encoding.UTF8.GetBytes(name);
@@ -52,7 +54,13 @@ namespace CoursesTests
                 }
             }
             zip.Position = 0;
-            var sources = new ZipCourseInfo(zip, Guid.NewGuid(), 1);
+            return zip;
+        }
+
+        [Fact]
+        public void Training_of_a_zip_is_extracted_alone_from_file_entries_only()
+        {
+            var sources = new ZipCourseInfo(Zip("E/E.xml", "E/itrainings/T1/training.json", "E/itrainings/T10/training.json"), Guid.NewGuid(), 1);
             try
             {
                 var training = (ZipTrainingInfo)sources.GetTrainingInfoFromCourse("E", "T1");
@@ -69,17 +77,7 @@ namespace CoursesTests
         [Fact]
         public void Scorm_of_a_zip_holds_only_the_files_of_its_own_code()
         {
-            var zip = new MemoryStream();
-            using (var output = new ZipOutputStream(zip) { IsStreamOwner = false })
-            {
-                foreach (var name in new[] { "E/", "E/E.xml", "E/scorms/1/index.html", "E/scorms/10/index.html" })
-                {
-                    output.PutNextEntry(new ZipEntry(name));
-                    var bytes = Encoding.UTF8.GetBytes(name);
-                    output.Write(bytes, 0, bytes.Length);
-                }
-            }
-            zip.Position = 0;
+            var zip = Zip("E/", "E/E.xml", "E/scorms/1/index.html", "E/scorms/10/index.html");
 
             var scorm = new Calvanex.Courses.Xml.ZipCourseInfo(zip, Guid.NewGuid()).GetScormInfo("1");
 
