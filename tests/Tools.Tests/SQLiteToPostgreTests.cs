@@ -35,9 +35,9 @@ public class SQLiteToPostgreTests
         return (dir, db, schema);
     }
 
-    private static (int, string) Migrate(string db, string schema) => ToolRunner.Run("SQLiteToPostgre",
+    private static (int, string) Migrate(string db, string schema, string pgUrl = null) => ToolRunner.Run("SQLiteToPostgre",
         "--sqlite3exec", "/usr/bin/sqlite3", "--calvanexDb", db, "--psqlexec", "/usr/bin/psql",
-        "--pgconnstr", PgUrl, "--pgschema", schema);
+        "--pgconnstr", pgUrl ?? PgUrl, "--pgschema", schema);
 
     [Fact]
     public void CopiesEveryTableIntoTheSchemaAndStripsTheMappedPrefixes()
@@ -102,8 +102,7 @@ public class SQLiteToPostgreTests
     {
         var (_, db, schema) = Prepare("CREATE TABLE Employees(Id INTEGER PRIMARY KEY, Name TEXT);", "CREATE TABLE employees(id serial PRIMARY KEY, name text);");
 
-        var (code, _) = ToolRunner.Run("SQLiteToPostgre", "--sqlite3exec", "/usr/bin/sqlite3", "--calvanexDb", db,
-            "--psqlexec", "/usr/bin/psql", "--pgconnstr", "postgresql://postgres:postgres@127.0.0.1:1/Calvanex", "--pgschema", schema);
+        var (code, _) = Migrate(db, schema, "postgresql://postgres:postgres@127.0.0.1:1/Calvanex");
 
         Assert.Equal(255, code);
     }
