@@ -1,8 +1,0 @@
-namespace JALNOTIX.Core.Data
-{
-	public enum DesiredAccess
-	{
-		Read,
-		Write
-	}
-}

@@ -1,7 +1,0 @@
-namespace JALNOTIX.Core.Data.Entities
-{
-	public interface ILockable
-	{
-		bool IsLocked { get; set; }
-	}
-}

@@ -1,7 +1,0 @@
-namespace JALNOTIX.Core.Data.Entities
-{
-	public interface IPermanent
-	{
-		bool IsActive { get; set; }
-	}
-}

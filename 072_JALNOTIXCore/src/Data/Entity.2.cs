@@ -1,7 +1,0 @@
-namespace JALNOTIX.Core.Data
-{
-    public abstract class Entity<TId> : IEntity<TId>
-    {
-        public virtual TId Id { get; set; }
-    }
-}

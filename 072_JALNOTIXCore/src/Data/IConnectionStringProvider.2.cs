@@ -1,8 +1,0 @@
-namespace JALNOTIX.Core.Data
-{
-	public interface IConnectionStringProvider
-	{
-		string ConnectionString { get; }
-		bool DatabaseExists { get; }
-	}
-}

@@ -1,7 +1,0 @@
-namespace JALNOTIX.Core.Data
-{
-	public interface IConnectionStringProviderFactory
-	{
-		IConnectionStringProvider CreateProvider(string nodeName);
-	}
-}

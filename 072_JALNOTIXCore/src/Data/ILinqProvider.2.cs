@@ -1,9 +1,0 @@
-using System.Linq;
-
-namespace JALNOTIX.Core.Data
-{
-	public interface ILinqProvider
-	{
-		IQueryable<T> AsQueryable<T>();
-	}
-}

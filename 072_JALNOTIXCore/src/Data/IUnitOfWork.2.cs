@@ -1,9 +1,0 @@
-using System;
-
-namespace JALNOTIX.Core.Data
-{
-	public interface IUnitOfWork : IDisposable
-	{
-		void Commit();
-	}
-}
