@@ -1,9 +1,0 @@
-using System;
-
-namespace Calvanex.Reporting
-{
-    public interface IReportEngine
-    {
-        IReportProvider GetReportProvider(Guid guid);
-    }
-}
