@@ -1,8 +1,0 @@
-namespace Calvanex.ProxyServer.Contracts
-{
-    public interface IProxyServerConfigBuilder
-    {
-        string ConfigFilePath { get; }
-        void BuildConfigFile(ProxyServerConfig psConfig);
-    }
-}
