@@ -1,9 +1,0 @@
-namespace Calvanex.UI.ViewModels
-{
-    using System.Linq.Expressions;
-
-    public interface IExpressionBuilder
-    {
-        LambdaExpression Build();
-    }
-}
