@@ -1,6 +1,0 @@
-using System.Linq.Expressions;
-using JALNOTIX.Core.Data;
-
-namespace Calvanex.UI.ViewModels
-{
-}
