@@ -36,13 +36,13 @@ namespace Calvanex.Core.Extensibility
             {
                 if (string.IsNullOrEmpty(extension.Path))
                     continue;
-                string rinjan = null;
+                string suffixed = null;
                 int index = extension.Path.LastIndexOf(".js", System.StringComparison.OrdinalIgnoreCase);
                 if (index != -1)
-                    rinjan = string.Format("{0}__{1}.js", extension.Path.Substring(0, index), _version);
+                    suffixed = string.Format("{0}__{1}.js", extension.Path.Substring(0, index), _version);
 
                 context.Writer.Write("<script type=\"text/javascript\" src=\"{0}\"></script>",
-                    urlHelper.Content(rinjan ?? extension.Path));
+                    urlHelper.Content(suffixed ?? extension.Path));
             }
         }
 

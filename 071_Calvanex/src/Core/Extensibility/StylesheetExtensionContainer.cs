@@ -36,13 +36,13 @@ namespace Calvanex.Core.Extensibility
             {
                 if (extension.Path == null)
                     continue;
-                string rinjan = null;
+                string suffixed = null;
                 int index = extension.Path.LastIndexOf(".css", System.StringComparison.OrdinalIgnoreCase);
                 if (index != -1)
-                    rinjan = string.Format("{0}__{1}.css", extension.Path.Substring(0, index), _version);
+                    suffixed = string.Format("{0}__{1}.css", extension.Path.Substring(0, index), _version);
 
                 context.Writer.Write("<link href=\"{0}\" rel=\"stylesheet\" />",
-                    urlHelper.Content(rinjan??extension.Path));
+                    urlHelper.Content(suffixed??extension.Path));
             }
         }
 
