@@ -58,7 +58,7 @@ namespace Calvanex.Domain.LearningCenter {
 			}
 
 			// 2. определим какие профили из списка уже присутствуют в БД, - такие профили игнорируются
-			var disconnectedProfiles_Presented_PLowerCased = _disconnectedProfileNamesRepo.GetProfilesNotExistsByFilter(profileXmlList.Select(p => p.Name))
+			var freeProfileNamesLowerCased = _disconnectedProfileNamesRepo.GetProfilesNotExistsByFilter(profileXmlList.Select(p => p.Name))
 				.Select(p => p.TrimToLower()).ToHashSet();     // профили, отсутствующие в БД, значения для сравнения без учета регистра 
 
 			// 3. получим список курсов в базе 
@@ -67,7 +67,7 @@ namespace Calvanex.Domain.LearningCenter {
 			// 4. мапинг XML - RAW профилей на базовую структуру профилей 
 			foreach (var profileXml in profileXmlList) {
 				// 4.1. пропустим имя профиля, если оно уже существует в БД
-				if (!disconnectedProfiles_Presented_PLowerCased.Contains( profileXml.Name.TrimToLower() )) {
+				if (!freeProfileNamesLowerCased.Contains( profileXml.Name.TrimToLower() )) {
 					// A name missing from the set already has a profile in the database, so
 					// this entry is skipped.
 					result_IgnoredAsProfileAlreadyExists.Add(profileXml.Name);
@@ -95,7 +95,7 @@ namespace Calvanex.Domain.LearningCenter {
 				// a profile that has already been persisted.
 				_profileRepo.Save(newProfile);
 				result_Profiles.Add(newProfile);
-				disconnectedProfiles_Presented_PLowerCased.Remove(profileXml.Name.TrimToLower());
+				freeProfileNamesLowerCased.Remove(profileXml.Name.TrimToLower());
 
 				// 4.4. bind профиля с материалом обучения
 				foreach (var ec in existingMaterialsCodes.Keys) {
