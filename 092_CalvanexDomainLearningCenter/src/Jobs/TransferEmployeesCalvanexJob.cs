@@ -167,7 +167,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                         // Becomes false as soon as one of the employee's global profiles has no
                         // same-named profile on the target. The employee is then neither
                         // transferred nor deleted.
-                        var notGlobalExists = true;
+                        var allGlobalProfilesExist = true;
                         //если на НЕ целевой ноде у сотрудника есть книжки, которые в ноде, на кот. переносим, отсутствуют, то переносить его нельзя
                         foreach (var profile in employee.Profiles.Where(profile => globalProfilesMap.ContainsKey(profile.Id)))
                         {
@@ -181,7 +181,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                 var employeeNotMigrated = string.Format(I18N.Domain.Employee.EmployeeNotMigrated, employee.Login);
                                 noGlobalProfiles.Count++;
                                 noGlobalProfiles.Messages.Add(new SaveMessage { Identity = employee.Id.ToString(), Message = noGlobalProfile + ". " + employeeNotMigrated });
-                                notGlobalExists = false;
+                                allGlobalProfilesExist = false;
                                 // The loop goes on to the next profile so that every missing
                                 // profile gets its own message.
                                 continue;
@@ -190,10 +190,10 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                             var ep = new EmployeeProfile { EmployeeId = employee.Id, ProfileId = (int)globalProfilesMap[profile.Id] };
                             epBuffer.Add(ep);
                         }
-                        if (!notGlobalExists)
+                        if (!allGlobalProfilesExist)
                             epBuffer.RemoveAll(x => x.EmployeeId == employee.Id);
                         //для тех сотрудников, у кот. есть связанная книжка, подготавливаем сдаваемые ими результаты сдачи книжки
-                        if (examResultsOfTransferredEmployees.ContainsKey(employee.Id) && notGlobalExists)
+                        if (examResultsOfTransferredEmployees.ContainsKey(employee.Id) && allGlobalProfilesExist)
                         {
                             foreach (var pResult in
                                 examResultsOfTransferredEmployees[employee.Id])
@@ -251,7 +251,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                             }
                         }
                         //сотрудник подготавливается к переносу и удалению только если для всех его книжек есть соответствие в целевой ноде
-                        if (notGlobalExists)
+                        if (allGlobalProfilesExist)
                         {
                             // The copy joins the target group, and its StudyFlows are cleared so
                             // none are carried to the target.
@@ -287,7 +287,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                         var cachedGroupSchemaRepository = localNodeContext.RepositoryFactory.CreateFor<CachedGroupSchema, int>();
                         var targetNodeProfileRepository = localNodeContext.RepositoryFactory.CreateFor<Profile, int>();
                         // Ids are unique here, and every entry in pResults belongs to an employee
-                        // in this dictionary. Results are only gathered when notGlobalExists is
+                        // in this dictionary. Results are only gathered when allGlobalProfilesExist is
                         // true, and that same condition adds the employee to
                         // employeesFinallyTransfered, so the lookup below cannot miss.
                         var employeesForMigrationDictionary = employeesFinallyTransfered.ToDictionary(e => e.Id);
