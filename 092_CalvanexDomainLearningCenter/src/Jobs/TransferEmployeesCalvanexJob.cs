@@ -428,7 +428,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                                                   new OptimisticLockDisconnectedCachedCompanySchemaRepository(nativeDbConnection),
                                                                   new OptimisticLockDisconnectedCachedPlacementSchemaRepository(nativeDbConnection));
             var cachedGroupFactory = new CachedGroupFactory(context.RepositoryFactory);
-            var orpgContext = new OrmLiteCourseRepository(new NodeData(_targetNodeId, nodeName, localNodeDistributionLabel),
+            var ormLiteCourseRepository = new OrmLiteCourseRepository(new NodeData(_targetNodeId, nodeName, localNodeDistributionLabel),
                                                           DbConnectionFactoryFactoryResolver.ResolveBy(_moduleDatabaseProvider).Create(),
                                                           courseRepository,
                                                           _nodesRepository);
@@ -438,7 +438,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                 CachedGroupFactory = cachedGroupFactory,
                 CachedEmployeeFactory = cachedEmployeeFactory,
                 CachedProfileFactory = cachedProfileFactory,
-                CourseRepository = orpgContext
+                CourseRepository = ormLiteCourseRepository
             };
         }
     }
