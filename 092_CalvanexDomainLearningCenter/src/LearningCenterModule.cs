@@ -165,7 +165,7 @@ namespace Calvanex.Domain.LearningCenter
 				/*IUpdateEventLogger*/ updateEventLogger,
 				eventRepository);
 
-			var xmlCatalogueSerializer = new ProtoBufCatalogueSerializer();
+			var catalogueSerializer = new ProtoBufCatalogueSerializer();
 			var massExcerptImporter = CreateMassExcerptImporter(Context, materialsContext, vistaDbConnectionFactory, predefinedBranchesProvider,
 				activationNumberProvider, updateEventLogger);
 
@@ -173,7 +173,7 @@ namespace Calvanex.Domain.LearningCenter
 				/*ICatalogueManager*/
 				catalogueManager,
 				/*ICatalogueSerializer*/
-				xmlCatalogueSerializer,
+				catalogueSerializer,
 				/*IMassExcerptImporter*/
 				massExcerptImporter,
 				/*additionalEventsRepository*/

@@ -58,7 +58,7 @@ namespace Calvanex.Domain.LearningCenter
 			var eventRepository = new OrmLiteSystemEventRepository(vistaDbConnectionFactory);
 
 			var usersSchemaInitializer = new OrmLiteUsersSchemaInitializer(new DefaultUserFactory(), rolesProvider, accessLevelRepository);
-			var xmlCatalogueSerializer = new ProtoBufCatalogueSerializer();
+			var catalogueSerializer = new ProtoBufCatalogueSerializer();
 			var nodesInitializer = new OrmLiteNodeInitializer(vistaDbConnectionFactory);
 			// Same importer chain as the updater, but with the initial activation number provider.
 			var massExcerptImporter = LearningCenterModule.CreateMassExcerptImporter(_moduleContext, _materialsContext, vistaDbConnectionFactory, predefinedBranchesProvider,
@@ -83,7 +83,7 @@ namespace Calvanex.Domain.LearningCenter
 			var postgreSqlFactoryFactory = new PostgreSqlEventStoreConnectionFactoryFactory();
             
 			return new LearningCenterSchemaInitializer(_moduleContext, factoryFactory, userRepository, catalogueSchemaInitializer,
-				catalogue, usersSchemaInitializer, xmlCatalogueSerializer, nodesInitializer, _pluginsContext, massExcerptImporter, eventsInitializer, postgreSqlFactoryFactory, accessLevelRepository);
+				catalogue, usersSchemaInitializer, catalogueSerializer, nodesInitializer, _pluginsContext, massExcerptImporter, eventsInitializer, postgreSqlFactoryFactory, accessLevelRepository);
 		}
 	}
 }
