@@ -66,7 +66,7 @@ namespace Calvanex.Domain.LearningCenter
 
 			// Like the updater's catalogue manager, this one gets the factory factory rather than
 			// the created factory.
-			var catalogue = new OrmLiteLearningCenterCatalogueManager(
+			var catalogueManager = new OrmLiteLearningCenterCatalogueManager(
 				/*DistributionInfo*/ _moduleContext.NodeData,
 				/*DbConnectionFactory*/ factoryFactory,
 				/*IRepository<Course>*/ _materialsContext.CourseRepository,
@@ -83,7 +83,7 @@ namespace Calvanex.Domain.LearningCenter
 			var postgreSqlFactoryFactory = new PostgreSqlEventStoreConnectionFactoryFactory();
             
 			return new LearningCenterSchemaInitializer(_moduleContext, factoryFactory, userRepository, catalogueSchemaInitializer,
-				catalogue, usersSchemaInitializer, catalogueSerializer, nodesInitializer, _pluginsContext, massExcerptImporter, eventsInitializer, postgreSqlFactoryFactory, accessLevelRepository);
+				catalogueManager, usersSchemaInitializer, catalogueSerializer, nodesInitializer, _pluginsContext, massExcerptImporter, eventsInitializer, postgreSqlFactoryFactory, accessLevelRepository);
 		}
 	}
 }
