@@ -49,7 +49,7 @@ namespace Calvanex.Domain.LearningCenter {
 			// a node set up without that folder gets no default templates.
 			if (!Directory.Exists(Path.Combine(PlatformPaths.Default.Root, "reports"))) return;
 			
-			var defaultTemplates1 = new Dictionary<string, string> {
+			var reportTemplates = new Dictionary<string, string> {
 				{"Report01.xml", ReportNames.Report01},
 				{"Report02.xml", ReportNames.Report02},
 				{"Report03.xml", ReportNames.Report03},
@@ -75,7 +75,7 @@ namespace Calvanex.Domain.LearningCenter {
 				{"Report23.xml", ReportNames.Report23},
 				{"Report24.xml", ReportNames.Report24},
 			};
-			var defaultTemplates2 = new Dictionary<string, string> {
+			var protocolTemplates = new Dictionary<string, string> {
 				{"Protocol02.xml", ReportNames.Protocol02}, // Сводный протокол
 				{"Protocol03.xml", ReportNames.Protocol03},
 				{"Protocol04.xml", ReportNames.Protocol04},
@@ -97,18 +97,18 @@ namespace Calvanex.Domain.LearningCenter {
 				{"ProfilesProtocol06.xml", ReportNames.ProfilesProtocol06},
 				{"ProfilesProtocol07.xml", ReportNames.ProfilesProtocol07},
 			};
-			var defaultTemplates3 = new Dictionary<string, string> {
+			var profilesReportTemplates = new Dictionary<string, string> {
 				{"ProfilesReport01.xml", ReportNames.ProfilesReport01},
 				{"ProfilesReport02.xml", ReportNames.ProfilesReport02}
 			};
-			var defaultTemplates4 = new Dictionary<string, string> {
+			var profilesProtocolTemplates = new Dictionary<string, string> {
 				{"ProfilesProtocol05.xml", ReportNames.ProfilesProtocol05} //Протокол заседания комиссии по проведению суммарной итоговой аттестации
 			};
-			var defaultTemplates5 = new Dictionary<string, string> {
+			var prepareProtocolTemplates = new Dictionary<string, string> {
 				{"PrepareReport01.xml", ReportNames.PrepareReport01}, //Отчет о работа состава сопровождения
 				{"PrepareReport02.xml", ReportNames.PrepareReport02}
 			};
-			var defaultTemplates6 = new Dictionary<string, string> {
+			var briefingResultTemplates = new Dictionary<string, string> {
 				{"BriefingResult01.xml", ReportNames.BriefingResult01},
 				{"BriefingResult02.xml", ReportNames.BriefingResult02},
 				{"BriefingResult03.xml", ReportNames.BriefingResult03},
@@ -116,27 +116,27 @@ namespace Calvanex.Domain.LearningCenter {
 				{"BriefingResult05.xml", ReportNames.BriefingResult05},				
 				{"BriefingResult06.xml", ReportNames.BriefingResult06}
 			};
-			var defaultTemplates7 = new Dictionary<string, string>() {
+			var studyFlowReportTemplates = new Dictionary<string, string>() {
 				{"StudyFlowReport01.xml", ReportNames.StudyFlowReport01}
 			};
-			var defaultTemplates8 = new Dictionary<string, string>() {
+			var preparationMonitoringProtocolTemplates = new Dictionary<string, string>() {
 				{"PreparationMonitoringResults01.xml", ReportNames.PreparationMonitoringResults01}
 			};
-			var defaultTemplates9 = new Dictionary<string, string>() {
+			var trainingRequestTemplates = new Dictionary<string, string>() {
 				{"TrainingRequestTemplate.xml", ReportNames.TrainingRequestTemplate}
 			};
 			// Each report type maps template file names to display names. To add a default
 			// template, add it to the dictionary of its type, or add a new type entry here.
 			var templates = new Dictionary<ReportType, Dictionary<string, string>> {
-				{ ReportType.Report, defaultTemplates1 },
-				{ ReportType.Protocol, defaultTemplates2 },
-				{ ReportType.ProfilesReport, defaultTemplates3 },
-				{ ReportType.ProfilesProtocol, defaultTemplates4 },
-				{ ReportType.PrepareProtocol, defaultTemplates5 },
-				{ ReportType.BriefingResult, defaultTemplates6 },
-				{ ReportType.StudyFlowReport, defaultTemplates7 },
-				{ ReportType.PreparationMonitoringProtocol, defaultTemplates8 },
-				{ ReportType.TrainingRequestTemplate, defaultTemplates9 },
+				{ ReportType.Report, reportTemplates },
+				{ ReportType.Protocol, protocolTemplates },
+				{ ReportType.ProfilesReport, profilesReportTemplates },
+				{ ReportType.ProfilesProtocol, profilesProtocolTemplates },
+				{ ReportType.PrepareProtocol, prepareProtocolTemplates },
+				{ ReportType.BriefingResult, briefingResultTemplates },
+				{ ReportType.StudyFlowReport, studyFlowReportTemplates },
+				{ ReportType.PreparationMonitoringProtocol, preparationMonitoringProtocolTemplates },
+				{ ReportType.TrainingRequestTemplate, trainingRequestTemplates },
 			};
 			
 			// Every entry is saved as a new Report with a fresh Guid and nothing is looked up
