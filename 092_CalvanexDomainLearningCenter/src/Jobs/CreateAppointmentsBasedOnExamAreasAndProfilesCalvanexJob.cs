@@ -96,14 +96,14 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
             // All lines are parsed first, and the saves run together in one unit of work committed
             // at the end.
-            using (var ut = _unitOfWorkFactory.Create())
+            using (var unitOfWork = _unitOfWorkFactory.Create())
             {
                 foreach (var entity in entities)
                 {
                     _appointmentRepository.Save(entity);
                 }
 
-                ut.Commit();
+                unitOfWork.Commit();
             }
 
             return new CalvanexJobVoid();

@@ -107,14 +107,14 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                 .ToList();
 
             // All saves run in one unit of work, after every profile has been built.
-            using (var ut = _unitOfWorkFactory.Create())
+            using (var unitOfWork = _unitOfWorkFactory.Create())
             {
                 foreach (var entity in entities)
                 {
                     _profileRepository.Save(entity);
                 }
 
-                ut.Commit();
+                unitOfWork.Commit();
             }
 
             return new CalvanexJobVoid();
