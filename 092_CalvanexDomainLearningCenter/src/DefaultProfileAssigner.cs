@@ -193,7 +193,7 @@ namespace Calvanex.Domain.LearningCenter
                 return;
             }
 
-            var profileResults = _profileResultRepository
+            var profileResult = _profileResultRepository
                 .Where(r => r.ConcreteProfileId == profile.ProfileId &&
                             r.ConcreteEmployeeId == profile.EmployeeId &&
                             r.ExamType == ProfileExamType.Regular &&
@@ -205,9 +205,9 @@ namespace Calvanex.Domain.LearningCenter
             var now = DateTime.Now;
             // With no regular result for this employee and profile, a new temporary regular slot
             // due now is created. Otherwise the latest one is moved to now.
-            if (profileResults is null || !profileResults.IsTemporary && profileResults.ExamType != ProfileExamType.Regular)
+            if (profileResult is null || !profileResult.IsTemporary && profileResult.ExamType != ProfileExamType.Regular)
             {
-                profileResults = new ProfileResultSchema()
+                profileResult = new ProfileResultSchema()
                 {
                     ConcreteEmployeeId = profile.EmployeeId,
                     ConcreteProfileId = profile.ProfileId,
@@ -219,13 +219,13 @@ namespace Calvanex.Domain.LearningCenter
             }
             else
             {
-                profileResults.NextDate = now;
+                profileResult.NextDate = now;
             }
 
             // Set in both branches, so the slot is reopened even when it already existed.
-            profileResults.IsClosed = false;
+            profileResult.IsClosed = false;
 
-            _profileResultRepository.Save(profileResults);
+            _profileResultRepository.Save(profileResult);
         }
 
         private Group FetchGroupByOrDefaultGroup(int groupId)
