@@ -53,13 +53,13 @@ namespace Calvanex.Core.Data
                 return new DefaultSessionManager(this);
             else lock (HttpContext.Current.Items.SyncRoot)
                 {
-                    object alt = HttpContext.Current.Items[SessionManagerKey];
-                    if (alt == null)
+                    object sessionManager = HttpContext.Current.Items[SessionManagerKey];
+                    if (sessionManager == null)
                     {
-                        alt = new WebSessionManager(this);
-                        HttpContext.Current.Items[SessionManagerKey] = alt;
+                        sessionManager = new WebSessionManager(this);
+                        HttpContext.Current.Items[SessionManagerKey] = sessionManager;
                     }
-                    return (ISessionManager)alt;
+                    return (ISessionManager)sessionManager;
                 }
         }
 
