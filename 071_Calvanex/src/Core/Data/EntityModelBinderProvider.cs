@@ -26,7 +26,7 @@ namespace Calvanex.Core.Data
         public IModelBinder GetBinder(System.Type modelType)
         {
             var t = System.Linq.Enumerable.FirstOrDefault(modelType.GetInterfaces(),
-                 index => (index.IsGenericType) && typeof(IEntity<>).IsAssignableFrom(index.GetGenericTypeDefinition()));
+                 interfaceType => (interfaceType.IsGenericType) && typeof(IEntity<>).IsAssignableFrom(interfaceType.GetGenericTypeDefinition()));
             if (t == null) return null;
             var idType = System.Linq.Enumerable.SingleOrDefault(t.GetGenericArguments());
             if (idType == null) return null;
