@@ -121,18 +121,18 @@ namespace Calvanex.Core.Mvc
 			TagBuilder outerDiv = new TagBuilder("div");
 			outerDiv.MergeAttribute("class", "radio");
 
-			TagBuilder divTag = new TagBuilder("input");
+			TagBuilder inputTag = new TagBuilder("input");
 			if (listItem.Selected)
-				divTag.MergeAttribute("checked", "checked");
+				inputTag.MergeAttribute("checked", "checked");
 
-			divTag.MergeAttribute("type", "radio");
-			divTag.MergeAttribute("value", listItem.Value);
-			divTag.MergeAttribute("id", id.ToString());
-			divTag.MergeAttribute("name", name);
-			divTag.MergeAttributes(htmlAttributes);
+			inputTag.MergeAttribute("type", "radio");
+			inputTag.MergeAttribute("value", listItem.Value);
+			inputTag.MergeAttribute("id", id.ToString());
+			inputTag.MergeAttribute("name", name);
+			inputTag.MergeAttributes(htmlAttributes);
 
 			StringBuilder sb = new StringBuilder();
-			sb.Append(divTag.ToString(TagRenderMode.SelfClosing));
+			sb.Append(inputTag.ToString(TagRenderMode.SelfClosing));
 			sb.Append(RadioButtonLabel(id.ToString(), listItem.Text, htmlAttributes));
 
 			outerDiv.InnerHtml += sb;
