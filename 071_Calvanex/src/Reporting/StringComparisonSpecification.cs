@@ -23,8 +23,8 @@ namespace Calvanex.Reporting
     {
       if (!propertyInfo.PropertyType.Equals(typeof(string)))
       {
-        var pi1 = propertyInfo.PropertyType.GetProperty("Name", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-        if (pi1 != null) return Expression.Property(expression, pi1);
+        var nameProperty = propertyInfo.PropertyType.GetProperty("Name", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
+        if (nameProperty != null) return Expression.Property(expression, nameProperty);
       }
       return base.ModifyExpression(propertyInfo, expression);
     }
@@ -38,11 +38,11 @@ namespace Calvanex.Reporting
         case StringComparisonOperator.Equals:
           return Expression.Equal(propertyExpression, parameterExpression);
         case StringComparisonOperator.StartsWith:
-          var mi = typeof(string).GetMethod("StartsWith", new Type[] { typeof(string)});
-          return Expression.Call(propertyExpression, mi, parameterExpression);
+          var startsWithMethod = typeof(string).GetMethod("StartsWith", new Type[] { typeof(string)});
+          return Expression.Call(propertyExpression, startsWithMethod, parameterExpression);
         case StringComparisonOperator.Contains:
-          var mi1 = typeof(string).GetMethod("Contains");
-          return Expression.Call(propertyExpression, mi1, parameterExpression);
+          var containsMethod = typeof(string).GetMethod("Contains");
+          return Expression.Call(propertyExpression, containsMethod, parameterExpression);
         default:
           throw new ArgumentException();
       }
