@@ -149,9 +149,9 @@ namespace Calvanex.Core.Data
                 System.CodeDom.Compiler.CompilerParameters param = new System.CodeDom.Compiler.CompilerParameters(new string[0],
                     Path.Combine(directory, Guid.NewGuid().ToString() + ".dll"));
                 param.EmbeddedResources.AddRange(Directory.GetFiles(directory));
-                var mem = _compiler.CompileAssemblyFromDomBatch(param,
+                var compilerResults = _compiler.CompileAssemblyFromDomBatch(param,
                     new[] { new System.CodeDom.CodeCompileUnit() });
-                if (mem.CompiledAssembly != null)
+                if (compilerResults.CompiledAssembly != null)
                 {
                     string eclc = Path.Combine(PlatformPaths.Default.Root, "eclc.exe");
                     if (File.Exists(eclc))
@@ -160,7 +160,7 @@ namespace Calvanex.Core.Data
                         psi.UseShellExecute = false;
                         psi.FileName = eclc;
                         psi.RedirectStandardOutput = true;
-                        psi.Arguments = string.Format("/asm \"{0}\" \"{1}\"", mem.CompiledAssembly.Location, cachePath);
+                        psi.Arguments = string.Format("/asm \"{0}\" \"{1}\"", compilerResults.CompiledAssembly.Location, cachePath);
                         var process = System.Diagnostics.Process.Start(psi);
                         process.StandardOutput.ReadToEnd();
                         process.WaitForExit();
