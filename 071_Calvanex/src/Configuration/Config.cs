@@ -119,7 +119,7 @@ namespace Calvanex.Configuration
       object result;
       if (setting == null || setting.Value == null)
         result = propertyType.IsValueType ? Activator.CreateInstance(propertyType) : null;
-      else if (typeof(Guid).Equals(propertyType)) result = Guid.TryParse(setting.Value, out var lc) ? lc : default(Guid);
+      else if (typeof(Guid).Equals(propertyType)) result = Guid.TryParse(setting.Value, out var parsedGuid) ? parsedGuid : default(Guid);
       else if (_allowedTypes.Any(t => t.Equals(propertyType)))
         result = Convert.ChangeType(setting.Value, propertyType);
       else if (typeof(Enum).IsAssignableFrom(propertyType))
@@ -135,7 +135,7 @@ namespace Calvanex.Configuration
       }
       else if (typeof(DateTime).Equals(propertyType))
       {
-        result = DateTime.TryParseExact(setting.Value, DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out var re) ? re : default(DateTime);
+        result = DateTime.TryParseExact(setting.Value, DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out var parsedDate) ? parsedDate : default(DateTime);
       }
       else if (typeof(IEnumerable).IsAssignableFrom(propertyType))
       {
