@@ -13,14 +13,14 @@ namespace Calvanex.Domain.LearningCenter.Caching
     public static class CourseTreeCache
     {
         private static string _directory;
-        private static IUnitOfWorkFactory _unitOfWork;
+        private static IUnitOfWorkFactory _unitOfWorkFactory;
         private static ReaderWriterLockSlim _fileAccessLock;
         private static string _filePattern;
         internal static MethodInfo TreeViewModelMethod;
 
         static CourseTreeCache()
         {
-            _unitOfWork = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
+            _unitOfWorkFactory = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
             _fileAccessLock = new ReaderWriterLockSlim();
             _directory = JALNOTIX.Core.PlatformPaths.OfExecutingModule().Cache;
             if (!Directory.Exists(_directory))
@@ -135,7 +135,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
             if (File.Exists(path))
                 return new LockedFileStreamResult(path, _fileAccessLock, contentType);
 
-            using (var uow = _unitOfWork == null ? null : _unitOfWork.CreateRead())
+            using (var uow = _unitOfWorkFactory == null ? null : _unitOfWorkFactory.CreateRead())
             {
                 IQueryable<LearningCenter.Entities.Course> courses;
                 int profile = profileId ?? 0;

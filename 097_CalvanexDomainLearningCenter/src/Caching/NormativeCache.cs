@@ -12,7 +12,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
 {
     public static class NormativeCache
     {
-        private static IUnitOfWorkFactory _unitOfWork;
+        private static IUnitOfWorkFactory _unitOfWorkFactory;
         private static ReaderWriterLockSlim _fileAccessLock;
         private static string _filePattern;
         private static string _treeFile;
@@ -20,7 +20,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
 
         static NormativeCache()
         {
-            _unitOfWork = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
+            _unitOfWorkFactory = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
             _fileAccessLock = new ReaderWriterLockSlim();
             string directory = JALNOTIX.Core.PlatformPaths.OfExecutingModule().Cache;
             if (!Directory.Exists(directory))
@@ -110,7 +110,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
 
             entry = new NormativeStub(path, _fileAccessLock);
             Entities.Normative dbEntry;
-            using (var uow = _unitOfWork == null ? null : _unitOfWork.CreateRead())
+            using (var uow = _unitOfWorkFactory == null ? null : _unitOfWorkFactory.CreateRead())
             {
                 dbEntry = Repository.Of<Entities.Normative>().GetById(id);
                 entry.QuestionsCount = dbEntry.QuestionsCount;
@@ -151,7 +151,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
             if (File.Exists(_treeFile))
                 return new LockedFileStreamResult(_treeFile, _fileAccessLock, contentType);
 
-            using (var uow = _unitOfWork == null ? null : _unitOfWork.CreateRead())
+            using (var uow = _unitOfWorkFactory == null ? null : _unitOfWorkFactory.CreateRead())
             {
                 var dbEntries = Repository.Of<Entities.Normative>().Where(n => n.IsActive);
                 var tree = CourseTreeCache.TreeViewModelMethod.Invoke(null, new object[] { dbEntries, false });

@@ -14,18 +14,18 @@ namespace Calvanex.Domain.LearningCenter.Caching
     public static class ProfileCache
     {
         private static ConcurrentDictionary<int, IProfile> _profiles;
-        private static IUnitOfWorkFactory _unitOfWork;
+        private static IUnitOfWorkFactory _unitOfWorkFactory;
 
         static ProfileCache()
         {
             _configuration = new Lazy<ConfigurationStub>(LoadConfiguration);
             _profiles = new ConcurrentDictionary<int, IProfile>();
-            _unitOfWork = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
+            _unitOfWorkFactory = JALNOTIX.Core.PContext.ExecutingModule.Database.UnitOfWorkFactory;
         }
 
         private static ConfigurationStub LoadConfiguration()
         {
-            using (var uow = _unitOfWork == null ? null : _unitOfWork.CreateRead())
+            using (var uow = _unitOfWorkFactory == null ? null : _unitOfWorkFactory.CreateRead())
             {
                 var dbConfig = Config.Get<CalvanexConfiguration>(null);
                 var config = new ConfigurationStub();
@@ -72,7 +72,7 @@ namespace Calvanex.Domain.LearningCenter.Caching
         {
             return _profiles.GetOrAdd(id, key =>
             {
-                using (var uow = _unitOfWork == null ? null : _unitOfWork.CreateRead())
+                using (var uow = _unitOfWorkFactory == null ? null : _unitOfWorkFactory.CreateRead())
                 {
                     var dbProfile = Repository.Of<Profile>().GetById(id);
                     if (dbProfile == null)
