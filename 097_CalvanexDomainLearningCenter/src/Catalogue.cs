@@ -363,7 +363,7 @@ public static class Catalogue
 			
 			Guid guid = facade.CourseInfo.Id;
 			
-			var tasks = (from material in updateContext.CourseRepository
+			var existingCourses = (from material in updateContext.CourseRepository
 				where
 					material.IsActive &&
 						(int)material.Source == (int)CourseSource.Official && 
@@ -374,7 +374,7 @@ public static class Catalogue
 			
 			bool replacementIsNotFirst = false;
 			
-			foreach(Course course in tasks)
+			foreach(Course course in existingCourses)
 			{
 				if (course.Version >= facade.CourseInfo.Version && course.Timestamp >= facade.CourseInfo.Timestamp)
 				{
@@ -408,26 +408,26 @@ public static class Catalogue
 				
 				if (replacementIsNotFirst)
 				{
-					foreach(var task in tasks)
+					foreach(var existingCourse in existingCourses)
 					{
-						ReplaceCourseReferencedEntities(updateContext, task, course);
-						foreach (var prof in task.Profiles.ToList())
+						ReplaceCourseReferencedEntities(updateContext, existingCourse, course);
+						foreach (var prof in existingCourse.Profiles.ToList())
 						{
-							foreach (var profileCourse in prof.Courses.Where(c => c.MaterialId == task.MaterialId).ToList())
+							foreach (var profileCourse in prof.Courses.Where(c => c.MaterialId == existingCourse.MaterialId).ToList())
 								prof.Courses.Remove(profileCourse);
-							task.Profiles.Remove(prof);
+							existingCourse.Profiles.Remove(prof);
 						}
-						updateContext.CourseRepository.Delete(task);
+						updateContext.CourseRepository.Delete(existingCourse);
 					}
-					foreach(var oldPath in tasks.Select(m => m.Path).Distinct())
+					foreach(var oldPath in existingCourses.Select(m => m.Path).Distinct())
 					{
 						var filePath = Path.Combine(useFolder, oldPath);
 						updateContext.ReplacedFiles.Add(filePath);
 					}
 					replacementIsNotFirst = false;
-					var uniqueIds = tasks.Select(m => m.Path).Distinct();
-					foreach(var uniqueId in uniqueIds)
-						updateContext.ReplacedFiles.Add(Path.Combine(useFolder, uniqueId));
+					var replacedPaths = existingCourses.Select(m => m.Path).Distinct();
+					foreach(var replacedPath in replacedPaths)
+						updateContext.ReplacedFiles.Add(Path.Combine(useFolder, replacedPath));
 				}
 				//let's make sure this category exists
 				var targetCategory = AddBranch(CourseType.Course, parentAreaRef.Area, updateContext.CatalogueNodeRepository);
