@@ -213,7 +213,7 @@ public static class Catalogue
 			
 			Guid guid = facade.NormativeInfo.Id;
 			
-			var tmp = (from material in updateContext.NormativeRepository
+			var existingNormative = (from material in updateContext.NormativeRepository
 				where
 					material.IsActive &&
 						(int)material.Source == (int)CourseSource.Official && 
@@ -224,41 +224,41 @@ public static class Catalogue
 			
 			var matAdd = CreateNormative (facade, parentAreaRef);
 			
-			if (tmp != null) 
+			if (existingNormative != null) 
 			{
-				if (tmp.Timestamp >= facade.NormativeInfo.Timestamp) 
+				if (existingNormative.Timestamp >= facade.NormativeInfo.Timestamp) 
 				{
-					_log.InfoFormat ("Failed! Incorrect timestamp. Existant/attempted : {0}/{1}. Update interrupted.", tmp.Timestamp, facade.NormativeInfo.Timestamp);
+					_log.InfoFormat ("Failed! Incorrect timestamp. Existant/attempted : {0}/{1}. Update interrupted.", existingNormative.Timestamp, facade.NormativeInfo.Timestamp);
 					return false;
 				}
 
-				NormativeCache.Blame(tmp.Id);
+				NormativeCache.Blame(existingNormative.Id);
 				
-				var oldVersion = tmp.Version;
+				var oldVersion = existingNormative.Version;
 				
-				tmp.Category.RemoveMaterial(tmp);
+				existingNormative.Category.RemoveMaterial(existingNormative);
 				
-				tmp.AreaCode = matAdd.AreaCode;
-				tmp.Category = null;
-				tmp.Checksum = matAdd.Checksum;
-				tmp.Code = matAdd.Code;
-				tmp.IsActive = true;
-				tmp.ItemsCount = matAdd.ItemsCount;
-				tmp.QuestionsCount = matAdd.QuestionsCount;
-				tmp.MaterialId = matAdd.MaterialId;
-				tmp.Name = matAdd.Name;
-				tmp.Order = matAdd.Order;
-				tmp.Source = matAdd.Source;
-				tmp.Timestamp = matAdd.Timestamp;
-				tmp.Version = matAdd.Version;
+				existingNormative.AreaCode = matAdd.AreaCode;
+				existingNormative.Category = null;
+				existingNormative.Checksum = matAdd.Checksum;
+				existingNormative.Code = matAdd.Code;
+				existingNormative.IsActive = true;
+				existingNormative.ItemsCount = matAdd.ItemsCount;
+				existingNormative.QuestionsCount = matAdd.QuestionsCount;
+				existingNormative.MaterialId = matAdd.MaterialId;
+				existingNormative.Name = matAdd.Name;
+				existingNormative.Order = matAdd.Order;
+				existingNormative.Source = matAdd.Source;
+				existingNormative.Timestamp = matAdd.Timestamp;
+				existingNormative.Version = matAdd.Version;
 				
-				unifiedFileName = Path.Combine(PlatformPaths.Default.Root, "normatives", tmp.Path);
+				unifiedFileName = Path.Combine(PlatformPaths.Default.Root, "normatives", existingNormative.Path);
 				
-				matAdd = tmp;
+				matAdd = existingNormative;
 
 				updateContext.Session.CreateSQLQuery(@"DELETE FROM Calvanex_Domain__Calvanex_Domain_LearningCenter_DbCaching_NormativeQuestionCacheEntry 
 							WHERE NormativeId = :id AND NormativeVersion = :version;")
-					.SetParameter("id", tmp.MaterialId)
+					.SetParameter("id", existingNormative.MaterialId)
 					.SetParameter("version", oldVersion)
 					.UniqueResult();
 			}
