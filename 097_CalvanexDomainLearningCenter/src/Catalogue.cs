@@ -463,9 +463,9 @@ public static class Catalogue
 		{
 			current = catalogueRepository.FirstOrDefault(n => n.UniqueId == area.Id && (int)n.CourseType == (int)type);
 			
-			var cond = current == null;
+			var isNew = current == null;
 			
-			if (cond)
+			if (isNew)
 			{
 				current = new Entities.CatalogueNode() 
 				{
@@ -486,7 +486,7 @@ public static class Catalogue
 				current.AppendChild(last);
 			
 			//branch exists
-			if (!cond && firstExistant != null)
+			if (!isNew && firstExistant != null)
 			{
 				break;
 			}
