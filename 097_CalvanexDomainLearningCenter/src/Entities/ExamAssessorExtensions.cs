@@ -18,11 +18,11 @@ namespace Calvanex.Domain.LearningCenter.Entities
 				if (r.Answered && r.Answers.Count > 0)
 				{
 					var answers = new Int32[r.Answers.Count];
-					int aai = 0;
+					int answerIndex = 0;
 					foreach (var answer in r.Answers)
 					{
-						var ca = question.Answers.FirstOrDefault(an => an.Id == answer.AnswerId);
-						answers[aai++] = ca.Id;
+						var courseAnswer = question.Answers.FirstOrDefault(an => an.Id == answer.AnswerId);
+						answers[answerIndex++] = courseAnswer.Id;
 					}
 					answerAttempts.Add(new Courses.Exam.AnswerAttempt(question.Id, answers));
 				}
