@@ -13,8 +13,8 @@ namespace Calvanex.Domain.LearningCenter.Services
 			if (!allowInnerSpace)
 			{
 				var nameParts = from part in name.ToLower().Split(new [] {'-'}, StringSplitOptions.RemoveEmptyEntries)
-					let before = from c in part where Char.IsLetter(c) select c
-					select new string(before.Select((c, i) => i > 0 ? c : Char.ToUpper(c)).ToArray());
+					let letters = from c in part where Char.IsLetter(c) select c
+					select new string(letters.Select((c, i) => i > 0 ? c : Char.ToUpper(c)).ToArray());
 
 				return String.Join("-", nameParts);
 			}
