@@ -75,10 +75,10 @@ namespace Calvanex.Domain.LearningCenter.Services
                 var sameNumber = !string.IsNullOrEmpty(employee.Number) && others.Any(e => e.Number == employee.Number && e.Company?.Name == employee.Company?.Name);
                 if (sameNumber)
                     faults.Add(messages.FailSameNumberAndCompany);
-                var snils = _snilsValidator.IsValid(employee, s => others.FirstOrDefault(e => e.Snils != null && e.Snils.Trim().ToLower() == s)?.Id ?? Guid.Empty);
-                if (snils == SnilsValidationResult.BadFormat)
+                var snilsValidation = _snilsValidator.IsValid(employee, s => others.FirstOrDefault(e => e.Snils != null && e.Snils.Trim().ToLower() == s)?.Id ?? Guid.Empty);
+                if (snilsValidation == SnilsValidationResult.BadFormat)
                     faults.Add(messages.FailedBadFormatSnils);
-                if (snils == SnilsValidationResult.SameSnils)
+                if (snilsValidation == SnilsValidationResult.SameSnils)
                     faults.Add(messages.FailedSameSnils);
                 if (uploadParams.IsSnilsRequired && string.IsNullOrWhiteSpace(employee.Snils))
                     faults.Add(messages.FailedSnilsRequired);
