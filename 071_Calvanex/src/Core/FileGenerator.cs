@@ -96,9 +96,9 @@ namespace Calvanex.Core
 
             var moduleAssembly = PModule.LoadEclAssemblyReflectionOnly(modAssemblyPath);
             var viewsAssembly = Assembly.ReflectionOnlyLoadFrom(viewsAssemblyPath);
-            var viewCollector = viewsAssembly.GetExportedTypes().Select(t => new View(moduleAssembly, t));
+            var views = viewsAssembly.GetExportedTypes().Select(t => new View(moduleAssembly, t));
 
-            foreach (var appView in viewCollector)
+            foreach (var appView in views)
                 CreateViewCompiled(appView, compiledDir);
 
             AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve -= resolveHandler;
