@@ -93,9 +93,7 @@ namespace Calvanex.Core
                 return Enumerable.Empty<View>();
 
             var viewsAssembly = Assembly.LoadFrom(viewsAssemblyPath);
-            var viewCollector = viewsAssembly.GetExportedTypes().Select(t => new View(module, t));
-
-            return viewCollector;
+            return viewsAssembly.GetExportedTypes().Select(t => new View(module, t));
         }
     }
 }

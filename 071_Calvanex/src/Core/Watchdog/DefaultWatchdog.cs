@@ -146,11 +146,9 @@ namespace Calvanex.Core.Watchdog
 
             // This is true if at least one node restarted, even when others failed. It is false
             // when no node needed a restart.
-            WatchResult watchResult = new WatchResult{
+            return new WatchResult{
                 RestartSucceeded = restartNodesResults.Any()
             };
-            
-            return watchResult;
         }
     }
 }
