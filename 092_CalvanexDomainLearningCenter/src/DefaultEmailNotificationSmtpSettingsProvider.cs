@@ -68,7 +68,7 @@ namespace Calvanex.Domain.LearningCenter
                 var calvanexConfiguration = Config.Get<CalvanexConfiguration>(_sessionManager);
                 var profileNames = _disconnectedProfileNamesRepository.GetOnlyWithRequiredActivationCode();
 
-                var notificationSettings = new EmailNotificationSmtpSettings
+                return new EmailNotificationSmtpSettings
                 {
                     ServerName = smtpSettings.ServerName,
                     ServerPort = smtpSettings.ServerPort,
@@ -103,8 +103,6 @@ namespace Calvanex.Domain.LearningCenter
                         OnlyProfilesWithIsActivationCodeRequired = profileNames
                     }
                 };
-
-                return notificationSettings;
             }
         }
 

@@ -70,10 +70,8 @@ namespace Calvanex.Domain.LearningCenter
 
                 // The decorator receives the session manager along with the executor. On success
                 // this method does not release the session.
-                var disposableNotificationExecutorDecorator = new DisposableNotificationExecutorDecorator(localNodeContext.SessionManager, defaultNotificationExecutor,
+                return new DisposableNotificationExecutorDecorator(localNodeContext.SessionManager, defaultNotificationExecutor,
                     _logger);
-
-                return disposableNotificationExecutorDecorator;
             }
             catch (Exception exception)
             {

@@ -62,7 +62,6 @@ namespace Calvanex.Domain.LearningCenter
 
             rawAssignProfiles4Employees = Decode(rawAssignProfiles4Employees);
             AssignProfiles4Employee assignProfiles;
-            EmployeeForResponce employee;
             try
             {
                 assignProfiles = Unmarshal(rawAssignProfiles4Employees);
@@ -72,9 +71,7 @@ namespace Calvanex.Domain.LearningCenter
                 throw new ArgumentException(Calvanex.I18N.Domain.LearningCenter.InvalidRawAssignProfiles4Employees, exception);
             }
 
-            employee = MapResponce(assignProfiles);
-
-            return new AssignProfiles4EmployeeData { Employee = employee };
+            return new AssignProfiles4EmployeeData { Employee = MapResponce(assignProfiles) };
         }
 
         private static AssignProfiles4Employee Unmarshal(string raw)
