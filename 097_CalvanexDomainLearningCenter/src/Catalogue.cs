@@ -149,7 +149,7 @@ public static class Catalogue
 	{
 		string checksum; facade.CourseInfo.Params.TryGetValue("hash", out checksum);
 		
-		Course course = new Course() 
+		return new Course() 
 		{
 			Path = fileName,
 			Timestamp = facade.CourseInfo.Timestamp,
@@ -164,14 +164,13 @@ public static class Catalogue
 			TicketsCount = facade.Tickets.Count,
 			HasScorms = facade.Scorms.Count > 0
 		};
-		return course;
 	}
 	
 	public static Normative CreateNormative(INormativeFacade facade, CourseAreaReference area)
 	{
 		string checksum; facade.NormativeInfo.Params.TryGetValue("hash", out checksum);
 		
-		var normative = new Normative() {
+		return new Normative() {
 			Path = Path.GetFileName(facade.FileName),
 			Timestamp = facade.NormativeInfo.Timestamp,
 			MaterialId = facade.NormativeInfo.Id,
@@ -185,7 +184,6 @@ public static class Catalogue
 			ItemsCount = facade.Items.Flatten().Count,
 			Order = area.Order
 		};
-		return normative;
 	}
 
 	#region Normative updating

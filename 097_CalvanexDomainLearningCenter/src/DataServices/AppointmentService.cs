@@ -28,14 +28,12 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         /// <returns>Активные назначения для списка</returns>
         public IEnumerable<SelectListItem> GetActiveAppointmentsList()
         {
-            var result = GetActiveAppointments().OrderBy(a => a.Name).Select(a =>
+            return GetActiveAppointments().OrderBy(a => a.Name).Select(a =>
                 new SelectListItem
                 {
                     Text = a.Name,
                     Value = a.Id.ToString()
                 });
-
-            return result;
         }
     }
 }

@@ -29,14 +29,12 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         public IEnumerable<SelectListItem> GetActiveCompaniesList()
         {
             {
-                var result = GetActiveCompanies().OrderBy(a => a.Name).Select(a =>
+                return GetActiveCompanies().OrderBy(a => a.Name).Select(a =>
                     new SelectListItem
                     {
                         Text = a.Name,
                         Value = a.Id.ToString()
                     });
-
-                return result;
 
             }
         }

@@ -46,9 +46,7 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         /// <returns>Активные группы</returns>
         public IEnumerable<Group> GetActiveGroups()
         {
-            var result = GetQueryableActiveGroups().OrderBy(a => a.Name);
-
-            return result;
+            return GetQueryableActiveGroups().OrderBy(a => a.Name);
         }
 
         /// <summary>
@@ -57,26 +55,22 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         /// <returns>Активные группы для списка</returns>
         public IEnumerable<SelectListItem> GetActiveGroupsList()
         {
-            var result = GetActiveGroups().Select(a =>
+            return GetActiveGroups().Select(a =>
                 new SelectListItem
                 {
                     Text = a.Name,
                     Value = a.Id.ToString()
                 });
-
-            return result;
         }
         
         public IEnumerable<SelectListItem> GetGroupsListForAuth()
         {
-            var result = GetGroupsForAuth().Select(a =>
+            return GetGroupsForAuth().Select(a =>
                 new SelectListItem
                 {
                     Text = a.Name,
                     Value = a.Id.ToString()
                 });
-
-            return result;
         }
     }
 }

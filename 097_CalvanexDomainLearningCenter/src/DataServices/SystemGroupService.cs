@@ -27,14 +27,12 @@ namespace Calvanex.Domain.LearningCenter.DataServices
         /// <returns>Активные группы пользователей</returns>
         public IEnumerable<SelectListItem> GetSystemGroupsList()
         {
-            var result = _groupsRepo.OrderBy(g => g.Name).Select(g =>
+            return _groupsRepo.OrderBy(g => g.Name).Select(g =>
                 new SelectListItem
                 {
                     Text = g.Name,
                     Value = g.Id.ToString()
                 });
-
-            return result;
         }
 
         /// <summary>

@@ -71,8 +71,7 @@ namespace Calvanex.Domain.LearningCenter.Services
             }
             else
             {
-                var question = topic.Questions.Randomize(_attemptId + topicIndex).GetAtIndex(asked);
-                return question;
+                return topic.Questions.Randomize(_attemptId + topicIndex).GetAtIndex(asked);
             }
         }
     }
