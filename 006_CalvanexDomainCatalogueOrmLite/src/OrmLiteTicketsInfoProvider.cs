@@ -56,14 +56,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite
 
             // Tickets come from a repository created for this course; only the settings are filled
             // in here.
-            var lazyTicketsInfo = new LazyTicketsInfo(_ticketRepositoryFactory.Create(course))
+            return new LazyTicketsInfo(_ticketRepositoryFactory.Create(course))
             {
                 AllowDeleteTickets = courseFacade.CourseInfo.Source != Calvanex.Courses.CourseSource.Commercial &&
                                      nodeId == course.UserCourseCreatorNodeId,
                 QuestionsInTicket = int.Parse(questionsInTicketVal),
                 AllowedMistakesCount = int.Parse(allowedMistakesCount)
             };
-            return lazyTicketsInfo;
         }
     }
 }

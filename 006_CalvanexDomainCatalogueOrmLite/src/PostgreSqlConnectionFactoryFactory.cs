@@ -59,9 +59,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite
                 SearchPath = $"\"{schemaName}\""
             };
 
-            var dbConnFactory = new OrmLiteConnectionFactory(builder.ToString(), PostgreSqlDialect.Provider);
-
-            return dbConnFactory;
+            return new OrmLiteConnectionFactory(builder.ToString(), PostgreSqlDialect.Provider);
         }
     }
 }

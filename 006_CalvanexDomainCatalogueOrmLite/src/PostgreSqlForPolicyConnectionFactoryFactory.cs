@@ -57,9 +57,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite
                 CommandTimeout = 600
             };
 
-            var dbConnFactory = new OrmLiteConnectionFactory(builder.ToString(), PostgreSqlDialect.Provider);
-
-            return dbConnFactory;
+            return new OrmLiteConnectionFactory(builder.ToString(), PostgreSqlDialect.Provider);
         }
     }
 }

@@ -46,9 +46,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite
                 BinaryGUID = false
             };
 
-            var dbConnFactory = new OrmLiteConnectionFactory(builder.ToString(), SqliteDialect.Provider);
-
-            return dbConnFactory;
+            return new OrmLiteConnectionFactory(builder.ToString(), SqliteDialect.Provider);
         }
     }
 }

@@ -330,14 +330,12 @@ ORDER BY code, uploaddate DESC
 ";
             // DISTINCT ON returns one row per code, which keeps ToDictionary from meeting a
             // duplicate key.
-            var result = nativeDbConnection.GetList(query, reader => new
+            return nativeDbConnection.GetList(query, reader => new
             {
                 Code = reader.GetString(0),
                 Date = reader.GetDateTime(1),
             })
             .ToDictionary(k => k.Code, v => v.Date);
-
-            return result;
         }
 
         /// <summary>

@@ -111,8 +111,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             // Whole days roll into the hour count, so 1 day 2 hours 30 minutes gives 26 hours and
             // 30 minutes.
             var hours = (int)Math.Floor(time.TotalHours);
-            var result = string.Format(global::Calvanex.I18N.Calvanex.Prepare.TotalTime, hours, time.Minutes);
-            return result;
+            return string.Format(global::Calvanex.I18N.Calvanex.Prepare.TotalTime, hours, time.Minutes);
         }
     }
 }

@@ -70,9 +70,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
                   ).Select(SetSharingState);
 
                 // Briefings are never locked, and the default showing policy applies.
-                var result = _treeBuilder.Build(con, materialsDtoSet, CatalogueLockingPolicy.NoLocking);
-
-                return result;
+                return _treeBuilder.Build(con, materialsDtoSet, CatalogueLockingPolicy.NoLocking);
             }
         }
         #endregion Implementation

@@ -134,9 +134,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 			// Offset goes into {2} and pageSize into {3}, which matches the LIMIT {3} OFFSET {2}
 			// order in the template.
-			var query = string.Format(_getPageDataQuery, sortBy, order, offset, pageSize);
-
-			return query;
+			return string.Format(_getPageDataQuery, sortBy, order, offset, pageSize);
 		}
 
 		protected virtual TSchema CreateNewSchema(string name)
@@ -265,8 +263,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         public int GetAllActiveCount(){
             using (IDbConnection db = ConnectionFactory.OpenDbConnection()) {
                 using (var transaction = db.OpenTransaction()) {
-                    int rowsCount = db.SqlScalar<int>(_getTotalActiveCategoriesCount, new { nodeId = _node.Id });
-                    return rowsCount;
+                    return db.SqlScalar<int>(_getTotalActiveCategoriesCount, new { nodeId = _node.Id });
                 }
             }
         }

@@ -176,10 +176,9 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		private static IList<GetNormativeExcerptQuestionsDto> GetExcerptQuestions(IDbConnection db, int excerptId,
 			Guid normativeUniqueId)
 		{
-			IList<GetNormativeExcerptQuestionsDto> excerptQuestionsDto = db
+			return db
 				.Query<GetNormativeExcerptQuestionsDto>(
 					GetAllNormativeExcerptQuestions, new { excerptId, materialId = normativeUniqueId });
-			return excerptQuestionsDto;
 		}
 
 		private static IEnumerable<Guid> GetCurrentTopicQuestions(int topicId,
@@ -193,8 +192,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		{
 			IEnumerable<NormativeDocumentItem> selectedItems = addQuestionsData.ItemIds.Select(facade.Items.GetById);
 			IEnumerable<Guid> selectedQuestions = addQuestionsData.QuestionIds;
-			IEnumerable<Guid> finalQuestions = selectedQuestions.Concat(FlattenItemsToQuestions(selectedItems));
-			return finalQuestions;
+			return selectedQuestions.Concat(FlattenItemsToQuestions(selectedItems));
 		}
 
 		private IList<Guid> GetAllAffectedQuestions(int topicId, INormativeFacade facade,
@@ -207,8 +205,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 
 			// Except also drops duplicates, so an id that is requested twice, or reached both
 			// directly and through an item, counts once.
-			IList<Guid> affectedQuestions = finalQuestions.Except(currentTopicQuestions).ToList();
-			return affectedQuestions;
+			return finalQuestions.Except(currentTopicQuestions).ToList();
 		}
 
 		private static IList<Guid> GetAllQuestionsToMove(int topicId,
@@ -216,9 +213,8 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		{
 			// Affected questions that already sit in other topics of this excerpt. These are
 			// moved, not inserted.
-			var questionsToDetach = excerptQuestions.Where(t => t.TopicId != topicId).Select(q => q.QuestionId)
+			return excerptQuestions.Where(t => t.TopicId != topicId).Select(q => q.QuestionId)
 				.Intersect(affectedQuestions).ToList();
-			return questionsToDetach;
 		}
 
 		private static void BuildMoveQuestionsQueries(int topicId, int excerptId, IList<Guid> questionsToDetach,

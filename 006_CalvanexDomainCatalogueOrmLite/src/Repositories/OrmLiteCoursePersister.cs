@@ -167,9 +167,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                 // The hash is put into Params because CreateDto reads it from there.
                 result.CourseInfo.Params["hash"] = ChecksumComputer.ComputeBase64EncodedHash(sources.OpenSourceStream());
 
-                var dto = CreateDto(sources, result, fileName);
-
-                return dto;
+                return CreateDto(sources, result, fileName);
             }
         }
 

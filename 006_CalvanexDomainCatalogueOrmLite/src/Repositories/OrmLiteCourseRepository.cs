@@ -199,11 +199,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
         }
         protected override IEnumerable<SelectCourseByIdDto> SelectAll(IDbConnection db)
         {
-            var data = db.Query<SelectCourseByIdDto>(SelectAllQuery, new { 
+            return db.Query<SelectCourseByIdDto>(SelectAllQuery, new { 
                 nodeId = this._nodeData.Id,
                 materialType = MaterialType.Course.ToString()
             });
-            return data;
         }
         protected override SelectCourseByIdDto SelectById(IDbConnection db, int id)
         {
@@ -503,13 +502,11 @@ WHERE a.IsTurnedOn = true AND m.Code LIKE @codePattern
         {
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<Guid>($@"
+                return db.Query<Guid>($@"
 SELECT amon.materialuniqueid
 FROM ActiveMaterialsOnNodes amon 
 WHERE amon.IsTurnedOn = true AND amon.nodeid = @nodeid
 ", new { nodeid = this._nodeData.Id });
-
-                return data;
             }
         }
         
@@ -517,7 +514,7 @@ WHERE amon.IsTurnedOn = true AND amon.nodeid = @nodeid
         {
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<SelectCourseByIdDto>(@"
+                return db.Query<SelectCourseByIdDto>(@"
 SELECT DISTINCT 
 m.Id, m.MaterialId, m.Version, m.Checksum, m.DateIssued, m.UploadDate, m.Code, m.Name, m.CourseSource, 
 m.ActivationNumber, m.FileName, m.CourseHasScorms, m.CourseHasDocuments, m.CourseQuestionsCount, 
@@ -531,9 +528,6 @@ AND b.Origin = 'Commercial'
 AND m.CourseSource != 'CreatedByUser'
 ")
                     .Select(c => MapEntity(c));
-                
-                
-                return data;
             }
         }
 
@@ -548,11 +542,10 @@ AND m.CourseSource != 'CreatedByUser'
             
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<SelectCourseByIdDto>(query, new
+                return db.Query<SelectCourseByIdDto>(query, new
                 {
                     nodeId = this._nodeData.Id, materialType = MaterialType.Course.ToString(), filter = "%" + filter + "%"
                 }).Select(MapEntity).ToList();
-                return data;
             }
         }
         public IEnumerable<Course> GetCoursesByMaterialIds(List<Guid> materialIds)
@@ -563,9 +556,8 @@ AND m.CourseSource != 'CreatedByUser'
             
             using (IDbConnection db = ConnectionFactory.OpenDbConnection())
             {
-                var data = db.Query<SelectCourseByIdDto>(query.SqlFormat(new SqlInValues(materialIds)), new { nodeId = this._nodeData.Id, 
+                return db.Query<SelectCourseByIdDto>(query.SqlFormat(new SqlInValues(materialIds)), new { nodeId = this._nodeData.Id, 
                     materialType = MaterialType.Course.ToString() }).Select(MapEntity).ToList();
-                return data;
             }
         }
 

@@ -23,9 +23,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
 		/// </summary>
 		public ITopicsProvider Create(Course course)
 		{
-			var provider = new OrmLiteTopicProvider(course, _facadeRepository);
-
-			return provider;
+			return new OrmLiteTopicProvider(course, _facadeRepository);
 		}
 	}
 }

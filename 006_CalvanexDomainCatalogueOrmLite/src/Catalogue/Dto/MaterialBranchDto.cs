@@ -145,8 +145,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue.Dto
             if (cmpOrder != 0) return cmpOrder;
             var cmpCrsCode = String.Compare(this.Code, other.Code);
             if (cmpCrsCode != 0) return cmpCrsCode;
-            var cmpCrsName = String.Compare(Name, other.Name);
-            return cmpCrsName;
+            return String.Compare(Name, other.Name);
         }
     }
 }
