@@ -92,10 +92,10 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Repositories
                     // The stored count is decremented only after the file-level delete reports
                     // success.
                     if (!deleteBool) return;
-                    var k = _courseRepository.DecrementTicketsCount(course);
+                    var decremented = _courseRepository.DecrementTicketsCount(course);
                     // The in-memory count is reduced only when the stored decrement succeeded,
                     // which keeps the two in step.
-                    if(k) this._course.TicketsCount--;
+                    if(decremented) this._course.TicketsCount--;
                 }
         }
 
