@@ -146,14 +146,14 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
             var result = 0;
             foreach (var branch in branches)
             {
-                var c = 0;
+                var materialsCount = 0;
                 if (branch.Nodes?.Count > 0)
                 {
-                    c += SetMaterialsCount(branch.Nodes);
+                    materialsCount += SetMaterialsCount(branch.Nodes);
                 }
-                c += branch.Materials?.Count ?? 0;
-                branch.MaterialsCount = c;
-                result += c;
+                materialsCount += branch.Materials?.Count ?? 0;
+                branch.MaterialsCount = materialsCount;
+                result += materialsCount;
             }
             return result;
         }
