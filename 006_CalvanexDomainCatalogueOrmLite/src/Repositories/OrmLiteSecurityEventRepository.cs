@@ -266,10 +266,10 @@ LEFT OUTER JOIN
 
             if (filter.NodeIds != null && filter.NodeIds.Any())
             {
-                var ids_ = string.Join(",", Enumerable.Range(0, filter.NodeIds.Length).Select(i => $"@NodeId{i}"));
+                var nodeIdParameters = string.Join(",", Enumerable.Range(0, filter.NodeIds.Length).Select(i => $"@NodeId{i}"));
                 // Events with no node are kept whichever nodes are selected. Ids are compared as
                 // text.
-                sb.Add($"(se.nodeid::text IN ({ids_}) OR se.nodeid IS NULL)");
+                sb.Add($"(se.nodeid::text IN ({nodeIdParameters}) OR se.nodeid IS NULL)");
                 for (var i = 0; i < filter.NodeIds.Length; i++)
                 {
                     queryParams.Add($"NodeId{i}", $"{filter.NodeIds[i]}");
