@@ -501,11 +501,11 @@ namespace Calvanex.Domain.Catalogue.Security
     {
         public Role GetById(string id)
         {
-            Role res;
+            Role role;
             // An unknown id gives null rather than throwing. A null id throws
             // ArgumentNullException from TryGetValue.
-            if (!RolesCatalogue.Roles.TryGetValue(id, out res)) return null;
-            return res;
+            if (!RolesCatalogue.Roles.TryGetValue(id, out role)) return null;
+            return role;
         }
 
         public System.Collections.Generic.IEnumerable<Role> GetAll()
@@ -524,8 +524,8 @@ namespace Calvanex.Domain.Catalogue.Security
         {
             foreach (var id in ids)
             {
-                Role tmp = GetById(id);
-                if (tmp != null) yield return tmp;
+                Role role = GetById(id);
+                if (role != null) yield return role;
             }
         }
     }
