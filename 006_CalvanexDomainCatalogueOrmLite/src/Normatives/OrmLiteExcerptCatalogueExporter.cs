@@ -30,7 +30,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             return new SimpleContainerBranch
             {
                 Name = PredefinedBranches.PersonalNormativeBranch,
-                UniqueId = new Guid("4011fcba-54c5-4d78-9fcd-ab4b765f99f1"),
+                UniqueId = new Guid(PredefinedCatalogueBranchesProviderBase.PersonalNormativeBranchGuid),
                 Order = 0
             };
         }
@@ -47,7 +47,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             if (profession == null)
             {
                 result.Name = PredefinedBranches.PersonalNormativeDefaultSubBranch;
-                result.UniqueId = new Guid("61b22bb0-0b38-4fa0-978f-28261ac5f4a9");
+                result.UniqueId = new Guid(PredefinedCatalogueBranchesProviderBase.PersonalNormativeDefaultSubBranchGuid);
                 result.Order = Int32.MaxValue;
             }
             else
