@@ -5,6 +5,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
     using Calvanex.Domain.Catalogue.Entities;
     using Calvanex.Domain.Catalogue.OrmLite.Schema;
     using Calvanex.Domain.Catalogue.Security;
+    using Calvanex.Domain.Catalogue.Security.IntegratedRoles;
     using Calvanex.Domain.Common;
     using Calvanex.Domain.Common.Nodes;
     using Calvanex.Domain.Common.Security;
@@ -152,7 +153,7 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
             // exist before this runs.
             var accessLevel = this._accessLevelRepo.GetById(1);
 
-            var teacherRole = this._roleProvider.GetById("Teacher");
+            var teacherRole = this._roleProvider.GetById(TeacherMetaRole.RoleId);
             // Each account is optional. If its role is not found, that account is skipped without
             // an error.
             if (teacherRole != null)
@@ -160,13 +161,13 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Security
                 this.Add(repository, node, "teacher", false, new[] { teacherRole }, accessLevel);
             }
 
-            var adminRole = this._roleProvider.GetById("Admin");
+            var adminRole = this._roleProvider.GetById(AdminMetaRole.RoleId);
             if (adminRole != null)
             {
                 this.Add(repository, node, "admin", false, new[] { adminRole }, accessLevel);
             }
 
-            var clusterAdminRole = this._roleProvider.GetById("ClusterAdmin");
+            var clusterAdminRole = this._roleProvider.GetById(ClusterAdminMetaRole.RoleId);
             if (clusterAdminRole != null)
             {
                 // Only the "sys" account is created with isDefault set to true.
