@@ -18,7 +18,7 @@ namespace Calvanex.Briefing.Domain.Repositories
 
         public ICollection<FlattenedBriefingTestResult> GetAll(BriefingMatrixViewFilter filter)
         {
-            string sqlSieleckt3 = $@"
+            string sql = $@"
 SELECT (
     btr.WorkerId || '{DELIMITER}' ||
     b.Id || '{DELIMITER}' ||
@@ -35,24 +35,24 @@ INNER JOIN Worker AS w ON btr.WorkerId = w.Id";
 
             if (filter != null && filter.SessionId != 0)
             {
-                sqlSieleckt3 = $@"{sqlSieleckt3} 
+                sql = $@"{sql} 
 INNER JOIN LoginResult AS lr ON w.Id = lr.WorkerId";
             }
             
-            sqlSieleckt3 = $@"{sqlSieleckt3} 
+            sql = $@"{sql} 
 WHERE btr.WorkerId IS NOT NULL AND (((btr.BriefingType = 'Primary' OR btr.BriefingType = 'Repeated') AND btr.IsPassed = true) OR (btr.BriefingType = 'Scheduled' AND btr.IsPassed = false))
 ";
 
             if (filter?.SubdivisionIds != null && filter.SubdivisionIds.Any())
-                sqlSieleckt3 = $@"{sqlSieleckt3} AND w.SubdivisionId IN ({string.Join(", ", filter.SubdivisionIds)})";
+                sql = $@"{sql} AND w.SubdivisionId IN ({string.Join(", ", filter.SubdivisionIds)})";
 
             if (filter?.WorkShiftIds != null && filter.WorkShiftIds.Any())
-                sqlSieleckt3 = $@"{sqlSieleckt3} AND w.WorkShiftId IN ({string.Join(", ", filter.WorkShiftIds)})";
+                sql = $@"{sql} AND w.WorkShiftId IN ({string.Join(", ", filter.WorkShiftIds)})";
 
             if (filter != null && filter.SessionId != 0)
-                sqlSieleckt3 = $@"{sqlSieleckt3} AND lr.SessionId = {filter.SessionId}";
+                sql = $@"{sql} AND lr.SessionId = {filter.SessionId}";
 
-            return GetAll(sqlSieleckt3, properties => new FlattenedBriefingTestResult()
+            return GetAll(sql, properties => new FlattenedBriefingTestResult()
             {
                 WorkerId = int.Parse(properties[0]),
                 BriefingId = int.Parse(properties[1]),
