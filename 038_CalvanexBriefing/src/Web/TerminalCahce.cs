@@ -10,7 +10,7 @@ namespace Calvanex.Briefing.Web
 {
     public static class TerminalCache
     {
-        private static ConcurrentDictionary<string, CachedTerminal> _terminalСache
+        private static ConcurrentDictionary<string, CachedTerminal> _terminalCache
             = new ConcurrentDictionary<string, CachedTerminal>(Environment.ProcessorCount * 4, 3000);
 
 
@@ -22,7 +22,7 @@ namespace Calvanex.Briefing.Web
             {
                 if (!String.IsNullOrEmpty(terminal.BindingKey))
                 {
-                    _terminalСache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
+                    _terminalCache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
                 }
             }
         }
@@ -33,34 +33,34 @@ namespace Calvanex.Briefing.Web
             CachedTerminal cachedTerminal = null;
             if (bindingKey != null)
             {
-                _terminalСache.TryGetValue(bindingKey, out cachedTerminal);
+                _terminalCache.TryGetValue(bindingKey, out cachedTerminal);
             }
             return cachedTerminal;
         }
 
         public static void AddOrUpdate(Terminal terminal)
         {
-            var cachedTerminal = _terminalСache.FirstOrDefault(c => c.Value.Id == terminal.Id);
+            var cachedTerminal = _terminalCache.FirstOrDefault(c => c.Value.Id == terminal.Id);
 
             if (cachedTerminal.Value == null)
             {
                 if (!String.IsNullOrEmpty(terminal.BindingKey))
                 {
-                    _terminalСache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
+                    _terminalCache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
                 }
             }
             else
             {
                 if (cachedTerminal.Key == terminal.BindingKey)
                 {
-                    _terminalСache.TryUpdate(cachedTerminal.Key, MapTerminalToCache(terminal), cachedTerminal.Value);
+                    _terminalCache.TryUpdate(cachedTerminal.Key, MapTerminalToCache(terminal), cachedTerminal.Value);
                 }
                 else
                 {
-                    _terminalСache.TryRemove(cachedTerminal.Key, out _);
+                    _terminalCache.TryRemove(cachedTerminal.Key, out _);
                     if (!String.IsNullOrEmpty(terminal.BindingKey))
                     {
-                        _terminalСache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
+                        _terminalCache.TryAdd(terminal.BindingKey, MapTerminalToCache(terminal));
                     }
                 }
             }
@@ -70,10 +70,10 @@ namespace Calvanex.Briefing.Web
         {
             CachedTerminal cachedBriefing = null;
 
-            var cachedTerminal = _terminalСache.FirstOrDefault(c => c.Value.Id == id);
+            var cachedTerminal = _terminalCache.FirstOrDefault(c => c.Value.Id == id);
             if (cachedTerminal.Value != null)
             {
-                _terminalСache.TryRemove(cachedTerminal.Key, out cachedBriefing);
+                _terminalCache.TryRemove(cachedTerminal.Key, out cachedBriefing);
             }
 
             return cachedBriefing;
@@ -81,7 +81,7 @@ namespace Calvanex.Briefing.Web
 
         public static bool Any(Func<CachedTerminal, bool> func)
         {
-            return _terminalСache.Any(kv => func(kv.Value));
+            return _terminalCache.Any(kv => func(kv.Value));
         }
 
         private static CachedTerminal MapTerminalToCache(Terminal terminal)
