@@ -68,15 +68,15 @@ namespace Calvanex.Briefing.Web
 
         public static CachedTerminal DeleteById(int id)
         {
-            CachedTerminal cachedBriefing = null;
+            CachedTerminal removedTerminal = null;
 
             var cachedTerminal = _terminalCache.FirstOrDefault(c => c.Value.Id == id);
             if (cachedTerminal.Value != null)
             {
-                _terminalCache.TryRemove(cachedTerminal.Key, out cachedBriefing);
+                _terminalCache.TryRemove(cachedTerminal.Key, out removedTerminal);
             }
 
-            return cachedBriefing;
+            return removedTerminal;
         }
 
         public static bool Any(Func<CachedTerminal, bool> func)
