@@ -15,15 +15,15 @@ namespace Calvanex.Briefing.Domain.DataServices
             var result = new List<BriefingQuestion>();
             var ids = new List<Guid>();
 
-            var questions = briefing.AttachedInstructions.SelectMany(x => x.Questions).ToList();
-            var questions2 = briefing.AttachedBriefings.SelectMany(x => x.Questions).ToList();
-            foreach (var item in questions)
+            var instructionQuestions = briefing.AttachedInstructions.SelectMany(x => x.Questions).ToList();
+            var briefingQuestions = briefing.AttachedBriefings.SelectMany(x => x.Questions).ToList();
+            foreach (var item in instructionQuestions)
             {
                 result.Add(item);
                 ids.Add(item.Id);
             }
 
-            foreach (var bq in questions2)
+            foreach (var bq in briefingQuestions)
             {
                 if (ids.All(x => x != bq.Id))
                 {
@@ -47,13 +47,13 @@ namespace Calvanex.Briefing.Domain.DataServices
             var questionsResult = new List<BriefingQuestion>();
             var ids = new List<Guid>();
 
-            var questions = instructionsToAttach.SelectMany(x => x.Questions, (i, q) =>
+            var instructionQuestions = instructionsToAttach.SelectMany(x => x.Questions, (i, q) =>
             {
                 q.InstructionId = i.Id;
                 return q;
             }).ToList();
 
-            var questions2 = briefingsToAttach.SelectMany(x => x.Questions, (b, q) =>
+            var briefingQuestions = briefingsToAttach.SelectMany(x => x.Questions, (b, q) =>
             {
                 q.BriefingId = b.Id;
                 return q;
@@ -62,13 +62,13 @@ namespace Calvanex.Briefing.Domain.DataServices
             result.BriefingsNames = briefingsToAttach.Select(x => !string.IsNullOrEmpty(x.AlternativeName) ? x.AlternativeName : x.Name).ToList();
             result.InstructionsNames = instructionsToAttach.Select(x => x.Name).ToList();
 
-            foreach (var item in questions)
+            foreach (var item in instructionQuestions)
             {
                 questionsResult.Add(item);
                 ids.Add(item.Id);
             }
 
-            foreach (var bq in questions2)
+            foreach (var bq in briefingQuestions)
             {
                 if (ids.All(x => x != bq.Id))
                 {
