@@ -61,20 +61,20 @@ namespace Calvanex.Briefing.Domain
                 Role = SystemUserRole.Administrator
             });
  
-            var subdivision1 = new Subdivision { Name = BriefingTexts.DefaultSubdivisionName };
+            var defaultSubdivision = new Subdivision { Name = BriefingTexts.DefaultSubdivisionName };
 
-            var user1 = new SystemUser
+            var teacher = new SystemUser
             {
                 Login = "teacher",
                 Password = "123",
                 IsLoginAllowed = true,
                 IsGlobal = false,
                 Role = SystemUserRole.Instructor,
-                Subdivisions = new Collection<Subdivision> { subdivision1 }
+                Subdivisions = new Collection<Subdivision> { defaultSubdivision }
             };
 
-            subdivisionRepo.Save(subdivision1);
-            systemUserRepo.Save(user1);
+            subdivisionRepo.Save(defaultSubdivision);
+            systemUserRepo.Save(teacher);
         }
 
         protected IList<Entities.Briefing> InitializeBriefings(
