@@ -1002,31 +1002,31 @@ VALUES
             foreach (var br in newBriefings)
             {
                 var newOne = br;
-                var oldInstructions = briefingRepository.Where(b =>
+                var oldBriefings = briefingRepository.Where(b =>
                     b.IsActive
                     && b.UniqueId == newOne.UniqueId
                     && b.Id != newOne.Id).ToList();
 
-                if (oldInstructions.Any())
+                if (oldBriefings.Any())
                 {
-                    foreach (var oldInstruction in oldInstructions)
+                    foreach (var oldBriefing in oldBriefings)
                     {
-                        var briefingDirectory = Path.Combine(CalvanexPaths.Default.NginxBriefings, oldInstruction.Id.ToString());
+                        var briefingDirectory = Path.Combine(CalvanexPaths.Default.NginxBriefings, oldBriefing.Id.ToString());
                         if (Directory.Exists(briefingDirectory))
                         {
                             Directory.Delete(briefingDirectory, true);
                         }
-                        oldInstruction.IsActive = false;
-                        briefingRepository.Save(oldInstruction);
+                        oldBriefing.IsActive = false;
+                        briefingRepository.Save(oldBriefing);
 
-                        result.Add(oldInstruction, newOne);
+                        result.Add(oldBriefing, newOne);
 
-                        var oldInstructionRefs = professionBriefingReferenceRepository.GetAll(new ProfessionBriefingReferenceParams()
+                        var oldBriefingRefs = professionBriefingReferenceRepository.GetAll(new ProfessionBriefingReferenceParams()
                         {
-                            BriefingId = oldInstruction.Id
+                            BriefingId = oldBriefing.Id
                         });
 
-                        foreach (var oldRef in oldInstructionRefs)
+                        foreach (var oldRef in oldBriefingRefs)
                         {
                             allRefs.Add(new ProfessionBriefingReference()
                             {
@@ -1037,10 +1037,10 @@ VALUES
                             });
                         }
 
-                        _log.InfoFormat("{0} -> {1} - updated", oldInstruction.Path, newOne.Path);
+                        _log.InfoFormat("{0} -> {1} - updated", oldBriefing.Path, newOne.Path);
                     }
 
-                    var newBriefing = oldInstructions.Aggregate((l, n) => n.Id > l.Id ? n : l);
+                    var newBriefing = oldBriefings.Aggregate((l, n) => n.Id > l.Id ? n : l);
                     if (newBriefing != null)
                     {
                         foreach (var professionInNewBriefing in newBriefing.Professions.Where(p => newOne.Professions.All(e => e.Name != p.Name)))
