@@ -23,9 +23,9 @@ namespace Calvanex.Briefing.Incidents
             var bs = new BufferedStream(s, 32768);
             using (var sha256 = SHA256.Create())
             {
-                var bytePasswordHash = sha256.ComputeHash(bs);
+                var hashBytes = sha256.ComputeHash(bs);
                 s.Seek(0, SeekOrigin.Begin);
-                return BitConverter.ToString(bytePasswordHash).Replace("-", "").ToLower();
+                return BitConverter.ToString(hashBytes).Replace("-", "").ToLower();
             }
         }
 
