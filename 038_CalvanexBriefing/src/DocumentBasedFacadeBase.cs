@@ -34,12 +34,12 @@ namespace Calvanex.Briefing
         private int CaclVersion(string path)
         {
             var fileName = System.IO.Path.GetFileNameWithoutExtension(path);
-            var length = fileName.IndexOf("_");
+            var separatorIndex = fileName.IndexOf("_");
 
-            if (length < 0)
+            if (separatorIndex < 0)
                 return 1;
 
-            return Convert.ToInt32(fileName.Substring(length + 1)) + 1;
+            return Convert.ToInt32(fileName.Substring(separatorIndex + 1)) + 1;
         }
 
         private readonly Lazy<MaterialInfo> _info;
