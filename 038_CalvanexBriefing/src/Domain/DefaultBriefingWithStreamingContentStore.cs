@@ -75,12 +75,12 @@ namespace Calvanex.Briefing.Domain
             if (manifest.Topics == null || manifest.Topics.Count < 1)
                 return null;
             var items = new List<StreamingHeadingListItem>();
-            foreach (var fileInfo in manifest.Topics)
+            foreach (var topic in manifest.Topics)
             {
                 items.Add(new StreamingHeadingListItem
                 {
-                    Src = fileInfo.Src,
-                    Title = String.Format("{0}. {1}", fileInfo.Title, fileInfo.Description)
+                    Src = topic.Src,
+                    Title = String.Format("{0}. {1}", topic.Title, topic.Description)
                 });
             }
             return items;
