@@ -19,12 +19,12 @@ namespace Calvanex.Briefing.Domain.Repositories
         public ICollection<FlattenedProfessionRef4QuestionsStatistics> GetAll(int[] professionIds)
         {
             string whereSql = string.Empty;
-            string whereSql2 = string.Empty;
+            string professionWhereSql = string.Empty;
             if (professionIds.Any())
             {
                 var ids = string.Join(",", professionIds.Select(id => $"{id}"));
                 whereSql = $"WHERE bp.ProfessionId IN ({ids})";
-                whereSql2 = $"WHERE p.Id IN ({ids})";
+                professionWhereSql = $"WHERE p.Id IN ({ids})";
             }
 
             string sql = $@"
@@ -36,7 +36,7 @@ FROM (
     UNION
     SELECT p.Id AS ProfessionId, p.PreshiftBriefingId AS BriefingId
     FROM Profession p
-    {whereSql2}
+    {professionWhereSql}
 ) a
 WHERE a.BriefingId IS NOT NULL 
 GROUP BY a.ProfessionId
