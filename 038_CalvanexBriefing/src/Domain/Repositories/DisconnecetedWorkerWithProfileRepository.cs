@@ -62,10 +62,10 @@ where ";
                 .Select(e =>
                 {
                     var properties = SplitEntityOnProperties(e);
-                    var professions = properties[6] != "empty" ? properties[6] : string.Empty;
-                    if (!string.IsNullOrWhiteSpace(professions))
+                    var workerProfiles = properties[6] != "empty" ? properties[6] : string.Empty;
+                    if (!string.IsNullOrWhiteSpace(workerProfiles))
                     {
-                        var profiels = professions.Split(new[] { "#--#" }, StringSplitOptions.RemoveEmptyEntries);
+                        var profiels = workerProfiles.Split(new[] { "#--#" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var profile in profiels)
                         {
                             var prop = profile.Split(new[] { "#||#" }, StringSplitOptions.RemoveEmptyEntries);
