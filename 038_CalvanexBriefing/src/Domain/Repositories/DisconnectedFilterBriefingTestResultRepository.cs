@@ -95,8 +95,8 @@ left join Profession p on bp.ProfessionId = p.Id");
 
                 if (@params.Filter.BriefingNames != null && @params.Filter.BriefingNames.Any())
                 {
-                    var professions = string.Join(", ", @params.Filter.BriefingNames.ToList().Select(e => string.Format("'{0}'", EscapeLiteral(e))));
-                    filters.Add(string.Format(@"b.Name in ({0})", professions));
+                    var briefingNames = string.Join(", ", @params.Filter.BriefingNames.ToList().Select(e => string.Format("'{0}'", EscapeLiteral(e))));
+                    filters.Add(string.Format(@"b.Name in ({0})", briefingNames));
                 }
             }
 
