@@ -245,7 +245,7 @@ where w.isactive ) as t" + ((filtersList.Count > 0) ? (" where " + string.Join("
             int totalCount = -1;
             var data = new LinkedList<WorkerToTableMap>();
 
-            IEnumerable<WorkerToTableMap> temp = _nativeDbConnection.GetList<WorkerToTableMap>(sql, r => {
+            IEnumerable<WorkerToTableMap> workerDescriptors = _nativeDbConnection.GetList<WorkerToTableMap>(sql, r => {
                     if (totalCount == -1) {
                         totalCount = int.Parse(r.GetString(4));
                         return new WorkerToTableMap();
@@ -281,7 +281,7 @@ where w.isactive ) as t" + ((filtersList.Count > 0) ? (" where " + string.Join("
                 // skip the total count row
                 .Skip(1);
 
-            foreach (var workerDescriptor in temp) {
+            foreach (var workerDescriptor in workerDescriptors) {
                 data.AddLast(workerDescriptor);
             }
 
