@@ -193,7 +193,7 @@ namespace Calvanex.Briefing.Domain.Entities
 				allQuestionsForAnswers = new List<BriefingQuestion>();
 				if (givenAnswers.Length != 0)
 				{
-					var objs = givenAnswers.Select(x => JsonSerializer.DeserializeFromString<InstructionReferenceInfo>(x.InstructionReferenceInfo))
+					var instructionReferenceInfos = givenAnswers.Select(x => JsonSerializer.DeserializeFromString<InstructionReferenceInfo>(x.InstructionReferenceInfo))
 										   .GroupBy(x => new { x.BriefingId, InstructionId = x.BriefingId != null ? null : x.InstructionId })
 										   .Select(g => g.First())
 										   .ToList();
@@ -201,7 +201,7 @@ namespace Calvanex.Briefing.Domain.Entities
 					var instructions = Repository.Of<Instruction>();
 					var briefings = Repository.Of<Briefing>();
 
-					foreach (var instructionReferenceInfo in objs)
+					foreach (var instructionReferenceInfo in instructionReferenceInfos)
 					{
 						if(instructionReferenceInfo.BriefingId != null)
 						{
