@@ -80,8 +80,8 @@ namespace Calvanex.Briefing.Web
 			// сразу выцепим из исходного запроса параметры $LogId и $SessionId. Они могут и не быть
 			NameValueCollection data = HttpUtility.ParseQueryString(referrerUri.Query);
 
-			var hasLoginID = data["LoginId"];
-			var hasSessionID = data["SessionId"];
+			var loginId = data["LoginId"];
+			var sessionId = data["SessionId"];
 
 			// нужно построить строку параметров для нового запроса.
 			// ShowInstruction/ByName
@@ -94,13 +94,13 @@ namespace Calvanex.Briefing.Web
 				HttpUtility.UrlEncode(referrerUri.ToString()), HttpUtility.UrlEncodeUnicode(pathparts.First()));
 
 			// КЛЮЧ!!! LoginId - для lms, SessionId - для pdm (мобильного терминала)
-			if (!string.IsNullOrEmpty(hasLoginID))
+			if (!string.IsNullOrEmpty(loginId))
 			{
-				parameters.AppendFormat("&LoginId={0}", hasLoginID);
+				parameters.AppendFormat("&LoginId={0}", loginId);
 			}
-			else if (!string.IsNullOrEmpty(hasSessionID))
+			else if (!string.IsNullOrEmpty(sessionId))
 			{
-				parameters.AppendFormat("&SessionId={0}", hasSessionID);
+				parameters.AppendFormat("&SessionId={0}", sessionId);
 			}
 			else
 			{
