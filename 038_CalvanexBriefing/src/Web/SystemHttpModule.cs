@@ -6,13 +6,13 @@ namespace Calvanex.Briefing.Web
 {
 	public class SystemHttpModule<THandler> : IHttpModule where THandler : IHttpHandler
 	{
-		private readonly Regex _scormModuleUrl;
+		private readonly Regex _moduleUrl;
 		private readonly THandler _handler;
 
 		protected SystemHttpModule(string prefix)
 		{
 			_handler = CreateHandler();
-			_scormModuleUrl = new Regex($"^/?!/{prefix}/.+");
+			_moduleUrl = new Regex($"^/?!/{prefix}/.+");
 		}
 
 		protected virtual THandler CreateHandler()
@@ -37,7 +37,7 @@ namespace Calvanex.Briefing.Web
 			if (ctx == null) throw new InvalidOperationException();
 
 
-			if (_scormModuleUrl.IsMatch(ctx.Request.RawUrl))
+			if (_moduleUrl.IsMatch(ctx.Request.RawUrl))
 				ctx.RemapHandler(_handler);
 		}
 	}
