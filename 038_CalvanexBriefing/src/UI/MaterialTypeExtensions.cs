@@ -4,9 +4,9 @@ namespace Calvanex.Briefing.UI
 {
 	public static class MaterialTypeExtensions
 	{
-		public static string ToFriendlyString(this MaterialType me)
+		public static string ToFriendlyString(this MaterialType materialType)
 		{
-			switch (me)
+			switch (materialType)
 			{
 				case MaterialType.PrimaryBriefing: return "Инструктаж (первичный)";
 				case MaterialType.RepeatedBriefing: return "Инструктаж (повторный)";
