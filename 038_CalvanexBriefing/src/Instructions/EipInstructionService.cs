@@ -160,9 +160,9 @@ namespace Calvanex.Briefing.Instructions
 				info.Params["number"] = aliasName[0];
 			try
 			{
-				using (var packager = CreateWriter(destination))
+				using (var writer = CreateWriter(destination))
 				{
-					WriteData(source, packager, info, isDocx);
+					WriteData(source, writer, info, isDocx);
 				}
 			}
 			catch
