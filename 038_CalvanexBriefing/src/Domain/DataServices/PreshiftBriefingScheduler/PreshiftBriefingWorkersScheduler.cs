@@ -39,11 +39,11 @@ namespace Calvanex.Briefing.Domain.DataServices.PreshiftBriefingScheduler
                 return new Collection<SelectWorkerInfo>();
             }
 
-            var passedToday = _testResultRepository.Where(tr => tr.Worker.Subdivision.Id == subdivisionId && tr.BriefingType == BriefingType.Preshift && tr.IsPassed)
+            var daysPassedByWorker = _testResultRepository.Where(tr => tr.Worker.Subdivision.Id == subdivisionId && tr.BriefingType == BriefingType.Preshift && tr.IsPassed)
                 .GroupBy(tr => tr.Worker.Id).Select(g => new { WorkerId = g.Key, LastPassDate = g.Max(tr => tr.ActualDate) }).AsEnumerable()
                 .Select(o => new { o.WorkerId, DaysPassed = (int)(DateTime.Today - o.LastPassDate.Date).TotalDays }).ToList();
 
-            if (passedToday.Any() && passedToday.Count(e => e.DaysPassed == 0) >= candidatesLimit)
+            if (daysPassedByWorker.Any() && daysPassedByWorker.Count(e => e.DaysPassed == 0) >= candidatesLimit)
             {
                 return new Collection<SelectWorkerInfo>();
             }
@@ -72,7 +72,7 @@ namespace Calvanex.Briefing.Domain.DataServices.PreshiftBriefingScheduler
             bool isExpired = BriefingAccessService.IsActivationExpired();
             var potentialWorkers = candidates.Where(x => !BriefingAccessService.BriefingNotAccessible(isExpired, x.Code)).ToList();
 
-            var result = potentialWorkers.GroupJoin(passedToday, period => period.WorkerId, days => days.WorkerId, (period, days) => new { period, days })
+            var result = potentialWorkers.GroupJoin(daysPassedByWorker, period => period.WorkerId, days => days.WorkerId, (period, days) => new { period, days })
                 .SelectMany(o => o.days.DefaultIfEmpty(new { WorkerId = o.period.WorkerId, DaysPassed = -1 }),
                     (o, d) => new { o.period.WorkerId, o.period.WorkerFullName, o.period.Periodicity, d.DaysPassed })
                 .Where(o => o.DaysPassed >= o.Periodicity || o.DaysPassed == -1)
