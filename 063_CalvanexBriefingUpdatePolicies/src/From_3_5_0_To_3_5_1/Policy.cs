@@ -76,8 +76,8 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_5_0_To_3_5_1 {
 		public override void ModifyStructureAndData(IUnitOfWorkFactory uowFactory, IRepositoryFactory repoFactory, ISessionManager sessionManager) {
 			var connection = new NativeDbConnectionBasedOnExternalSessionManager(sessionManager);
 
-			var tempSyncRepos = new DisconnectedSettingRepository(connection);
-			if (tempSyncRepos.GetAll(new SettingFilter {Ids = policyAppliedKey}).Count > 0) {
+			var settingRepo = new DisconnectedSettingRepository(connection);
+			if (settingRepo.GetAll(new SettingFilter {Ids = policyAppliedKey}).Count > 0) {
 				return;
 			}
 
