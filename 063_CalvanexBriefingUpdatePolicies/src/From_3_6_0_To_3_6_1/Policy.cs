@@ -30,11 +30,11 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_6_0_To_3_6_1
         protected override void ModifyData(IRepositoryFactory repoFactory, ISessionManager sessionManager)
         {
             var disconnectedFlattenedProfessionRepository = new DisconnectedFlattenedProfessionRepository(new NativeDbConnectionBasedOnExternalSessionManager(sessionManager));
-            var briefingsByProfession = disconnectedFlattenedProfessionRepository.GetAll()
+            var professionsByBriefing = disconnectedFlattenedProfessionRepository.GetAll()
                 .GroupBy(p => p.MainBriefingId);
 
             var acceptableErrorCount = int.Parse(Sql.ExecuteScalar<string>("SELECT value FROM setting WHERE id = 'briefing/acceptable-error-count'", sessionManager));
-            foreach (var professionGroup in briefingsByProfession) //групируем по брифингу
+            foreach (var professionGroup in professionsByBriefing) //групируем по брифингу
             {
                 int session_index = 1;
                 foreach (var profession in professionGroup) //проходим по профессиям старого брифинга
