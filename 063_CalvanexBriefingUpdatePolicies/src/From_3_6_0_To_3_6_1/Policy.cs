@@ -36,13 +36,13 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_6_0_To_3_6_1
             var acceptableErrorCount = int.Parse(Sql.ExecuteScalar<string>("SELECT value FROM setting WHERE id = 'briefing/acceptable-error-count'", sessionManager));
             foreach (var professionGroup in professionsByBriefing) //групируем по брифингу
             {
-                int session_index = 1;
+                int customizableBriefingNumber = 1;
                 foreach (var profession in professionGroup) //проходим по профессиям старого брифинга
                 {
                     var briefingName = profession.MainBriefingName.Replace("'", "''");
                     var customizablebriefingid = Sql.ExecuteScalar<int>($@"
 INSERT INTO briefing (Name, UniqueId, HasStreamingContent, questionsinticket, maxerrors, iscustomizable, customizablebriefingtype, isactive, islocked, createdate) VALUES (
-    '{briefingName} (настраиваемый {session_index})',
+    '{briefingName} (настраиваемый {customizableBriefingNumber})',
     '{Guid.NewGuid()}',
     false,
     {profession.MainBriefingQuestionInTicket},
@@ -106,7 +106,7 @@ WHERE
                     Sql.ExecuteNonQuery(@"INSERT INTO briefing___profession (professionid, briefingid, ""period"", isprimary)"
                         +$@"VALUES ({profession.Id}, {customizablebriefingid}, {profession.MainBriefingPeriod}, false)", sessionManager);
 
-                    session_index++;
+                    customizableBriefingNumber++;
                 }
 
             }
