@@ -8,7 +8,7 @@ namespace Calvanex.Briefing.UpdatePolicies.From_3_5_0_To_3_5_1 {
 		}
 
 		public ICollection<BriefingPathWithGivenAnswer> GetBriefings() {
-			var brifingsWithGivenAnswers = string.Format(@"
+			var sql = string.Format(@"
 SELECT (b.id || '{0}' || 
         COALESCE(path, '') || '{1}' || 
         ga.questionuniqueid || '{2}' || 
@@ -22,20 +22,20 @@ WHERE btr.id = ga.resultid
 				ElementDelimiter,
 				ElementDelimiter,
 				ElementDelimiter);
-			return GetAll(brifingsWithGivenAnswers, properties => new BriefingPathWithGivenAnswer() {
+			return GetAll(sql, properties => new BriefingPathWithGivenAnswer() {
 				briefingPath = new BriefingPath() {Id = int.Parse(properties[0]), Path = properties[1]},
 				givenAnswerInfo = new GivenAnswerInfo() {GivenAnswerId = int.Parse(properties[3]), QuestionId = System.Guid.Parse(properties[2])}
 			});
 		}
 
 		public ICollection<string> GetInstructionsPathsForBriefing(int briefingId) {
-			var instructions = string.Format(@"
+			var sql = string.Format(@"
 SELECT (Path) as Value
 FROM briefinginstructionset bis, briefinginstructionset___instruction bisi, instruction i
 WHERE bis.briefingid = {0}
   AND bis.id = bisi.briefinginstructionsetid
   AND i.id = bisi.instructionid ", briefingId);
-			return _nativeDbConnection.GetList(instructions);
+			return _nativeDbConnection.GetList(sql);
 		}
 
 		public void Update(int id, string serializedQuestion) {
