@@ -88,7 +88,7 @@ namespace Calvanex.UpdatePolicies.From_3_1_0_To_3_2_0
 			if(!parameters.Elements().Any())
 				return;
 
-			var BackupDoc = new XDocument(
+			var startupDoc = new XDocument(
 				new XElement(XName.Get("ArrayOfLocalNodeInfo", DataContractNamespace), localNodeInfo)
 			);
 
@@ -101,7 +101,7 @@ namespace Calvanex.UpdatePolicies.From_3_1_0_To_3_2_0
 			}
 
 			File.Copy(fileName, backupName);
-			BackupDoc.Save(fileName);
+			startupDoc.Save(fileName);
 		}
 
 		protected override void ModifyStructure(IRepositoryFactory repoFactory, ISessionManager sessionManager)
