@@ -19,15 +19,15 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
 
         public override void ModifyConfigApplicationSettings(IModule module)
         {
-            var addBlock1 = new string[]
+            var robotsTxtBlock = new string[]
             {
                 @"	location = /robots.txt {",
                 @"		root txt;",
                 @"	}"
             };
-            AddBlockAfterBlockDeleteOld(addBlock1, "location /Admin/SubscriptionPage/StartUpdateCoursesViaZipArchive {", CalvanexPaths.Default.NginxNodeConfTemplate);
+            AddBlockAfterBlockDeleteOld(robotsTxtBlock, "location /Admin/SubscriptionPage/StartUpdateCoursesViaZipArchive {", CalvanexPaths.Default.NginxNodeConfTemplate);
 
-            var addBlock2 = new string[]
+            var createTicketsBlock = new string[]
             {
                 @"   location /Admin/CreateCourse/CreateTickets {",
                 @"       proxy_pass {node_hostname};",
@@ -35,7 +35,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
                 @"       proxy_send_timeout 18000s;",
                 @"   }"
             };
-            AddBlockAfterBlockDeleteOld(addBlock2, "location /Admin/CreateCourse/Update {", CalvanexPaths.Default.NginxNodeConfTemplate);
+            AddBlockAfterBlockDeleteOld(createTicketsBlock, "location /Admin/CreateCourse/Update {", CalvanexPaths.Default.NginxNodeConfTemplate);
 
             this.ModifyCalvanexExamConfig();
 
