@@ -75,7 +75,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
         {
             string path = Path.Combine(CalvanexPaths.Default.PlatformPaths.Root, @"microservices/Calvanex.Sub/appsettings.json");
 
-            var e = new NetworkProxyServerSettings();
+            var proxySettings = new NetworkProxyServerSettings();
             using (var sr = new StreamReader(path))
             {
                 string str = string.Empty;
@@ -88,21 +88,21 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
                     {
                         case var prop when line.Contains("ProxyAddress"):
                             str = line.Substring(pos).Trim().Trim(',').Trim('"');
-                            e.ProxyAddress = str;
-                            if (!string.IsNullOrEmpty(e.ProxyAddress))
-                                e.UseNetworkProxyServerSettings = true;
+                            proxySettings.ProxyAddress = str;
+                            if (!string.IsNullOrEmpty(proxySettings.ProxyAddress))
+                                proxySettings.UseNetworkProxyServerSettings = true;
                             break;
                         case var prop when line.Contains("BypassProxyOnLocal"):
                             str = line.Substring(pos).Trim().Trim(',').Trim('"').ToLower();
-                            e.BypassProxyOnLocal = str.Equals("true") ? true : false;
+                            proxySettings.BypassProxyOnLocal = str.Equals("true") ? true : false;
                             break;
                         case var prop when line.Contains("ProxyLogin"):
                             str = line.Substring(pos).Trim().Trim(',').Trim('"');
-                            e.ProxyLogin = str;
+                            proxySettings.ProxyLogin = str;
                             break;
                         case var prop when line.Contains("ProxyPassword"):
                             str = line.Substring(pos).Trim().Trim(',').Trim('"');
-                            e.ProxyPassword = str;
+                            proxySettings.ProxyPassword = str;
                             break;
                         default:
                             break;
@@ -115,7 +115,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
                 var entity = new GlobalStoragePartition()
                 {
                     Key = "Calvanex.Domain.Common, Version=1.0.0.0, Culture=neutral, PublicKeyToken=bd83c7d5d855788a::Calvanex.Domain.Common.Nodes.NetworkProxyServerSettings",
-                    Value = JsonSerializer.SerializeToString<NetworkProxyServerSettings>(e),
+                    Value = JsonSerializer.SerializeToString<NetworkProxyServerSettings>(proxySettings),
                     NodeId = new Guid("00000000-0000-0000-0000-000000000000")
                 };
                 db.Insert(entity);
