@@ -116,7 +116,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_0_To_5_4_1
                 {
                     Key = "Calvanex.Domain.Common, Version=1.0.0.0, Culture=neutral, PublicKeyToken=bd83c7d5d855788a::Calvanex.Domain.Common.Nodes.NetworkProxyServerSettings",
                     Value = JsonSerializer.SerializeToString<NetworkProxyServerSettings>(proxySettings),
-                    NodeId = new Guid("00000000-0000-0000-0000-000000000000")
+                    NodeId = Guid.Empty
                 };
                 db.Insert(entity);
             }
