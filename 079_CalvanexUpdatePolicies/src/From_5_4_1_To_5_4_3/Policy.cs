@@ -126,7 +126,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_1_To_5_4_3
             TryAddTrainingRequestTemplate(sessionManager);
 
             var courses = new DisconnectedCachedCourseRepository_5_4_1_To_5_4_3(new NativeDbConnectionBasedOnExternalSessionManager(sessionManager));
-            var noEncrytionCryptoService = MakeCryptoServices4Courses();
+            var cryptoService = MakeCryptoServices4Courses();
 
             foreach (var course in courses.GetAll())
             {
@@ -140,7 +140,7 @@ namespace Calvanex.UpdatePolicies.From_5_4_1_To_5_4_3
                         continue;
                     }
 
-                    using (var reader = new EcpCoursePackageReader_5_4_3(coursePath, noEncrytionCryptoService))
+                    using (var reader = new EcpCoursePackageReader_5_4_3(coursePath, cryptoService))
                     {
                         var tickets = reader.OpenTicketsPartition();
                         // Becomes null when the package has no tickets partition or member list,
