@@ -400,11 +400,11 @@ namespace Calvanex.UpdatePolicies.From_5_4_1_To_5_4_3
                 { "/Calvanex/Briefings/Intro/ViewResults", "2K" },
             };
 
-            using (var mssqlCon = ConnectionFactory.OpenDbConnection())
+            using (var connection = ConnectionFactory.OpenDbConnection())
             {
-                using (var transaction = mssqlCon.OpenTransaction())
+                using (var transaction = connection.OpenTransaction())
                 {
-                    using (var cmd = mssqlCon.CreateCommand())
+                    using (var cmd = connection.CreateCommand())
                     {
                         foreach (var item in dictionary)
                         {
