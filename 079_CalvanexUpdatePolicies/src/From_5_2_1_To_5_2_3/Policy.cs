@@ -202,7 +202,7 @@ namespace Calvanex.UpdatePolicies.From_5_2_1_To_5_2_3
 
 			if (indexes.Count > 0)
 			{
-				using (var srTemp = new StreamWriter(tempPath))
+				using (var tempWriter = new StreamWriter(tempPath))
 				using (var sr = new StreamReader(CalvanexPaths.Default.NginxNodeConfTemplate))
 				{
 					int i = 0;
@@ -224,7 +224,7 @@ namespace Calvanex.UpdatePolicies.From_5_2_1_To_5_2_3
 
 						if (!readLine.Contains(oldValue))
 						{
-							srTemp.WriteLine(readLine);
+							tempWriter.WriteLine(readLine);
 						}
 
 						i++;
