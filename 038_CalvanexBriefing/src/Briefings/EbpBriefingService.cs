@@ -45,15 +45,15 @@ namespace Calvanex.Briefing.Briefings
             {
                 if (question.Answers.Any())
                 {
-                    var answersDirectory = string.Format("/answers/{0}/", ((UniqueObject)question).Id);
-                    var imagesDirectory = string.Format("/questions/images/{0}/", ((UniqueObject)question).Id);
+                    var answersDirectory = string.Format("/answers/{0}/", question.Id);
+                    var imagesDirectory = string.Format("/questions/images/{0}/", question.Id);
 
                     var answers = new BriefingQuestionAnswerStub[question.Answers.Length];
                     for (int i = 0; i < question.Answers.Length; i++)
                     {
                         CourseQuestionAnswer answer = question.Answers[i];
                         answers[i] = new BriefingQuestionAnswerStub { Number = answer.Id, IsCorrect = answer.IsCorrect };
-                        w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(answer.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), answersDirectory + answer.Id.ToString());
+                        w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(answer.Text, "").Replace(QuestionIdSubstitution, question.Id.ToString()), answersDirectory + answer.Id.ToString());
                     }
 
                     foreach (KeyValuePair<string, string> image in question.Images)
@@ -62,13 +62,13 @@ namespace Calvanex.Briefing.Briefings
                         w.WriteBytes(PackagePartitionType.Course, content, imagesDirectory + image.Key);
                     }
 
-                    w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(question.Text, "").Replace(QuestionIdSubstitution, ((UniqueObject)question).Id.ToString()), questionTextsDirectory + ((UniqueObject)question).Id.ToString());
+                    w.WriteText(PackagePartitionType.Course, _clearEmptyTagsRegex.Replace(question.Text, "").Replace(QuestionIdSubstitution, question.Id.ToString()), questionTextsDirectory + question.Id.ToString());
 
                     var tokens = _clearTagsRegex.Replace(question.Help, "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim());
-                    var key = questionsDirectory + ((UniqueObject)question).Id.ToString();
+                    var key = questionsDirectory + question.Id.ToString();
                     var value = new BriefingQuestionStub
                     {
-                        Id = ((UniqueObject)question).Id,
+                        Id = question.Id,
                         AnswerType = question.AnswerType,
                         Answers = answers,
                         InstructionCode = tokens.FirstOrDefault() ?? question.Topic.Name,

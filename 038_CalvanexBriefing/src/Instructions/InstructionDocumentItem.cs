@@ -21,7 +21,7 @@ namespace Calvanex.Briefing.Instructions
         public InstructionDocumentItem(DocumentItemStub stub, IDocumentBasedFacade instructionFacade)
             : this(stub.Id, stub.Version)
         {
-            _directory = ((IMaterialDirectoryFacade)instructionFacade).MaterialDirectory;
+            _directory = instructionFacade.MaterialDirectory;
             Name = stub.Name;
             Order = stub.Order;
             var itemsProvider = instructionFacade.Items?.Flatten() ?? instructionFacade.Items;

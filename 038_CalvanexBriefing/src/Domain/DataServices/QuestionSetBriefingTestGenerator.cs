@@ -59,7 +59,7 @@ namespace Calvanex.Briefing.Domain.DataServices
 					.ToList();
 
 				int listsCount = questionsList.Count;
-				int stacksSize = Math.Min(questionsList.Sum(x => x.Count()), (int)this._questionsCount);
+				int stacksSize = Math.Min(questionsList.Sum(x => x.Count()), this._questionsCount);
 
 				for (int counter = 0, kCounter = 0; counter < stacksSize; counter++, kCounter++)
 				{
