@@ -15,7 +15,7 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
 
         public static void CopyTo(this Stream src, Stream dest, int srcOffset, int length, int bufferSize)
         {
-            CopyTo(src, dest, (long)srcOffset, length, bufferSize, false);
+            CopyTo(src, dest, srcOffset, length, bufferSize, false);
         }
 
         public static void CopyToWithLengthPrefix(this Stream src, Stream dest, long srcOffset)
@@ -25,7 +25,7 @@ namespace Calvanex.UpdatePolicies._5_4_1_to_5_4_3.Packages
 
         public static void CopyToWithLengthPrefix(this Stream src, Stream dest, int srcOffset, int bufferSize)
         {
-            CopyTo(src, dest, (long)srcOffset, 0, bufferSize, true);
+            CopyTo(src, dest, srcOffset, 0, bufferSize, true);
         }
 
         private static void CopyTo(this Stream src, Stream dest, long srcOffset, int length, int bufferSize, bool withLengthPrefix)
