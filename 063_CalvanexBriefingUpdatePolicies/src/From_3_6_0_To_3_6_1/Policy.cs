@@ -46,7 +46,7 @@ INSERT INTO briefing (Name, UniqueId, HasStreamingContent, questionsinticket, ma
     '{Guid.NewGuid()}',
     false,
     {profession.MainBriefingQuestionInTicket},
-    {Math.Floor(acceptableErrorCount / 100.00 * (double)profession.MainBriefingQuestionInTicket)},
+    {Math.Floor(acceptableErrorCount / 100.00 * profession.MainBriefingQuestionInTicket)},
     true,
     'Period',
     true,
