@@ -86,7 +86,7 @@ namespace Calvanex.Briefing
         /// <returns>Экземпляр созданного вопроса</returns>
         public TestQuestion FormTestQuestion(BriefingQuestion question)
         {
-            var testQuestion = new TestQuestion
+            return new TestQuestion
             {
                 Content = GetTextWithImagesReplacedFromCache(question.GetText()),
                 QuestionMainImg = GetTextWithImagesReplacedFromCache(question.QuestionMainImg),
@@ -100,8 +100,6 @@ namespace Calvanex.Briefing
                     IsCorrect = a.IsCorrect
                 }).ToList()
             };
-
-            return testQuestion;
         }
 
         private CachedImage GetCachedImage(string mimeType, string base64content)

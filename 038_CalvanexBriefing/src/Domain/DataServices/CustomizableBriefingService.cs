@@ -172,7 +172,6 @@ namespace Calvanex.Briefing.Domain.DataServices
 
         public static DateTime GetNextDateForCustomizableBriefing(Dictionary<int, bool> monthsForBriefing, DateTime? lastPassed)
         {
-            var months = monthsForBriefing;
             int startMonth;
             if (!lastPassed.HasValue || lastPassed.Value.Year != DateTime.Now.Year)
             {
@@ -180,8 +179,7 @@ namespace Calvanex.Briefing.Domain.DataServices
             }
             else
             { startMonth = lastPassed.Value.Month + 1; }
-            var result = CustomizableBriefingService.GetNextDateForCustomizableBriefing(months, startMonth, true);
-            return result;
+            return CustomizableBriefingService.GetNextDateForCustomizableBriefing(monthsForBriefing, startMonth, true);
         }
 
         private static Tuple<ICollection<Entities.Briefing>, ICollection<Instruction>> GetAttachedMaterialsTuple(Entities.Briefing briefing, int? workerId, INativeDbConnection nativeDbConnection, DateTime? date = null)

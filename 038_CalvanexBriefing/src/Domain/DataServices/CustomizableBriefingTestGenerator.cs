@@ -42,9 +42,7 @@ namespace Calvanex.Briefing.Domain.DataServices
 
         protected override Tuple<IEnumerable<BriefingQuestion>, AttachedMaterials> GetQuestionsAndMaterialsNames()
         {
-            var retVal = CustomizableBriefingService.GetQuestionsAndMaterialsNames(this._result.Briefing, this._isUncsheduled ? (int?)null : this._history.WorkerId, this._actualDate, this._nativeDbConnection);
-
-            return retVal;
+            return CustomizableBriefingService.GetQuestionsAndMaterialsNames(this._result.Briefing, this._isUncsheduled ? (int?)null : this._history.WorkerId, this._actualDate, this._nativeDbConnection);
         }        
     }
 }

@@ -43,7 +43,7 @@ namespace Calvanex.Briefing.Domain.DataServices
                         return answers;
                     else
                     {
-                        var result =
+                        return
                             answers.Select(
                                 a =>
                                     new Answer
@@ -52,7 +52,6 @@ namespace Calvanex.Briefing.Domain.DataServices
                                         GetText = string.Format("{0}{1}{2}", leftSides[a.Number], "*###*", shuffleRightSides[a.Number]),
                                         IsCorrect = a.IsCorrect
                                     }).ToList();
-                        return result;
                     }
                 default:
                     return answers;

@@ -97,9 +97,8 @@ namespace Calvanex.Briefing.Domain.Entities
         {
             if (!string.IsNullOrWhiteSpace(Upcoming))
             {
-                var array = Upcoming.Split(",", StringSplitOptions.RemoveEmptyEntries).Select(int.Parse)
+                return Upcoming.Split(",", StringSplitOptions.RemoveEmptyEntries).Select(int.Parse)
                     .ToArray();
-                return array;
             }
 
             return null;
