@@ -14,7 +14,6 @@ namespace Calvanex.Briefing.UI
 		public static void RenderAnswerText(this HtmlHelper html, GivenAnswer answer)
 		{
 			var writer = html.ViewContext.Writer;
-			var stream = html.ViewContext.HttpContext.Response.OutputStream;
 
 			foreach (var text in answer.AnswerIds.OrderBy(a => a.Id).Select(a => (a.Content ?? "").Replace("<p style=\"display: none;\">MATCHED PARTS SEPARATOR</p>", "")))
 			{
