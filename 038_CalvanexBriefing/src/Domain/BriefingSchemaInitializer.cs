@@ -999,9 +999,8 @@ VALUES
             List<ProfessionBriefingReference> allRefs = new List<ProfessionBriefingReference>();
             var newBriefings = InitializeBriefings(dictFiles.Keys, briefingRepository, instructionRepository, professionRepository, out updatedRefs);
 
-            foreach (var br in newBriefings)
+            foreach (var newOne in newBriefings)
             {
-                var newOne = br;
                 var oldBriefings = briefingRepository.Where(b =>
                     b.IsActive
                     && b.UniqueId == newOne.UniqueId
