@@ -70,7 +70,7 @@ namespace Calvanex.Briefing.Domain.DataServices
         public virtual IEnumerable<LoginResult> GetRemainingForBriefing(int sessionId, int briefingId, BriefingType? briefingType)
         {
             var loginsQuery = Repository.Of<LoginResult>()
-                .Fetch(x => x.Worker)                  // #190520
+                .Fetch(x => x.Worker)
                 .ThenFetchMany(w => w.Professions)
                 .ThenFetch(p => p.Profession);
 
