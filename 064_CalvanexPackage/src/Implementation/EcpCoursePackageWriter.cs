@@ -118,10 +118,10 @@ public class EcpCoursePackageWriter : ICoursePackageWriter, IAsyncDisposable
         switch (partition)
         {
             case PackagePartitionType.Course:
-                var courseCatalogueLen = SerializeToBytes(_coursesCatalogue);
+                var courseCatalogueBytes = SerializeToBytes(_coursesCatalogue);
                 // The catalogue is prefixed with its 4-byte little-endian length.
-                await WriteUintAsync((uint) courseCatalogueLen.Length);
-                await _out.WriteAsync(courseCatalogueLen, _cancellationToken).ConfigureAwait(false);
+                await WriteUintAsync((uint) courseCatalogueBytes.Length);
+                await _out.WriteAsync(courseCatalogueBytes, _cancellationToken).ConfigureAwait(false);
                 _out.Seek(_startPos, SeekOrigin.Begin);
                 await WriteLongAsync(catalogueOffsetInFile).ConfigureAwait(false);
                 _coursesFinalized = true;
@@ -130,9 +130,9 @@ public class EcpCoursePackageWriter : ICoursePackageWriter, IAsyncDisposable
                 _out.Seek(0, SeekOrigin.End);
                 break;
             case PackagePartitionType.Tickets:
-                var ticketsCatalogueLen = SerializeToBytes(_ticketsCatalogue);
-                await WriteUintAsync((uint) ticketsCatalogueLen.Length);
-                await _out.WriteAsync(ticketsCatalogueLen, _cancellationToken).ConfigureAwait(false);
+                var ticketsCatalogueBytes = SerializeToBytes(_ticketsCatalogue);
+                await WriteUintAsync((uint) ticketsCatalogueBytes.Length);
+                await _out.WriteAsync(ticketsCatalogueBytes, _cancellationToken).ConfigureAwait(false);
                 // Returns to the end afterwards, as for courses. DisposeAsync finalizes tickets
                 // after courses.
                 _out.Seek(_startPos + _posSize, SeekOrigin.Begin);

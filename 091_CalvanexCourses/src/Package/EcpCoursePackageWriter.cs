@@ -286,9 +286,9 @@ namespace Calvanex.Courses.Package
                     position = _file.Position;
 
                     //write files catalogue
-                    var data = SerializeToBytes(_coursesCatalogue);
-                    _writer.Write((uint)data.Length);
-                    _writer.Write(data, 0, data.Length);
+                    var coursesCatalogueBytes = SerializeToBytes(_coursesCatalogue);
+                    _writer.Write((uint)coursesCatalogueBytes.Length);
+                    _writer.Write(coursesCatalogueBytes, 0, coursesCatalogueBytes.Length);
 
                     //set offset value to the corresponding field
                     _file.Seek(0, SeekOrigin.Begin);
@@ -304,9 +304,9 @@ namespace Calvanex.Courses.Package
                     position = _file.Position;
 
                     //write files catalogue
-                    byte[] data2 = SerializeToBytes(_ticketsCatalogue);
-                    _writer.Write((uint)data2.Length);
-                    _writer.Write(data2, 0, data2.Length);
+                    byte[] ticketsCatalogueBytes = SerializeToBytes(_ticketsCatalogue);
+                    _writer.Write((uint)ticketsCatalogueBytes.Length);
+                    _writer.Write(ticketsCatalogueBytes, 0, ticketsCatalogueBytes.Length);
 
                     //cut the file
                     if(!_new)
