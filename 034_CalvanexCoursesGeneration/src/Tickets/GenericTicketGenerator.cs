@@ -40,11 +40,11 @@ namespace Calvanex.Courses.Generation.Tickets
 			modulo = 0;
 			if (percent == 0)
 				return 0;
-			double x = ticketSize * percent / 100;
-			int intX = (int)x;
-			modulo = x - intX;
-			if (intX > 0)
-				return intX;
+			double floatingQuestionCountInTheme = ticketSize * percent / 100;
+			int questionCountInTheme = (int)floatingQuestionCountInTheme;
+			modulo = floatingQuestionCountInTheme - questionCountInTheme;
+			if (questionCountInTheme > 0)
+				return questionCountInTheme;
 			else
 			{
 				modulo = 0;
@@ -196,8 +196,8 @@ namespace Calvanex.Courses.Generation.Tickets
 				while (ticketQuestions.Count < QuestionsInTicket)
 				{
 					var queue = queues.Dequeue();
-					int cnt = 0;
-					// cnt counts dequeues since the last new question. A full pass over a group
+					int dequeuesSinceNewQuestion = 0;
+					// Counts dequeues since the last new question. A full pass over a group
 					// that adds nothing throws instead of looping.
 					while (questionCountInCurrentTicketForTheme[queue.Id] < questionCountMustBeInTicketForTheme[queue.Id])
 					{
@@ -206,10 +206,10 @@ namespace Calvanex.Courses.Generation.Tickets
 						{
 							questionCountInCurrentTicketForTheme[queue.Id]++;
 							ticketQuestions.Add(question);
-							cnt = 0;
+							dequeuesSinceNewQuestion = 0;
 						}
-						cnt += 1;
-						if (cnt > queue.BaseCollection.Count())
+						dequeuesSinceNewQuestion += 1;
+						if (dequeuesSinceNewQuestion > queue.BaseCollection.Count())
 							throw new NotEnoughQuestionsException(ticketQuestions.Count, this.QuestionsInTicket);
 					}
 				}

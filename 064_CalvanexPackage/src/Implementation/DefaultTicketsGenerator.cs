@@ -185,7 +185,7 @@ public class DefaultTicketsGenerator : ITicketsGenerator
                 var theme = queues.Dequeue();
                 // Counts draws since the last new question. More misses in a row than the group
                 // holds means the group cannot supply another distinct question.
-                var minQuestionCountInTheme = 0;
+                var dequeuesSinceNewQuestion = 0;
                 while (questionsCountInTicketForTheme[theme.Id] < questionCountMustBeInTicketForTheme[theme.Id])
                 {
                     var question = theme.Dequeue();
@@ -193,12 +193,12 @@ public class DefaultTicketsGenerator : ITicketsGenerator
                     {
                         questionsCountInTicketForTheme[theme.Id]++;
                         ticketQuestions.Add(question);
-                        minQuestionCountInTheme = 0;
+                        dequeuesSinceNewQuestion = 0;
                     }
 
-                    minQuestionCountInTheme++;
+                    dequeuesSinceNewQuestion++;
 
-                    if (minQuestionCountInTheme > theme.BaseCollection.Count())
+                    if (dequeuesSinceNewQuestion > theme.BaseCollection.Count())
                     {
                         throw new NotEnoughQuestionsException(ticketQuestions.Count, _questionsInTicket);
                     }
