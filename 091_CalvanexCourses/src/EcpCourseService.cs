@@ -120,34 +120,34 @@ namespace Calvanex.Courses
         protected virtual void WriteDoc(ICoursePackageWriter writer, DocxDocument doc, string imagesFolder, string bodyPath, string headingPath)
         {
             string tmp = System.IO.Path.GetTempPath();
-            string tempFile = System.IO.Path.Combine(tmp, Guid.NewGuid().ToString() + ".html");
-            string tempFile2 = System.IO.Path.Combine(tmp, Guid.NewGuid().ToString() + ".html");
+            string headingTempFile = System.IO.Path.Combine(tmp, Guid.NewGuid().ToString() + ".html");
+            string bodyTempFile = System.IO.Path.Combine(tmp, Guid.NewGuid().ToString() + ".html");
 
             try
             {
                 int anchorCounter = 0;
 
-                using (System.IO.FileStream fs = new System.IO.FileStream(tempFile, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
+                using (System.IO.FileStream headingStream = new System.IO.FileStream(headingTempFile, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
                 {
-                    using (System.IO.StreamWriter hw = new System.IO.StreamWriter(fs))
+                    using (System.IO.StreamWriter headingWriter = new System.IO.StreamWriter(headingStream))
                     {
-                        using (System.IO.FileStream fs2 = new System.IO.FileStream(tempFile2, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
+                        using (System.IO.FileStream bodyStream = new System.IO.FileStream(bodyTempFile, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
                         {
-                            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs2))
+                            using (System.IO.StreamWriter bodyWriter = new System.IO.StreamWriter(bodyStream))
                             {
-                                RecursiveWriteDocument(writer, imagesFolder, doc.EnumerateTree(), sw, hw, ref anchorCounter);
+                                RecursiveWriteDocument(writer, imagesFolder, doc.EnumerateTree(), bodyWriter, headingWriter, ref anchorCounter);
                             }
                         }
                     }
                 }
 
-                if (bodyPath != null) writer.WriteFile(PackagePartitionType.Course, tempFile2, bodyPath);
-                if (headingPath != null) writer.WriteFile(PackagePartitionType.Course, tempFile, headingPath);
+                if (bodyPath != null) writer.WriteFile(PackagePartitionType.Course, bodyTempFile, bodyPath);
+                if (headingPath != null) writer.WriteFile(PackagePartitionType.Course, headingTempFile, headingPath);
             }
             finally
             {
-                if (File.Exists(tempFile)) File.Delete(tempFile);
-                if (File.Exists(tempFile2)) File.Delete(tempFile2);
+                if (File.Exists(headingTempFile)) File.Delete(headingTempFile);
+                if (File.Exists(bodyTempFile)) File.Delete(bodyTempFile);
             }
         }
 
@@ -369,15 +369,15 @@ namespace Calvanex.Courses
                     k => facade.Topics.GetById(k.Key).Questions.ToList() as IEnumerable<CourseQuestion>,
                     v => v.Value);
             }
-            ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> clc = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
-            if (clc == null) throw new ArgumentException("generator must generate course tickets", "generator");
+            ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> courseTicketGenerator = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
+            if (courseTicketGenerator == null) throw new ArgumentException("generator must generate course tickets", "generator");
             using (ICoursePackageWriter writer = CreateWriter(path, false))
             {
 
 
-                writer.WriteObject(PackagePartitionType.Tickets, "/.info", clc.GetInfo());
+                writer.WriteObject(PackagePartitionType.Tickets, "/.info", courseTicketGenerator.GetInfo());
 
-                WriteTickets(writer, clc.GenerateTickets(questions));
+                WriteTickets(writer, courseTicketGenerator.GenerateTickets(questions));
             }
         }
 
@@ -414,17 +414,17 @@ namespace Calvanex.Courses
 
                 writer.FinalizePartition(PackagePartitionType.Course);
 
-                ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> clc = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
-                if (clc != null && questionCounter > 0)
+                ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket> courseTicketGenerator = generator as ITicketGenerator<CourseTopic, CourseQuestion, CourseTicket>;
+                if (courseTicketGenerator != null && questionCounter > 0)
                 {
-                    writer.WriteObject(PackagePartitionType.Tickets, "/.info", clc.GetInfo());
+                    writer.WriteObject(PackagePartitionType.Tickets, "/.info", courseTicketGenerator.GetInfo());
 
-                    using (Stream gen = clc.OpenGeneratorDocument())
+                    using (Stream gen = courseTicketGenerator.OpenGeneratorDocument())
                     {
                         if (gen != null) writer.WriteStream(PackagePartitionType.Tickets, gen, "/.bgen");
                     }
 
-                    WriteTickets(writer, clc.GenerateTickets(dom.Topics));
+                    WriteTickets(writer, courseTicketGenerator.GenerateTickets(dom.Topics));
                 }
             }
         }
