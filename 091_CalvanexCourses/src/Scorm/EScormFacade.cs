@@ -54,10 +54,10 @@ namespace Calvanex.Courses.Scorm {
 			if (last != null) {
 				try {
 					last = JALNOTIX.Core.Web.Hosting.StaticFileHandler.FixRFC1123DateTimeString(last);
-					var file = DateTime.ParseExact(last, "r", null);
+					var modifiedSince = DateTime.ParseExact(last, "r", null);
 					// The header date is UTC, so the local write time is converted before
 					// comparing. An equal second counts as unchanged.
-					if (LastModified.ToUniversalTime() <= file) {
+					if (LastModified.ToUniversalTime() <= modifiedSince) {
 						response.ContentType = MIME.ByPath(path);
 						response.StatusCode = 304;
 						return false;
