@@ -162,20 +162,20 @@ namespace Calvanex.Courses.Xml {
 		public virtual XmlCourseDom Parse(Stream file) {
 			var source = XDocument.Load(file);
 
-			var code = GetCourseCaption(source);
+			var caption = GetCourseCaption(source);
 
 			string courseCode = string.Empty;
 			string courseName = null;
-			if (!string.IsNullOrWhiteSpace(code)) {
+			if (!string.IsNullOrWhiteSpace(caption)) {
 				// The caption is split at the first ". ". For example, "12.3. Fire safety" gives
 				// code "12.3" and name "Fire safety". With no separator, or one at the start, the
 				// code stays empty and the whole caption becomes the name.
-				int space = code.IndexOf(". ");
+				int space = caption.IndexOf(". ");
 				if (space > 0) {
-					courseCode = code.Substring(0, space);
-					courseName = code.Substring(space + 2);
+					courseCode = caption.Substring(0, space);
+					courseName = caption.Substring(space + 2);
 				} else {
-					courseName = code;
+					courseName = caption;
 				}
 			} else {
 				// A missing or blank caption rejects the whole document.
