@@ -13,7 +13,7 @@ namespace Calvanex.Courses.Xml
     private Stream _zipStream;
     private ZipFile _zipFile;
     private string _folderName;
-    private string _courseName;
+    private string _courseXmlEntryName;
     private Guid _guid;
 
     public ZipCourseInfo(Stream zipStream, Guid guid) {
@@ -21,7 +21,7 @@ namespace Calvanex.Courses.Xml
       _zipStream = zipStream;
       _zipFile = new ZipFile(zipStream);
       _folderName = (from ZipEntry e in _zipFile select e).First().Name.Trim('/');
-      _courseName = String.Format("{0}/{0}.xml", _folderName);
+      _courseXmlEntryName = String.Format("{0}/{0}.xml", _folderName);
       _guid = guid;
     }
 
@@ -43,7 +43,7 @@ namespace Calvanex.Courses.Xml
     }
 
     public override Stream OpenCourseXml() {
-      var courseEntry = _zipFile.GetEntry(_courseName);
+      var courseEntry = _zipFile.GetEntry(_courseXmlEntryName);
       if (courseEntry == null)
         throw new System.InvalidOperationException("Incorrect zip-file content");
       return _zipFile.GetInputStream(courseEntry);

@@ -22,7 +22,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		private readonly System.IO.Stream _zipStream;
 		private readonly ZipFile _zipFile;
 		private readonly string _folderName;
-		private readonly string _courseName;
+		private readonly string _courseXmlEntryName;
 		private readonly Guid _guid;
 		private readonly int _version;
 		private IList<string> _tempPaths;
@@ -34,7 +34,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 			_zipStream = zipStream;
 			_zipFile = new ZipFile(zipStream);
 			_folderName = GetFolderName(_zipFile);
-			_courseName = $"{_folderName}/{_folderName}.xml";
+			_courseXmlEntryName = $"{_folderName}/{_folderName}.xml";
 			_guid = guid;
 			// A version of 0 is stored as 1, so the version here is never 0.
 			if (version == 0)
@@ -121,7 +121,7 @@ namespace Calvanex.Courses.Generation.Storage.Zip
 		/// </summary>
 		public override System.IO.Stream OpenCourseXml()
 		{
-			var entry = _zipFile.GetEntry(_courseName);
+			var entry = _zipFile.GetEntry(_courseXmlEntryName);
 			if (entry == null)
 			{
 				throw new InvalidOperationException("Incorrect zip-file content");
