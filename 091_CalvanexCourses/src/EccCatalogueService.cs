@@ -36,9 +36,9 @@ namespace Calvanex.Courses
 
 		public void Create(string output, Stubs.CatalogueStub catalogue)
 		{
-			string d = Path.GetDirectoryName (output);
-			if (!string.IsNullOrEmpty (d) && !Directory.Exists (d))
-				Directory.CreateDirectory (d);
+			string directory = Path.GetDirectoryName (output);
+			if (!string.IsNullOrEmpty (directory) && !Directory.Exists (directory))
+				Directory.CreateDirectory (directory);
 			using (var writer = CreateWriter (output)) {
 				writer.WriteObject (
 					PackagePartitionType.Course,
