@@ -81,25 +81,25 @@ namespace Calvanex.Courses.Generation.Html
                 }
             }
 
-            var inl = doc.Attribute(XName.Get("inline", "http://schemas.microsoft.com/office/infopath/2003"));
-            string iml = null;
-            if (inl != null)
+            var inline = doc.Attribute(XName.Get("inline", "http://schemas.microsoft.com/office/infopath/2003"));
+            string imageBase64 = null;
+            if (inline != null)
             {
-                iml = inl.Value;
-                inl.Remove();
+                imageBase64 = inline.Value;
+                inline.Remove();
             }
 
-            if (iml != null)
+            if (imageBase64 != null)
             {
                 if (images != null)
                 {
                     var name = string.Format("{0}.{1}", images.Count + 1, ext);
                     src.SetValue(_transformer.DoImgSrcTransform(name));
-                    images.Add(name, iml);
+                    images.Add(name, imageBase64);
                 }
                 else
                 {
-                    src.SetValue(string.Format("data:{0};base64,{1}", ext == "svg" ? "image/svg+xml" : "image", iml));
+                    src.SetValue(string.Format("data:{0};base64,{1}", ext == "svg" ? "image/svg+xml" : "image", imageBase64));
                 }
             }
 
@@ -109,13 +109,13 @@ namespace Calvanex.Courses.Generation.Html
         private string MatchEvaluatorTags(Match m, IDictionary<string, string> images, bool restricted)
         {
             var tag = m.Groups[1].ToString();
-            var at = restricted ? _allowedTagsRestricted : _allowedTags;
-            Func<string, IDictionary<string, string>, string> sp;
-            if (_special.TryGetValue(tag, out sp))
+            var allowedTags = restricted ? _allowedTagsRestricted : _allowedTags;
+            Func<string, IDictionary<string, string>, string> formatter;
+            if (_special.TryGetValue(tag, out formatter))
             {
-                return sp(m.ToString(), images);
+                return formatter(m.ToString(), images);
             }
-            else if (at.Contains(tag))
+            else if (allowedTags.Contains(tag))
             {
                 if (restricted)
                 {
