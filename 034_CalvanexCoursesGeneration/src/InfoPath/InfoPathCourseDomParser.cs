@@ -41,7 +41,7 @@ namespace Calvanex.Courses.Generation.InfoPath
                 var pdfDocuments = new List<CoursePdfDocumentReference>();
                 var additions = new List<CourseScormReference>();
                 var trainings = new List<CourseTrainingReference>();
-                var m = new CourseTopic(
+                var model = new CourseTopic(
                     GetValue(t.Element(XName.Get("tktext", My)), null, true), 
                     GetText(t.Element(XName.Get("tkabout", My)), null, true),
                     questions,
@@ -50,14 +50,14 @@ namespace Calvanex.Courses.Generation.InfoPath
                     additions,
                     trainings);
                     
-                SetQuestions(t, m, questions, isQuestionnaire);
+                SetQuestions(t, model, questions, isQuestionnaire);
                 SetMaterials(t, materials, pdfDocuments);
                 SetAdditions(t, additions);
                 SetTrainings(t, trainings);
 
-                if (!string.IsNullOrWhiteSpace(m.Name) || m.Questions.Any() || m.Documents.Any() || m.Scorms.Any() || m.Trainings.Any())
+                if (!string.IsNullOrWhiteSpace(model.Name) || model.Questions.Any() || model.Documents.Any() || model.Scorms.Any() || model.Trainings.Any())
                 {
-                    topicsList.Add(m);
+                    topicsList.Add(model);
                 }
             }
 
@@ -165,12 +165,12 @@ namespace Calvanex.Courses.Generation.InfoPath
                     answerType = SingleOrMultipleQuestionType(answers);
                 }
 
-                var model2 = new CourseQuestion(model, text, GetText(question.Element(XName.Get("qhelp", My)), images, false), mainImg, answerType, answers, images);
-                model2.Tags =
+                var courseQuestion = new CourseQuestion(model, text, GetText(question.Element(XName.Get("qhelp", My)), images, false), mainImg, answerType, answers, images);
+                courseQuestion.Tags =
                     question.Descendants(XName.Get("qtags", My))
                         .Where(t => !string.IsNullOrWhiteSpace(t.Value))
                         .Select(t => t.Value.Trim()).ToArray();
-                questionsList.Add(model2);
+                questionsList.Add(courseQuestion);
             }
         }
 
@@ -269,11 +269,11 @@ namespace Calvanex.Courses.Generation.InfoPath
 
             if (!string.IsNullOrWhiteSpace(fullName))
             {
-                var d = fullName.IndexOf(". ");
-                if (d > 0)
+                var separatorIndex = fullName.IndexOf(". ");
+                if (separatorIndex > 0)
                 {
-                    code = fullName.Substring(0, d);
-                    name = fullName.Substring(d + 2);
+                    code = fullName.Substring(0, separatorIndex);
+                    name = fullName.Substring(separatorIndex + 2);
                 }
                 else
                 {
