@@ -66,7 +66,7 @@ namespace Calvanex.Courses.Generation.Packages.Trainings.Readers
                 // Numbering restarts at 1 for each training and follows theme order. ToList below
                 // runs the Select at once, so each theme is numbered exactly once.
                 var themeNumber = 1;
-                var tra = new TrainingInfo
+                var training = new TrainingInfo
                 {
                     Id = item.LearningMaterialId,
                     Timestamp = DateTime.Now,
@@ -96,21 +96,21 @@ namespace Calvanex.Courses.Generation.Packages.Trainings.Readers
 
                 // The entries come from the shared dictionary, so trainings that use the same
                 // exercise reference the same record and Id.
-                tra.Exercises = learningMaterials[item].Select(e => exercisesByCode[e.Code]).ToList();
-                tra.Params.Add("exerciseVariantsCount", item.ExerciseVariantsCount.ToString());
-                tra.Params.Add("acceptableFailCount", item.AcceptableFailCount.ToString());
-                tra.IsTrainingIncludeIntoCourse = true;
-                // The checksum is taken here, so nothing added to tra after this point is covered
+                training.Exercises = learningMaterials[item].Select(e => exercisesByCode[e.Code]).ToList();
+                training.Params.Add("exerciseVariantsCount", item.ExerciseVariantsCount.ToString());
+                training.Params.Add("acceptableFailCount", item.AcceptableFailCount.ToString());
+                training.IsTrainingIncludeIntoCourse = true;
+                // The checksum is taken here, so nothing added to training after this point is covered
                 // by it, including the Scorm params below.
-                tra.Checksum = ChecksumComputer.ComputeObjectHash(tra.CloneWithoutExercisesAndThemes());
+                training.Checksum = ChecksumComputer.ComputeObjectHash(training.CloneWithoutExercisesAndThemes());
 
                 if (item.Scorm != null)
                 {
-                    tra.Params.Add("isResponsive", tra.Scorm?.IsResponsive.ToString());
-                    tra.Params.Add("notRequireConfirm", tra.Scorm?.NotRequireConfirm.ToString());
+                    training.Params.Add("isResponsive", training.Scorm?.IsResponsive.ToString());
+                    training.Params.Add("notRequireConfirm", training.Scorm?.NotRequireConfirm.ToString());
                 }
 
-                trainDtos.Add(tra);
+                trainDtos.Add(training);
             }
 
             return trainDtos;

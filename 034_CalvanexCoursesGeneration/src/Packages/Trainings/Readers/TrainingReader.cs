@@ -30,8 +30,8 @@ namespace Calvanex.Courses.Generation.Packages.Trainings.Readers
             {
                 // Each subfolder must hold a training.json whose code and version match
                 // trainingInfo.TrainingCode.
-                var tramaterial = GetTrainingFromSource(trainingPath, trainingInfo.TrainingCode);
-                var validateResult = new TrainingValidator().Validate(tramaterial);
+                var trainingFromSource = GetTrainingFromSource(trainingPath, trainingInfo.TrainingCode);
+                var validateResult = new TrainingValidator().Validate(trainingFromSource);
 
                 if (!validateResult.IsValid)
                 {
@@ -40,23 +40,23 @@ namespace Calvanex.Courses.Generation.Packages.Trainings.Readers
 
                 // Scorm must be present in the json, because it is dereferenced here. A blank path
                 // means the training has no SCORM part.
-                if (string.IsNullOrWhiteSpace(tramaterial.Scorm.Path))
+                if (string.IsNullOrWhiteSpace(trainingFromSource.Scorm.Path))
                 {
-                    tramaterial.Scorm = null;
+                    trainingFromSource.Scorm = null;
                 }
                 else
                 {
                     // The leading '/' is trimmed because Path.Combine returns a rooted second
                     // argument on its own, which would drop trainingPath.
-                    tramaterial.Scorm.Path = Path.Combine(trainingPath, tramaterial.Scorm.Path.TrimStart('/'));
+                    trainingFromSource.Scorm.Path = Path.Combine(trainingPath, trainingFromSource.Scorm.Path.TrimStart('/'));
 
-                    if (string.IsNullOrWhiteSpace(tramaterial.Scorm.Link))
+                    if (string.IsNullOrWhiteSpace(trainingFromSource.Scorm.Link))
                     {
-                        tramaterial.Scorm.Link = "/1/start.html";
+                        trainingFromSource.Scorm.Link = "/1/start.html";
                     }
                 }
 
-                trainings.Add(tramaterial);
+                trainings.Add(trainingFromSource);
             }
 
             // Keyed by exercise folder path, so a folder used by several trainings is read once.
