@@ -27,19 +27,19 @@ namespace Calvanex.Courses.Generation.DocumentConversion
                 return false;
             // The tool runs on a temporary copy, so the source file is never passed to it or
             // deleted.
-            var tempDir = TempFileHelper.GetTempFileName(System.IO.Path.GetExtension(fromDocument));
+            var tempCopy = TempFileHelper.GetTempFileName(System.IO.Path.GetExtension(fromDocument));
             try
             {
-                File.Copy(fromDocument, tempDir);
+                File.Copy(fromDocument, tempCopy);
                 int i = 0;
-                var fileInfo = new FileInfo(tempDir);
+                var fileInfo = new FileInfo(tempCopy);
                 // Runs the tool until the target exists, at most ten times; a failed start waits
                 // 300 ms before the next try.
                 while(!File.Exists(toDocument) && i < 10)
                 {
                     try
                     {
-                        var procInfo = new ProcessStartInfo(ToolPath, string.Format("\"{0}\" \"{1}\"", tempDir, toDocument))
+                        var procInfo = new ProcessStartInfo(ToolPath, string.Format("\"{0}\" \"{1}\"", tempCopy, toDocument))
                             {
                                 CreateNoWindow = true,
                                 UseShellExecute = false,
@@ -65,13 +65,13 @@ namespace Calvanex.Courses.Generation.DocumentConversion
                 // Clears the read-only flag, which File.Delete would reject, then retries up to
                 // Retries times, 300 ms apart.
                 int i = 0;
-                var fileInfo = new FileInfo(tempDir);
-                while(File.Exists(tempDir) && i < Retries)
+                var fileInfo = new FileInfo(tempCopy);
+                while(File.Exists(tempCopy) && i < Retries)
                 {
                     try
                     {
-                        File.SetAttributes(tempDir, fileInfo.Attributes & ~System.IO.FileAttributes.ReadOnly);
-                        File.Delete(tempDir);
+                        File.SetAttributes(tempCopy, fileInfo.Attributes & ~System.IO.FileAttributes.ReadOnly);
+                        File.Delete(tempCopy);
                     }
                     catch
                     {
