@@ -140,13 +140,13 @@ namespace Calvanex.Courses.Generation.Storage.FileSystem
 
 			// A null conversion result yields null. The file opened below is deleted when the
 			// document's stream closes.
-			string filename = ConvertToDocx.FromAny(fileName);
+			string tempFile = ConvertToDocx.FromAny(fileName);
 
-			if (filename == null)
+			if (tempFile == null)
 			{
 				return null;
 			}
-			var fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read, 128 * 1024, FileOptions.DeleteOnClose);
+			var fileStream = new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Read, 128 * 1024, FileOptions.DeleteOnClose);
 			return DocxDocument.ParseTemporary(fileStream);
 		}
 
