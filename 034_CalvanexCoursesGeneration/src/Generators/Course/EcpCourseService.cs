@@ -479,16 +479,16 @@ namespace Calvanex.Courses.Generation.Generators.Course
                     throw e;
                 else
                 {
-                    string t = String.Empty;
+                    string courseLabel = String.Empty;
                     // The course label is the name alone when the code is empty or equals the
                     // name. Otherwise it is "code name", e.g. "OT-1 Safety".
                     if (string.IsNullOrEmpty(info.Code) || info.Code == info.Name)
                     {
-                        t = info.Name;
+                        courseLabel = info.Name;
                     }
                     else
-                        t = info.Code + " " + info.Name;
-                    throw new NotEnoughQuestionsForCourseInThemeException(t, e.OwnerName);
+                        courseLabel = info.Code + " " + info.Name;
+                    throw new NotEnoughQuestionsForCourseInThemeException(courseLabel, e.OwnerName);
                 }
             }
         }
@@ -1228,13 +1228,13 @@ namespace Calvanex.Courses.Generation.Generators.Course
             // Names starting with "." are not questions and are skipped. The list is built before
             // writing begins. SetNewVersionToQuestionImages is applied with the new version before
             // each question is re-serialized.
-            foreach (QuestionDto file in questionDir.Members.OfType<PackageFile>()
+            foreach (QuestionDto question in questionDir.Members.OfType<PackageFile>()
                 .Where(f => !f.Name.StartsWith(".")).Select(f => f.AsObject<QuestionDto>())
                 .ToList())
             {
-                AggregatableQuestion.SetNewVersionToQuestionImages(file, newVersion);
+                AggregatableQuestion.SetNewVersionToQuestionImages(question, newVersion);
                 
-                writer.WriteObject(PackagePartitionType.Main, "/questions/" + file.Id, file);
+                writer.WriteObject(PackagePartitionType.Main, "/questions/" + question.Id, question);
             }
         }
         #endregion
