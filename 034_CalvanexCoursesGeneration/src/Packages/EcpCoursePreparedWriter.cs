@@ -41,14 +41,14 @@ namespace Calvanex.Courses.Generation.Packages
 			// thumbs.db and desktop.ini are dropped (case-insensitive) before parsing. Any other
 			// file whose name does not start with seven digits throws. Files from all subfolders
 			// are ordered together by that number.
-			foreach (var testFile in Directory
+			foreach (var file in Directory
 				.GetFiles(directoryPath, "*.*", SearchOption.AllDirectories)
 				.Where(f => !_notAllowedFiles.Contains(Path.GetFileName(f).ToLower()))
 				.OrderBy(f => int.Parse(Path.GetFileName(f).Substring(0, 7))))
 			{
-				var path = testFile.Substring(directoryPath.Length)
+				var path = file.Substring(directoryPath.Length)
 					.Trim(Path.DirectorySeparatorChar);
-				WriteFile(partition, testFile, string.Join("/", targetPath.TrimEnd('/'), path.Replace(Path.DirectorySeparatorChar, '/')));
+				WriteFile(partition, file, string.Join("/", targetPath.TrimEnd('/'), path.Replace(Path.DirectorySeparatorChar, '/')));
 			}
 			// The target directory entry is created after all of its files have been written.
 			CreateDirectory(partition, targetPath);
