@@ -71,13 +71,13 @@ namespace Calvanex.Courses.Generation.InfoPath
                 if (areaName == null)
                     continue;
 
-                var objectGuid = CatalogueValueReader.Default.GuidOrDefault(area, "AreaGUID");
-                if (objectGuid == default(Guid))
+                var areaGuid = CatalogueValueReader.Default.GuidOrDefault(area, "AreaGUID");
+                if (areaGuid == default(Guid))
                     continue;
 
                 var node = new SimpleContainerBranch
                 {
-                    UniqueId = objectGuid,
+                    UniqueId = areaGuid,
                     Name = areaName,
                     Order = (order++) * OrderMultiplier,
                     CatalogueType = this.MaterialType,
