@@ -63,22 +63,22 @@ namespace Calvanex.Reporting.Orl
 
             // A group id of 0 and Guid.Empty count as "not set". A null or all-unset list adds no
             // filter.
-            var b1 = _filter.GroupIds?.Any(g => g != 0) ?? false;
-            var b2 = _filter.StudyFlowIds?.Any(s => s != Guid.Empty) ?? false;
+            var filterByGroups = _filter.GroupIds?.Any(g => g != 0) ?? false;
+            var filterByStudyFlows = _filter.StudyFlowIds?.Any(s => s != Guid.Empty) ?? false;
 
-            if (b1 || b2)
+            if (filterByGroups || filterByStudyFlows)
             {
                 // Group and study flow live on the employee entity, so attempts are joined by
                 // ConcreteEmployeeId. Attempts with no matching employee drop out.
-                var res1 = res.Join(Repository.Of<Domain.LearningCenter.Entities.Employee, Guid>(),
+                var attemptsWithEmployees = res.Join(Repository.Of<Domain.LearningCenter.Entities.Employee, Guid>(),
                                    r => r.ConcreteEmployeeId,
                                    e => e.Id,
                                    (r, e) => new { r, e });
 
-                if (b1) res1 = res1.Where(obj => _filter.GroupIds.Contains(obj.e.Group.Id));
-                if (b2) res1 = res1.Where(obj => obj.e.StudyFlows.Any(st => _filter.StudyFlowIds.Contains(st.Id)));
+                if (filterByGroups) attemptsWithEmployees = attemptsWithEmployees.Where(obj => _filter.GroupIds.Contains(obj.e.Group.Id));
+                if (filterByStudyFlows) attemptsWithEmployees = attemptsWithEmployees.Where(obj => obj.e.StudyFlows.Any(st => _filter.StudyFlowIds.Contains(st.Id)));
 
-                res = res1.Select(obj => obj.r);
+                res = attemptsWithEmployees.Select(obj => obj.r);
             }
 
             if (!string.IsNullOrWhiteSpace(_filter.EmployeeNumber)) res = res.Where(a => a.Employee.Number != null && a.Employee.Number.ToLower().Contains(_filter.EmployeeNumber.Trim().ToLower()));
@@ -101,9 +101,9 @@ namespace Calvanex.Reporting.Orl
             {
                 // The range is 1-based and inclusive. With 11..20, this skips 10 rows and takes
                 // 10.
-                var pc = _filter.RangeEnd.Value - _filter.RangeBegin.Value + 1;
+                var rangeCount = _filter.RangeEnd.Value - _filter.RangeBegin.Value + 1;
 
-                res = res.Skip(_filter.RangeBegin.Value - 1).Take(pc);
+                res = res.Skip(_filter.RangeBegin.Value - 1).Take(rangeCount);
             }
 
             // The filters are deferred until here, so _filter is read only when the list is built.
