@@ -50,11 +50,11 @@ namespace Calvanex.Reporting.Orl
         {
             // Excel gets the breaks in ascending order, whatever order they were inserted in.
             var elements = _colBreaks.OrderBy(p => p.Key).Select(p => p.Value);
-            var pageBreaks = new XElement(Excel + "ColBreaks", elements);
+            var colBreaks = new XElement(Excel + "ColBreaks", elements);
             elements = _rowBreaks.OrderBy(p => p.Key).Select(p => p.Value);
             var rowBreaks = new XElement(Excel + "RowBreaks", elements);
             return new XElement(Excel+"PageBreaks", 
-                pageBreaks, rowBreaks);
+                colBreaks, rowBreaks);
         }
 
         public OrlDomProvider OrlDom { get; private set; }
