@@ -67,11 +67,11 @@ namespace Calvanex.Reporting.Orl.Expressions
             // Only generic types fall back to Enumerable, so arrays get no LINQ methods here.
             if (!type.IsGenericType) return method;
 
-            var genericMethods = typeof(System.Linq.Enumerable).GetMethods(BindingFlags.Static | BindingFlags.Public)
+            var genericMethod = typeof(System.Linq.Enumerable).GetMethods(BindingFlags.Static | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 1);
 
             // Closed over object, e.g. Enumerable.Count<object>.
-            method = genericMethods?.MakeGenericMethod(new Type[] { typeof(object) });
+            method = genericMethod?.MakeGenericMethod(new Type[] { typeof(object) });
 
             return method;
         }
