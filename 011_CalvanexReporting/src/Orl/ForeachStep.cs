@@ -376,10 +376,10 @@ namespace Calvanex.Reporting.Orl
 				for (var i = 1; i < rows.Count; i++)
 				{
 					var sortRow = rows.ElementAt(i).Item1;
-					var row = rows.ElementAt(i).Item2.Element.Elements(XName.Get("Cell", "urn:schemas-microsoft-com:office:spreadsheet"));
+					var cells = rows.ElementAt(i).Item2.Element.Elements(XName.Get("Cell", "urn:schemas-microsoft-com:office:spreadsheet"));
 					var j = 0;
 					var index = 0;
-					foreach (var colIndex in row)
+					foreach (var cell in cells)
 					{
 						if (index < start || index > end)
 						{
@@ -388,7 +388,7 @@ namespace Calvanex.Reporting.Orl
 						}
 						if (sortRow[j] == prev.Item1[j])
 						{
-							var text = colIndex?.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))
+							var text = cell?.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))
 								?.Nodes().FirstOrDefault(n => n is XText);
 							if (text == null)
 							{
