@@ -469,10 +469,10 @@ namespace Calvanex.Reporting.Orl
 
         public static ExamAttemptSchemaRepositoryParams FormFilterForAttempts(OrlModel orlModel)
         {
-            var a = new ExamAttemptSchemaRepositoryParams();
-            a.AllEntities = orlModel.ProtocolModel.AllEntities;
-            a.OperationId = orlModel.ProtocolModel.OperationId;
-            if (a.AllEntities)
+            var filter = new ExamAttemptSchemaRepositoryParams();
+            filter.AllEntities = orlModel.ProtocolModel.AllEntities;
+            filter.OperationId = orlModel.ProtocolModel.OperationId;
+            if (filter.AllEntities)
             {
                 // SelectedAttemptTypes takes precedence over the '#'-separated AttemptTypes
                 // string. Enum.Parse throws on a name that is not a DisconnectedAttemptType
@@ -496,36 +496,36 @@ namespace Calvanex.Reporting.Orl
                         types.Add(AttemptType.ProfTrening);
                     if (attemptTypes.Contains(DisconnectedAttemptType.PracticalTask))
                         types.Add(AttemptType.PracticalTask);
-                    a.AttemptTypes = types;
+                    filter.AttemptTypes = types;
                 }
                 else
-                    a.AttemptTypes = new List<AttemptType> { AttemptType.Exam, AttemptType.ProfTrening, AttemptType.PracticalTask };
+                    filter.AttemptTypes = new List<AttemptType> { AttemptType.Exam, AttemptType.ProfTrening, AttemptType.PracticalTask };
 
                 // An explicit group string is intersected with the user's groups when the user has
                 // any. The user's groups apply when no groups are chosen or none of them is allowed.
-                a.GroupIds = string.IsNullOrEmpty(orlModel.ProtocolModel.GroupIdsString)
+                filter.GroupIds = string.IsNullOrEmpty(orlModel.ProtocolModel.GroupIdsString)
                 ? orlModel.ProtocolModel.GroupIdsForUser
                 : FilterDataService.GetIntersectedIds(orlModel.ProtocolModel.GroupIdsForUser,
                     orlModel.ProtocolModel.GroupIdsString.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()).ToList();
                 if (!string.IsNullOrEmpty(orlModel.ProtocolModel.ProfileIdsString))
                 {
-                    a.ProfileIds = orlModel.ProtocolModel.ProfileIdsString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                    filter.ProfileIds = orlModel.ProtocolModel.ProfileIdsString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
                 }
                 // Study flow ids are separated by "#*#" here, and Guid.Parse throws on a malformed
                 // part.
-                a.StudyFlowIds = string.IsNullOrWhiteSpace(orlModel.ProtocolModel.StudyFlowIdString) ? new List<Guid>()
+                filter.StudyFlowIds = string.IsNullOrWhiteSpace(orlModel.ProtocolModel.StudyFlowIdString) ? new List<Guid>()
                             : orlModel.ProtocolModel.StudyFlowIdString.Split(new[] { "#*#" }, StringSplitOptions.RemoveEmptyEntries).Select(Guid.Parse).ToList();
 
                 if (orlModel.ProtocolModel.StudyFlowIdsForUser != null && orlModel.ProtocolModel.StudyFlowIdsForUser.Any())
                 {
-                    if (a.StudyFlowIds.Any()) a.StudyFlowIds = orlModel.ProtocolModel.StudyFlowIdsForUser.Intersect(a.StudyFlowIds).ToList();
+                    if (filter.StudyFlowIds.Any()) filter.StudyFlowIds = orlModel.ProtocolModel.StudyFlowIdsForUser.Intersect(filter.StudyFlowIds).ToList();
                     else
-                        a.StudyFlowIds = orlModel.ProtocolModel.StudyFlowIdsForUser.ToList();
+                        filter.StudyFlowIds = orlModel.ProtocolModel.StudyFlowIdsForUser.ToList();
                 }
 
                 if (!string.IsNullOrEmpty(orlModel.ProtocolModel.SortColumn))
                 {
-                    a.SortOption = new SortOptions()
+                    filter.SortOption = new SortOptions()
                     {
                         SortByColumn = orlModel.ProtocolModel.SortColumn,
                         SortAsc = orlModel.ProtocolModel.SortAsc
@@ -533,30 +533,30 @@ namespace Calvanex.Reporting.Orl
                 }
 
                 if (!string.IsNullOrEmpty(orlModel.ProtocolModel.Material))
-                    a.Materials = orlModel.ProtocolModel.Material.Split("#*#");
+                    filter.Materials = orlModel.ProtocolModel.Material.Split("#*#");
                 if (!string.IsNullOrEmpty(orlModel.ProtocolModel.EmployeeCompany))
-                    a.Companies = orlModel.ProtocolModel.EmployeeCompany.ToLower().Split("#*#");
+                    filter.Companies = orlModel.ProtocolModel.EmployeeCompany.ToLower().Split("#*#");
 
-                a.FullName = orlModel.ProtocolModel.FullName;
-                a.EmployeeCompany = orlModel.ProtocolModel.EmployeeCompany;
-                a.EmployeeNumber = orlModel.ProtocolModel.EmployeeNumber;
-                a.EmployeePlacements = orlModel.ProtocolModel.EmployeePlacement;
-                a.LastProtocolNumber = orlModel.ProtocolModel.LastProtocolNumber;
-                a.StrictProtocolNumber = orlModel.ProtocolModel.StrictProtocolNumber;
-                a.DateBegin = orlModel.ProtocolModel.DateBegin;
-                a.DateEnd = orlModel.ProtocolModel.DateEnd;
-                a.FinishDateBegin = orlModel.ProtocolModel.FinishDateBegin;
-                a.FinishDateEnd = orlModel.ProtocolModel.FinishDateEnd;
-                a.Passed = orlModel.ProtocolModel.Passed;
-                a.RangeBegin = orlModel.ProtocolModel.RangeBegin;
-                a.RangeEnd = orlModel.ProtocolModel.RangeEnd;
-                a.SnilsValue = orlModel.ProtocolModel.SnilsValue;
-                a.WithoutProtocolNumber = orlModel.ProtocolModel.WithoutProtocolNumber;
-                a.ProctoringStatusType = ProctoringStatusCastService.CastFromString(orlModel.ProtocolModel.ProctoringStatusTypes);
+                filter.FullName = orlModel.ProtocolModel.FullName;
+                filter.EmployeeCompany = orlModel.ProtocolModel.EmployeeCompany;
+                filter.EmployeeNumber = orlModel.ProtocolModel.EmployeeNumber;
+                filter.EmployeePlacements = orlModel.ProtocolModel.EmployeePlacement;
+                filter.LastProtocolNumber = orlModel.ProtocolModel.LastProtocolNumber;
+                filter.StrictProtocolNumber = orlModel.ProtocolModel.StrictProtocolNumber;
+                filter.DateBegin = orlModel.ProtocolModel.DateBegin;
+                filter.DateEnd = orlModel.ProtocolModel.DateEnd;
+                filter.FinishDateBegin = orlModel.ProtocolModel.FinishDateBegin;
+                filter.FinishDateEnd = orlModel.ProtocolModel.FinishDateEnd;
+                filter.Passed = orlModel.ProtocolModel.Passed;
+                filter.RangeBegin = orlModel.ProtocolModel.RangeBegin;
+                filter.RangeEnd = orlModel.ProtocolModel.RangeEnd;
+                filter.SnilsValue = orlModel.ProtocolModel.SnilsValue;
+                filter.WithoutProtocolNumber = orlModel.ProtocolModel.WithoutProtocolNumber;
+                filter.ProctoringStatusType = ProctoringStatusCastService.CastFromString(orlModel.ProtocolModel.ProctoringStatusTypes);
             }
             else
-                a.Attempts = orlModel.ProtocolModel.Attempts;
-            return a;
+                filter.Attempts = orlModel.ProtocolModel.Attempts;
+            return filter;
         }
 
         public class FetchAttemptWithAttemptQuestionTasksResult
