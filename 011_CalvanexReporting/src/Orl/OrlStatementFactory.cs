@@ -163,13 +163,13 @@ namespace Calvanex.Reporting.Orl
             else
                 args = string.Empty;
 
-            var xx = Convert.ToString(match.Groups["condition"]);
-            if (!string.IsNullOrEmpty(xx))
-                condition = xx.TrimStart(new[] { ':' });
+            var conditionValue = Convert.ToString(match.Groups["condition"]);
+            if (!string.IsNullOrEmpty(conditionValue))
+                condition = conditionValue.TrimStart(new[] { ':' });
 
-            var xxx = Convert.ToString(match.Groups["mode"]);
-            if (!string.IsNullOrEmpty(xxx))
-                mode = xxx.TrimStart(new[] { '.' }).Trim(new[] { '(', ')' });
+            var modeValue = Convert.ToString(match.Groups["mode"]);
+            if (!string.IsNullOrEmpty(modeValue))
+                mode = modeValue.TrimStart(new[] { '.' }).Trim(new[] { '(', ')' });
 
             return true;
         }
@@ -266,13 +266,13 @@ namespace Calvanex.Reporting.Orl
             if (negativeConditionIndex == -1)
                 return new ConstantCellStatement(cell);
 
-            var condition = arguments.Substring(negativeConditionIndex + 1);
-            var exampleExpression = CreateValueExpression(condition);
+            var negativeText = arguments.Substring(negativeConditionIndex + 1);
+            var negativeExpression = CreateValueExpression(negativeText);
 
             // && binds tighter than ||. The cell falls back to constant text when the expression
             // is a field reference outside any loop, or when the expression could not be parsed at
             // all.
-            if (ctx.ForeachCount == 0 && exampleExpression is FieldReferenceExpression || exampleExpression == null)
+            if (ctx.ForeachCount == 0 && negativeExpression is FieldReferenceExpression || negativeExpression == null)
                 return CreateConstantCellStatement(cell);
 
             var positiveConditionIndex = arguments.Substring(0, negativeConditionIndex).LastIndexOf('|');
@@ -280,15 +280,15 @@ namespace Calvanex.Reporting.Orl
             if (positiveConditionIndex == -1)
                 return new ConstantCellStatement(cell);
 
-            var firstExpression = arguments.Substring(positiveConditionIndex + 1, negativeConditionIndex - positiveConditionIndex - 1);
-            var positiveCondition = CreateValueExpression(firstExpression);
+            var positiveText = arguments.Substring(positiveConditionIndex + 1, negativeConditionIndex - positiveConditionIndex - 1);
+            var positiveExpression = CreateValueExpression(positiveText);
 
-            if (ctx.ForeachCount == 0 && positiveCondition is FieldReferenceExpression || positiveCondition == null)
+            if (ctx.ForeachCount == 0 && positiveExpression is FieldReferenceExpression || positiveExpression == null)
                 return CreateConstantCellStatement(cell);
 
-            var secondExpression = arguments.Substring(0, positiveConditionIndex);
+            var condition = arguments.Substring(0, positiveConditionIndex);
 
-            return new IfStatement(cell, secondExpression, positiveCondition, exampleExpression);
+            return new IfStatement(cell, condition, positiveExpression, negativeExpression);
         }
 
         private static OrlStatement CreateDateStatement(XElement cell, string arguments)
