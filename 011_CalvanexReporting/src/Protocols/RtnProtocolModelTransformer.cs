@@ -65,8 +65,8 @@ namespace Calvanex.Reporting.Protocols
 
 			// Attempts are read only for the current node.
 			var attemptRepo = new DisconnectedExamAttemptSchemaRepository(new NativeDbConnectionBasedOnSessionManager(), PContext.ExecutingModule.Context.NodeData.Id);
-			var model = OrlInterpreter.FormFilterForAttempts(orlModel);
-			var attempts = attemptRepo.GetAll(model)
+			var filter = OrlInterpreter.FormFilterForAttempts(orlModel);
+			var attempts = attemptRepo.GetAll(filter)
 				.Distinct(ExamAttemptSchema.UniqueEmployeeComparer) 
 				// схема зачатий дублирует данные от сотрудников, работающих в нескольких подразделениях,
 				.ToList();
@@ -127,7 +127,7 @@ namespace Calvanex.Reporting.Protocols
 					)
 				);
 
-			var commissionReporters = Repository.Of<Commissioner>();
+			var commissionerRepo = Repository.Of<Commissioner>();
 			var commissionRepo = Repository.Of<Domain.LearningCenter.Entities.Commission>();
 			var newOrlModel = new OrlModel
 			{
@@ -147,13 +147,13 @@ namespace Calvanex.Reporting.Protocols
 			// the protocol's commission is listed.
 			if (orlModel.ProtocolModel.CommissionersIds != null && orlModel.ProtocolModel.CommissionersIds.Any())
 			{
-				newOrlModel.Values["Commissioners"] = commissionReporters.GetAll()
+				newOrlModel.Values["Commissioners"] = commissionerRepo.GetAll()
 					.Where(c => orlModel.ProtocolModel.CommissionersIds.Contains(c.Id))
 					.ToList();
 			}
 			else
 			{
-				newOrlModel.Values["Commissioners"] = commissionReporters.GetAll()
+				newOrlModel.Values["Commissioners"] = commissionerRepo.GetAll()
 					.Where(c => c.Commission.Id == orlModel.ProtocolModel.CommissionId)
 					.ToList();
 			}
