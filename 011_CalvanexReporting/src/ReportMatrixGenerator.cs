@@ -250,10 +250,10 @@ namespace Calvanex.Reporting
             columns.RemoveAllChildren();
             // Column width is derived from a 7-pixel character width plus 5 pixels of padding,
             // truncated to 1/256. For 10 characters, (70 + 5) / 7 = 10.71, stored as 10.7109.
-            double maxWidth = 7;
+            double characterWidth = 7;
             foreach (var item in maxColWidth)
             {
-                var width = Math.Truncate(((item.Value * maxWidth + 5) / maxWidth) * 256) / 256;
+                var width = Math.Truncate(((item.Value * characterWidth + 5) / characterWidth) * 256) / 256;
                 // Dictionary keys are 0-based cell positions, while column numbers are 1-based.
                 Column col = new Column()
                 {
