@@ -150,19 +150,19 @@ namespace Calvanex.Reporting.Reports
 
             // The result is keyed by EmployeeId, so the service must return at most one row per
             // employee, because ToDictionary throws on a duplicate key.
-            var aggregatedStatisticPlanRelads = employeeAggregatedService.FetchAggregatedUsersActivity(foundProfileStudyInfo.Select(x => x.EmployeeId).ToList(),
+            var activityByEmployee = employeeAggregatedService.FetchAggregatedUsersActivity(foundProfileStudyInfo.Select(x => x.EmployeeId).ToList(),
                 plansIds, startDateStr, endDateStr).ToDictionary(x => x.EmployeeId);
 
             //преобразование данных в представление для списка фильтрованных успеваемоностей
             foreach (var item in foundProfileStudyInfo)
             {
-                Calvanex.Domain.Catalogue.OrmLite.Catalogue.EmployeeAggregatedActivityByCoursesResult reaByCourseEmployee;
+                Calvanex.Domain.Catalogue.OrmLite.Catalogue.EmployeeAggregatedActivityByCoursesResult employeeActivity;
                 
                 // Employees without aggregated activity keep StudyTime as loaded. Minutes are
                 // total and do not wrap at 60: 2h 5m 7s gives "125:07".
-                if (aggregatedStatisticPlanRelads.TryGetValue(item.EmployeeId, out reaByCourseEmployee))
+                if (activityByEmployee.TryGetValue(item.EmployeeId, out employeeActivity))
                     item.StudyTime =
-                        string.Format("{0:00}:{1:00}", (int)reaByCourseEmployee.SpentTime.TotalMinutes, reaByCourseEmployee.SpentTime.Seconds);
+                        string.Format("{0:00}:{1:00}", (int)employeeActivity.SpentTime.TotalMinutes, employeeActivity.SpentTime.Seconds);
 
                 // Only PrepareInProgress shows the real percentage. Statuses at or past the end of
                 // preparation show 100%, and all others show 0%.
