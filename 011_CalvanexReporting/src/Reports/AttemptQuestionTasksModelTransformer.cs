@@ -105,16 +105,16 @@ namespace Calvanex.Reporting.Reports
 
             // Tasks without an attempt are left out of the linking, but they are still returned in
             // AttemptQuestionTasks.
-            var dict = tasks
+            var tasksByAttemptId = tasks
                 .Where(e => e.AttemptMapped != null)
                 .GroupBy(e => e.AttemptMapped.Id)
                 .ToDictionary(e => e.Key, e => e.ToList());
             foreach (var kv in attemptMap)
             {
-                if (dict.ContainsKey(kv.Key))
+                if (tasksByAttemptId.ContainsKey(kv.Key))
                 {
-                    kv.Value.TasksMapped = dict[kv.Key];
-                    foreach (var taskSchema in dict[kv.Key])
+                    kv.Value.TasksMapped = tasksByAttemptId[kv.Key];
+                    foreach (var taskSchema in tasksByAttemptId[kv.Key])
                     {
                         // Points each task at the attempt instance from this list, so attempts and
                         // tasks share one object graph.
