@@ -63,7 +63,7 @@ namespace Calvanex.Reporting.Reports
                 }
             }
 
-            var depchEmployeeWithoutSchemeRepository = new DisconnectedFlattenedEmployeeWithoutSchemeRepository(new NativeDbConnectionBasedOnSessionManager());
+            var flattenedEmployeeRepository = new DisconnectedFlattenedEmployeeWithoutSchemeRepository(new NativeDbConnectionBasedOnSessionManager());
 
             var flattenedEmployeeFilter = new FlattenedEmployeeFilter()
             {
@@ -72,7 +72,7 @@ namespace Calvanex.Reporting.Reports
             };
 
             // Only the Employees collection of the repository result goes into the model.
-            result.Values["Employee"] = depchEmployeeWithoutSchemeRepository.GetAll(flattenedEmployeeFilter).Employees;
+            result.Values["Employee"] = flattenedEmployeeRepository.GetAll(flattenedEmployeeFilter).Employees;
 
             return result;
         }
