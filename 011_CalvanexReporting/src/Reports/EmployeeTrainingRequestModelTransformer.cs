@@ -69,7 +69,7 @@ namespace Calvanex.Reporting.Reports
             // flow matches.
             model.Values["ExamAreas"] = model.Values["Courses"] = "";
             var studyFlow = Repository.Of<StudyFlow, Guid>().Where(sf => sf.Id == model.StudyFlowRequestModel.StudyFlowId).FirstOrDefault();
-            var dic = new Dictionary<string, List<string>>();
+            var courseNamesByExamArea = new Dictionary<string, List<string>>();
             if (studyFlow != null)
             {
                 var examAreasProvider = new CachedExamAreasListProvider(new XmlExamAreasListProvider(CalvanexPaths.Default.ExamAreasListFile));
@@ -108,7 +108,7 @@ namespace Calvanex.Reporting.Reports
                 var courseNameByMaterialId = courseRepository.GetCoursesByMaterialIds(coursesByExamArea.SelectMany(e => e.Value).Select(e => e.MaterialId).ToList()).ToDictionary(c => c.MaterialId, c => c.Code + " " + c.Name);
                 foreach (var kvp in coursesByExamArea)
                 {
-                    dic.Add(examAreaNameByCode[kvp.Key], kvp.Value.Select(c => courseNameByMaterialId[c.MaterialId]).ToList());
+                    courseNamesByExamArea.Add(examAreaNameByCode[kvp.Key], kvp.Value.Select(c => courseNameByMaterialId[c.MaterialId]).ToList());
                 }
             }
 
@@ -122,11 +122,11 @@ namespace Calvanex.Reporting.Reports
             var requestsDoc = new List<EmployeeTrainingRequest>();
 
             // One row per employee per exam area, so 3 employees with 2 areas give 6 rows. If no
-            // study flow was found, dic is empty and no rows are produced even when there are
-            // requests.
+            // study flow was found, courseNamesByExamArea is empty and no rows are produced even
+            // when there are requests.
             foreach (var request in requests)
             {
-                foreach (var kvp in dic)
+                foreach (var kvp in courseNamesByExamArea)
                 {
                     requestsDoc.Add(
                         new EmployeeTrainingRequest
