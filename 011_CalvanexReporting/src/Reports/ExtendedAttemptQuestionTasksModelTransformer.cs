@@ -26,11 +26,11 @@ namespace Calvanex.Reporting.Reports
                 copiedModel.Values.Add(kv);
 
             var connection = new NativeDbConnectionBasedOnSessionManager();
-            var aqts = OrlInterpreter.FetchAttemptWithAttemptQuestionTasks(orlModel, connection, true);
-            var facade = Dependencies.CourseFacadeRepository;
+            var attemptsWithTasks = OrlInterpreter.FetchAttemptWithAttemptQuestionTasks(orlModel, connection, true);
+            var courseRepository = Dependencies.CourseFacadeRepository;
             // Anonymous types compare by value, so each course appears once per distinct FileName,
             // Code and Name.
-            var courses = aqts.AttemptQuestionTasks.Select(e => new
+            var courses = attemptsWithTasks.AttemptQuestionTasks.Select(e => new
                 {
                     e.QuestionMapped.TopicMapped.CourseMapped.FileName,
                     e.QuestionMapped.TopicMapped.CourseMapped.Code,
@@ -40,7 +40,7 @@ namespace Calvanex.Reporting.Reports
             var missingCourses = new List<string>();
             foreach(var course in courses)
             {
-                if (!facade.Exists(course.FileName))
+                if (!courseRepository.Exists(course.FileName))
                 {
                     missingCourses.Add(string.Format(Messages.CourseFileDoesNotExist, course.Code, course.Name));
                 }
@@ -52,12 +52,12 @@ namespace Calvanex.Reporting.Reports
 
             // Each course file is loaded once. When a question Id appears in several files, the
             // first one wins.
-            var questionsSet = courses.Select(e => e.FileName).SelectMany(e => facade.Load(e).Questions)
+            var questionsSet = courses.Select(e => e.FileName).SelectMany(e => courseRepository.Load(e).Questions)
                 .GroupBy(e => e.Id).ToDictionary(e => e.Key, e=> e.First());
 
             // Index is the 1-based position in fetch order. Help is empty when the question's
             // UniqueId is not found in any loaded course.
-            var attemptQuestionTasks = aqts.AttemptQuestionTasks.Select((e, i) => new ExtendedAttemptQuestionTask
+            var attemptQuestionTasks = attemptsWithTasks.AttemptQuestionTasks.Select((e, i) => new ExtendedAttemptQuestionTask
             {
                 Index = i + 1,
                 Id = e.Id,
