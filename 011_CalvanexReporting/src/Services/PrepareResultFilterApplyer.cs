@@ -36,11 +36,11 @@ namespace Calvanex.Reporting.Services
         {
             // RangeBegin is 1-based and inclusive, and values below 1 count as 1. RangeEnd is the
             // last row, so RangeBegin 11 and RangeEnd 20 skip 10 rows and take 10.
-            int rangeBegin = _filter.RangeBegin >= 1 ? _filter.RangeBegin - 1 : 0;
-            int rangeEnd = (_filter.RangeEnd) - rangeBegin;
+            int skip = _filter.RangeBegin >= 1 ? _filter.RangeBegin - 1 : 0;
+            int take = (_filter.RangeEnd) - skip;
             // Skip and Take need a total order. EmployeeId separates employees with the same name,
             // and within one employee the newest result comes first.
-            return query.OrderBy(x => x.EmployeeFullName).ThenBy(x => x.EmployeeId).ThenByDescending(x => x.LastTimestamp).Skip(rangeBegin).Take(rangeEnd);
+            return query.OrderBy(x => x.EmployeeFullName).ThenBy(x => x.EmployeeId).ThenByDescending(x => x.LastTimestamp).Skip(skip).Take(take);
         }
 
         /// <summary>
