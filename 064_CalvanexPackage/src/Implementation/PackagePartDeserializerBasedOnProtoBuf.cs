@@ -12,7 +12,6 @@ public class PackagePartDeserializerBasedOnProtoBuf : IPackagePartDeserializer
         await using var ms = new MemoryStream();
         await file.CopyToAsync(ms, cancellationToken).ConfigureAwait(false);
         ms.Seek(0, SeekOrigin.Begin);
-        var value = ProtoBuf.Serializer.Deserialize<T>(ms);
-        return value;
+        return ProtoBuf.Serializer.Deserialize<T>(ms);
     }
 }
