@@ -220,7 +220,7 @@ namespace Calvanex.Courses
             Lazy<TMember> obj;
             if (_objects.TryGetValue(guid, out obj))
                 value = obj.Value;
-            var cacheEntry = CoursesCache.Add(value);
+            CoursesCache.Add(value);
             return value;
         }
 

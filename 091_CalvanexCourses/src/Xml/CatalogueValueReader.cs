@@ -86,8 +86,7 @@ namespace Calvanex.Courses.Xml
 
         public XElement ElementOrNull(XElement element, string name)
         {
-            var xv = element.Elements(XName.Get(name, My)).FirstOrDefault();
-            return xv;
+            return element.Elements(XName.Get(name, My)).FirstOrDefault();
         }
 
         public string StringOrNull(XElement element, string name)

@@ -9,8 +9,7 @@ namespace Calvanex.Courses.Xml
         protected virtual CourseCatalogueAreaFactory CreateCatalogueAreaFactory(StorageInfo storageInfo)
         {
             var reader = new CatalogueValueReader(Xml.CourseUtils.My);
-            var areaFactory = new CourseCatalogueAreaFactory(reader, storageInfo);
-            return areaFactory;
+            return new CourseCatalogueAreaFactory(reader, storageInfo);
         }
 
         public IEnumerable<CourseSaveProvider> CreateSaveProviders(string catalogueDocument, StorageInfo storageInfo, string outputDirectory,

@@ -108,8 +108,7 @@ namespace Calvanex.Courses.Xml
           combinator.AddStream(stream);
         }
       }
-      var result = combinator.ComputeHash();
-      return result;
+      return combinator.ComputeHash();
     }
 
     public String Code { get; private set; }
