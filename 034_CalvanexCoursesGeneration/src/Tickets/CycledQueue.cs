@@ -92,10 +92,9 @@ namespace Calvanex.Courses.Generation.Tickets
 			else
 			{
 				// Shuffles by sorting on random keys from one Random shared by all instances.
-				IEnumerable<T> t = from e in _collection
-								   orderby _rand.Next()
-								   select e;
-				source = t;
+				source = from e in _collection
+						 orderby _rand.Next()
+						 select e;
 			}
 			return new Queue<T>(source);
 		}
