@@ -190,9 +190,8 @@ namespace Calvanex.Reporting.Orl
 			if (coll is IEnumerable enumerable)
 			{
 				elementType = null;
-				var en = (IEnumerable)coll;
-				elementType = GetEnumerableElementType(en);
-				return en;
+				elementType = GetEnumerableElementType(enumerable);
+				return enumerable;
 			}
 
 			// A non-enumerable value is wrapped as a single item, so the body runs once. A string

@@ -600,13 +600,11 @@ namespace Calvanex.Reporting.Orl
                 }
             }
 
-            var val = new FetchAttemptWithAttemptQuestionTasksResult
+            return new FetchAttemptWithAttemptQuestionTasksResult
             {
                 Attempts = attempts,
                 AttemptQuestionTasks = attemptQTs
             };
-
-            return val;
         }
 
         /// <summary>

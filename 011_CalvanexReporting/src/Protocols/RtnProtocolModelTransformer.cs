@@ -190,8 +190,7 @@ namespace Calvanex.Reporting.Protocols
 					)
 				);
 
-			var res = metaMaterials.ToList();
-			return res;
+			return metaMaterials.ToList();
 		}
 
 		/// <summary>

@@ -76,13 +76,12 @@ namespace Calvanex.Reporting.Reports
 
                 var executingModule = PContext.ExecutingModule as CalvanexMaterialsModule;
                 if (executingModule == null) throw new InvalidOperationException("Can be used only with CalvanexMaterialsModule");
-                var calvanexModule = executingModule;
 
-                var factory = DbConnectionFactoryFactoryResolver.ResolveBy(calvanexModule.Context.DatabaseProvider).Create();
+                var factory = DbConnectionFactoryFactoryResolver.ResolveBy(executingModule.Context.DatabaseProvider).Create();
                 var courseRepository = new OrmLiteCourseRepository(
-                   calvanexModule.Context.NodeData,
+                   executingModule.Context.NodeData,
                    factory,
-                   calvanexModule.Materials.CourseRepository,
+                   executingModule.Materials.CourseRepository,
                    new OrmLiteNodeRepository(factory));
 
                 // Exam areas are merged across all profiles of the flow. Except adds each course

@@ -22,9 +22,8 @@ namespace Calvanex.Reporting.Orl.Expressions
         {
             // Returns null when there is no Data element or no text node; with several text nodes
             // the first one is used. The text comes back in XML form, with & and < escaped.
-            string text = cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))?.Nodes()
+            return cell.Element(XName.Get("Data", "urn:schemas-microsoft-com:office:spreadsheet"))?.Nodes()
                 .FirstOrDefault(n => n is XText)?.ToString();
-            return text;
         }
 
         public override string ToString() => $"[ConstantCell]";

@@ -38,8 +38,7 @@ namespace Calvanex.Reporting.Orl.Expressions
 			// The copy keeps row, collection, alias, level and mode, but passes null as the fourth
 			// argument and leaves out GroupBy. ForeachStep.GroupCollection applies the grouping
 			// afterwards.
-			var stm = new ForeachStatement(Row, Collection, Alias, null, Level, Mode);
-			return stm;
+			return new ForeachStatement(Row, Collection, Alias, null, Level, Mode);
 		}
 
 		/// <summary>

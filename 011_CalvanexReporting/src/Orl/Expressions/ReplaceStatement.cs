@@ -40,9 +40,7 @@ namespace Calvanex.Reporting.Orl.Expressions
             string source = Convert.ToString(SourceExpression.Compile(ctx));
             // A null compiles to an empty replacement.
             string replaceWith = Convert.ToString(ReplaceWithExpression.Compile(ctx));
-            string result = _regex.Replace(source, replaceWith);
-
-            return result;
+            return _regex.Replace(source, replaceWith);
         }
     }
 }
