@@ -16,7 +16,7 @@ public class DefaultTicketsGenerator : ITicketsGenerator
     private readonly int _questionsInTicket;
     private readonly TopicDistributionType _topicDistributionType;
     private readonly int _maxErrors;
-    private readonly ZipArchiveEntry _generatorDocPathZipArchiveEntry;
+    private readonly ZipArchiveEntry _generatorDocumentEntry;
     private readonly IList<GeneratorDocument.Topic> _topics;
 
 
@@ -26,7 +26,7 @@ public class DefaultTicketsGenerator : ITicketsGenerator
         _questionsInTicket = generatorDocument.TicketSize;
         _maxErrors = generatorDocument.ErrorCount;
         _topicDistributionType = generatorDocument.TopicDistributionType;
-        _generatorDocPathZipArchiveEntry = generatorDocument.ZipArchiveEntry;
+        _generatorDocumentEntry = generatorDocument.ZipArchiveEntry;
         _topics = generatorDocument.Topics;
     }
 
@@ -48,7 +48,7 @@ public class DefaultTicketsGenerator : ITicketsGenerator
     {
         // Every call opens a new stream on the entry. The caller disposes it, and the archive
         // holding the entry must still be open.
-        return _generatorDocPathZipArchiveEntry.Open();
+        return _generatorDocumentEntry.Open();
     }
 
 
