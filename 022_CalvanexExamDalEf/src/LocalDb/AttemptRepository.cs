@@ -21,10 +21,10 @@ namespace Calvanex.Exam.Dal.Ef.LocalDb
         /// Returns untracked attempts of one employee that have no profile result. The attempt
         /// whose id is exeptAttemptId is left out.
         /// </summary>
-        public Task<List<Attempt>> GetAllAsync(Guid exeptAttemptId, Guid employeeId, DateTime periodStart, DateTime periodEnd)
+        public Task<List<Attempt>> GetAllAsync(Guid exeptAttemptId, Guid employeeId, DateTime periodEnd, DateTime periodStart)
         {
             return _attemptRepository.GetAll()
-                .Where(e => e.ProfileResult == null && e.EmployeeId == employeeId && e.CreatedBy >= periodEnd && e.CreatedBy < periodStart && e.Id != exeptAttemptId)
+                .Where(e => e.ProfileResult == null && e.EmployeeId == employeeId && e.CreatedBy >= periodStart && e.CreatedBy < periodEnd && e.Id != exeptAttemptId)
                 .AsNoTracking()
                 .ToListAsync();
         }

@@ -651,16 +651,16 @@ namespace Calvanex.Exam.Controllers
 
 			var periodInDays = await _examSettingsRepository.GetDurationOfExamAsync(nodeName);
 
-			var periodStart = DateTime.Today;
-			var periodEnd = periodStart.AddDays(-(periodInDays - 1));
-			periodStart = periodStart.AddDays(1);
+			var periodEnd = DateTime.Today;
+			var periodStart = periodEnd.AddDays(-(periodInDays - 1));
+			periodEnd = periodEnd.AddDays(1);
 
 			var attempts = await _attemptRepository
 				.GetAll()
 				.Where(e => e.EmployeeId == employeeId &&
 						 flat.MaterialIds.Contains(e.MaterialId))
-				.Where(e => e.CreatedBy <= periodStart &&
-						 e.CreatedBy >= periodEnd)
+				.Where(e => e.CreatedBy <= periodEnd &&
+						 e.CreatedBy >= periodStart)
 				.AsNoTracking()
 				.ToListAsync();
 

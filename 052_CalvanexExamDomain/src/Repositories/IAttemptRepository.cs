@@ -8,5 +8,5 @@ public interface IAttemptRepository
     /// Attempts of one employee within a period, leaving out the attempt with exeptAttemptId.
     /// </summary>
     Task<List<Attempt>> GetAllAsync(Guid exeptAttemptId, Guid employeeId,
-        DateTime periodStart, DateTime periodEnd);
+        DateTime periodEnd, DateTime periodStart);
 }
