@@ -159,11 +159,11 @@ namespace Calvanex.Exam.Domain.Implementations
 
                             var value = tq.Images[name];
                             var questionId = e.Groups["questionId"].Value;
-                            var li = e.Groups["version"].Value;
+                            var version = e.Groups["version"].Value;
                             // The image value must be Base64. The hash is the Base64 MD5 of the
                             // decoded bytes.
                             var hash = Convert.ToBase64String(_md5.ComputeHash(Convert.FromBase64String(value)));
-                            return $"data-hash=\"{hash}\" src=\"{linkQuestionImages}{questionId}/{li}/{name}\"";
+                            return $"data-hash=\"{hash}\" src=\"{linkQuestionImages}{questionId}/{version}/{name}\"";
                         });
                     }
                     else
@@ -204,11 +204,11 @@ namespace Calvanex.Exam.Domain.Implementations
                 }
 
                 // The keys are sorted oldest first. With 503 entries, the 3 oldest are removed.
-                var keysByTimestampDescending = items.OrderBy(e => e.Item2).Select(e => e.Item1).ToList();
-                var numberOfItemsToDelete = keysByTimestampDescending.Count - MaxTicketsInCache;
+                var keysByTimestampAscending = items.OrderBy(e => e.Item2).Select(e => e.Item1).ToList();
+                var numberOfItemsToDelete = keysByTimestampAscending.Count - MaxTicketsInCache;
                 if (numberOfItemsToDelete > 0)
                 {
-                    foreach (var t in keysByTimestampDescending.Take(numberOfItemsToDelete))
+                    foreach (var t in keysByTimestampAscending.Take(numberOfItemsToDelete))
                     {
                         _ = _ticketCache.TryRemove(t, out _);
                     }
