@@ -12,5 +12,5 @@ public interface ICourseService
     /// <summary>
     /// May yield null as well as true or false.
     /// </summary>
-    Task<bool?> GetIsQuestionnairePropAsync(string cPath);
+    Task<bool?> GetIsQuestionnairePropAsync(string courseFileName);
 }
