@@ -14,7 +14,7 @@ namespace Calvanex.Exam
                 .AddJsonFile("appsettings.json", optional: true)
                 .Build();
 
-            CreateWebHostBuilder(args, configuration["URLS"]).Build()
+            CreateWebHostBuilder(args, configuration[Consts.Urls]).Build()
                 .Run();
         }
 

@@ -64,7 +64,7 @@ namespace Calvanex.Exam
                 options.Filters.Add<RequireWorkplaceTokenAttribute>();
             });
 
-            var connectionString = _configuration.GetConnectionString("DefaultConnection");
+            var connectionString = _configuration.GetConnectionString(Consts.DefaultConnection);
             // All four contexts share this string, after the password from the environment has
             // been applied.
             var calvanexConnection = PostgreSQLConnectionService.GetModifiedConnectionString(connectionString);
@@ -73,11 +73,11 @@ namespace Calvanex.Exam
             // ms.
             var examConfiguration = new DefaultExamConfiguration
             (
-                _configuration.GetValue<string>("CourseDirectoryPath", "./../../courses"),
+                _configuration.GetValue<string>(Consts.CourseDirectoryPath, Consts.CourseDirectoryPathDefault),
                 _configuration.GetValue<string>("CalvanexEdiPath", "./../../modules/Calvanex/Calvanex.edi"),
                 _configuration.GetValue<string>("CalvanexAatPath", "./../../modules/Calvanex/Calvanex.aat"),
-                _configuration.GetValue<int>("EventStoreConsumerWaitMilliseconds", 10000),
-                _configuration.GetValue<int>("EventStoreProducerWaitMilliseconds", 10000)
+                _configuration.GetValue<int>(Consts.EventStoreConsumerWaitMilliseconds, Consts.EventStoreConsumerWaitMillisecondsDefault),
+                _configuration.GetValue<int>(Consts.EventStoreProducerWaitMilliseconds, Consts.EventStoreProducerWaitMillisecondsDefault)
             );
             
 

@@ -85,7 +85,7 @@ namespace Calvanex.Exam.Controllers
             string serverPortString = proxyServerSettings.IsProxyServerPortDefined() ?
                 $":{proxyServerSettings.DefaultNodeProxyServerPort}" : "";
             // StrictHttps forces https whatever scheme the request arrived with.
-            string serverProtocol = _configuration.GetValue<bool>("StrictHttps") ? "https" : Request.Scheme;
+            string serverProtocol = _configuration.GetValue<bool>(Consts.StrictHttps) ? "https" : Request.Scheme;
 
             // A non-local node behind a proxy gets the configured proxy URL rather than the
             // request host.

@@ -372,7 +372,7 @@ namespace Calvanex.Exam.Controllers
 				attempt.Accept(givenAnswer, events, isQuestionnaire);
 			}
 
-			var disableOneAttemptPerExamCheck = _configuration.GetValue<bool>("DisableOneAttemptPerExamCheck");
+			var disableOneAttemptPerExamCheck = _configuration.GetValue<bool>(Consts.DisableOneAttemptPerExamCheck);
 
 			var profileState = await _profileFinalizer.TryFinalizeAsync(
 				profileId,
@@ -669,7 +669,7 @@ namespace Calvanex.Exam.Controllers
 				: AttemptType.Exam;
 
 			var disableOneAttemptPerExamCheck =
-				_configuration.GetValue<bool>("DisableOneAttemptPerExamCheck");
+				_configuration.GetValue<bool>(Consts.DisableOneAttemptPerExamCheck);
 
 			_courseService.SetCoursesStatuses(
 				attempts,

@@ -272,7 +272,7 @@ namespace Calvanex.Exam.Controllers
             // При переходе в маршрутизацию урла ноды через прокси-сервер URL для печати должен начинаться с /api-exam
             var replaceValue = settings.UseProxyServer && settings.IsNotLocalDefautNodeUrl() ? "/api-exam" : settings.IsProxyServerUsed() ? "/api-exam" : "";
 
-            return Content(replaceString.Replace("{proxy-mark}", replaceValue), "text/html");
+            return Content(replaceString.Replace(Consts.ProxyMarkTag, replaceValue), "text/html");
         }
 
         /// <summary>
