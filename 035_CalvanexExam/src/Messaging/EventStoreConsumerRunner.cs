@@ -79,7 +79,7 @@ namespace Calvanex.Exam.Messaging
                                 // Content is "<EventType>event-type-separator<payload>". A missing
                                 // separator makes splittedEvent[1] throw inside the try below, so
                                 // the event is recorded as unhandled.
-                                var splittedEvent = @event.Content.Split("event-type-separator", StringSplitOptions.None);
+                                var splittedEvent = @event.Content.Split(Event.TypeSeparator, StringSplitOptions.None);
                                 // An unknown type name skips reduction, but the event is still
                                 // committed.
                                 if (Enum.TryParse(splittedEvent[0], out EventType eventType))
