@@ -579,13 +579,11 @@ namespace Calvanex.Exam.Controllers
 				var acquired = _employeeActivity.CheckActivityState(employee.Login, EmployeeActivity.EmployeeState.Exam);
 				if (!acquired)
 				{
-					var result = await StaticFilesController.GetExceptionStringOnSimultaneuosAction(callback);
-					return result;
+					return await StaticFilesController.GetExceptionStringOnSimultaneuosAction(callback);
 				}
 			}
 
-			var res = await StaticFilesController.GetExamCoursesList(callback);
-			return res;
+			return await StaticFilesController.GetExamCoursesList(callback);
 		}
 
 		[HttpGet]
@@ -604,8 +602,7 @@ namespace Calvanex.Exam.Controllers
 
 			_employeeActivity.Release(employee.Login);
 
-			var res = await StaticFilesController.GetQuitExam(callback);
-			return res;
+			return await StaticFilesController.GetQuitExam(callback);
 		}
 
 		[HttpPost]

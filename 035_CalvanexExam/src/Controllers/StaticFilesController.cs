@@ -265,14 +265,13 @@ namespace Calvanex.Exam.Controllers
         {
             var file = await GetCurrentFileAsStringByAsync("Content", "html", "printExamResult.html");
 
-            var replaceString = file;
             // Returns plain HTML, not JSONP. {proxy-mark} becomes "/api-exam" when either proxy
             // check holds, otherwise empty.
             var settings = GlobalState.ProxyServerSettings;
             // При переходе в маршрутизацию урла ноды через прокси-сервер URL для печати должен начинаться с /api-exam
             var replaceValue = settings.UseProxyServer && settings.IsNotLocalDefautNodeUrl() ? "/api-exam" : settings.IsProxyServerUsed() ? "/api-exam" : "";
 
-            return Content(replaceString.Replace(Consts.ProxyMarkTag, replaceValue), "text/html");
+            return Content(file.Replace(Consts.ProxyMarkTag, replaceValue), "text/html");
         }
 
         /// <summary>
