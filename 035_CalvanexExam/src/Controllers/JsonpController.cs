@@ -55,18 +55,18 @@ namespace Calvanex.Exam.Controllers
             Decoder decoder = Encoding.Default.GetDecoder();
             char[] chars = new char[Encoding.Default.GetMaxCharCount(32768)];
 
-            using (FileStream virtualFile = new FileStream(Path.Combine(filePaths), FileMode.Open, FileAccess.Read, FileShare.Read, 32768, useAsync: true))
+            using (FileStream fileStream = new FileStream(Path.Combine(filePaths), FileMode.Open, FileAccess.Read, FileShare.Read, 32768, useAsync: true))
             {
-                int r = 0;
+                int bytesRead = 0;
                 do
                 {
                     // The first pass decodes zero bytes. Each later pass decodes the previous
                     // read, and the final empty read ends the loop.
-                    int charCount = decoder.GetChars(buffer, 0, r, chars, 0);
+                    int charCount = decoder.GetChars(buffer, 0, bytesRead, chars, 0);
                     sb.Append(chars, 0, charCount);
-                    r = await virtualFile.ReadAsync(buffer, 0, 32768);
+                    bytesRead = await fileStream.ReadAsync(buffer, 0, 32768);
                 }
-                while (r != 0);
+                while (bytesRead != 0);
             }
             return sb.ToString();
         }
