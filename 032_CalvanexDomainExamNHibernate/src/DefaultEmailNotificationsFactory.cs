@@ -165,8 +165,7 @@ namespace Calvanex.Domain.Exam.NHibernate
 			string[] receivers = employeeEmail.Split(new[] { _emailSeparator }).Select(e=> e.Trim()).ToArray();
 			string employeeFullNameTrimmed = employeeFullName.Trim();
 
-			Rendarel.Notifications.Email.Contracts.EmailNotification result =
-				new Rendarel.Notifications.Email.Contracts.EmailNotification
+			return new Rendarel.Notifications.Email.Contracts.EmailNotification
 				{
 					Message =
 						new Rendarel.Notifications.Email.Contracts.EmailMessage
@@ -189,8 +188,6 @@ namespace Calvanex.Domain.Exam.NHibernate
 					Sender = Rendarel.Notifications.Email.Contracts.EmailMessageBox.CreateSender(settings, JALNOTIX.Core.Properties.Settings.Default.SenderEmail),
 					NotificationInfo = "Notification for employee [" + employeeLogin + "] [" + employeeFullNameTrimmed + "] [" + System.String.Join(", ", receivers) + "]"
 				};
-
-			return result;
 		}
 
 		private static string MakeProfileForEmployeeNotification(Calvanex.Domain.Exam.NHibernate.Notifications.Templates.EmployeeNotificationsTemplates notificationsTemplates, Calvanex.Domain.Exam.NHibernate.Notifications.Preprocessing.INotificationTemplateFunction baseFunction, Rendarel.Notifications.Email.Contracts.EmailNotificationSmtpSettings settings, Calvanex.Domain.Exam.Entities.Pseudo.MonitoringFlattenedProfileResult pe)

@@ -417,11 +417,9 @@ namespace Calvanex.Domain.Exam.NHibernate
 
         private static XElement MakeOrganizationElement(Company organization)
         {
-            var element = new XElement("Organization",
+            return new XElement("Organization",
                 new XElement("Inn", organization.INN),
                 new XElement("Title", organization.Name));
-
-            return element;
         }
 
         /// <summary>

@@ -277,14 +277,12 @@ namespace Calvanex.Domain.Exam.NHibernate
 
         private static string GetStudyFlowEmployeeNotificationSubjectDefaultByLocale(string local)
         {
-            var res = global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowEmployeeNotificationSubjectDefault", new CultureInfo(local ?? "ru-RU"));
-            return res;
+            return global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowEmployeeNotificationSubjectDefault", new CultureInfo(local ?? "ru-RU"));
         }
 
         private static string GetSupervisorNotificationSubjectByLocale(string local)
         {
-            var res = global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowSupervisorNotificationSubjectDefault", new CultureInfo(local));
-            return res;
+            return global::Calvanex.I18N.Calvanex.SmtpSettings.ResourceManager.GetString("StudyFlowSupervisorNotificationSubjectDefault", new CultureInfo(local));
         }
         #endregion
     }

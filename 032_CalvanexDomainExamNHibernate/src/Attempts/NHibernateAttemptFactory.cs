@@ -306,11 +306,9 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             var pathes = _disconnectedCourseByTagRepository.GetAllPaths(concreteCourse.TagId ?? 0, profileIds);
 
             // With no paths the attempt gets no questions and TasksCount is 0.
-            var courseQuestions = pathes.Any()
+            return pathes.Any()
                 ? VirtualCourseQuestionProvider.GetQuestions(cachedTicket.QuestionsCount, pathes, _facadeRepository)
                 : new List<CourseQuestion>();
-
-            return courseQuestions;
         }
 
         private IEnumerable<CourseQuestion> GetQuestionsForAttemptByRealCourse(Calvanex.Domain.Catalogue.Entities.Course concreteCourse,
@@ -349,9 +347,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
         protected virtual PrepareExamAttemptSchema CreatePrepareExamAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
             Calvanex.Domain.Catalogue.Entities.Course concreteCourse, ICourseFacade facade)
         {
-            var attempt = CreateExamAttemptBase<PrepareExamAttemptSchema>(cfg, concreteEmployee, concreteCourse, facade);
-
-            return attempt;
+            return CreateExamAttemptBase<PrepareExamAttemptSchema>(cfg, concreteEmployee, concreteCourse, facade);
         }
 
         protected virtual PrepareOnCourseAttemptSchema CreatePrepareOnCourseAttempt(CalvanexConfiguration cfg, Employee concreteEmployee,
@@ -430,10 +426,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
         private Group GetConcreteGroup(int id)
         {
-            Group concreteGroup =
-                _repoFactory.CreateFor<Group, int>().GetById(id);
-
-            return concreteGroup;
+            return _repoFactory.CreateFor<Group, int>().GetById(id);
         }
 
         public ExamAttempt CreatePreliminaryExam(Guid employeeId, int materialBranchId, Guid workplaceToken)

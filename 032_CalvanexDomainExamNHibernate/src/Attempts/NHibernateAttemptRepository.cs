@@ -97,8 +97,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
             var schemaRepo = this._repoFactory.CreateFor<AttemptSchema, Guid>();
             AttemptSchema attemptSchema = schemaRepo.GetById(id);
 
-            Attempt attempt = this.MapAttempt(attemptSchema);
-            return attempt;
+            return this.MapAttempt(attemptSchema);
         }
 
         /// <summary>
@@ -417,7 +416,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                         // The row with the highest CachedEmployeeId supplies the name, company and
                         // current group shown for the employee group.
                         var firstGroupItem = g.OrderByDescending(c => c.CachedEmployeeId).FirstOrDefault();
-                        var result = new ExtendedEntitiesGroup<ExtendedAttemptResult>
+                        return new ExtendedEntitiesGroup<ExtendedAttemptResult>
                         {
                             GroupName = Convert.ToString(g.Key),
                             DisplayName = firstGroupItem?.EmployeeFullName,
@@ -467,7 +466,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                                 };
                             }).ToList()
                         };
-                        return result;
                     }).ToList()
             };
 

@@ -543,8 +543,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
             // Only non-deleted, passed preliminary-exam attempts are kept. They are keyed by the
             // test's UniqueId, and the attempt with the latest FinishTime is kept per test.
             // Callers look up material ids in these keys.
-            var passedPreliminaryExamAttempts = _preliminaryExamAttemptRepository.Where(a => a.ConcreteEmployeeId == employeeId).Where(a => !a.IsDeleted && a.IsPassed && a.StartTime >= attemptPeriodStart && a.StartTime < attemptPeriodEnd && a.AttemptTypeMapped == AttemptType.PreliminaryExam).GroupBy(e => e.TestMapped.UniqueId).AsEnumerable().ToDictionary(e => e.Key, e => e.OrderByDescending(a => a.FinishTime).FirstOrDefault());
-            return passedPreliminaryExamAttempts;
+            return _preliminaryExamAttemptRepository.Where(a => a.ConcreteEmployeeId == employeeId).Where(a => !a.IsDeleted && a.IsPassed && a.StartTime >= attemptPeriodStart && a.StartTime < attemptPeriodEnd && a.AttemptTypeMapped == AttemptType.PreliminaryExam).GroupBy(e => e.TestMapped.UniqueId).AsEnumerable().ToDictionary(e => e.Key, e => e.OrderByDescending(a => a.FinishTime).FirstOrDefault());
         }
 
 

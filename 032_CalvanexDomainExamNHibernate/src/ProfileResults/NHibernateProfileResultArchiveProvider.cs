@@ -398,8 +398,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
         private CachedCourseSchema FetchFinalTestBy(Guid materialId)
         {
             var repo = _repoFactory.CreateFor<CachedCourseSchema, int>();
-            var page = repo.FirstOrDefault(c => c.UniqueId == materialId);
-            return page;
+            return repo.FirstOrDefault(c => c.UniqueId == materialId);
         }
 
         /// <summary>

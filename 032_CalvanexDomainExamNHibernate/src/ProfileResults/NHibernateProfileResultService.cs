@@ -1834,13 +1834,11 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
             var profilesIds = profileResults.Select(pr => pr.ProfileId).ToList();
 
             // профили со ссылкой на задействованный курс
-            var profilesById = _profileCourseRepository
+            return _profileCourseRepository
                .Where(pc => profilesIds.Contains(pc.Profile.Id) && (pc.MaterialId == courseId || pc.Profile.FinalTestId == courseId))
                .Select(pc => pc.Profile)
                .Distinct()
                .ToDictionary(k => k.Id, v => v);
-
-            return profilesById;
         }
 
         #region protocol file utils

@@ -45,11 +45,10 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 
             // The returned path is relative to the store folder, which is the form
             // OpenSourcesStream and Remove expect.
-            var result = new ProtocolsStoreAddResult()
+            return new ProtocolsStoreAddResult()
             {
                 Path = Path.Combine(relPath, relFileName)
             };
-            return result;
         }
 
         public Stream OpenSourcesStream(string path)

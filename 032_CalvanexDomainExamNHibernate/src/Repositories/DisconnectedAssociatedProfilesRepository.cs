@@ -59,13 +59,11 @@ SELECT p.id
    AND m.coursesource = 'GeneratedFromTag'
    AND b.tagid = t.id 
    AND POSITION(('#**#'|| t.""name"" ||'#**#') IN ('#**#' || p.tags || '#**#')) > 0";
-      var profilesIds = _nativeDbConnection.GetList<int>(
+      return _nativeDbConnection.GetList<int>(
         sql,
         parameters,
         reader => reader.GetInt32(0))
         .ToList();
-
-      return profilesIds;
     }
   }
 }

@@ -88,8 +88,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
 		        // The difference is cast before dividing, so this is floating-point division. For
 		        // example, 20 tasks with 5 mistakes give 75. When TasksCount is 0, the result is
 		        // NaN or infinity, not null.
-		        float? result = ((float?)(TasksCount - MistakesCount) / TasksCount) * 100;
-		        return result;
+		        return ((float?)(TasksCount - MistakesCount) / TasksCount) * 100;
 	        }
         }
 

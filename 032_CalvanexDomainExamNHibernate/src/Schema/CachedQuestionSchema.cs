@@ -24,8 +24,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
         private CachedAnswer[] GetAnswers()
         {
             // Answers come back sorted by Number, whatever order the mapped list holds.
-            var result = AnswersMapped.OrderBy(a => a.Number).ToArray();
-            return result;
+            return AnswersMapped.OrderBy(a => a.Number).ToArray();
         }
 
         public virtual CachedTopicSchema TopicMapped { set; get; }

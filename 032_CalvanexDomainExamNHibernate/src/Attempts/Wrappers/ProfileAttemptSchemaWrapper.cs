@@ -112,8 +112,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts.Wrappers
         {
             var cachedProfileByAttemptRepository = new DisconnectedCachedProfileByAttemptRepository(new NativeDbConnectionBasedOnSessionManager());
             var courseName = cachedProfileByAttemptRepository.GetAll(_attemptSchema.Id).FirstOrDefault();
-            var result = new CachedCourse { Name = courseName };
-            return result;
+            return new CachedCourse { Name = courseName };
         }
     }
 }

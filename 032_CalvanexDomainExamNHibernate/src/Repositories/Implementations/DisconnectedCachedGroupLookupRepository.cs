@@ -35,7 +35,7 @@ Id, Name
 FROM {_table}
 {where}
 ORDER BY LOWER(TRIM(name))";
-      ICollection<CachedGroupSchema> result = _nativeDbConnection.GetList<CachedGroupSchema>(
+      return _nativeDbConnection.GetList<CachedGroupSchema>(
         sql,
         parameters,
         reader => new CachedGroupSchema
@@ -43,8 +43,6 @@ ORDER BY LOWER(TRIM(name))";
           Id = reader.GetInt32(0),
           Name = !reader.IsDBNull(1) ? reader.GetString(1): string.Empty
       }).ToList();
-
-      return result;
     }
   }
 }

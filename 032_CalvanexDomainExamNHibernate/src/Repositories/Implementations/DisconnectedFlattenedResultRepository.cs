@@ -126,7 +126,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     // DateTime.MinValue, and a missing proctoring status type becomes Unknown.
                     // Start time, attempt type, flags and both employee ids are read without a
                     // NULL check, so the query must never return NULL there.
-                    var attempt = new AttemptResultExtended
+                    return new AttemptResultExtended
                     {
                         Id = attemptId,
                         AttemptId = attemptId,
@@ -155,8 +155,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                         IsPassed = isPassed,
                         IsFinished = isFinished
                     };
-
-                    return attempt;
                 }).Skip(1))
             {
                 lsFlat.AddLast(x);
@@ -184,13 +182,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     };
                 });
 
-            var res = new GroupedEntitiesPage<AttemptResult>()
+            return new GroupedEntitiesPage<AttemptResult>()
             {
                 TotalCount = totalCount,
                 Groups = groups
             };
-
-            return res;
         }
 
         /// <summary>
@@ -286,7 +282,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     
                     // With ticket answers, this object is built once per task row, and all rows of
                     // one attempt carry the same attempt fields.
-                    var attempt = new AttemptResultExtended
+                    return new AttemptResultExtended
                     {
                         Id = attemptId,
                         AttemptId = attemptId,
@@ -336,8 +332,6 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                         AttemptQuestionTaskId = taskId,
                         Order = order
                     };
-
-                    return attempt;
                 }).Skip(1))
             {
                 lsFlat.AddLast(x);
@@ -399,13 +393,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     };
                 });
 
-                var res = new ExtendedGroupedEntitiesPage<ExtendedAttemptResult>()
+                return new ExtendedGroupedEntitiesPage<ExtendedAttemptResult>()
                 {
                     TotalCount = totalCount,
                     Groups = groups
                 };
-
-                return res;
             }
             else
             {
@@ -498,13 +490,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Repositories.Implementations
                     };
                 });
 
-                var res = new ExtendedGroupedEntitiesPage<ExtendedAttemptResult>()
+                return new ExtendedGroupedEntitiesPage<ExtendedAttemptResult>()
                 {
                     TotalCount = totalCount,
                     Groups = groups
                 };
-
-                return res;
             }
         }
 
