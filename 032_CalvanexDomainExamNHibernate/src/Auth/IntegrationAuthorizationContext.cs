@@ -64,13 +64,13 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 
 		public EmployeeAuthorizationResult ToAuthorizationResult()
 		{
-			var isScormIntegration = IntegrationReferer != null && IntegrationReferer.ToString().Contains("Briefing/Cabinet/Exams");
-			// The referer check excludes the SCORM case, so the two flags are never both true.
-			var isBriefingIntegration = this["IntegrationRoot"] == "Prepare/StHome/Index" && !isScormIntegration;
+			var isBriefingIntegration = IntegrationReferer != null && IntegrationReferer.ToString().Contains("Briefing/Cabinet/Exams");
+			// The referer check excludes the briefing case, so the two flags are never both true.
+			var isScormIntegration = this["IntegrationRoot"] == "Prepare/StHome/Index" && !isBriefingIntegration;
 			var integrationRoot = this["IntegrationRoot"];
 			var integrationReferer = IntegrationReferer?.ToString();
 			var employeeId = FetchEmployeeId();
-			return new EmployeeAuthorizationResult(isScormIntegration, isBriefingIntegration, integrationRoot, integrationReferer, employeeId);
+			return new EmployeeAuthorizationResult(isBriefingIntegration, isScormIntegration, integrationRoot, integrationReferer, employeeId);
 		}
 
 		/// <summary>
