@@ -156,20 +156,20 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
 
         private static void FormatAndThrowExceptionStringOnSimultaneousAction(EmployeeState currentState, string locale, bool isScormIntegration)
         {
-            var action1 = "";
-            var action2 = "";
+            var currentCase = "";
+            var exitCase = "";
             var pictureName = "";
 
             switch(currentState)
             {
                 case EmployeeState.Preparation:
-                    action1 = Calvanex.I18N.Calvanex.Auth.PreparationCase;
-                    action2 = Calvanex.I18N.Calvanex.Auth.ExitPreparationCase;
+                    currentCase = Calvanex.I18N.Calvanex.Auth.PreparationCase;
+                    exitCase = Calvanex.I18N.Calvanex.Auth.ExitPreparationCase;
                     pictureName = locale.Equals("en-US") ? "exitPrepareEn.svg" : "exitPrepareRu.svg";
                     break;
                 case EmployeeState.Exam:
-                    action1 = Calvanex.I18N.Calvanex.Auth.ExamCase;
-                    action2 = Calvanex.I18N.Calvanex.Auth.ExitExamCase;
+                    currentCase = Calvanex.I18N.Calvanex.Auth.ExamCase;
+                    exitCase = Calvanex.I18N.Calvanex.Auth.ExitExamCase;
                     pictureName = locale.Equals("en-US") ? "exitExamEn.svg" : "exitExamRu.svg";
                     break;
                 default:
@@ -178,7 +178,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Auth
             }
 
             throw new CantExamAndPreparationSimultaneouslyException(
-                    string.Format(Calvanex.I18N.Calvanex.Auth.CantExamAndPreparationSimultaneously, action1, action2),
+                    string.Format(Calvanex.I18N.Calvanex.Auth.CantExamAndPreparationSimultaneously, currentCase, exitCase),
                     string.Format("~/Content/Images/{0}", pictureName),
                     isScormIntegration);
         }
