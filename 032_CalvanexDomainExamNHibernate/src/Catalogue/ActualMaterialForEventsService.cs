@@ -37,7 +37,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
             // Non-preparation events are always kept and come first in the returned list.
             // Preparation events that keep a theme are appended after them, so the input order is
             // not preserved.
-            var additionalEvents1 = additionalEvents.Where(x => x.Type != AdditionalEventType.Preparation).ToList();
+            var actualEvents = additionalEvents.Where(x => x.Type != AdditionalEventType.Preparation).ToList();
             foreach (var additionalEvent in additionalEvents.Where(x => x.Type == AdditionalEventType.Preparation))
             {
                 var hasThemes = false;
@@ -81,11 +81,11 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
 
                 if (hasThemes)
                 {
-                    additionalEvents1.Add(additionalEvent);
+                    actualEvents.Add(additionalEvent);
                 }
             }
 
-            return additionalEvents1;
+            return actualEvents;
         }
 
         public void ExcludeBadItemsFromCourseMaterialThemes(IList<PrepareCourseMaterialTheme> courseMaterialThemes)
@@ -162,14 +162,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
 
             foreach (var additionalEventResult in validAdditionalEventResult)
             {
-                var courseThemes1 =
+                var resultCourseThemes =
                     additionalEventResult.Settings.MaterialThemes.OfType<PrepareCourseMaterialTheme>().ToList();
 
                 var trainingThemes =
                     additionalEventResult.Settings.MaterialThemes.OfType<PrepareTrainingMaterialTheme>().ToList();
 
 
-                foreach (var courseTheme in courseThemes1)
+                foreach (var courseTheme in resultCourseThemes)
                 {
                     if (courseTheme.InstructionModules != null && courseTheme.InstructionModules.Any())
                     {
@@ -257,7 +257,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
                 // Themes of any other type are not carried over.
                 var settings = additionalEventResult.Settings;
                 var materialThemes = trainingThemes.Cast<IPassedMaterialTheme>().ToList();
-                materialThemes.AddRange(courseThemes1.Cast<IPassedMaterialTheme>());
+                materialThemes.AddRange(resultCourseThemes.Cast<IPassedMaterialTheme>());
                 settings.MaterialThemes = materialThemes;
                 additionalEventResult.UpdateSettings(settings);
             }
@@ -280,14 +280,14 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
             // A material with no file name counts as bad without any disk check. The others are
             // tested against the courses folder.
             var courseCodesWithoutFileNames = materials.Where(x => string.IsNullOrEmpty(x.FileName)).Select(x => x.Code).ToList();
-            var materialWithFilesCount = materials.Where(x => !string.IsNullOrEmpty(x.FileName));
+            var materialsWithFiles = materials.Where(x => !string.IsNullOrEmpty(x.FileName));
             var pathForCheckExistFiles = CalvanexPaths.Default.Courses;
 
-            foreach (var filesWithFileNames in materialWithFilesCount)
+            foreach (var materialWithFile in materialsWithFiles)
             {
-                if (!File.Exists(Path.Combine(pathForCheckExistFiles, filesWithFileNames.FileName)))
+                if (!File.Exists(Path.Combine(pathForCheckExistFiles, materialWithFile.FileName)))
                 {
-                    courseCodesWithoutFileNames.Add(filesWithFileNames.Code);
+                    courseCodesWithoutFileNames.Add(materialWithFile.Code);
                 }
             }
             return courseCodesWithoutFileNames;
