@@ -51,14 +51,14 @@ namespace Calvanex.Domain.Exam.NHibernate
                 }
                 
                 // Здесть ПОЛНОСТЬЮ сбрасываем данные, так как слишком много проверок.
-                var prepareTasksCount = aer.Settings.ReadinessPercentage();
+                var readinessPercentage = aer.Settings.ReadinessPercentage();
                 
-                // Replaces the result's settings wholesale. prepareTasksCount was read above from
+                // Replaces the result's settings wholesale. readinessPercentage was read above from
                 // the settings as they were before this overwrite.
                 aer.JsonSettings = ae.JsonSettings;
                 // Only results with readiness from 1 to 100 are reset or passed. At 0, only the
                 // new settings are stored, and IsPassed and Timestamp keep their old values.
-                if (prepareTasksCount > 0 && prepareTasksCount <= 100) 
+                if (readinessPercentage > 0 && readinessPercentage <= 100) 
                 {
                     var aerSettings = aer.Settings;
                     if (resetPrepareResults)
