@@ -147,8 +147,8 @@ namespace Calvanex.Domain.Exam.NHibernate
 				else if (settings.Overdue > 0
 				         && pe.NextDate < now)
 				{
-					DateTime nodeDate = pe.NextDate;
-					if (nodeDate.AddDays(settings.Overdue) >= now)
+					DateTime nextDate = pe.NextDate;
+					if (nextDate.AddDays(settings.Overdue) >= now)
 					{
 						overdueProfiles.Add(MakeProfileForEmployeeNotification(notificationsTemplates, function, settings, pe));
 					}
@@ -235,8 +235,8 @@ namespace Calvanex.Domain.Exam.NHibernate
 					
 					if (pe.DatePassed.HasValue)
 					{
-						DateTime nowMinusOne = pe.DatePassed.Value.Date;
-						if (nowMinusOne.AddDays(1) == now)
+						DateTime datePassed = pe.DatePassed.Value.Date;
+						if (datePassed.AddDays(1) == now)
 						{
 							overduePassedProfiles.Add(pe);
 						}
@@ -254,9 +254,9 @@ namespace Calvanex.Domain.Exam.NHibernate
 					else if (settings.Overdue > 0
 					         && pe.NextDate < now)
 					{
-						DateTime nodeDate = pe.NextDate;
+						DateTime nextDate = pe.NextDate;
 
-						if (nodeDate.AddDays(settings.Overdue) >= now)
+						if (nextDate.AddDays(settings.Overdue) >= now)
 						{
 							overdueProfiles.Add(pe);
 						}
