@@ -564,13 +564,13 @@ namespace Calvanex.Domain.Exam.NHibernate.Events
             // gets today's 00:00.
             var now = DateTime.Now;
             var threeDaysAgo = now.AddDays(-3);
-            var endOfTheDay = now.Date;
+            var today = now.Date;
             // Exceptions are logged and swallowed. If FinishAttemptsAndProfiles throws,
             // FinishExceedProfiles does not run during this event.
             try
             {
                 _finishTimeOutAttemptsAndProfilesService.FinishAttemptsAndProfiles(100, threeDaysAgo, now);
-                _finishTimeOutAttemptsAndProfilesService.FinishExceedProfiles(100, endOfTheDay);
+                _finishTimeOutAttemptsAndProfilesService.FinishExceedProfiles(100, today);
             }
             catch (Exception exception)
             {
