@@ -28,26 +28,26 @@ namespace Calvanex.Domain.Exam.NHibernate.Notifications.Templates
         /// </summary>
         public StudyFlowResponsibleNotificationTemplates(string baseTemplate)
         {
-            // Skips the marker and one separator character. The "end" variables hold lengths that
-            // also drop the character before each end marker.
+            // Skips the marker and one separator character. The length variables also drop the
+            // character before each end marker.
             var beginMainIndex = baseTemplate.IndexOf(BeginMainTemplate, StringComparison.Ordinal) + BeginMainTemplate.Length + 1;
-            var endMainIndex = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - beginMainIndex - 1;
-            MainTemplate = baseTemplate.Substring(beginMainIndex, endMainIndex);
+            var mainLength = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - beginMainIndex - 1;
+            MainTemplate = baseTemplate.Substring(beginMainIndex, mainLength);
             
             var beginEmployeeTemplateIndex = baseTemplate.IndexOf(BeginEmployeeTemplate, StringComparison.Ordinal) + BeginEmployeeTemplate.Length + 1;
             // The leading "-----END " keeps this search from landing inside the unadded-employee
             // end marker.
-            var endEmployeeTemplateIndex = baseTemplate.IndexOf(EndEmployeeTemplate, StringComparison.Ordinal) - beginEmployeeTemplateIndex - 1;
-            EmployeeTemplate = baseTemplate.Substring(beginEmployeeTemplateIndex, endEmployeeTemplateIndex);
+            var employeeTemplateLength = baseTemplate.IndexOf(EndEmployeeTemplate, StringComparison.Ordinal) - beginEmployeeTemplateIndex - 1;
+            EmployeeTemplate = baseTemplate.Substring(beginEmployeeTemplateIndex, employeeTemplateLength);
             
             var beginProfileIndex = baseTemplate.IndexOf(BeginProfileTemplate, StringComparison.Ordinal) + BeginProfileTemplate.Length + 1;
-            var endProfilefileIndex = baseTemplate.IndexOf(EndProfileTemplate, StringComparison.Ordinal) - beginProfileIndex - 1;
-            ProfileTemplate = baseTemplate.Substring(beginProfileIndex, endProfilefileIndex);
+            var profileLength = baseTemplate.IndexOf(EndProfileTemplate, StringComparison.Ordinal) - beginProfileIndex - 1;
+            ProfileTemplate = baseTemplate.Substring(beginProfileIndex, profileLength);
 
 
             var beginNotAddedEmployeeTemplateIndex = baseTemplate.IndexOf(BeginUnaddedEmployeesTemplate, StringComparison.Ordinal) + BeginUnaddedEmployeesTemplate.Length + 1;
-            var endNotAddedEmployeeTemplateIndex = baseTemplate.IndexOf(EndUnaddedEmployeesTemplate, StringComparison.Ordinal) - beginNotAddedEmployeeTemplateIndex - 1;
-            UnaddedEmployeesTemplate = baseTemplate.Substring(beginNotAddedEmployeeTemplateIndex, endNotAddedEmployeeTemplateIndex);
+            var notAddedEmployeeTemplateLength = baseTemplate.IndexOf(EndUnaddedEmployeesTemplate, StringComparison.Ordinal) - beginNotAddedEmployeeTemplateIndex - 1;
+            UnaddedEmployeesTemplate = baseTemplate.Substring(beginNotAddedEmployeeTemplateIndex, notAddedEmployeeTemplateLength);
         }
         
         public string MainTemplate { get; set; }

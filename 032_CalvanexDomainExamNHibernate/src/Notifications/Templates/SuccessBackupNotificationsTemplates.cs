@@ -19,8 +19,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Notifications.Templates
             var beginMainIndex = baseTemplate.IndexOf(BeginMainTemplate, StringComparison.Ordinal) + BeginMainTemplate.Length + 1;
             // This is a length, not an index; it leaves out the one character before the end
             // marker.
-            var endMainIndex = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - beginMainIndex - 1;
-            MainTemplate = baseTemplate.Substring(beginMainIndex, endMainIndex);
+            var mainLength = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - beginMainIndex - 1;
+            MainTemplate = baseTemplate.Substring(beginMainIndex, mainLength);
         }
 
         public string MainTemplate { get; set; }

@@ -44,38 +44,38 @@ namespace Calvanex.Domain.Exam.NHibernate.Notifications.Templates
                                  BeginMainTemplate.Length + 1;
             // This is a length, not an index. An end marker at 40 gives 40 - 30 - 1 = 9
             // characters, dropping the separator before it.
-            var endMainIndex = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - 
+            var mainLength = baseTemplate.IndexOf(EndMainTemplate, StringComparison.Ordinal) - 
                                beginMainIndex - 1;
-            MainTemplate = baseTemplate.Substring(beginMainIndex, endMainIndex);
+            MainTemplate = baseTemplate.Substring(beginMainIndex, mainLength);
 
 
             var beginProfileIndex = baseTemplate.IndexOf(BeginProfileTemplate, StringComparison.Ordinal) +
                                     BeginProfileTemplate.Length + 1;
-            var endProfileIndex = baseTemplate.IndexOf(EndProfileTemplate, StringComparison.Ordinal) -
+            var profileLength = baseTemplate.IndexOf(EndProfileTemplate, StringComparison.Ordinal) -
                                   beginProfileIndex - 1;
-            ProfileTemplate = baseTemplate.Substring(beginProfileIndex, endProfileIndex);
+            ProfileTemplate = baseTemplate.Substring(beginProfileIndex, profileLength);
 
 
             var beginEmployeeTemplateIndex = baseTemplate.IndexOf(BeginEmployeeTemplate, StringComparison.Ordinal) +
                                              BeginEmployeeTemplate.Length + 1;
-            var endEmployeeTemplateIndex = baseTemplate.IndexOf(EndEmployeeTemplate, StringComparison.Ordinal) -
+            var employeeTemplateLength = baseTemplate.IndexOf(EndEmployeeTemplate, StringComparison.Ordinal) -
                                            beginEmployeeTemplateIndex - 1;
-            EmployeeTemplate = baseTemplate.Substring(beginEmployeeTemplateIndex, endEmployeeTemplateIndex);
+            EmployeeTemplate = baseTemplate.Substring(beginEmployeeTemplateIndex, employeeTemplateLength);
 
             
             var beginProfileCoursesTemplateIndex = baseTemplate.IndexOf(BeginProfileCoursesTemplate, StringComparison.Ordinal) +
                                                    BeginProfileCoursesTemplate.Length + 1;
-            var endProfileCoursesTemplateIndex = baseTemplate.IndexOf(EndProfileCoursesTemplate, StringComparison.Ordinal) -
+            var profileCoursesTemplateLength = baseTemplate.IndexOf(EndProfileCoursesTemplate, StringComparison.Ordinal) -
                                                  beginProfileCoursesTemplateIndex - 1;
             ProfileCoursesTemplate = baseTemplate.Substring(beginProfileCoursesTemplateIndex, 
-                                                            endProfileCoursesTemplateIndex);
+                                                            profileCoursesTemplateLength);
 
 
             var beginCourseTemplateIndex = baseTemplate.IndexOf(BeginCourseTemplate, StringComparison.Ordinal) +
                                            BeginCourseTemplate.Length + 1;
-            var endCourseTemplateIndex = baseTemplate.IndexOf(EndCourseTemplate, StringComparison.Ordinal) -
+            var courseTemplateLength = baseTemplate.IndexOf(EndCourseTemplate, StringComparison.Ordinal) -
                                          beginCourseTemplateIndex - 1;
-            CourseTemplate = baseTemplate.Substring(beginCourseTemplateIndex, endCourseTemplateIndex);
+            CourseTemplate = baseTemplate.Substring(beginCourseTemplateIndex, courseTemplateLength);
         }
 
         public string MainTemplate { get; set; }
