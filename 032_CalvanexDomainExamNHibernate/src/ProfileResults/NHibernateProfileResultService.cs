@@ -183,12 +183,12 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
             // passed list makes this false. Both lists are sorted first so that order does not
             // matter. Two empty lists compare equal, so a profile with no ticketed courses and no
             // passes counts as done.
-            var result2 = allRequiredCoursesIdsToPass.SequenceEqual(passedInCertainPeriodOfTimeCourses
+            var allRequiredCoursesPassed = allRequiredCoursesIdsToPass.SequenceEqual(passedInCertainPeriodOfTimeCourses
                 .OrderBy(e => e));
 
             // This is the course counterpart of the final-test rule above. Any attempt flagged to
             // wait for proctoring blocks closing until the event arrives.
-            if (result2 && ev == null && profile.FinishProfilesAfterProctoringResultReceived)
+            if (allRequiredCoursesPassed && ev == null && profile.FinishProfilesAfterProctoringResultReceived)
             {
                 if (profileAttempts.Any(a => a.FinishProfilesAfterProctoringResultReceived == true))
                 {
@@ -196,7 +196,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 }
             }
 
-            if (result2 && ev != null && profile.FinishProfilesAfterProctoringResultReceived)
+            if (allRequiredCoursesPassed && ev != null && profile.FinishProfilesAfterProctoringResultReceived)
             {
                 if (profileAttempts.Any(a => a.ProctoringStatus == null))
                 {
@@ -204,7 +204,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 }
             }
 
-            return result2;
+            return allRequiredCoursesPassed;
         }
 
         private IEnumerable<Guid> GetRequiredCoursesToPass(int profileId)
@@ -661,8 +661,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 // to the result.
                 if (profile.IsSaveToProtocol && result.IsPassed != false)
                 {
-                    var via1 = DateTime.Now;
-                    var via2 = DateTime.Now;
+                    var startTime = DateTime.Now;
+                    var finishTime = DateTime.Now;
                     var dbAttemptSchema = _repoFactory.CreateFor<ProfileAttemptSchema, Guid>();
                     switch (model.TimeStampTypeForSavingToProtocol)
                     {
@@ -673,13 +673,13 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                             // times stay at now.
                             if (result.Attempts.Any())
                             {
-                                via1 = result.Attempts.Select(a => a.StartTime).OrderBy(a => a).First();
-                                via2 = result.Attempts.Select(a => a.FinishTime != null ? a.FinishTime.Value : DateTime.MaxValue).OrderByDescending(a => a).First();
+                                startTime = result.Attempts.Select(a => a.StartTime).OrderBy(a => a).First();
+                                finishTime = result.Attempts.Select(a => a.FinishTime != null ? a.FinishTime.Value : DateTime.MaxValue).OrderByDescending(a => a).First();
                             }
                             break;
                         case AttemptTimeStampType.MINByEventTimeStamp:
-                            via1 = model.FinishDateTime.Date;
-                            via2 = model.FinishDateTime.Date;
+                            startTime = model.FinishDateTime.Date;
+                            finishTime = model.FinishDateTime.Date;
                             break;
                     }
 
@@ -688,8 +688,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                         Id = Guid.NewGuid(),
                         EmployeeMapped = result.EmployeeMapped,
                         GroupMapped = result.GroupMapped,
-                        StartTime = via1,
-                        FinishTime = via2,
+                        StartTime = startTime,
+                        FinishTime = finishTime,
                         ConcreteEmployeeId = employee.Id,
                         ExamAreas = profile.ExamAreas.ToJson(),
                         MistakesCount = 0,
@@ -706,13 +706,13 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                         employeeForResult.Appointments = employee.Appointments;
 
                         var cachedEmployeeForProtocol = _cachedEmployeeFactory.GetOrCreateCachedEmployee(employeeForResult);
-                        var result2 = new ProfileAttemptSchema
+                        var companyProfileAttempt = new ProfileAttemptSchema
                         {
                             Id = Guid.NewGuid(),
                             EmployeeMapped = cachedEmployeeForProtocol,
                             GroupMapped = result.GroupMapped,
-                            StartTime = via1,
-                            FinishTime = via2,
+                            StartTime = startTime,
+                            FinishTime = finishTime,
                             ConcreteEmployeeId = employee.Id,
                             ExamAreas = profile.ExamAreas.ToJson(),
                             MistakesCount = 0,
@@ -721,8 +721,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                             KnowledgeControlReason = result.KnowledgeControlReason,
                             CachedMainCompanyMapped = result.EmployeeMapped.CompanyMapped,
                         };
-                        dbAttemptSchema.Save(result2, true, true);
-                        profileAttemptSchemasToSave.Add(result2);
+                        dbAttemptSchema.Save(companyProfileAttempt, true, true);
+                        profileAttemptSchemasToSave.Add(companyProfileAttempt);
                     }
 
                     profileAttemptSchemasToSave.Add(correctResult);
@@ -1762,10 +1762,10 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                 return DateTime.MinValue;
             }
 
-            var expl = last4Courses
+            var lastCourseResult = last4Courses
                 .SingleOrDefault(r => r.CourseId == materialId);
 
-            return (expl != null ? expl.LastAttemptTimeStamp : DateTime.MinValue);
+            return (lastCourseResult != null ? lastCourseResult.LastAttemptTimeStamp : DateTime.MinValue);
         }
 
         /// <summary>
@@ -1812,11 +1812,11 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
 
                 // Removing the course entry makes GetLastDataPassed return MinValue for this
                 // course.
-                var last4Courses1 = last4Courses.Where(r => r.CourseId != courseId).ToArray();
+                var otherCoursesResults = last4Courses.Where(r => r.CourseId != courseId).ToArray();
 
                 using (JsConfigScopeFactory.Make())
                 {
-                    lastResult.LastResult4Course = JsonSerializer.SerializeToString(last4Courses1);
+                    lastResult.LastResult4Course = JsonSerializer.SerializeToString(otherCoursesResults);
                 }
 
                 _profileResultRepository.Save(lastResult);
