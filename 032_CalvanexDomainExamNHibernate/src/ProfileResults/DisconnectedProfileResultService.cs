@@ -159,7 +159,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
             Dictionary<int, Profile> resolvedProfilesDictionary = resolvedProfiles.ToDictionary(e => e.Id);
 
             // Profiles in this set get the isPassed argument stored on their result.
-            HashSet<int> _profileIdsByAllow = resolvedProfiles.Where(x => x.AllowCloseWithUnsatisfactoryResults).Select(x => x.Id).ToHashSet();
+            HashSet<int> profileIdsAllowingUnsatisfactoryClose = resolvedProfiles.Where(x => x.AllowCloseWithUnsatisfactoryResults).Select(x => x.Id).ToHashSet();
 
             // Courses are attached to the loaded profile objects in place. Profiles without course
             // rows do not appear in this grouping.
@@ -258,7 +258,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                             // This query is deferred and is enumerated only in the loop that
                             // closes exceeded results. By then savingResult and lastResult have
                             // already been set to closed, so the !IsClosed filter drops them both.
-                            IEnumerable<ProfileResultSchema> testResult = profileResults.Where(r => r.ConcreteProfileId == finishProfile.ProfileId
+                            IEnumerable<ProfileResultSchema> exceededResults = profileResults.Where(r => r.ConcreteProfileId == finishProfile.ProfileId
                                                                                                && r.ConcreteEmployeeId == finishProfile.EmployeeId
                                                                                                && !r.IsDeleted
                                                                                                && !r.IsClosed
@@ -396,7 +396,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                 // An explicit pass flag is stored only for profiles that may be
                                 // closed with unsatisfactory results. For all other profiles
                                 // IsPassed stays null.
-                                savingResult.IsPassed = _profileIdsByAllow.Contains(finishProfile.ProfileId) ? isPassed : (bool?)null;
+                                savingResult.IsPassed = profileIdsAllowingUnsatisfactoryClose.Contains(finishProfile.ProfileId) ? isPassed : (bool?)null;
 
                                 foreach (Guid attemptId in GetActualListOfAttempts(finishProfile.EmployeeId, resolvedProfilesDictionary[finishProfile.ProfileId], finishedCoursesByProfile))
                                 {
@@ -422,7 +422,7 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                 // Open FinalOrPassed results for this employee and profile are
                                 // closed. Only the ones that already have an id are written back,
                                 // below.
-                                foreach (var exceededResult in testResult)
+                                foreach (var exceededResult in exceededResults)
                                 {
                                     exceededResult.IsClosed = true;
                                     closedExceededResults.Add(exceededResult);
@@ -865,11 +865,11 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                                  && r.IsTemporary)
                                         .Where(x => passProfile.ExamTypeNumber == 0 ? x.ProfileResultMapped == null : x.ProfileResultMapped != null && (int)x.ProfileResultMapped.ExamType == passProfile.ExamTypeNumber);
 
-            Profile profileResultLast = profiles.FirstOrDefault(e => e.Id == passProfile.ProfileId);
+            Profile profile = profiles.FirstOrDefault(e => e.Id == passProfile.ProfileId);
 
-            if (profileResultLast != null)
+            if (profile != null)
             {
-                foreach (AdditionalEvent additionalEvent in profileResultLast.AdditionalEvents)
+                foreach (AdditionalEvent additionalEvent in profile.AdditionalEvents)
                 {
                     var cachedAdditionalEvent = cachedProfile.AdditionalEventsMapped.FirstOrDefault(ae => ae.Name == additionalEvent.Name);
 
