@@ -40,8 +40,8 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                     ProfileIds = profileIds,
                     ExamType = examType
                 });
-            var newProperties = new List<ProfileResultDto>();
-            var existingProperties = new List<ProfileResultDto>();
+            var profileResultsToInsert = new List<ProfileResultDto>();
+            var profileResultsToUpdate = new List<ProfileResultDto>();
             foreach (var profileData in employeeProfiles)
             {
                 var employee = profileData.Key;
@@ -62,19 +62,19 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                             ExamType = examType,
                             IsClosed = false,
                         };
-                        newProperties.Add(existing);
+                        profileResultsToInsert.Add(existing);
                     }
                     else
                     {
                         existing.NextDate = shiftDate;
                         existing.IsClosed = false;
-                        existingProperties.Add(existing);
+                        profileResultsToUpdate.Add(existing);
                     }
                 }
             }
             // An empty input still runs the GetAll query, but nothing is written.
-            if (newProperties.Any()) _repository.Insert(newProperties.ToArray());
-            if (existingProperties.Any()) _repository.Update(existingProperties.ToArray());
+            if (profileResultsToInsert.Any()) _repository.Insert(profileResultsToInsert.ToArray());
+            if (profileResultsToUpdate.Any()) _repository.Update(profileResultsToUpdate.ToArray());
         }
     }
 }
