@@ -185,7 +185,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
                 // Keeps the newest result, by highest Id, for each pair of prepared material and
                 // profile. Rows with empty or whitespace JsonSettings are dropped first, because
                 // the grouping reads Settings in memory.
-                var additionalEvents = _additionalEventResultRepository
+                var additionalEventResults = _additionalEventResultRepository
                     .Where(e => e.ConcreteEmployeeId == employeeId && e.JsonSettings != null && e.JsonSettings.Trim() != "")
                     .AsEnumerable()
                     .GroupBy(e => new { e.Settings.PrepareMaterialId, e.ConcreteProfileId })
@@ -193,21 +193,21 @@ namespace Calvanex.Domain.Exam.NHibernate.Catalogue
                     .ToList();
                 
                 // Only results for profiles in the requested date range take part.
-                additionalEvents = additionalEvents.Where(x => profilesIds.Contains(x.ConcreteProfileId)).ToList();
+                additionalEventResults = additionalEventResults.Where(x => profilesIds.Contains(x.ConcreteProfileId)).ToList();
 
                 var necessaryPreparations = _disconnectedRequiredPreparationAdditionalEventRepository.GetAll(new[] { employeeId });
 
 
-                var additionalTasks = necessaryPreparations.Select(x => x.AdditionalEvent).ToList();
-                // The filters below depend on this call narrowing both additionalTasks and
-                // additionalEvents.
-                _actualMaterialForEventsService.ExcludeBadItemsFromEventsAndResults(additionalTasks, additionalEvents, false);
+                var requiredAdditionalEvents = necessaryPreparations.Select(x => x.AdditionalEvent).ToList();
+                // The filters below depend on this call narrowing both requiredAdditionalEvents and
+                // additionalEventResults.
+                _actualMaterialForEventsService.ExcludeBadItemsFromEventsAndResults(requiredAdditionalEvents, additionalEventResults, false);
 
-                var passedEventsIds = additionalEvents.Where(a => a.Settings.IsAllThemesPassed()).Select(e => e.ConcreteAdditionalEvent).ToList();
+                var passedEventsIds = additionalEventResults.Where(a => a.Settings.IsAllThemesPassed()).Select(e => e.ConcreteAdditionalEvent).ToList();
                 // A profile is locked when any of its required preparation events that survived
                 // the exclusion has no result with all themes passed.
                 var lockedProfiles = necessaryPreparations
-                    .Where(x => additionalTasks.Any(e => e.Id == x.AdditionalEvent.Id))
+                    .Where(x => requiredAdditionalEvents.Any(e => e.Id == x.AdditionalEvent.Id))
                     .Where(e => passedEventsIds.All(p => p != e.AdditionalEvent.Id))
                     .Select(e => e.ProfileId)
                     .Distinct()
