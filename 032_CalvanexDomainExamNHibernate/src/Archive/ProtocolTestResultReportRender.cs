@@ -197,10 +197,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Archive
                 var employeeFullName = WebUtility.HtmlEncode(attempt.Employee.ToString());
                 var position = "&mdash;";
 
-                var pos = attempt.EmployeeMapped.PositionsListMapped.Select(x => (CachedEmployeePosition)x).ToList();
+                var positions = attempt.EmployeeMapped.PositionsListMapped.Select(x => (CachedEmployeePosition)x).ToList();
                 // The appointment markup comes with tooltips already built and is inserted without
                 // encoding.
-                position = AppointmentsTooltipService.GenerateAppointmentsWithTooltips(pos.Select(e => e.Name).ToArray(), pos.Select(e => e.GroupChain).ToArray());
+                position = AppointmentsTooltipService.GenerateAppointmentsWithTooltips(positions.Select(e => e.Name).ToArray(), positions.Select(e => e.GroupChain).ToArray());
 
                 // Only exam attempts carry a responsible person, a ticket and a pass flag. Other
                 // types print blank signature lines and "not passed".
