@@ -27,8 +27,8 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema
 			// Must run before any Increment so new values continue after the highest stored Seq.
 			// With an empty table the first value is 1. All Seq values are loaded to find the
 			// maximum.
-			var lvl = repository.Select(e => e.Seq).ToList();
-			_seq = lvl.Any() ? lvl.Max(e => e) : 0;
+			var sequences = repository.Select(e => e.Seq).ToList();
+			_seq = sequences.Any() ? sequences.Max(e => e) : 0;
 		}
 	}
 }
