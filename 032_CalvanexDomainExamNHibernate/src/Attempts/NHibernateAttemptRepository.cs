@@ -131,7 +131,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
                 if (groupIds != null && groupIds.Count > 0)
                     joinedQuery = joinedQuery.Where(r => groupIds.Contains(r.e.Group.Id) && r.e.IsActive);
                 if (studyFlowsIds != null && studyFlowsIds.Count > 0)
-                    joinedQuery = joinedQuery.Where(_ => _.e.StudyFlows.Any(st => studyFlowsIds.Contains(st.Id)));
+                    joinedQuery = joinedQuery.Where(r => r.e.StudyFlows.Any(st => studyFlowsIds.Contains(st.Id)));
                 query = joinedQuery.Select(r => r.fr);
             }
             // Mapping runs in memory after the query, and the query itself runs only when the
