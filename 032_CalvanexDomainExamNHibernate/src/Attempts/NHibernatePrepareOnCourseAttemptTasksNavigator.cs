@@ -113,8 +113,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 			var topicsCount = prepareTopicResultRepo
 				.Count(t => t.AttemptMapped.Id == attemptId);
 
-			var cachedFileNamesRepository = _facadeRepository;
-			ICourseFacade courseFacade = cachedFileNamesRepository.Load(attempt.FileName);
+			ICourseFacade courseFacade = _facadeRepository.Load(attempt.FileName);
 
 			// Seeding with the attempt id's hash gives the same topic order on every call for this
 			// attempt, as long as the course lists its topics in the same order. That is what lets
