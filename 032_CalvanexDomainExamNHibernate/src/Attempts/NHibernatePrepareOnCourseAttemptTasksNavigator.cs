@@ -118,13 +118,13 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 			// Seeding with the attempt id's hash gives the same topic order on every call for this
 			// attempt, as long as the course lists its topics in the same order. That is what lets
 			// Skip(topicsCount) land on the current topic.
-			var _rand = new Random(attemptId.GetHashCode());
+			var random = new Random(attemptId.GetHashCode());
 
 			// Topics without questions are dropped before shuffling, so they never count toward
 			// topicsCount and never get a result.
 			IEnumerator<CourseTopic> topicEnumerator = courseFacade.Topics
 				.Where(x => x.Questions.Count > 0)
-				.OrderBy(q => _rand.Next())
+				.OrderBy(q => random.Next())
 				.Skip(topicsCount).GetEnumerator();
 			// Every non-empty topic already has a saved result, so preparation is over.
 			if (!topicEnumerator.MoveNext())
