@@ -25,11 +25,9 @@ namespace Calvanex.Domain.Exam
             // Each part must be a member name or number. Enum.Parse throws on an unknown or empty
             // part, so a trailing separator fails the whole call. Parts are OR-ed together, so
             // duplicates do not change the mask.
-            var types = data.Split(new[] { multiselectSeparator })
+            return data.Split(new[] { multiselectSeparator })
                 .Select(x => (ProctoringStatusType) System.Enum.Parse(typeof(ProctoringStatusType), x))
                 .Aggregate(ProctoringStatusType.None, (prev, next) => (ProctoringStatusType) ((int) prev | (int) next));
-
-            return types;
         }
     }
 }
