@@ -605,20 +605,20 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                         // One extra protocol attempt is made per branch company of the employee.
                         // The copied employee only swaps the company, so a cached employee
                         // snapshot may be created for it here.
-                        foreach (var companys in resolvedSubCompaniesDictionary[profileResult.ConcreteEmployeeId])
+                        foreach (var subCompany in resolvedSubCompaniesDictionary[profileResult.ConcreteEmployeeId])
                         {
-                            Employee newEmp = employee.CopyWithUntouchedAppointmentsAndCompaniesAndPlacements();
-                            newEmp.Company = companys;
-                            newEmp.Appointments = employee.Appointments;
+                            Employee subCompanyEmployee = employee.CopyWithUntouchedAppointmentsAndCompaniesAndPlacements();
+                            subCompanyEmployee.Company = subCompany;
+                            subCompanyEmployee.Appointments = employee.Appointments;
                             
 
 
-                            CachedEmployeeSchema cachedEmployee2 = cachedEmployeeFactory.GetOrCreateCachedEmployee(newEmp);
+                            CachedEmployeeSchema subCompanyCachedEmployee = cachedEmployeeFactory.GetOrCreateCachedEmployee(subCompanyEmployee);
 
-                            ProfileAttemptSchema attempt2 = new ProfileAttemptSchema
+                            ProfileAttemptSchema subCompanyAttempt = new ProfileAttemptSchema
                             {
                                 Id = Guid.NewGuid(),
-                                EmployeeMapped = cachedEmployee2,
+                                EmployeeMapped = subCompanyCachedEmployee,
                                 GroupMapped = profileResult.GroupMapped,
                                 StartTime = profileResult.DatePassed ?? DateTime.MaxValue,
                                 FinishTime = profileResult.DatePassed,
@@ -631,15 +631,15 @@ namespace Calvanex.Domain.Exam.NHibernate.ProfileResults
                                 CachedMainCompanyMapped = profileResult.EmployeeMapped.CompanyMapped
                             };
 
-                            examAttemptsOnBlockingProfile.Add(attempt2);
+                            examAttemptsOnBlockingProfile.Add(subCompanyAttempt);
 
-                            var newProfileResultAttempt2 = new ProfileResultAttempts()
+                            var subCompanyProfileResultAttempt = new ProfileResultAttempts()
                             {
                                 ProfileResultSchemaId = profileResult.Id,
-                                ExamAttemptSchemaId = attempt2.Id,
+                                ExamAttemptSchemaId = subCompanyAttempt.Id,
                             };
 
-                            newProfileResultAttemptsCollection.Add(newProfileResultAttempt2);
+                            newProfileResultAttemptsCollection.Add(subCompanyProfileResultAttempt);
                             
                         }
                     }
