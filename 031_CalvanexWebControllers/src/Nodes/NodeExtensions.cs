@@ -29,34 +29,34 @@ namespace Calvanex.Web.Controllers.Nodes
         /// </summary>
         public static string GetHost(this HttpRequestBase request)
         {
-            var xff = request.Headers["X-Forwarded-For"];
-            var xolpi = request.Headers["X-Calvanex-Local-Proxy-IP"];
-            var h = request.Url.Host;
-            return Сompute(xff, xolpi, h);
+            var forwardedFor = request.Headers["X-Forwarded-For"];
+            var localProxyIp = request.Headers["X-Calvanex-Local-Proxy-IP"];
+            var host = request.Url.Host;
+            return Compute(forwardedFor, localProxyIp, host);
         }
 
         public static string GetHost(this HttpRequest request)
         {
-            var xff = request.Headers["X-Forwarded-For"];
-            var xolpi = request.Headers["X-Calvanex-Local-Proxy-IP"];
-            var h = request.Url.Host;
-            return Сompute(xff, xolpi, h);
+            var forwardedFor = request.Headers["X-Forwarded-For"];
+            var localProxyIp = request.Headers["X-Calvanex-Local-Proxy-IP"];
+            var host = request.Url.Host;
+            return Compute(forwardedFor, localProxyIp, host);
         }
 
-        private static string Сompute(string xff, string xolpi, string host)
+        private static string Compute(string forwardedFor, string localProxyIp, string host)
         {
             string[] split = null;
-            if (!string.IsNullOrWhiteSpace(xff))
+            if (!string.IsNullOrWhiteSpace(forwardedFor))
             {
-                split = xff.Split(',');
+                split = forwardedFor.Split(',');
             }
             if (split != null && split.Length > 1)
             {
                 host = split[1];
             }
-            else if (!string.IsNullOrWhiteSpace(xolpi))
+            else if (!string.IsNullOrWhiteSpace(localProxyIp))
             {
-                host = xolpi;
+                host = localProxyIp;
             }
             // Whichever source won must be non-blank, or this throws.
             if (string.IsNullOrWhiteSpace(host))
