@@ -733,12 +733,12 @@ namespace Calvanex.Web.Controllers.Base
                 // Tags are returned as plain names with no ordering or limit.
                 string[] selectedTags = selected.Split(separator);
 
-                var arrr = tagsRepository.GetAll()
+                var tags = tagsRepository.GetAll()
                         .Where(t => t.Name.ToLower().Contains(filter.ToLower()) && !selectedTags.Contains(t.Name))
                         .ToList();
 
                 return Json(
-                    arrr
+                    tags
                         .Select(x => x.Name),
                     JsonRequestBehavior.AllowGet);
             }
@@ -787,7 +787,7 @@ namespace Calvanex.Web.Controllers.Base
                 // The match is StartsWith on "Surname Name GivenName", so typed text must begin
                 // with the surname. A missing GivenName leaves a trailing space that Trim removes
                 // for matching. For example, "Smith", "Anna" and null match as "smith anna".
-                var resultsq = employees
+                var matchingEmployees = employees
                         .Where(x => x.IsActive == true && x.IsAnonymous == false
                             && selectedGuidItems.Contains(x.Id) == false
                             && (x.Surname + " " + x.Name + " " + (x.GivenName ?? String.Empty)).ToLower().Trim().StartsWith(filter.ToLower()))
@@ -799,7 +799,7 @@ namespace Calvanex.Web.Controllers.Base
                 // The label keeps the trailing space when GivenName is null, for example "Smith
                 // Anna ".
                 return Json(
-                    resultsq
+                    matchingEmployees
                         .Select(p => new
                         {
                             label = p.Surname + " " + p.Name + " " + (p.GivenName ?? String.Empty),
@@ -1422,12 +1422,12 @@ namespace Calvanex.Web.Controllers.Base
         {
             using (UnitOfWork.Create())
             {
-                var c = courseRepository.GetFirstCourseMaterial4Lookup();
+                var course = courseRepository.GetFirstCourseMaterial4Lookup();
                 // When no course exists, JSON null is returned.
-                var result = c == null ? null : new
+                var result = course == null ? null : new
                 {
-                    name = c.Code + " " + c.Name,
-                    id = c.Id
+                    name = course.Code + " " + course.Name,
+                    id = course.Id
                 };
 
                 return Json(result);
@@ -1608,13 +1608,13 @@ namespace Calvanex.Web.Controllers.Base
             }
         }
         
-        private string GetCombinedLabelAndName(Node a)
+        private string GetCombinedLabelAndName(Node node)
         {
             // Default node names are prefixed with the localized default title. Other nodes show
             // "label (name)", for example "North (srv1)".
-            return Node.IsDefaultNodeName(a.Name)
-                ? CalvanexStrings.Splash.DefaultNodeTitle + " " + a.Name
-                : a.DistributionLabel + " (" + a.Name + ")";
+            return Node.IsDefaultNodeName(node.Name)
+                ? CalvanexStrings.Splash.DefaultNodeTitle + " " + node.Name
+                : node.DistributionLabel + " (" + node.Name + ")";
         }
     }
 }

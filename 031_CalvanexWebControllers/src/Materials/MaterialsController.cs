@@ -106,7 +106,7 @@ namespace Calvanex.Web.Controllers.Materials
             }
 
             _courseDeletionService.DeleteConcreteMaterials(objects.ToArray());
-            SystemEvent se = new SystemEvent()
+            SystemEvent systemEvent = new SystemEvent()
             {
                 Type = SystemEventType.MassDeleteCourses,
                 Name = deletedMaterialsTranslatedJoined,
@@ -116,7 +116,7 @@ namespace Calvanex.Web.Controllers.Materials
                 TimeStamp = DateTime.Now
             };
             // The audit entry is written only after the deletion call returns.
-            _systemEventRepository.Add(se);
+            _systemEventRepository.Add(systemEvent);
             return Json(new {OK = true});
         }
 

@@ -30,8 +30,8 @@ namespace Calvanex.Web.Controllers.Registration
         {
             using (var uow = PContext.ExecutingModule.Database.UnitOfWorkFactory.Create())
             {
-                var c = Config.Get<CalvanexConfiguration>();
-                return _types.Contains(c.RegistrationType);
+                var config = Config.Get<CalvanexConfiguration>();
+                return _types.Contains(config.RegistrationType);
             }
         }
     }

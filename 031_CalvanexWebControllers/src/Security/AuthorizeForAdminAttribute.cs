@@ -48,12 +48,12 @@ namespace Calvanex.Web.Controllers.Security
         {
             var url = HttpUtility.UrlEncode(filterContext.RequestContext.HttpContext.Request.RawUrl);
             var values = new RouteValueDictionary { { "ReturnUrl", filterContext.RequestContext.HttpContext.Request.RawUrl } };
-            var m = Calvanex.I18N.Core.Messages.UnauthorizedAjax;
+            var message = Calvanex.I18N.Core.Messages.UnauthorizedAjax;
 
             
             if (filterContext.HttpContext.User.Identity.IsAuthenticated)
             {
-                m = Calvanex.I18N.Calvanex.Auth.UserNotInRoleAuthError;
+                message = Calvanex.I18N.Calvanex.Auth.UserNotInRoleAuthError;
                 _securityEventRepo.Add(
                     new SecurityEvent
                     {
@@ -66,12 +66,12 @@ namespace Calvanex.Web.Controllers.Security
                         NodeId = PContext.ExecutingModule.Context.NodeData.Id
                     }
                 );
-                values.Add("ErrorMessage", m);
+                values.Add("ErrorMessage", message);
             }
 
             if (filterContext.HttpContext.Request.Headers["X-Requested-With"] == "XMLHttpRequest")
             {
-                filterContext.Result = new StatusCodeResultWithText(500, m);
+                filterContext.Result = new StatusCodeResultWithText(500, message);
                 return;
             }
 
