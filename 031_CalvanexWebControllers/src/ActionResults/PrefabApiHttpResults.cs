@@ -121,7 +121,7 @@ namespace Calvanex.Web.Controllers.ActionResults
         
         public static HttpStatusCodeResult NotFound(string message)
         {
-            return new StatusCodeResultWithText( 404, message );
+            return new StatusCodeResultWithText( (int) HttpStatusCode.NotFound, message );
         }
 
         public static JsonResult NotFoundJson(string message)
