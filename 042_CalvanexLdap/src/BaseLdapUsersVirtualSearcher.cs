@@ -37,7 +37,7 @@ namespace Calvanex.Ldap
         {
             // One id tags the request log line, the response log line and any error, so they can
             // be matched in the log.
-            var perf = Guid.NewGuid();
+            var operationIdentity = Guid.NewGuid();
 
             try
             {
@@ -58,14 +58,14 @@ namespace Calvanex.Ldap
 
                 // The request is logged before the post so it is recorded even when the call fails
                 // or throws.
-                LogDiagnosticInfo(request, scheme, perf);
+                LogDiagnosticInfo(request, scheme, operationIdentity);
 
                 var response = CalvanexHttpRequest.PostJson<VirtualSearchLdapUsersRequest, VirtualSearchLdapUsersResponse>
                         (CalvanexPaths.CalvanexVirtualSearchLdapUsersUri, request);
 
                 // A missing or invalid response returns the settings error, while a thrown
                 // exception returns the searching error.
-                if (!IsValid(response, perf))
+                if (!IsValid(response, operationIdentity))
                 {
                     return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSettingsError);
                 }
@@ -81,7 +81,7 @@ namespace Calvanex.Ldap
             }
             catch (Exception e)
             {
-                _log.Error($"{Error} [{perf}]: {e}");
+                _log.Error($"{Error} [{operationIdentity}]: {e}");
                 return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSearchingError);
             }
         }
@@ -179,10 +179,10 @@ namespace Calvanex.Ldap
         /// </summary>
         private LdapUsersVirtualSearchResult<TEntity> Search(VirtualSearchLdapUsersRequest request, LdapAuthScheme scheme)
         {
-            var perf = Guid.NewGuid();
+            var operationIdentity = Guid.NewGuid();
             // Only the first request is logged here. Later pages are recorded only through the
             // response line in IsValid, under the same id.
-            LogDiagnosticInfo(request, scheme, perf);
+            LogDiagnosticInfo(request, scheme, operationIdentity);
 
             try
             {
@@ -194,7 +194,7 @@ namespace Calvanex.Ldap
                 var response = CalvanexHttpRequest.PostJson<VirtualSearchLdapUsersRequest, VirtualSearchLdapUsersResponse>
                               (CalvanexPaths.CalvanexVirtualSearchLdapUsersUri, request);
 
-                if (!IsValid(response, perf))
+                if (!IsValid(response, operationIdentity))
                 {
                     return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSettingsError);
                 }
@@ -231,7 +231,7 @@ namespace Calvanex.Ldap
                                   (CalvanexPaths.CalvanexVirtualSearchLdapUsersUri, request);
                     // A failure on any later page drops the pages already collected and returns an
                     // empty result.
-                    if (!IsValid(response, perf))
+                    if (!IsValid(response, operationIdentity))
                     {
                         return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSettingsError);
                     }
@@ -245,7 +245,7 @@ namespace Calvanex.Ldap
             }
             catch (Exception e)
             {
-                _log.Error($"{Error} [{perf}]: {e}");
+                _log.Error($"{Error} [{operationIdentity}]: {e}");
                 return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSearchingError);
             }
         }
@@ -343,7 +343,7 @@ namespace Calvanex.Ldap
         /// </summary>
         public LdapUsersVirtualSearchResult<TEntity> Search(LdapAuthScheme scheme, string seed, string adFilter, bool hideIncorrect, int skip, int take)
         {
-            var perf = Guid.NewGuid();
+            var operationIdentity = Guid.NewGuid();
 
             var request = new VirtualSearchLdapUsersRequest
             {
@@ -360,12 +360,12 @@ namespace Calvanex.Ldap
                 Scheme = new LdapAuthSchemeRequest(scheme, default(CalvanexScope))
             };
 
-            LogDiagnosticInfo(request, scheme, perf);
+            LogDiagnosticInfo(request, scheme, operationIdentity);
 
             var response = CalvanexHttpRequest.PostJson<VirtualSearchLdapUsersRequest, VirtualSearchLdapUsersResponse>
                             (CalvanexPaths.CalvanexVirtualSearchLdapUsersUri, request);
 
-            if (!IsValid(response, perf))
+            if (!IsValid(response, operationIdentity))
             {
                 return MakeEmptyLdapUsersVirtualSearchResult(Messages.LdapSchemeSettingsError);
             }
