@@ -35,12 +35,12 @@ namespace Calvanex.Ldap.Services
             ILdapPermissionRulesRepository ldapPermissionRulesRepository,
             IUserRepository userRepository,
             ILdapAdminScopeUserGroupsProvider ldapAdminScopeUserGroupsProvider,
-            IRepository<Group, int> group)
+            IRepository<Group, int> groupRepository)
         {
             this._ldapPermissionRulesRepository = ldapPermissionRulesRepository;
             this._userRepository = userRepository;
             this._ldapAdminScopeUserGroupsProvider = ldapAdminScopeUserGroupsProvider;
-            _groups = group;
+            _groups = groupRepository;
         }
 
         /// <summary>Проверяет является ли пользователь системным пользователем, который был создан с помощью выбранной LDAP-схемы</summary>
@@ -74,9 +74,9 @@ namespace Calvanex.Ldap.Services
             {
                 // Each access level named by a rule contributes all of its groups. The set drops
                 // repeats.
-                foreach (var alg in accessLevelGroupRepository.Where(e => e.AccessLevelId == rule.AccessLevel.Id))
+                foreach (var accessLevelGroup in accessLevelGroupRepository.Where(e => e.AccessLevelId == rule.AccessLevel.Id))
                 {
-                    result.Add(alg.Group.Id);
+                    result.Add(accessLevelGroup.Group.Id);
                 }
             }
 

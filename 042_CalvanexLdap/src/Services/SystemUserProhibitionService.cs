@@ -258,14 +258,14 @@ namespace Calvanex.Ldap.Services
             var accessLevelsIds = GetAccessLevelsIds(systemUser);
 
             // A set keeps a report only once when several of the user's levels forbid it.
-            var cs = new HashSet<Guid>();
+            var restrictedReports = new HashSet<Guid>();
 
-            foreach (AccessLevelReport alr in _accessLevelReportRepo.Where(a => accessLevelsIds.Contains(a.AccessLevelId)))
+            foreach (AccessLevelReport accessLevelReport in _accessLevelReportRepo.Where(a => accessLevelsIds.Contains(a.AccessLevelId)))
             {
-                cs.Add(alr.ForbiddenReport);
+                restrictedReports.Add(accessLevelReport.ForbiddenReport);
             }
 
-            return cs;
+            return restrictedReports;
         }
 
         //private functions
