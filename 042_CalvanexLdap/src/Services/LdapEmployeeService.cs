@@ -216,7 +216,6 @@ namespace Calvanex.Ldap.Services
         {
             // The file is decoded as code page 1251.
             var loginsFromFile = GetEmployeesLoginsFromCsv(source, Encoding.GetEncoding(1251));
-            _ = loginsFromFile.Count;
             // Key is the employee id as a string. Value is the login's position as numbered by
             // GetEmployeesLoginsFromCsv.
             var employeesInFilePositionMap = new Dictionary<string, int>();
