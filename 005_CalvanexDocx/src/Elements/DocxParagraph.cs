@@ -24,14 +24,14 @@ namespace Calvanex.Docx.Elements
             {
                 if (Style.FirstLineIndent.HasValue)
                 {
-                    var tr = Runs.OfType<DocxTextRun>().FirstOrDefault();
+                    var firstTextRun = Runs.OfType<DocxTextRun>().FirstOrDefault();
 
-                    if (tr != null)
+                    if (firstTextRun != null)
                     {
-                        if (tr.Style == null)
-                            tr.Style = new DocxPresentedStyle();
+                        if (firstTextRun.Style == null)
+                            firstTextRun.Style = new DocxPresentedStyle();
 
-                        tr.Style.FirstLineIndent = Style.FirstLineIndent;
+                        firstTextRun.Style.FirstLineIndent = Style.FirstLineIndent;
                     }
                 }
             }

@@ -95,37 +95,37 @@ namespace Calvanex.Docx.Elements
                 result.AppendFormat("width:{0}%;", Width.ToString().Replace(",","."));
             result.AppendFormat("vertical-align:{0};",
              VerticalAlign.ToString().ToLower());
-            int padtest;
-            if (Padding.StartMargin != null && Padding.StartMargin.Width != null && int.TryParse(Padding.StartMargin.Width.Value, out padtest))
+            int marginWidth;
+            if (Padding.StartMargin != null && Padding.StartMargin.Width != null && int.TryParse(Padding.StartMargin.Width.Value, out marginWidth))
             {
-                result.AppendFormat($" padding-left: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
+                result.AppendFormat($" padding-left: {System.Math.Round(marginWidth / 20.0 * 1.3)}px;");
             }
             else
             {
                 result.AppendFormat($" padding-left: 5px;");
             }
 
-            if (Padding.TopMargin != null && Padding.TopMargin.Width != null && int.TryParse(Padding.TopMargin.Width.Value, out padtest))
+            if (Padding.TopMargin != null && Padding.TopMargin.Width != null && int.TryParse(Padding.TopMargin.Width.Value, out marginWidth))
             {
-                result.AppendFormat($" padding-top: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
+                result.AppendFormat($" padding-top: {System.Math.Round(marginWidth / 20.0 * 1.3)}px;");
             }
             else
             {
                 result.AppendFormat($" padding-top: 5px;");
             }
             
-            if (Padding.EndMargin != null && Padding.EndMargin.Width != null && int.TryParse(Padding.EndMargin.Width.Value, out padtest))
+            if (Padding.EndMargin != null && Padding.EndMargin.Width != null && int.TryParse(Padding.EndMargin.Width.Value, out marginWidth))
             {
-                result.AppendFormat($" padding-right: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
+                result.AppendFormat($" padding-right: {System.Math.Round(marginWidth / 20.0 * 1.3)}px;");
             }
             else
             {
                 result.AppendFormat($" padding-right: 5px;");
             }
             
-            if (Padding.BottomMargin != null && Padding.BottomMargin.Width != null && int.TryParse(Padding.BottomMargin.Width.Value, out padtest))
+            if (Padding.BottomMargin != null && Padding.BottomMargin.Width != null && int.TryParse(Padding.BottomMargin.Width.Value, out marginWidth))
             {
-                result.AppendFormat($" padding-bottom: {System.Math.Round(padtest / 20.0 * 1.3)}px;");
+                result.AppendFormat($" padding-bottom: {System.Math.Round(marginWidth / 20.0 * 1.3)}px;");
             }
             else
             {
