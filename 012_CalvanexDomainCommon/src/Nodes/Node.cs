@@ -100,9 +100,9 @@ namespace Calvanex.Domain.Common.Nodes
 		{
 			Settings.Clear();
 
-			foreach (var node in nodeInfo.Settings)
+			foreach (var setting in nodeInfo.Settings)
 			{
-				Settings[node.Key] = node.Value;
+				Settings[setting.Key] = setting.Value;
 			}
 
 			return false;
