@@ -780,8 +780,8 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ShiftProfilesService
 
             var lowerAppointmentName = appointmentName.ToLower();
             Appointment appointment = null;
-            List<Appointment> appointmentsTemp = null;
-            if (appointments.TryGetValue(lowerAppointmentName, out appointmentsTemp))
+            List<Appointment> appointmentsWithName = null;
+            if (appointments.TryGetValue(lowerAppointmentName, out appointmentsWithName))
             {
                 // Preference order: an active appointment in the employee's group, then an active
                 // one without a group, then a new groupless one.
@@ -802,7 +802,7 @@ namespace Calvanex.Service.Implementation.KnowledgeControl.ShiftProfilesService
 
             // The chosen appointment is added under its name so the caller can index the map by
             // that name right after.
-            if (appointmentsTemp != null) appointmentsTemp.Add(appointment);
+            if (appointmentsWithName != null) appointmentsWithName.Add(appointment);
             else appointments.Add(lowerAppointmentName, new List<Appointment> { appointment });
 
             return appointment;
