@@ -99,17 +99,17 @@ namespace Calvanex.Notification.Email.Worker
             }
         }
 
-        private static string TryDecrypt(string @string)
+        private static string TryDecrypt(string encryptedPassword)
         {
             // Null or blank passwords are passed through undecrypted.
-            if (string.IsNullOrWhiteSpace(@string))
+            if (string.IsNullOrWhiteSpace(encryptedPassword))
             {
-                return @string;
+                return encryptedPassword;
             }
 
             // The value is expected to be Base64 of encrypted bytes. Bad Base64 throws
             // FormatException, which the caller catches.
-            return _encryptor.Decrypt(Convert.FromBase64String(@string)).GetString();
+            return _encryptor.Decrypt(Convert.FromBase64String(encryptedPassword)).GetString();
         }
 
         private static void Log(string messageFormate, EmailNotification notification)
