@@ -19,8 +19,8 @@ var records = new List<XElement>();
 app.MapPost("/rosmintrud/push", async (HttpRequest request) =>
 {
     var form = await request.ReadFormAsync();
-    var apiKey = await ReadXmlPartAsync(form.Files["request"]);
-    if (string.IsNullOrWhiteSpace(apiKey?.Element("ApiKey")?.Value))
+    var pushRequest = await ReadXmlPartAsync(form.Files["request"]);
+    if (string.IsNullOrWhiteSpace(pushRequest?.Element("ApiKey")?.Value))
     {
         return Xml(new XElement("Error", new XElement("StatusCode", 401), new XElement("Message", "API key is missing")));
     }
