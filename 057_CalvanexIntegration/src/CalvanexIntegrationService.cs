@@ -249,12 +249,12 @@ namespace Calvanex.Integration
             });  
         }
 
-        public BulkShiftProfilesByNamesResponse ShiftProfiles(ICollection<EmployeeDto> workersProfilesDict, DateTime?  shiftToDate)
+        public BulkShiftProfilesByNamesResponse ShiftProfiles(ICollection<EmployeeDto> workers, DateTime?  shiftToDate)
         {
             var shiftRequest = new BulkShiftProfilesByNames
             {
                 ShiftToDate = shiftToDate,                
-                Workers = workersProfilesDict
+                Workers = workers
             };
             using (var client = new ShiftProfilesServiceClient(this.WebServiceBaseUri))
             {

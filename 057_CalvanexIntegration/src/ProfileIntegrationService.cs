@@ -109,9 +109,9 @@ namespace Calvanex.Integration
                 _integrationService.ShiftExamByProfile(worker.Guid, profile, shiftToDate);
         }
 
-        public BulkShiftProfilesByNamesResponse ShiftProfiles(ICollection<EmployeeDto> workersProfilesDict, DateTime? shiftToDate)
+        public BulkShiftProfilesByNamesResponse ShiftProfiles(ICollection<EmployeeDto> workers, DateTime? shiftToDate)
         {
-            return _integrationService.ShiftProfiles(workersProfilesDict, shiftToDate);
+            return _integrationService.ShiftProfiles(workers, shiftToDate);
         }
 
         #endregion
