@@ -62,13 +62,13 @@ namespace Calvanex.UI
             object activeLink;
             if (!args.TryGetValue("ActiveLink", out activeLink))
                 activeLink = items.Select(i => i.Name).FirstOrDefault();
-            object costumLink;
-            if (!args.TryGetValue("CostumStyle", out costumLink))
-                costumLink = null;
+            object costumStyle;
+            if (!args.TryGetValue("CostumStyle", out costumStyle))
+                costumStyle = null;
             // State lives on the shared container, so each Render overwrites it; the casts throw
             // if args hold other types.
             ActiveLinkName = (string)activeLink;
-            CostumStyle = (Dictionary<string, string>)costumLink;
+            CostumStyle = (Dictionary<string, string>)costumStyle;
             foreach (var link in items)
                 link.RenderLink(context, viewDataContainer, routeCollection, userRoles);
         }

@@ -81,13 +81,13 @@ namespace Calvanex.UI
             attrs.Add("class", string.Join(" ", claddes));
             // Works on a copy so values taken from the request do not change the shared Routes.
             var routeValues = new RouteValueDictionary(Routes);
-            foreach (string at in _addFromRoutes)
+            foreach (string routeKey in _addFromRoutes)
             {
                 // A request value overwrites the same-named route value; names with no value are
                 // left as configured.
-                var value = context.Controller.ValueProvider.GetValue(at);             
+                var value = context.Controller.ValueProvider.GetValue(routeKey);             
                 if (value != null)
-                    routeValues[at] = value.AttemptedValue;
+                    routeValues[routeKey] = value.AttemptedValue;
             }
             var html = GetHtmlHelper(viewDataContainer);
                       

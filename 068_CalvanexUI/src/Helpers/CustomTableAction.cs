@@ -51,14 +51,14 @@ namespace Calvanex.UI.Helpers
         public override string ToString()
         {
             var attrs = GetAttributes();
-            var styl = GetStyles();
+            var style = GetStyles();
 
             var opts = new List<string>();
             if (!string.IsNullOrWhiteSpace(attrs))
                 opts.Add(attrs);
 
-            if (!string.IsNullOrWhiteSpace(styl))
-                opts.Add(styl);
+            if (!string.IsNullOrWhiteSpace(style))
+                opts.Add(style);
 
             opts.Add("disabled:" + Disabled.ToString().ToLower());
 

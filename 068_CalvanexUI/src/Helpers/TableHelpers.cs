@@ -648,18 +648,18 @@ namespace Calvanex.UI.Helpers
 
         public override string ToString()
         {
-            var mathods = new List<string>();
+            var mappings = new List<string>();
             if (PageSize != DefaultPageSize)
-                mathods.Add(string.Format("pageSize: '{0}'", PageSize));
+                mappings.Add(string.Format("pageSize: '{0}'", PageSize));
             if (CurrentPage != DefaultCurrentPage)
-                mathods.Add(string.Format("currentPage: '{0}'", CurrentPage));
+                mappings.Add(string.Format("currentPage: '{0}'", CurrentPage));
             if (SortColumn != DefaultSortColumn)
-                mathods.Add(string.Format("sortColumn: '{0}'", SortColumn));
+                mappings.Add(string.Format("sortColumn: '{0}'", SortColumn));
             if (SortAsc != DefaultSortAsc)
-                mathods.Add(string.Format("sortAsc: '{0}'", SortAsc));
+                mappings.Add(string.Format("sortAsc: '{0}'", SortAsc));
 
             // Returns an empty string rather than "{}", so TableOptions can leave the key out.
-            return mathods.Count > 0 ? string.Format("{{{0}}}", string.Join(",", mathods)) : string.Empty;
+            return mappings.Count > 0 ? string.Format("{{{0}}}", string.Join(",", mappings)) : string.Empty;
         }
     }
 

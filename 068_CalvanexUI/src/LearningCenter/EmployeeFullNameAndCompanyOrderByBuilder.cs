@@ -9,12 +9,12 @@ namespace Calvanex.UI.LearningCenter
 		public IQueryable ApplyOrderingAsc(IQueryable query, bool first)
 		{
 			var q = (IQueryable<AggregatedAttemptView>)query;
-			var researchedQuery =
+			var orderedQuery =
 				first
 					? q.OrderBy(a => a.Employee.Surname)
 					: ((IOrderedQueryable<AggregatedAttemptView>)q).ThenBy(a => a.Employee.Surname);
 
-			return researchedQuery
+			return orderedQuery
 				.ThenBy(a => a.Employee.Name)
 				.ThenBy(a => a.Employee.GivenName)
 				.ThenBy(a => a.Employee.Company.Name);
@@ -23,12 +23,12 @@ namespace Calvanex.UI.LearningCenter
 		public IQueryable ApplyOrderingDesc(IQueryable query, bool first)
 		{
 			var q = (IQueryable<AggregatedAttemptView>)query;
-			var researchedQuery =
+			var orderedQuery =
 				first
 					? q.OrderByDescending(a => a.Employee.Surname)
 					: ((IOrderedQueryable<AggregatedAttemptView>)q).ThenByDescending(a => a.Employee.Surname);
 
-			return researchedQuery
+			return orderedQuery
 				.ThenByDescending(a => a.Employee.Name)
 				.ThenByDescending(a => a.Employee.GivenName)
 				.ThenByDescending(a => a.Employee.Company.Name);

@@ -355,8 +355,8 @@ namespace Calvanex.UI.ViewModels
             if (groupKey != null)
             {
                 var groupingHelper = typeof(GroupingHelper<,,>).MakeGenericType(typeof(TEntity), groupKey, typeof(TProperty));
-                var doMethod = groupingHelper.GetMethod("GetGroupedData", BindingFlags.Public | BindingFlags.Static);
-                return new { iTotalRecords = count, aaData = doMethod.Invoke(null, new object[] { data, rowConstructor }) };
+                var getGroupedDataMethod = groupingHelper.GetMethod("GetGroupedData", BindingFlags.Public | BindingFlags.Static);
+                return new { iTotalRecords = count, aaData = getGroupedDataMethod.Invoke(null, new object[] { data, rowConstructor }) };
             }
 
             return new
@@ -455,9 +455,9 @@ namespace Calvanex.UI.ViewModels
             if (prop is null) return null;
 
             var funcType = typeof(Func<,>).MakeGenericType(typeof(T), prop.PropertyType);
-            var paramUser = Expression.Parameter(typeof(T), "s");
-            var valueRussianName = Expression.Property(paramUser, prop);
-            return Expression.Lambda(funcType, valueRussianName, paramUser);
+            var parameter = Expression.Parameter(typeof(T), "s");
+            var propertyAccess = Expression.Property(parameter, prop);
+            return Expression.Lambda(funcType, propertyAccess, parameter);
         }
     }
 }
