@@ -814,12 +814,10 @@ namespace Calvanex.Integration
 
         protected int[] GetProfiles(Guid[] workerGuids)
         {
-            var briefingProfiles = (from worker in JALNOTIX.Core.Data.Repository.Of<Worker>()
+            return (from worker in JALNOTIX.Core.Data.Repository.Of<Worker>()
                                             where workerGuids.Contains(worker.Guid)
                                             from profile in worker.Profiles
                                             select profile.SyncProfileId).Distinct().ToArray();
-
-            return briefingProfiles;
         }
     }
 }

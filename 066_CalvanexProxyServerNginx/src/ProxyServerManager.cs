@@ -90,7 +90,7 @@ namespace Calvanex.ProxyServer.Nginx
 				nodes.Add(nodeConfig);
 			}
 
-			var serverConfig = new ProxyServerConfig
+			return new ProxyServerConfig
 			{
 				Nodes = nodes,
 				UseHttps = globalConfig.UseHttps,
@@ -98,7 +98,6 @@ namespace Calvanex.ProxyServer.Nginx
 				DenyAccessApi = globalConfig.DenyAccessApi,
 				LimitingAuthenticationAttempts = globalConfig.LimitingAuthenticationAttempts
 			};
-			return serverConfig;
 		}
 
 		private static bool ShouldStart(Node node)

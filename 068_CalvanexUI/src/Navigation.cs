@@ -54,8 +54,7 @@ namespace Calvanex.UI
             }
             // Higher Priority first. The query is deferred, so it is re-sorted on every
             // enumeration.
-            var result = createdGroups.Values.OrderByDescending(i => i.Priority);
-            return result;
+            return createdGroups.Values.OrderByDescending(i => i.Priority);
         }
 
         public virtual NavigationLink GetFirstLink(string[] roles)

@@ -76,8 +76,7 @@ namespace Calvanex.UI
         {
             // Keys are local names, so namespace prefixes are dropped; two attributes with the
             // same local name in different namespaces make ToDictionary throw.
-            var attributes = element.Attributes().ToDictionary(k => k.Name.LocalName, v => v.Value);
-            return attributes;
+            return element.Attributes().ToDictionary(k => k.Name.LocalName, v => v.Value);
         }
 
         /// <summary>
@@ -309,8 +308,7 @@ namespace Calvanex.UI
             // TrimEnd removes the slash left behind by an empty action.
             var url = $"/{routes["area"]}/{routes["controller"]}/{action}".TrimEnd('/');
 
-            var link = $"<a {attributes} href=\"{url}\"></a>";
-            return link;
+            return $"<a {attributes} href=\"{url}\"></a>";
         }
         #endregion
 

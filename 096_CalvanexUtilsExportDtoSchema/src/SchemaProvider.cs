@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
@@ -11,8 +10,7 @@ namespace Calvanex.Utils.Export.Dto.Schema
 	{
 		public static XmlSchemaSet GetSchemas()
 		{
-			Type type = typeof(SchemaProvider);
-			var assembly = type.Assembly;
+			var assembly = typeof(SchemaProvider).Assembly;
 			var resourcesName = assembly.GetName().Name + ".g.resources";
 
 			using (var stream = assembly.GetManifestResourceStream(resourcesName))

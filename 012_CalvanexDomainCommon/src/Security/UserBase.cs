@@ -52,8 +52,7 @@ namespace Calvanex.Domain.Common.Security
 		{
 			var passwordBytes = Encoding.UTF8.GetBytes(password);
 			var hashBytes = SHA256.Create().ComputeHash(passwordBytes);
-			var hash = Convert.ToBase64String(hashBytes);
-			return hash;
+			return Convert.ToBase64String(hashBytes);
 		}
 
 		public virtual void ChangePassword(string newPassword) => PasswordHash = GetPasswordHash(newPassword);

@@ -91,8 +91,7 @@ namespace Calvanex.Service.Implementation.SyncService
                 }
             }
 
-            var response = new SyncEmployeeResponse {Result = state};
-            return response;
+            return new SyncEmployeeResponse {Result = state};
         }
 
         /// <summary>

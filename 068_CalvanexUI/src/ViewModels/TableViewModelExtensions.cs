@@ -382,8 +382,7 @@ namespace Calvanex.UI.ViewModels
         public static IEnumerable<TEntity> GetTableData<TEntity>(this IQueryable<TEntity> source, TableViewModel model)
             where TEntity : class, IEntity
         {
-            var page = source.GetTablePage(model);
-            return page;
+            return source.GetTablePage(model);
         }
 
         public static object GetTableData<TObject, TProperty>(this IEnumerable<TObject> source, TableViewModel model, Func<TObject, TProperty> rowConstructor)
