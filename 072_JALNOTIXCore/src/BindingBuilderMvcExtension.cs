@@ -9,9 +9,9 @@ namespace JALNOTIX.Core
         public static IBindingBuilder Controller<TController>(this IBindingBuilder binder, Action<IBindingBuilder> bind) where TController : Controller
         {
             var binding = new TypeBinding(typeof(TController));
-            var b = new ControllerBindingBuilder(binding, binder.ActivatorFactory);
+            var controllerBindingBuilder = new ControllerBindingBuilder(binding, binder.ActivatorFactory);
 
-            bind(b);
+            bind(controllerBindingBuilder);
 
             binder.Bind(typeof(TController), binding);
 

@@ -157,21 +157,21 @@ namespace JALNOTIX.Core
         {
             Assembly result = null;
 
-            var p = Path.Combine(PlatformPaths.Default.Modules, moduleName);
-            searchedPlaces.Add(p);
-            if (!Directory.Exists(p))
+            var moduleDirectory = Path.Combine(PlatformPaths.Default.Modules, moduleName);
+            searchedPlaces.Add(moduleDirectory);
+            if (!Directory.Exists(moduleDirectory))
             {
                 return null;
             }
 
-            foreach (var assemblyName in Directory.GetFiles(p, "*.dll", SearchOption.TopDirectoryOnly))
+            foreach (var assemblyPath in Directory.GetFiles(moduleDirectory, "*.dll", SearchOption.TopDirectoryOnly))
             {
-                searchedPlaces.Add(assemblyName);
-                var isMain = Path.GetFileNameWithoutExtension(assemblyName).Equals(moduleName, StringComparison.InvariantCultureIgnoreCase);
-                var a = PModule.LoadEclAssembly(assemblyName, true);
+                searchedPlaces.Add(assemblyPath);
+                var isMain = Path.GetFileNameWithoutExtension(assemblyPath).Equals(moduleName, StringComparison.InvariantCultureIgnoreCase);
+                var assembly = PModule.LoadEclAssembly(assemblyPath, true);
                 if (isMain)
                 {
-                    result = a;
+                    result = assembly;
                 }
             }
 
@@ -183,22 +183,22 @@ namespace JALNOTIX.Core
         /// </summary>
         private static string FindSingleModule(string exeName)
         {
-            var di = from d in Directory.EnumerateDirectories(PlatformPaths.Default.Modules)
-                     let i = new DirectoryInfo(d)
-                     where File.Exists(Path.Combine(i.FullName, i.Name + ".dll"))
-                     select i.Name;
+            var moduleNames = from d in Directory.EnumerateDirectories(PlatformPaths.Default.Modules)
+                     let directory = new DirectoryInfo(d)
+                     where File.Exists(Path.Combine(directory.FullName, directory.Name + ".dll"))
+                     select directory.Name;
 
             // Take(2) is enough to tell "exactly one" without listing every module.
-            var dil = di.Take(2);
-            if (dil.Count() == 1)
+            var firstModuleNames = moduleNames.Take(2);
+            if (firstModuleNames.Count() == 1)
             {
-                return dil.First();
+                return firstModuleNames.First();
             }
 
             var shortExeName = Path.GetFileNameWithoutExtension(exeName);
             // With several or no modules, match the process name with or without extension; null
             // if none matches.
-            return di.Where(d => exeName.Equals(d, StringComparison.InvariantCultureIgnoreCase) || shortExeName.Equals(d, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+            return moduleNames.Where(d => exeName.Equals(d, StringComparison.InvariantCultureIgnoreCase) || shortExeName.Equals(d, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
         }
 
     }

@@ -58,15 +58,15 @@ namespace JALNOTIX.Core.Initialization
 				}
 
 				// First, we need to look into the GAC
-				var f = Directory.GetFiles(PlatformPaths.Default.GAC, name, SearchOption.AllDirectories)
+				var assemblyFile = Directory.GetFiles(PlatformPaths.Default.GAC, name, SearchOption.AllDirectories)
 					.FirstOrDefault();
 
-				if(f is string)
+				if(assemblyFile is string)
 				{
 					try
 					{
 						// and second load from it from the dir
-						result = Assembly.Load(AssemblyName.GetAssemblyName(f).FullName);
+						result = Assembly.Load(AssemblyName.GetAssemblyName(assemblyFile).FullName);
 					}
 					catch
 					{ }

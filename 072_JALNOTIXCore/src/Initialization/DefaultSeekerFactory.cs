@@ -23,19 +23,19 @@ namespace JALNOTIX.Core.Initialization
 				{
 					try
 					{
-						Assembly ass = resolver.Resolve(name.Value, false);
+						Assembly assembly = resolver.Resolve(name.Value, false);
 
-						if(ass != null)
+						if(assembly != null)
 						{
 							var id = el.Attribute("id");
 
 							if(id != null && !string.IsNullOrEmpty(id.Value))
 							{
-								resolver.RegisterAlias(id.Value, ass);
+								resolver.RegisterAlias(id.Value, assembly);
 							}
 							else
 							{
-								resolver.RegisterAlias(name.Value, ass);
+								resolver.RegisterAlias(name.Value, assembly);
 							}
 						}
 					}

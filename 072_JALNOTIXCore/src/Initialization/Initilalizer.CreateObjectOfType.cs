@@ -45,11 +45,11 @@ namespace JALNOTIX.Core.Initialization {
         /// TypeLoadException naming T.
         /// </summary>
         private T CreateFromAttributeValue<T>(XDocument doc, string name, Func<T> def) where T : class {
-            var s = doc.Root.Attribute(XName.Get(name));
-            var t = (s == null || string.IsNullOrEmpty(s.Value) ? def() : _seeker.CreateInstance(s.Value)) as T;
-            if(t == null)
+            var attribute = doc.Root.Attribute(XName.Get(name));
+            var result = (attribute == null || string.IsNullOrEmpty(attribute.Value) ? def() : _seeker.CreateInstance(attribute.Value)) as T;
+            if(result == null)
                 throw new TypeLoadException(typeof(T).FullName);
-            return t;
+            return result;
         }
 
         private void Parse(XDocument doc) {
@@ -69,10 +69,10 @@ namespace JALNOTIX.Core.Initialization {
             _rootBinding = this.CreateFromAttributeValue(doc, "rootBinding", () => _rootBinding);
 
             // Top-level elements with no handler are skipped.
-            foreach(var s in doc.Root.Elements()) {
-                var handler = bindingHandlerFactory.GetTopLevelBindingHandler(s);
+            foreach(var element in doc.Root.Elements()) {
+                var handler = bindingHandlerFactory.GetTopLevelBindingHandler(element);
                 if(handler != null)
-                    handler.Handle(s, _rootBinding);
+                    handler.Handle(element, _rootBinding);
             }
         }
         #endregion
@@ -87,8 +87,8 @@ namespace JALNOTIX.Core.Initialization {
         public object Resolve(Type t, string bindingName) {
             // String keys are lowercased here and in Bind, so names are case-insensitive. An empty
             // name falls back to the type as key, and the result is null when nothing is bound.
-            var k = string.IsNullOrEmpty(bindingName) ? (object)t : bindingName.ToLower();
-            var activator = _rootBinding.GetActivator(k);
+            var key = string.IsNullOrEmpty(bindingName) ? (object)t : bindingName.ToLower();
+            var activator = _rootBinding.GetActivator(key);
             return activator == null ? null : activator.Activate();
         }
 
@@ -97,19 +97,19 @@ namespace JALNOTIX.Core.Initialization {
         }
 
         public virtual IBindingBuilder Bind(object key, IActivatable binding, Behavior behavior, ActivationMoment moment) {
-            var a = _activatorFactory.GetActivator(behavior, binding, moment);
-            var n = key;
+            var activator = _activatorFactory.GetActivator(behavior, binding, moment);
+            var bindingKey = key;
             if(key is string) {
-                var s = (string)key;
-                if(string.IsNullOrEmpty(s))
+                var bindingName = (string)key;
+                if(string.IsNullOrEmpty(bindingName))
                     throw new ArgumentException("Binding Name is null or empty");
-                n = s.ToLower();
+                bindingKey = bindingName.ToLower();
             }
-            _rootBinding.SetTopLevelBinding(n, a);
+            _rootBinding.SetTopLevelBinding(bindingKey, activator);
             // Any moment other than Demand also schedules one activation at the matching lifecycle
             // moment.
             if(moment != ActivationMoment.Demand)
-                LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, n, m => a.Activate());
+                LifeCycleMonitor.AttachSingleEvent((LifeCycleMoment)moment, bindingKey, m => activator.Activate());
             return this;
         }
         #endregion

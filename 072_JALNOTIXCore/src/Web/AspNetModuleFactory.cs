@@ -12,14 +12,14 @@ namespace JALNOTIX.Core.Web
 
 		protected override IModule CreateModule(IModuleContext context, IModuleKernel kernel)
 		{
-			var m = new AspNetModule(context, kernel);
+			var module = new AspNetModule(context, kernel);
 			AssemblyLevelBindingResolver.ResolveFor<AspNetModule>(
 				context.Assembly, 
-				m, 
+				module, 
 				r => r.HttpServerFactory, 
 				() => new JALNOTIX.Core.Web.Hosting.PHttp.PHttpServerFactory()
 			);
-			return m;
+			return module;
 		}
 
 		public override IModuleRunner CreateRunner(System.Reflection.Assembly moduleAssembly)
