@@ -34,13 +34,13 @@ namespace JALNOTIX.Core.Web.Hosting
 				return new PVirtualFile(fullPath, _reader);
 			}
 
-			var c = fullPath.Substring(absolutePath.Length);
+			var relativePath = fullPath.Substring(absolutePath.Length);
 
-			var n = c.IndexOf('\\');
+			var separatorIndex = relativePath.IndexOf('\\');
 
-			if (n != -1)
+			if (separatorIndex != -1)
 			{
-				return new PVirtualDirectory(absolutePath + c.Substring(0, n), _reader);
+				return new PVirtualDirectory(absolutePath + relativePath.Substring(0, separatorIndex), _reader);
 			}
 
 			return new PVirtualFile(fullPath, _reader);

@@ -40,11 +40,11 @@ namespace JALNOTIX.Core.Web.Hosting
 
 		protected string SeekDefaultPage()
 		{
-			foreach (var dp in _defaultPageNames)
+			foreach (var defaultPageName in _defaultPageNames)
 			{
-				var sp = @"\" + dp;
-				if (_reader.FileExists(sp))
-					return sp;
+				var pagePath = @"\" + defaultPageName;
+				if (_reader.FileExists(pagePath))
+					return pagePath;
 			}
 
 			return null;
@@ -54,42 +54,42 @@ namespace JALNOTIX.Core.Web.Hosting
 		}
 		public override bool FileExists(string virtualPath)
 		{
-			var p = virtualPath.Replace("/", @"\");
+			var packagePath = virtualPath.Replace("/", @"\");
 			
-			if (!p.Equals(@"\"))
-				return _reader.FileExists(p);
+			if (!packagePath.Equals(@"\"))
+				return _reader.FileExists(packagePath);
 
 			return SeekDefaultPage() != null;
 		}
 
 		public override bool DirectoryExists(string virtualDir)
 		{
-			var p = virtualDir.Replace("/", @"\");
-			return _reader.DirectoryExists(p);
+			var packagePath = virtualDir.Replace("/", @"\");
+			return _reader.DirectoryExists(packagePath);
 		}
 
 		public override VirtualFile GetFile(string virtualPath)
 		{
-			var p = virtualPath.Replace("/", @"\");
+			var packagePath = virtualPath.Replace("/", @"\");
 
-			if (p.Equals(@"\"))
+			if (packagePath.Equals(@"\"))
 			{
-				var dp = SeekDefaultPage();
-				if (dp == null)
+				var defaultPage = SeekDefaultPage();
+				if (defaultPage == null)
 					return null;
-				return GetFile(dp);
+				return GetFile(defaultPage);
 			}
-			return new PVirtualFile(p, _reader);
+			return new PVirtualFile(packagePath, _reader);
 		}
 
 		public override VirtualDirectory GetDirectory(string virtualDir)
 		{
-			var p = virtualDir.Replace("/", @"\");
+			var packagePath = virtualDir.Replace("/", @"\");
 			
 			if (!DirectoryExists(virtualDir))
 				return null;
 
-			return new PVirtualDirectory(p, _reader);
+			return new PVirtualDirectory(packagePath, _reader);
 		}
 		
 		public override string GetFileHash(string virtualPath, System.Collections.IEnumerable virtualPathDependencies)
@@ -104,16 +104,16 @@ namespace JALNOTIX.Core.Web.Hosting
 
 		public void Dispose()
 		{
-			var del = new List<string>();
-			foreach (System.Collections.DictionaryEntry de in HostingEnvironment.Cache)
+			var keysToRemove = new List<string>();
+			foreach (System.Collections.DictionaryEntry entry in HostingEnvironment.Cache)
 			{
-				var k = de.Key.ToString();
-				if (k.StartsWith(_guid.ToString()))
-					del.Add(k);
+				var key = entry.Key.ToString();
+				if (key.StartsWith(_guid.ToString()))
+					keysToRemove.Add(key);
 			}
 
-			foreach (var k in del)
-				HostingEnvironment.Cache.Remove(k);
+			foreach (var key in keysToRemove)
+				HostingEnvironment.Cache.Remove(key);
 
 			if (_reader != null)
 				_reader.Dispose();

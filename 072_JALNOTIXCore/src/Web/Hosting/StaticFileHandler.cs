@@ -55,27 +55,27 @@ namespace JALNOTIX.Core.Web.Hosting
 			var response = context.Response;
 
 			// remove milliseconds from file time in local zone
-			var ct = GetFileInfo().LastWriteTime;
-			var ctLocal = new DateTime(
-                ct.Year,
-                ct.Month,
-                ct.Day,
-                ct.Hour,
-                ct.Minute,
-                ct.Second,
+			var lastWriteTime = GetFileInfo().LastWriteTime;
+			var lastModified = new DateTime(
+                lastWriteTime.Year,
+                lastWriteTime.Month,
+                lastWriteTime.Day,
+                lastWriteTime.Hour,
+                lastWriteTime.Minute,
+                lastWriteTime.Second,
                 0
                 );
 
-			var s = request.Headers["If-Modified-Since"];
+			var ifModifiedSince = request.Headers["If-Modified-Since"];
 
-			if (s != null)
+			if (ifModifiedSince != null)
 			{
 				try
 				{
-				    s = FixRFC1123DateTimeString(s);
-					var ims = DateTime.ParseExact(s, "r", null);
+				    ifModifiedSince = FixRFC1123DateTimeString(ifModifiedSince);
+					var ifModifiedSinceTime = DateTime.ParseExact(ifModifiedSince, "r", null);
 
-					if (ctLocal.ToUniversalTime() <= ims)
+					if (lastModified.ToUniversalTime() <= ifModifiedSinceTime)
 					{
 						response.ContentType = MIME.ByPath(request.FilePath);
 
@@ -88,28 +88,28 @@ namespace JALNOTIX.Core.Web.Hosting
 				}
 			}
 
-			VirtualFile pf = null;
-			var vpp = HostingEnvironment.VirtualPathProvider;
+			VirtualFile file = null;
+			var pathProvider = HostingEnvironment.VirtualPathProvider;
 
-			var p = request.FilePath;
-			if (vpp.FileExists(p))
-				pf = vpp.GetFile(p);
+			var filePath = request.FilePath;
+			if (pathProvider.FileExists(filePath))
+				file = pathProvider.GetFile(filePath);
 
-			if (pf == null)
-				throw new HttpException(404, "Path '" + p + "' was not found.");
+			if (file == null)
+				throw new HttpException(404, "Path '" + filePath + "' was not found.");
 
 			try
 			{
 				var now = DateTime.Now;
-				if (ctLocal > now)
-					ctLocal = now; // this is a workaround for silly bug in FireFox
+				if (lastModified > now)
+					lastModified = now; // this is a workaround for silly bug in FireFox
 
-				response.Cache.SetLastModified(ctLocal);
+				response.Cache.SetLastModified(lastModified);
 				response.Cache.SetCacheability(HttpCacheability.Public);
 				response.Cache.SetExpires(DateTime.Today.AddYears(1));
-				response.ContentType = MIME.ByPath(p);
+				response.ContentType = MIME.ByPath(filePath);
 				
-				TransmitFile(pf, response);
+				TransmitFile(file, response);
 			}
 			catch (Exception ex)
 			{
