@@ -38,10 +38,10 @@ namespace JALNOTIX.Core.Data
         public static bool CheckDbExists(string dbName, string connestionString = "")
         {
             var connStringBuilder = new NpgsqlConnectionStringBuilder(connestionString == "" ? PostgreSQLConnectionService.GetModifiedConnectionString() : connestionString);
-            var value = connStringBuilder.Database;
+            var databaseName = connStringBuilder.Database;
 
-            if (string.IsNullOrWhiteSpace(value))
-                value = dbName;
+            if (string.IsNullOrWhiteSpace(databaseName))
+                databaseName = dbName;
 
             // Connects to template1, which exists in every PostgreSQL cluster, because the target
             // database may not exist yet.
@@ -52,7 +52,7 @@ namespace JALNOTIX.Core.Data
                 using (var command = connection.CreateCommand())
                 {
                     command.CommandText = CheckDbExistsSql;
-                    command.Parameters.AddWithValue("dbName", value ?? string.Empty);
+                    command.Parameters.AddWithValue("dbName", databaseName ?? string.Empty);
                     using (NpgsqlDataReader reader = command.ExecuteReader())
                     {
                         return (reader.Read() && !reader.IsDBNull(0));
@@ -99,10 +99,10 @@ namespace JALNOTIX.Core.Data
         public static bool CreateDb(string dbName, string connestionString = "")
         {
             var connStringBuilder = new NpgsqlConnectionStringBuilder(connestionString == "" ? PostgreSQLConnectionService.GetModifiedConnectionString() : connestionString);
-            var value = connStringBuilder.Database;
+            var databaseName = connStringBuilder.Database;
 
-            if (string.IsNullOrWhiteSpace(value))
-                value = dbName;
+            if (string.IsNullOrWhiteSpace(databaseName))
+                databaseName = dbName;
 
             connStringBuilder.Database = "template1";//change database to 
             using (var connection = new NpgsqlConnection(connStringBuilder.ToString()))
@@ -110,7 +110,7 @@ namespace JALNOTIX.Core.Data
                 connection.Open();
                 using (var command = connection.CreateCommand())
                 {
-                    command.CommandText = string.Format(CreateDbSqlFormat, QuoteIdentifier(value));
+                    command.CommandText = string.Format(CreateDbSqlFormat, QuoteIdentifier(databaseName));
                     command.ExecuteNonQuery();
                 }
             }

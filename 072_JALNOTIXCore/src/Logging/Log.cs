@@ -89,19 +89,19 @@ namespace JALNOTIX.Core.Logging {
         }
         public static ILog CreateLogger(String name, String level) {
             var logger = LogManager.GetLogger(name);
-            var l = (Logger)logger.Logger;
+            var hierarchyLogger = (Logger)logger.Logger;
             var appenderName = name + "Appender";
             // The appender name doubles as a marker that the logger is configured. A second call
             // for the same name returns the logger unchanged and keeps the level from the first
             // call.
-            var appender = l.GetAppender(appenderName);
+            var appender = hierarchyLogger.GetAppender(appenderName);
             if(appender == null) {
-                l.Level = ((Hierarchy)l.Hierarchy).LevelMap[level];
-                l.Repository.Configured = true;
+                hierarchyLogger.Level = ((Hierarchy)hierarchyLogger.Hierarchy).LevelMap[level];
+                hierarchyLogger.Repository.Configured = true;
                 // The file is <LogsDirectory>/<name>.log, rolled daily with a yyyyMMdd suffix;
                 // e.g. name "utils.import" writes utils.import.log.
                 appender = CreateAppender(appenderName, Path.Combine(LogsDirectory, name + ".log"));
-                l.AddAppender(appender);
+                hierarchyLogger.AddAppender(appender);
             }
             return logger;
         }

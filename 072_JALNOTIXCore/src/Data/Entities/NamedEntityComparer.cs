@@ -17,8 +17,8 @@ namespace JALNOTIX.Core.Data.Entities
         /// </summary>
         public int Compare(T x, T y)
         {
-            var x1 = x as INamedEntity;
-            var y1 = y as INamedEntity;
+            var namedX = x as INamedEntity;
+            var namedY = y as INamedEntity;
             if (x == null && y == null)
             {
                 return 0;
@@ -34,7 +34,7 @@ namespace JALNOTIX.Core.Data.Entities
                 return -1;
             }
 
-            return string.Compare(x1.Name, y1.Name);
+            return string.Compare(namedX.Name, namedY.Name);
         }
     }
 }

@@ -9,9 +9,9 @@ namespace JALNOTIX.Core.Data.Specifications
     {
         public static Specification<T> Not<T>(this Specification<T> spec) where T : class
         {
-            var c = (Expression<Func<T, bool>>)spec;
+            var condition = (Expression<Func<T, bool>>)spec;
             // Keeps the original parameters so the negated body stays bound to them.
-            return new ProxySpecification<T>(Expression.Lambda<Func<T, bool>>(Expression.Not(c.Body), c.Parameters));
+            return new ProxySpecification<T>(Expression.Lambda<Func<T, bool>>(Expression.Not(condition.Body), condition.Parameters));
         }
 
         public static Specification<T> And<T>(this Specification<T> first, Specification<T> second) where T : class
