@@ -183,10 +183,7 @@ namespace JALNOTIX.Core
                 return null;
             }
 
-            var f = GetFactoryFor(assembly);
-
-            var m = f.CreateModule(node, assembly, flags, databaseProvider);
-            return m;
+            return GetFactoryFor(assembly).CreateModule(node, assembly, flags, databaseProvider);
         }
 
         public static IModule Load(string name, ModuleLoadFlags flags, ModuleDatabaseProvider databaseProvider)

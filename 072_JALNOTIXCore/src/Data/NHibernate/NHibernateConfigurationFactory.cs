@@ -35,13 +35,11 @@ namespace JALNOTIX.Core.Data.NHibernate
         public virtual FluentConfiguration CreateConfiguration(NHibernateConfigurationCreateContext ctx, 
             IConnectionStringProvider connectioStringProvider)
         {
-            var config = Fluently.Configure()
+            return Fluently.Configure()
                 .Database(() => ctx.DbConfiguration.CreatePersistenceConfigurer(connectioStringProvider.ConnectionString))
                 .Mappings(m => { ConfigureMapping(ctx, m); })
                 .CurrentSessionContext(ctx.SessionContext.AssemblyQualifiedName)
                 .ProxyFactoryFactory(ctx.ProxyFactoryFactory.AssemblyQualifiedName);
-
-            return config;
         }
     }
 }

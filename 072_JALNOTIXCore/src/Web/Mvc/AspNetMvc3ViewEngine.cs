@@ -36,8 +36,7 @@ namespace JALNOTIX.Core.Web.Mvc
     {
       virtualPath = virtualPath.Replace("~", "");
 
-      bool b = (bool) _engine.AsDynamic(true).FileExists(controllerContext, virtualPath);
-      return b;
+      return (bool) _engine.AsDynamic(true).FileExists(controllerContext, virtualPath);
     }
     #endregion
 
