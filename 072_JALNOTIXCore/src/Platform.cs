@@ -100,7 +100,7 @@ namespace JALNOTIX.Core
             {
                 // -100 tells callers the module assembly could not be loaded.
                 Environment.ExitCode = -100;
-                logAction(string.Format("Module \"{0}\" not found or corrupted.", (object)name));
+                logAction(string.Format("Module \"{0}\" not found or corrupted.", name));
                 Console.WriteLine("Module \"{0}\" not found or corrupted.", name);
             }
             else

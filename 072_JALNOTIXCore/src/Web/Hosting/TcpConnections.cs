@@ -62,7 +62,7 @@ namespace JALNOTIX.Core.Web.Hosting {
                 state = row.state;
                 int localPort = ((row.localPort1 << 8) + row.localPort2);
                 int remotePort = (state == TcpState.Listen) ? 0 : ((row.remotePort1 << 8) + row.remotePort2);
-                localEndPoint = new IPEndPoint(new IPAddress(row.localAddr, (long) row.localScopeId), localPort);
+                localEndPoint = new IPEndPoint(new IPAddress(row.localAddr, row.localScopeId), localPort);
                 remoteEndPoint = new IPEndPoint(new IPAddress(row.remoteAddr, row.remoteScopeId), remotePort);
             }
 
