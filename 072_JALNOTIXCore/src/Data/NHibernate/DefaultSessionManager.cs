@@ -26,8 +26,6 @@ namespace JALNOTIX.Core.Data.NHibernate
             ISession session = null;
             if (CurrentSessionContext.HasBind(_sessionFactory))
             {
-                // force bind!!! ticket #2
-
                 session = _sessionFactory.GetCurrentSession();
                 if (session == null)
                 {
