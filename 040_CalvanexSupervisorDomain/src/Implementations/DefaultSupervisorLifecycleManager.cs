@@ -32,7 +32,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
         private readonly ILogger _log;
         private readonly IInsertOnlyEntityRepository<SecurityEventType> _eventRepository;
         private readonly IEventStoreConsumerRunner _eventStoreConsumerRunner;
-        private readonly IConnectionsPoolsCleaner _сonnectionsPoolsCleaner;
+        private readonly IConnectionsPoolsCleaner _connectionsPoolsCleaner;
         private volatile CancellationTokenSource _eventStoreConsumerCancellationTokenSource;
         private volatile bool _isSupervising;
         
@@ -43,7 +43,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
                                                                                ILogger log,
                                                                                IInsertOnlyEntityRepository<SecurityEventType> eventRepository,
                                                                                IEventStoreConsumerRunner eventStoreConsumerRunner,
-                                                                               IConnectionsPoolsCleaner сonnectionsPoolsCleaner)
+                                                                               IConnectionsPoolsCleaner connectionsPoolsCleaner)
         {
             _postgresLifecycleManager = postgresLifecycleManager;
             _nginxLifecycleManager = nginxLifecycleManager;
@@ -54,7 +54,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
             _log = log;
             _eventRepository = eventRepository;
             _eventStoreConsumerRunner = eventStoreConsumerRunner;
-            _сonnectionsPoolsCleaner = сonnectionsPoolsCleaner;
+            _connectionsPoolsCleaner = connectionsPoolsCleaner;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Calvanex.Supervisor.Domain.Implementations
                     _postgresLifecycleManager.StartIfNeededAndEnsureIsStarted();
                 }
 
-                _сonnectionsPoolsCleaner.ClearAllPools();
+                _connectionsPoolsCleaner.ClearAllPools();
                 
                 ICollection<KVPartition> kvPartitions = await _kvPartitionRepository.GetAllAsync();
                 int quota = _maxQuotaProvider.Get(kvPartitions);
