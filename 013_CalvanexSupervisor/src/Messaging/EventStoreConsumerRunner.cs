@@ -95,16 +95,16 @@ namespace Calvanex.Supervisor.Messaging
                                 }
 
                                 // Content is "<EventType>event-type-separator<payload>". Content
-                                // without the separator makes dat[1] throw, which is logged like a
-                                // reducer failure.
-                                string[] dat = ev.Content.Split("event-type-separator");
-                                if(Enum.TryParse<EventType>(dat[0], out EventType eventType)) { 
+                                // without the separator makes typeAndPayload[1] throw, which is
+                                // logged like a reducer failure.
+                                string[] typeAndPayload = ev.Content.Split("event-type-separator");
+                                if(Enum.TryParse<EventType>(typeAndPayload[0], out EventType eventType)) { 
                                     // A reducer failure is logged and the event is still
                                     // committed, so it is not retried. Cancellation inside
                                     // ReduceAsync is swallowed here.
                                     try
                                     {
-                                        await eventStoreReducer.ReduceAsync(eventType, dat[1], cancellationToken);
+                                        await eventStoreReducer.ReduceAsync(eventType, typeAndPayload[1], cancellationToken);
                                     } catch(OperationCanceledException)
                                     {
 

@@ -68,9 +68,9 @@ namespace Calvanex.Supervisor.EfDal
 
                     // The transaction is never committed, so disposing it rolls back; the query
                     // only reads.
-                    using (var t = await _dbContext.Database.BeginTransactionAsync())
+                    using (var transaction = await _dbContext.Database.BeginTransactionAsync())
                     {
-                        command.Transaction = t.GetDbTransaction();
+                        command.Transaction = transaction.GetDbTransaction();
                         using (var reader = await command.ExecuteReaderAsync())
                         {
                             while (await reader.ReadAsync())
