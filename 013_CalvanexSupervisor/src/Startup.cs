@@ -49,22 +49,22 @@ namespace Calvanex.Supervisor
             _log = loggerFactory.AddLog4Net(Path.Combine(Program.CurrentDirectory, "log4net.config"))
                                 .CreateLogger("supervisor");
             // The string passes through GetModifiedConnectionString before any context uses it.
-            string connString = configuration.GetValue("connection-string", "Host=127.0.0.1;Port=5555;Username=postgres;Password=<password>;Database=Calvanex;Search Path='\"CalvanexCatalogue\"'");
+            string connString = configuration.GetValue(Consts.ConnectionString, "Host=127.0.0.1;Port=5555;Username=postgres;Password=<password>;Database=Calvanex;Search Path='\"CalvanexCatalogue\"'");
             // Timings are in milliseconds: a 3000 ms watch interval, a 120000 ms (2 min) ping
             // timeout and a 180000 ms (3 min) wait after a node restart. Each microservice value
             // has the form "relative path|port", e.g. Calvanex.Exam on 9045.
-            _configuration = new SupervisorConfiguration(configuration.GetValue("watch-interval-in-milliseconds", 3000),
-                                                             configuration.GetValue("ping-max-timeout-in-milliseconds", 120000),
-                                                             configuration.GetValue("watch-interval-in-milliseconds-after-restart-node", 180000),
-                                                             configuration.GetValue("check-that-postgres-is-started-retry", 100),
+            _configuration = new SupervisorConfiguration(configuration.GetValue(Consts.WatchIntervalInMilliseconds, Consts.DefaultWatchIntervalInMilliseconds),
+                                                             configuration.GetValue(Consts.PingMaxTimeoutInMilliseconds, Consts.DefaultPingMaxTimeoutInMilliseconds),
+                                                             configuration.GetValue(Consts.WatchIntervalInMillisecondsAfterRestartNode, Consts.DefaultWatchIntervalInMillisecondsAfterRestartNode),
+                                                             configuration.GetValue(Consts.CheckThatPostgresIsStartedRetry, Consts.DefaultCheckThatPostgresIsStartedRetry),
                                                              PostgreSQLConnectionService.GetModifiedConnectionString(connString),
-                                                             configuration.GetValue("use-external-db", false),
-                                                             configuration.GetValue("calvanex-exam-microservice", "microservices/Calvanex.Exam/Calvanex.Exam|9045"),
-                                                             configuration.GetValue("calvanex-sink-microservice", "microservices/Calvanex.Sink/Calvanex.Sink|9046"),
-                                                             configuration.GetValue("calvanex-auth-microservice", "microservices/Calvanex.Auth/Calvanex.Auth|9047"),
-                                                             configuration.GetValue("calvanex-sub-microservice", "microservices/Calvanex.Sub/Calvanex.Sub|9048"),
-                                                             configuration.GetValue("calvanex-stat-microservice", "microservices/Calvanex.Stat/Calvanex.Stat|9049"),
-                                                             configuration.GetValue("resolve-pg-activity-logging", false));
+                                                             configuration.GetValue(Consts.UseExternalDb, Consts.DefaultUseExternalDb),
+                                                             configuration.GetValue(Consts.CalvanexExamMicroservice, Consts.DefaultCalvanexExamMicroservice),
+                                                             configuration.GetValue(Consts.CalvanexSinkMicroservice, Consts.DefaultCalvanexSinkMicroservice),
+                                                             configuration.GetValue(Consts.CalvanexAuthMicroservice, Consts.DefaultCalvanexAuthMicroservice),
+                                                             configuration.GetValue(Consts.CalvanexSubMicroservice, Consts.DefaultCalvanexSubMicroservice),
+                                                             configuration.GetValue(Consts.CalvanexStatMicroservice, Consts.DefaultCalvanexStatMicroservice),
+                                                             configuration.GetValue(Consts.ResolvePgActivityLogging, Consts.DefaultResolvePgActivityLogging));
         }
 
         public void ConfigureServices(IServiceCollection services)
