@@ -113,11 +113,11 @@ namespace SQLiteToPostgre
                     await streamResult.WriteLineAsync(string.Format(SQLitePostgreVariables.PostgreSqlCreateSchemaIfNotExistsFormat, postgreSchemaName)).ConfigureAwait(continueOnCapturedContext: false);
                 }
 
-                var d = Directory
+                var dumpFiles = Directory
                     .GetFiles(migrationTablePath)
                     .Where(filePath => filePath.EndsWith(SQLitePostgreVariables.OutputCsvFileDumpExtention) || filePath.EndsWith(SQLitePostgreVariables.OutputSqlFileDumpExtention));
 
-                foreach (var file in d)
+                foreach (var file in dumpFiles)
                 {
                     var fileName = Path.GetFileNameWithoutExtension(file);
 
@@ -139,9 +139,9 @@ namespace SQLiteToPostgre
                                 if (string.IsNullOrWhiteSpace(s))
                                     continue;
 
-                                var numbers = SQLitePostgreVariables.BlobDataRegExp.Match(s);
-                                var l = (numbers.Success ? s.Replace(numbers.Value, numbers.Value.Replace(numbers.Groups[1].Value, "decode(") + ",'hex')") : s).Replace("\"table\"", "\"" + postgreSchemaName + "\"." + tables[fileName].PgTableName, StringComparison.OrdinalIgnoreCase);
-                                sb.AppendLine(l);
+                                var blobMatch = SQLitePostgreVariables.BlobDataRegExp.Match(s);
+                                var insertStatement = (blobMatch.Success ? s.Replace(blobMatch.Value, blobMatch.Value.Replace(blobMatch.Groups[1].Value, "decode(") + ",'hex')") : s).Replace("\"table\"", "\"" + postgreSchemaName + "\"." + tables[fileName].PgTableName, StringComparison.OrdinalIgnoreCase);
+                                sb.AppendLine(insertStatement);
 
                                 if (SQLitePostgreVariables.DefaultBulkSize == ++iter)
                                 {
@@ -184,8 +184,8 @@ namespace SQLiteToPostgre
         private static void PsqlImportData(string psqlPath, string postgreConnectionString, string csvMigrationDumpPath, string postgreMigrationScript)
         {
             var psqlOutputFile = Path.Combine(csvMigrationDumpPath, "psql_merge_output.log");
-            var psqlInputfile = Path.Combine(csvMigrationDumpPath, "psql_merge_error.log");
-            var streamError = new StreamWriter(psqlInputfile, true);
+            var psqlErrorFile = Path.Combine(csvMigrationDumpPath, "psql_merge_error.log");
+            var streamError = new StreamWriter(psqlErrorFile, true);
             var exitCode = 0;
 
             using (var p = new Process())
