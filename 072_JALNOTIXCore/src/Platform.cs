@@ -45,9 +45,9 @@ namespace JALNOTIX.Core
         {
             get
             {
-                var p = Environment.OSVersion.Platform;
+                var platformId = Environment.OSVersion.Platform;
                 // Any Win32 family id counts as Windows; everything else takes the Unix branches.
-                return p == PlatformID.Win32NT || p == PlatformID.Win32Windows || p == PlatformID.Win32S || p == PlatformID.WinCE;
+                return platformId == PlatformID.Win32NT || platformId == PlatformID.Win32Windows || platformId == PlatformID.Win32S || platformId == PlatformID.WinCE;
             }
         }
 

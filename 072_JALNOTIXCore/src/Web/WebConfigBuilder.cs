@@ -45,8 +45,8 @@ namespace JALNOTIX.Core.Web
 		
 		public WebConfigBuilder Globalization(Action<GlobalizationSectionBuilder> build)
 		{
-			var b = new GlobalizationSectionBuilder(Section("system.web/globalization"));
-			build(b);
+			var builder = new GlobalizationSectionBuilder(Section("system.web/globalization"));
+			build(builder);
 			return this;
 		}
 
