@@ -37,12 +37,12 @@ namespace Calvanex.Views.Shared
 			}
 			// These names are the only slots a content page of this master may fill. Adding a slot
 			// needs an entry here as well as a placeholder builder.
-			System.Collections.IList l = this.ContentPlaceHolders;
-			l.Add("calvanex_admin_head");
-			l.Add("calvanex_admin_js");
-			l.Add("calvanex_admin_css");
-			l.Add("calvanex_admin_sidebar");
-			l.Add("calvanex_admin_content");
+			System.Collections.IList __contentPlaceHolders = this.ContentPlaceHolders;
+			__contentPlaceHolders.Add("calvanex_admin_head");
+			__contentPlaceHolders.Add("calvanex_admin_js");
+			__contentPlaceHolders.Add("calvanex_admin_css");
+			__contentPlaceHolders.Add("calvanex_admin_sidebar");
+			__contentPlaceHolders.Add("calvanex_admin_content");
 		}
 
 		[System.Obsolete()]
@@ -155,28 +155,28 @@ namespace Calvanex.Views.Shared
 			// The builder only wraps a delegate. The Calvanex_Head content is built when
 			// Layout.master instantiates its slot, not at this point.
 			this.AddContentTemplate("Calvanex_Head", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_2)));
-			System.Web.UI.IParserAccessor l = __ctrl;
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\n"));
+			System.Web.UI.IParserAccessor __parser = __ctrl;
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\n"));
 			this.AddContentTemplate("Calvanex_Js", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_3)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
 			this.AddContentTemplate("Calvanex_Css", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_4)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
 			this.AddContentTemplate("Calvanex_Sidebar", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_5)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
 			this.AddContentTemplate("Calvanex_Navigation", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_6)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
 			this.AddContentTemplate("Calvanex_Status", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_7)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\n"));
 			this.AddContentTemplate("Calvanex_Content", new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_8)));
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\t"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n\t"));
 		}
 		
 		private void __BuildControl__bctrl_2(System.Web.UI.Control __ctrl)
 		{
-			System.Web.UI.IParserAccessor l = __ctrl;
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
-			l.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Head());
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n"));
+			System.Web.UI.IParserAccessor __parser = __ctrl;
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
+			__parser.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Head());
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n"));
 		}
 		
 		private global::System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Admin_Head()
@@ -219,8 +219,8 @@ __output.Write("\t\t\n");
 		
 		private void __BuildControl__bctrl_3(System.Web.UI.Control __ctrl)
 		{
-			System.Web.UI.IParserAccessor p = __ctrl;
-			p.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Js());
+			System.Web.UI.IParserAccessor __parser = __ctrl;
+			__parser.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Js());
 			// This delegate replaces normal child rendering, so the placeholder appears in the
 			// output only through the explicit call inside __Render__bctrl_3.
 			__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.__Render__bctrl_3));
@@ -246,10 +246,10 @@ __output.Write("\t\t\n");
 		
 		private void __BuildControl__bctrl_4(System.Web.UI.Control __ctrl)
 		{
-			System.Web.UI.IParserAccessor l = __ctrl;
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
-			l.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Css());
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\t\n"));
+			System.Web.UI.IParserAccessor __parser = __ctrl;
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
+			__parser.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Css());
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\t\n"));
 		}
 		
 		private global::System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Admin_Css()
@@ -272,10 +272,10 @@ __output.Write("\t\t\n");
 		
 		private void __BuildControl__bctrl_5(System.Web.UI.Control __ctrl)
 		{
-			System.Web.UI.IParserAccessor l = __ctrl;
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
-			l.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Sidebar());
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n"));
+			System.Web.UI.IParserAccessor __parser = __ctrl;
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\t"));
+			__parser.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Sidebar());
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\n"));
 		}
 		
 		private global::System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Admin_Sidebar()
@@ -331,15 +331,15 @@ global::Calvanex.UI.Helpers.AdminHelpers.RenderNode(this.Html);
 		
 		private void __BuildControl__bctrl_8(System.Web.UI.Control __ctrl)
 		{
-			System.Web.UI.IParserAccessor l = __ctrl;
+			System.Web.UI.IParserAccessor __parser = __ctrl;
 			// The script runs on DOM ready, so it also reaches elements rendered later by the
 			// content placeholder. After the namespace loads, each .refresh-language element gets
 			// its text from its value attribute as a key. For example, value="Save" shows the
 			// translation of 'Calvanex.Admin.I18N:Save'. The menu plugins bind to #head
 			// .navigation, which Layout.master is expected to render.
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    <calvanex-notify id=\"notify-calvanex-admin\" zIndex=\"9999\" top=\"20px\" width=\"100%\" margin=\"0 100px\"></calvanex-notify>\n\t<script type=\"text/javascript\">\n\n        $(function () {\n            $.i18n.loadNamespace('Calvanex.Admin.I18N', function () {\n                $('.refresh-language').each(function () {\n                    var langKey = $(this).attr('value');\n\n                    $(this).text($.i18n.t('Calvanex.Admin.I18N:' + langKey));\n                });\n            });\n\n            $('#head .navigation').olimpmenu();\n            $('#head .navigation .links').olimpmenulinks();\n        });\n    </script>\t\n\t"));
-			l.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Content());
-			l.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\t\n"));
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    <calvanex-notify id=\"notify-calvanex-admin\" zIndex=\"9999\" top=\"20px\" width=\"100%\" margin=\"0 100px\"></calvanex-notify>\n\t<script type=\"text/javascript\">\n\n        $(function () {\n            $.i18n.loadNamespace('Calvanex.Admin.I18N', function () {\n                $('.refresh-language').each(function () {\n                    var langKey = $(this).attr('value');\n\n                    $(this).text($.i18n.t('Calvanex.Admin.I18N:' + langKey));\n                });\n            });\n\n            $('#head .navigation').olimpmenu();\n            $('#head .navigation .links').olimpmenulinks();\n        });\n    </script>\t\n\t"));
+			__parser.AddParsedSubObject(this.__BuildControl_Calvanex_Admin_Content());
+			__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\t\t\n"));
 		}
 		
 		private global::System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Admin_Content()

@@ -69,14 +69,14 @@ namespace Calvanex.Views.Shared
 			// These are the seven slots a child page may fill. The entries are kept lowercase,
 			// unlike the mixed-case IDs used everywhere else. A Content block naming an ID missing
 			// from this list is rejected by the framework.
-			var l = this.ContentPlaceHolders;
-			l.Add("calvanex_head");
-			l.Add("calvanex_js");
-			l.Add("calvanex_css");
-			l.Add("calvanex_status");
-			l.Add("calvanex_navigation");
-			l.Add("calvanex_sidebar");
-			l.Add("calvanex_content");
+			var __contentPlaceHolders = this.ContentPlaceHolders;
+			__contentPlaceHolders.Add("calvanex_head");
+			__contentPlaceHolders.Add("calvanex_js");
+			__contentPlaceHolders.Add("calvanex_css");
+			__contentPlaceHolders.Add("calvanex_status");
+			__contentPlaceHolders.Add("calvanex_navigation");
+			__contentPlaceHolders.Add("calvanex_sidebar");
+			__contentPlaceHolders.Add("calvanex_content");
         }	
         
 		#endregion

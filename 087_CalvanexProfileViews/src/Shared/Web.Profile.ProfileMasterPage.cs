@@ -15,11 +15,11 @@ namespace Calvanex.Profile.Views.Shared {
             }
             // These names are the only placeholders a content page using this master can fill. A
             // content region with any other name has nowhere to go.
-            System.Collections.IList ae = base.ContentPlaceHolders;
-            ae.Add((object)"calvanex_profile_head");
-            ae.Add((object)"calvanex_profile_js");
-            ae.Add((object)"calvanex_profile_css");
-            ae.Add((object)"calvanex_profile_content");
+            System.Collections.IList __contentPlaceHolders = base.ContentPlaceHolders;
+            __contentPlaceHolders.Add((object)"calvanex_profile_head");
+            __contentPlaceHolders.Add((object)"calvanex_profile_js");
+            __contentPlaceHolders.Add((object)"calvanex_profile_css");
+            __contentPlaceHolders.Add((object)"calvanex_profile_content");
         }
         
         [System.Obsolete()]
@@ -97,16 +97,16 @@ namespace Calvanex.Profile.Views.Shared {
             // below must match a placeholder declared there, or the page fails to build.
             __ctrl.MasterPageFile = "~/Views/Shared/Admin.master";
             this.AddContentTemplate("Calvanex_Admin_Head", ((System.Web.UI.ITemplate)(new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_12)))));
-            System.Web.UI.IParserAccessor ae = ((System.Web.UI.IParserAccessor)(__ctrl));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+            System.Web.UI.IParserAccessor __parser = ((System.Web.UI.IParserAccessor)(__ctrl));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
             this.AddContentTemplate("Calvanex_Admin_Js", ((System.Web.UI.ITemplate)(new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_13)))));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
             this.AddContentTemplate("Calvanex_Admin_Css", ((System.Web.UI.ITemplate)(new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_14)))));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
             // The sidebar region gets no placeholder of its own, so pages using this master cannot
             // add to it. It only ever shows the admin sub-navigation.
             this.AddContentTemplate("Calvanex_Admin_Sidebar", ((System.Web.UI.ITemplate)(new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_15)))));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n\n"));
             this.AddContentTemplate("Calvanex_Admin_Content", ((System.Web.UI.ITemplate)(new System.Web.UI.CompiledTemplateBuilder(new System.Web.UI.BuildTemplateMethod(this.__BuildControl__bctrl_16)))));
         }
         
@@ -129,8 +129,8 @@ namespace Calvanex.Profile.Views.Shared {
             // The placeholder has to be created and added before the render delegate is set,
             // because the delegate renders it by position.
             this.__BuildControl_Calvanex_Profile_Head();
-            System.Web.UI.IParserAccessor ae = ((System.Web.UI.IParserAccessor)(__ctrl));
-            ae.AddParsedSubObject(this.Calvanex_Profile_Head);
+            System.Web.UI.IParserAccessor __parser = ((System.Web.UI.IParserAccessor)(__ctrl));
+            __parser.AddParsedSubObject(this.Calvanex_Profile_Head);
             __ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.__Render__bctrl_12));
         }
         
@@ -139,12 +139,12 @@ namespace Calvanex.Profile.Views.Shared {
         private System.Web.UI.ITemplate __Template_Calvanex_Profile_Head;
         
         private System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Profile_Head() {
-            System.Web.UI.WebControls.ContentPlaceHolder ae = new System.Web.UI.WebControls.ContentPlaceHolder();
+            System.Web.UI.WebControls.ContentPlaceHolder __ctrl = new System.Web.UI.WebControls.ContentPlaceHolder();
             // The field is assigned before the template is instantiated, so it refers to the
             // placeholder even when no content is supplied.
-            this.Calvanex_Profile_Head = ae;
-            ae.TemplateControl = this;
-            ae.ID = "Calvanex_Profile_Head";
+            this.Calvanex_Profile_Head = __ctrl;
+            __ctrl.TemplateControl = this;
+            __ctrl.ID = "Calvanex_Profile_Head";
             // ContentTemplates holds the regions a content page supplies, keyed by placeholder ID.
             // When the page supplies none for this ID, the placeholder stays empty instead of
             // failing.
@@ -152,17 +152,17 @@ namespace Calvanex.Profile.Views.Shared {
                 this.__Template_Calvanex_Profile_Head = ((System.Web.UI.ITemplate)(this.ContentTemplates["Calvanex_Profile_Head"]));
             }
             if ((this.__Template_Calvanex_Profile_Head != null)) {
-                this.__Template_Calvanex_Profile_Head.InstantiateIn(ae);
+                this.__Template_Calvanex_Profile_Head.InstantiateIn(__ctrl);
             }
-            return ae;
+            return __ctrl;
         }
         
         private void __BuildControl__bctrl_13(System.Web.UI.Control __ctrl) {
-            System.Web.UI.IParserAccessor ae = ((System.Web.UI.IParserAccessor)(__ctrl));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
+            System.Web.UI.IParserAccessor __parser = ((System.Web.UI.IParserAccessor)(__ctrl));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
             this.__BuildControl_Calvanex_Profile_Js();
-            ae.AddParsedSubObject(this.Calvanex_Profile_Js);
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
+            __parser.AddParsedSubObject(this.Calvanex_Profile_Js);
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
         }
         
         protected System.Web.UI.WebControls.ContentPlaceHolder Calvanex_Profile_Js;
@@ -170,25 +170,25 @@ namespace Calvanex.Profile.Views.Shared {
         private System.Web.UI.ITemplate __Template_Calvanex_Profile_Js;
         
         private System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Profile_Js() {
-            System.Web.UI.WebControls.ContentPlaceHolder ae = new System.Web.UI.WebControls.ContentPlaceHolder();
-            this.Calvanex_Profile_Js = ae;
-            ae.TemplateControl = this;
-            ae.ID = "Calvanex_Profile_Js";
+            System.Web.UI.WebControls.ContentPlaceHolder __ctrl = new System.Web.UI.WebControls.ContentPlaceHolder();
+            this.Calvanex_Profile_Js = __ctrl;
+            __ctrl.TemplateControl = this;
+            __ctrl.ID = "Calvanex_Profile_Js";
             if ((this.ContentTemplates != null)) {
                 this.__Template_Calvanex_Profile_Js = ((System.Web.UI.ITemplate)(this.ContentTemplates["Calvanex_Profile_Js"]));
             }
             if ((this.__Template_Calvanex_Profile_Js != null)) {
-                this.__Template_Calvanex_Profile_Js.InstantiateIn(ae);
+                this.__Template_Calvanex_Profile_Js.InstantiateIn(__ctrl);
             }
-            return ae;
+            return __ctrl;
         }
         
         private void __BuildControl__bctrl_14(System.Web.UI.Control __ctrl) {
-            System.Web.UI.IParserAccessor ae = ((System.Web.UI.IParserAccessor)(__ctrl));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
+            System.Web.UI.IParserAccessor __parser = ((System.Web.UI.IParserAccessor)(__ctrl));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
             this.__BuildControl_Calvanex_Profile_Css();
-            ae.AddParsedSubObject(this.Calvanex_Profile_Css);
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
+            __parser.AddParsedSubObject(this.Calvanex_Profile_Css);
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
         }
         
         protected System.Web.UI.WebControls.ContentPlaceHolder Calvanex_Profile_Css;
@@ -196,17 +196,17 @@ namespace Calvanex.Profile.Views.Shared {
         private System.Web.UI.ITemplate __Template_Calvanex_Profile_Css;
         
         private System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Profile_Css() {
-            System.Web.UI.WebControls.ContentPlaceHolder ae = new System.Web.UI.WebControls.ContentPlaceHolder();
-            this.Calvanex_Profile_Css = ae;
-            ae.TemplateControl = this;
-            ae.ID = "Calvanex_Profile_Css";
+            System.Web.UI.WebControls.ContentPlaceHolder __ctrl = new System.Web.UI.WebControls.ContentPlaceHolder();
+            this.Calvanex_Profile_Css = __ctrl;
+            __ctrl.TemplateControl = this;
+            __ctrl.ID = "Calvanex_Profile_Css";
             if ((this.ContentTemplates != null)) {
                 this.__Template_Calvanex_Profile_Css = ((System.Web.UI.ITemplate)(this.ContentTemplates["Calvanex_Profile_Css"]));
             }
             if ((this.__Template_Calvanex_Profile_Css != null)) {
-                this.__Template_Calvanex_Profile_Css.InstantiateIn(ae);
+                this.__Template_Calvanex_Profile_Css.InstantiateIn(__ctrl);
             }
-            return ae;
+            return __ctrl;
         }
         
         private void __Render__bctrl_15(System.Web.UI.HtmlTextWriter __output, System.Web.UI.Control parameterContainer) {
@@ -221,11 +221,11 @@ namespace Calvanex.Profile.Views.Shared {
         }
         
         private void __BuildControl__bctrl_16(System.Web.UI.Control __ctrl) {
-            System.Web.UI.IParserAccessor ae = ((System.Web.UI.IParserAccessor)(__ctrl));
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
+            System.Web.UI.IParserAccessor __parser = ((System.Web.UI.IParserAccessor)(__ctrl));
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n    "));
             this.__BuildControl_Calvanex_Profile_Content();
-            ae.AddParsedSubObject(this.Calvanex_Profile_Content);
-            ae.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
+            __parser.AddParsedSubObject(this.Calvanex_Profile_Content);
+            __parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\n"));
         }
         
         protected System.Web.UI.WebControls.ContentPlaceHolder Calvanex_Profile_Content;
@@ -233,17 +233,17 @@ namespace Calvanex.Profile.Views.Shared {
         private System.Web.UI.ITemplate __Template_Calvanex_Profile_Content;
         
         private System.Web.UI.WebControls.ContentPlaceHolder __BuildControl_Calvanex_Profile_Content() {
-            System.Web.UI.WebControls.ContentPlaceHolder ae = new System.Web.UI.WebControls.ContentPlaceHolder();
-            this.Calvanex_Profile_Content = ae;
-            ae.TemplateControl = this;
-            ae.ID = "Calvanex_Profile_Content";
+            System.Web.UI.WebControls.ContentPlaceHolder __ctrl = new System.Web.UI.WebControls.ContentPlaceHolder();
+            this.Calvanex_Profile_Content = __ctrl;
+            __ctrl.TemplateControl = this;
+            __ctrl.ID = "Calvanex_Profile_Content";
             if ((this.ContentTemplates != null)) {
                 this.__Template_Calvanex_Profile_Content = ((System.Web.UI.ITemplate)(this.ContentTemplates["Calvanex_Profile_Content"]));
             }
             if ((this.__Template_Calvanex_Profile_Content != null)) {
-                this.__Template_Calvanex_Profile_Content.InstantiateIn(ae);
+                this.__Template_Calvanex_Profile_Content.InstantiateIn(__ctrl);
             }
-            return ae;
+            return __ctrl;
         }
         
         protected override void FrameworkInitialize() {
