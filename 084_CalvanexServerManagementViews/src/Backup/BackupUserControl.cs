@@ -62,16 +62,12 @@ namespace Calvanex.ServerManagement.Views.Backup
                 __output.Write("<table class=\"form-table\">\n    <tr class=\"first\">\n        <th>");
                 __output.Write(Html.LabelFor(m => m.IsBackup));
                 __output.Write("</th>\n        <td class=\"checkbox\">\n            ");
-                System.Web.UI.HtmlTextWriter __o = __output;
-                System.Web.Mvc.HtmlHelper<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel> __h = Html;
-                System.Linq.Expressions.Expression<System.Func<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel, bool>> __e = m => m.IsBackup;
                 // The script finds this checkbox by its default id, IsBackup, to toggle the period
                 // and time inputs and to read its state on save, so it must keep that id.
-                System.Collections.Generic.Dictionary<string, object> __d = new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IsBackup, new System.Collections.Generic.Dictionary<string, object>
                 {
                     {"Name","IsBackup"}
-                };
-                __o.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(__h, __e, __d));
+                }));
                 __output.Write("\n        </td>\n    </tr>\n    <tr>\n        <th>");
                 __output.Write(Html.LabelFor(m => m.BackupPeriod));
                 __output.Write("</th>\n        <td>\n            <div class=\"calvanex-validation-error\">");
@@ -89,27 +85,19 @@ namespace Calvanex.ServerManagement.Views.Backup
                 __output.Write("\">\n        </td>\n    </tr>\n    <tr>\n        <th>\n            ");
                 __output.Write(Html.LabelFor(m => m.IncludeCommercialMaterials));
                 __output.Write("\n        </th>\n        <td class=\"checkbox\">\n            ");
-                __o = __output;
-                __h = Html;
-                __e = m => m.IncludeCommercialMaterials;
                 // Both the manual backup post and the settings post read this checkbox by this id.
-                __d = new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IncludeCommercialMaterials, new System.Collections.Generic.Dictionary<string, object>
                 {
                     {"id","include-commercial-courses"}
-                };
-                __o.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(__h, __e, __d));
+                }));
                 __output.Write("\n        </td>\n    </tr>\n    <tr>\n        <th>\n            ");
                 __output.Write(Html.LabelFor(m => m.IncludeCreatedMaterials));
                 __output.Write("\n        </th>\n        <td class=\"checkbox\">\n            ");
-                __o = __output;
-                __h = Html;
-                __e = m => m.IncludeCreatedMaterials;
                 // Both the manual backup post and the settings post read this checkbox by this id.
-                __d = new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IncludeCreatedMaterials, new System.Collections.Generic.Dictionary<string, object>
                 {
                     {"id","include-created-courses"}
-                };
-                __o.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(__h, __e, __d));
+                }));
                 __output.Write("\n        </td>  \n    </tr>\n    <tr>\n        <th>");
                 __output.Write(Html.LabelFor(m => m.BackupRemovalPeriod));
                 __output.Write("</th>\n        <td>\n            <div class=\"calvanex-validation-error\">");
