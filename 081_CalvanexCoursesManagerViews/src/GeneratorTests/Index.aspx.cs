@@ -285,8 +285,8 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests {
         /// instance its body reads, or the expression cannot be compiled.
         /// </summary>
         private void @__Render__control6(System.Web.UI.HtmlTextWriter @__w, System.Web.UI.Control parameterContainer) {
-            System.Linq.Expressions.ParameterExpression paramExpr_m4159210085 = System.Linq.Expressions.Expression.Parameter(typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel), "m");
-            System.Linq.Expressions.ParameterExpression paramExpr_m1596621189 = System.Linq.Expressions.Expression.Parameter(typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel), "m");
+            System.Linq.Expressions.ParameterExpression statusModelParameter = System.Linq.Expressions.Expression.Parameter(typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel), "m");
+            System.Linq.Expressions.ParameterExpression courseTypeModelParameter = System.Linq.Expressions.Expression.Parameter(typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel), "m");
             @__w.Write("\r\n    ");
 
         // The Edit and MassEdit partials are rendered only for users allowed to generate tests.
@@ -1112,8 +1112,8 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests {
             @__w.Write("</th>\r\n                <td>\r\n                    ");
             // The id course-status and the knockout binding value: searchData.Status tie this
             // select to the filter model below.
-            @__w.Write(Calvanex.Core.Mvc.HtmlExtensions.DropDownListFor<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.Entities.Filters.TestStatus>(((System.Web.Mvc.HtmlHelper<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel>)(base.Html)), System.Linq.Expressions.Expression.Lambda<System.Func<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.Entities.Filters.TestStatus>>(System.Linq.Expressions.Expression.Property(paramExpr_m4159210085, typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel).GetMethod("get_Status", (System.Reflection.BindingFlags.NonPublic | (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)), null, new System.Type[0], null)), new System.Linq.Expressions.ParameterExpression[] {
-                        paramExpr_m4159210085}), new global::System.Collections.Generic.Dictionary<string, object> {
+            @__w.Write(Calvanex.Core.Mvc.HtmlExtensions.DropDownListFor<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.Entities.Filters.TestStatus>(((System.Web.Mvc.HtmlHelper<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel>)(base.Html)), System.Linq.Expressions.Expression.Lambda<System.Func<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.Entities.Filters.TestStatus>>(System.Linq.Expressions.Expression.Property(statusModelParameter, typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel).GetMethod("get_Status", (System.Reflection.BindingFlags.NonPublic | (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)), null, new System.Type[0], null)), new System.Linq.Expressions.ParameterExpression[] {
+                        statusModelParameter}), new global::System.Collections.Generic.Dictionary<string, object> {
                         {
                             "id", "course-status"
                         }, 
@@ -1136,8 +1136,8 @@ namespace Calvanex.CoursesManager.Views.GeneratorTests {
             // This select is hidden and only supplies options. The script maps its option text and
             // values into the #course-types-input multiselect, which joins the chosen values with
             // "#".
-            @__w.Write(Calvanex.Core.Mvc.HtmlExtensions.DropDownListFor<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.MaterialCourseType>(((System.Web.Mvc.HtmlHelper<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel>)(base.Html)), System.Linq.Expressions.Expression.Lambda<System.Func<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.MaterialCourseType>>(System.Linq.Expressions.Expression.Property(paramExpr_m1596621189, typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel).GetMethod("get_CourseType", (System.Reflection.BindingFlags.NonPublic | (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)), null, new System.Type[0], null)), new System.Linq.Expressions.ParameterExpression[] {
-                        paramExpr_m1596621189}), new global::System.Collections.Generic.Dictionary<string, object> {
+            @__w.Write(Calvanex.Core.Mvc.HtmlExtensions.DropDownListFor<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.MaterialCourseType>(((System.Web.Mvc.HtmlHelper<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel>)(base.Html)), System.Linq.Expressions.Expression.Lambda<System.Func<Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel, Calvanex.Domain.Catalogue.MaterialCourseType>>(System.Linq.Expressions.Expression.Property(courseTypeModelParameter, typeof(Calvanex.CoursesManager.ViewModels.GeneratorTestsIndexViewModel).GetMethod("get_CourseType", (System.Reflection.BindingFlags.NonPublic | (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)), null, new System.Type[0], null)), new System.Linq.Expressions.ParameterExpression[] {
+                        courseTypeModelParameter}), new global::System.Collections.Generic.Dictionary<string, object> {
                         {
                             "id", "course-types"
                         }, 
