@@ -168,18 +168,15 @@ namespace Calvanex.Monitoring.Views.Monitoring {
                 tableOptions.DeferredInitializationScriptRendering = true;
                 tableOptions.Sorting = false;
                 tableOptions.Paging = false;
-                TableOptions eventTableOptions = tableOptions;
                 ColumnOptions[] eventColumns = new ColumnOptions[3];
-                ColumnOptions[] eventColumnSlots = eventColumns;
-                int passedColumnIndex = 0;
 
                 column = new ColumnOptions("IsPassed", I18N.Calvanex.Monitoring.IsPassed, null, true, null);
                 column.TemplateId = "passed-event";
 
-                eventColumnSlots[passedColumnIndex] = column;
+                eventColumns[0] = column;
                 eventColumns[1] = new ColumnOptions("AdditionalEventName", I18N.Calvanex.Monitoring.AdditionalEventName, null, true, null);
                 eventColumns[2] = new ColumnOptions("Timestamp", I18N.Calvanex.Monitoring.AdditionalEventTimestamp, null, true, null);
-                eventTableOptions.Columns = eventColumns;
+                tableOptions.Columns = eventColumns;
                 Calvanex.UI.Helpers.TableHelpers.Table(Html, tableOptions, new {
                             id = "additional-event-table"});
                 __output.Write("</div>\r\n    ");
@@ -217,21 +214,18 @@ namespace Calvanex.Monitoring.Views.Monitoring {
             tableOptions.Paging = false;
             tableOptions.OddRowMarking = false;
             tableOptions.DeferredInitializationScriptRendering = true;
-            TableOptions prepareTableOptions = tableOptions;
             ColumnOptions[] prepareColumns = new ColumnOptions[5];
             prepareColumns[0] = new ColumnOptions("Profile", I18N.Calvanex.Monitoring.Profile, null, true, null);
             prepareColumns[1] = new ColumnOptions("ProfileResult", I18N.Calvanex.Monitoring.Result, null, true, null);
             prepareColumns[2] = new ColumnOptions("NextDate", I18N.Calvanex.Monitoring.DateNextExam, null, true, null);
             prepareColumns[3] = new ColumnOptions("ExamAreas", I18N.Calvanex.Monitoring.ExamAreas, null, true, null);
 
-            ColumnOptions[] prepareColumnSlots = prepareColumns;
-            int progressColumnIndex = 4;
 
             column = new ColumnOptions("ReadinessPercentage", I18N.Calvanex.Monitoring.Progress, null, false, null);
             column.TemplateId = "readiness-percentage-template";
 
-            prepareColumnSlots[progressColumnIndex] = column;
-            prepareTableOptions.Columns = prepareColumns;
+            prepareColumns[4] = column;
+            tableOptions.Columns = prepareColumns;
             tableOptions.Actions = Model.AllowViewCourses == false ? null : new RowAction[] {
                     new TemplateAction("show-tree-toogle")};
             Calvanex.UI.Helpers.TableHelpers.Table(Html, tableOptions, new {
