@@ -4,6 +4,7 @@ using System;
 using System.Web;
 using System.Web.UI;
 using Calvanex.Domain.Catalogue.Entities;
+using Calvanex.Domain.Catalogue.NonPersisted;
 using EventLogStrings = Calvanex.Domain.Catalogue.I18N.SystemEventLog;
 
 namespace Calvanex.ServerManagement.Views.SystemEventLog {
@@ -198,12 +199,10 @@ namespace Calvanex.ServerManagement.Views.SystemEventLog {
         }
 
         /// <summary>
-        /// Compares the underlying numeric value of Type, so renumbering that enum changes which
-        /// events keep their line breaks.
+        /// Protocol and archive changes keep their names whole, with their line breaks.
         /// </summary>
         private static bool HasPreformattedName(SystemEvent systemEvent) {
-            int type = (int)systemEvent.Type;
-            return type == 400 || type == 500;
+            return systemEvent.Type == SystemEventType.ProtocolChange || systemEvent.Type == SystemEventType.ArchiveChange;
         }
     }
 }
