@@ -135,9 +135,9 @@ namespace Calvanex.PreshiftBriefing.Views.PreshiftBriefing
                     ? "display-invalidNumber"
                     : Model.NoPreshiftBriefingsToPass ? "display-no-briefings" : "display-valid");
                 output.Write(">\n             ");
-                output.Write((object)Html.ValidationSummary());
+                output.Write(Html.ValidationSummary());
                 output.Write("\n             ");
-                output.Write((object)Html.TextBox("number", null, new { @class = "form-control valid number", @readonly = "true", autofocus = "true", autocomplete = "off" }));
+                output.Write(Html.TextBox("number", null, new { @class = "form-control valid number", @readonly = "true", autofocus = "true", autocomplete = "off" }));
                 output.Write("\n        </div>\n\n         ");
             }
             Html.RenderPartial("NumberKeyboardPanel", Model);

@@ -62,21 +62,21 @@ namespace Calvanex.Normative.Views.NormativeTest
             #line 2 "..\..\NormativeTest\Edit.ascx"
             // The server always writes "0" here. The Knockout value binding then overwrites it
             // with the client's Id, so the posted Id is whatever the client model holds.
-            __output.Write((object)Html.Hidden("Id", "0", new System.Collections.Generic.Dictionary<string, object> {{"data-bind", "value: Id"}}));
+            __output.Write(Html.Hidden("Id", "0", new System.Collections.Generic.Dictionary<string, object> {{"data-bind", "value: Id"}}));
             
             #line default
             #line hidden
             __output.Write("\n\n\t<table class=\"form-table\">\n\t\t<tr class=\"first\">\t\t\t\t\t\t\n\t\t\t<th>");
             
             #line 5 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.TemplateName));
+            __output.Write(Html.LabelFor(m => m.TemplateName));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"validation-message\">");
             
             #line 6 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.TemplateName));
+            __output.Write(Html.ValidationMessageFor(m => m.TemplateName));
             
             #line default
             #line hidden
@@ -85,21 +85,21 @@ namespace Calvanex.Normative.Views.NormativeTest
             #line 7 "..\..\NormativeTest\Edit.ascx"
             // The field posts as TemplateName but binds to the client observable Name. Renaming
             // either side breaks the pairing without any error.
-            __output.Write((object)Html.TextBoxFor(m => m.TemplateName, new { data_bind = "value: Name" }));
+            __output.Write(Html.TextBoxFor(m => m.TemplateName, new { data_bind = "value: Name" }));
             
             #line default
             #line hidden
             __output.Write("\t\t\t\t\n\t\t\t</td>\n\t\t</tr>\n        <tr>\t\t\t\t\t\t\n\t\t\t<th>");
             
             #line 10 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.TemplateCode));
+            __output.Write(Html.LabelFor(m => m.TemplateCode));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"validation-message\">");
             
             #line 11 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.TemplateCode));
+            __output.Write(Html.ValidationMessageFor(m => m.TemplateCode));
             
             #line default
             #line hidden
@@ -107,21 +107,21 @@ namespace Calvanex.Normative.Views.NormativeTest
             
             #line 12 "..\..\NormativeTest\Edit.ascx"
             // The field posts as TemplateCode but binds to the client observable Code.
-            __output.Write((object)Html.TextBoxFor(m => m.TemplateCode, new { data_bind = "value: Code" }));
+            __output.Write(Html.TextBoxFor(m => m.TemplateCode, new { data_bind = "value: Code" }));
             
             #line default
             #line hidden
             __output.Write("\t\t\t\t\n\t\t\t</td>\n\t\t</tr>\n\t\t<tr>\n\t\t\t<th>");
             
             #line 15 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.SelectionId));
+            __output.Write(Html.LabelFor(m => m.SelectionId));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"calvanex-validation-error\">");
             
             #line 16 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.SelectionId));
+            __output.Write(Html.ValidationMessageFor(m => m.SelectionId));
             
             #line default
             #line hidden
@@ -131,21 +131,21 @@ namespace Calvanex.Normative.Views.NormativeTest
             // The explicit id replaces the one derived from SelectionId, so any lookup by id
             // depends on "selection-from-list". The ChooseSelection label becomes a first option
             // with an empty value.
-            __output.Write((object)Html.DropDownListFor(m => m.SelectionId, Model.Selections, Calvanex.I18N.Calvanex.NormativeTest.ChooseSelection, new { id = "selection-from-list", data_bind = "value: SelectionId" }));
+            __output.Write(Html.DropDownListFor(m => m.SelectionId, Model.Selections, Calvanex.I18N.Calvanex.NormativeTest.ChooseSelection, new { id = "selection-from-list", data_bind = "value: SelectionId" }));
             
             #line default
             #line hidden
             __output.Write("\n\t\t\t</td>\n\t\t</tr>\n\t\t<tr>\n\t\t\t<th>");
             
             #line 20 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.ProfessionName));
+            __output.Write(Html.LabelFor(m => m.ProfessionName));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"calvanex-validation-error\">\n\t\t\t\t\t");
             
             #line 22 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.ProfessionName));
+            __output.Write(Html.ValidationMessageFor(m => m.ProfessionName));
             
             #line default
             #line hidden
@@ -154,42 +154,42 @@ namespace Calvanex.Normative.Views.NormativeTest
             #line 24 "..\..\NormativeTest\Edit.ascx"
             // The explicit id and width replace the defaults. Anything that finds this box by id
             // depends on "profession-name".
-            __output.Write((object)Html.TextBoxFor(m => m.ProfessionName, new { id = "profession-name", style = "width: 130px;", data_bind = "value: ProfessionName" }));
+            __output.Write(Html.TextBoxFor(m => m.ProfessionName, new { id = "profession-name", style = "width: 130px;", data_bind = "value: ProfessionName" }));
             
             #line default
             #line hidden
             __output.Write("\t\t\t\t\t\t\t\t\t\t\n\t\t\t\t</div>\n\t\t\t</td>\n\t\t</tr>\t\n\t\t<tr>\t\t\t\t\t\t\n\t\t\t<th>");
             
             #line 29 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.TicketsAmount));
+            __output.Write(Html.LabelFor(m => m.TicketsAmount));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"validation-message\">\n\t\t\t\t\t");
             
             #line 31 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.TicketsAmount));
+            __output.Write(Html.ValidationMessageFor(m => m.TicketsAmount));
             
             #line default
             #line hidden
             __output.Write("\n\t\t\t\t</div>\n\t\t\t\t");
             
             #line 33 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.TextBoxFor(m => m.TicketsAmount, new { data_bind = "value: TicketsAmount" }));
+            __output.Write(Html.TextBoxFor(m => m.TicketsAmount, new { data_bind = "value: TicketsAmount" }));
             
             #line default
             #line hidden
             __output.Write("\t\t\t\t\n\t\t\t</td>\n\t\t</tr>\t\n\t\t<tr>\t\t\t\t\t\t\n\t\t\t<th>");
             
             #line 37 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.QuestionsInTicket));
+            __output.Write(Html.LabelFor(m => m.QuestionsInTicket));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"validation-message\">\n\t\t\t\t");
             
             #line 39 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.QuestionsInTicket));
+            __output.Write(Html.ValidationMessageFor(m => m.QuestionsInTicket));
             
             #line default
             #line hidden
@@ -197,21 +197,21 @@ namespace Calvanex.Normative.Views.NormativeTest
             
             #line 41 "..\..\NormativeTest\Edit.ascx"
             // The field posts as QuestionsInTicket but binds to the client observable TicketSize.
-            __output.Write((object)Html.TextBoxFor(m => m.QuestionsInTicket, new { data_bind = "value: TicketSize" }));
+            __output.Write(Html.TextBoxFor(m => m.QuestionsInTicket, new { data_bind = "value: TicketSize" }));
             
             #line default
             #line hidden
             __output.Write("\t\t\t\t\n\t\t\t</td>\n\t\t</tr>\n\t\t<tr>\t\t\t\t\t\t\n\t\t\t<th>");
             
             #line 44 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.LabelFor(m => m.AllowedMistakesCount));
+            __output.Write(Html.LabelFor(m => m.AllowedMistakesCount));
             
             #line default
             #line hidden
             __output.Write("</th>\n\t\t\t<td>\n\t\t\t\t<div class=\"validation-message\">\n\t\t\t\t");
             
             #line 46 "..\..\NormativeTest\Edit.ascx"
-            __output.Write((object)Html.ValidationMessageFor(m => m.AllowedMistakesCount));
+            __output.Write(Html.ValidationMessageFor(m => m.AllowedMistakesCount));
             
             #line default
             #line hidden
@@ -220,7 +220,7 @@ namespace Calvanex.Normative.Views.NormativeTest
             #line 48 "..\..\NormativeTest\Edit.ascx"
             // The field posts as AllowedMistakesCount but binds to the client observable
             // MaxErrors.
-            __output.Write((object)Html.TextBoxFor(m => m.AllowedMistakesCount, new { data_bind = "value: MaxErrors" }));
+            __output.Write(Html.TextBoxFor(m => m.AllowedMistakesCount, new { data_bind = "value: MaxErrors" }));
             
             #line default
             #line hidden

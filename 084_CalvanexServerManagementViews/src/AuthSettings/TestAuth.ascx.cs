@@ -107,7 +107,7 @@ using (Html.BeginForm("SetAuthMethod", "AuthSettings", FormMethod.Post, new { au
 #line 3 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
 // The fixed id overrides the one derived from the property name. The input's name still comes from
 // LdapSchemeIdForSystemUsers, so model binding on post is unaffected.
-__output.Write((object)Html.HiddenFor(m => m.LdapSchemeIdForSystemUsers, new { id = "current-scheme-id" }));
+__output.Write(Html.HiddenFor(m => m.LdapSchemeIdForSystemUsers, new { id = "current-scheme-id" }));
             
 #line default
 #line hidden
@@ -119,7 +119,7 @@ __output.Write("\r\n\r\n\t<table class=\"form-table\">\r\n\t\t<tr class=\"first\
 #line hidden
             
 #line 5 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
-__output.Write((object)Html.LabelFor(m => m.TestLogin));
+__output.Write(Html.LabelFor(m => m.TestLogin));
             
 #line default
 #line hidden
@@ -131,7 +131,7 @@ __output.Write("</th>\r\n\t\t\t<td>\r\n\t\t\t\t<div class=\"calvanex-validation-
 #line hidden
             
 #line 7 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
-__output.Write((object)Html.ValidationMessageFor(m => m.TestLogin));
+__output.Write(Html.ValidationMessageFor(m => m.TestLogin));
             
 #line default
 #line hidden
@@ -143,7 +143,7 @@ __output.Write("</div>\r\n\t\t\t\t");
 #line hidden
             
 #line 8 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
-__output.Write((object)Html.TextBoxFor(m => m.TestLogin, new { style = "width: 412px;" }));
+__output.Write(Html.TextBoxFor(m => m.TestLogin, new { style = "width: 412px;" }));
             
 #line default
 #line hidden
@@ -155,7 +155,7 @@ __output.Write("\r\n\t\t\t</td>\r\n\t\t</tr>\t\n\t\t<tr class=\"last\">\r\n\t\t\
 #line hidden
             
 #line 11 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
-__output.Write((object)Html.LabelFor(m => m.TestPassword));
+__output.Write(Html.LabelFor(m => m.TestPassword));
             
 #line default
 #line hidden
@@ -167,7 +167,7 @@ __output.Write("</th>\r\n\t\t\t<td>\r\n\t\t\t\t<div class=\"calvanex-validation-
 #line hidden
             
 #line 13 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
-__output.Write((object)Html.ValidationMessageFor(m => m.TestPassword));
+__output.Write(Html.ValidationMessageFor(m => m.TestPassword));
             
 #line default
 #line hidden
@@ -181,7 +181,7 @@ __output.Write("</div>\r\n\t\t\t\t");
 #line 14 "..\\..\\Views\\AuthSettings\\TestAuth.ascx"
 // The type in the attributes replaces the helper's default text type, which masks the typed
 // password.
-__output.Write((object)Html.TextBoxFor(m => m.TestPassword, new { type = "password", style = "width: 412px;" }));
+__output.Write(Html.TextBoxFor(m => m.TestPassword, new { type = "password", style = "width: 412px;" }));
             
 #line default
 #line hidden

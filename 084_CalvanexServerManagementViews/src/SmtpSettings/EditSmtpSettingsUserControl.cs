@@ -94,24 +94,24 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings
             #line 8 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
             using (Html.BeginForm("Save", "SmtpSettings", FormMethod.Post, new { @id="smtp-settings-dialog-form"})) {
                 
-                __output.Write((object)Html.HiddenFor(model => model.Id, new { data_bind= "value: currentEditFormSmtpSettings().Id" }));
+                __output.Write(Html.HiddenFor(model => model.Id, new { data_bind= "value: currentEditFormSmtpSettings().Id" }));
                 
 __output.Write("\n    <div style=\"color:red; text-align:center; padding-bottom:5px;\" data-bind=\"visible: (curr" +
 "entError().length > 0) , text: currentError\"></div>\n    <table class=\"form-table" +
 "\">\n        <tr class=\"first\">\n            <th>");
                 
                 #line 11 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.Name));
+                __output.Write(Html.LabelFor(model=>model.Name));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 12 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.Name));
+                __output.Write(Html.ValidationMessageFor(model=>model.Name));
                 
 __output.Write("</div>\n                ");
                 
                 #line 13 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.Name, new
+                __output.Write(Html.TextBoxFor(model=>model.Name, new
                            {
                                data_bind= "value: currentEditFormSmtpSettings().Name"
                            }));
@@ -124,18 +124,18 @@ if (Model.CanChangeTransport) {
 __output.Write("<tr>\n                <th>");
                     
                     #line 19 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                    __output.Write((object)Html.LabelFor(model => model.TransportType));
+                    __output.Write(Html.LabelFor(model => model.TransportType));
                     
 __output.Write("</th>\n                <td>\n                    <div class=\"calvanex-validation-error\"" +
 ">");
                     
                     #line 21 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                    __output.Write((object)Html.ValidationMessageFor(model => model.TransportType));
+                    __output.Write(Html.ValidationMessageFor(model => model.TransportType));
                     
 __output.Write("</div>\n                    <div>\n                        ");
                     
                     #line 23 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                    __output.Write((object)Html.DropDownListFor(model => model.TransportType, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentEditFormSmtpSettings().TransportType" } }));
+                    __output.Write(Html.DropDownListFor(model => model.TransportType, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentEditFormSmtpSettings().TransportType" } }));
                     
 __output.Write("\n                    </div>\n                </td>\n            </tr>\n        ");
                     
@@ -151,81 +151,81 @@ __output.Write("<input name=\"TransportType\" id=\"TransportType\" value=\"SMTP\
 __output.Write("<tr>\n            <th>");
                 
                 #line 29 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.ServerName));
+                __output.Write(Html.LabelFor(model=>model.ServerName));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 30 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.ServerName));
+                __output.Write(Html.ValidationMessageFor(model=>model.ServerName));
                 
 __output.Write("</div>\n                ");
                 
                 #line 31 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.ServerName, new { data_bind= "value: currentEditFormSmtpSettings().ServerName, attr: { placeholder: editMSExchangeHostnamePlaceholder}" }));
+                __output.Write(Html.TextBoxFor(model=>model.ServerName, new { data_bind= "value: currentEditFormSmtpSettings().ServerName, attr: { placeholder: editMSExchangeHostnamePlaceholder}" }));
                 
 __output.Write("\n            </td>\n        </tr>\n        <tr data-bind=\"visible: editOnly4SMTP\">" +
 "\n            <th>");
                 
                 #line 33 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.ServerPort));
+                __output.Write(Html.LabelFor(model=>model.ServerPort));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 34 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.ServerPort));
+                __output.Write(Html.ValidationMessageFor(model=>model.ServerPort));
                 
 __output.Write("</div>\n                ");
                 
                 #line 35 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.ServerPort, new { data_bind= "value: currentEditFormSmtpSettings().ServerPort" }));
+                __output.Write(Html.TextBoxFor(model=>model.ServerPort, new { data_bind= "value: currentEditFormSmtpSettings().ServerPort" }));
                 
 __output.Write("\n            </td>\n        </tr>\n        <tr data-bind=\"visible: editOnly4SMTP\">" +
 "\n            <th>");
                 
                 #line 37 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.UseSsl));
+                __output.Write(Html.LabelFor(model=>model.UseSsl));
                 
 __output.Write("</th>\n            <td class=\"checkbox\">\n                <div class=\"calvanex-validation" +
 "-error\">");
                 
                 #line 38 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.UseSsl));
+                __output.Write(Html.ValidationMessageFor(model=>model.UseSsl));
                 
 __output.Write("</div>\n                ");
                 
                 #line 39 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.CheckBoxFor(model=>model.UseSsl, new { data_bind= "checked: currentEditFormSmtpSettings().UseSsl"}));
+                __output.Write(Html.CheckBoxFor(model=>model.UseSsl, new { data_bind= "checked: currentEditFormSmtpSettings().UseSsl"}));
                 
 __output.Write("\n            </td>\n        </tr>\n        <tr>\n            <th>");
                 
                 #line 42 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.NotifyOption));
+                __output.Write(Html.LabelFor(model=>model.NotifyOption));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 43 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.NotifyOption));
+                __output.Write(Html.ValidationMessageFor(model=>model.NotifyOption));
                 
 __output.Write("</div>\n                <div>\n                    ");
                 
                 #line 45 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.DropDownListFor(model => model.NotifyOption, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentEditFormSmtpSettings().NotifyOption" } }));
+                __output.Write(Html.DropDownListFor(model => model.NotifyOption, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentEditFormSmtpSettings().NotifyOption" } }));
                 
 __output.Write("\n                </div>\n            </td>\n        </tr>\n        <tr>\n        " +
 "    <th>");
                 
                 #line 48 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.Upcoming));
+                __output.Write(Html.LabelFor(model=>model.Upcoming));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 49 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.Upcoming));
+                __output.Write(Html.ValidationMessageFor(model=>model.Upcoming));
                 
 __output.Write("</div>\n                <div>");
                 
                 #line 50 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.Upcoming, new
+                __output.Write(Html.TextBoxFor(model=>model.Upcoming, new
                            {
                                @class= "upcoming",
                                id= "edit-upcoming"
@@ -234,32 +234,32 @@ __output.Write("</div>\n                <div>");
 __output.Write("</div>\n            </td>\n        </tr>\n        <tr>\n            <th>");
                 
                 #line 56 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.Overdue));
+                __output.Write(Html.LabelFor(model=>model.Overdue));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 57 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.Overdue));
+                __output.Write(Html.ValidationMessageFor(model=>model.Overdue));
                 
 __output.Write("</div>\n                <div>");
                 
                 #line 58 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.Overdue));
+                __output.Write(Html.TextBoxFor(model=>model.Overdue));
                 
 __output.Write("</div>\n            </td>\n        </tr>\n        <tr>\n            <th>");
                 
                 #line 61 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.Login));
+                __output.Write(Html.LabelFor(model=>model.Login));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 62 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.Login));
+                __output.Write(Html.ValidationMessageFor(model=>model.Login));
                 
 __output.Write("</div>\n                ");
                 
                 #line 63 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.Login, new
+                __output.Write(Html.TextBoxFor(model=>model.Login, new
                            {
                                data_bind= "value: currentEditFormSmtpSettings().Login",
                                placeholder= SmtpSettings.LoginPlaceholder
@@ -268,50 +268,50 @@ __output.Write("</div>\n                ");
 __output.Write("\n            </td>\n        </tr>\n        <tr>\n            <th>");
                 
                 #line 70 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.Password));
+                __output.Write(Html.LabelFor(model=>model.Password));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 71 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.Password));
+                __output.Write(Html.ValidationMessageFor(model=>model.Password));
                 
 __output.Write("</div>\n                ");
                 
                 #line 72 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.Password, new { data_bind = "value: currentEditFormSmtpSettings().Password", type= "password" }));
+                __output.Write(Html.TextBoxFor(model=>model.Password, new { data_bind = "value: currentEditFormSmtpSettings().Password", type= "password" }));
                 
 __output.Write("\n            </td>\n        </tr>\n        <tr data-bind=\"visible: editOnly4SMTP\">" +
 "\n            <th>");
                 
                 #line 74 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.SenderEmail));
+                __output.Write(Html.LabelFor(model=>model.SenderEmail));
                 
 __output.Write("</th>\n            <td>\n                <div class=\"calvanex-validation-error\">");
                 
                 #line 75 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.SenderEmail));
+                __output.Write(Html.ValidationMessageFor(model=>model.SenderEmail));
                 
 __output.Write("</div>\n                <div>");
                 
                 #line 76 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.TextBoxFor(model=>model.SenderEmail));
+                __output.Write(Html.TextBoxFor(model=>model.SenderEmail));
                 
 __output.Write("</div>\n            </td>\n        </tr>\n" +
 "        <tr class=\"last\">\n            <th>");
                 
                 #line 79 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.LabelFor(model=>model.IsCurrent));
+                __output.Write(Html.LabelFor(model=>model.IsCurrent));
                 
 __output.Write("</th>\n            <td class=\"checkbox\">\n                <div class=\"calvanex-validation" +
 "-error\">");
                 
                 #line 80 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.ValidationMessageFor(model=>model.IsCurrent));
+                __output.Write(Html.ValidationMessageFor(model=>model.IsCurrent));
                 
 __output.Write("</div>\n                ");
                 
                 #line 81 "..\..\Views\SmtpSettings\EditSmtpSettings.ascx"
-                __output.Write((object)Html.CheckBoxFor(model=>model.IsCurrent, new { data_bind= "checked: currentEditFormSmtpSettings().IsCurrent"}));
+                __output.Write(Html.CheckBoxFor(model=>model.IsCurrent, new { data_bind= "checked: currentEditFormSmtpSettings().IsCurrent"}));
                 
 __output.Write("\n            </td>\n        </tr>\n    </table>\n");
                 

@@ -194,7 +194,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 1 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // Id and Name are posted back as hidden fields so the submitted form can be matched to
             // the settings record it was rendered from.
-            @__output.Write((object)this.Html.HiddenFor(m => m.Id));
+            @__output.Write(this.Html.HiddenFor(m => m.Id));
             
             #line default
             #line hidden
@@ -206,7 +206,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 3 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.HiddenFor(m => m.Name));
+            @__output.Write(this.Html.HiddenFor(m => m.Name));
             
             #line default
             #line hidden
@@ -218,7 +218,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 6 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)global::Calvanex.I18N.Calvanex.SmtpSettings.BaseSettings);
+            @__output.Write(global::Calvanex.I18N.Calvanex.SmtpSettings.BaseSettings);
             
             #line default
             #line hidden
@@ -230,7 +230,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 10 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.ServerName));
+            @__output.Write(this.Html.LabelFor(m => m.ServerName));
             
             #line default
             #line hidden
@@ -242,7 +242,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 13 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.ServerName));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.ServerName));
             
             #line default
             #line hidden
@@ -257,7 +257,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             // MVC turns underscores in anonymous-object attribute names into hyphens, so data_bind
             // renders as data-bind. The placeholder comes from the Knockout view model, not from
             // the server.
-            @__output.Write((object)this.Html.TextBoxFor(m => m.ServerName, new { data_bind = "attr: { placeholder: currentMSExchangeHostnamePlaceholder}", id = "server-name-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.ServerName, new { data_bind = "attr: { placeholder: currentMSExchangeHostnamePlaceholder}", id = "server-name-setting" }));
             
             #line default
             #line hidden
@@ -285,7 +285,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 21 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.TransportType));
+            @__output.Write(this.Html.LabelFor(m => m.TransportType));
             
             #line default
             #line hidden
@@ -297,7 +297,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 24 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.TransportType));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.TransportType));
             
             #line default
             #line hidden
@@ -313,7 +313,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             // out exactly as written. The Knockout binding reads TransportType through
             // currentSmtpSettings(), so the view model bound to this markup must expose that
             // function.
-            @__output.Write((object)this.Html.DropDownListFor(m => m.TransportType, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentSmtpSettings().TransportType" }, { "id", "transport-type-setting" } }));
+            @__output.Write(this.Html.DropDownListFor(m => m.TransportType, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "data-bind", "value: currentSmtpSettings().TransportType" }, { "id", "transport-type-setting" } }));
             
             #line default
             #line hidden
@@ -339,7 +339,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 33 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.ServerPort));
+            @__output.Write(this.Html.LabelFor(m => m.ServerPort));
             
             #line default
             #line hidden
@@ -351,7 +351,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 36 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.ServerPort));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.ServerPort));
             
             #line default
             #line hidden
@@ -363,7 +363,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 37 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextBoxFor(m => m.ServerPort, new { id = "server-port-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.ServerPort, new { id = "server-port-setting" }));
             
             #line default
             #line hidden
@@ -375,7 +375,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 41 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.UseSsl));
+            @__output.Write(this.Html.LabelFor(m => m.UseSsl));
             
             #line default
             #line hidden
@@ -387,7 +387,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 44 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.UseSsl));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.UseSsl));
             
             #line default
             #line hidden
@@ -399,7 +399,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 45 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.CheckBoxFor(m => m.UseSsl, new { id = "use-ssl-setting" }));
+            @__output.Write(this.Html.CheckBoxFor(m => m.UseSsl, new { id = "use-ssl-setting" }));
             
             #line default
             #line hidden
@@ -411,7 +411,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 49 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.NotifyOption));
+            @__output.Write(this.Html.LabelFor(m => m.NotifyOption));
             
             #line default
             #line hidden
@@ -423,7 +423,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 52 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.NotifyOption));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.NotifyOption));
             
             #line default
             #line hidden
@@ -437,7 +437,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 54 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // The class notify-option-combobox is what the script turns into a combobox. This
             // dropdown and the transport dropdown both carry it.
-            @__output.Write((object)this.Html.DropDownListFor(m => m.NotifyOption, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "id", "notify-option-setting" } }));
+            @__output.Write(this.Html.DropDownListFor(m => m.NotifyOption, new Dictionary<string, object> { { "class", "notify-option-combobox" }, { "id", "notify-option-setting" } }));
             
             #line default
             #line hidden
@@ -449,7 +449,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 60 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.IncludeLoginAndPasswordIntoNotifications));
+            @__output.Write(this.Html.LabelFor(m => m.IncludeLoginAndPasswordIntoNotifications));
             
             #line default
             #line hidden
@@ -461,7 +461,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 63 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.IncludeLoginAndPasswordIntoNotifications));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.IncludeLoginAndPasswordIntoNotifications));
             
             #line default
             #line hidden
@@ -473,7 +473,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 64 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.CheckBoxFor(m => m.IncludeLoginAndPasswordIntoNotifications, new { id = "include-login-and-password-into-notifications-setting" }));
+            @__output.Write(this.Html.CheckBoxFor(m => m.IncludeLoginAndPasswordIntoNotifications, new { id = "include-login-and-password-into-notifications-setting" }));
             
             #line default
             #line hidden
@@ -485,7 +485,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 68 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.Upcoming));
+            @__output.Write(this.Html.LabelFor(m => m.Upcoming));
             
             #line default
             #line hidden
@@ -497,7 +497,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 71 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.Upcoming));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.Upcoming));
             
             #line default
             #line hidden
@@ -511,7 +511,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 72 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // The data_command value renders as data-command="upcoming". Both reminder fields
             // share it, and the id is what the multiple() setup and the locking script select on.
-            @__output.Write((object)this.Html.TextBoxFor(m => m.Upcoming, new { data_command = "upcoming", id = "base-upcoming" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.Upcoming, new { data_command = "upcoming", id = "base-upcoming" }));
             
             #line default
             #line hidden
@@ -523,7 +523,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 76 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.EarlyAccessUpcoming));
+            @__output.Write(this.Html.LabelFor(m => m.EarlyAccessUpcoming));
             
             #line default
             #line hidden
@@ -535,7 +535,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 79 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.EarlyAccessUpcoming));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.EarlyAccessUpcoming));
             
             #line default
             #line hidden
@@ -550,7 +550,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             // This shares data-command="upcoming" with the field above. The id
             // '#base-early-access-upcoming' is referenced three times in the script: as its own
             // multiple() control, as the linked control of '#base-upcoming', and in the lock list.
-            @__output.Write((object)this.Html.TextBoxFor(m => m.EarlyAccessUpcoming, new { data_command = "upcoming", id = "base-early-access-upcoming" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.EarlyAccessUpcoming, new { data_command = "upcoming", id = "base-early-access-upcoming" }));
             
             #line default
             #line hidden
@@ -562,7 +562,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 84 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.Overdue));
+            @__output.Write(this.Html.LabelFor(m => m.Overdue));
             
             #line default
             #line hidden
@@ -574,7 +574,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 87 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.Overdue));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.Overdue));
             
             #line default
             #line hidden
@@ -586,7 +586,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 88 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextBoxFor(m => m.Overdue, new { id = "overdue-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.Overdue, new { id = "overdue-setting" }));
             
             #line default
             #line hidden
@@ -598,7 +598,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 92 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.Login));
+            @__output.Write(this.Html.LabelFor(m => m.Login));
             
             #line default
             #line hidden
@@ -610,7 +610,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 95 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.Login));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.Login));
             
             #line default
             #line hidden
@@ -622,7 +622,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 97 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextBoxFor(m => m.Login, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.LoginPlaceholder, id = "login-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.Login, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.LoginPlaceholder, id = "login-setting" }));
             
             #line default
             #line hidden
@@ -634,7 +634,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 101 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.Password));
+            @__output.Write(this.Html.LabelFor(m => m.Password));
             
             #line default
             #line hidden
@@ -646,7 +646,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 104 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.Password));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.Password));
             
             #line default
             #line hidden
@@ -661,7 +661,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             // TextBoxFor writes the current model value into the value attribute even with
             // type=password. A field the user leaves untouched therefore posts back the stored
             // password rather than an empty string.
-            @__output.Write((object)this.Html.TextBoxFor(m => m.Password, new { type = "password", id = "password-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.Password, new { type = "password", id = "password-setting" }));
             
             #line default
             #line hidden
@@ -673,7 +673,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 109 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.SenderEmail));
+            @__output.Write(this.Html.LabelFor(m => m.SenderEmail));
             
             #line default
             #line hidden
@@ -685,7 +685,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 112 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.SenderEmail));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.SenderEmail));
             
             #line default
             #line hidden
@@ -697,7 +697,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 113 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextBoxFor(m => m.SenderEmail, new { id = "send-email-setting" }));
+            @__output.Write(this.Html.TextBoxFor(m => m.SenderEmail, new { id = "send-email-setting" }));
             
             #line default
             #line hidden
@@ -724,7 +724,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 120 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.ForAllNodes));
+            @__output.Write(this.Html.LabelFor(m => m.ForAllNodes));
             
             #line default
             #line hidden
@@ -736,7 +736,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 123 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.ForAllNodes));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.ForAllNodes));
             
             #line default
             #line hidden
@@ -748,7 +748,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 124 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.CheckBoxFor(m => m.ForAllNodes, new { id = "for-all-nodes-setting" }));
+            @__output.Write(this.Html.CheckBoxFor(m => m.ForAllNodes, new { id = "for-all-nodes-setting" }));
             
             #line default
             #line hidden
@@ -772,7 +772,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 128 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.IsCurrent));
+            @__output.Write(this.Html.LabelFor(m => m.IsCurrent));
             
             #line default
             #line hidden
@@ -784,7 +784,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 131 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.IsCurrent));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.IsCurrent));
             
             #line default
             #line hidden
@@ -798,7 +798,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 132 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // On the default node the script may lock this checkbox while ForAllNodes is ticked.
             // On other nodes it is locked together with every other field when ForAllNodes is set.
-            @__output.Write((object)this.Html.CheckBoxFor(m => m.IsCurrent, new { id = "is-current-setting" }));
+            @__output.Write(this.Html.CheckBoxFor(m => m.IsCurrent, new { id = "is-current-setting" }));
             
             #line default
             #line hidden
@@ -810,7 +810,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 136 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.DisableAutomaticSending));
+            @__output.Write(this.Html.LabelFor(m => m.DisableAutomaticSending));
             
             #line default
             #line hidden
@@ -822,7 +822,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 139 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.DisableAutomaticSending));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.DisableAutomaticSending));
             
             #line default
             #line hidden
@@ -834,7 +834,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 140 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.CheckBoxFor(m => m.DisableAutomaticSending, new { id = "disable-automatic-sending" }));
+            @__output.Write(this.Html.CheckBoxFor(m => m.DisableAutomaticSending, new { id = "disable-automatic-sending" }));
             
             #line default
             #line hidden
@@ -846,7 +846,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 145 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)global::Calvanex.I18N.Calvanex.SmtpSettings.NotificationTextSettings);
+            @__output.Write(global::Calvanex.I18N.Calvanex.SmtpSettings.NotificationTextSettings);
             
             #line default
             #line hidden
@@ -858,7 +858,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 149 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.EmployeeNotificationSubject));
+            @__output.Write(this.Html.LabelFor(m => m.EmployeeNotificationSubject));
             
             #line default
             #line hidden
@@ -870,7 +870,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 152 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.EmployeeNotificationSubject));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.EmployeeNotificationSubject));
             
             #line default
             #line hidden
@@ -884,7 +884,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 153 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // Each subject and text field shows its localized default as a placeholder, so an
             // empty field still shows the default text to the user.
-            @__output.Write((object)this.Html.TextAreaFor(m => m.EmployeeNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeNotificationSubjectDefault, id = "employee-notification-subject-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.EmployeeNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeNotificationSubjectDefault, id = "employee-notification-subject-default-setting" }));
             
             #line default
             #line hidden
@@ -896,7 +896,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 157 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.SupervisorNotificationSubject));
+            @__output.Write(this.Html.LabelFor(m => m.SupervisorNotificationSubject));
             
             #line default
             #line hidden
@@ -908,7 +908,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 160 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.SupervisorNotificationSubject));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.SupervisorNotificationSubject));
             
             #line default
             #line hidden
@@ -920,7 +920,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 161 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.SupervisorNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.SupervisorNotificationSubjectDefault, id = "supervisor-notification-subject-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.SupervisorNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.SupervisorNotificationSubjectDefault, id = "supervisor-notification-subject-default-setting" }));
             
             #line default
             #line hidden
@@ -932,7 +932,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 165 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.StudyFlowEmployeeNotificationSubject));
+            @__output.Write(this.Html.LabelFor(m => m.StudyFlowEmployeeNotificationSubject));
             
             #line default
             #line hidden
@@ -944,7 +944,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 168 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.StudyFlowEmployeeNotificationSubject));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.StudyFlowEmployeeNotificationSubject));
             
             #line default
             #line hidden
@@ -956,7 +956,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 169 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.StudyFlowEmployeeNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.StudyFlowEmployeeNotificationSubjectDefault, id = "study-flow-employee-notification-subject-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.StudyFlowEmployeeNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.StudyFlowEmployeeNotificationSubjectDefault, id = "study-flow-employee-notification-subject-default-setting" }));
             
             #line default
             #line hidden
@@ -968,7 +968,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 173 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.StudyFlowSupervisorNotificationSubject));
+            @__output.Write(this.Html.LabelFor(m => m.StudyFlowSupervisorNotificationSubject));
             
             #line default
             #line hidden
@@ -980,7 +980,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 176 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.StudyFlowSupervisorNotificationSubject));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.StudyFlowSupervisorNotificationSubject));
             
             #line default
             #line hidden
@@ -992,7 +992,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 177 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.StudyFlowSupervisorNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.StudyFlowSupervisorNotificationSubjectDefault, id = "study-flow-supervisor-notification-subject-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.StudyFlowSupervisorNotificationSubject, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.StudyFlowSupervisorNotificationSubjectDefault, id = "study-flow-supervisor-notification-subject-default-setting" }));
             
             #line default
             #line hidden
@@ -1004,7 +1004,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 181 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.EmployeeEmailNotificationSalutation));
+            @__output.Write(this.Html.LabelFor(m => m.EmployeeEmailNotificationSalutation));
             
             #line default
             #line hidden
@@ -1016,7 +1016,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 184 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationSalutation));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationSalutation));
             
             #line default
             #line hidden
@@ -1030,7 +1030,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line 185 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
             // The id of this salutation field has no "-default" in it, unlike its neighbours. The
             // locking script uses this exact spelling.
-            @__output.Write((object)this.Html.TextAreaFor(m => m.EmployeeEmailNotificationSalutation, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationSalutationDefault, id = "employee-email-notification-salutation-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.EmployeeEmailNotificationSalutation, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationSalutationDefault, id = "employee-email-notification-salutation-setting" }));
             
             #line default
             #line hidden
@@ -1042,7 +1042,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 189 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.EmployeeEmailNotificationPassProfileExam));
+            @__output.Write(this.Html.LabelFor(m => m.EmployeeEmailNotificationPassProfileExam));
             
             #line default
             #line hidden
@@ -1054,7 +1054,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 192 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationPassProfileExam));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationPassProfileExam));
             
             #line default
             #line hidden
@@ -1066,7 +1066,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 193 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.EmployeeEmailNotificationPassProfileExam, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationPassProfileExamDefault, id = "employee-email-notification-pass-profile-exam-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.EmployeeEmailNotificationPassProfileExam, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationPassProfileExamDefault, id = "employee-email-notification-pass-profile-exam-default-setting" }));
             
             #line default
             #line hidden
@@ -1078,7 +1078,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 197 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.EmployeeEmailNotificationExamsList));
+            @__output.Write(this.Html.LabelFor(m => m.EmployeeEmailNotificationExamsList));
             
             #line default
             #line hidden
@@ -1090,7 +1090,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 200 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationExamsList));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.EmployeeEmailNotificationExamsList));
             
             #line default
             #line hidden
@@ -1102,7 +1102,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 201 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.EmployeeEmailNotificationExamsList, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationExamsListDefault, id = "employee-email-notification-exams-list-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.EmployeeEmailNotificationExamsList, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.EmployeeEmailNotificationExamsListDefault, id = "employee-email-notification-exams-list-default-setting" }));
             
             #line default
             #line hidden
@@ -1114,7 +1114,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 205 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.LabelFor(m => m.SupervisorsEmailNotificationSalutation));
+            @__output.Write(this.Html.LabelFor(m => m.SupervisorsEmailNotificationSalutation));
             
             #line default
             #line hidden
@@ -1126,7 +1126,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 208 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.ValidationMessageFor(m => m.SupervisorsEmailNotificationSalutation));
+            @__output.Write(this.Html.ValidationMessageFor(m => m.SupervisorsEmailNotificationSalutation));
             
             #line default
             #line hidden
@@ -1138,7 +1138,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 209 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)this.Html.TextAreaFor(m => m.SupervisorsEmailNotificationSalutation, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.SupervisorsEmailNotificationSalutationDefault, id = "supervisors-email-notification-salutation-default-setting" }));
+            @__output.Write(this.Html.TextAreaFor(m => m.SupervisorsEmailNotificationSalutation, new { placeholder = global::Calvanex.I18N.Calvanex.SmtpSettings.SupervisorsEmailNotificationSalutationDefault, id = "supervisors-email-notification-salutation-default-setting" }));
             
             #line default
             #line hidden
@@ -1152,7 +1152,7 @@ namespace Calvanex.ServerManagement.Views.SmtpSettings {
             #line hidden
             
             #line 214 "..\..\Views\SmtpSettings\SmtpSettingsForm.ascx"
-            @__output.Write((object)global::Calvanex.I18N.PlatformShared.Save);
+            @__output.Write(global::Calvanex.I18N.PlatformShared.Save);
             
             #line default
             #line hidden

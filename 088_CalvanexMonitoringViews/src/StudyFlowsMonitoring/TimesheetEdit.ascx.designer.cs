@@ -81,24 +81,24 @@ __output.Write("\');\n            }\n        };\n    });\n</script>\n");
 __output.Write("<div id=\"fill-timesheet-dialog\" class=\"hide-elements\">\n    ");
 using (global::System.Web.Mvc.Html.FormExtensions.BeginForm(((global::System.Web.Mvc.HtmlHelper)(base.Html)), "FillTimesheet", "StudyFlowsMonitoring", global::System.Web.Mvc.FormMethod.Post, ((object)(new {
 autocomplete="off"})))) {
-__output.Write((object)global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, string>(base.Html, m => m.EmployeeIds, ((object)(new {
+__output.Write(global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, string>(base.Html, m => m.EmployeeIds, ((object)(new {
 id="employee-ids"}))));
 __output.Write("\n    ");
-__output.Write((object)global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.Guid>(base.Html, m => m.StudyFlowId, ((object)(new {
+__output.Write(global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.Guid>(base.Html, m => m.StudyFlowId, ((object)(new {
 id="study-flow-id-modal"}))));
 __output.Write("\n    <table style=\"width: 100%;\">\n        <tr>\n            <th class=\"normal-text left-text form-table-th\">");
 __output.Write(Calvanex.I18N.Calvanex.StudyFlow.TimesheetDate);
 __output.Write("</th>\n            <td class=\"form-table-td\">\n                <div class=\"calvanex-validation-error\">");
-__output.Write((object)global::System.Web.Mvc.Html.ValidationExtensions.ValidationMessageFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.DateTime>(base.Html, m => m.TimesheetDate));
+__output.Write(global::System.Web.Mvc.Html.ValidationExtensions.ValidationMessageFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.DateTime>(base.Html, m => m.TimesheetDate));
 __output.Write("</div>\n                <div id=\"datepicker\"></div>\n                ");
-__output.Write((object)global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.DateTime>(base.Html, m => m.TimesheetDate, ((object)(new {
+__output.Write(global::System.Web.Mvc.Html.InputExtensions.HiddenFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, global::System.DateTime>(base.Html, m => m.TimesheetDate, ((object)(new {
 id="fill-timesheet-datetime"}))));
 __output.Write("\n            </td>\n        </tr>\n        <tr>\n            <th class=\"normal-text left-text form-table-th top-gray-line\">");
-__output.Write((object)global::System.Web.Mvc.Html.LabelExtensions.LabelFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber));
+__output.Write(global::System.Web.Mvc.Html.LabelExtensions.LabelFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber));
 __output.Write("</th>\n            <td class=\"form-table-td top-gray-line\">\n                <div class=\"calvanex-validation-error\">");
-__output.Write((object)global::System.Web.Mvc.Html.ValidationExtensions.ValidationMessageFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber));
+__output.Write(global::System.Web.Mvc.Html.ValidationExtensions.ValidationMessageFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber));
 __output.Write("</div>\n                ");
-__output.Write((object)global::System.Web.Mvc.Html.InputExtensions.TextBoxFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber, ((object)(new {
+__output.Write(global::System.Web.Mvc.Html.InputExtensions.TextBoxFor<Calvanex.Monitoring.ViewModels.TimesheetEditViewModel, int>(base.Html, m => m.HourNumber, ((object)(new {
 id="hour-number", style="width: 100%;"}))));
 __output.Write("\n            </td>\n        </tr>\n    </table>\n    ");
 }

@@ -48,7 +48,7 @@ namespace Calvanex.Prepare.Views.StHome.ProfileCard {
             writer.Write("<div class=\"calvanex-card margin-bottom-20\" \r\n    data-card-profile-id=\"");
             writer.Write(model.ProfileId);
             writer.Write("\" \r\n    data-open=\"false\"\r\n    exam-type=\"");
-            writer.Write((object)model.ExamType);
+            writer.Write(model.ExamType);
             writer.Write("\"\r\n    data-preparation-exam-access=\"");
             writer.Write(model.PreparationExamTestsAccess);
             writer.Write("\"\r\n    data-profile-search-content=\"");
