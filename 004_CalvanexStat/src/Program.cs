@@ -30,20 +30,20 @@ var loggerFactory = new LoggerFactory();
 loggerFactory.AddLog4Net();
 var log = loggerFactory.CreateLogger("calvanex-stat");
 
-// A setting missing from configuration falls back to its literal default. The argument order must
+// A setting missing from configuration falls back to its default in Consts. The argument order must
 // match the DefaultStatConfiguration constructor.
 var defaultStatConfiguration = new DefaultStatConfiguration(
-        builder.Configuration.GetValue("EmployeeActivityMaxDiffInMinutes", 30d),
-        builder.Configuration.GetValue("AggregationBatchSize", 100),
-        builder.Configuration.GetValue("AggregationDelayInMilliseconds", 5000), 
-        builder.Configuration.GetValue("IncludeDemoMouseMovementsHeatmapsBySourceAggregationStrategy", false),
-        builder.Configuration.GetValue("AggregationEventDelayInMilliseconds", 50), 
-        builder.Configuration.GetValue("AllowAggregation", true),
-        builder.Configuration.GetValue("RemoveAggregatedRecordsBatchSize", 100), 
-        builder.Configuration.GetValue("RemoveAggregatedRecordsDelayInMilliseconds", 100), 
-        builder.Configuration.GetValue("RemoveAggregatedRecordsIfWereMadeMoreThanDays", 30), 
-        builder.Configuration.GetValue("AllowRemoveAggregatedRecords", true),
-        builder.Configuration.GetValue("RemoveAggregatedRecordsDelayInMinutes", 60));
+        builder.Configuration.GetValue(Consts.EmployeeActivityMaxDiffInMinutes, Consts.EmployeeActivityMaxDiffInMinutesDefault),
+        builder.Configuration.GetValue(Consts.AggregationBatchSize, Consts.AggregationBatchSizeDefault),
+        builder.Configuration.GetValue(Consts.AggregationDelayInMilliseconds, Consts.AggregationDelayInMillisecondsDefault), 
+        builder.Configuration.GetValue(Consts.IncludeDemoMouseMovementsHeatmapsBySourceAggregationStrategy, Consts.IncludeDemoMouseMovementsHeatmapsBySourceAggregationStrategyDefault),
+        builder.Configuration.GetValue(Consts.AggregationEventDelayInMilliseconds, Consts.AggregationEventDelayInMillisecondsDefault), 
+        builder.Configuration.GetValue(Consts.AllowAggregation, Consts.AllowAggregationDefault),
+        builder.Configuration.GetValue(Consts.RemoveAggregatedRecordsBatchSize, Consts.RemoveAggregatedRecordsBatchSizeDefault), 
+        builder.Configuration.GetValue(Consts.RemoveAggregatedRecordsDelayInMilliseconds, Consts.RemoveAggregatedRecordsDelayInMillisecondsDefault), 
+        builder.Configuration.GetValue(Consts.RemoveAggregatedRecordsIfWereMadeMoreThanDays, Consts.RemoveAggregatedRecordsIfWereMadeMoreThanDaysDefault), 
+        builder.Configuration.GetValue(Consts.AllowRemoveAggregatedRecords, Consts.AllowRemoveAggregatedRecordsDefault),
+        builder.Configuration.GetValue(Consts.RemoveAggregatedRecordsDelayInMinutes, Consts.RemoveAggregatedRecordsDelayInMinutesDefault));
 
 // A null naming policy keeps property names as declared (PascalCase) in JSON responses instead of
 // camelCase.
@@ -52,7 +52,7 @@ builder.Services.AddControllers().AddJsonOptions(options =>
 
 builder.Services.Configure<Microsoft.AspNetCore.Server.Kestrel.Core.KestrelServerOptions>(builder.Configuration.GetSection("Kestrel"));
 
-var connectionString = builder.Configuration.GetConnectionString("DefaultConnection");
+var connectionString = builder.Configuration.GetConnectionString(Consts.DefaultConnection);
 // The password may be overridden from the environment before the context pool is configured.
 var calvanexConnection = PostgreSQLConnectionService.GetModifiedConnectionString(connectionString);
 
