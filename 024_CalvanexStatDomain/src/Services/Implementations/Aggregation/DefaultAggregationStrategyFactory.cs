@@ -26,7 +26,7 @@ public class DefaultAggregationStrategyFactory
 
         // Commit wraps everything, so a record is marked aggregated only after every inner step
         // succeeded, even when the inner strategy does nothing.
-        var res = new CommitAggregationStrategyDecorator(
+        return new CommitAggregationStrategyDecorator(
             _configuration.IncludeDemoMouseMovementsHeatmapsBySourceAggregationStrategy
                 ? MakeDemoMouseMovementsHeatmapsBySourceAggregationStrategy(
                     strategy,
@@ -36,8 +36,6 @@ public class DefaultAggregationStrategyFactory
             record,
             repository
         );
-
-        return res;
     }
 
     private IAggregationStrategy MakeAggregationStrategy(
@@ -84,14 +82,12 @@ public class DefaultAggregationStrategyFactory
         if(payload is null)
             return new EmptyAggregationStrategy();
 
-        var res = new EmployeeActivityByCoursesAggregationStrategy(
+        return new EmployeeActivityByCoursesAggregationStrategy(
             record,
             payload,
             repository,
             _configuration
         );
-
-        return res;
 
     }
 
@@ -114,15 +110,13 @@ public class DefaultAggregationStrategyFactory
             _configuration
         );
 
-        var res = new EmployeeActivityByTopicsAggregationStrategy(
+        return new EmployeeActivityByTopicsAggregationStrategy(
             aggregationByCoursesStrategy,
             record,
             payload,
             repository,
             _configuration
         );
-
-        return res;
     }
 
     private static IAggregationStrategy MakeDemoMouseMovementsHeatmapsBySourceAggregationStrategy(
@@ -132,14 +126,12 @@ public class DefaultAggregationStrategyFactory
     ) {
 
         // The extended payload may be null here; the decorator then only runs the inner strategy.
-        var res = new DemoMouseMovementsHeatmapsBySourceAggregationStrategyDecorator(
+        return new DemoMouseMovementsHeatmapsBySourceAggregationStrategyDecorator(
             strategy,
             record,
             FetchPayload<DemoMouseMovementsHeatmapBySourceExtendedPayload>(record.ExtendedPayload),
             repository
         );
-
-        return res;
     }
 
     /// <summary>
