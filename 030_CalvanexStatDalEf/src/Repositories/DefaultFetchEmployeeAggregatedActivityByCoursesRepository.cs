@@ -17,9 +17,9 @@ namespace Calvanex.Stat.Dal.Ef.Repositories
         public async Task<ICollection<EmployeeAggregatedActivityByCoursesView>>
             FetchAsync(EmployeeActivityFilter filter, CancellationToken cancellationToken)
         {
-            // Only rows of Type 0 are counted, and the inner join drops activity whose material
+            // Only preparation rows are counted, and the inner join drops activity whose material
             // row is missing.
-            var oldActivity = _dbContext.Set<Domain.Entities.EmployeeActivityByCourses>().AsQueryable().Where(e => e.Type==0)
+            var oldActivity = _dbContext.Set<Domain.Entities.EmployeeActivityByCourses>().AsQueryable().Where(e => e.Type==Domain.Entities.EmployeeActivityByCoursesType.Prepare)
                 .Join(
                     _dbContext.Set<Domain.Entities.Material>(),
                     q => q.MaterialId,
