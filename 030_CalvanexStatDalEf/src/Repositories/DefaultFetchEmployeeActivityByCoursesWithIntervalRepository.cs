@@ -50,10 +50,9 @@ namespace Calvanex.Stat.Dal.Ef.Repositories;
                 // bound, so a missing or malformed date leaves that side of the range open.
                 DateTime.TryParse(material.From, out var from);
                 DateTime.TryParse(material.To, out var to);
-                var materialId = material.MaterialId;
                 return new
                 {
-                    MaterialId = materialId,
+                    MaterialId = material.MaterialId,
                     StartDate = from == default ? null : from as DateTime?,
                     EndDate = to == default ? null : to as DateTime?
                 };

@@ -57,8 +57,7 @@ namespace Calvanex.Stat.Dal.Ef.Repositories
                     })
                 .AsNoTracking();
 
-            var result = await summaryView.ToListAsync(cancellationToken);
-            return result;
+            return await summaryView.ToListAsync(cancellationToken);
         }
     }
 }
