@@ -68,7 +68,7 @@ namespace Calvanex.Auth
                 options.JsonSerializerOptions.Converters.Add(new JsonStringEnumConverter());
             });
 
-            var calvanexAuthConnection = _configuration.GetConnectionString("DefaultConnection");
+            var calvanexAuthConnection = _configuration.GetConnectionString(Consts.DefaultConnection);
             // A non-empty VALRITIA_DB_PASSWORD environment variable replaces the password from
             // configuration. Without it, the configured string is used as is.
             var modifiedCalvanexConnection = PostgreSQLConnectionService.GetModifiedConnectionString(calvanexAuthConnection);
@@ -109,39 +109,39 @@ namespace Calvanex.Auth
             services.AddSingleton<IEmployeeAccessTokenSigner, DefaultEmployeeAccessTokenSigner>();
 
             // Settings are read once, when this singleton is first resolved. A missing key falls
-            // back to the default shown, so a config change needs a restart.
+            // back to its default in Consts, so a config change needs a restart.
             services.AddSingleton<IAuthConfiguration>(c => new DefaultAuthConfiguration
             (
-                _configuration.GetValue<int>("RetryLdapOperationCount", 10),
-                _configuration.GetValue<int>("WatchLdapConnectionLiveIntervalInMilliseconds", 300000),
-                _configuration.GetValue<int>("MaxLdapConnectionLiveIntervalInMilliseconds", 3600000),
-                _configuration.GetValue<string>("LdapAttributesObjectClassAttrName", "objectClass"),
-                _configuration.GetValue<string>("LdapAttributesMemberOfAttrName", "memberOf"),
-                _configuration.GetValue<string>("LdapAttributesDNAttrName", "distinguishedName"),
-                _configuration.GetValue<string>("LdapAttributesPrimaryGroupIDAttrName", "primaryGroupID"),
-                _configuration.GetValue<string>("LdapAttributesObjectSidAttrName", "objectSid"),
-                _configuration.GetValue<string>("FreeIPAAttributesDNAttrName", "objectName"),
-                _configuration.GetValue<string>("FreeIPAAttributesPrimaryGroupIDAttrName", "uidNumber"),
-                _configuration.GetValue<string>("FreeIPAAttributesObjectSidAttrName", "ipaNTSecurityIdentifier"),
-                _configuration.GetValue<string>("FreeIPAAuthObjectGuid", "ipaUniqueID"),
-                _configuration.GetValue<int>("LdapPageSize", 1000),
-                _configuration.GetValue<string>("LdapAttributesMemberAttrName", "member"),
-                _configuration.GetValue<string>("LdapNestedGroupMembershipModifier", ":1.2.840.113556.1.4.1941:"),
-                _configuration.GetValue<int>("RemoveSearchResultsAfterHours", 2),
-                _configuration.GetValue<int>("RemoveSearchResultsTake", 100),
-                _configuration.GetValue<int>("RemoveSearchResultsChunkSize", 10),
-                _configuration.GetValue<int>("RemoveSearchResultsDelayMilliseconds", 3000),
-                _configuration.GetValue<int>("MaxUsersCountByIdFilter", 2),
+                _configuration.GetValue<int>(Consts.RetryLdapOperationCount, Consts.DefaultRetryLdapOperationCount),
+                _configuration.GetValue<int>(Consts.WatchLdapConnectionLiveIntervalInMilliseconds, Consts.DefaultWatchLdapConnectionLiveIntervalInMilliseconds),
+                _configuration.GetValue<int>(Consts.MaxLdapConnectionLiveIntervalInMilliseconds, Consts.DefaultMaxLdapConnectionLiveIntervalInMilliseconds),
+                _configuration.GetValue<string>(Consts.LdapAttributesObjectClassAttrName, Consts.DefaultLdapAttributesObjectClassAttrName),
+                _configuration.GetValue<string>(Consts.LdapAttributesMemberOfAttrName, Consts.DefaultLdapAttributesMemberOfAttrName),
+                _configuration.GetValue<string>(Consts.LdapAttributesDNAttrName, Consts.DefaultLdapAttributesDNAttrName),
+                _configuration.GetValue<string>(Consts.LdapAttributesPrimaryGroupIDAttrName, Consts.DefaultLdapAttributesPrimaryGroupIDAttrName),
+                _configuration.GetValue<string>(Consts.LdapAttributesObjectSidAttrName, Consts.DefaultLdapAttributesObjectSidAttrName),
+                _configuration.GetValue<string>(Consts.FreeIPAAttributesDNAttrName, Consts.DefaultFreeIPAAttributesDNAttrName),
+                _configuration.GetValue<string>(Consts.FreeIPAAttributesPrimaryGroupIDAttrName, Consts.DefaultFreeIPAAttributesPrimaryGroupIDAttrName),
+                _configuration.GetValue<string>(Consts.FreeIPAAttributesObjectSidAttrName, Consts.DefaultFreeIPAAttributesObjectSidAttrName),
+                _configuration.GetValue<string>(Consts.FreeIPAAuthObjectGuid, Consts.DefaultFreeIPAAuthObjectGuid),
+                _configuration.GetValue<int>(Consts.LdapPageSize, Consts.DefaultLdapPageSize),
+                _configuration.GetValue<string>(Consts.LdapAttributesMemberAttrName, Consts.DefaultLdapAttributesMemberAttrName),
+                _configuration.GetValue<string>(Consts.LdapNestedGroupMembershipModifier, Consts.DefaultLdapNestedGroupMembershipModifier),
+                _configuration.GetValue<int>(Consts.RemoveSearchResultsAfterHours, Consts.DefaultRemoveSearchResultsAfterHours),
+                _configuration.GetValue<int>(Consts.RemoveSearchResultsTake, Consts.DefaultRemoveSearchResultsTake),
+                _configuration.GetValue<int>(Consts.RemoveSearchResultsChunkSize, Consts.DefaultRemoveSearchResultsChunkSize),
+                _configuration.GetValue<int>(Consts.RemoveSearchResultsDelayMilliseconds, Consts.DefaultRemoveSearchResultsDelayMilliseconds),
+                _configuration.GetValue<int>(Consts.MaxUsersCountByIdFilter, Consts.DefaultMaxUsersCountByIdFilter),
                 _configuration.GetValue<string>("CalvanexEdiPath", "./../../modules/Calvanex/Calvanex.edi"),
-                _configuration.GetValue<int>("EmployeeAccessTokenExpirationInMinutes", 240)
+                _configuration.GetValue<int>(Consts.EmployeeAccessTokenExpirationInMinutes, Consts.DefaultEmployeeAccessTokenExpirationInMinutes)
             ));
 
             services.AddSingleton<IProctorEduConfiguration>(c => new ProctorEduConfiguration
             (
-                _configuration.GetValue<string>("ProctorEduTemplate", "default"),
-                _configuration.GetValue<string>("ProctorEduJwtSecret", "secret"),
-                _configuration.GetValue<int>("ProctorEduJwtExpirationInMinutes", 180),
-                _configuration.GetValue<int>("ProctorEduJwtNotBeforeAndIssuedAtMinutesAgo", 1)
+                _configuration.GetValue<string>(Consts.ProctorEduTemplate, Consts.DefaultProctorEduTemplate),
+                _configuration.GetValue<string>(Consts.ProctorEduJwtSecret, Consts.DefaultEduJwtSecret),
+                _configuration.GetValue<int>(Consts.ProctorEduJwtExpirationInMinutes, Consts.DefaultProctorEduJwtExpirationInMinutes),
+                _configuration.GetValue<int>(Consts.ProctorEduJwtNotBeforeAndIssuedAtMinutesAgo, Consts.DefaultProctorEduJwtNotBeforeAndIssuedAtMinutesAgo)
             ));
 
             // Only the by-login searcher is a singleton. The other searchers and appliers get a
