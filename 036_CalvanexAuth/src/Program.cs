@@ -12,11 +12,11 @@ namespace Calvanex.Auth
         {
             // URLS is read only from an optional appsettings.json in the working directory, before
             // the host builds its own configuration. This value is what UseUrls receives.
-            var environment = new ConfigurationBuilder()
+            var appSettings = new ConfigurationBuilder()
                 .SetBasePath(Directory.GetCurrentDirectory())
                 .AddJsonFile($"appsettings.json", optional: true)
                 .Build();
-            CreateHostBuilder(args, environment[Consts.Urls])
+            CreateHostBuilder(args, appSettings[Consts.Urls])
                 .Build()
                 .Run();
         }
