@@ -21,28 +21,28 @@ where schema_name = '{0}' and schema_name NOT IN ('pg_catalog', 'information_sch
 
         public async Task InitializeIfNeededAsync()
         {
-            await using var testMigrationsDbContext = new CalvanexAuthLocalDbContext(_dbContextOptions);
+            await using var context = new CalvanexAuthLocalDbContext(_dbContextOptions);
 
             // EnsureCreated returns true only when it built the database and tables itself. False
             // means the database already existed with tables, which may belong to another schema.
-            if (await testMigrationsDbContext.Database.EnsureCreatedAsync())
+            if (await context.Database.EnsureCreatedAsync())
             {
                 return;
             }
 
-            await testMigrationsDbContext.Database.OpenConnectionAsync().ConfigureAwait(false);
+            await context.Database.OpenConnectionAsync().ConfigureAwait(false);
 
             DbCommand? checkCommand = null;
             try
             {
-                checkCommand = testMigrationsDbContext.Database.GetDbConnection().CreateCommand();
+                checkCommand = context.Database.GetDbConnection().CreateCommand();
                 checkCommand.CommandText = string.Format(CheckSchemaExistsSqlFormat, CalvanexAuthLocalDbContext.SchemaName);
 
-                await using (var schemaExists = await checkCommand.ExecuteReaderAsync().ConfigureAwait(false))
+                await using (var reader = await checkCommand.ExecuteReaderAsync().ConfigureAwait(false))
                 {
                     // A returned row means the schema exists, and its tables are then assumed
                     // present.
-                    if (await schemaExists.ReadAsync() && !await schemaExists.IsDBNullAsync(0))
+                    if (await reader.ReadAsync() && !await reader.IsDBNullAsync(0))
                     {
                         return;
                     }
@@ -50,7 +50,7 @@ where schema_name = '{0}' and schema_name NOT IN ('pg_catalog', 'information_sch
 
                 // The schema is missing, so the open connection runs this model's full create
                 // script.
-                checkCommand.CommandText = testMigrationsDbContext.Database.GenerateCreateScript();
+                checkCommand.CommandText = context.Database.GenerateCreateScript();
                 await checkCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
             }
             finally
