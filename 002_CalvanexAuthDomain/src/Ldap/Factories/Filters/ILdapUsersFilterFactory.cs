@@ -4,5 +4,5 @@ namespace Calvanex.Auth.Domain.Ldap.Factories.Filters;
 
 public interface ILdapUsersFilterFactory
 {
-	(string filter, bool useTake) Make(LdapUsersVirtualSearchRequest request);
+	(string filter, bool needToManualIdsFilter) Make(LdapUsersVirtualSearchRequest request);
 }

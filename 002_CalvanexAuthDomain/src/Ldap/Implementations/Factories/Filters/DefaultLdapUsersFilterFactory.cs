@@ -25,16 +25,16 @@ namespace Calvanex.Auth.Domain.Ldap.Implementations.Factories.Filters
         }
 
         /// <inheritdoc />
-        public (string filter, bool useTake) Make(LdapUsersVirtualSearchRequest request)
+        public (string filter, bool needToManualIdsFilter) Make(LdapUsersVirtualSearchRequest request)
         {
-            // Without ids, the search uses the text criteria and useTake is false.
+            // Without ids, the search uses the text criteria and needToManualIdsFilter is false.
             if (request.Ids == null || request.Ids.Count == 0)
             {
                 return (MakeBy(request.Filter, request.Login, request.Name, request.Scheme), false);
             }
             
             // When there are more ids than MaxUsersCountByIdFilter, the ids are left out of the
-            // filter. The text criteria are used instead, and useTake is returned as true.
+            // filter. The text criteria are used instead, and needToManualIdsFilter is true.
             if (request.Ids.Count > _configuration.MaxUsersCountByIdFilter)
             {
                 return (MakeBy(request.Filter, request.Login, request.Name, request.Scheme), true);
