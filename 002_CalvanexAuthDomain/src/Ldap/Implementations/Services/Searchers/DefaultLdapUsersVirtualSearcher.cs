@@ -320,28 +320,28 @@ public class DefaultLdapUsersVirtualSearcher : ILdapUsersVirtualSearcher
     /// case-sensitively. Any other value is parsed as an int and bit 1 is tested, so 514 (0x202) is
     /// locked and 512 is unlocked.
     /// </summary>
-    private static bool IsUnLocked(LdapAttribute? a)
+    private static bool IsUnLocked(LdapAttribute? lockAttribute)
     {
-        string s = a?.StringValue ?? string.Empty;
+        string value = lockAttribute?.StringValue ?? string.Empty;
 
-        if (string.IsNullOrWhiteSpace(s))
+        if (string.IsNullOrWhiteSpace(value))
         {
             return true;
         }
 
-        if (s == "FALSE")
+        if (value == "FALSE")
         {
             return true;
         }
 
-        if (s == "TRUE")
+        if (value == "TRUE")
         {
             return false;
         }
 
-        var b = MakeBitArray(s);
+        var bits = MakeBitArray(value);
 
-        return !b[1];
+        return !bits[1];
     }
 
     /// <summary>
@@ -350,12 +350,12 @@ public class DefaultLdapUsersVirtualSearcher : ILdapUsersVirtualSearcher
     /// </summary>
     private static BitArray MakeBitArray(string str)
     {
-        if (!int.TryParse(str, out int d))
+        if (!int.TryParse(str, out int number))
         {
             throw new ApplicationException($"Can not parse [{str}].");
         }
 
-        return new BitArray(BitConverter.GetBytes(d));
+        return new BitArray(BitConverter.GetBytes(number));
     }
 
     private readonly ILdapAccessorFactory _ldapAccessorFactory;
