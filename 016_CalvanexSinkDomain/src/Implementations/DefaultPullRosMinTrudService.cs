@@ -113,8 +113,7 @@ namespace Calvanex.Sink.Domain.Implementations
 
         private static async Task<string> FetchBodyOrStatusDescriptionAsync(HttpWebResponse response, Stream responseStream)
         {
-            var responseStreamReader = new StreamReader(responseStream);
-            using var _ = responseStreamReader;
+            using var responseStreamReader = new StreamReader(responseStream);
             var responseBody = await responseStreamReader.ReadToEndAsync();
             // A blank body falls back to the HTTP status description.
             return !string.IsNullOrWhiteSpace(responseBody) ? responseBody : response.StatusDescription;

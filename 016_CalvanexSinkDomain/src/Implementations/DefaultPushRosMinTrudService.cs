@@ -161,8 +161,7 @@ namespace Calvanex.Sink.Domain.Implementations
                 return (response.StatusCode, response.StatusDescription);
             }
             
-            var responseStreamReader = new StreamReader(responseStream);
-            using var _ = responseStreamReader;
+            using var responseStreamReader = new StreamReader(responseStream);
             var responseBody = await responseStreamReader.ReadToEndAsync();
             // A blank body falls back to the status description.
             var resultBody = !string.IsNullOrWhiteSpace(responseBody) 
