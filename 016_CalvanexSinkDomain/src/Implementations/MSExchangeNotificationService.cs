@@ -72,32 +72,32 @@ namespace Calvanex.Sink.Domain.Implementations
         /// </summary>
         private static ExchangeVersion ConvertProtocolToExchangeVersion(Transport transport)
         {
-            ExchangeVersion ExchangeVersion;
+            ExchangeVersion exchangeVersion;
             switch (transport)
             {
                 case Transport.Exchange2007_SP1:
-                    ExchangeVersion = ExchangeVersion.Exchange2007_SP1;
+                    exchangeVersion = ExchangeVersion.Exchange2007_SP1;
                     break;
                 case Transport.Exchange2010:
-                    ExchangeVersion = ExchangeVersion.Exchange2010;
+                    exchangeVersion = ExchangeVersion.Exchange2010;
                     break;
                 case Transport.Exchange2010_SP1:
-                    ExchangeVersion = ExchangeVersion.Exchange2010_SP1;
+                    exchangeVersion = ExchangeVersion.Exchange2010_SP1;
                     break;
                 case Transport.Exchange2010_SP2:
-                    ExchangeVersion = ExchangeVersion.Exchange2010_SP2;
+                    exchangeVersion = ExchangeVersion.Exchange2010_SP2;
                     break;
                 case Transport.Exchange2013:
-                    ExchangeVersion = ExchangeVersion.Exchange2013;
+                    exchangeVersion = ExchangeVersion.Exchange2013;
                     break;
                 case Transport.Exchange2013_SP1:
-                    ExchangeVersion = ExchangeVersion.Exchange2013_SP1;
+                    exchangeVersion = ExchangeVersion.Exchange2013_SP1;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(transport), transport, null);
             }
             
-            return ExchangeVersion;
+            return exchangeVersion;
         }
 
     }
