@@ -32,7 +32,6 @@ namespace Calvanex.Sink.Domain.Implementations
             // Explicit mode clears the global default. An empty address then means a direct
             // connection.
             WebRequest.DefaultWebProxy = null;
-            WebRequest.DefaultWebProxy = null;
             if (string.IsNullOrWhiteSpace(_configuration.ProxyAddress))
             {
                 return null;
