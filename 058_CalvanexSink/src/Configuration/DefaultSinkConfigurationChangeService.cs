@@ -33,20 +33,20 @@ public class DefaultSinkConfigurationChangeService : ISinkConfigurationChangeSer
         var content = await File.ReadAllTextAsync(configPath, encoding: System.Text.Encoding.UTF8, cancellationToken: cancellationToken);
         // The file goes through SinkConfigurationFileContent and back, so only keys declared on
         // that type are written out.
-        var json = JsonConvert.DeserializeObject<SinkConfigurationFileContent>(content);
+        var configContent = JsonConvert.DeserializeObject<SinkConfigurationFileContent>(content);
         // A null result ends the change without writing the file or asking for a restart.
-        if (json == null)
+        if (configContent == null)
         {
             return;
         }
 
-        json.ProxyAddress = changeProxyConfigEvent.ProxyAddress;
-        json.BypassProxyOnLocal = changeProxyConfigEvent.BypassProxyOnLocal;
-        json.ProxyLogin = changeProxyConfigEvent.ProxyLogin;
-        json.ProxyPassword = changeProxyConfigEvent.ProxyPassword;
-        json.AutoDetectSystemProxyServer = changeProxyConfigEvent.AutoDetectSystemProxyServer;
+        configContent.ProxyAddress = changeProxyConfigEvent.ProxyAddress;
+        configContent.BypassProxyOnLocal = changeProxyConfigEvent.BypassProxyOnLocal;
+        configContent.ProxyLogin = changeProxyConfigEvent.ProxyLogin;
+        configContent.ProxyPassword = changeProxyConfigEvent.ProxyPassword;
+        configContent.AutoDetectSystemProxyServer = changeProxyConfigEvent.AutoDetectSystemProxyServer;
         
-        var newContent = JsonConvert.SerializeObject(json, Formatting.Indented);
+        var newContent = JsonConvert.SerializeObject(configContent, Formatting.Indented);
         await File.WriteAllTextAsync(configPath, newContent, cancellationToken);
         
         // Requested only after the write completes, because the running configuration keeps its
