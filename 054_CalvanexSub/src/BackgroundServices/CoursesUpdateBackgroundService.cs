@@ -242,8 +242,8 @@ namespace Calvanex.Sub.BackgroundServices {
         /// <summary>
         /// Codes 9, 10 and 11 fail the next fetched item without the usual wait.
         /// </summary>
-        private static bool ImmediatelyStopAfterError(int error) {
-            return error == 9 || error == 10 || error == 11;
+        private static bool ImmediatelyStopAfterError(int errorCode) {
+            return errorCode == ErrorCodes.BlacklistBunErrorCode || errorCode == ErrorCodes.InvalidTimestampErrorCode || errorCode == ErrorCodes.Canceled;
         }
     }
 }
