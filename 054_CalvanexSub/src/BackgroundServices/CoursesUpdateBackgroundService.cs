@@ -35,7 +35,7 @@ namespace Calvanex.Sub.BackgroundServices {
             // scope; any completed stage or an empty queue resets them.
             var errorsCountInARow = 0;
             var immediatelyStop = false;
-            var error = 0;
+            var errorsCount = 0;
             var errorCode = 0;
 
             while (!stoppingToken.IsCancellationRequested) {
@@ -85,7 +85,7 @@ namespace Calvanex.Sub.BackgroundServices {
                             // errorCode is kept here; only failing an item clears it.
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
 
                             continue;
                         }
@@ -95,7 +95,7 @@ namespace Calvanex.Sub.BackgroundServices {
                         // Fail rule: more than 30 exceptions since the last progress (the 31st),
                         // two exceptions coded 1, or an immediate-stop code; the item fetched next
                         // is then failed, not retried.
-                        if (error > 30 || errorsCountInARow >= 2 || immediatelyStop) {
+                        if (errorsCount > 30 || errorsCountInARow >= 2 || immediatelyStop) {
                             coursesUpdateQueueItem.RemoveZipArchiveAndMainDirectory();
                             coursesUpdateQueueItem.Status = CoursesUpdateQueueItemStatus.Failed;
                             // Stores the code of the last caught exception.
@@ -105,7 +105,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                             errorCode = 0;
 
                             continue;
@@ -129,7 +129,7 @@ namespace Calvanex.Sub.BackgroundServices {
                             // counters.
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -143,7 +143,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -157,7 +157,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -171,7 +171,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -189,7 +189,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -203,7 +203,7 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
 
                         cancellationToken.ThrowIfCancellationRequested();
@@ -217,13 +217,13 @@ namespace Calvanex.Sub.BackgroundServices {
 
                             errorsCountInARow = 0;
                             immediatelyStop = false;
-                            error = 0;
+                            errorsCount = 0;
                         }
                     }
                 } catch (Exception ex) {
                     // Every exception counts toward the limit of 30; only code 1 counts toward the
                     // in-a-row limit.
-                    ++error;
+                    ++errorsCount;
 
                     errorCode = ErrorCodes.FetchBy(ex);
 
