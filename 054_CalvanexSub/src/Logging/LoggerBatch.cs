@@ -35,9 +35,9 @@ namespace Calvanex.Sub.Logging
         /// </summary>
         public void CollectLogs(string message, LogBatch batch, Exception exception)
         {
-            var e = exception.ToString();
+            var exceptionMessage = exception.ToString();
 
-            if (batch.CheckIfNotRepeatedException(e))
+            if (batch.CheckIfNotRepeatedException(exceptionMessage))
             {
                 if (batch.Count > 0)
                 {
@@ -47,8 +47,8 @@ namespace Calvanex.Sub.Logging
 
                 batch.LastMessage = message;
                 message = batch.ReplaceBatchCount(message);
-                _log.LogError(message + " Ex: [" + e + "]");
-                batch.LastException = e;
+                _log.LogError(message + " Ex: [" + exceptionMessage + "]");
+                batch.LastException = exceptionMessage;
             }
             else // Такое исключение уже было до этого
             {
@@ -61,7 +61,7 @@ namespace Calvanex.Sub.Logging
                 if (batch.CheckIfTimePassed())
                 {
                     message = batch.ReplaceBatchCount(message);
-                    _log.LogError(message + " Ex: [" + e + "]");
+                    _log.LogError(message + " Ex: [" + exceptionMessage + "]");
                     batch.Count = 0;
                 }
             }
