@@ -6,19 +6,19 @@ namespace Calvanex.Sub.Services
     {
         public static string GetModifiedConnectionString(string connectionString)
         {
-            var env = Environment.GetEnvironmentVariable("OLIMPOKS_DB_PASSWORD");
-            if (string.IsNullOrWhiteSpace(env))
+            var password = Environment.GetEnvironmentVariable("OLIMPOKS_DB_PASSWORD");
+            if (string.IsNullOrWhiteSpace(password))
             {
                 return connectionString;
             }
-            var pass = $"Password={env};";
+            var passwordStatement = $"Password={password};";
             if (Regex.IsMatch(connectionString, "(Password=)[^;]*;"))
             {
-                connectionString = Regex.Replace(connectionString, "(Password=)[^;]*;", _ => pass);
+                connectionString = Regex.Replace(connectionString, "(Password=)[^;]*;", _ => passwordStatement);
                 return connectionString;
             }
 
-            connectionString = connectionString.TrimEnd(';') + ';' + pass;
+            connectionString = connectionString.TrimEnd(';') + ';' + passwordStatement;
             return connectionString;
         }
     }
