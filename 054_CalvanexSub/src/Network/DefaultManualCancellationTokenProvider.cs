@@ -22,8 +22,7 @@ public class DefaultManualCancellationTokenProvider : IManualCancellationTokenPr
 
             _cancellationTokenSource.Dispose();
             _cancellationTokenSource = new CancellationTokenSource();
-            token = _cancellationTokenSource.Token;
-            return token;
+            return _cancellationTokenSource.Token;
         }
     }
 
