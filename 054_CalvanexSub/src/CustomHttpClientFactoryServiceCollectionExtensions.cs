@@ -26,8 +26,7 @@ namespace Calvanex.Sub
 
         private static WebProxy MakeProxyIfNeeded(ISubConfiguration configuration)
         {
-            var autoDetectSystemProxyServer = configuration.AutoDetectSystemProxyServer;
-            if (autoDetectSystemProxyServer)
+            if (configuration.AutoDetectSystemProxyServer)
             {
                 WebRequest.DefaultWebProxy = _defaultProxy;
                 return null!;
