@@ -33,7 +33,6 @@ namespace Calvanex.Sub
             }
 
             WebRequest.DefaultWebProxy = null!;
-            WebRequest.DefaultWebProxy = null!;
             
             if (string.IsNullOrWhiteSpace(configuration.ProxyAddress))
             {
