@@ -17,9 +17,9 @@ namespace Calvanex.Sub.Dal.Ef.Repositories
         {
             // All Seq values are loaded and the maximum is taken in memory, so an empty table
             // gives 0.
-            var max = await _dbContext.Set<Event>().Select(e => e.Seq).ToListAsync();
+            var sequences = await _dbContext.Set<Event>().Select(e => e.Seq).ToListAsync();
 
-            return max.Any() ? max.Max(e => e) : 0;
+            return sequences.Any() ? sequences.Max(e => e) : 0;
         }
 
         public Task<List<Event>> FetchAsync(int take, CancellationToken cancellationToken)

@@ -16,9 +16,9 @@ namespace Calvanex.Sub.Dal.Ef.Repositories
         public async Task<long> FetchAsync()
         {
             // The maximum is taken in memory over all Seq values, so an empty queue returns 0.
-            var max = await _dbContext.Set<CoursesUpdateQueueItem>().Select(e => e.Seq).ToListAsync();
+            var sequences = await _dbContext.Set<CoursesUpdateQueueItem>().Select(e => e.Seq).ToListAsync();
 
-            return max.Any() ? max.Max(e => e) : 0;
+            return sequences.Any() ? sequences.Max(e => e) : 0;
         }
     }
 }
