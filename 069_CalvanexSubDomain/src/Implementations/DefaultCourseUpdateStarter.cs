@@ -96,7 +96,7 @@ public class DefaultCourseUpdateStarter : ICourseUpdateStarter
         try
         {
             var responseData =
-                JsonConvert.DeserializeObject<CourseDownloadRequestResponse2>(responseContent);
+                JsonConvert.DeserializeObject<CourseDownloadRequestServerResponse>(responseContent);
 
             if (responseData == null)
                 return null;
@@ -125,11 +125,11 @@ public class DefaultCourseUpdateStarter : ICourseUpdateStarter
         }
     }
 
-    private static CourseDownloadRequestResponse2? DeserializeCourseDownloadRequestResponse(string responseContent)
+    private static CourseDownloadRequestServerResponse? DeserializeCourseDownloadRequestResponse(string responseContent)
     {
         try
         {
-            return JsonConvert.DeserializeObject<CourseDownloadRequestResponse2>(responseContent);
+            return JsonConvert.DeserializeObject<CourseDownloadRequestServerResponse>(responseContent);
         }
         catch
         {
@@ -144,7 +144,7 @@ public class DefaultCourseUpdateStarter : ICourseUpdateStarter
         public long? EstimatedTime { get; set; }
     }
 
-    private class CourseDownloadRequestResponse2
+    private class CourseDownloadRequestServerResponse
     {
         public string? ClientId { get; set; }
         public CourseDownloadRequestResponseResult[]? Results { get; set; }
