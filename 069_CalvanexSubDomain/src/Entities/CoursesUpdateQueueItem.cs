@@ -82,8 +82,8 @@ public class CoursesUpdateQueueItem : Entity<Guid>
         var now = DateTime.UtcNow;
         // Duplicate course names are sent once. Salt is the client id, and the returned timestamp
         // is the same value that is serialized.
-        var obj = new { clientId, clientVersion, timestamp = now, mode = 0, Salt = clientId, list = courses.Distinct().Select(c => new { name = c }).ToList() };
-        return (json: JsonConvert.SerializeObject(obj), salt: obj.Salt, timestamp: now);
+        var payload = new { clientId, clientVersion, timestamp = now, mode = 0, Salt = clientId, list = courses.Distinct().Select(c => new { name = c }).ToList() };
+        return (json: JsonConvert.SerializeObject(payload), salt: payload.Salt, timestamp: now);
     }
 
     /// <summary>
