@@ -207,8 +207,7 @@ namespace Calvanex.Sub.Domain.Implementations
         {
             if (level == path.Count - 1 && subNode.Name == path[level - 1].Item1)
             {
-                var subs = subNode.SubNodes;
-                subs.Add(new SccMaterialBranchDto
+                subNode.SubNodes.Add(new SccMaterialBranchDto
                 {
                     UniqueId = material.Id,
                     Code = material.Code,
