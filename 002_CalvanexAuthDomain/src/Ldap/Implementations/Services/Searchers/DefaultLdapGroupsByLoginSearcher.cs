@@ -35,10 +35,10 @@ namespace Calvanex.Auth.Domain.Ldap.Implementations.Services.Searchers
 
                 public async Task<IReadOnlyDictionary<string, LdapClaim>> SearchAsync(string login, CalvanexScope scope, Guid calvanexNodeId)
                 {
-                        var cache = _ldapClaimsCache.Fetch(login, scope, calvanexNodeId);
-                        if (cache != null)
+                        var cachedClaims = _ldapClaimsCache.Fetch(login, scope, calvanexNodeId);
+                        if (cachedClaims != null)
                         {
-                                return cache;
+                                return cachedClaims;
                         }
 
                         var scheme =  await _ldapAuthSchemeRepository.GetAsync(scope, calvanexNodeId);
