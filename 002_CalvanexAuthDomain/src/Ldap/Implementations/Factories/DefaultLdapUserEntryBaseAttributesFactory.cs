@@ -56,11 +56,11 @@ namespace Calvanex.Auth.Domain.Ldap.Implementations.Factories
             // thrown.
             for (var j = 0; j < subAuthorityCount; j++)
             {
-                var iVal = j * 4;
+                var offset = j * 4;
                 strBuilder.Clear();
                 // Sub-authorities are little-endian, so the bytes are written in reverse order.
                 // For example, bytes 01 02 00 00 become "00000201", which is 513.
-                strBuilder.Append($"{objectSidBytes[11 + iVal] & 0xff:X2}{objectSidBytes[10 + iVal] & 0xff:X2}{objectSidBytes[9 + iVal] & 0xff:X2}{objectSidBytes[8 + iVal] & 0xff:X2}");
+                strBuilder.Append($"{objectSidBytes[11 + offset] & 0xff:X2}{objectSidBytes[10 + offset] & 0xff:X2}{objectSidBytes[9 + offset] & 0xff:X2}{objectSidBytes[8 + offset] & 0xff:X2}");
                 strSid.Append('-').Append(Convert.ToInt64(strBuilder.ToString(), 16));
             }
 
