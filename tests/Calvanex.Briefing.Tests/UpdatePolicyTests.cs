@@ -19,15 +19,15 @@ namespace Calvanex.Briefing.Tests
     [Collection("executing briefing module")]
     public class UpdatePolicyTests
     {
-        private readonly ExecutingBriefingModule _f;
+        private readonly ExecutingBriefingModule _fixture;
         private readonly string _invokerNewConfig;
         private readonly string _webNewConfig;
 
         public UpdatePolicyTests(ExecutingBriefingModule fixture)
         {
-            _f = fixture;
+            _fixture = fixture;
             _invokerNewConfig = Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.new.config");
-            _webNewConfig = Path.Combine(_f.Module.Context.Location, "web.new.config");
+            _webNewConfig = Path.Combine(_fixture.Module.Context.Location, "web.new.config");
         }
 
         private const string NewConfig = "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings><add key=\"from\" value=\"3.6.3\" /></appSettings></configuration>";
@@ -41,20 +41,20 @@ namespace Calvanex.Briefing.Tests
         public void Policy_3_6_2_To_3_6_3_AddsTheTerminalsMobileLoginColumn_AndTakesTheNewConfigs()
         {
             // A 3.6.2 database: terminals without the mobile login flag.
-            _f.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal WHERE name = 'T1'; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
+            _fixture.Scalar("ALTER TABLE terminal DROP COLUMN IF EXISTS allowloginfrommobile; DELETE FROM terminal WHERE name = 'T1'; INSERT INTO terminal (name, serviceport, type) VALUES ('T1', 5001, 'Calvanex')");
             File.WriteAllText(_invokerNewConfig, NewConfig);
             File.WriteAllText(_webNewConfig, NewConfig);
 
-            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module);
+            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_fixture.Module);
 
-            Assert.Equal(false, _f.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
-            Assert.Contains("3.6.3", File.ReadAllText(Path.Combine(_f.Module.Context.Location, "web.config")));
+            Assert.Equal(false, _fixture.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
+            Assert.Contains("3.6.3", File.ReadAllText(Path.Combine(_fixture.Module.Context.Location, "web.config")));
             Assert.Contains("3.6.3", File.ReadAllText(Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.config")));
 
             // Run again on the updated schema: the column is there, nothing changes.
-            _f.Scalar("UPDATE terminal SET allowloginfrommobile = true");
-            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module);
-            Assert.Equal(true, _f.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
+            _fixture.Scalar("UPDATE terminal SET allowloginfrommobile = true");
+            Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_fixture.Module);
+            Assert.Equal(true, _fixture.Scalar("SELECT allowloginfrommobile FROM terminal WHERE name = 'T1'"));
         }
 
         [Fact]
@@ -63,7 +63,7 @@ namespace Calvanex.Briefing.Tests
             File.Delete(_invokerNewConfig);
             File.Delete(_webNewConfig);
 
-            var error = Assert.Throws<InvalidOperationException>(() => Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_f.Module));
+            var error = Assert.Throws<InvalidOperationException>(() => Policy_3_6_2_To_3_6_3().AfterModuleLoaded(_fixture.Module));
             Assert.Contains("JALNOTIX.Invoker.exe.new.config", error.Message);
         }
 
@@ -84,7 +84,7 @@ namespace Calvanex.Briefing.Tests
         {
             var policy = new TableCheckingPolicy();
 
-            policy.AfterModuleLoaded(_f.Module);
+            policy.AfterModuleLoaded(_fixture.Module);
 
             Assert.True(policy.HasTerminal);
             Assert.False(policy.HasMissing);
@@ -101,7 +101,7 @@ namespace Calvanex.Briefing.Tests
         [Fact]
         public void Policy_5_1_3_To_5_1_5_MovesTheSchedulerSettings_IntoANewJalnotixCoreSection()
         {
-            var configs = new[] { Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.config"), Path.Combine(_f.Module.Context.Location, "web.config") };
+            var configs = new[] { Path.Combine(Installation.Root, "JALNOTIX.Invoker.exe.config"), Path.Combine(_fixture.Module.Context.Location, "web.config") };
             Directory.CreateDirectory(Path.GetDirectoryName(CalvanexPaths.Default.NginxNodeConfTemplate));
             File.AppendAllText(CalvanexPaths.Default.NginxNodeConfTemplate, "");
             try
@@ -111,7 +111,7 @@ namespace Calvanex.Briefing.Tests
                     File.WriteAllText(config, SchedulerConfig);
                 }
 
-                new Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5.Policy(null).ModifyConfigApplicationSettings(_f.Module);
+                new Calvanex.UpdatePolicies.From_5_1_3_To_5_1_5.Policy(null).ModifyConfigApplicationSettings(_fixture.Module);
 
                 foreach (var config in configs)
                 {
