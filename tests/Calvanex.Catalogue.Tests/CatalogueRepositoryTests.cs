@@ -136,27 +136,27 @@ namespace Calvanex.Catalogue.Tests
         {
             var node = AddNode();
             var professions = new OrmLiteProfessionRepository(_db.Create(), node);
-            var a = professions.Add(new Profession { Name = "A" });
+            var professionAId = professions.Add(new Profession { Name = "A" });
             professions.Add(new Profession { Name = "B" });
 
-            Assert.Throws<InvalidOperationException>(() => professions.Rename(a, "B"));
-            Assert.Equal("A", professions.GetById(a).Name);
+            Assert.Throws<InvalidOperationException>(() => professions.Rename(professionAId, "B"));
+            Assert.Equal("A", professions.GetById(professionAId).Name);
 
             // The caller's transaction holds the rename until it commits.
             using (var connection = _db.Create().OpenDbConnection())
             using (connection.BeginTransaction())
             {
-                professions.Rename(connection, a, "C");
+                professions.Rename(connection, professionAId, "C");
             }
-            Assert.Equal("A", professions.GetById(a).Name);
+            Assert.Equal("A", professions.GetById(professionAId).Name);
 
             using (var connection = _db.Create().OpenDbConnection())
             using (var transaction = connection.BeginTransaction())
             {
-                professions.Rename(connection, a, "C");
+                professions.Rename(connection, professionAId, "C");
                 transaction.Commit();
             }
-            Assert.Equal("C", professions.GetById(a).Name);
+            Assert.Equal("C", professions.GetById(professionAId).Name);
         }
 
         [Fact]
