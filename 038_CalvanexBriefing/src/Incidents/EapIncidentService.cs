@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Security.Cryptography;
 using iTextSharp.text.pdf;
 using Calvanex.Briefing.Instructions;
 using Calvanex.Courses.Ghostscript;
@@ -20,13 +19,7 @@ namespace Calvanex.Briefing.Incidents
 
         protected virtual string ComputeHash(Stream s)
         {
-            var bs = new BufferedStream(s, 32768);
-            using (var sha256 = SHA256.Create())
-            {
-                var hashBytes = sha256.ComputeHash(bs);
-                s.Seek(0, SeekOrigin.Begin);
-                return BitConverter.ToString(hashBytes).Replace("-", "").ToLower();
-            }
+            return Hasher.ComputeHash(s);
         }
 
         protected virtual string ConvertPdfToImages(string fileName)
