@@ -150,9 +150,10 @@ namespace Calvanex.Domain.LearningCenter
 
                     // Employees the bulk upload refused to update are dropped from the inserts and
                     // from the unassigned-code report.
+                    var employeeIdsFromFlow = new HashSet<Guid>(employeesFromFlow.Select(e => e.Id));
                     assignedProfiles = assignedProfiles
                         .Where(a => !uploadResult.DoNotUpdateEmployees.Contains(a.EmployeeId)
-                            && employeesFromFlow.Any(e => e.Id == a.EmployeeId))
+                            && employeeIdsFromFlow.Contains(a.EmployeeId))
                         .ToList();
 
                     unassignedProfiles = unassignedProfiles
