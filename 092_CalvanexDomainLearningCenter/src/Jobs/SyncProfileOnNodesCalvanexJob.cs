@@ -98,10 +98,8 @@ namespace Calvanex.Domain.LearningCenter.Jobs
 
                         foreach (var ae in allProfileAdditionalEvents)
                         {
-                            var aeSettings = string.IsNullOrWhiteSpace(ae.AdditionalEventJsonSettings) ? new AdditionalEventSettings() : ae.AdditionalEventJsonSettings.FromJson<AdditionalEventSettings>();
-                            // The key joins event name, prepare material id and profile name with a
-                            // unit separator between them. Add throws on a duplicate key.
-                            localProfileAdditionalEvents.Add($"{ae.AdditionalEventName}\u001F{aeSettings.PrepareMaterialId}\u001F{ae.ProfileName}", ae);
+                            // Add throws on a duplicate key.
+                            localProfileAdditionalEvents.Add(GetLookupKey(ae), ae);
                         }
 
                         foreach (var profile in _profiles)
@@ -159,8 +157,7 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                             {
                                 foreach(var ae in profileAdditionalEvents[p.Name])
                                 {
-                                    var aeSettings = string.IsNullOrWhiteSpace(ae.AdditionalEventJsonSettings) ? new AdditionalEventSettings() : ae.AdditionalEventJsonSettings.FromJson<AdditionalEventSettings>();
-                                    var lookupKey = $"{ae.AdditionalEventName}\u001F{aeSettings.PrepareMaterialId}\u001F{ae.ProfileName}";
+                                    var lookupKey = GetLookupKey(ae);
                                     // Reuses the node's own event row when name, material and
                                     // profile all match, keeping its node AdditionalEventId.
                                     if (localProfileAdditionalEvents.ContainsKey(lookupKey))
@@ -234,6 +231,16 @@ namespace Calvanex.Domain.LearningCenter.Jobs
                                                           .Union(_profiles.Where(x => x.IsGlobal && x.FinalTestId.HasValue).Select(x => x.FinalTestId.Value).ToList()).ToList();
             _bulkSwitchOfShareableMaterialsService.Share(materialsToShare);
             return new CalvanexJobVoid();
+        }
+
+        /// <summary>
+        /// The key of an event row on a node and of a central one alike: event name, prepare
+        /// material id and profile name, with a unit separator between them.
+        /// </summary>
+        private static string GetLookupKey(ProfileAdditionalEvent ae)
+        {
+            var aeSettings = string.IsNullOrWhiteSpace(ae.AdditionalEventJsonSettings) ? new AdditionalEventSettings() : ae.AdditionalEventJsonSettings.FromJson<AdditionalEventSettings>();
+            return $"{ae.AdditionalEventName}\u001F{aeSettings.PrepareMaterialId}\u001F{ae.ProfileName}";
         }
     }
 }
