@@ -90,7 +90,6 @@ namespace Calvanex.Briefing
             }
             catch (Exception)
             {
-                (facade as IDisposable)?.Dispose();
                 reader.Dispose();
                 return default(T);
             }

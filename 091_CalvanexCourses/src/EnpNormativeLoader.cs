@@ -71,10 +71,7 @@ namespace Calvanex.Courses
 			catch (Exception ex)
 			{
 				CalvanexApplication.Logger.DebugFormat("Normative is failed to load: {0};\n{1}", path, ex);
-				if (result != null)
-					result.Dispose();
-				else
-					packageReader.Dispose();
+				packageReader.Dispose();
 				return null;
 			}
 

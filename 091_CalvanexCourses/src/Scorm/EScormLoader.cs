@@ -47,8 +47,7 @@ namespace Calvanex.Courses.Scorm {
 					result = new EScormFacade(reader);
 				} catch (Exception e) {
 					CalvanexApplication.Logger.DebugFormat("Scorm is failed to load: {0};\n{1}", path, e);
-					if (result != null) result.Dispose();
-					else reader.Dispose();
+					reader.Dispose();
 					return null;
 				}
 				_cache[path] = result;
