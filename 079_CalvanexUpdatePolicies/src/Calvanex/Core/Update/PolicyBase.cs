@@ -61,11 +61,14 @@ namespace Calvanex.Core.Update
 
         protected bool IsTableExist(ISession session, string table)
         {
-            var result = _databaseProvider != ModuleDatabaseProvider.PostgreSql
-                ? session.CreateSQLQuery(String.Format("SELECT name FROM sqlite_master WHERE type='table' AND name='{0}'", EscapeSqlLiteral(table)))
-                : session.CreateSQLQuery("SELECT table_name as name FROM information_schema.tables WHERE table_schema = current_schema() AND table_name = :table");
-            if (_databaseProvider == ModuleDatabaseProvider.PostgreSql)
+            ISQLQuery result;
+            if (_databaseProvider != ModuleDatabaseProvider.PostgreSql)
             {
+                result = session.CreateSQLQuery(String.Format("SELECT name FROM sqlite_master WHERE type='table' AND name='{0}'", EscapeSqlLiteral(table)));
+            }
+            else
+            {
+                result = session.CreateSQLQuery("SELECT table_name as name FROM information_schema.tables WHERE table_schema = current_schema() AND table_name = :table");
                 result.SetParameter("table", table);
             }
             result.AddScalar("name", NHibernateUtil.String);
