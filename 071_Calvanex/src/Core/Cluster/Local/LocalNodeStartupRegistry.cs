@@ -62,15 +62,14 @@ namespace Calvanex.Core.Cluster.Local
 
         public void UpdateNodePortFromDB(string nodeName)
         {
-            ISessionManager sessionManager = _sessionManager;
             BaseConfiguration baseConfiguration;
             try
             {
-                baseConfiguration = Config.GetWithoutCache<BaseConfiguration>(sessionManager);
+                baseConfiguration = Config.GetWithoutCache<BaseConfiguration>(_sessionManager);
             }
             finally
             {
-                sessionManager.Release();
+                _sessionManager.Release();
             }
 
             DefaultNodeInfo dni = new DefaultNodeInfo
