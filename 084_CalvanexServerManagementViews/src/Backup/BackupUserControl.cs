@@ -64,7 +64,7 @@ namespace Calvanex.ServerManagement.Views.Backup
                 __output.Write("</th>\n        <td class=\"checkbox\">\n            ");
                 // The script finds this checkbox by its default id, IsBackup, to toggle the period
                 // and time inputs and to read its state on save, so it must keep that id.
-                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IsBackup, new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(Html.CheckBoxFor(m => m.IsBackup, new Dictionary<string, object>
                 {
                     {"Name","IsBackup"}
                 }));
@@ -86,7 +86,7 @@ namespace Calvanex.ServerManagement.Views.Backup
                 __output.Write(Html.LabelFor(m => m.IncludeCommercialMaterials));
                 __output.Write("\n        </th>\n        <td class=\"checkbox\">\n            ");
                 // Both the manual backup post and the settings post read this checkbox by this id.
-                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IncludeCommercialMaterials, new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(Html.CheckBoxFor(m => m.IncludeCommercialMaterials, new Dictionary<string, object>
                 {
                     {"id","include-commercial-courses"}
                 }));
@@ -94,7 +94,7 @@ namespace Calvanex.ServerManagement.Views.Backup
                 __output.Write(Html.LabelFor(m => m.IncludeCreatedMaterials));
                 __output.Write("\n        </th>\n        <td class=\"checkbox\">\n            ");
                 // Both the manual backup post and the settings post read this checkbox by this id.
-                __output.Write(System.Web.Mvc.Html.InputExtensions.CheckBoxFor<Calvanex.ServerManagement.ViewModels.BackupIndexViewModel>(Html, m => m.IncludeCreatedMaterials, new System.Collections.Generic.Dictionary<string, object>
+                __output.Write(Html.CheckBoxFor(m => m.IncludeCreatedMaterials, new Dictionary<string, object>
                 {
                     {"id","include-created-courses"}
                 }));
