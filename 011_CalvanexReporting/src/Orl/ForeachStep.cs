@@ -189,7 +189,6 @@ namespace Calvanex.Reporting.Orl
 
 			if (coll is IEnumerable enumerable)
 			{
-				elementType = null;
 				elementType = GetEnumerableElementType(enumerable);
 				return enumerable;
 			}
