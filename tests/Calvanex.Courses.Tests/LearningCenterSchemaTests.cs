@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Calvanex.Core;
 using Calvanex.Courses.Security;
@@ -76,6 +77,11 @@ namespace CoursesTests
             new SchemaExport(database.GetConfiguration()).Create(false, true);
             // The catalogue schema the default node's initialization makes (this node is another one).
             new OrmLiteCatalogueSchemaInitializer().CreateSchema(DbConnectionFactoryFactoryResolver.ResolveBy(ModuleDatabaseProvider.PostgreSql), true);
+            // An excerpt that can't be read (no distribution info here to decrypt it) is reported by the
+            // import, and the initialization goes on.
+            var unreadableExcerpt = Path.Combine(CalvanexPaths.Default.Excerpts, _node.Name + ".ene");
+            Directory.CreateDirectory(CalvanexPaths.Default.Excerpts);
+            File.WriteAllText(unreadableExcerpt, "not an excerpt");
 
             try
             {
@@ -94,6 +100,7 @@ namespace CoursesTests
             finally
             {
                 database.GetSessionManager().Release();
+                File.Delete(unreadableExcerpt);
             }
         }
 

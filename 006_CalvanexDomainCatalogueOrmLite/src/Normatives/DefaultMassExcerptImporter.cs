@@ -63,14 +63,12 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Normatives
             foreach (var file in files)
             {
                 ITestFromNormatives test;
-                // Deserialization is outside the try, so an error reading a file ends the whole
-                // run instead of giving a Failed entry.
-                using (var fs = File.OpenRead(file))
-                {
-                    test = _excerptSerializer.DeserializeFromStream(fs);
-                }
                 try
                 {
+                    using (var fs = File.OpenRead(file))
+                    {
+                        test = _excerptSerializer.DeserializeFromStream(fs);
+                    }
                     // A null copy suffix format leaves the choice of suffix to the importer.
                     _excerptImporter.Import(test, null, nodes);
                 }
