@@ -183,12 +183,17 @@ namespace JALNOTIX.Core
                 passFile.WriteLine(PgConnStingBuilder.Password);
             }
 
-            ResolveRulesForDbPath();
-            InitPostgreDb();
-
-            if (File.Exists(PgPassFilePath))
+            try
             {
-                File.Delete(PgPassFilePath);
+                ResolveRulesForDbPath();
+                InitPostgreDb();
+            }
+            finally
+            {
+                if (File.Exists(PgPassFilePath))
+                {
+                    File.Delete(PgPassFilePath);
+                }
             }
 
             ExecPostgre(true);

@@ -177,12 +177,17 @@ namespace JALNOTIX.Core
             using(StreamWriter sw = new StreamWriter(PgPassFilePath))
                 sw.WriteLine(pass);
 
-            ResolveRulesForDbPath();
+            try
+            {
+                ResolveRulesForDbPath();
 
-            InitPostgreDb();
-
-            if(File.Exists(PgPassFilePath))
-                File.Delete(PgPassFilePath);
+                InitPostgreDb();
+            }
+            finally
+            {
+                if(File.Exists(PgPassFilePath))
+                    File.Delete(PgPassFilePath);
+            }
 
             ExecPostgre(true);
 
