@@ -155,11 +155,10 @@ namespace Calvanex.Auth.Views.Shared
 		private void __Render__bctrl_42(System.Web.UI.HtmlTextWriter __output, System.Web.UI.Control parameterContainer) 
 		{
 			__output.Write("\n\t");
-			// Here the sign-in scripts are emitted before the shared web components, and the
-			// page's own scripts follow both.
-			Calvanex.UI.Helpers.PlatformExtensions.RenderExtensions(this.Platform, "/calvanex/auth-user/js");
-			
+			// Shared web components first, then the sign-in scripts, then the page's own scripts.
 			Calvanex.UI.Helpers.PlatformExtensions.RenderExtensions(this.Platform, "/olimpoks-webcomponents");
+			
+			Calvanex.UI.Helpers.PlatformExtensions.RenderExtensions(this.Platform, "/calvanex/auth-user/js");
 			
 			// Controls[0] is the Calvanex_Js placeholder, the only child added in
 			// __BuildControl__bctrl_42.
