@@ -168,6 +168,24 @@ public class UserActivityTests : IClassFixture<StatFixture>
     }
 
     [Fact]
+    public async Task Fetch_by_topics_keeps_apart_topics_of_one_name_with_other_numbers()
+    {
+        var nodeId = Guid.NewGuid();
+        var employeeId = Guid.NewGuid();
+        var materialId = Guid.NewGuid();
+        string Payload(int number) => JsonSerializer.Serialize(new { EmployeeId = employeeId, MaterialId = materialId,
+            MaterialVersion = 1, MaterialName = "X", TopicName = "Safety", TopicNumber = number });
+
+        await StatFixture.Track(_service, nodeId, 2, "2024-03-01 10:00:00", "2024-03-01 10:05:00", Payload(1));
+        await StatFixture.Track(_service, nodeId, 2, "2024-03-01 11:00:00", "2024-03-01 11:03:00", Payload(2));
+        await StatFixture.WaitAggregatedAsync(nodeId);
+
+        var result = await _service.PostAsync("api/useractivity/fetch-by-topics", new { EmployeeIds = new[] { employeeId } });
+        Assert.Equal(new[] { "1 00:05:00", "2 00:03:00" }, result.GetProperty("data").EnumerateArray()
+            .Select(r => $"{r.GetProperty("TopicNumber").GetInt32()} {r.GetProperty("SpentTime").GetString()}").Order());
+    }
+
+    [Fact]
     public async Task Fetch_last_version_courses_names_each_course_by_its_latest_version()
     {
         var result = await _service.GetAsync("api/useractivity/fetch-last-version-courses");

@@ -27,6 +27,7 @@ public interface IUserActivityTrackRecordAggregationRepository {
         Guid materialId,
         int materialVersion,
         string topicName,
+        int topicNumber,
         DateTime timestamp,
         Guid nodeId,
         CancellationToken cancellationToken);

@@ -71,6 +71,7 @@ public class DefaultUserActivityTrackRecordAggregationRepository : IUserActivity
         Guid materialId,
         int materialVersion,
         string topicName,
+        int topicNumber,
         DateTime timestamp,
         Guid nodeId,
         CancellationToken cancellationToken)
@@ -78,7 +79,7 @@ public class DefaultUserActivityTrackRecordAggregationRepository : IUserActivity
             .Where(e =>
                 e.EmployeeId == employeeId &&
                 e.Material.Identity == materialId && e.Material.Version == materialVersion &&
-                e.Topic.Name == topicName &&
+                e.Topic.Name == topicName && e.Topic.Number == topicNumber &&
                 e.Timestamp.Date == timestamp.Date &&
                 e.NodeId == nodeId)
             .FirstOrDefaultAsync(cancellationToken);

@@ -48,6 +48,7 @@ public class EmployeeActivityByTopicsAggregationStrategy
             _payload.MaterialId,
             _payload.MaterialVersion,
             _payload.TopicName,
+            _payload.TopicNumber,
             _record.Timestamp,
             _record.NodeId,
             cancellationToken
