@@ -133,6 +133,26 @@ namespace Calvanex.Supervisor.Tests
         }
 
         [Fact]
+        public async Task Start_that_cannot_record_its_event_stops_the_nodes_it_started()
+        {
+            Assert.Equal(HttpStatusCode.OK, (await _fixture.PostAsync(Api + "/terminate?postgreRun=true")).StatusCode);
+            _fixture.Scalar($"ALTER TABLE {SupervisorFixture.Schema}.securityevents RENAME TO securityevents_off");
+            try
+            {
+                Assert.Equal(HttpStatusCode.OK, (await _fixture.PostAsync(Api + "/start")).StatusCode);
+                Assert.False(await SupervisorFixture.WaitUntil(_fixture.WatchdogAnswersAsync, 5));
+                Assert.DoesNotContain(SupervisorFixture.ServiceName, await _fixture.GetAsync(Api + "/info"));
+            }
+            finally
+            {
+                _fixture.Scalar($"ALTER TABLE {SupervisorFixture.Schema}.securityevents_off RENAME TO securityevents");
+            }
+
+            Assert.Equal(HttpStatusCode.OK, (await _fixture.PostAsync(Api + "/start")).StatusCode);
+            Assert.True(await SupervisorFixture.WaitUntil(_fixture.WatchdogAnswersAsync, 20));
+        }
+
+        [Fact]
         public async Task Nginx_start_restart_and_stop()
         {
             string nginx = $"http://127.0.0.1:{_fixture.NginxPort}/";

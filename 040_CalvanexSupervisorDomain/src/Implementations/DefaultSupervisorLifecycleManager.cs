@@ -110,9 +110,11 @@ namespace Calvanex.Supervisor.Domain.Implementations
                 // consumer and Postgres alone.
                 if (!_isSupervising)
                 {
-                    // The consumer is cancelled only if it was created before the failure.
+                    // The consumer exists only if the supervisor started before the failure: its
+                    // nodes are stopped and the consumer is cancelled.
                     if (_eventStoreConsumerCancellationTokenSource != null)
                     {
+                        supervisor.Terminate();
                         _eventStoreConsumerCancellationTokenSource.Cancel();
                         _eventStoreConsumerCancellationTokenSource = null;
                     }
