@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Calvanex.Courses;
+using Calvanex.Domain.LearningCenter.Entities;
 using Calvanex.UI.Helpers;
 using Calvanex.UI.LearningCenter.Helpers;
 using Calvanex.UI.ViewModels;
@@ -50,6 +51,17 @@ namespace Calvanex.UI.Tests
             var tree = new CatalogueTreeBuilder().Build(courses, new Dictionary<Guid, Tuple<int, DateTime, string>>(), LockingPolicy.NoLocking);
 
             Assert.Contains("Course B", JsonSerializer.SerializeToString(tree));
+        }
+
+        [Fact]
+        public void No_questions_tree_locks_a_course_without_tickets_or_scorms_and_a_normative_without_questions()
+        {
+            var area = new CatalogueNode { Name = "Area" };
+            var materials = new Material[] { new Course { Name = "C", Category = area }, new Normative { Name = "N", Category = area } };
+
+            var tree = JsonSerializer.SerializeToString(new CatalogueTreeBuilder().Build(materials, LockingPolicy.NoQuestions));
+
+            Assert.DoesNotContain("\"locked\":false", tree);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace Calvanex.UI.LearningCenter.Helpers {
         // Course e Normative
         if(_material != null) {
           var course = _material as Course;
+          var normative = _material as Normative;
           return new MaterialStub<int> {
             id = _material.Id,
             guid = _material.MaterialId,
@@ -39,12 +40,16 @@ namespace Calvanex.UI.LearningCenter.Helpers {
             name = _material.Name,
             source = _material.Source,
             locked = (
-                      policy == LockingPolicy.NoTicketsAndScorms
+                      (policy == LockingPolicy.NoTicketsAndScorms || policy == LockingPolicy.NoQuestions)
                       && course != null && course.TicketsCount == 0 && !course.HasScorms
                     )
                     || (
                       policy == LockingPolicy.NoTickets
                       && course != null && course.TicketsCount == 0
+                    )
+                    || (
+                      policy == LockingPolicy.NoQuestions
+                      && normative != null && normative.QuestionsCount == 0
                     )
           };
         }
