@@ -284,11 +284,11 @@ namespace Calvanex.Domain.Catalogue.OrmLite.Catalogue
 
                         material.Image = imgClass;
                         material.BranchName = branchName;
-                        // The first occurrence in depth-first order wins. The stored version is
-                        // whichever is met first, not necessarily the highest.
-                        if (!_lastVersionAndIconMaterialByCodeDictionary.ContainsKey(code))
+                        // The highest version of a code wins, with the icon and branch where it
+                        // was met; among equal versions the first in depth-first order stays.
+                        if (!_lastVersionAndIconMaterialByCodeDictionary.TryGetValue(code, out var last) || last.Item3 < version)
                         {
-                            _lastVersionAndIconMaterialByCodeDictionary.Add(code, (imgClass, branchName, version));
+                            _lastVersionAndIconMaterialByCodeDictionary[code] = (imgClass, branchName, version);
                         }
                     }
                     childSum += current;
