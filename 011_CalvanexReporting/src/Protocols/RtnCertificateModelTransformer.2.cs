@@ -31,7 +31,7 @@ namespace Calvanex.Reporting.Protocols
 
       var result = new OrlModel();
 
-      var committeeChairman = Repository.Of<Commissioner>().FirstOrDefault(c => c.IsChairman);
+      var committeeChairman = Repository.Of<Commissioner>().FirstOrDefault(c => c.Commission.Id == model.ProtocolModel.CommissionId && c.IsChairman);
       result.Values["Chairman"] = committeeChairman == null
         ? new MetaChairman(null, null)
         : new MetaChairman(committeeChairman.FullName, committeeChairman.Position);
