@@ -43,7 +43,8 @@ namespace Calvanex.Briefing.Tests
             {
                 var main = doc.AddMainDocumentPart();
                 main.AddNewPart<StyleDefinitionsPart>().Styles = new Styles(
-                    new Style(new StyleName { Val = "heading 1" }, new StyleParagraphProperties(new OutlineLevel { Val = 0 })) { StyleId = "Heading1", Type = StyleValues.Paragraph });
+                    new Style(new StyleName { Val = "heading 1" }, new StyleParagraphProperties(new OutlineLevel { Val = 0 })) { StyleId = "Heading1", Type = StyleValues.Paragraph },
+                    new Style(new StyleName { Val = "heading 2" }, new StyleParagraphProperties(new OutlineLevel { Val = 1 })) { StyleId = "Heading2", Type = StyleValues.Paragraph });
                 main.Document = new Document(new Body(paragraphs));
             }
             return stream;
@@ -89,7 +90,7 @@ namespace Calvanex.Briefing.Tests
             var number = "IOT-" + _name;
             Directory.CreateDirectory(BriefingPaths.UpdateInstructions);
             var package = Path.Combine(BriefingPaths.UpdateInstructions, "iot-" + _name + ".eip");
-            using (var docx = WordDocument(P("General", "Heading1"), P("Keep the exits clear.")))
+            using (var docx = WordDocument(P("General", "Heading1"), P("Exits", "Heading2"), P("Keep the exits clear.")))
             {
                 var info = new EipInstructionService(new NoEncryptionCryptoService()).Create(docx, package, number + "|Fire safety", true);
                 Assert.Equal("Fire safety", info.Name);
@@ -118,6 +119,9 @@ namespace Calvanex.Briefing.Tests
                     Assert.Equal("Fire safety", facade.MaterialInfo.Name);
                     Assert.Contains("Keep the exits clear.", text.ReadToEnd());
                     Assert.Equal(2, facade.Questions.Count());
+                    var general = facade.Items.Single();
+                    Assert.Null(general.Parent);
+                    Assert.Equal(general.Id, general.Items.Single().Parent.Id);
                 }
                 Assert.Equal(2, instruction.QuestionsCount);
 

@@ -28,7 +28,7 @@ namespace Calvanex.Briefing.Instructions
             Items = !stub.Items.Any() 
                         ? new EmptyMemberProvider<InstructionDocumentItem>() 
                         : new FilterMemberProvider<InstructionDocumentItem>(itemsProvider, stub.Items);
-            _parent = new Lazy<InstructionDocumentItem>(() => itemsProvider.GetById(stub.Id));
+            _parent = new Lazy<InstructionDocumentItem>(() => stub.Parent.HasValue ? itemsProvider.GetById(stub.Parent.Value) : null);
             _text = new Lazy<PackageFile>(() => _directory.GetFile("/content/" + Id));
         }
 
