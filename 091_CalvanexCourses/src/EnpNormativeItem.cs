@@ -47,7 +47,7 @@ namespace Calvanex.Courses
 					: new EmptyMemberProvider<NormativeDocumentItem>();
 
 
-			_parent = new Lazy<NormativeDocumentItem>(() => itemsProvider.GetById(stub.Id));
+			_parent = new Lazy<NormativeDocumentItem>(() => stub.Parent.HasValue ? itemsProvider.GetById(stub.Parent.Value) : null);
 
 			_text = new Lazy<PackageFile>(() => _directory.GetFile("/texts/" + Id.ToString()));
 		}

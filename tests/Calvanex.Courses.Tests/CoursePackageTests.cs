@@ -11,6 +11,7 @@ using Calvanex.Courses.Generation.Tickets;
 using Calvanex.Courses.Model.Dto;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Security;
+using Calvanex.Courses.Stubs;
 using Calvanex.Domain.Catalogue;
 using Xunit;
 
@@ -111,6 +112,36 @@ namespace CoursesTests
                 Assert.Equal(trainingId, info.Id);
                 Assert.Equal("Extinguisher drill", info.Name);
                 Assert.Equal(3, info.Version);
+            }
+        }
+
+        private string WriteNormative(Guid top, Guid item, Guid question)
+        {
+            var path = Path.Combine(_dir, "normative.enp");
+            using (var writer = new EcpCoursePackageWriter(path, _crypto, true))
+            {
+                writer.WriteObject(PackagePartitionType.Course, "/.info", new CourseInfo(Guid.NewGuid(), 3, DateTime.Now, "N-1", "Fire code",
+                    CourseSource.Commercial, CourseType.Course, new CourseAreaReference[0], false));
+                writer.WriteObject(PackagePartitionType.Course, "/.heading", new DocumentHeadingStub { Headings = new List<Guid> { top } });
+                writer.WriteObject(PackagePartitionType.Course, "/items/" + top, new DocumentItemStub { Id = top, Name = "Exits", Items = { item } });
+                writer.WriteObject(PackagePartitionType.Course, "/items/" + item, new DocumentItemStub { Id = item, Name = "Doors", Parent = top });
+                writer.WriteObject(PackagePartitionType.Course, "/questions/" + question, new NormativeQuestionStub
+                {
+                    Id = question, Text = "<img src=\"/NormativeImages/" + question + "/3/a.png\">", Help = "",
+                    Answers = new[] { new CourseQuestionAnswer(1, "yes", true) }, DocumentItems = new[] { item }, Images = { { "a.png", "" } }
+                });
+            }
+            return path;
+        }
+
+        [Fact]
+        public void Normative_document_item_has_its_heading_as_parent()
+        {
+            Guid top = Guid.NewGuid(), item = Guid.NewGuid();
+            using (var facade = new EnpNormativeFacade(new EcpCoursePackageReader(WriteNormative(top, item, Guid.NewGuid()), _crypto)))
+            {
+                Assert.Null(facade.Items.GetById(top).Parent);
+                Assert.Equal(top, facade.Items.GetById(item).Parent.Id);
             }
         }
 
