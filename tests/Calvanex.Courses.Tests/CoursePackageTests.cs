@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Calvanex.Core;
 using Calvanex.Courses;
+using Calvanex.Courses.Aggregation;
 using Calvanex.Courses.Generation.Generators.Course;
 using Calvanex.Courses.Generation.Generators.Trainings;
 using Calvanex.Courses.Generation.Tickets;
@@ -142,6 +143,17 @@ namespace CoursesTests
             {
                 Assert.Null(facade.Items.GetById(top).Parent);
                 Assert.Equal(top, facade.Items.GetById(item).Parent.Id);
+            }
+        }
+
+        [Fact]
+        public void Normative_question_image_links_are_moved_to_the_new_test_version()
+        {
+            var question = Guid.NewGuid();
+            using (var normative = new EnpNormativeFacade(new EcpCoursePackageReader(WriteNormative(Guid.NewGuid(), Guid.NewGuid(), question), _crypto)))
+            {
+                var q = new AggregatableNormativeTestFacade("Fire code test", 5, null).AddTopic("Exits", "", 100).AddQuestion(normative.Questions.GetById(question));
+                Assert.Equal("<img src=\"/QuestionImages/" + q.NewId + "/5/a.png\">", q.GetRemappedQuestion().Text);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Calvanex.Courses.Package;
 using Calvanex.Courses.Stubs;
 
@@ -13,6 +14,14 @@ namespace Calvanex.Courses.Aggregation
             : base(topic)
         {
             this._question = question;
+        }
+
+        /// <summary>
+        /// Image links in a normative question carry the normative's version, not the new one.
+        /// </summary>
+        protected override Regex GetOldPrefixRegex(Guid oldId)
+        {
+            return new Regex(string.Format("(QuestionImages|NormativeImages)/{0}/{1}", oldId, _question.Version));
         }
 
         protected override QuestionStub GetQuestionStub()
