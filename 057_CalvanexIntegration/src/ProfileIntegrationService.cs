@@ -111,6 +111,9 @@ namespace Calvanex.Integration
 
         public BulkShiftProfilesByNamesResponse ShiftProfiles(ICollection<EmployeeDto> workers, DateTime? shiftToDate)
         {
+            if (_integrationService == null)
+                return new BulkShiftProfilesByNamesResponse();
+
             return _integrationService.ShiftProfiles(workers, shiftToDate);
         }
 
@@ -118,6 +121,9 @@ namespace Calvanex.Integration
 
         public IDictionary<int, int> BriefingIdsCorrespondEnterprise()
         {
+            if (_integrationService == null)
+                return new Dictionary<int, int>();
+
             var profiles = _profileRepository.GetAll().ToDictionary(e => e.Name);
             var profileCorrespondEnterpriseProfile = _integrationService.GetEnterpriseIdsBy(profiles.Keys.ToList());
 
