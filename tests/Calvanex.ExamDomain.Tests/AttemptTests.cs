@@ -11,10 +11,12 @@ using Calvanex.Domain.Exam.Entities.Pseudo;
 using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.Repositories.Implementations;
 using Calvanex.Domain.Exam.NHibernate.Schema;
+using Calvanex.Logic.Converters.Attempts;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
 using Xunit;
 using CourseAnswerType = Calvanex.Domain.Common.Questions.CourseAnswerType;
+using Sync = Calvanex.Service.Contract.SyncService.Attempts;
 
 namespace Calvanex.ExamDomain.Tests
 {
@@ -268,6 +270,24 @@ namespace Calvanex.ExamDomain.Tests
             Assert.Equal(new[] { "Current", "Voltage" }, tasks.Select(t => t.QuestionMapped.Text));
             Assert.All(tasks, t => Assert.Null(t.QuestionMapped.QuestionMainImg));
             Assert.Equal("C-1", tasks[0].QuestionMapped.TopicMapped.CourseMapped.Code);
+        }
+
+        [Fact]
+        public void Received_Question_OfANewCourseVersion_GoesToATopicOfThatVersion()
+        {
+            CreateAttempt(maxErrors: 1);
+            var topic = _first.TopicMapped;
+            var course = new Sync.Course { UniqueId = topic.CourseMapped.UniqueId, Version = 2, Checksum = "c2-checksum", FileName = topic.CourseMapped.FileName, Code = "C-1", Name = "Electrical safety" };
+
+            using (_database.UnitsOfWork.CreateRead())
+            using (new BatchAttemptsConverter(_database.Repositories, new ForeignNodeSiteSchema()))
+            {
+                var question = new QuestionConverter(_database.Repositories).Convert(new Sync.QuestionTask
+                {
+                    Question = new Sync.Question { UniqueId = _first.UniqueId, Text = "Voltage", Answers = new List<Sync.Answer>(), Topic = new Sync.Topic { UniqueId = topic.UniqueId, Name = topic.Name, Course = course } }
+                });
+                Assert.Equal(2, question.TopicMapped.CourseMapped.Version);
+            }
         }
     }
 }

@@ -31,16 +31,23 @@ namespace Calvanex.Logic.Converters.Attempts
                 throw new ArgumentNullException(nameof(source));
             }
 
-            // Neither the key nor the filter includes the course. A topic with the same Name and
-            // UniqueId under another course or course version resolves to the same stored topic.
-            return $"Calvanex.Topic({source.Topic.Name},{source.Topic.UniqueId})";
+            // The key also includes the course's UniqueId, Version, Checksum and FileName, matching
+            // the search filter, so a topic of another course or course version is stored apart.
+            var course = source.Topic.Course;
+            return $"Calvanex.Topic({source.Topic.Name},{source.Topic.UniqueId},{course.UniqueId},{course.Version},{course.Checksum},{course.FileName})";
         }
 
         protected override Expression<Func<CachedTopicSchema, bool>> GetEntitySearchFilter(Question source)
         {
+            var course = source.Topic.Course;
+
             return topic =>
                 topic.Name == source.Topic.Name &&
-                topic.UniqueId == source.Topic.UniqueId;
+                topic.UniqueId == source.Topic.UniqueId &&
+                topic.CourseMapped.UniqueId == course.UniqueId &&
+                topic.CourseMapped.Version == course.Version &&
+                topic.CourseMapped.Checksum == course.Checksum &&
+                topic.CourseMapped.FileName == course.FileName;
         }
 
         protected override CachedTopicSchema CreateNewEntity(Question source)
