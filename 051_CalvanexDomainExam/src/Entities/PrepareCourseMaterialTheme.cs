@@ -233,7 +233,8 @@ namespace Calvanex.Domain.Exam.Entities
                     InstructionModules = g.SelectMany(t => t.InstructionModules).GroupBy(m => m.InstructionModuleId).Select(mg => new PrepareThemeInstructionModule
                     {
                         InstructionModuleId = mg.Key,
-                        IsPassed = mg.Any(m => m.IsPassed)
+                        IsPassed = mg.Any(m => m.IsPassed),
+                        Link = mg.First().Link
                     }).ToList(),
                     TrainingModules = g
                         .Where(t => t.TrainingModules != null)
@@ -268,7 +269,8 @@ namespace Calvanex.Domain.Exam.Entities
                 IsScormModulePassed = g.Any(e => e.IsScormModulePassed),
                 IsTrainingHasScorm = g.Any(e => e.IsTrainingHasScorm),
                 IsTrainingModulePassed = g.Any(e => e.IsTrainingModulePassed),
-                IsNotRequireToPasse = g.All(e => e.IsNotRequireToPasse)
+                IsNotRequireToPasse = g.All(e => e.IsNotRequireToPasse),
+                Link = g.First().Link
             }).ToList();
         }
     }
