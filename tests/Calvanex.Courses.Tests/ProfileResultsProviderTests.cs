@@ -5,8 +5,12 @@ using Calvanex.Courses.Security;
 using Calvanex.Domain.Catalogue.OrmLite;
 using Calvanex.Domain.Catalogue.OrmLite.Catalogue;
 using Calvanex.Domain.Catalogue.OrmLite.Repositories;
+using Calvanex.Domain.Exam;
+using Calvanex.Domain.Exam.Attempts;
+using Calvanex.Domain.Exam.NHibernate.Attempts;
 using Calvanex.Domain.Exam.NHibernate.ProfileResults;
 using Calvanex.Domain.Exam.NHibernate.Schema;
+using Calvanex.Domain.Exam.NHibernate.Schema.Views;
 using Calvanex.Domain.Exam.ProfileResults;
 using Calvanex.Domain.LearningCenter;
 using Calvanex.Domain.LearningCenter.Entities;
@@ -95,6 +99,28 @@ namespace CoursesTests
             Assert.Equal(_profileId, row.ProfileId);
             Assert.Empty(_provider.Filter(new ProfileResultsFilter { EmployeeIds = new[] { _employeeId } }, new PagingValues { PageNumber = 2, PageSize = 10 }).Entities);
             Assert.Equal(new[] { row.EmployeeFullName }, _provider.LookupEmployeesNames(null, null, null, "petrov", 5));
+        }
+
+        [Fact]
+        public void An_attempt_without_a_profile_result_is_read_from_the_flattened_results()
+        {
+            using (var uow = _database.UnitOfWorkFactory.CreateWrite())
+            {
+                _database.RepositoryFactory.CreateFor<ExamAttemptSchema, Guid>().Save(new ExamAttemptSchema
+                {
+                    Id = Guid.NewGuid(), EmployeeMapped = new CachedEmployeeSchema { Number = "T-1", Name = "Ivan", Surname = "Petrov" },
+                    SiteMapped = new CurrentNodeSiteSchema(), StartTime = DateTime.Now, ConcreteEmployeeId = _employeeId
+                }, true);
+                uow.Commit();
+            }
+            _database.GetSessionManager().Release();
+
+            using (_database.UnitOfWorkFactory.CreateRead())
+            {
+                Assert.Null(Assert.Single(_database.RepositoryFactory.CreateFor<FlattenedResult, Guid>().ToList()).ConcreteProfileId);
+                var filter = new AttemptsFilter { AttemptTypes = new[] { AttemptType.Exam }, ProfileIds = new[] { _profileId } };
+                Assert.Empty(new EmployeeFirstLetterProvider(_database.RepositoryFactory).GetSurnameFirstLetters(filter));
+            }
         }
     }
 }

@@ -210,7 +210,7 @@ namespace Calvanex.Domain.Exam.NHibernate.Attempts
 
             if (_filter.ProfileIds != null && _filter.ProfileIds.Any())
             {
-                query = query.Where(fr => _filter.ProfileIds.Contains(fr.ConcreteProfileId));
+                query = query.Where(fr => _filter.ProfileIds.Contains(fr.ConcreteProfileId.Value));
             }
 
             if (_filter.EmployeeIds != null && _filter.EmployeeIds.Any())

@@ -37,7 +37,10 @@ namespace Calvanex.Domain.Exam.NHibernate.Schema.Views
         public virtual string EmployeeFullNameAndCompany {get; set;}
         public virtual string ExamAreas { get; set; }
         public virtual string StudyFlows { get; set; }
-        public virtual int ConcreteProfileId { get; set; }
+        /// <summary>
+        /// Null when the attempt has no profile result, since the view left-joins profile results.
+        /// </summary>
+        public virtual int? ConcreteProfileId { get; set; }
         public virtual bool? ProctoringStatus { get; set; }
         /// <summary>
         /// True only for rows whose AttemptType is 5 in the view.
