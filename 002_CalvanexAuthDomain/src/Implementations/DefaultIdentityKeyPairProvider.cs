@@ -3,11 +3,11 @@ namespace Calvanex.Auth.Domain.Implementations
     public class DefaultIdentityKeyPairProvider : IIdentityKeyPairProvider
     {
         /// <summary>
-        /// Returns the private key first, then the public key.
+        /// Returns the public key first, then the private key.
         /// </summary>
         public (byte[], byte[]) FetchIdentityKeyPair()
         {
-            return (Security.PrivateIK, Security.PublicIK);
+            return (Security.PublicIK, Security.PrivateIK);
         }
     }
 }

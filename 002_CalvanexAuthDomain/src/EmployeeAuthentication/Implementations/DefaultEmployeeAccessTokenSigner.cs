@@ -23,7 +23,7 @@ namespace Calvanex.Auth.Domain.EmployeeAuthentication.Implementations
 
 		public EmployeeAccessTokenSignResult Sign(EmployeeAccessTokenPayload payload)
 		{
-			var signingKey = _identityKeyPairProvider.FetchIdentityKeyPair().Public;
+			var signingKey = _identityKeyPairProvider.FetchIdentityKeyPair().Private;
 			var issued = DateTime.UtcNow;
 			var expires = issued.AddMinutes(_configuration.EmployeeAccessTokenExpirationInMinutes);
 
