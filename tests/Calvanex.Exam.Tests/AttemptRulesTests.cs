@@ -1,5 +1,6 @@
 using Calvanex.Exam.Domain.Entities;
 using Calvanex.Exam.Domain.Entities.Exceptions;
+using Calvanex.Exam.Domain.Implementations;
 using Calvanex.Exam.Domain.ValueObjects;
 using Newtonsoft.Json;
 using Xunit;
@@ -138,6 +139,22 @@ public class AttemptRulesTests
         Assert.Equal(70, attempt.ComputeTimeLimit(at));
         attempt.TimeLimitType = ExamTimeLimit.NoLimit;
         Assert.Null(attempt.ComputeTimeLimit(at));
+    }
+
+    [Fact]
+    public void SetCoursesStatuses_MarksAPassedCourseAndOneFailedToday()
+    {
+        var passed = new Course { Id = Guid.NewGuid() };
+        var failed = new Course { Id = Guid.NewGuid() };
+        var attempts = new[] { (passed, true), (failed, false) }.Select(e => new Attempt
+        {
+            MaterialId = e.Item1.Id, AttemptType = AttemptType.Exam, IsPassed = e.Item2,
+            CreatedBy = DateTime.Now, FinishTime = DateTime.Now
+        }).ToList();
+
+        new CourseService(null, null).SetCoursesStatuses(attempts, new[] { passed, failed }, AttemptType.Exam, false);
+
+        Assert.Equal((CourseStatus.NeedReschedule, CourseStatus.Awaiting), (passed.Status, failed.Status));
     }
 
     private static GivenAnswer Answer(Question question, params int[] ids)

@@ -10,16 +10,16 @@ public enum CourseStatus
     Awaiting,
     Locking,
     /// <summary>
-    /// Failed today: the course waits for another day.
+    /// Passed while one attempt per exam is enforced.
     /// </summary>
     NeedReschedule,
     /// <summary>
-    /// Failed today while one attempt a day is not enforced.
+    /// Passed while one attempt per exam is not enforced.
     /// </summary>
     AlreadyPassed,
     /// <summary>
     /// Names the course list uses: a course open to an attempt, and a passed one.
     /// </summary>
     Allowed = Available,
-    Passed = Awaiting
+    Passed = AlreadyPassed
 }

@@ -59,11 +59,11 @@ public class CourseService : ICourseService
         {
             // The awaiting list excludes any course that has a passed attempt, so the first two
             // branches never both match.
-            if (awaitingCourses.Contains(course.Id))
+            if (passedCourses.Contains(course.Id))
             {
                 course.Status = disableOneAttemptPerExamСheck ? CourseStatus.AlreadyPassed : CourseStatus.NeedReschedule;
             }
-            else if (passedCourses.Contains(course.Id))
+            else if (awaitingCourses.Contains(course.Id))
             {
                 course.Status = CourseStatus.Awaiting;
             }
