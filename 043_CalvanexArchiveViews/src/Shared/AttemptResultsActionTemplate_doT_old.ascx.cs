@@ -170,7 +170,7 @@ base.Platform.RenderExtensions("/calvanex/archive/js");
 @__output.Write(Html.Label(Calvanex.I18N.Domain.Profile.ExamArea));
 
 @__output.Write("\' +\r\n            \"</th><td id=\'exam-areas-block\'></td></tr>\");\r\n\r\n        var exa" +
-"mAreasBlock = $(\"#exam-areas-block\");\r\n\r\n        for (var i = 0; i < examAreaList.length;" +
+"mAreasBlock = protocolTableBlock.find(\".last td\");\r\n\r\n        for (var i = 0; i < examAreaList.length;" +
 " ++i) {\r\n            var e = examAreaList[i];\r\n\r\n            if (e.IsSelected)\r\n            " +
 "    examAreasBlock.append($(\"<div></div>\").text(e.Text)); \r\n        }\r\n    }\r\n</script" +
 ">");
