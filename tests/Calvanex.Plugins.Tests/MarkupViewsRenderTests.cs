@@ -231,5 +231,13 @@ namespace Calvanex.Plugins.Tests
             Assert.Contains("value=\"Safety#First aid\"", html);
             Assert.Contains("<textarea style=\"width: 100%;\" name=\"Appointment.Description\" data-bind=\"value: Description\"></textarea>", html);
         }
+
+        [Fact]
+        public void AppointmentTable_WritesTheProfilesTableScriptBeforeThePageScriptReadsIt()
+        {
+            var html = _program.Render("/Calvanex.Appointments/Views/AppointmentTable/Index.aspx", null);
+
+            Assert.InRange(html.IndexOf("var table=$('#profiles-table'), viewModel="), 0, html.IndexOf("var table = $('#profiles-table').data('viewModel');"));
+        }
     }
 }
