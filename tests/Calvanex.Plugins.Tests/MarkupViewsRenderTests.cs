@@ -239,5 +239,12 @@ namespace Calvanex.Plugins.Tests
 
             Assert.InRange(html.IndexOf("var table=$('#profiles-table'), viewModel="), 0, html.IndexOf("var table = $('#profiles-table').data('viewModel');"));
         }
+
+        [Fact]
+        public void CurrentActivityAndInstructions_RenderTheArchiveAndProgramsScriptPoints()
+        {
+            Assert.Contains("function printExamAreasRow", _program.Render("/Calvanex.Activity/Views/Activity/Current.aspx", new ActivityCurrentViewModel { AllowViewResults = true }));
+            Assert.Contains("function showUploadDialog", _program.Render("/Calvanex.Programs/Views/Instructions/Index.aspx", new Calvanex.Programs.ViewModels.InstructionsEditViewModel { ProfessionsListSeparator = "#-#" }));
+        }
     }
 }
