@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JALNOTIX.Core.Data;
 using JALNOTIX.Core.Data.NHibernate;
@@ -99,6 +100,22 @@ namespace JALNOTIX.Core.Tests
             var database = CreateDatabase();
             using (var uow = database.UnitOfWorkFactory.CreateRead())
                 Assert.Throws<InvalidOperationException>(() => uow.Commit());
+        }
+
+        [Fact]
+        public void NativeConnection_ListLeftEarlyOrMappingThatThrows_LeavesTheConnectionFreeForTheNextQuery()
+        {
+            using (var connection = new NpgsqlConnection(Installation.ConnectionString))
+            {
+                connection.Open();
+                var native = new NativeDbConnectionBasedOnDbConnection(connection);
+
+                Assert.Equal(1, native.GetList("SELECT generate_series(1, 3)", r => r.GetInt32(0)).First());
+                Assert.Equal(2, native.GetList("SELECT generate_series(@from, 3)", new Dictionary<string, object> { { "from", 2 } }, r => r.GetInt32(0)).First());
+                Assert.ThrowsAny<InvalidCastException>(() => native.GetSingle("SELECT NULL::int", r => r.GetInt32(0)));
+                Assert.Throws<InvalidCastException>(() => native.GetList("SELECT NULL"));
+                Assert.Equal(4, native.UniqueResult("SELECT 4"));
+            }
         }
 
         public void Dispose()

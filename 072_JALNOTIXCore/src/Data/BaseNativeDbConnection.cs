@@ -32,8 +32,8 @@ namespace JALNOTIX.Core.Data
             CheckTransaction();
 
             using (IDbCommand cmd = CreateDbCommand(sql))
+            using (IDataReader reader = cmd.ExecuteReader())
             {
-                IDataReader reader = cmd.ExecuteReader();
                 if (reader.Read())
                 {
                     T result = mapFunc(reader);
@@ -55,8 +55,8 @@ namespace JALNOTIX.Core.Data
             CheckTransaction();
 
             using (IDbCommand command = CreateDbCommand(sql))
+            using (IDataReader reader = command.ExecuteReader())
             {
-                IDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                     yield return mapFunc(reader);
                 reader.Close();
@@ -81,10 +81,12 @@ namespace JALNOTIX.Core.Data
                     command.Parameters.Add(npgsqlParameter);
                 }
 
-                IDataReader reader = command.ExecuteReader();
-                while (reader.Read())
-                    yield return mapFunc(reader);
-                reader.Close();
+                using (IDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        yield return mapFunc(reader);
+                    reader.Close();
+                }
             }
         }
 
@@ -121,8 +123,8 @@ namespace JALNOTIX.Core.Data
 
             ICollection<string> result = new Collection<string>();
             using (IDbCommand cmd = CreateDbCommand(sql))
+            using (IDataReader resultReader = cmd.ExecuteReader())
             {
-                IDataReader resultReader = cmd.ExecuteReader();
                 while (resultReader.Read())
                     result.Add((string)resultReader.GetValue(0));
                 resultReader.Close();
